@@ -1,0 +1,39 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+
+using ICSharpCode.Core.Services;
+
+namespace ConnectionHandler {
+	/// <summary>
+	/// Menu item to disconnect from the MUD.
+	/// </summary>
+	/// <remarks>
+	/// Add-on specific commands are a sub-class of ScriptEngine.AbstractMenuCommand.  When
+	/// the user selects the menu item, its Run method is invoked.
+	/// Currently, there can be only one menu per class.
+	/// </remarks>
+	
+	class MenuDisconnect : ScriptEngine.AbstractMenuCommand
+	{
+		/// <summary>
+		/// Handle the menu selected event
+		/// </summary>
+		public override void Run(object sender, EventArgs e)
+		{
+			ScriptEngine.ISession sessionSvc = (ScriptEngine.ISession)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.ISession));
+			ScriptEngine.WorkBench workbench = (ScriptEngine.WorkBench)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.WorkBench));
+			
+			// if we are set up for auto-login, turn it off or we'll automatically reconnect
+			
+			LogonService logon1 = (LogonService)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(LogonService), workbench.CurrentInstance());
+			// Disable must come before Disconnect: the disconnect handler reconnects unless the
+			// state is Disabled.
+			logon1.Disable();
+			
+	    	// disconnect the mud
+	    	
+	    	sessionSvc.Disconnect(workbench.CurrentInstance());
+		}
+	}
+}

@@ -1,0 +1,725 @@
+using ICSharpCode.Core.Services;
+
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using System.Diagnostics.CodeAnalysis;
+using System.Xml;
+using System.Runtime.CompilerServices;
+
+using ICSharpCode.Core.AddIns;
+using ICSharpCode.Core.Properties;
+
+namespace ConnectionHandler {
+	/// <summary>
+	/// Holds info about a mud connection.
+	/// </summary>
+	
+	public class MudInfo
+	{
+		/// <summary>
+		/// Mud name.
+		/// </summary>
+		public string name = "";
+		
+		/// <summary>
+		/// Address (with optional port).
+		/// </summary>
+		public string address = "";
+		
+		/// <summary>
+		/// Port number.
+		/// </summary>
+		public int port = 0;
+		
+		/// <summary>
+		/// Autologon on.
+		/// </summary>
+		public bool autoLogon = false;
+		
+		/// <summary>
+		/// Autoreconnect on.
+		/// </summary>
+		public bool reconnect = false;
+		
+		/// <summary>
+		/// User-name prompt.
+		/// </summary>	
+		public string namePrompt = "";
+		
+		/// <summary>
+		/// Password prompt.
+		/// </summary>
+		public string passwordPrompt = "";
+		
+		/// <summary>
+		/// Filename for associated script.
+		/// </summary>
+		public string scriptFile = "";
+		
+		/// <summary>
+		/// Filename for window layout information.
+		/// </summary>
+		public string windowFile = "";
+		
+		/// <summary>
+		/// Information / docs url.
+		/// </summary>
+		public string infoUrl = "";
+		
+		/// <summary>
+		/// Mud-bytes rating url for this mud.
+		/// </summary>
+		public string ratingUrl = "";
+			
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public MudInfo()
+		{
+		}
+		
+		/// <summary>
+		/// Copy constructor.
+		/// </summary>
+		public MudInfo(MudInfo c)
+		{
+			name = c.name;
+			address = c.address;
+			port = c.port;
+			autoLogon = c.autoLogon;
+			reconnect = c.reconnect;
+			namePrompt = c.namePrompt;
+			passwordPrompt = c.passwordPrompt;
+			scriptFile = c.scriptFile;
+			windowFile = c.windowFile;
+			infoUrl = c.infoUrl;
+			ratingUrl = c.ratingUrl;
+		}
+
+		/// <summary>
+		/// Read from xml file.
+		/// </summary>
+		/// <param name="x">
+		/// The xml text-reader.
+		/// </param>
+		public void ReadXml(XmlReader x)
+		{
+			while (x.Read())
+			{
+				if (x.NodeType == XmlNodeType.Element)
+				{				
+					// ReadString consumes the element's text, so a repeated element overwrites the
+					// earlier value.
+					if ( x.Name == "Name" )					
+						name = x.ReadString();
+						
+					else if ( x.Name == "Address" )					
+						address = x.ReadString();
+						
+					else if ( x.Name == "Port" ) {				
+						string tmp = x.ReadString();
+						// int.Parse throws on an empty or non-numeric Port, and the caller catches
+						// that for this entry.
+						port = int.Parse(tmp);
+                    }
+                    				
+					else if (x.Name == "Reconnect" ) {				
+						string tmp = x.ReadString();
+						// Only the exact lowercase "true" enables the flag; anything else,
+						// including "True", reads as false.
+						reconnect = (tmp == "true");
+					}
+                    
+					else if ( x.Name == "NamePrompt" )					
+						namePrompt = x.ReadString();
+						
+					else if ( x.Name == "PasswordPrompt" )					
+						passwordPrompt = x.ReadString();
+						
+					else if ( x.Name == "AutoLogon" ) {				
+						string tmp = x.ReadString();
+						autoLogon = (tmp == "true");
+					}
+					
+					else if ( x.Name == "Scriptfile" )					
+						scriptFile = x.ReadString();
+
+					else if ( x.Name == "Windowfile" )					
+						windowFile = x.ReadString();
+
+					else if ( x.Name == "Info" )					
+						infoUrl = x.ReadString();
+						
+					else if ( x.Name == "Rating" )					
+						ratingUrl = x.ReadString();
+				}
+				else if ( x.NodeType == XmlNodeType.EndElement )
+				{
+					// Reading stops at this entry's closing Muds tag, leaving the reader
+					// positioned for the next entry.
+					if ( x.Name == "Muds" )
+					{
+						// An unnamed entry takes its address as its name because the name is used
+						// as the hashtable key.
+						if (name == "")
+							name = address;
+						return;
+					}
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Write to xml file.
+		/// </summary>
+		/// <param name="xw">
+		/// The xml text-writer.
+		/// </param>
+		public void WriteXml(XmlWriter xw)
+		{	
+			// Element names must match those in ReadXml, including the casing of "Scriptfile" and
+			// "Windowfile".
+			xw.WriteStartElement("Muds");
+			
+			xw.WriteElementString("Name",name);
+			xw.WriteElementString("Address",address);
+			xw.WriteElementString("Port",port.ToString());
+			xw.WriteElementString("Reconnect",(reconnect?"true":"false"));
+			xw.WriteElementString("NamePrompt",namePrompt);
+			xw.WriteElementString("PasswordPrompt",passwordPrompt);
+			xw.WriteElementString("AutoLogon",(autoLogon?"true":"false"));
+			xw.WriteElementString("Scriptfile", scriptFile);
+			xw.WriteElementString("Windowfile", windowFile);
+			xw.WriteElementString("Info", infoUrl);
+			xw.WriteElementString("Rating", ratingUrl);
+
+			xw.WriteEndElement();
+		}
+	}
+	
+	/// <summary>
+	/// Character information.
+	/// </summary>
+	
+	public class CharInfo
+	{
+		/// <summary>
+		/// Mud name for this character.
+		/// </summary>
+		public string mudName = "";
+		
+		/// <summary>
+		/// Character name.
+		/// </summary>
+		public string name = "";
+		
+		/// <summary>
+		/// Password.
+		/// </summary>
+		public string password = "";
+		
+		/// <summary>
+		/// Notes text.
+		/// </summary>
+		public string notes = "";
+		
+		/// <summary>
+		/// Character ID.
+		/// </summary>
+		public int id = 0;	// char ID from the database, only required for syncing w/mud-bytes
+		
+		/// <summary>
+		/// Filename for associated script.
+		/// </summary>
+		public string scriptFile = "";
+		
+		/// <summary>
+		/// Filename for window layout information.
+		/// </summary>
+		public string windowFile = "";
+
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public CharInfo()
+		{
+		}
+
+		/// <summary>
+		/// Read from xml file.
+		/// </summary>
+		/// <param name="x">
+		/// The xml text-reader.
+		/// </param>
+		public void ReadXml(XmlReader x)
+		{
+			while (x.Read())
+			{
+				if (x.NodeType == XmlNodeType.Element)
+				{
+					if ( x.Name == "Mudname" )
+						mudName = x.ReadString();
+					
+					else if ( x.Name == "Name" )
+						name = x.ReadString();
+					
+					else if ( x.Name == "ID" ) {
+						string tmp = x.ReadString();
+						id = int.Parse(tmp);
+					}
+					
+					else if ( x.Name == "Password" )
+						password = x.ReadString();
+
+					else if ( x.Name == "Notes" )
+						notes = x.ReadString();
+						
+					else if ( x.Name == "Scriptfile" )
+						scriptFile = x.ReadString();
+
+					else if ( x.Name == "Windowfile" )
+						windowFile = x.ReadString();
+				}
+				else if ( x.NodeType == XmlNodeType.EndElement )
+				{
+					// Stops at this character's closing tag so the outer loop resumes after it.
+					if ( x.Name == "Characters" )
+						return;
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Write to xml file.
+		/// </summary>
+		/// <param name="xw">
+		/// The xml text-writer.
+		/// </param>
+		public void WriteXml(XmlWriter xw)
+		{
+			xw.WriteStartElement("Characters");
+			xw.WriteElementString("Mudname",mudName);
+			xw.WriteElementString("Name",name);
+			xw.WriteElementString("Password",password);
+			// Notes are written as CDATA so that line breaks and markup characters are kept
+			// unchanged.
+			xw.WriteStartElement("Notes");
+			xw.WriteCData(notes);
+			xw.WriteEndElement();
+			xw.WriteElementString("ID",id.ToString());
+			xw.WriteElementString("Scriptfile",scriptFile);
+			xw.WriteElementString("Windowfile",windowFile);
+			xw.WriteEndElement();
+		}
+	}
+
+	/// <summary>
+	/// List of muds and characters.
+	/// </summary>
+	
+	public class MudList : AbstractService, ScriptEngine.IConnectionHandler
+	{
+		/// <summary>
+		/// The collection of muds.
+		/// </summary>
+		public Hashtable muds;
+		
+		/// <summary>
+		/// The collection of characters.
+		/// </summary>
+		public ArrayList chars;
+
+		/// <summary>
+		/// Default directory for the options files, beside the executing assembly.
+		/// </summary>
+		private static readonly string defaultPropertyDirectory = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + Path.DirectorySeparatorChar + "options";
+
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public MudList()
+		{
+			muds = new Hashtable();
+			chars = new ArrayList();
+
+			Initialize += new EventHandler(MudList_Initialize);
+		}
+		
+		/// <summary>
+		/// Initialization.
+		/// </summary>
+		private void MudList_Initialize(object sender, EventArgs e)
+		{
+			// read our xml file for saved data
+			
+			PropertyService props = (PropertyService)GetSessionService(typeof(PropertyService));
+			// This is the same property and default that WriteFile uses, so saves go back to the
+			// configured file even when data was loaded from the fallback.
+			string fn = props.GetProperty("ConnectionHandler.Filename", PropertyService.ConfigDirectory + "ConnectionData.xml");
+			
+			if (File.Exists(fn))
+				ReadFile(fn);
+			else {
+				// fall back to the options directory beside the application
+				string fn2 = defaultPropertyDirectory + Path.DirectorySeparatorChar + "ConnectionData.xml";
+				if (File.Exists(fn2))
+					ReadFile(fn2);
+			}
+		}
+
+		/// <summary>
+		/// Get a list of the mud names.
+		/// </summary>
+		public string[] MudNames()
+		{
+			string[] ret = new string[muds.Count];
+			muds.Keys.CopyTo(ret, 0);
+			return ret;
+		}
+		
+		/// <summary>
+		/// Get a list of the character names for a given mud.
+		/// </summary>
+		public string[] MudChars( string mudName )
+		{
+			ArrayList list = new ArrayList();
+			
+			foreach (CharInfo ci in chars)
+			{
+				if (mudName == ci.mudName)
+					list.Add(ci.name);
+			}
+			
+			string[] ret = new string[list.Count];
+			list.CopyTo(ret);
+			return ret;
+		}
+				
+		/// <summary>
+		/// Find a mud.
+		/// </summary>
+		/// <param name="mud">
+		/// The mud name.
+		/// </param>
+		public MudInfo FindMud(string mud)
+		{
+			return (MudInfo)muds[mud];
+		}
+		
+		/// <summary>
+		/// Remove a mud.
+		/// </summary>
+		/// <param name="mud">
+		/// The mud name.
+		/// </param>
+		public void RemoveMud(string mud)
+		{
+			muds.Remove(mud);
+		}
+		
+		/// <summary>
+		/// Add a mud.
+		/// </summary>
+		/// <param name="mi">
+		/// Mud information.
+		/// </param>
+		public void AddMud(MudInfo mi)
+		{
+			// Hashtable.Add throws on a duplicate name, so a new mud cannot silently replace
+			// another; use ReplaceMud for that.
+			muds.Add(mi.name,mi);
+		}
+		
+		/// <summary>
+		/// Replace a mud.
+		/// </summary>
+		/// <param name="mi">
+		/// Mud information.
+		/// </param>
+		public void ReplaceMud(MudInfo mi)
+		{
+			// A missing key is ignored by Remove, so this also works as a plain add.
+			RemoveMud(mi.name);
+			AddMud(mi);
+		}
+		
+		/// <summary>
+		/// Find a character.
+		/// </summary>
+		/// <param name="mudName">
+		/// Name of the mud.
+		/// </param>
+		/// <param name="charName">
+		/// Name of the character.
+		/// </param>
+		public CharInfo FindChar(string mudName, string charName)
+		{
+			foreach (CharInfo ci in chars)
+			{
+				if (ci.name == charName && ci.mudName == mudName)
+					return ci;
+			}
+			
+			return null;
+		}
+		
+		/// <summary>
+		/// Remove a character.
+		/// </summary>
+		/// <param name="mudName">
+		/// Name of the mud.
+		/// </param>
+		/// <param name="charName">
+		/// Name of the character.
+		/// </param>
+		public void RemoveChar(string mudName, string charName)
+		{
+			foreach (CharInfo ci in chars)
+			{
+				if (ci.name == charName && ci.mudName == mudName)
+				{
+					// The method returns immediately after Remove, so the enumerator is never
+					// advanced over the changed list; only the first match is removed.
+					chars.Remove(ci);
+					return;
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Add a character.
+		/// </summary>
+		/// <param name="ci">
+		/// Character info.
+		/// </param>
+		public void AddChar(CharInfo ci)
+		{
+			chars.Add(ci);
+		}
+		
+		/// <summary>
+		/// Replace a character.
+		/// </summary>
+		/// <param name="ci">
+		/// Character info.
+		/// </param>
+		public void ReplaceChar(CharInfo ci)
+		{
+			// Characters are keyed by mud name plus character name, and a replaced character moves
+			// to the end of the list.
+			RemoveChar(ci.mudName, ci.name);
+			AddChar(ci);
+		}
+		
+		/// <summary>
+		/// Change all the characters w/a mudName equal to the old name to use a new name.
+		/// </summary>
+		public void ChangeMudName(string oldName, string newName)
+		{
+			// Call this when a mud is renamed, or its characters will no longer be found under the
+			// new name.
+			foreach (CharInfo ci in chars)
+			{
+				if (ci.mudName == oldName)
+					ci.mudName = newName;
+			}
+		}
+		
+		/// <summary>
+		/// Read from xml file.
+		/// </summary>
+		/// <param name="fileName">
+		/// The xml filename.
+		/// </param>
+		public void ReadFile(string fileName)
+		{
+			XmlTextReader tr = new XmlTextReader(fileName);
+			// A null resolver stops external entities and DTDs from being fetched while the file
+			// is read.
+			tr.XmlResolver = null;
+			ReadXml(tr);
+			tr.Close();
+		}
+		
+		/// <summary>
+		/// Write to xml file.
+		/// </summary>
+		public void WriteFile(string fileName)
+		{
+			XmlTextWriter tw = new XmlTextWriter( fileName, System.Text.Encoding.UTF8);
+			tw.WriteStartDocument();
+			WriteXml(tw);
+			tw.WriteEndDocument();
+			tw.Close();
+		}
+		
+		/// <summary>
+		/// Write to our default xml file.
+		/// </summary>
+		public void WriteFile()
+		{
+			PropertyService props = (PropertyService)GetSessionService(typeof(PropertyService));
+			string fn = props.GetProperty("ConnectionHandler.Filename", PropertyService.ConfigDirectory + "ConnectionData.xml");
+			WriteFile(fn);
+		}
+		
+		/// <summary>
+		/// Read from xml file.
+		/// </summary>
+		/// <param name="x">
+		/// The xml text-reader.
+		/// </param>
+		public void ReadXml(XmlReader x)
+		{
+			try {
+				while (x.Read())
+				{
+					if (x.NodeType == XmlNodeType.Element)
+					{						
+						if ( x.Name == "Muds" )
+						{
+							MudInfo mi = new MudInfo();
+							
+							try {
+								mi.ReadXml(x);
+								// A duplicate mud name throws here and is reported like a read
+								// error, so only the first entry with that name is kept.
+								muds.Add(mi.name,mi);
+							}
+							catch ( Exception exc )
+							{
+								string s = exc.Message;
+								MessageBox.Show("Error reading information for " + mi.name + ":\r\n" + s);
+							}
+						}
+						
+						else if ( x.Name == "Characters" )
+						{
+							CharInfo ci = new CharInfo();
+							
+							try {
+								ci.ReadXml(x);
+								chars.Add(ci);
+							}
+							catch ( Exception exc )
+							{
+								string s = exc.Message;
+								MessageBox.Show("Error reading information for " + ci.name + ":\r\n" + s);
+							}
+						}
+					}
+					else if ( x.NodeType == XmlNodeType.EndElement )
+					{
+						if ( x.Name == "MudDataSet" )
+							return;
+					}
+				}
+			}
+			catch ( Exception exc )
+			{
+				string s = exc.Message;
+				MessageBox.Show("Error reading Connection Data:\r\n" + s);
+				// "throw exc" resets the stack trace; the partial data read so far stays in muds
+				// and chars.
+				throw exc;
+			}
+		}
+		
+		/// <summary>
+		/// Write to xml file.
+		/// </summary>
+		/// <param name="xw">
+		/// The xml text-writer.
+		/// </param>
+		public void WriteXml(XmlWriter xw)
+		{	
+			xw.WriteStartElement("MudDataSet");
+			
+			// Hashtable order is unspecified, so muds may be written in a different order than
+			// they were read.
+			foreach (DictionaryEntry de in muds)
+			{
+				MudInfo mi = (MudInfo)de.Value;
+				mi.WriteXml(xw);
+			}
+					
+			foreach (CharInfo ci in chars)
+			{
+				ci.WriteXml(xw);
+			}
+
+			xw.WriteEndElement();
+		}
+
+		/// <summary>
+		/// Lookup mud/character info.
+		/// </summary>
+		public bool Lookup(string mudName, string charName, out string address, out int port, out string scriptFile)
+		{
+			address = "";
+			port = 0;
+			scriptFile = "";
+				
+			MudInfo mi = FindMud(mudName);
+			if (mi == null)
+				return false;
+			
+			// find the character
+			CharInfo ci = FindChar(mi.name,charName);
+			// A character script takes priority; an empty one falls back to the mud's script.
+			scriptFile = "";
+			if (ci != null)
+				scriptFile = ci.scriptFile;
+			if (scriptFile == "")
+				scriptFile = mi.scriptFile;
+
+			address = mi.address;
+
+			// remove any & everything after a space
+			if (address.IndexOf(" ") > 0)
+				address = address.Substring(0,address.IndexOf(" "));
+
+			// remove any & everything after a /
+			if (address.IndexOf("/") > 0)
+				address = address.Substring(0,address.IndexOf("/"));
+
+			port = mi.port;
+		
+			return true;
+		}
+		
+		/// <summary>
+		/// Set-up auto-logon.
+		/// </summary>
+		public void AutoLogon(string mudName, string charName, string session)
+		{			
+			MudInfo mi = FindMud(mudName);
+			if (mi == null)
+				return;
+
+			// find the character
+			CharInfo ci = FindChar(mi.name,charName);
+			if (ci == null)
+				return;
+				
+			// remove any & everything after a space
+			string address = mi.address;
+			if (address.IndexOf(" ") > 0)
+				address = address.Substring(0,address.IndexOf(" "));
+
+			// remove any & everything after a /
+			if (address.IndexOf("/") > 0)
+				address = address.Substring(0,address.IndexOf("/"));
+
+			// is auto-logon supposed to be running?
+			// notice that it is single-use per session
+			LogonService logon1 = (LogonService)ServiceManager.Services.GetService(typeof(LogonService), session);
+			// Auto-logon is enabled only when the mud has it on and the character exists; without
+			// that, the session connects without logging in.
+			if (mi != null && mi.autoLogon)
+				logon1.Enable( mi.namePrompt, ci.name, mi.passwordPrompt, ci.password, mi.reconnect, address, mi.port);
+		}
+	}
+}

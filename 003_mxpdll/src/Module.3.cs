@@ -1,0 +1,1054 @@
+internal partial class Module
+{
+    /// <summary>
+    /// Stores sizes at the offsets crw reads: screen at 680/684, window at 688/692, font at
+    /// 696/700, x before y. Until this runs, crw scales by whatever those fields hold.
+    /// </summary>
+    public static unsafe void crv(cMXPState* a, int sx, int sy, int wx, int wy, int fx, int fy)
+    {
+        *(int*)((nint)a + 680) = (sx);
+        *(int*)((nint)a + 684) = (sy);
+        *(int*)((nint)a + 688) = (wx);
+        *(int*)((nint)a + 692) = (wy);
+        *(int*)((nint)a + 696) = (fx);
+        *(int*)((nint)a + 700) = (fy);
+    }
+    /// <summary>
+    /// Converts a coordinate string to pixels on the axis chosen by isX. A trailing '%' (37) scales
+    /// by the window size when inWindow is set, otherwise by the screen size. A trailing 99
+    /// multiplies by the font size on that axis. Any other ending returns the number unchanged.
+    /// </summary>
+    public static unsafe int crw(cMXPState* a, std.d* coord, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isX, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool inWindow)
+    {
+        // atoi reads the leading digits and stops at the unit character, so "50%" yields 50.
+        int value = atoi(cif(coord));
+        int total, fontSize;
+        sbyte unit;
+        int length = (int)cjd(coord);
+        unit = *dbk(coord, (uint)((length - 1)));
+        if (unit == (sbyte)99)
+        {
+            if (isX)
+            {
+                fontSize = *(int*)((nint)a + 696);
+            }
+            else
+            {
+                fontSize = *(int*)((nint)a + 700);
+            }
+            // A value of 10 with a font size of 8 gives 80.
+            value = value * fontSize;
+        }
+        if (unit == (sbyte)37)
+        {
+            if (inWindow)
+            {
+                int windowSize;
+                if (isX)
+                {
+                    windowSize = *(int*)((nint)a + 688);
+                }
+                else
+                {
+                    windowSize = *(int*)((nint)a + 692);
+                }
+                total = windowSize;
+            }
+            else
+            {
+                int screenSize;
+                if (isX)
+                {
+                    screenSize = *(int*)((nint)a + 680);
+                }
+                else
+                {
+                    screenSize = *(int*)((nint)a + 684);
+                }
+                total = screenSize;
+            }
+            // Multiplying before dividing keeps the result: 50 percent of 1023 is 511, whereas
+            // dividing 50 by 100 first would give 0. The division truncates.
+            value = (value * total) / 100;
+        }
+        return value;
+    }
+    /// <summary>
+    /// Replaces with all of _Right. The longer overload clamps uint.MaxValue to the characters
+    /// _Right actually has.
+    /// </summary>
+    public static unsafe std.d* crx(std.d* a, uint _Off, uint _N0, std.d* _Right)
+    {
+        var result = crx(a, _Off, _N0, _Right, 0u, uint.MaxValue);
+        return result;
+    }
+    public static unsafe sbyte* dbk(std.d* a, uint _Off)
+    {
+        nint address;
+        address = (nint)chz(a) + (int)_Off;
+        return (sbyte*)address;
+    }
+    /// <summary>
+    /// The needle length comes from chi(_Ptr).
+    /// </summary>
+    public static unsafe uint cry(std.d* a, sbyte* _Ptr, uint _Off)
+    {
+        var result = cry(a, _Ptr, _Off, chi(_Ptr));
+        return result;
+    }
+    public static unsafe std.d* csa(std.d* a, std.d* b, uint _Off, uint _Count)
+    {
+        boe(b, a, _Off, _Count);
+        std.d* result = b;
+        return result;
+    }
+    public static unsafe void csc(std.fn* a)
+    {
+        ctj(a);
+    }
+    /// <summary>
+    /// The first element is the header's next node, and cse returns the header itself as the end.
+    /// For an empty list the two are the same.
+    /// </summary>
+    public static unsafe std.fn.iterator* csd(std.fn* a, std.fn.iterator* b)
+    {
+        csu(b, *cte(*(std.gg._Node**)((nint)a + 4)));
+        std.fn.iterator* result = b;
+        return result;
+    }
+    public static unsafe std.fn.iterator* cse(std.fn* a, std.fn.iterator* b)
+    {
+        csu(b, *(std.gg._Node**)((nint)a + 4));
+        std.fn.iterator* result = b;
+        return result;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool csf(std.fn* a)
+    {
+        // The element count is kept at offset 8.
+        var isEmpty = (byte)(*(int*)((nint)a + 8) == 0 ? 1 : 0);
+        return isEmpty != 0;
+    }
+    /// <summary>
+    /// Empties the list. The header at offset 4 is relinked to itself and the count is zeroed
+    /// before any node is freed. Each node's next link is read before that node is released.
+    /// </summary>
+    public static unsafe void csj(std.fn* a)
+    {
+        std.gg._Node* head = *(std.gg._Node**)((nint)a + 4);
+        std.gg._Node* node = *cte(head);
+        *cte(head) = head;
+        *ctf(head) = head;
+        *(int*)((nint)a + 8) = 0;
+        while (node != head)
+        {
+            std.gg._Node* next = *cte(node);
+            ctn((std.go*)a, node);
+            ctm((std.go*)a, node, 1u);
+            node = next;
+        }
+    }
+    public static unsafe void csm(std.gi* a)
+    {
+        ctu(a);
+    }
+    public static unsafe void csq(std.fo* a)
+    {
+        ctz(a);
+    }
+    public static unsafe std.fo.iterator* csr(std.fo* a, std.fo.iterator* b)
+    {
+        csy(b, *ctw(*(std.gr._Node**)((nint)a + 4)));
+        std.fo.iterator* result = b;
+        return result;
+    }
+    public static unsafe std.fo.iterator* css(std.fo* a, std.fo.iterator* b)
+    {
+        csy(b, *(std.gr._Node**)((nint)a + 4));
+        std.fo.iterator* result = b;
+        return result;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fn.iterator* csu(std.fn.iterator* a)
+    {
+        cud((std.fn.const_iterator*)a);
+        return a;
+    }
+    public static unsafe closingTag** csv(std.fn.iterator* a)
+    {
+        closingTag** result = cue((std.fn.const_iterator*)a);
+        return result;
+    }
+    public static unsafe std.fn.iterator* csw(std.fn.iterator* a)
+    {
+        cuf((std.fn.const_iterator*)a);
+        std.fn.iterator* result = a;
+        return result;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool csx(std.fn.const_iterator* a, std.fn.const_iterator* _Right)
+    {
+        var notEqual = (byte)(!cug(a, _Right) ? 1 : 0);
+        return notEqual != 0;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fo.iterator* csy(std.fo.iterator* a)
+    {
+        cuh((std.fo.const_iterator*)a);
+        return a;
+    }
+    public static unsafe mxpResult** csz(std.fo.iterator* a)
+    {
+        mxpResult** result = cui((std.fo.const_iterator*)a);
+        return result;
+    }
+    public static unsafe std.fo.iterator* cta(std.fo.iterator* a)
+    {
+        cuj((std.fo.const_iterator*)a);
+        std.fo.iterator* result = a;
+        return result;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool ctb(std.fo.const_iterator* a, std.fo.const_iterator* _Right)
+    {
+        var notEqual = (byte)(!cuk(a, _Right) ? 1 : 0);
+        return notEqual != 0;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool ctc(std.ap* a)
+    {
+        var isEmpty = (byte)(*(int*)((nint)a + 8) == 0 ? 1 : 0);
+        return isEmpty != 0;
+    }
+    public static unsafe void ctd(std.gj* a)
+    {
+        cig((std.d*)a);
+    }
+    /// <summary>
+    /// Replaces _N0 characters of a at _Off with up to _Count characters of _Right starting at
+    /// _Roff, then returns a. _Right may be a itself, so the order of the moves below depends on
+    /// where the source lies relative to the replaced span.
+    /// </summary>
+    public static unsafe std.d* crx(std.d* a, uint _Off, uint _N0, std.d* _Right, uint _Roff, uint _Count)
+    {
+        // The int at offset 20 is the current length. An offset equal to the length is allowed on
+        // both sides and means appending, or taking nothing from _Right.
+        if ((uint)(*(int*)((nint)a + 20)) < _Off || chj(_Right) < _Roff)
+        {
+            dbc((std._String_base*)a);
+        }
+        // Clamps the removed span to what follows _Off. For "abc" with _Off 1 and _N0 10, only
+        // "bc" is removed.
+        if ((uint)(*(int*)((nint)a + 20) - (int)_Off) < _N0)
+        {
+            _N0 = (uint)(*(int*)((nint)a + 20)) - _Off;
+        }
+        uint tailLength, newLength;
+        uint rightAvailable = chj(_Right) - _Roff;
+        // Clamps the inserted span the same way. The four-argument overload relies on this to turn
+        // uint.MaxValue into the rest of _Right.
+        if (rightAvailable < _Count)
+        {
+            _Count = rightAvailable;
+        }
+        // Rejects a new length, length - _N0 + _Count, that would reach uint.MaxValue. The check
+        // runs before any character moves.
+        if (uint.MaxValue - _Count <= (uint)(*(int*)((nint)a + 20) - (int)_N0))
+        {
+            dbd((std._String_base*)a);
+        }
+        // tailLength counts the characters after the replaced span; they slide by _Count - _N0.
+        tailLength = (uint)(*(int*)((nint)a + 20)) - _N0 - _Off;
+        newLength = (uint)(*(int*)((nint)a + 20)) + _Count - _N0;
+        // Growth happens before dbq is read for the moves, so every pointer below is taken from
+        // storage of the final size.
+        if ((uint)(*(int*)((nint)a + 20)) < newLength)
+        {
+            cht(a, newLength, false);
+        }
+        // With a separate source, the tail is moved first and the replacement is copied into the
+        // gap this opens.
+        if ((nint)a != (nint)_Right)
+        {
+            cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_Count), (sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), tailLength);
+            chg((sbyte*)((nint)dbq(a) + (int)_Off), (sbyte*)((nint)chz(_Right) + (int)_Roff), _Count);
+        }
+        else if (_Count <= _N0)
+        {
+            // The span does not grow. The first copy writes only inside the removed span, so the
+            // tail is still intact when it is pulled left afterwards.
+            cia((sbyte*)((nint)dbq(a) + (int)_Off), (sbyte*)((nint)dbq(a) + (int)_Roff), _Count);
+            cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_Count), (sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), tailLength);
+        }
+        else if (_Roff <= _Off)
+        {
+            // The span grows and the source starts at or before _Off. The tail lands at _Off +
+            // _Count or later, which is past the end of the source, so the source is read at its
+            // unshifted offset.
+            cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_Count), (sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), tailLength);
+            cia((sbyte*)((nint)dbq(a) + (int)_Off), (sbyte*)((nint)dbq(a) + (int)_Roff), _Count);
+        }
+        else if ((_Off + _N0) <= _Roff)
+        {
+            // The source lies wholly in the tail, and the first move shifts it right by _Count -
+            // _N0. For "abcXYZ", replacing one character at 0 with "YZ" from offset 4 moves the
+            // tail by 1, so "YZ" is then read at 5.
+            cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_Count), (sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), tailLength);
+            cia((sbyte*)((nint)dbq(a) + (int)_Off), (sbyte*)((nint)dbq(a) + (int)((_Roff + _Count - _N0))), _Count);
+        }
+        else
+        {
+            // The source starts inside the replaced span and runs past it. Its first _N0
+            // characters are copied before the tail moves. The remaining _Count - _N0 characters
+            // shift with the tail by that same amount, so they are read from _Roff + _Count.
+            cia((sbyte*)((nint)dbq(a) + (int)_Off), (sbyte*)((nint)dbq(a) + (int)_Roff), _N0);
+            cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_Count), (sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), tailLength);
+            cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), (sbyte*)((nint)dbq(a) + (int)_Roff + (int)_Count), _Count - _N0);
+        }
+        chr(a, newLength);
+        std.d* result = a;
+        return result;
+    }
+    /// <summary>
+    /// Forward search for the _Count characters at _Ptr, starting at _Off. Returns the offset of
+    /// the first match, or 0xFFFFFFFF when there is none.
+    /// </summary>
+    public static unsafe uint cry(std.d* a, sbyte* _Ptr, uint _Off, uint _Count)
+    {
+        nint position;
+        // An empty needle matches at _Off whenever _Off is not past the end, including when _Off
+        // equals the length.
+        if (((_Count == 0u) && (_Off <= (uint)(*(int*)((nint)a + 20)))))
+        {
+            position = (int)_Off;
+        }
+        else
+        {
+            position = -1;
+            if ((_Off < (uint)(*(int*)((nint)a + 20))))
+            {
+                uint remaining = (uint)(*(int*)((nint)a + 20)) - _Off;
+                if ((_Count <= remaining))
+                {
+                    // Only positions with _Count characters left can start a match. Length 10,
+                    // _Off 2 and _Count 3 leave 6 candidate starts, 2 through 7.
+                    remaining = remaining - ((_Count - 1u));
+                    sbyte* start = (sbyte*)((nint)chz(a) + (int)_Off);
+                    sbyte* match;
+                    // Each candidate from cyo is checked by chh over all _Count characters. On a
+                    // mismatch, the window shrinks to what lies after that candidate.
+                    while ((match = cyo(start, remaining, _Ptr)) != null)
+                    {
+                        if (chh(match, _Ptr, _Count) == 0)
+                        {
+                            position = (nint)match - (nint)chz(a);
+                            break;
+                        }
+                        remaining = (uint)((int)remaining - ((nint)match - (nint)start + 1));
+                        start = (sbyte*)((nint)match + 1);
+                    }
+                }
+            }
+        }
+        return (uint)(int)position;
+    }
+    /// <summary>
+    /// Backward search for the last match starting at or before _Off. An empty needle gives _Off,
+    /// or the length when _Off is at or past the end. No match gives 0xFFFFFFFF.
+    /// </summary>
+    public static unsafe uint crz(std.d* a, sbyte* _Ptr, uint _Off, uint _Count)
+    {
+        nint position;
+        if ((_Count == 0u))
+        {
+            if ((_Off < (uint)(*(int*)((nint)a + 20))))
+            {
+                position = (int)_Off;
+            }
+            else
+            {
+                position = *(int*)((nint)a + 20);
+            }
+        }
+        else
+        {
+            position = -1;
+            if ((_Count <= (uint)(*(int*)((nint)a + 20))))
+            {
+                uint start;
+                // The scan starts no later than length - _Count. With length 10, _Count 3 and a
+                // large _Off, it begins at 7.
+                if ((_Off < (uint)(*(int*)((nint)a + 20)) - _Count))
+                {
+                    start = _Off;
+                }
+                else
+                {
+                    start = (uint)(*(int*)((nint)a + 20)) - _Count;
+                }
+                for (sbyte* candidate = (sbyte*)((nint)chz(a) + (int)start); ; candidate = (sbyte*)((nint)candidate - 1))
+                {
+                    if ((cyn(candidate, _Ptr) && (chh(candidate, _Ptr, _Count) == 0)))
+                    {
+                        position = (nint)candidate - (nint)chz(a);
+                        break;
+                    }
+                    // Stops after testing offset 0 rather than stepping below the start of the
+                    // buffer.
+                    if (((nint)candidate == (nint)chz(a)))
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+        return (uint)(int)position;
+    }
+    public static unsafe std.gg._Node** cte(std.gg._Node* _Pnode)
+    {
+        std.gg._Node* node = _Pnode;
+        return (std.gg._Node**)node;
+    }
+    /// <summary>
+    /// A node's prev link is at offset 4; cte gives the next link at 0 and cup the value at 8.
+    /// </summary>
+    public static unsafe std.gg._Node** ctf(std.gg._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 4;
+        return (std.gg._Node**)address;
+    }
+    /// <summary>
+    /// Clears the list, then destroys and frees the header and zeroes its pointer. After this, csd
+    /// and cse have no header to read.
+    /// </summary>
+    public static unsafe void ctj(std.fn* a)
+    {
+        csj(a);
+        cuu((std.gu*)((nint)a + 1), cte(*(std.gg._Node**)((nint)a + 4)));
+        cuu((std.gu*)((nint)a + 1), ctf(*(std.gg._Node**)((nint)a + 4)));
+        ctm((std.go*)a, *(std.gg._Node**)((nint)a + 4), 1u);
+        *(int*)((nint)a + 4) = 0;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gf* ctl(std.gf* a)
+    {
+        return a;
+    }
+    public static unsafe void ctm(std.go* a, std.gg._Node* _Ptr, uint __unnamed001)
+    {
+        delete((void*)_Ptr);
+    }
+    public static unsafe void ctn(std.go* a, std.gg._Node* _Ptr)
+    {
+        cxp(_Ptr);
+    }
+    public static unsafe std.d* cto(std.gp._Node* _Pnode)
+    {
+        std.d* key = cvj(cuz(_Pnode));
+        return key;
+    }
+    public static unsafe std.gi.iterator* ctq(std.gi* a, std.gi.iterator* b)
+    {
+        cvy(b, *(std.gp._Node**)((nint)a + 4));
+        std.gi.iterator* result = b;
+        return result;
+    }
+    public static unsafe std.gi.iterator* cts(std.gi* a, std.gi.iterator* b, std.d* _Keyval)
+    {
+        cvy(b, cvg(a, _Keyval));
+        std.gi.iterator* result = b;
+        return result;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gh* ctv(std.gh* a)
+    {
+        return a;
+    }
+    public static unsafe std.gr._Node** ctw(std.gr._Node* _Pnode)
+    {
+        std.gr._Node* node = _Pnode;
+        return (std.gr._Node**)node;
+    }
+    /// <summary>
+    /// Same as ctj, applied to the mxpResult list.
+    /// </summary>
+    public static unsafe void ctz(std.fo* a)
+    {
+        cvo(a);
+        cvu((std.ha*)((nint)a + 1), ctw(*(std.gr._Node**)((nint)a + 4)));
+        cvu((std.ha*)((nint)a + 1), cvm(*(std.gr._Node**)((nint)a + 4)));
+        cvr((std.gz*)a, *(std.gr._Node**)((nint)a + 4), 1u);
+        *(int*)((nint)a + 4) = 0;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gm* cub(std.gm* a)
+    {
+        return a;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fn.iterator* csu(std.fn.iterator* a, std.gg._Node* _Pnode)
+    {
+        cud((std.fn.const_iterator*)a, _Pnode);
+        return a;
+    }
+    public static unsafe std.fn.iterator* cuc(std.fn.iterator* a)
+    {
+        cvv((std.fn.const_iterator*)a);
+        std.fn.iterator* result = a;
+        return result;
+    }
+    /// <summary>
+    /// A default iterator holds a null node and compares equal only to another null iterator.
+    /// </summary>
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fn.const_iterator* cud(std.fn.const_iterator* a)
+    {
+        *(int*)a = 0;
+        return a;
+    }
+    public static unsafe closingTag** cue(std.fn.const_iterator* a)
+    {
+        closingTag** result = cup(*(std.gg._Node**)a);
+        return result;
+    }
+    /// <summary>
+    /// Advancing follows the next link; on the last element it reaches the header.
+    /// </summary>
+    public static unsafe std.fn.const_iterator* cuf(std.fn.const_iterator* a)
+    {
+        *(std.gg._Node**)a = *cte(*(std.gg._Node**)a);
+        std.fn.const_iterator* result = a;
+        return result;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool cug(std.fn.const_iterator* a, std.fn.const_iterator* _Right)
+    {
+        // Iterators are equal exactly when they hold the same node pointer.
+        var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
+        return isEqual != 0;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fo.iterator* csy(std.fo.iterator* a, std.gr._Node* _Pnode)
+    {
+        cuh((std.fo.const_iterator*)a, _Pnode);
+        return a;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fo.const_iterator* cuh(std.fo.const_iterator* a)
+    {
+        *(int*)a = 0;
+        return a;
+    }
+    public static unsafe mxpResult** cui(std.fo.const_iterator* a)
+    {
+        mxpResult** result = cvn(*(std.gr._Node**)a);
+        return result;
+    }
+    public static unsafe std.fo.const_iterator* cuj(std.fo.const_iterator* a)
+    {
+        *(std.gr._Node**)a = *ctw(*(std.gr._Node**)a);
+        std.fo.const_iterator* result = a;
+        return result;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool cuk(std.fo.const_iterator* a, std.fo.const_iterator* _Right)
+    {
+        var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
+        return isEqual != 0;
+    }
+    public static unsafe std.gj* cul(std.gi.iterator* a)
+    {
+        std.gj* result = cwb((std.gi.const_iterator*)a);
+        return result;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool cum(std.gi.const_iterator* a, std.gi.const_iterator* _Right)
+    {
+        var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
+        return isEqual != 0;
+    }
+    public static unsafe std.gp._Node* cun(std.gi.const_iterator* a)
+    {
+        std.gp._Node* node = *(std.gp._Node**)a;
+        return node;
+    }
+    public static unsafe closingTag** cup(std.gg._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 8;
+        return (closingTag**)address;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gf* ctl(std.gf* a, std.gf* __unnamed000)
+    {
+        return a;
+    }
+    public static unsafe std.gg._Node* cus(std.go* a, uint _Count)
+    {
+        std.gg._Node* node = cxr(_Count, 0);
+        return node;
+    }
+    public static unsafe void cut(std.gu* a, std.gg._Node** _Ptr, std.gg._Node** _Val)
+    {
+        cxs(_Ptr, _Val);
+    }
+    public static unsafe void cuu(std.gu* a, std.gg._Node** _Ptr)
+    {
+        cxt(_Ptr);
+    }
+    public static unsafe sbyte* cuv(std.gp._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 45;
+        return (sbyte*)address;
+    }
+    /// <summary>
+    /// Node layout: left link at 0, parent at 4, right at 8, value at 12 with the key first, a byte
+    /// at 44, and the leaf flag at 45.
+    /// </summary>
+    public static unsafe std.gp._Node** cuw(std.gp._Node* _Pnode)
+    {
+        std.gp._Node* node = _Pnode;
+        return (std.gp._Node**)node;
+    }
+    public static unsafe std.gp._Node** cux(std.gp._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 4;
+        return (std.gp._Node**)address;
+    }
+    public static unsafe std.gp._Node** cuy(std.gp._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 8;
+        return (std.gp._Node**)address;
+    }
+    public static unsafe std.gj* cuz(std.gp._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 12;
+        return (std.gj*)address;
+    }
+    public static unsafe std.gi.iterator* cva(std.gi* a, std.gi.iterator* b)
+    {
+        cvy(b, *cwk(a));
+        std.gi.iterator* result = b;
+        return result;
+    }
+    public static unsafe uint cvb(std.gi* a)
+    {
+        int count = *(int*)((nint)a + 8);
+        return (uint)count;
+    }
+    /// <summary>
+    /// Frees every node, then points root, leftmost and rightmost back at the header and zeroes the
+    /// count at offset 8.
+    /// </summary>
+    public static unsafe void cvc(std.gi* a)
+    {
+        cwj(a, *cwo(a));
+        *cwo(a) = *(std.gp._Node**)((nint)a + 4);
+        *(int*)((nint)a + 8) = 0;
+        *cwk(a) = *(std.gp._Node**)((nint)a + 4);
+        *cvh(a) = *(std.gp._Node**)((nint)a + 4);
+    }
+    public static unsafe std.gi.const_iterator* cts(std.gi* a, std.gi.const_iterator* b, std.d* _Keyval)
+    {
+        cwx(b, cvg(a, _Keyval));
+        std.gi.const_iterator* result = b;
+        return result;
+    }
+    public static unsafe std.gi.iterator* cvd(std.gi* a, std.gi.iterator* b, std.d* _Keyval)
+    {
+        cvy(b, cwq(a, _Keyval));
+        std.gi.iterator* result = b;
+        return result;
+    }
+    public static unsafe std.gi.const_iterator* cvd(std.gi* a, std.gi.const_iterator* b, std.d* _Keyval)
+    {
+        cwx(b, cwq(a, _Keyval));
+        std.gi.const_iterator* result = b;
+        return result;
+    }
+    /// <summary>
+    /// Sets up an empty tree: a header from cwr, flagged at offset 45, whose parent, leftmost and
+    /// rightmost links all point to itself, with a count of 0.
+    /// </summary>
+    public static unsafe void cve(std.gi* a)
+    {
+        *(std.gp._Node**)((nint)a + 4) = cwr(a);
+        *cuv(*(std.gp._Node**)((nint)a + 4)) = (sbyte)1;
+        *cwo(a) = *(std.gp._Node**)((nint)a + 4);
+        *cwk(a) = *(std.gp._Node**)((nint)a + 4);
+        *cvh(a) = *(std.gp._Node**)((nint)a + 4);
+        *(int*)((nint)a + 8) = 0;
+    }
+    /// <summary>
+    /// Returns the first node whose key is not less than _Keyval, with btm called as (node key,
+    /// _Keyval). Returns the header at offset 4 when every key is less.
+    /// </summary>
+    public static unsafe std.gp._Node* cvg(std.gi* a, std.d* _Keyval)
+    {
+        std.gp._Node* node = *dbs(a);
+        std.gp._Node* bound = *(std.gp._Node**)((nint)a + 4);
+        // The byte at offset 45 flags the header and the empty leaves, so descent stops there.
+        while ((*cuv(node) == (sbyte)0))
+        {
+            if (btm((std.br*)a, cto(node), _Keyval))
+            {
+                node = *cuy(node);
+            }
+            else
+            {
+                bound = node;
+                node = *cuw(node);
+            }
+        }
+        return bound;
+    }
+    /// <summary>
+    /// The header's right link holds the rightmost node.
+    /// </summary>
+    public static unsafe std.gp._Node** cvh(std.gi* a)
+    {
+        std.gp._Node** result = cuy(*(std.gp._Node**)((nint)a + 4));
+        return result;
+    }
+    public static unsafe std.d* cvj(std.gj* _Val)
+    {
+        std.gj* value = _Val;
+        return (std.d*)value;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gh* ctv(std.gh* a, std.gh* __unnamed000)
+    {
+        return a;
+    }
+    public static unsafe void cvk(std.gw* a, std.gp._Node* _Ptr, uint __unnamed001)
+    {
+        delete((void*)_Ptr);
+    }
+    public static unsafe void cvl(std.gx* a, std.gp._Node** _Ptr)
+    {
+        cxu(_Ptr);
+    }
+    public static unsafe std.gr._Node** cvm(std.gr._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 4;
+        return (std.gr._Node**)address;
+    }
+    public static unsafe mxpResult** cvn(std.gr._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 8;
+        return (mxpResult**)address;
+    }
+    /// <summary>
+    /// Same teardown as csj, applied to the mxpResult list.
+    /// </summary>
+    public static unsafe void cvo(std.fo* a)
+    {
+        std.gr._Node* head = *(std.gr._Node**)((nint)a + 4);
+        std.gr._Node* node = *ctw(head);
+        *ctw(head) = head;
+        *cvm(head) = head;
+        *(int*)((nint)a + 8) = 0;
+        while (node != head)
+        {
+            std.gr._Node* next = *ctw(node);
+            cww((std.gz*)a, node);
+            cvr((std.gz*)a, node, 1u);
+            node = next;
+        }
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gm* cub(std.gm* a, std.gm* __unnamed000)
+    {
+        return a;
+    }
+    public static unsafe void cvr(std.gz* a, std.gr._Node* _Ptr, uint __unnamed001)
+    {
+        delete((void*)_Ptr);
+    }
+    public static unsafe std.gr._Node* cvs(std.gz* a, uint _Count)
+    {
+        std.gr._Node* node = cxw(_Count, 0);
+        return node;
+    }
+    public static unsafe void cvt(std.ha* a, std.gr._Node** _Ptr, std.gr._Node** _Val)
+    {
+        cxx(_Ptr, _Val);
+    }
+    public static unsafe void cvu(std.ha* a, std.gr._Node** _Ptr)
+    {
+        cxy(_Ptr);
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fn.const_iterator* cud(std.fn.const_iterator* a, std.gg._Node* _Pnode)
+    {
+        *(std.gg._Node**)a = _Pnode;
+        return a;
+    }
+    /// <summary>
+    /// Stepping back follows the prev link.
+    /// </summary>
+    public static unsafe std.fn.const_iterator* cvv(std.fn.const_iterator* a)
+    {
+        *(std.gg._Node**)a = *ctf(*(std.gg._Node**)a);
+        std.fn.const_iterator* result = a;
+        return result;
+    }
+    public static unsafe std.gg._Node* cvw(std.fn.const_iterator* a)
+    {
+        std.gg._Node* node = *(std.gg._Node**)a;
+        return node;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.fo.const_iterator* cuh(std.fo.const_iterator* a, std.gr._Node* _Pnode)
+    {
+        *(std.gr._Node**)a = _Pnode;
+        return a;
+    }
+    public static unsafe std.gr._Node* cvx(std.fo.const_iterator* a)
+    {
+        std.gr._Node* node = *(std.gr._Node**)a;
+        return node;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gi.iterator* cvy(std.gi.iterator* a)
+    {
+        cwx((std.gi.const_iterator*)a);
+        return a;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gi.iterator* cvy(std.gi.iterator* a, std.gp._Node* _Pnode)
+    {
+        cwx((std.gi.const_iterator*)a, _Pnode);
+        return a;
+    }
+    public static unsafe std.gi.iterator* cvz(std.gi.iterator* a)
+    {
+        cwy((std.gi.const_iterator*)a);
+        std.gi.iterator* result = a;
+        return result;
+    }
+    public static unsafe std.gi.iterator* cwa(std.gi.iterator* a)
+    {
+        cwz((std.gi.const_iterator*)a);
+        std.gi.iterator* result = a;
+        return result;
+    }
+    public static unsafe std.gj* cwb(std.gi.const_iterator* a)
+    {
+        std.gj* value = cuz(*(std.gp._Node**)a);
+        return value;
+    }
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    public static unsafe bool cwc(std.gi.const_iterator* a, std.gi.const_iterator* _Right)
+    {
+        var notEqual = (byte)(!cum(a, _Right) ? 1 : 0);
+        return notEqual != 0;
+    }
+    public static unsafe uint cwf(std.fn* a)
+    {
+        uint result = cxd((std.gf*)((nint)a + 2));
+        return result;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gg* cwg(std.gg* a, std.gf* _Al)
+    {
+        cxz((std.go*)a, _Al);
+        return a;
+    }
+    public static unsafe sbyte* cwh(std.gp._Node* _Pnode)
+    {
+        nint address = (nint)_Pnode + 44;
+        return (sbyte*)address;
+    }
+    public static unsafe uint cwi(std.gi* a)
+    {
+        uint result = cxf((std.gh*)((nint)a + 3));
+        return result;
+    }
+    /// <summary>
+    /// Frees the subtree under _Rootnode. Recursion goes only into right children; left children
+    /// are followed by the loop. The left link is read before the node is freed.
+    /// </summary>
+    public static unsafe void cwj(std.gi* a, std.gp._Node* _Rootnode)
+    {
+        std.gp._Node* node = _Rootnode;
+        while ((*cuv(node) == (sbyte)0))
+        {
+            cwj(a, *cuy(node));
+            node = *cuw(node);
+            cwt((std.gw*)((nint)a + 1), _Rootnode);
+            cvk((std.gw*)((nint)a + 1), _Rootnode, 1u);
+            _Rootnode = node;
+        }
+    }
+    /// <summary>
+    /// The header's left link holds the leftmost node, which cva uses as the first element.
+    /// </summary>
+    public static unsafe std.gp._Node** cwk(std.gi* a)
+    {
+        std.gp._Node** result = cuw(*(std.gp._Node**)((nint)a + 4));
+        return result;
+    }
+    /// <summary>
+    /// Left rotation about _Wherenode: its right child takes its place. When _Wherenode was the
+    /// root, the header's parent link moves to that child.
+    /// </summary>
+    public static unsafe void cwl(std.gi* a, std.gp._Node* _Wherenode)
+    {
+        std.gp._Node* pivot = *cuy(_Wherenode);
+        *cuy(_Wherenode) = *cuw(pivot);
+        if ((*cuv(*cuw(pivot)) == (sbyte)0))
+        {
+            *cux(*cuw(pivot)) = _Wherenode;
+        }
+        *cux(pivot) = *cux(_Wherenode);
+        if ((_Wherenode != *cwo(a)))
+        {
+            if ((_Wherenode != *cuw(*cux(_Wherenode))))
+            {
+                *cuy(*cux(_Wherenode)) = pivot;
+            }
+            else
+            {
+                *cuw(*cux(_Wherenode)) = pivot;
+            }
+        }
+        else
+        {
+            *cwo(a) = pivot;
+        }
+        *cuw(pivot) = _Wherenode;
+        *cux(_Wherenode) = pivot;
+    }
+    /// <summary>
+    /// Follows right links to the rightmost node of the subtree.
+    /// </summary>
+    public static unsafe std.gp._Node* cwm(std.gp._Node* _Pnode)
+    {
+        while ((*cuv(*cuy(_Pnode)) == (sbyte)0))
+        {
+            _Pnode = *cuy(_Pnode);
+        }
+        std.gp._Node* node = _Pnode;
+        return node;
+    }
+    /// <summary>
+    /// Follows left links to the leftmost node of the subtree.
+    /// </summary>
+    public static unsafe std.gp._Node* cwn(std.gp._Node* _Pnode)
+    {
+        while ((*cuv(*cuw(_Pnode)) == (sbyte)0))
+        {
+            _Pnode = *cuw(_Pnode);
+        }
+        std.gp._Node* node = _Pnode;
+        return node;
+    }
+    /// <summary>
+    /// The header's parent link holds the root.
+    /// </summary>
+    public static unsafe std.gp._Node** cwo(std.gi* a)
+    {
+        std.gp._Node** result = cux(*(std.gp._Node**)((nint)a + 4));
+        return result;
+    }
+    public static unsafe std.gp._Node** dbs(std.gi* a)
+    {
+        std.gp._Node** result = cux(*(std.gp._Node**)((nint)a + 4));
+        return result;
+    }
+    /// <summary>
+    /// Right rotation, the mirror of cwl.
+    /// </summary>
+    public static unsafe void cwp(std.gi* a, std.gp._Node* _Wherenode)
+    {
+        std.gp._Node* pivot = *cuw(_Wherenode);
+        *cuw(_Wherenode) = *cuy(pivot);
+        if ((*cuv(*cuy(pivot)) == (sbyte)0))
+        {
+            *cux(*cuy(pivot)) = _Wherenode;
+        }
+        *cux(pivot) = *cux(_Wherenode);
+        if ((_Wherenode != *cwo(a)))
+        {
+            if ((_Wherenode != *cuy(*cux(_Wherenode))))
+            {
+                *cuw(*cux(_Wherenode)) = pivot;
+            }
+            else
+            {
+                *cuy(*cux(_Wherenode)) = pivot;
+            }
+        }
+        else
+        {
+            *cwo(a) = pivot;
+        }
+        *cuy(pivot) = _Wherenode;
+        *cux(_Wherenode) = pivot;
+    }
+    /// <summary>
+    /// Returns the first node whose key is greater than _Keyval, with btm called as (_Keyval, node
+    /// key). Returns the header when there is none.
+    /// </summary>
+    public static unsafe std.gp._Node* cwq(std.gi* a, std.d* _Keyval)
+    {
+        std.gp._Node* node = *dbs(a);
+        std.gp._Node* bound = *(std.gp._Node**)((nint)a + 4);
+        while ((*cuv(node) == (sbyte)0))
+        {
+            if (btm((std.br*)a, _Keyval, cto(node)))
+            {
+                bound = node;
+                node = *cuw(node);
+            }
+            else
+            {
+                node = *cuy(node);
+            }
+        }
+        return bound;
+    }
+    public static unsafe void cwt(std.gw* a, std.gp._Node* _Ptr)
+    {
+        cyb(_Ptr);
+    }
+    public static unsafe uint cwu(std.fo* a)
+    {
+        uint result = cxi((std.gm*)((nint)a + 2));
+        return result;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gr* cwv(std.gr* a, std.gm* _Al)
+    {
+        cyc((std.gz*)a, _Al);
+        return a;
+    }
+    public static unsafe void cww(std.gz* a, std.gr._Node* _Ptr)
+    {
+        cyd(_Ptr);
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gi.const_iterator* cwx(std.gi.const_iterator* a)
+    {
+        *(int*)a = 0;
+        return a;
+    }
+    [System.Runtime.CompilerServices.SpecialName]
+    public static unsafe std.gi.const_iterator* cwx(std.gi.const_iterator* a, std.gp._Node* _Pnode)
+    {
+        *(std.gp._Node**)a = _Pnode;
+        return a;
+    }
+    public static unsafe std.gi.const_iterator* cwy(std.gi.const_iterator* a)
+    {
+        cxk(a);
+        std.gi.const_iterator* result = a;
+        return result;
+    }
+    public static unsafe std.gi.const_iterator* cwz(std.gi.const_iterator* a)
+    {
+        cxj(a);
+        std.gi.const_iterator* result = a;
+        return result;
+    }
+}

@@ -1,0 +1,1141 @@
+unsafe partial class Module {
+  /// <summary>
+  /// Builds a 12-byte list node: next at 0, prev at 4, value at 8. This matches the _Count * 12
+  /// size used by cxr.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.gg._Node* cxa(std.gg._Node* a, std.gg._Node* _Nextarg, std.gg._Node* _Prevarg, closingTag** _Myvalarg) {
+    *(int*)a = (int)_Nextarg;
+    *(int*)((uint)a + 4) = (int)_Prevarg;
+    *(int*)((uint)a + 8) = *(int*)_Myvalarg;
+    return a;
+  }
+
+  /// <summary>
+  /// Same 12-byte node layout as cxa, sized to match cxw.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.gr._Node* cxc(std.gr._Node* a, std.gr._Node* _Nextarg, std.gr._Node* _Prevarg, mxpResult** _Myvalarg) {
+    *(int*)a = (int)_Nextarg;
+    *(int*)((uint)a + 4) = (int)_Prevarg;
+    *(int*)((uint)a + 8) = *(int*)_Myvalarg;
+    return a;
+  }
+
+  /// <summary>
+  /// 1073741823 is 4294967295 / 4, the largest number of 4-byte elements a 32-bit size can hold.
+  /// </summary>
+  public static uint cxd(std.gf* a) {
+    uint maxSize = 1073741823;
+    uint size;
+    // The fallback of 1 only guards against a zero limit. With this constant the first branch is
+    // always taken.
+    if (0 < maxSize) {
+      size = maxSize;
+    }
+    else {
+      size = 1;
+    }
+
+    return size;
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.gp* cxe(std.gp* a, std.br* _Parg, std.gh* _Al) {
+    cxm((std.hc*)a, *_Parg);
+    cye((std.gw*)((uint)a + 1), _Al);
+    return a;
+  }
+
+  /// <summary>
+  /// 134217727 is 4294967295 / 32, the largest number of 32-byte elements.
+  /// </summary>
+  public static uint cxf(std.gh* a) {
+    uint maxSize = 134217727;
+    uint size;
+    if (0 < maxSize) {
+      size = maxSize;
+    }
+    else {
+      size = 1;
+    }
+
+    return size;
+  }
+
+  public static std.gp._Node* cxg(std.gw* a, uint _Count) {
+    std.gp._Node* node = cyf(_Count, null);
+    return node;
+  }
+
+  public static void cxh(std.gx* a, std.gp._Node** _Ptr, std.gp._Node** _Val) {
+    cyg(_Ptr, _Val);
+  }
+
+  /// <summary>
+  /// Same 4-byte-element limit as cxd.
+  /// </summary>
+  public static uint cxi(std.gm* a) {
+    uint maxSize = 1073741823;
+    uint size;
+    if (0 < maxSize) {
+      size = maxSize;
+    }
+    else {
+      size = 1;
+    }
+
+    return size;
+  }
+
+  /// <summary>
+  /// Steps the iterator one node on through the tree links. The else branch climbs through cux
+  /// while the node is its parent's cuw child, then moves to that parent unless its cuv flag is
+  /// set.
+  /// </summary>
+  public static void cxj(std.gi.const_iterator* a) {
+    if (*cuv(*(int*)a) != 0) {
+      *(int*)a = *(int*)cuy(*(int*)a);
+    }
+    else if (*cuv(*(int*)cuw(*(int*)a)) == 0) {
+      *(int*)a = (int)cwm(*(int*)cuw(*(int*)a));
+    }
+    else {
+      while (true) {
+        std.gp._Node* node = (std.gp._Node*)*(int*)cux(*(int*)a);
+        if (*cuv(node) != 0 || *(int*)a != *(int*)cuw(node)) {
+          break;
+        }
+
+        *(int*)a = (int)node;
+      }
+
+      {
+        std.gp._Node* node = (std.gp._Node*)*(int*)cux(*(int*)a);
+        if (*cuv(node) == 0) {
+          *(int*)a = (int)node;
+        }
+      }
+    }
+  }
+
+  /// <summary>
+  /// Steps the iterator one node back. When the start node's cuv flag is set it is left as is.
+  /// </summary>
+  public static void cxk(std.gi.const_iterator* a) {
+    if (*cuv(*(int*)a) != 0) {
+    }
+    else if (*cuv(*(int*)cuy(*(int*)a)) == 0) {
+      *(int*)a = (int)cwn(*(int*)cuy(*(int*)a));
+    }
+    else {
+      while (true) {
+        std.gp._Node* node = (std.gp._Node*)*(int*)cux(*(int*)a);
+        if (*cuv(node) != 0 || *(int*)a != *(int*)cuy(node)) {
+          break;
+        }
+
+        *(int*)a = (int)node;
+      }
+
+      *(int*)a = *(int*)cux(*(int*)a);
+    }
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.hc* cxm(std.hc* a, std.br _Parg) {
+    return a;
+  }
+
+  public static void cxp(std.gg._Node* _Ptr) {
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.gu* cxq(std.gu* a, std.gf* __unnamed000) {
+    return a;
+  }
+
+  public static std.gg._Node* cxr(uint _Count, std.gg._Node* __unnamed001) {
+    // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in cxd.
+    void* memory = @new(_Count * 12);
+    return (std.gg._Node*)memory;
+  }
+
+  /// <summary>
+  /// Constructs the pointer in place at _Ptr. The write is skipped if placement new yields null.
+  /// </summary>
+  public static void cxs(std.gg._Node** _Ptr, std.gg._Node** _Val) {
+    std.gg._Node** slot = (std.gg._Node**)@new(4, _Ptr);
+    if (slot != null) {
+      *(int*)slot = *(int*)_Val;
+    }
+  }
+
+  public static void cxt(std.gg._Node** _Ptr) {
+  }
+
+  public static void cxu(std.gp._Node** _Ptr) {
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.ha* cxv(std.ha* a, std.gm* __unnamed000) {
+    return a;
+  }
+
+  public static std.gr._Node* cxw(uint _Count, std.gr._Node* __unnamed001) {
+    void* memory = @new(_Count * 12);
+    return (std.gr._Node*)memory;
+  }
+
+  public static void cxx(std.gr._Node** _Ptr, std.gr._Node** _Val) {
+    std.gr._Node** slot = (std.gr._Node**)@new(4, _Ptr);
+    if (slot != null) {
+      *(int*)slot = *(int*)_Val;
+    }
+  }
+
+  public static void cxy(std.gr._Node** _Ptr) {
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.go* cxz(std.go* a, std.gf* __unnamed000) {
+    return a;
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.gx* cya(std.gx* a, std.gh* __unnamed000) {
+    return a;
+  }
+
+  public static void cyb(std.gp._Node* _Ptr) {
+    cyh(_Ptr, 0);
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.gz* cyc(std.gz* a, std.gm* __unnamed000) {
+    return a;
+  }
+
+  public static void cyd(std.gr._Node* _Ptr) {
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.gw* cye(std.gw* a, std.gh* __unnamed000) {
+    return a;
+  }
+
+  /// <summary>
+  /// Nodes here are 48 bytes each; cyi treats offset 12 as the stored value.
+  /// </summary>
+  public static std.gp._Node* cyf(uint _Count, std.gp._Node* __unnamed001) {
+    void* memory = @new(_Count * 48);
+    return (std.gp._Node*)memory;
+  }
+
+  public static void cyg(std.gp._Node** _Ptr, std.gp._Node** _Val) {
+    std.gp._Node** slot = (std.gp._Node**)@new(4, _Ptr);
+    if (slot != null) {
+      *(int*)slot = *(int*)_Val;
+    }
+  }
+
+  /// <summary>
+  /// Same pattern as dab: destroy the member at offset 12, then free only when bit 0 of flags is
+  /// set.
+  /// </summary>
+  public static void* cyh(std.gp._Node* a, uint flags) {
+    cyi(a);
+    if ((flags & 1) != 0) {
+      delete(a);
+    }
+
+    std.gp._Node* node = a;
+    return node;
+  }
+
+  public static void cyi(std.gp._Node* a) {
+    ctd((std.gj*)((uint)a + 12));
+  }
+
+  public static std.bidirectional_iterator_tag* cyj(std.bidirectional_iterator_tag* a, std.gi.iterator* __unnamed000) {
+    std.bidirectional_iterator_tag* tag = a;
+    return tag;
+  }
+
+  public static std.bidirectional_iterator_tag* cyl(std.bidirectional_iterator_tag* a, std.gi.const_iterator* __unnamed000) {
+    std.bidirectional_iterator_tag* tag = a;
+    return tag;
+  }
+
+  [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
+  public static bool cyn(sbyte* _Left, sbyte* _Right) {
+    bool equal = *_Left == *_Right;
+    return equal;
+  }
+
+  /// <summary>
+  /// Searches exactly _Count bytes and returns null when the character is absent or _Count is 0.
+  /// </summary>
+  public static sbyte* cyo(sbyte* _First, uint _Count, sbyte* _Ch) {
+    void* found = memchr(_First, *_Ch, _Count);
+    return (sbyte*)found;
+  }
+
+  /// <summary>
+  /// Frees the result this handler last returned, then takes the front entry of the queue at offset
+  /// 4 and removes it. The returned pointer stays owned by the handler and is valid only until the
+  /// next call here or to cyu. Callers should check cyt first, because the front of an empty queue
+  /// is read without a check.
+  /// </summary>
+  public static mxpResult* cys(cResultHandler* a) {
+    // Slot 0 holds the result handed out last time, or 0 if there is none.
+    if (*(int*)a != 0) {
+      cyu(a);
+    }
+
+    *(int*)a = *(int*)czy((std.fo*)((uint)a + 4));
+    // Removes the entry only after its value was copied into slot 0, so the result is never lost.
+    czz((std.fo*)((uint)a + 4));
+    mxpResult* current = (mxpResult*)*(int*)a;
+    return current;
+  }
+
+  /// <summary>
+  /// True while the queue still holds results, the inverse of czx.
+  /// </summary>
+  [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
+  public static bool cyt(cResultHandler* a) {
+    int haveResults;
+    if (!czx((std.fo*)((uint)a + 4))) {
+      haveResults = 1;
+    }
+    else {
+      haveResults = 0;
+    }
+
+    return haveResults != 0;
+  }
+
+  /// <summary>
+  /// Frees the result handed out last and clears slot 0, so a second call frees nothing twice.
+  /// </summary>
+  public static void cyu(cResultHandler* a) {
+    if (*(int*)a != 0) {
+      czw(a, (mxpResult*)*(int*)a);
+    }
+
+    *(int*)a = 0;
+  }
+
+  /// <summary>
+  /// Code 0 result with a null payload. Every result is 8 bytes: an int type code at offset 0 and a
+  /// payload word at offset 4.
+  /// </summary>
+  public static mxpResult* cyv(cResultHandler* a) {
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 0;
+    *(int*)((uint)res + 4) = 0;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 1 text result. The payload is a private copy of the text, so the caller's string may
+  /// change afterwards.
+  /// </summary>
+  public static mxpResult* cyw(cResultHandler* a, std.d* text) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 1;
+    buf = null;
+    // When bol reports true nothing is copied and the payload stays null, so consumers must accept
+    // null strings here and in every string field below.
+    if (!bol(text)) {
+      // The extra byte holds strcpy's terminating zero; a 5-character string takes 6 bytes.
+      buf = (sbyte*)dbh(cjd(text) + 1);
+      strcpy(buf, cif(text));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 2. The int is boxed in its own 4-byte block because the payload slot is freed as a
+  /// pointer.
+  /// </summary>
+  public static mxpResult* cyx(cResultHandler* a, int tag) {
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 2;
+    int* tagValue = (int*)@new(4);
+    *tagValue = tag;
+    *(int*)((uint)res + 4) = (int)tagValue;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 3. flagStruct layout: begin as a byte at 0, the copied flag name at 4, null if absent.
+  /// </summary>
+  public static mxpResult* cyy(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.d* flag) {
+    flagStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 3;
+    data = (flagStruct*)@new(8);
+    *(sbyte*)data = (sbyte)(begin ? 1 : 0);
+    *(int*)((uint)data + 4) = 0;
+    if (!bol(flag)) {
+      int buf = (int)dbh(cjd(flag) + 1);
+      *(int*)((uint)data + 4) = buf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(flag));
+    }
+
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 4. varStruct layout: name at 0, value at 4, erase byte at 8. Both pointers are zeroed
+  /// before the copies, so a skipped copy leaves null for the free path.
+  /// </summary>
+  public static mxpResult* cyz(cResultHandler* a, std.d* name, std.d* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
+    varStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 4;
+    data = (varStruct*)@new(12);
+    *(int*)data = 0;
+    if (!bol(name)) {
+      int nameBuf = (int)dbh(cjd(name) + 1);
+      *(int*)data = nameBuf;
+      strcpy((sbyte*)*(int*)data, cif(name));
+    }
+
+    *(int*)((uint)data + 4) = 0;
+    if (!bol(value)) {
+      int valueBuf = (int)dbh(cjd(value) + 1);
+      *(int*)((uint)data + 4) = valueBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(value));
+    }
+
+    *(sbyte*)((uint)data + 8) = (sbyte)(erase ? 1 : 0);
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 6. linkStruct layout: name 0, url 4, text 8, hint 12. All four slots are zeroed first
+  /// because any of them may be skipped.
+  /// </summary>
+  public static mxpResult* czb(cResultHandler* a, std.d* name, std.d* url, std.d* text, std.d* hint) {
+    linkStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 6;
+    data = (linkStruct*)@new(16);
+    *(int*)((uint)data + 4) = 0;
+    *(int*)((uint)data + 8) = 0;
+    *(int*)((uint)data + 12) = 0;
+    *(int*)data = 0;
+    if (!bol(name)) {
+      int nameBuf = (int)dbh(cjd(name) + 1);
+      *(int*)data = nameBuf;
+      strcpy((sbyte*)*(int*)data, cif(name));
+    }
+
+    if (!bol(hint)) {
+      int hintBuf = (int)dbh(cjd(hint) + 1);
+      *(int*)((uint)data + 12) = hintBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 12), cif(hint));
+    }
+
+    if (!bol(text)) {
+      int textBuf = (int)dbh(cjd(text) + 1);
+      *(int*)((uint)data + 8) = textBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 8), cif(text));
+    }
+
+    if (!bol(url)) {
+      int urlBuf = (int)dbh(cjd(url) + 1);
+      *(int*)((uint)data + 4) = urlBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(url));
+    }
+
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 7. sendStruct layout: name 0, command 4, text 8, hint 12, prompt byte 16, ismenu byte 17.
+  /// 20 bytes in all.
+  /// </summary>
+  public static mxpResult* czc(cResultHandler* a, std.d* name, std.d* command, std.d* text, std.d* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
+    sendStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 7;
+    data = (sendStruct*)@new(20);
+    *(int*)((uint)data + 8) = 0;
+    *(int*)((uint)data + 12) = 0;
+    *(int*)((uint)data + 4) = 0;
+    *(int*)data = 0;
+    if (!bol(name)) {
+      int nameBuf = (int)dbh(cjd(name) + 1);
+      *(int*)data = nameBuf;
+      strcpy((sbyte*)*(int*)data, cif(name));
+    }
+
+    if (!bol(command)) {
+      int commandBuf = (int)dbh(cjd(command) + 1);
+      *(int*)((uint)data + 4) = commandBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(command));
+    }
+
+    if (!bol(hint)) {
+      int hintBuf = (int)dbh(cjd(hint) + 1);
+      *(int*)((uint)data + 12) = hintBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 12), cif(hint));
+    }
+
+    if (!bol(text)) {
+      int textBuf = (int)dbh(cjd(text) + 1);
+      *(int*)((uint)data + 8) = textBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 8), cif(text));
+    }
+
+    *(sbyte*)((uint)data + 16) = (sbyte)(prompt ? 1 : 0);
+    *(sbyte*)((uint)data + 17) = (sbyte)(ismenu ? 1 : 0);
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  public static mxpResult* czd(cResultHandler* a, std.d* name) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 8;
+    buf = null;
+    if (!bol(name)) {
+      buf = (sbyte*)dbh(cjd(name) + 1);
+      strcpy(buf, cif(name));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  public static mxpResult* cze(cResultHandler* a, std.d* command) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 9;
+    buf = null;
+    if (!bol(command)) {
+      buf = (sbyte*)dbh(cjd(command) + 1);
+      strcpy(buf, cif(command));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  public static mxpResult* czf(cResultHandler* a) {
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 10;
+    *(int*)((uint)res + 4) = 0;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 11. soundStruct layout: isSOUND byte 0, fname 4, url 8, vol 12, count 16, priority 20,
+  /// contifrereq byte 24, type 28. Only the three string slots are zeroed first, because the other
+  /// fields are always written below.
+  /// </summary>
+  public static mxpResult* czg(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.d* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.d* type, std.d* url) {
+    soundStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 11;
+    data = (soundStruct*)@new(32);
+    *(int*)((uint)data + 8) = 0;
+    *(int*)((uint)data + 28) = 0;
+    *(int*)((uint)data + 4) = 0;
+    if (!bol(fname)) {
+      int fnameBuf = (int)dbh(cjd(fname) + 1);
+      *(int*)((uint)data + 4) = fnameBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(fname));
+    }
+
+    if (!bol(type)) {
+      int typeBuf = (int)dbh(cjd(type) + 1);
+      *(int*)((uint)data + 28) = typeBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 28), cif(type));
+    }
+
+    if (!bol(url)) {
+      int urlBuf = (int)dbh(cjd(url) + 1);
+      *(int*)((uint)data + 8) = urlBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 8), cif(url));
+    }
+
+    *(sbyte*)data = (sbyte)(isSOUND ? 1 : 0);
+    *(int*)((uint)data + 12) = vol;
+    *(int*)((uint)data + 16) = count;
+    *(int*)((uint)data + 20) = priority;
+    *(sbyte*)((uint)data + 24) = (sbyte)(contifrereq ? 1 : 0);
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 12. windowStruct layout: name 0, title 4, left 8, top 12, width 16, height 20, scrolling
+  /// byte 24, floating byte 25.
+  /// </summary>
+  public static mxpResult* czh(cResultHandler* a, std.d* name, std.d* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
+    windowStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 12;
+    data = (windowStruct*)@new(28);
+    *(int*)((uint)data + 4) = 0;
+    *(int*)data = 0;
+    if (!bol(name)) {
+      int nameBuf = (int)dbh(cjd(name) + 1);
+      *(int*)data = nameBuf;
+      strcpy((sbyte*)*(int*)data, cif(name));
+    }
+
+    if (!bol(title)) {
+      int titleBuf = (int)dbh(cjd(title) + 1);
+      *(int*)((uint)data + 4) = titleBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(title));
+    }
+
+    *(int*)((uint)data + 8) = left;
+    *(int*)((uint)data + 12) = top;
+    *(int*)((uint)data + 16) = width;
+    *(int*)((uint)data + 20) = height;
+    *(sbyte*)((uint)data + 24) = (sbyte)(scrolling ? 1 : 0);
+    *(sbyte*)((uint)data + 25) = (sbyte)(floating ? 1 : 0);
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 13. internalWindowStruct layout: name 0, title 4, align 8, scrolling byte 12.
+  /// </summary>
+  public static mxpResult* czi(cResultHandler* a, std.d* name, std.d* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
+    internalWindowStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 13;
+    data = (internalWindowStruct*)@new(16);
+    *(int*)((uint)data + 4) = 0;
+    *(int*)data = 0;
+    if (!bol(name)) {
+      int nameBuf = (int)dbh(cjd(name) + 1);
+      *(int*)data = nameBuf;
+      strcpy((sbyte*)*(int*)data, cif(name));
+    }
+
+    if (!bol(title)) {
+      int titleBuf = (int)dbh(cjd(title) + 1);
+      *(int*)((uint)data + 4) = titleBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(title));
+    }
+
+    *(int*)((uint)data + 8) = align;
+    *(sbyte*)((uint)data + 12) = (sbyte)(scrolling ? 1 : 0);
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  public static mxpResult* czj(cResultHandler* a, std.d* name) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 14;
+    buf = null;
+    if (!bol(name)) {
+      buf = (sbyte*)dbh(cjd(name) + 1);
+      strcpy(buf, cif(name));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  public static mxpResult* czk(cResultHandler* a, std.d* name) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 15;
+    buf = null;
+    if (!bol(name)) {
+      buf = (sbyte*)dbh(cjd(name) + 1);
+      strcpy(buf, cif(name));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 16. moveStruct holds x at 0 and y at 4 and owns no strings, so freeing it is a single
+  /// delete.
+  /// </summary>
+  public static mxpResult* czl(cResultHandler* a, int x, int y) {
+    moveStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 16;
+    data = (moveStruct*)@new(8);
+    *(int*)data = x;
+    *(int*)((uint)data + 4) = y;
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 17. The bool is stored directly in the payload slot as 0 or 1, and the free path skips
+  /// it.
+  /// </summary>
+  public static mxpResult* czm(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool restofframe) {
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 17;
+    {
+      uint field = (uint)res + 4;
+      int value;
+      if (!restofframe) {
+        value = 0;
+      }
+      else {
+        value = 1;
+      }
+
+      *(int*)field = value;
+    }
+
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 18. relocateStruct holds the copied server at 0 and the port at 4.
+  /// </summary>
+  public static mxpResult* czn(cResultHandler* a, std.d* server, int port) {
+    relocateStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 18;
+    data = (relocateStruct*)@new(8);
+    *(int*)data = 0;
+    if (!bol(server)) {
+      int serverBuf = (int)dbh(cjd(server) + 1);
+      *(int*)data = serverBuf;
+      strcpy((sbyte*)*(int*)data, cif(server));
+    }
+
+    *(int*)((uint)data + 4) = port;
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 19. The bool is stored inline like code 17.
+  /// </summary>
+  public static mxpResult* czo(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool username) {
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 19;
+    {
+      uint field = (uint)res + 4;
+      int value;
+      if (!username) {
+        value = 0;
+      }
+      else {
+        value = 1;
+      }
+
+      *(int*)field = value;
+    }
+
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 20. imageStruct layout: fname 0, url 4, type 8, then height, width, hspace, vspace and
+  /// align at 12 to 28.
+  /// </summary>
+  public static mxpResult* czp(cResultHandler* a, std.d* fname, std.d* url, std.d* type, int height, int width, int hspace, int vspace, int align) {
+    imageStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 20;
+    data = (imageStruct*)@new(32);
+    *(int*)((uint)data + 8) = 0;
+    *(int*)((uint)data + 4) = 0;
+    *(int*)data = 0;
+    if (!bol(fname)) {
+      int fnameBuf = (int)dbh(cjd(fname) + 1);
+      *(int*)data = fnameBuf;
+      strcpy((sbyte*)*(int*)data, cif(fname));
+    }
+
+    if (!bol(url)) {
+      int urlBuf = (int)dbh(cjd(url) + 1);
+      *(int*)((uint)data + 4) = urlBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(url));
+    }
+
+    if (!bol(type)) {
+      int typeBuf = (int)dbh(cjd(type) + 1);
+      *(int*)((uint)data + 8) = typeBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 8), cif(type));
+    }
+
+    *(int*)((uint)data + 12) = height;
+    *(int*)((uint)data + 16) = width;
+    *(int*)((uint)data + 20) = hspace;
+    *(int*)((uint)data + 24) = vspace;
+    *(int*)((uint)data + 28) = align;
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  public static mxpResult* czq(cResultHandler* a, std.d* name) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 21;
+    buf = null;
+    if (!bol(name)) {
+      buf = (sbyte*)dbh(cjd(name) + 1);
+      strcpy(buf, cif(name));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Code 23. statStruct layout: variable 0, maxvariable 4, caption 8.
+  /// </summary>
+  public static mxpResult* czs(cResultHandler* a, std.d* variable, std.d* maxvariable, std.d* caption) {
+    statStruct* data;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = 23;
+    data = (statStruct*)@new(12);
+    *(int*)((uint)data + 8) = 0;
+    *(int*)((uint)data + 4) = 0;
+    *(int*)data = 0;
+    if (!bol(variable)) {
+      int variableBuf = (int)dbh(cjd(variable) + 1);
+      *(int*)data = variableBuf;
+      strcpy((sbyte*)*(int*)data, cif(variable));
+    }
+
+    if (!bol(maxvariable)) {
+      int maxBuf = (int)dbh(cjd(maxvariable) + 1);
+      *(int*)((uint)data + 4) = maxBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 4), cif(maxvariable));
+    }
+
+    if (!bol(caption)) {
+      int captionBuf = (int)dbh(cjd(caption) + 1);
+      *(int*)((uint)data + 8) = captionBuf;
+      strcpy((sbyte*)*(int*)((uint)data + 8), cif(caption));
+    }
+
+    *(int*)((uint)res + 4) = (int)data;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Error results use the negative code -1 and warnings use -2, which keeps them apart from all
+  /// content codes.
+  /// </summary>
+  public static mxpResult* czt(cResultHandler* a, std.d* error) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = -1;
+    buf = null;
+    if (!bol(error)) {
+      buf = (sbyte*)dbh(cjd(error) + 1);
+      strcpy(buf, cif(error));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  public static mxpResult* czu(cResultHandler* a, std.d* warning) {
+    sbyte* buf;
+    mxpResult* res = (mxpResult*)@new(8);
+    *(int*)res = -2;
+    buf = null;
+    if (!bol(warning)) {
+      buf = (sbyte*)dbh(cjd(warning) + 1);
+      strcpy(buf, cif(warning));
+    }
+
+    *(int*)((uint)res + 4) = (int)buf;
+    mxpResult* ret = res;
+    return ret;
+  }
+
+  /// <summary>
+  /// Frees a result and everything it owns. Each case label is the result's type code plus 2: code
+  /// -2 is case 0, code 1 is case 3, code 23 is case 25. A null result is ignored.
+  /// </summary>
+  public static void czw(cResultHandler* a, mxpResult* res) {
+    if (res == null) {
+    }
+    else {
+      // Subtracting -2 shifts the codes, which start at -2, so the labels start at 0.
+      switch (*(int*)res - (-2)) {
+        // These codes (-2, -1, 1, 8, 9, 14, 15, 21) carry one copied string as their payload, so
+        // one buffer is freed.
+        case 0:
+        case 1:
+        case 3:
+        case 10:
+        case 11:
+        case 16:
+        case 17:
+        case 23:
+          dbg((void*)*(int*)((uint)res + 4));
+          break;
+
+        // Code 0 has a null payload and nothing to free.
+        case 2:
+          break;
+
+        // Code 2's payload is the 4-byte int block made by cyx.
+        case 4:
+          dbg((void*)*(int*)((uint)res + 4));
+          break;
+
+        // Code 3: the flag name at offset 4 is freed before the flagStruct that holds it.
+        case 5:
+          {
+            flagStruct* flag = (flagStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)((uint)flag + 4));
+            delete(flag);
+          }
+          break;
+
+        case 6:
+          {
+            varStruct* variable = (varStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)variable);
+            dbg((void*)*(int*)((uint)variable + 4));
+            delete(variable);
+          }
+          break;
+
+        case 7:
+          {
+            formatStruct* format = (formatStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)((uint)format + 8));
+            delete(format);
+          }
+          break;
+
+        case 8:
+          {
+            linkStruct* link = (linkStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)link);
+            dbg((void*)*(int*)((uint)link + 12));
+            dbg((void*)*(int*)((uint)link + 8));
+            dbg((void*)*(int*)((uint)link + 4));
+            delete(link);
+          }
+          break;
+
+        case 9:
+          {
+            sendStruct* send = (sendStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)send);
+            dbg((void*)*(int*)((uint)send + 4));
+            dbg((void*)*(int*)((uint)send + 12));
+            dbg((void*)*(int*)((uint)send + 8));
+            delete(send);
+          }
+          break;
+
+        // Code 10 has a null payload.
+        case 12:
+          break;
+
+        case 13:
+          {
+            soundStruct* sound = (soundStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)((uint)sound + 4));
+            dbg((void*)*(int*)((uint)sound + 28));
+            dbg((void*)*(int*)((uint)sound + 8));
+            delete(sound);
+          }
+          break;
+
+        case 14:
+          {
+            windowStruct* window = (windowStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)window);
+            dbg((void*)*(int*)((uint)window + 4));
+            delete(window);
+          }
+          break;
+
+        case 15:
+          {
+            internalWindowStruct* internalWindow = (internalWindowStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)internalWindow);
+            dbg((void*)*(int*)((uint)internalWindow + 4));
+            delete(internalWindow);
+          }
+          break;
+
+        case 18:
+          {
+            moveStruct* move = (moveStruct*)*(int*)((uint)res + 4);
+            delete(move);
+          }
+          break;
+
+        // Codes 17 and 19 store a 0/1 value in the payload slot, not a pointer, so freeing it
+        // would be wrong.
+        case 19:
+          break;
+
+        case 20:
+          {
+            relocateStruct* relocate = (relocateStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)relocate);
+            delete(relocate);
+          }
+          break;
+
+        // Code 19: inline 0/1 value, see above.
+        case 21:
+          break;
+
+        case 22:
+          {
+            imageStruct* image = (imageStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)image);
+            dbg((void*)*(int*)((uint)image + 4));
+            dbg((void*)*(int*)((uint)image + 8));
+            delete(image);
+          }
+          break;
+
+        case 24:
+          {
+            gaugeStruct* gauge = (gaugeStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)gauge);
+            dbg((void*)*(int*)((uint)gauge + 4));
+            dbg((void*)*(int*)((uint)gauge + 8));
+            delete(gauge);
+          }
+          break;
+
+        case 25:
+          {
+            statStruct* stat = (statStruct*)*(int*)((uint)res + 4);
+            dbg((void*)*(int*)stat);
+            dbg((void*)*(int*)((uint)stat + 4));
+            dbg((void*)*(int*)((uint)stat + 8));
+            delete(stat);
+          }
+          break;
+      }
+
+      // The 8-byte result itself is always freed last, after its payload, because the payload
+      // pointer is read from it.
+      delete(res);
+    }
+  }
+
+  [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
+  public static bool czx(std.fo* a) {
+    bool empty = *(int*)((uint)a + 8) == 0;
+    return empty;
+  }
+
+  /// <summary>
+  /// Returns 1 whatever the reason code, so the loader always treats the call as successful.
+  /// </summary>
+  public static int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved) {
+    System.Console.WriteLine("DllMain is called...");
+    int success = 1;
+    return success;
+  }
+
+  /// <summary>
+  /// Runs the destructor and frees the memory only when bit 0 of flags is set. The returned pointer
+  /// is the same address either way, so it must not be used after a freeing call.
+  /// </summary>
+  public static void* dab(cMXPProcessor* a, uint flags) {
+    coi(a);
+    if ((flags & 1) != 0) {
+      delete(a);
+    }
+
+    cMXPProcessor* processor = a;
+    return processor;
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.hd* dac(std.hd* a, std.hd* __unnamed000) {
+    return a;
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std._DebugHeapString* dad(std._DebugHeapString* a, std._DebugHeapString* _Right) {
+    dai((std.hm*)a, (std.hm*)_Right);
+    return a;
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std._Timevec* dae(std._Timevec* a, std._Timevec* _Right) {
+    daf(a, _Right);
+    return a;
+  }
+
+  /// <summary>
+  /// Moves the pointer word and zeroes the source, so only the destination still refers to it.
+  /// </summary>
+  public static std._Timevec* daf(std._Timevec* a, std._Timevec* _Right) {
+    *(int*)a = *(int*)_Right;
+    *(int*)_Right = 0;
+    std._Timevec* ret = a;
+    return ret;
+  }
+
+  /// <summary>
+  /// Copies the pointer word and then passes the copy to dag.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.locale* dah(std.locale* a, std.locale* _Right) {
+    *(int*)a = *(int*)_Right;
+    dag(*(int*)a);
+    return a;
+  }
+
+  public static void daj(std.hm* a) {
+    dam(a, true, 0);
+  }
+
+  [System.Runtime.CompilerServices.SpecialName()]
+  public static std.hl* dak(std.hl* a, std.hl* other) {
+    cid((std.bl*)a, (std.bl*)other);
+    return a;
+  }
+}

@@ -1,0 +1,406 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+
+internal unsafe partial class Module
+{
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern int _DllMainCRTStartup(void* p0, uint p1, void* p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void Sleep(uint p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern int InterlockedExchange(int* p0, int p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern uint GetCurrentThreadId();
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void* memmove(void* p0, void* p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern sbyte* strstr(sbyte* p0, sbyte* p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern uint strlen(sbyte* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void* memchr(void* p0, int p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern sbyte* strncpy(sbyte* p0, sbyte* p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void* @new(uint p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern uint FormatMessageA(uint p0, void* p1, uint p2, uint p3, sbyte* p4, uint p5, sbyte** p6);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void OutputDebugStringA(sbyte* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern uint GetLastError();
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern HINSTANCE__* LoadLibraryExA(sbyte* p0, void* p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern int CopyFileA(sbyte* p0, sbyte* p1, int p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern uint GetTempPathA(uint p0, sbyte* p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern sbyte* strcpy(sbyte* p0, sbyte* p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern sbyte* strcat(sbyte* p0, sbyte* p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern uint GetModuleFileNameA(HINSTANCE__* p0, sbyte* p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void delete(void* p0);
+    public static int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
+    {
+        Console.WriteLine("DllMain is called...");
+        int mReturn = 1;
+        return mReturn;
+    }
+    public static void RaiseRawTextBuffer(CPuttyEvents* c, sbyte* buf)
+    {
+        GetEventsTarget(((d*)(c))).RawTextBuffer(new string(buf));
+    }
+    public static void RaiseMouseLabelEvent(CPuttyEvents* c, string t, string h, [MarshalAs(UnmanagedType.U1)] bool l)
+    {
+        GetEventsTarget(((d*)(c))).MouseLabelEvent(t, h, l);
+    }
+    public static void RaiseToolTipEvent(CPuttyEvents* c, string t, string h)
+    {
+        GetEventsTarget(((d*)(c))).ToolTipEvent(t, h);
+    }
+    /// <summary>
+    /// Replaces every occurrence of orig in the NUL-terminated buf in place and returns the new
+    /// length. The incoming len is ignored and recomputed with strlen, so buf must already be
+    /// NUL-terminated. When with is longer than orig, the caller must leave enough room after the
+    /// text for all the growth.
+    /// </summary>
+    public static int replace(sbyte* buf, int len, sbyte* orig, sbyte* with)
+    {
+        sbyte* p;
+        len = (int)(strlen(buf));
+        int orig_len = (int)(strlen(orig));
+        int with_len = (int)(strlen(with));
+        // Starting p at buf minus with_len makes the first search begin at buf. After each
+        // replacement the next search resumes just past the inserted text, so a with that contains
+        // orig is not matched again and the loop cannot run forever.
+        for (p = (buf - with_len); (p = strstr((p + with_len), orig)) != null;)
+        {
+            if (orig_len != with_len)
+            {
+                // Shifts the tail, including its terminating NUL (the +1), so the replacement fits
+                // exactly. For example, with len 10, a match at offset 2, orig_len 3 and with_len
+                // 1, bytes 5..10 move to offset 3 and len becomes 8.
+                memmove((p + with_len), (p + orig_len), (uint)((len - ((p + orig_len) - buf)) + 1));
+                len += (with_len - orig_len);
+            }
+            // An empty with only deletes the match; the tail shift above has already closed the
+            // gap.
+            if (with_len != 0)
+            {
+                memmove(p, with, (uint)(with_len));
+            }
+            *(buf + len) = 0;
+        }
+        int mReturn = len;
+        return mReturn;
+    }
+    public static void RaiseConnectEvent(CPuttyEvents* c)
+    {
+        // The line-ending tracking state is reset on each new connection so a previous session's
+        // trailing CR or LF cannot affect the new one.
+        lastlfseen = 0;
+        lastcrseen = lastlfseen;
+        GetEventsTarget(((d*)(c))).ConnectEvent();
+    }
+    public static void connect_event(void* cp)
+    {
+        RaiseConnectEvent(((CPuttyEvents*)(cp)));
+    }
+    public static void RaiseDisconnectEvent(CPuttyEvents* c)
+    {
+        GetEventsTarget(((d*)(c))).DisconnectEvent();
+    }
+    public static void disconnect_event(void* cp)
+    {
+        RaiseDisconnectEvent(((CPuttyEvents*)(cp)));
+    }
+    public static void mouse_label_event(void* cp, sbyte* text, sbyte* hint, int left)
+    {
+        CPuttyEvents* c;
+        string t;
+        string h;
+        int l;
+        bool m;
+        c = ((CPuttyEvents*)(cp));
+        t = new string(text);
+        h = new string(hint);
+        // The native int flag is normalised to 0 or 1 before it becomes the bool passed on as U1,
+        // so any nonzero value means left.
+        if (left == 0)
+        {
+            l = 0;
+        }
+        else
+        {
+            l = 1;
+        }
+        m = l != 0;
+        RaiseMouseLabelEvent(c, t, h, m);
+    }
+    public static void tooltip_event(void* cp, sbyte* text, sbyte* hint)
+    {
+        RaiseToolTipEvent(((CPuttyEvents*)(cp)), new string(text), new string(hint));
+    }
+    /// <summary>
+    /// The first int of the native object holds a GCHandle, allocated empty, so the native side can
+    /// keep a managed target without pinning it. The handle is stored truncated to 32 bits, which
+    /// holds only for a 32-bit process. The target must be set with SetEventsTarget before any
+    /// Raise call, or GetEventsTarget returns null.
+    /// </summary>
+    public static d* InitEventsRoot(d* c)
+    {
+        System.IntPtr mReturn;
+        System.Runtime.InteropServices.GCHandle h;
+        h = System.Runtime.InteropServices.GCHandle.Alloc(null);
+        mReturn = System.Runtime.InteropServices.GCHandle.ToIntPtr(h);
+        *((int*)(c)) = mReturn.ToInt32();
+        return c;
+    }
+    /// <summary>
+    /// This must run exactly once per InitEventsRoot. The slot is zeroed afterwards, and any later
+    /// Get or Set on the same object would rebuild an invalid handle from 0.
+    /// </summary>
+    public static void FreeEventsRoot(d* c)
+    {
+        System.Runtime.InteropServices.GCHandle h;
+        nint handlePtr = new System.IntPtr();
+        handlePtr = new System.IntPtr(*((int*)(c)));
+        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        h.Free();
+        *((int*)(c)) = 0;
+    }
+    public static d* SetEventsTarget(d* c, IPuttyWinNS.IPuttyEvents t)
+    {
+        System.Runtime.InteropServices.GCHandle h;
+        System.IntPtr handlePtr = new System.IntPtr();
+        handlePtr = new System.IntPtr(*((int*)(c)));
+        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        // Replacing the target of the existing handle keeps the native slot value unchanged, so no
+        // native code has to be updated.
+        h.Target = (object)t;
+        d* mReturn = c;
+        return mReturn;
+    }
+    public static IPuttyWinNS.IPuttyEvents GetEventsTarget(d* c)
+    {
+        System.Runtime.InteropServices.GCHandle h;
+        System.IntPtr handlePtr = new System.IntPtr();
+        handlePtr = new System.IntPtr(*((int*)(c)));
+        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        return (IPuttyWinNS.IPuttyEvents)h.Target;
+    }
+    /// <summary>
+    /// The native caller treats the returned pointer as an open-handle token. It is always 1, since
+    /// the managed store keeps its own state keyed by the session name.
+    /// </summary>
+    public static void* StoreOpenSettingsW(CPuttyStore* c, sbyte* sessionname)
+    {
+        GetStoreTarget(((e*)(c))).OpenSettingsW(new string(sessionname));
+        int mReturn = 1;
+        return (void*)mReturn;
+    }
+    public static void StoreWriteSettingS(CPuttyStore* c, sbyte* sessionname, sbyte* key, sbyte* value)
+    {
+        GetStoreTarget(((e*)(c))).WriteSettingS(new string(sessionname), new string(key), new string(value));
+    }
+    public static void StoreWriteSettingI(CPuttyStore* c, sbyte* sessionname, sbyte* key, int value)
+    {
+        GetStoreTarget(((e*)(c))).WriteSettingI(new string(sessionname), new string(key), value);
+    }
+    public static void StoreCloseSettingsW(CPuttyStore* c, sbyte* sessionname)
+    {
+        GetStoreTarget(((e*)(c))).CloseSettingsW(new string(sessionname));
+    }
+    /// <summary>
+    /// The bool from OpenSettingsR becomes a null or non-null token, and case 5 of managed_store
+    /// tests exactly that.
+    /// </summary>
+    public static void* StoreOpenSettingsR(CPuttyStore* c, sbyte* sessionname)
+    {
+        bool h;
+        int l;
+        h = GetStoreTarget(((e*)(c))).OpenSettingsR(new string(sessionname));
+        if (!h)
+        {
+            l = 0;
+        }
+        else
+        {
+            l = 1;
+        }
+        return (void*)l;
+    }
+    public static int StoreReadSettingI(CPuttyStore* c, sbyte* sessionname, sbyte* key, int defvalue)
+    {
+        int mReturn = GetStoreTarget(((e*)(c))).ReadSettingI(new string(sessionname), new string(key), defvalue);
+        return mReturn;
+    }
+    public static void StoreCloseSettingsR(CPuttyStore* c, sbyte* sessionname)
+    {
+        GetStoreTarget(((e*)(c))).CloseSettingsR(new string(sessionname));
+    }
+    public static void StoreDelSettings(CPuttyStore* c, sbyte* sessionname)
+    {
+        GetStoreTarget(((e*)(c))).DelSettings(new string(sessionname));
+    }
+    public static void* StoreEnumSettingsStart(CPuttyStore* c)
+    {
+        GetStoreTarget(((e*)(c))).EnumSettingsStart();
+        int mReturn = 1;
+        return (void*)mReturn;
+    }
+    public static void StoreEnumSettingsFinish(CPuttyStore* c)
+    {
+        GetStoreTarget(((e*)(c))).EnumSettingsFinish();
+    }
+    /// <summary>
+    /// This is the single native entry point for settings storage. command selects the operation
+    /// from 1 to 12; unknown commands return 0. Most commands report success with 1 whatever the
+    /// store does. Only command 5 (open for reading) can report failure, and command 7 returns the
+    /// stored integer, with value used as its default.
+    /// </summary>
+    public static int managed_store(sbyte* sessname, int command, sbyte* key, sbyte* buf, int buflen, int value, void* puttystore)
+    {
+        CPuttyStore* c;
+        c = ((CPuttyStore*)(puttystore));
+        switch (command)
+        {
+            case 1:
+                StoreOpenSettingsW(c, sessname);
+                return 1;
+            case 2:
+                StoreWriteSettingS(c, sessname, key, buf);
+                return 1;
+            case 3:
+                StoreWriteSettingI(c, sessname, key, value);
+                return 1;
+            case 4:
+                StoreCloseSettingsW(c, sessname);
+                return 1;
+            case 5:
+                if (StoreOpenSettingsR(c, sessname) != null)
+                {
+                    return 1;
+                }
+                else
+                {
+                    return 0;
+                }
+            case 6:
+                // For string reads, the result is written into buf, limited by buflen.
+                cg(c, sessname, key, buf, buflen);
+                return 1;
+            case 7:
+            {
+                return StoreReadSettingI(c, sessname, key, value);
+            }
+            case 8:
+                StoreCloseSettingsR(c, sessname);
+                return 1;
+            case 9:
+                StoreDelSettings(c, sessname);
+                return 1;
+            case 10:
+                StoreEnumSettingsStart(c);
+                return 1;
+            case 11:
+                // For enumeration, each step fills buf with the next session name, limited by
+                // buflen.
+                cl(c, buf, buflen);
+                return 1;
+            case 12:
+                StoreEnumSettingsFinish(c);
+                return 1;
+            default:
+                return 0;
+        }
+    }
+    /// <summary>
+    /// Same handle-in-first-int scheme as InitEventsRoot, and it carries the same 32-bit and
+    /// set-before-use rules.
+    /// </summary>
+    public static e* InitStoreRoot(e* c)
+    {
+        System.IntPtr mReturn;
+        System.Runtime.InteropServices.GCHandle h;
+        h = System.Runtime.InteropServices.GCHandle.Alloc(null);
+        mReturn = System.Runtime.InteropServices.GCHandle.ToIntPtr(h);
+        *((int*)(c)) = mReturn.ToInt32();
+        return c;
+    }
+    /// <summary>
+    /// This must be paired one to one with InitStoreRoot; the slot is zeroed after the handle is
+    /// freed.
+    /// </summary>
+    public static void FreeStoreRoot(e* c)
+    {
+        System.Runtime.InteropServices.GCHandle h;
+        nint handlePtr = new System.IntPtr();
+        handlePtr = new System.IntPtr(*((int*)(c)));
+        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        h.Free();
+        *((int*)(c)) = 0;
+    }
+    public static e* SetStoreTarget(e* c, IPuttyWinNS.IPuttyStore t)
+    {
+        System.Runtime.InteropServices.GCHandle h;
+        System.IntPtr handlePtr = new System.IntPtr();
+        handlePtr = new System.IntPtr(*((int*)(c)));
+        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        h.Target = (object)t;
+        e* mReturn = c;
+        return mReturn;
+    }
+    public static IPuttyWinNS.IPuttyStore GetStoreTarget(e* c)
+    {
+        System.Runtime.InteropServices.GCHandle h;
+        System.IntPtr handlePtr = new System.IntPtr();
+        handlePtr = new System.IntPtr(*((int*)(c)));
+        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        return (IPuttyWinNS.IPuttyStore)h.Target;
+    }
+}

@@ -1,0 +1,167 @@
+using System;
+using ICSharpCode.Core.Services;
+using MagicLibrary;
+
+namespace ScriptEngine
+{
+	/// <summary>
+	/// Summary description for ActionList.
+	/// </summary>
+	
+	public class ActionList : ExtendedScriptList, ICommand
+	{
+        /// <summary>
+        /// While true, Apply fires nothing.
+        /// </summary>
+        public bool ignore;
+		// constructor
+		public ActionList() : base()
+		{
+			Initialize += new EventHandler(ActionList_Initialize);
+            ignore = false;
+		}
+		
+		/// <summary>
+		/// Every received line is passed to OnReceivedLine through the ActionText event.
+		/// </summary>
+		private void ActionList_Initialize(object sender, EventArgs e)
+		{
+			ReceivedText received = (ReceivedText)GetSessionService(typeof(ReceivedText));
+            received.ActionText += new ReceivedText.ActionTextEventHandler(OnReceivedLine);
+		}
+		
+		// Command processing
+		
+		public void ProcessCommand(string verb, string args, string session)
+		{
+			if (verb == "action")
+				Add(args, new ActionItem(this));
+			else if (verb == "unaction")
+				UnaddCommand(args, "an action");
+            else if (verb == "ignore")
+                IgnoreCommand(args);
+		}
+
+        /// <summary>
+        /// "on" and "off" set the flag, and any other argument, including an empty one, toggles it.
+        /// </summary>
+        private void IgnoreCommand(string args)
+        {
+            string arg = interpreter.GetArgInBraces(ref args, false);
+            switch (arg)
+            {
+                case ("on"):
+                    ignore = true;
+                    break;
+                case ("off"):
+                    ignore = false;
+                    break;
+                default:
+                    ignore = !ignore;
+                    break;
+            }
+
+            interpreter.OptionalDisplay("#OK, actions will now be " + (ignore ? "ignored" : "processed") + ".\r\n");
+        }
+
+        /// <summary>
+        /// Same option syntax as ExtendedScriptList.AddCommand, plus any option starting with O,
+        /// which marks a one-shot action.
+        /// </summary>
+        protected void Add(string args, ActionItem newitem)
+        {
+            string trigger, payload, argopt, group = "";
+            bool oneshot = false;
+            int type = (int)ExtendedScriptItem.sType.Wintin;
+
+            trigger = interpreter.GetArgInBraces(ref args, false);
+            payload = MultiLine(interpreter.GetArgInBraces(ref args, true));
+
+            if (payload == "")
+                ListCommand(trigger, "action");
+            else
+            {
+                while ((argopt = interpreter.GetArgInBraces(ref args, true)) != "")
+                {
+                    if (argopt.Length < 1)
+                        continue;
+                    else if (argopt[0] == 'G' && argopt.Length > 2)
+                    {
+                        if (argopt[1] == '|')
+                            group = argopt.Substring(2);
+                    }
+                    else if (argopt[0] == 'T')
+                    {
+                        if (argopt[1] == '|' && argopt.Length >= 4)
+                        {
+                            switch (argopt.Substring(2,2))
+                            {
+                                case "CS" :
+                                    type = (int) ExtendedScriptItem.sType.CS;
+                                    break;
+                                case "VB" :
+                                    type = (int) ExtendedScriptItem.sType.VB;
+                                    break;
+                                case "WT" :
+                                    type = (int) ExtendedScriptItem.sType.Wintin;
+                                    break;
+                            }
+                        }
+                    }
+                    else if (argopt[0] == 'O')
+                        oneshot = true;
+                }
+
+                AddItem(newitem, trigger, payload, group, type);
+                // Set after AddItem, which has already replaced any earlier action with the same
+                // trigger.
+                newitem.oneshot = oneshot;
+                interpreter.OptionalDisplay("#Ok. {" + trigger + "} now actions {" + payload + "}.\r\n");
+            }
+        }
+		
+		// Try to fire my actions against a received line.
+        public bool Apply(EncodedString input)
+        {
+            if (ignore)
+                return false;
+
+            EncodedString output;
+            bool fired = false;
+
+			// Loops over an isolated view so one-shot actions can be removed mid-loop. Every
+			// matching action fires in trigger order, and each result is interpreted before the
+			// next action is tried.
+			foreach (ActionItem a in new Iterators.IterIsolate(scriptList))
+			{
+				output = a.Apply(input);
+				if (output != null)
+				{
+					interpreter.Interpret(output.ClearText, false);
+					fired = true;
+                    if (a.oneshot)
+                        RemoveFromList(a);
+				}
+			}
+
+			// Script-type actions return null, so they never count as fired and are not removed as
+			// one-shot.
+			return fired;
+         }
+
+        public override AbstractScriptItem NewItem()
+        {
+            return new ActionItem(this);
+        }
+
+        public override String PropertyDialogStrings()
+        {
+            return "Action Item|Action Text|Action Commands";
+        }
+
+        private void OnReceivedLine(object sender, ReceivedTextEventArgs e)
+        {
+            Apply(e.Text);
+        }
+    }
+}

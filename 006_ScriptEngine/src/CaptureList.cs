@@ -1,0 +1,97 @@
+using System;
+using Iterators;
+
+namespace ScriptEngine
+{
+	public class CaptureList : AbstractScriptList, ICommand
+	{
+		public CaptureList()
+		{
+			// The received-line subscription is made at initialize time, once session services can
+			// be looked up.
+			this.Initialize += new EventHandler( CaptureList_Initialize );
+		}
+
+		private void CaptureList_Initialize(object sender, EventArgs e)
+		{
+			ReceivedText rt = (ReceivedText) GetSessionService( typeof( ReceivedText ) );
+			rt.ReceivedLine += new ReceivedTextEventHandler( OnReceivedLine );
+		}
+
+		/// <summary>
+		/// Takes the verb, args, and session of commands and executes them.
+		/// </summary>
+		public void ProcessCommand(string verb, string args, string session)
+		{			
+			if (verb=="capture")
+				Add(args, new CaptureItem(this));
+			else if (verb=="uncapture")
+				UnaddCommand(args, "capturing");
+		}
+		/// <summary>
+		/// Handles the actions of addcapture.
+		/// </summary>
+        protected void Add(string args, CaptureItem newitem)
+        {
+            string name = interpreter.GetVArgInBraces(ref args, false);
+            string trigger = interpreter.GetArgInBraces(ref args, true);
+            string p;
+            string options="";
+            string act="";
+            // With no trigger given, the command lists the captures instead of adding one.
+            if (trigger == "")
+                ListCommand(name, "capture");
+            else
+            {
+                // Each option has the form "X|value"; G sets the group options and A sets the
+                // follow-up actions. A later option of the same letter overrides an earlier one.
+                while ((p = interpreter.GetArgInBraces(ref args, true)) != "")
+                {
+                    // Anything shorter than three chars or without '|' second aborts the whole
+                    // command, and no item is added.
+                    if (p.Length <= 2 || p[1] != '|')
+                    {
+                        interpreter.Display("Bad option: "+p+"\r\n");
+                        return;
+                    }
+                    if (p[0] == 'G')
+                        options = p.Substring(2);
+                    else if (p[0] == 'A')
+                        act = p.Substring(2);
+                }
+
+                AddItem(newitem,name,trigger,options);
+                newitem.actions = act;
+                interpreter.OptionalDisplay("#Ok. {"+name+"} now captures {"+trigger+"}.\r\n");
+            }
+        }
+
+        public bool Apply(EncodedString input)
+        {
+            EncodedString es;
+            bool doit = false;
+            // The iteration runs over an isolated copy because matched items are removed from
+            // scriptList inside the loop.
+            foreach (CaptureItem a in new IterIsolate(scriptList))
+            {
+                es = a.Apply (input);
+                if (es != null)
+                {
+                    RemoveFromList(a);
+                    // Every capture gets each line, so several can fire on one line; the result is
+                    // true if any fired.
+                    doit = true;
+                }
+            }
+
+            return doit;
+        }
+
+        public override AbstractScriptItem NewItem(){ return new CaptureItem(this); }
+
+        private void OnReceivedLine ( object sender, ReceivedTextEventArgs e )
+        {
+            Apply (e.Text);
+        }
+	}
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Collections;
+
+namespace ScriptEngine
+{
+	public class ChainedList : ArrayList
+	{
+        public ChainedList (string payload)
+        {
+            // An empty payload still gives one empty entry.
+            string[] splitted = payload.Split(new char[]{','});
+            foreach (string s in splitted)
+                Add (s.Trim());
+        }
+
+        public string Render()
+        {
+            string s = "";
+            foreach (string t in this)
+                if (s == "")
+                    s += t;
+                else
+                    s = s + "," + t;
+            return s;
+        }
+
+        private bool IsEven(int i)
+        {
+            // Integer division drops the remainder, e.g. 5/2*2 is 4, not 5.
+            return ((i/2)*2 == i);
+        }
+        
+        public bool SetKeyVal(string key, string val)
+        {
+            // Commas would split into extra entries on Render, so they are refused.
+            if (key.IndexOf(',') >= 0 || val.IndexOf(',') >= 0)
+                return false;
+            int i = FindKeyPos(key);
+            if (i >= 0)
+                if (Count > i + 1)
+                    this[i+1] = val;
+                else
+                    Add (val);
+            else
+            {
+                Add (key);
+                Add (val);
+            }
+            return true;
+        }
+
+        public string GetKeyVal(string key)
+        {
+            if (key.IndexOf(',') >= 0) return "";
+            int i = FindKeyPos(key);
+            if (i >= 0 && Count > i+1)
+                return (string)this[i+1];
+            else
+                return "";
+        }
+        public int FindKeyPos(string key)
+        {
+            int i = 0;
+            // Keys sit at even indexes and values at odd ones. A match at an odd index is a value
+            // equal to the key, so the search goes on past it.
+            do
+            {
+                i = this.IndexOf (key, i);
+                if (i < 0 || IsEven(i))
+                    return i;
+                i++;
+            }
+            while (i < Count);
+            return -1;
+        }
+    
+   }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace ScriptEngine
+{
+	/// <summary>
+	/// Carries the expanded direction text, which is a value from the pathdirs table.
+	/// </summary>
+	public class DirectionCommandEventArgs : EventArgs
+	{
+		public string direction;
+		public DirectionCommandEventArgs(string dir) { direction = dir; }
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Windows.Forms;
+using Crownwood.Magic.Commands;
+using ICSharpCode.Core.AddIns;
+using Crownwood.Magic.Menus;
+using ICSharpCode.Core.Services;
+
+namespace ScriptEngine
+{
+	/// <summary>
+	/// Summary description for MenuUnLog.
+	/// </summary>
+	internal class MenuUnLog : AbstractMenuCommand
+	{
+		public override void Run(object sender, System.EventArgs e)
+		{
+					WorkBench workbench;
+					workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+
+					Log log=(Log) ServiceManager.Services.GetService(typeof(Log),workbench.CurrentInstance());
+					log.CloseLogFile();
+
+					Interpreter interpreter;
+					interpreter=(Interpreter)ServiceManager.Services.GetService(typeof(Interpreter),workbench.CurrentInstance());
+					interpreter.Display("#logging turned off.\r\n");
+		}
+	}
+
+	// MenuShowTabs ///////////////////////////////////////////////
+	internal class MenuShowTabs : AbstractMenuCommand
+		{
+		public override void Run(object sender, System.EventArgs e)
+			{
+			WorkBench workbench;
+			workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+			workbench.ShowTabs(true);
+			}
+		}
+
+	// MenuHideTabs ///////////////////////////////////////////////
+	internal class MenuHideTabs : AbstractMenuCommand
+		{
+		public override void Run(object sender, System.EventArgs e)
+			{
+			WorkBench workbench;
+			workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+			workbench.ShowTabs(false);
+			}
+		}
+
+}

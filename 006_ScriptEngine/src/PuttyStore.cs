@@ -1,0 +1,121 @@
+using System;
+using ICSharpCode.Core.Services;
+using IPuttyWinNS;
+
+namespace ScriptEngine
+{
+	/// <summary>
+	/// Stores each setting as a property named "PuttyStore.&lt;session&gt;.&lt;key&gt;", for
+	/// example "PuttyStore.home.Port". Session names are kept in "PuttyStoreList", separated by
+	/// '|', so a name must not contain '|'.
+	/// </summary>
+	public class PuttyStore : AbstractService, IPuttyStore
+	{
+		PropertyService ps;
+		string psPrefix="PuttyStore.";
+		string psSessions="PuttyStoreList";
+		int counter=-1;
+
+		public PuttyStore() : base()
+		{
+			this.Initialize += new EventHandler(PuttyStore_Initialize);
+		}
+
+		private void PuttyStore_Initialize(object sender, EventArgs e)
+		{
+			ps = (PropertyService)this.GetSessionService(typeof(PropertyService));
+		}
+
+		public void OpenSettingsW(string sessionName)
+		{
+		}
+		public void WriteSettingS(string sessionName, string key, string value)
+		{
+			ps.SetProperty(psPrefix+sessionName+"."+key, value);
+		}
+		public void WriteSettingI(string sessionName, string key, int value)
+		{
+			ps.SetProperty(psPrefix+sessionName+"."+key, value);
+		}
+		/// <summary>
+		/// Registers the session name once. A name already in the list is not added again.
+		/// </summary>
+		public void CloseSettingsW(string sessionName)
+		{
+			string sessions = ps.GetProperty(psSessions, "");
+			if (sessions=="")
+				ps.SetProperty(psSessions, sessionName);
+			else
+			{
+				string[] ssa = sessions.Split('|');
+				foreach (string s in ssa)
+					if (s==sessionName)
+						return;
+				ps.SetProperty(psSessions, sessions+"|"+sessionName);
+			}
+		}
+		public bool OpenSettingsR(string sessionName)
+		{
+			string sessions = ps.GetProperty(psSessions, "");
+			string[] ssa = sessions.Split('|');
+			foreach (string s in ssa)
+				if (s==sessionName)
+					return true;
+			return false;
+		}
+
+		public string ReadSettingS(string sessionName, string key, string value)
+		{
+			// "<undef>" marks a missing key so it can be told apart from a stored value. The value
+			// argument is not used as a default.
+			string s = ps.GetProperty(psPrefix+sessionName+"."+key, "<undef>");
+			if (s=="<undef>")
+				return null;
+			else
+				return s;
+		}
+
+		public int ReadSettingI(string sessionName, string key, int value)
+		{
+			// A missing key yields 0 whatever value is passed.
+			return ps.GetProperty(psPrefix+sessionName+"."+key, 0);
+		}
+		public void CloseSettingsR(string sessionName)
+		{
+		}
+		/// <summary>
+		/// Removes the name from the list only. The session's keys stay in the property store.
+		/// </summary>
+		public void DelSettings(string sessionName)
+		{
+			string ss=ps.GetProperty(psSessions, "");
+			string[] ssa = ss.Split('|');
+			string newss="";
+			foreach (string s in ssa)
+				if (s!=sessionName)
+					newss = (newss=="" ? s : newss+"|"+s);
+			ps.SetProperty(psSessions, newss);
+		}
+		public int EnumSettingsStart()
+		{
+			// Resets the enumeration cursor used by EnumSettingsNext.
+			counter=0;
+			return 1;
+		}
+		public string EnumSettingsNext()
+		{
+			// Returns "" after the last name. An empty list also returns "" first, because Split
+			// yields one empty element.
+			string ss=ps.GetProperty(psSessions, "");
+			string[] ssa = ss.Split('|');
+			if (counter<ssa.Length)
+				return ssa[counter++];
+			else
+				return "";
+		}
+		public void EnumSettingsFinish()
+		{
+			counter=-1;
+		}
+	}
+}

@@ -1,0 +1,918 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Text.RegularExpressions;
+using ICSharpCode.Core.Services;
+using ICSharpCode.Core;
+using PuttyControl;
+using mxpdll;
+
+namespace ScriptEngine
+{
+	// Class to handle received data (e.g. from mud):
+	// * Handles delay in receiving a partial line.
+	// * Non-line data are reported when a timeout occurs or when the line is completed.
+	// * Provides events with received line text as argument.
+	//
+
+	public class ReceivedText : AbstractService, ICommand
+	{
+		private Interpreter interpreter;
+		private SubstList substList;
+		private AntisubList antisubList;
+		private HighList highList;
+		private GagList gagList;
+
+		// track colour state
+		ColourState colourState;
+
+		// track carried over text from previous part of line
+		private string remainder;
+
+		// timeout delay for part-line text
+		private System.Windows.Forms.Timer lineTimer;
+
+		// presub mode?
+		public bool presub;
+
+		// MXP-related /////////////////////////
+
+		// link to mxpdll library
+		Mxp mxp;
+
+		// track colour state of just text from the mud (i.e. not client)
+		ColourState HandledTextColourState;
+
+		// debug window
+		DebugWindow debugWindow;
+
+		// variable collection
+		VarList varList;
+
+		// mxp support?
+		bool mxpEnabled;
+
+		// detect new line tag to trigger enabling MXP
+		Regex mxpLineTag;
+
+		// current mxp flag collected
+		string flag;
+		bool collectingFlag;
+		public bool connected;
+		string[] mouseLabelCommands;
+		string[] mouseLabelHints;
+
+		public ReceivedText()
+		{
+			Initialize += new EventHandler(ReceivedText_Initialize);
+			Unload += new EventHandler(ReceivedText_Unload);
+			colourState = new ColourState();
+			remainder = "";
+			lineTimer = new System.Windows.Forms.Timer();
+			lineTimer.Tick += new System.EventHandler(LineTimer_Tick);
+			lineTimer.Interval = 100;			// (ms)
+			HandledTextColourState = new ColourState();
+			flag = "";
+			collectingFlag = false;
+			mxpEnabled = false;
+
+			// see MXP reference manual section on interaction with telnet start.
+			mxpLineTag = new Regex("\x001B\\[[0-9]z");
+
+			connected=false;
+		}
+
+		private void ReceivedText_Initialize(object sender, EventArgs e)
+		{
+			interpreter = (Interpreter)GetSessionService(typeof(Interpreter)); 
+			substList = (SubstList)GetSessionService(typeof(SubstList));
+			antisubList = (AntisubList)GetSessionService(typeof(AntisubList));
+			highList = (HighList)GetSessionService(typeof(HighList));
+			gagList = (GagList)GetSessionService(typeof(GagList));
+			debugWindow = (DebugWindow)GetSessionService(typeof(DebugWindow));
+			varList = (VarList)GetSessionService(typeof(VarList));
+
+			// standard handlers for received lines
+			ReceivedLine += new ReceivedTextEventHandler(OnReceivedLine);
+
+			// initalise MXP library
+			mxpdll.ManagedWrapper.minitialize();
+
+			// create MXP context
+			mxp = new Mxp();
+			mxp.setDefaultText("normal",								//font
+								1,										//size
+								false,									//bold
+								false,									//underline
+								false,									//italic
+								false,									//strikeout
+								new mxpdll.Rgb(0xff, 0xff, 0xff),		//fg colour
+								new mxpdll.Rgb(0x00, 0x00, 0x00));		//bg colour
+		}
+
+		private void ReceivedText_Unload(object sender, EventArgs e)
+		{
+			// shutdown MXP library
+			mxpdll.ManagedWrapper.mterminate();
+		}
+
+		// MxpText handling
+
+		public void OnReceivedText(object sender, string s)
+		{
+			// detect pre mxp state
+			OnPreMXPText(s);
+
+			// turn MXP on/off based on setting & new line tag
+			if (interpreter.enableMXP)
+			{
+				if (!mxpEnabled)
+					mxpEnabled = mxpLineTag.IsMatch(s);
+			}
+			else
+				mxpEnabled = false;
+
+			// handle passthru text
+			if (!mxpEnabled)
+				HandleReceivedText(s);
+
+			// handle text with mxp preprocessing
+			else
+			{
+				mxp.processText(s);
+
+				while (mxp.hasResults())
+				{
+					object result = mxp.nextResult();
+
+					// Handle messages to debug window
+					//
+					if (result is mxpdll.error || result is mxpdll.warning)
+						debugWindow.DebugTrace("mxp: " + result.ToString() + "\r\n");
+
+					// Handle result elements
+					//
+					if (result is mxpdll.disptext)
+						HandleMxpDispText((mxpdll.disptext)result);
+
+					else if (result is mxpdll.line)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					else if (result is mxpdll.flag)
+						HandleMxpFlag((mxpdll.flag)result);
+
+					else if (result is mxpdll.var)
+						HandleMxpVar((mxpdll.var)result);
+
+					else if (result is mxpdll.format)
+						HandleMxpFormat((mxpdll.format)result);
+
+					else if (result is mxpdll.link)
+						HandleMxpLink((mxpdll.link)result);
+
+					else if (result is mxpdll.send)
+						HandleMxpSend((mxpdll.send)result);
+
+					else if (result is mxpdll.expire)
+						HandleMxpExpire((mxpdll.expire)result);
+
+					else if (result is mxpdll.sendtomud)
+						interpreter.SendTextToMud(((mxpdll.sendtomud)result).text);
+
+					else if (result is mxpdll.horizontal)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					// audio tags
+					else if (result is mxpdll.sound)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					// window tags
+					else if (result is mxpdll.window)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					// floating window tags
+					else if (result is mxpdll.internalWindow)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					else if (result is mxpdll.closewindow)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					else if (result is mxpdll.activewindow)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					// window scaling tags
+					//
+					else if (result is mxpdll.move)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					else if (result is mxpdll.erasetext)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					else if (result is mxpdll.relocate)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+					
+					// password tags
+					//
+					else if (result is mxpdll.sendcred)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+
+					// picture tags
+					//
+					else if (result is mxpdll.image)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+					
+					else if (result is mxpdll.gauge)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+					
+					else if (result is mxpdll.statbar)
+						System.Diagnostics.Debug.WriteLine("Unimplemented mxp tag: " + result.ToString());
+					
+					else if (result is mxpdll.warning)
+						System.Diagnostics.Debug.WriteLine("Mxp warning: " + result.ToString());
+
+					else if (result is mxpdll.error)
+						System.Diagnostics.Debug.WriteLine("Mxp error: " + result.ToString());
+				}
+			}
+		}
+
+		// Result handlers for different tags
+
+		private void HandleMxpExpire(mxpdll.expire e)
+		{
+			// "Tags that are available to be expired and redefined should be
+			// displayed in light-magenta." (MXP ref manual)
+			//
+			// note: this technique has a problem that the expirable tag highlighting
+			// will override a script highlight if the text is updated with the tag
+			// in the mud output stream.
+			const string expirable = "\x1B[95m";
+
+			// reset back to standard cyan foreground after text
+			const string expired = "\x1B[96m";
+
+			string x = expirable + e.text + expired;
+			HandleReceivedText(x);
+		}
+
+		// string substitution
+		private string Substitute(int p, string str, string old, string subst)
+		{
+			int start = str.IndexOf(old, p);
+			if (start < 0)
+				return str;
+			else
+				return str.Substring(0, start)
+					+ subst
+					+ str.Substring(start + old.Length, str.Length - start - old.Length);
+		}
+
+		private int FindAndStandardiseUrl(int pos, ref string str)
+		{
+			int posHttp = str.IndexOf("http://", pos);
+			int posWww = str.IndexOf("www.", pos);
+
+			if (posHttp < 0 && posWww < 0)
+				return -1;
+			else if (posHttp > 0 && posWww < 0)
+				return posHttp;
+			else if (posHttp < 0 && posWww > 0 || posWww < posHttp)
+			{
+				str = Substitute(pos, str, "www.", "http://www.");
+				return posWww;
+			}
+			else
+				return posHttp;
+		}
+
+		private string ExtractUrl(int pos, string str)
+		{
+			// get text following (and including) http:
+
+			EncodedString s = new EncodedString(str.Substring(pos));
+			string s2 = s.ClearText;
+
+			int start = s2.IndexOf("http://");
+			if (start < 0) return null;
+
+			int end = start;
+
+			// extend until non-url character
+			while (end < s2.Length &&
+				(
+				char.IsLetterOrDigit(s2[end])
+				|| s2[end] == '+'
+				|| s2[end] == '-'
+				|| s2[end] == '='
+				|| s2[end] == '.'
+				|| s2[end] == '_'
+				|| s2[end] == '/'
+				|| s2[end] == '*'
+				|| s2[end] == '('
+				|| s2[end] == ')'
+				|| s2[end] == ','
+				|| s2[end] == '@'
+				|| s2[end] == '\''
+				|| s2[end] == '$'
+				|| s2[end] == ':'
+				|| s2[end] == ';'
+				|| s2[end] == '&'
+				|| s2[end] == '!'
+				|| s2[end] == '?'
+				|| s2[end] == '%'
+				))
+				end++;
+
+			end--;
+			if (end <= start) return null;
+
+			return s2.Substring(start, end - start + 1);
+		}
+
+		private void DecorateUrls(ref string str)
+		{
+			int posHttp;
+			for (posHttp = FindAndStandardiseUrl(0, ref str);
+				posHttp > 0 && posHttp < str.Length;
+				posHttp = FindAndStandardiseUrl(posHttp, ref str))
+			{
+				string url = ExtractUrl(posHttp, str);
+
+				if (str.IndexOf(url, posHttp) < 0)
+					break;
+
+				WorkBench			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
+				HighList			highlights = (HighList)GetSessionService(typeof(HighList));
+
+				string newUrl = "\x1B[90m"
+						+ url
+						+ "\x1B[91m\x1B[4;92mclick to browse to this address\x1B[93m"
+						+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
+						+ url
+						+ "\x1B[94m"
+						+ HandledTextColourState.Codes();
+
+				str = Substitute(posHttp, str, url, newUrl);
+				posHttp += newUrl.Length;
+			}
+		}
+
+		private void HandleMxpDispText(mxpdll.disptext d)
+		{
+			HandleReceivedText(d.text);
+
+			// collect text for current flag
+			if (collectingFlag)
+				flag += d.text;
+		}
+
+		private void HandleMxpSend(mxpdll.send s)
+		{
+			string str;
+			WorkBench			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
+			HighList			highlights = (HighList)GetSessionService(typeof(HighList));
+
+			if (s.toprompt)
+			{
+				// mark each command for insertion at the prompt
+				string[] commands = s.command.Split('|');
+				string promptCommands = "";
+				foreach (string command in commands)
+				{
+					if (promptCommands != "")
+						promptCommands += "|";
+					promptCommands = promptCommands + "to prompt:" + command;
+				}
+
+				str = "\x1B[90m"
+					+ promptCommands
+					+ "\x1B[91m"
+					+ s.name
+					+ "\x1B[92m"
+					+ s.hint
+					+ "\x1B[93m"
+					+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
+					+ s.text
+					+ "\x1B[94m"
+					+ HandledTextColourState.Codes();
+			}
+			else
+			{
+				str = "\x1B[90m"
+					+ s.command
+					+ "\x1B[91m"
+					+ s.name
+					+ "\x1B[92m"
+					+ s.hint
+					+ "\x1B[93m"
+					+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
+					+ s.text
+					+ "\x1B[94m"
+					+ HandledTextColourState.Codes();
+			}
+
+			HandleReceivedText(str);
+		}
+
+		private void HandleMxpLink(mxpdll.link l)
+		{
+			WorkBench			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
+			HighList			highlights = (HighList)GetSessionService(typeof(HighList));
+
+			string str = "\x1B[90m"
+				+ l.url
+				+ "\x1B[91m"
+				+ l.name
+				+ "\x1B[92m"
+				+ l.hint
+				+ "\x1B[93m"
+				+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
+				+ l.text
+				+ "\x1B[94m"
+				+ HandledTextColourState.Codes();
+
+			HandleReceivedText(str);
+		}
+
+		private void HandleMxpFormat(mxpdll.format f)
+		{
+			string str = "";
+
+			// background colour
+			if ((f.usemask & 32) != 0)
+				str += ColourState.RGBToAnsi(f.bg.red, f.bg.green, f.bg.blue, false);
+
+			// bold
+			if ((f.usemask & 1) != 0)
+			{
+				if ((f.attributes & 1) != 0)
+					str += "\x1B[1m";
+				else
+					str += "\x1B[22m";
+			}
+
+			// foreground colour
+			if ((f.usemask & 16) != 0)
+				str += ColourState.RGBToAnsi(f.fg.red, f.fg.green, f.fg.blue, true);
+
+			if ((f.usemask & 64) != 0)
+				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: font");
+
+			if ((f.usemask & 2) != 0)
+				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: italics");
+
+			if ((f.usemask & 128) != 0)
+				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: size");
+
+			if ((f.usemask & 8) != 0)
+				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: strikeout");
+
+			// underline
+			if ((f.usemask & 4) != 0)
+			{
+				if ((f.attributes & 4) != 0)
+					str += "\x1B[4m";
+				else
+					str += "\x1B[24m";
+			}
+
+			HandleReceivedText(str);
+		}
+
+		private void HandleMxpVar(mxpdll.var v)
+		{
+			string value = v.value;
+
+			// drop ending newline
+			if (value.Length > 0 && value[value.Length - 1] == '\n')
+				value = value.Substring(0, value.Length - 1);
+
+			value = value.Replace("\n", "\\nn");
+
+			if (!v.erase)
+				varList.AddVariable(v.name, value, "mxp");
+			else
+				varList.UnaddCommand(v.name, "");
+		}
+
+		private void HandleMxpFlag(mxpdll.flag f)
+		{
+			if (f.begin)
+			{
+				// start collecting text for flag
+				flag = "";
+				collectingFlag = true;
+			}
+			else
+			{
+				collectingFlag = false;
+
+				// drop ending newline
+				if (flag.Length >= 1)
+				{
+					if (flag[flag.Length - 1] == '\n')
+						flag = flag.Substring(0, flag.Length - 1);
+					flag = flag.Replace("\n", "\\n");
+				}
+
+				varList.AddVariable("mxptag" + f.name, flag, "mxp");
+			}
+		}
+
+		public void MouseLabelEvent(object sender, PuttyControl.PuttyControl.LabelEventArgs e)
+		{
+			if (e.Text.IndexOf("http://") == 0 ||
+				e.Text.IndexOf("mailto:") == 0)
+				LinkLabelEvent(sender, e);
+			else
+				SendLabelEvent(sender, e);
+		}
+
+		private void LinkLabelEvent(object sender, PuttyControl.PuttyControl.LabelEventArgs e)
+		{
+			if (e.Leftbutton)
+				Exec("rundll32.exe", "url.dll,FileProtocolHandler " + e.Text);
+			else
+			{
+				System.Windows.Forms.ContextMenu contextMenu = new ContextMenu();
+
+				linklabel = e.Text;
+
+				MenuItem menuItem;
+				menuItem = new MenuItem("Navigate to " + e.Text);
+				menuItem.Click += new System.EventHandler(li_Click);
+				menuItem.DefaultItem = true;
+				contextMenu.MenuItems.Add(menuItem);
+
+				((Control)sender).ContextMenu = contextMenu;
+
+				IViewManager viewManager = (IViewManager)GetSessionService(typeof(IViewManager));
+				viewManager.ShowContextMenu(contextMenu);
+			}
+		}
+
+		string linklabel;
+
+		private void li_Click(object sender, EventArgs e)
+		{
+			Exec("rundll32.exe", "url.dll,FileProtocolHandler " + this.linklabel);
+		}
+
+		private void Exec(string command, string args)
+		{
+			System.Diagnostics.Process process = new System.Diagnostics.Process();
+			process.EnableRaisingEvents=false;
+			process.StartInfo.FileName=command;
+			
+			process.StartInfo.Arguments=args;
+			try
+			{
+				process.Start();
+			}
+			catch(Win32Exception ex)
+			{
+				Interpreter interpreter = (Interpreter)GetSessionService(typeof(Interpreter)); 
+				interpreter.Display(ex.Message + "\r\n");
+			}
+		}
+
+		private void SendLabelEvent(object sender, PuttyControl.PuttyControl.LabelEventArgs e)
+		{
+			mouseLabelCommands = e.Text.Split('|');
+			mouseLabelHints = e.Hint.Split('|');
+
+			if (e.Leftbutton)
+				HandleSendCommand(mouseLabelCommands[0]);
+			else
+			{
+				ContextMenu contextMenu = new ContextMenu();
+				((Control)sender).ContextMenu = contextMenu;
+
+				MenuItem menuItem;
+
+				int offset = (mouseLabelCommands.Length < mouseLabelHints.Length) ? 1 : 0;
+
+				for (int i = 0; i < mouseLabelCommands.Length; i++)
+				{
+					if (mouseLabelHints.Length > (i+offset)
+						&& mouseLabelHints[i+offset]!="")
+						menuItem = new MenuItem(mouseLabelHints[i+offset]);
+					else
+					menuItem = new MenuItem(mouseLabelCommands[i]);
+
+					if (i==0)
+						menuItem.DefaultItem = true;
+
+					menuItem.Click += new System.EventHandler(mi_Click);
+					contextMenu.MenuItems.Add(menuItem);
+
+				}
+
+				IViewManager viewManager = (IViewManager)GetSessionService(typeof(IViewManager));
+				viewManager.ShowContextMenu(contextMenu);
+			}
+		}
+
+		/// Context menu item selected: send command.
+		private void mi_Click(object sender, EventArgs e)
+		{
+			MenuItem menuItem = (MenuItem) sender;
+			int offset = (mouseLabelCommands.Length < mouseLabelHints.Length) ? 1 : 0;
+
+			for (int i = 0; i < mouseLabelCommands.Length; i++)
+			{
+				string hint;
+				if (mouseLabelHints.Length > (i+offset)
+					&& mouseLabelHints[i+offset] != "")
+						hint = mouseLabelHints[i+offset];
+					else
+						hint = mouseLabelCommands[i];
+
+				if (menuItem.Text == hint)
+				{
+					HandleSendCommand(mouseLabelCommands[i]);
+					break;
+				}
+			}
+		}
+
+		private void HandleSendCommand(string cmd)
+		{
+			// is it a command insertion? (with original syntax for upwards compatibility)
+			if (cmd.IndexOf("to prompt:") != 0)
+				interpreter.SendTextToMud(cmd);
+			else
+			{
+				IViewManager viewManager = (IViewManager)GetSessionService(typeof(IViewManager));
+				viewManager.InsertCommand(cmd.Replace("to prompt:", ""));
+			}
+		}
+
+		public void ToolTipEvent(object sender, PuttyControl.PuttyControl.LabelEventArgs e)
+		{
+			((Control)sender).ContextMenu = null;
+
+			// handle function being invoked from PuttyWithMXP
+			WorkBench wb = (WorkBench)GetSessionService(typeof(WorkBench));
+			if (wb == null)
+				return;
+
+			mouseLabelCommands = e.Text.Split('|');
+			mouseLabelHints = e.Hint.Split('|');
+			
+			if (e.Text!="")
+			{
+				// note: HOTLINKS don't copy MXP hints to tooltips, links have hints
+				// which only define what the context menu will display
+				if (mouseLabelCommands.Length<mouseLabelHints.Length || mouseLabelHints.Length==1)
+				{
+					wb.ControlToolTip(true, mouseLabelHints[0], (Control)sender);
+					return;
+				}
+			}
+			
+			wb.ControlToolTip(false, "", (Control)sender);
+		}
+
+		public void HandleReceivedText(string buf)
+		{
+			// lock access for each complete receipt of text
+			lock (this)
+			{
+				// keep track of state of raw (ANSI-annotated) text as received
+				HandledTextColourState.Track(buf);
+
+				//process received text, separating out complete lines
+				bool endsln = (buf.Length>0 && buf[buf.Length-1]=='\n');
+				string[] ss = buf.Split('\n');
+
+				for (int l = 0; l < ss.Length; l++)
+				{
+					// for split string, omit final empty piece caused by ending '\n'
+					if (endsln && l == ss.Length - 1) break;
+
+					// raise event for completed lines
+					if (l < ss.Length - 1  ||  endsln)
+					{
+						if (l == 0)
+						{
+							RaiseReceivedLineEvent(remainder + ss[l],
+								(l<ss.Length-1 ? true : endsln));
+							remainder = "";
+						}
+						else
+							RaiseReceivedLineEvent(ss[l], true);
+					}
+
+					// add incomplete lines to remainder
+					else
+					{
+						remainder += ss[l];
+						lineTimer.Start();
+					}
+				}
+			}
+		}
+
+		private void LineTimer_Tick(object sneder, EventArgs e)
+		{
+			// lock access for each complete receipt of text
+			lock (this)
+			{
+				// process remaining partial line
+				if (remainder != "")
+				{
+					RaiseReceivedLineEvent(remainder, false);
+					remainder = "";
+				}
+
+				// stop until more text incomes
+				lineTimer.Stop();
+			}
+		}
+
+		private void RaiseReceivedLineEvent(string s, bool terminated)
+		{
+			// decorate urls with codes to give colouring and mouse actions
+			DecorateUrls(ref s);
+
+			// raise event for received line
+			if (ReceivedLine != null)
+			{
+				ReceivedTextEventArgs args = new ReceivedTextEventArgs(s, terminated);
+				ReceivedLine(this, args);
+			}
+		}
+
+		// Received Line Event
+
+		public event ReceivedTextEventHandler ReceivedLine;
+
+		public void OnReceivedLine(object sender, ReceivedTextEventArgs e)
+		{
+			// pass through substitution processor after action processing	
+			EncodedString terminatedAndDecorated = e.Text;
+
+			// process ActionText event handlers before substituitions, if presub is off
+			long span = DebugWindow.Counter();
+			if (!presub)
+				OnActionText(e);
+			long extra = DebugWindow.Counter() - span;
+
+			// apply antisubs first, since ending with reversal will invalidate
+			bool antiApplied = antisubList.Apply(terminatedAndDecorated);
+
+			// otherwise apply regular subs
+			if (!antiApplied)
+				terminatedAndDecorated = substList.Apply(e.Text);
+
+			// apply highlights
+			terminatedAndDecorated = highList.Apply(terminatedAndDecorated, colourState);
+
+			// track output state
+			colourState.Track(terminatedAndDecorated.EncodedText);
+
+			// check for gags
+			int gaginfo = gagList.Check(terminatedAndDecorated);
+
+			// display the received text.  Include gag check even if antisub applied,
+			// since ending with reversal will invalidate the gag
+			if (antiApplied || gaginfo != 2)
+			{
+				// was ActionText move occurring after substitutions?
+				if (presub)
+					OnActionText(new ReceivedTextEventArgs(terminatedAndDecorated));
+
+				string str = terminatedAndDecorated.EncodedText
+					
+							// add newline at end if needed
+							+ (e.Terminated ? "\r\n" : "");
+
+				// gag line?
+				interpreter.RawDisplay(str, (gaginfo==1));
+			}
+		}
+
+		// Connect event
+
+		public event ConnectEventHandler Connected;
+
+		public delegate void ConnectEventHandler(object sender);
+
+		protected virtual void OnConnect()
+		{
+			if (Connected != null)
+				Connected (this);
+		}
+
+		public void ConnectEvent(object sender)
+		{
+			// create MXP object at session startup
+			// (loading MXP default states
+			mxp = new Mxp();
+
+			// reset state of MXP module, ready to detect new line tag
+			mxpEnabled = false;
+			mxp.setDefaultText("normal",								//font
+				1,										//size
+				false,									//bold
+				false,									//underline
+				false,									//italic
+				false,									//strikeout
+				new mxpdll.Rgb(0xff, 0xff, 0xff),		//fg colour
+				new mxpdll.Rgb(0x00, 0x00, 0x00));		//bg colour
+
+			// display connect message
+			interpreter.Display("\r\n#CONNECTED.\r\n");
+			connected = true;
+			OnConnect();
+		}
+
+		// Disconnect event
+
+		public event DisconnectEventHandler Disconnected;
+
+		public delegate void DisconnectEventHandler(object sender);
+
+		protected virtual void OnDisconnect()
+		{
+			if (Disconnected != null)
+				Disconnected (this);
+		}
+
+		public void DisconnectEvent(object sender)
+		{
+			// display disconnect message
+			interpreter.Display("\r\n#SESSION CLOSED.\r\n");
+			connected = false;
+			OnDisconnect();
+		}
+
+		// ActionText event
+
+		// Event that's raised when text received that may need triggering
+		public event ActionTextEventHandler ActionText;
+
+		// Delegate for the event handler
+		public delegate void ActionTextEventHandler(object sender, ReceivedTextEventArgs args);
+
+		protected virtual void OnActionText(ReceivedTextEventArgs args)
+		{
+			if (ActionText != null)
+				ActionText (this, args);
+		}
+
+		// PreMXPText event
+
+		// Event that's raised when text received but before MXP processing
+		public event PreMXPTextEventHandler PreMXPText;
+
+		// Delegate for the event handler
+		public delegate void PreMXPTextEventHandler(object sender, string s);
+
+		protected virtual void OnPreMXPText(string s)
+		{
+			if (PreMXPText != null)
+				PreMXPText (this, s);
+		}
+
+		// Handle commands from within application
+
+		public void ProcessCommand(string verb, string args, string session)
+		{
+			if (verb == "presub")
+				PresubCommand(args);
+		}
+
+
+		/// 'Presub' command handler.  Toggles prefix mode for action trigger processing.
+		/// Arguments:
+		///	on | off		force mode
+		///	* none *		toggle mode
+		///
+		private void PresubCommand(string args)
+		{
+			switch(interpreter.GetArgInBraces(ref args, /*stripBraces=*/false))
+			{
+				case "on":
+					presub = true;
+					break;
+
+				case "off":
+					presub = false;
+					break;
+
+				case "":
+					presub = !presub;
+					break;
+
+				default:
+					presub = !presub;
+					break;
+			}
+
+			interpreter.OptionalDisplay("#OK, presub is now " + (presub ? "on" : "off")
+				+ ".\r\n");
+		}
+	}
+}

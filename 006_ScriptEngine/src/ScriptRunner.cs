@@ -1,0 +1,44 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using CSScriptLibrary;
+
+namespace ScriptEngine
+{
+	public class ScriptRunner
+	{
+		Wintin wt;
+		Assembly asm;
+		AsmHelper helper;
+		IScript script;
+
+		public ScriptRunner(Wintin wt, Assembly asm)
+		{
+			this.wt=wt;
+			this.asm=asm;
+		}
+
+		public void RunScript()
+		{
+			helper = new AsmHelper(asm);
+			// The compiled assembly must define a type named "Script" that implements IScript.
+			script = (IScript)helper.CreateObject("Script");
+			script.Main(wt);
+		}
+
+		public void EndScript()
+		{
+			// A script is only disposed if it implements IDisposable. Errors are shown in a
+			// message box rather than thrown.
+			try
+			{
+				if (script is IDisposable)
+					((IDisposable)script).Dispose();
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(e.Message);
+			}
+		}
+	}
+}

@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Resources;
+using System.Diagnostics;
+using ICSharpCode.Core.Services;
+
+namespace ScriptEngine
+{
+	/// <summary>
+	/// Play a sound
+	/// </summary>
+	public class Sound : AbstractService, ICommand
+	{
+		[DllImport("winmm.dll")]
+		private static extern int sndPlaySoundA(string lpszSoundName, int uFlags);
+		[DllImport("winmm.dll")]
+		private static extern int PlaySound(byte [] pszSound, short hMod, long fdwSound);
+
+
+		public Sound()
+		{
+			Initialize += new EventHandler(Sound_Initialize);
+		}
+
+		void Sound_Initialize(object sender, EventArgs e)
+		{
+		}
+
+		public void Play(string fileName)
+		{
+			PlaySound(fileName, false, true);
+		}
+
+		// Process command. Look for verbs that this plugin know about, "sound" and "bell".
+
+		public void ProcessCommand(string verb, string args, string session)
+		{
+			if( verb == "sound" ) SoundCommand(args);
+			// A bare name; the string overload of PlaySound searches the startup, Windows media
+			// and config folders, adding ".wav" if needed.
+			if( verb == "bell" ) Play("ding.wav");
+		}
+
+		void SoundCommand(string args)
+		{
+			Interpreter interpreter = (Interpreter)GetSessionService(typeof(Interpreter));
+
+			string fileName = interpreter.GetVArgInBraces(ref args, true);
+
+			if( fileName != null )
+				Play(fileName);
+		}
+
+
+		public static int PlaySound ( byte [] audio, bool bSynchronous, bool bIgnoreErrors ) 
+		{
+			return PlaySound(audio, bSynchronous, bIgnoreErrors, false, false, false);
+		}
+
+		public static int PlaySound ( byte [] audio, bool bSynchronous, bool bIgnoreErrors, bool bNoDefault, bool bLoop, bool bNoStop )
+		{
+			// 0x0004 is always set for the byte-array form; asynchronous adds 0x0001, no default
+			// 0x0002, loop 0x0008, no stop 0x0010.
+			int nSelect = 0x0004;
+
+			if (!bSynchronous) nSelect += 0x0001;
+			if (bNoDefault) nSelect += 0x0002;
+			if (bLoop) nSelect += 0x0008;
+			if (bNoStop) nSelect += 0x0010;
+
+			try
+			{
+				return PlaySound(audio, 0, nSelect);
+			}
+			catch (Exception e)
+			{
+				if (!bIgnoreErrors) throw e;
+				return 0;
+			}
+
+		}
+
+
+		public static int PlaySound ( string sSoundFile, bool bSynchronous, bool bIgnoreErrors ) 
+		{
+			return PlaySound(sSoundFile, bSynchronous, bIgnoreErrors, false, false, false);
+		}
+
+		public static int PlaySound ( string sSoundFile, bool bSynchronous, bool bIgnoreErrors, bool bNoDefault, bool bLoop, bool bNoStop ) 
+		{
+
+			PropertyService ps = (PropertyService)ServiceManager.Services.GetService(typeof(PropertyService));
+
+			string configDir = ICSharpCode.Core.Services.PropertyService.ConfigDirectory;
+
+			if (!File.Exists(sSoundFile))
+			{
+				// The parent of the system directory, with a trailing backslash ensured so
+				// "media\\" can be appended.
+				string sMimoded = Directory.GetParent(Environment.SystemDirectory).FullName;
+				if (sMimoded.Substring(sMimoded.Length - 1, 1) != "\\")
+					sMimoded += "\\";
+
+				// Search order: startup folder, then media folder, then config folder, each first
+				// as given and then with ".wav".
+				if (File.Exists(Application.StartupPath + "\\" + sSoundFile))
+					sSoundFile = Application.StartupPath + "\\" + sSoundFile;
+				else if (File.Exists(Application.StartupPath + "\\" + sSoundFile + ".wav"))
+					sSoundFile = Application.StartupPath + "\\" + sSoundFile + ".wav";
+				else if (File.Exists(sMimoded + "media\\" + sSoundFile))
+					sSoundFile = sMimoded + "media\\" + sSoundFile;
+				else if (File.Exists(sMimoded + "media\\" + sSoundFile + ".wav"))
+					sSoundFile = sMimoded + "media\\" + sSoundFile + ".wav";
+
+				else if (File.Exists(configDir + sSoundFile))
+					sSoundFile = configDir + sSoundFile;
+				else if (File.Exists(configDir + sSoundFile + ".wav"))
+					sSoundFile = configDir + sSoundFile + ".wav";
+
+				else if (!bIgnoreErrors)
+					throw new FileNotFoundException("Sound file doesn't exist.");
+			}
+
+			int nSelect = 0x0000;
+			// Assignment rather than addition here, since the base value is zero.
+			if (!bSynchronous) nSelect = 0x0001;
+			if (bNoDefault) nSelect += 0x0002;
+			if (bLoop) nSelect += 0x0008;
+			if (bNoStop) nSelect += 0x0010;
+
+			try
+			{
+				return sndPlaySoundA(sSoundFile, nSelect);
+			}
+			catch (Exception e)
+			{
+				if (!bIgnoreErrors) throw e;
+				return 0;
+			}
+		}
+	}
+}

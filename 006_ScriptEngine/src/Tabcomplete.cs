@@ -1,0 +1,146 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Resources;
+using ICSharpCode.Core.Services;
+using TabCompleteNS;
+
+namespace ScriptEngine
+{
+	public class Tabcomplete : AbstractService, ICommand, ITabComplete
+	{
+		ArrayList		tablist;
+		WorkBench		workbench;
+
+		public Tabcomplete()
+		{
+			Initialize += new EventHandler(Tabcomplete_Initialize);
+			Unload += new EventHandler(Tabcomplete_Unload);
+		}
+
+		// Get reference to the "instance not" singleton, and create a local instance
+		// for this service instance.
+
+		void Tabcomplete_Initialize(object sender, EventArgs e)
+		{
+			PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
+			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
+
+			tablist = new ArrayList();
+
+			// A missing or unreadable tab.txt just leaves an empty list.
+			try 
+			{
+				StreamReader sr = new StreamReader(PropertyService.ConfigDirectory + "tab.txt");
+				string line;
+
+				while ((line = sr.ReadLine()) != null) 
+					tablist.Add(line);
+
+				sr.Close();
+			}
+			catch {}
+		}
+
+		void Tabcomplete_Unload(object sender, EventArgs e)
+		{
+			// An empty list is not written, so deleting every entry leaves the old file in place
+			// and it reloads next start.
+			if( tablist.Count > 0 )
+			{
+				PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
+
+				try
+				{
+					StreamWriter sw = new StreamWriter(PropertyService.ConfigDirectory + "tab.txt", false);
+
+					foreach(string line in tablist)
+						sw.WriteLine(line);
+		
+					sw.Close();
+				}
+				catch {}
+			}
+		}
+
+		public void ProcessCommand(string verb, string args, string session)
+		{
+			if( verb == "tabadd" ) TabAddCommand(args); 
+			else if( verb == "tabdelete" ) TabDeleteCommand(args); 
+			else if( verb == "tablist" ) TabListCommand(args); 
+		}
+
+		void TabAddCommand(string args)
+		{
+			Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(
+				typeof(Interpreter), workbench.CurrentInstance() );
+
+			string add = interpreter.GetVArgInBraces(ref args, false);
+
+			// Duplicates are refused so each completion appears once in the file.
+			foreach(string myString in tablist)
+			{
+				if( myString == add )
+				{
+					interpreter.Display("#You already have that in your tab completion list.\r\n");
+					return;
+				}
+			}
+
+			tablist.Add(add);
+
+			interpreter.OptionalDisplay("#OK. {" + add + "} added to tab completion list.\r\n");
+		}
+
+		void TabDeleteCommand(string args)
+		{
+			Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(
+				typeof(Interpreter), workbench.CurrentInstance() );
+
+			string delete = interpreter.GetVArgInBraces(ref args, false);
+
+			foreach(string myString in tablist)
+			{
+				if( myString == delete )
+				{
+					// Returns straight after removing, which avoids continuing to enumerate a list
+					// that was just modified.
+					tablist.Remove(myString);
+					interpreter.OptionalDisplay("#OK. {" + delete + "} removed from tab completion list.\r\n");
+					return;
+				}
+			}
+
+			interpreter.Display("# {" + delete + "} wasn't in the tab completion list.\r\n");
+		}
+
+		void TabListCommand(string args)
+		{
+			Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(
+				typeof(Interpreter), workbench.CurrentInstance() );
+
+			string pat = interpreter.GetArgInBraces(ref args, false);
+
+			if( pat != "" )
+				interpreter.Display("#Tab completion items matching {" + pat + "}:\r\n");
+			else
+				interpreter.Display("#Tab completion items:\r\n");
+
+			foreach (string myString in tablist)
+				if( pat == "" || myString.IndexOf(pat) >= 0 )
+					interpreter.Display("   " + myString + "\r\n");
+
+			interpreter.Display("\r\n");
+		}
+
+		public string Complete(string abb)
+		{
+			// First prefix match in insertion order wins; returns "" when none.
+			foreach(string this_array in tablist)
+				if( this_array.IndexOf(abb) == 0)
+					return this_array;
+
+			return "";
+		}
+	}
+}

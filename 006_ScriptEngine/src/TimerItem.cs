@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace ScriptEngine
+{
+	// TimerItem
+	// Just like any other ScriptItem, but once each time any item is executed,
+	// they get a chance to prepare their own timer item, a structure containing
+	// information on when the timer should next go off.
+
+	public class TimerItem : AbstractScriptItem
+	{
+		public TimeStamp	time;
+		public DateTime		startedTime;
+		public string		displayTimeStamp;
+
+		public TimerItem ( AbstractScriptList parent ) : base(parent)
+		{
+			startedTime = DateTime.Now;
+		}
+		
+		public string Apply ( TimeStamp abs, TimeStamp since )
+		{
+			if( !Enabled )
+				return null;
+
+			// An absolute timer compares against clock time, otherwise against time since start.
+			TimeStamp against = time.absolute ? abs : since;
+
+			if(against.Compare(time))
+			{
+				Args a = new Args();
+
+				// The matched hours, minutes and seconds become %1..%3 for the payload.
+				a.Vars[1] = against.hours;
+				a.Vars[2] = against.mins;
+				a.Vars[3] = against.secs;
+
+				return Parent.varlist.PrepareActionAlias (payload, a);
+			}
+			else
+				return null;
+		}
+
+		public override void SaveItem(StreamWriter sw)
+		{
+			// displayTimeStamp, not the parsed time, is written so it reloads in the form the user
+			// gave.
+			sw.Write("#timer {" + trigger + "} {" + displayTimeStamp + "} {" + payload + "} {" +
+				group + "}\r\n"); 
+		}
+	}
+}

@@ -1,0 +1,2361 @@
+using System;
+using System.Threading ;
+using System.Drawing;
+using System.IO ;
+using System.IO.Ports ;
+using System.Collections ;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Runtime.Remoting.Lifetime;
+using System.Text;
+using System.Reflection ;
+using System.Xml ;
+
+using Microsoft.Win32;
+
+using ICSharpCode.Core.Properties;
+using ICSharpCode.Core.Services;
+using ICSharpCode.Core.AddIns;
+
+using Crownwood.Magic.Controls ;
+using Crownwood.Magic.Docking ;
+using Crownwood.Magic.Menus ;
+using Crownwood.Magic.Common ;
+
+using TabPage = Crownwood.Magic.Controls.TabPage;
+using TabControl = Crownwood.Magic.Controls.TabControl;
+
+using IPuttyWinNS ;
+
+using WintinInput ;
+
+using ScriptEngine.Iterators ;
+
+namespace ScriptEngine
+{
+	public class WorkBench : System.Windows.Forms.Form, IService, IViewManager, ISession, ICommand, IInstance
+	{
+		private WintinInput.InputControl inputControl;
+		private Crownwood.Magic.Controls.TabbedGroups tabbedGroups;
+		private System.Windows.Forms.ImageList tabbedGroupsImageList;
+		private System.ComponentModel.IContainer components;
+		private Crownwood.Magic.Menus.MenuControl menuControl;
+		private Crownwood.Magic.Docking.DockingManager dockingManager;
+		private System.Windows.Forms.StatusBar statusBar;
+		private System.Windows.Forms.StatusBarPanel panelStatus;
+		private System.Windows.Forms.StatusBarPanel panelTime;
+		private System.Windows.Forms.StatusBarPanel panelTickCount;
+		int panelDispItems;
+		/// <summary>
+		/// The setter persists the count and rebuilds the panels at once. SetupStatusBar therefore
+		/// rebuilds them twice at start-up.
+		/// </summary>
+		public int PanelDispItems
+			{
+			get { return panelDispItems; }
+			set
+			{
+			panelDispItems = value;
+			PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
+			propertyService.SetProperty("Workbench.StatusBar.DispItems", panelDispItems);
+			InitDisplayPanel();
+			}
+			}
+
+		string currentWindowSetting;
+		string currentSession;
+		private System.Windows.Forms.ToolTip toolTip;
+
+		System.Windows.Forms.Timer myTimer = new System.Windows.Forms.Timer();
+		System.DateTime prevTime = System.DateTime.Now;
+
+		VarList varList;
+
+		DisplayPanel[] displayPanel;
+
+		public bool LeaveInputTextSelected
+			{
+			set
+			{
+			inputControl.LeaveTextSelected = value;
+			}
+			}
+
+		/// <summary>
+		/// Throws when no main panel exists, because FindMainPanel can return null.
+		/// </summary>
+		public ManagedPuttyControl MasterPuttyControl
+			{
+			get
+			{
+			ManagedPuttyPanel main = FindMainPanel(CurrentInstance());
+			return main.pc;
+			}
+			}
+		public string PanelTickCount
+			{
+			set
+			{
+			panelTickCount.Text = value;
+			}
+			}
+		string hotLinkStyle;
+		public string HotLinkStyle
+			{
+			get
+			{
+			return hotLinkStyle;
+			}
+			set
+			{
+			hotLinkStyle = value;
+			PropertyService propertyService = (PropertyService)GetSessionService(
+						typeof(PropertyService)
+				);
+			propertyService.SetProperty("WorkBench.HotLinkStyle", hotLinkStyle);
+			}
+			}
+
+		Interpreter commandInterpreter;
+		#region Initialize / Unload
+		/// <summary>
+		/// This event allows implementing classes to perform
+		/// actions as soon as they have been initialized as service.
+		/// </summary>
+		public event EventHandler Initialize;
+		/// <summary>
+		/// This event allows implementing classes to perform
+		/// clean up after unloading themselves as service container.
+		/// </summary>
+		public event EventHandler Unload;
+		
+		/// <summary>
+		/// Raises the "Initialize" event and is called as soon as
+		/// an instance of <see cref="ICSharpCode.Core.Services.IService"/>
+		/// has been initialized.
+		/// </summary>
+		/// <param name="e">The EventArgs that are passed to the event handler.</param>
+		/// <remarks>Raising this event as part of an implemention of OnInitialized
+		/// is optional and depends on a specific purpose.</remarks>
+		protected virtual void OnInitialize(EventArgs e)
+			{
+				if (Initialize != null)
+					{
+						Initialize(this, e);
+					}               
+			}
+		/// <summary>
+		/// Raises the "Unload" event and is called as soon as
+		/// an instance of <see cref="ICSharpCode.Core.Services.IService"/>
+		/// has been unloaded.
+		/// </summary>
+		/// <param name="e">The EventArgs that are passed to the event handler.</param>
+		/// <remarks>Raising this event as part of an implemention of OnUnload
+		/// is optional and depends on a specific purpose.</remarks>
+		protected virtual void OnUnload(EventArgs e)
+			{
+				if (Unload != null)
+					{
+						Unload(this, e);
+					}               
+			}
+		#endregion
+
+		public virtual void InitializeService(ServiceType st, string session)
+			{
+			this.OnInitialize(EventArgs.Empty);
+			}
+
+		public virtual void UnloadService()
+			{
+			this.OnUnload(EventArgs.Empty);
+			}
+
+		/// <summary>
+		/// The global service is tried first, then the one registered for the current session.
+		/// Callers cast the result and use it without a null check.
+		/// </summary>
+		private IService GetSessionService(Type type)
+			{
+			IService s = ServiceManager.Services.GetService(type);
+			if(s == null) s = ServiceManager.Services.GetService(type, CurrentInstance());
+			if(s == null) System.Diagnostics.Debug.WriteLine("Workbench GetSessionService returning null");
+			return s;
+			}
+
+		#region Fishbowl
+		//
+		// Fishbowl
+		//
+		//
+
+		public void NewMainWindow(string title, string session)
+			{
+			currentSession = session;
+
+			ManagedPuttyPanel puttyPanel = (ManagedPuttyPanel)NewPage(title, session, true).Control;
+
+			MakeWindowCurrent(session);
+			}
+
+		public bool IsWindow(string title)
+			{
+			TabPage puttyControl = FindWindowPanel(title);
+			return (puttyControl == null? false : true);
+			}
+		public bool IsMainWindow(string title)
+			{
+			TabPage puttyControl = FindWindowPanel(title);
+			if(puttyControl == null || !(puttyControl.Control is ManagedPuttyPanel)) return false;
+			return ((ManagedPuttyPanel)puttyControl.Control).Main;
+			}
+		public bool IsMainWindowConnected(string title)
+			{
+			TabPage puttyControl = FindWindowPanel(title);
+			if(puttyControl == null || !(puttyControl.Control is ManagedPuttyPanel)) return false;
+			return ((ManagedPuttyPanel)puttyControl.Control).Connected;
+			}
+		/// <summary>
+		/// Returns null when there is no active leaf. The new page belongs to the given session's
+		/// interpreter, which is told that the list changed.
+		/// </summary>
+		private TabPage NewPage(string title, string session, bool main)
+			{
+			if (tabbedGroups.ActiveLeaf != null) 
+				{
+				ManagedPuttyPanel pc = new ManagedPuttyPanel(session, main);
+				
+				TabPage page = new TabPage(
+					title,
+					pc,
+					1
+					);
+
+				tabbedGroups.ActiveLeaf.TabPages.Add(page);
+				Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
+								typeof(Interpreter),
+								session
+								);
+				inter.OnListChanged();
+				return page;
+				}
+			return null;
+			}
+
+		private TabPage NewHtmlPage(string title)
+			{
+			if (tabbedGroups.ActiveLeaf != null) 
+				{
+				ManagedBrowser browser = new ManagedBrowser();
+
+				TabPage page = new TabPage(
+					title,
+					browser,
+					2
+					);
+
+				tabbedGroups.ActiveLeaf.TabPages.Add(page);
+				Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+						);
+				inter.OnListChanged();
+				return page;
+				}
+			return null;
+			}
+
+		/// <summary>
+		/// Edits to the group shown before are saved before the new group's text replaces them. The
+		/// help tab always goes into the first leaf.
+		/// </summary>
+		public void ShowScriptHelp(string groupName, bool editable)
+			{
+			TabPage tpHelp = null;
+			GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
+
+			tpHelp = FindHelpTab();
+			if(tpHelp == null)
+				{
+				System.Windows.Forms.RichTextBox tb = new Notepad();
+				SetupHelpBox(tb, editable);
+				tpHelp = new TabPage(
+						"Group Help",
+						tb,
+						3
+						);
+				TabGroupLeaf leaf = tabbedGroups.RootSequence[0] as TabGroupLeaf;
+				leaf.TabPages.Add(tpHelp);
+				}
+			else
+				{
+				SaveHelpPage(tpHelp);
+				((System.Windows.Forms.RichTextBox)tpHelp.Control).ReadOnly = !editable;
+				}
+
+			ReadHelpText(groupName, tpHelp);
+			}
+
+		public void SaveHelpIfLoaded()
+			{
+			TabPage tpHelp = FindHelpTab();
+			if(tpHelp != null) SaveHelpPage(tpHelp);
+			}
+
+		private TabPage FindHelpTab()
+			{
+			TabPage tpHelp = null;
+			TabGroupLeaf leaf = tabbedGroups.RootSequence[0] as TabGroupLeaf;
+
+			foreach(TabPage page in leaf.TabPages)
+				{
+				if(page.Title == "Group Help")
+					{
+					tpHelp = page;
+					break;
+					}
+				}
+			return tpHelp;
+			}
+
+		private void ReadHelpText(string groupName, TabPage tpHelp)
+			{
+			GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
+
+			string helptext = groupManager.GetGroupComments(groupName);
+
+			if(tpHelp != null)
+				{
+				tpHelp.Control.Text = helptext;
+				tpHelp.Selected = true;
+				tpHelp.Tag = groupName;
+				((System.Windows.Forms.RichTextBox)tpHelp.Control).SelectionLength = 0;
+				((System.Windows.Forms.RichTextBox)tpHelp.Control).SelectionStart = 0;
+				}
+			}
+
+		/// <summary>
+		/// Tries the titles "instance:1" to "instance:99", or "Main:n" when there is no instance,
+		/// and takes the first one that is free. If all are taken, nothing is created.
+		/// </summary>
+		public void NewView()
+			{
+			string instance = CurrentInstance();
+			for(int i=1; i<100; ++i)
+				{
+				string title;
+				if(instance != "") title = instance + ":" + i.ToString(); else title = "Main:" + i.ToString();
+				if(FindWindowPanel(title) == null)
+					{
+					this.NewPage(title, instance, false);
+					break;
+					}
+				}
+			}
+
+		public void NewPad(Control control, string title)
+			{
+			Content c = dockingManager.Contents.Add(
+				control,
+				title
+				);
+
+			WindowContent wc = dockingManager.AddContentWithState(
+				c, 
+				State.DockRight
+				);
+
+
+			}
+
+		/// <summary>
+		/// A pad whose title already exists is left as it is. CloseOnHide is false so that a hidden
+		/// pad keeps its content and can be shown again.
+		/// </summary>
+		public void NewFloatingPad(Control control, string title)
+			{
+			if(FindPadPanel(title) != null) return;
+
+			Content c = dockingManager.Contents.Add(
+				control,
+				title
+				);
+
+			c.CloseOnHide = false;
+
+			WindowContent wc = dockingManager.AddContentWithState(
+				c, 
+				State.Floating // Floating, DockLeft, DockTop, DockRight, DockBottom, Document
+				);
+			}
+		#endregion
+
+		#region Common stuff
+		//
+		// Common stuff
+		//
+
+		public void Copy()
+			{
+			if (inputControl.SelectedText.Length > 0) 
+				Clipboard.SetDataObject(inputControl.SelectedText, true) ;  
+			}
+
+		/// <summary>
+		/// Only clipboard text is pasted. Any other format is ignored.
+		/// </summary>
+		public void Paste()
+			{
+			IDataObject d = Clipboard.GetDataObject() ;
+			if (d.GetDataPresent(DataFormats.Text))
+				inputControl.Insert(d.GetData(DataFormats.Text).ToString());
+			}
+
+		/// <summary>
+		/// The tooltip is deactivated and then reactivated so that the new caption takes effect.
+		/// </summary>
+		public void ControlToolTip(bool display, string caption, Control c)
+			{
+			if(display && caption != "")
+				{
+				toolTip.Active = false;
+				toolTip.SetToolTip(c, caption);
+				toolTip.Active = true;
+				}
+			else
+				{
+				if(toolTip != null) toolTip.Active = false;
+				}
+			}
+
+		public void ShowContextMenu(System.Windows.Forms.ContextMenu mi)
+			{
+			Point pos;
+			pos = this.PointToClient(Cursor.Position);
+			mi.Show(this, pos);
+			}
+
+		public void InsertCommand(string str)
+			{
+			inputControl.Insert(str);
+			}
+		#endregion
+
+		#region Menu Commands
+		//
+		// Commands from Menu
+		//
+
+		public void Connect(string mudName, string charName, string session)
+			{
+			ManagedPuttyPanel main = FindMainPanel(session);
+			main.Connect(mudName, charName);
+
+			Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
+						typeof(Interpreter),
+						session
+						);
+			inter.LoadInitialScript(mudName, charName);
+			}
+
+		public void ReConnect(string session)
+			{
+			ManagedPuttyPanel main = FindMainPanel(session);
+			Connect(main.pc.mud, main.pc.player, session);
+			}
+
+		public void Disconnect(string session)
+			{
+			ManagedPuttyPanel main = FindMainPanel(session);
+			main.pc.Disconnect();
+			}
+
+		public void Settings()
+			{
+			ManagedPuttyPanel main = FindMainPanel("");
+			main.pc.Config();
+			main.pc.SaveConfig("Default Settings");
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			IPuttyStore ps = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
+			while(leaf != null)
+				{
+				foreach(TabPage page in leaf.TabPages)
+					{
+					if(page.Control is ManagedPuttyPanel)
+						{ 
+						ManagedPuttyControl pc = ((ManagedPuttyPanel)page.Control).pc;
+						pc.LoadConfig("Default Settings");
+						}
+					}
+				leaf = tabbedGroups.NextLeaf(leaf);
+				}
+			}
+
+		#endregion
+
+		public bool RegisterSoftKey(string key)
+			{
+			return inputControl.RegisterSoftKey(key);
+			}
+
+		public void UnRegisterSoftKey(string key)
+			{
+			inputControl.UnRegisterSoftKey(key);
+			}
+
+		public WorkBench()
+			{
+			currentWindowSetting = "";
+			currentSession = "";
+
+			Initialize += new EventHandler(this.WorkBench_Initialize);//Virtual functions unavailable during construction
+			}
+
+		private void SetupDockingManager()
+			{
+			// Start building up docking support
+			dockingManager = new DockingManager(this, VisualStyle.IDE);
+
+			// We want all tab pages to be added as a 'document style'
+			dockingManager.InnerControl = tabbedGroups;
+			dockingManager.OuterControl = inputControl;
+
+			// See when tab pages are hidden and shown so that we can keep the menu in sync
+			dockingManager.ContentHidden += new DockingManager.ContentHandler(dockingManager_ContentHidden);
+			dockingManager.ContentShown += new DockingManager.ContentHandler(dockingManager_ContentShown);
+
+			// Ability to save custom configuration to file and be able to recall
+			dockingManager.SaveCustomConfig += new DockingManager.SaveCustomConfigHandler(this.dockingManager_SaveCustomConfig);
+			dockingManager.LoadCustomConfig += new DockingManager.LoadCustomConfigHandler(this.dockingManager_LoadCustomConfig);
+			
+			tabbedGroups.TabControlCreated += new TabbedGroups.TabControlCreatedHandler(this.tabbedGroups_TabControlCreated);
+			tabbedGroups.ActiveLeafChanged += new EventHandler(this.tabbedGroups_ActiveLeafChanged);
+			}
+
+		private void SetupStatusBar()
+			{
+			PropertyService propertyService = (PropertyService)GetSessionService(
+						typeof(PropertyService)
+				);
+			PanelDispItems = propertyService.GetProperty("Workbench.StatusBar.DispItems", 3);
+			InitDisplayPanel();
+
+			statusBar.ShowPanels = true;
+			}
+
+		/// <summary>
+		/// Rebuilds every status panel, so #pvar bindings made earlier are lost. The timer is
+		/// stopped first because its tick indexes displayPanel, which is replaced here.
+		/// </summary>
+		private void InitDisplayPanel()
+			{
+			myTimer.Stop();
+			if(displayPanel != null)
+				{
+				for (int i = 0; i < displayPanel.Length; i++)
+					statusBar.Panels.Remove(displayPanel[i].panel);
+
+				statusBar.Panels.Remove(panelTickCount);
+				statusBar.Panels.Remove(panelTime);
+				statusBar.Panels.Remove(panelStatus);
+				}
+			displayPanel = new DisplayPanel[PanelDispItems];
+
+			panelStatus = new System.Windows.Forms.StatusBarPanel();
+			panelTime = new System.Windows.Forms.StatusBarPanel();
+			panelTickCount = new System.Windows.Forms.StatusBarPanel();
+
+			// 
+			// panelStatus
+			// 
+			panelStatus.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.Sunken;
+			panelStatus.Text = "";
+			panelStatus.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
+			// 
+			// panelTickCount
+			// 
+			panelTickCount.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.Sunken;
+			panelTickCount.Text = "";
+			panelTickCount.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+			// 
+			// panelTime
+			// 
+			panelTime.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.None;
+			panelTime.Text = "";
+			panelTime.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+
+			// Panel order from left to right is: status, then PanelDispItems variable panels, then
+			// tick count, then time.
+			statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
+				panelStatus});
+			for (int i = 0; i < PanelDispItems; i++)
+				{
+				displayPanel[i] = new DisplayPanel();
+				displayPanel[i].panel = new System.Windows.Forms.StatusBarPanel();
+				// 
+				// panelDisp
+				// 
+				displayPanel[i].panel.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.Sunken;
+				displayPanel[i].panel.Text = "";
+				displayPanel[i].panel.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+				statusBar.Panels.Add(displayPanel[i].panel);
+				}
+			statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
+				panelTickCount, panelTime});
+			myTimer.Start();
+			}
+
+		public void InitialDisplay()
+			{
+			PropertyService propertyService = (PropertyService)GetSessionService(
+						typeof(PropertyService)
+				);
+
+			// Detect when the user has selected a different page and alter the
+			// visual state of the tabs
+			this.tabbedGroups.PageSaving += new TabbedGroups.PageSavingHandler(this.OnPageSaving);
+			this.tabbedGroups.PageLoading += new TabbedGroups.PageLoadingHandler(this.OnPageLoading);
+			this.tabbedGroups.PageCloseRequest += new TabbedGroups.PageCloseRequestHandler(this.OnPageCloseRequest);
+			this.tabbedGroups.PageContextMenu += new TabbedGroups.PageContextMenuHandler(this.tabbedGroups_PageContextMenu);
+
+			this.SetAutoHide(propertyService.GetProperty("Display.AutoHide", false));
+			this.ShowTabs(propertyService.GetProperty("Display.ShowTabs", true));
+
+			int x = propertyService.GetProperty("MainWindow.X", 30);
+			int y = propertyService.GetProperty("MainWindow.Y", 100);
+			int width = propertyService.GetProperty("MainWindow.Width", 750);
+			int height = propertyService.GetProperty("MainWindow.Height", 700);
+			this.DesktopBounds = new Rectangle(x, y, width, height);
+
+			LoadWindowSettings(
+				propertyService.GetProperty(
+					"Interpreter.WindowFileName",
+					PropertyService.ConfigDirectory + "defaultwindow.wnd")
+				);
+
+			this.CreateMenu();
+			}
+
+		//Init
+		private void WorkBench_Initialize(object sender, EventArgs e)
+			{
+			InitializeComponent();
+			this.SetupDockingManager();
+			this.SetupStatusBar();
+
+			varList = (VarList)GetSessionService(typeof(VarList));
+
+			this.myTimer.Tick += new EventHandler(WorkBench_TimerEvent);
+			this.myTimer.Interval = 200;
+			this.myTimer.Start() ;
+
+			this.inputControl.TabComplete = (TabCompleteNS.ITabComplete)GetSessionService(typeof(TabCompleteNS.ITabComplete));
+
+			KeyboardHook kb = (KeyboardHook)GetSessionService(
+				typeof(KeyboardHook)
+				);
+			kb.KeyPressed += new KeyboardHook.KeyPressedEventHandler(keyboardhook_KeyPressed);
+
+			Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+				);
+			inter.ScriptChanged += new Interpreter.ScriptNameEventHandler(interpreter_ScriptChanged);
+
+			PropertyService propertyService = (PropertyService)GetSessionService(
+						typeof(PropertyService)
+				);
+			hotLinkStyle = propertyService.GetProperty(
+					"WorkBench.HotLinkStyle",
+					"light blue, underline"
+					);
+			}
+
+		public void SetAutoHide(bool hide)
+			{
+			if(hide)
+				{
+				// Show tabs on mouse over
+				tabbedGroups.DisplayTabMode = Crownwood.Magic.Controls.TabbedGroups.DisplayTabModes.ShowMouseOver;
+				}
+			else
+				{
+				// Show tabs
+				tabbedGroups.DisplayTabMode = Crownwood.Magic.Controls.TabbedGroups.DisplayTabModes.ShowAll;
+				}
+			}
+		/// <summary>
+		/// While auto-hide is on, the request is ignored and Display.ShowTabs is not persisted.
+		/// </summary>
+		public void ShowTabs(bool show)
+			{
+			PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
+
+			// Do not use the ShowTabs proeprty, because what is physically
+			// displayed is also dependant on the 'AutoHide' property. If
+			// AutoHide is true then displaying the tabs would not be possible
+			if(this.tabbedGroups.DisplayTabMode == Crownwood.Magic.Controls.TabbedGroups.DisplayTabModes.ShowMouseOver)
+				{
+				return;
+				}
+			if(show)
+				{
+				// Show tabs
+				tabbedGroups.DisplayTabMode = Crownwood.Magic.Controls.TabbedGroups.DisplayTabModes.ShowAll;
+				}
+			else
+				{
+				// Hide tabs
+				tabbedGroups.DisplayTabMode = Crownwood.Magic.Controls.TabbedGroups.DisplayTabModes.HideAll;
+				}
+
+			propertyService.SetProperty("Display.ShowTabs", show);
+			}
+
+		protected void CreateMenu()
+			{
+			PropertyService propertyService = (PropertyService)GetSessionService(
+						typeof(PropertyService)
+				);
+
+			menuControl.Style = (VisualStyle)propertyService.GetProperty(
+						"MainWindow.VisualStyle",
+						VisualStyle.IDE
+						);
+
+			{
+			MenuCommand[] commands = (MenuCommand[])AddInTreeSingleton.AddInTree.GetTreeNode("/Workspace/MainMenu").BuildChildItems(this).ToArray(typeof(MenuCommand));
+			menuControl.MenuCommands.Clear();
+			menuControl.MenuCommands.AddRange(commands);
+			}
+			}
+
+		private void SetupHelpBox(System.Windows.Forms.RichTextBox tb, bool editing)
+			{
+			tb.ReadOnly = !editing;
+			tb.BackColor = System.Drawing.Color.Black;
+			tb.ForeColor = System.Drawing.Color.White;
+			tb.ScrollBars = RichTextBoxScrollBars.Both;
+			}
+
+		protected override void Dispose(bool disposing)
+			{
+			if(disposing && (components != null))
+				{
+				components.Dispose();
+				}
+			base.Dispose(disposing);
+			}
+
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+			{
+			this.components = new System.ComponentModel.Container();
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WorkBench));
+			this.inputControl = new WintinInput.InputControl();
+			this.tabbedGroups = new Crownwood.Magic.Controls.TabbedGroups();
+			this.tabbedGroupsImageList = new System.Windows.Forms.ImageList(this.components);
+			this.menuControl = new Crownwood.Magic.Menus.MenuControl();
+			this.statusBar = new System.Windows.Forms.StatusBar();
+			((System.ComponentModel.ISupportInitialize)(this.tabbedGroups)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// inputControl
+			// 
+			this.inputControl.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.inputControl.LeaveTextSelected = false;
+			this.inputControl.Location = new System.Drawing.Point(0, 367);
+			this.inputControl.Name = "inputControl";
+			this.inputControl.Size = new System.Drawing.Size(688, 24);
+			this.inputControl.TabComplete = null;
+			this.inputControl.TabIndex = 0;
+			this.inputControl.FocusEvent += new WintinInput.InputControl.FocusEventHandler(this.inputControl_FocusEvent);
+			this.inputControl.Input += new WintinInput.InputControl.InputControlEventHandler(this.inputControl_Input);
+			// 
+			// tabbedGroups
+			// 
+			this.tabbedGroups.AllowDrop = true;
+			this.tabbedGroups.AtLeastOneLeaf = false;
+			this.tabbedGroups.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.tabbedGroups.ImageList = this.tabbedGroupsImageList;
+			this.tabbedGroups.Location = new System.Drawing.Point(0, 25);
+			this.tabbedGroups.Name = "tabbedGroups";
+			this.tabbedGroups.ProminentLeaf = null;
+			this.tabbedGroups.ResizeBarColor = System.Drawing.SystemColors.Control;
+			this.tabbedGroups.Size = new System.Drawing.Size(688, 342);
+			this.tabbedGroups.TabIndex = 1;
+			// 
+			// tabbedGroupsImageList
+			// 
+			this.tabbedGroupsImageList.ImageSize = new System.Drawing.Size(16, 16);
+			this.tabbedGroupsImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("tabbedGroupsImageList.ImageStream")));
+			this.tabbedGroupsImageList.TransparentColor = System.Drawing.Color.Transparent;
+			// 
+			// menuControl
+			// 
+			this.menuControl.AnimateStyle = Crownwood.Magic.Menus.Animation.System;
+			this.menuControl.AnimateTime = 100;
+			this.menuControl.Cursor = System.Windows.Forms.Cursors.Arrow;
+			this.menuControl.Direction = Crownwood.Magic.Common.Direction.Horizontal;
+			this.menuControl.Dock = System.Windows.Forms.DockStyle.Top;
+			this.menuControl.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World, ((byte)(0)));
+			this.menuControl.HighlightTextColor = System.Drawing.SystemColors.MenuText;
+			this.menuControl.Location = new System.Drawing.Point(0, 0);
+			this.menuControl.Name = "menuControl";
+			this.menuControl.Size = new System.Drawing.Size(688, 25);
+			this.menuControl.Style = Crownwood.Magic.Common.VisualStyle.IDE;
+			this.menuControl.TabIndex = 2;
+			this.menuControl.TabStop = false;
+			this.menuControl.Text = "menuControl";
+			// 
+			// statusBar
+			// 
+			this.statusBar.Location = new System.Drawing.Point(0, 391);
+			this.statusBar.Name = "statusBar";
+			this.statusBar.Size = new System.Drawing.Size(688, 22);
+			this.statusBar.TabIndex = 3;
+			this.statusBar.Text = "statusBar";
+			// 
+			// WorkBench
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(688, 413);
+			this.Controls.Add(this.tabbedGroups);
+			this.Controls.Add(this.inputControl);
+			this.Controls.Add(this.statusBar);
+			this.Controls.Add(this.menuControl);
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Name = "WorkBench";
+			this.Text = "Wintin.Net";
+			this.Resize += new System.EventHandler(this.WorkBench_Resize);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.WorkBench_Closing);
+			this.Load += new System.EventHandler(this.WorkBench_Load);
+			this.Move += new System.EventHandler(this.WorkBench_Move);
+			((System.ComponentModel.ISupportInitialize)(this.tabbedGroups)).EndInit();
+			this.ResumeLayout(false);
+			
+			}
+		#endregion
+
+		[STAThread]
+		static void Main() 
+			{
+			Application.Run(new WorkBench());
+			}
+
+		public void OnTextToMud(object sender, InterpreterEventArgs e)
+			{
+			ManagedPuttyPanel main = FindMainPanel(e.Session);
+			if(main != null)
+				main.pc.InString(e.Text);
+			}
+
+		/// <summary>
+		/// Cuts the first line off buf and returns it without its terminator. A CR LF or LF CR pair
+		/// counts as a single break, but two equal characters count as two breaks. For example,
+		/// "ab\r\ncd" returns "ab" and leaves "cd", while "ab\n\ncd" returns "ab" and leaves
+		/// "\ncd", so the next call returns an empty line. When there is no break, the whole buffer
+		/// is returned and buf becomes empty.
+		/// </summary>
+		private string GetOneLine(ref string buf)
+			{
+			string rtn;
+			int len;
+			char[] endOfLine = {'\r', '\n'};
+			len = buf.IndexOfAny(endOfLine);
+			if(len < 0)
+				{
+				rtn = buf;
+				buf = "";
+				return rtn;
+				}
+
+			rtn = buf.Substring(0,len);
+			if(buf.Length == len + 1)
+				buf = "";
+			else
+				{
+				// A second break character that differs from the first is consumed together with
+				// it. A repeated one is left in the buffer and becomes an empty line.
+				if(buf[len] != buf[len+1])
+					if(buf[len+1] == '\r' || buf[len+1] == '\n')
+						{
+						if(buf.Length == len+2)
+							buf = "";
+
+						else
+							buf = buf.Substring(len+2);
+
+						return rtn;
+						}
+				buf = buf.Substring(len+1);
+				}
+			return rtn;
+			}
+
+		public void OnTextToDisplay(object sender, InterpreterEventArgs e)
+			{
+			ManagedPuttyPanel main = FindMainPanel(e.Session);
+
+			if(!e.OmitMainWindow)
+				main.pc.OutString(e.Text);
+
+			string buf = e.Text;
+
+			// This is a do-while, so an empty e.Text still sends one "\r\n" line through the
+			// filters. Every line is passed on with "\r\n" added, whatever terminator it had
+			// originally.
+			do
+			{
+			string s = GetOneLine(ref buf) + "\r\n";
+
+			//
+			//  ###This is icky code.  It 'knows' that esc+8 (see VT 102 docs)
+			//  signals the end of the 'connect' string.  Saving the connect string
+			//  means that we don't need to remember details of host-specific
+			//  password clearing (which can be complex).
+			//
+			if(buf == "\x001b8")
+				{
+				s += buf;
+				buf = "";
+				}
+
+			// Filtering is done one line at a time, so a filter pattern is tested against a single
+			// line and never against a whole block.
+			FilterReceivedText(new EncodedString(s), e.Session);
+			} while(buf != "");
+			}
+
+		private void inputControl_Input(object sender, WintinInput.InputControl.InputControlEventArgs args)
+			{
+			int action = 0;
+
+			Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+				);
+			if(args.special)
+				{
+				// A soft key bound by a script takes priority over the built-in scroll keys.
+				if(inter.InterpretSoftkey(args.str)) return;
+
+				switch(args.control)
+					{
+					// These are the Windows virtual-key codes for Page Up (33), Page Down (34),
+					// End (35) and Home (36). They are turned into scroll messages posted to the
+					// current main window.
+					case 33:
+						action = PuttyInterface.WM_VSCROLL_PAGEUP;
+						break;
+					case 34:
+						action = PuttyInterface.WM_VSCROLL_PAGEDOWN;
+						break;
+					case 36:
+						action = PuttyInterface.WM_VSCROLL_HOME;
+						break;
+					case 35:
+						action = PuttyInterface.WM_VSCROLL_END;
+						break;
+					}
+
+				if(action != 0)
+					{
+					Message m = new Message();
+					ManagedPuttyPanel main = FindMainPanel(CurrentInstance());
+					m.HWnd = main.pc.Handle;
+					m.Msg = PuttyInterface.WM_VSCROLL;
+					m.WParam = (IntPtr)action;
+					main.pc.PostMessage(ref m);
+					}
+				return;
+				}
+
+			inter.Interpret(args.str, true);
+			}
+
+		/// <summary>
+		/// The layout is saved before UnloadAllServices, while the property service can still be
+		/// reached.
+		/// </summary>
+		private void WorkBench_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+			{
+			PropertyService propertyService = (PropertyService)GetSessionService(
+						typeof(PropertyService)
+				);
+
+			if (propertyService.GetProperty("Interpreter.SaveWindowOnShutdown", true))
+				{
+				this.SaveWindowSettings("");
+				}
+
+			ServiceManager.Services.UnloadAllServices();
+
+			}
+
+		/// <summary>
+		/// Move uses this same handler, so the stored bounds track every move as well as every
+		/// resize.
+		/// </summary>
+		private void WorkBench_Resize(object sender, EventArgs e)
+			{
+			PropertyService propertyService = (PropertyService)GetSessionService(
+						typeof(PropertyService)
+				);
+
+			propertyService.SetProperty("MainWindow.X", base.DesktopBounds.X);
+			propertyService.SetProperty("MainWindow.Y", base.DesktopBounds.Y);
+			propertyService.SetProperty("MainWindow.Width", base.DesktopBounds.Width);
+			propertyService.SetProperty("MainWindow.Height", base.DesktopBounds.Height);
+			}
+
+		private void WorkBench_Move(object sender, EventArgs e)
+			{
+			WorkBench_Resize( sender,  e);
+			}
+
+		private void keyboardhook_KeyPressed(object sender, KeyboardHook.KeyPressedEventArgs k)
+			{
+			// The UI thread blocks for 50 ms before focus is moved to the input line.
+			System.Threading.Thread.Sleep(50);
+			inputControl.Focus();
+			}
+
+		/// <summary>
+		/// The keyboard hook captures keys only while the input line does not have focus.
+		/// </summary>
+		private void inputControl_FocusEvent(object sender, bool hasFocus)
+			{
+			KeyboardHook kb = (KeyboardHook)GetSessionService(
+				typeof(KeyboardHook)
+				);
+			kb.SetCapture(!hasFocus);
+			}
+
+		public void SetFocusToInput()
+			{
+			inputControl.Focus();
+			}
+
+		private void interpreter_ScriptChanged(object sender, string name)
+			{
+			this.Text = "Wintin.Net - " + Path.GetFileName(name);
+			}
+
+		#region Window Stuff
+		//
+		// Window Stuff
+		//
+
+		public void Exit()
+			{ 
+			base.Close();
+			}
+
+		private void OnPageSaving(TabbedGroups tg, TGPageSavingEventArgs e)
+			{
+			Control c = e.TabPage.Control;
+
+			if(c is IManagedControl)
+				((IManagedControl)c).WriteConfig(e.XmlOut);
+			}
+
+		private void OnPageLoading(TabbedGroups tg, TGPageLoadingEventArgs e)
+			{
+			Control c = e.TabPage.Control;
+			IPuttyStore ps = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
+			try
+			{
+			if(c is IManagedControl)
+				((IManagedControl)c).ReadConfig(e.XmlIn);
+			}
+			catch(Exception exc)
+			{
+			string err = exc.Message;
+			}
+
+			}
+
+		/// <summary>
+		/// A main page cannot be closed while it is connected or while it is the only main page. A
+		/// help page's edits are saved before the close goes ahead.
+		/// </summary>
+		private void OnPageCloseRequest(TabbedGroups tg, TGCloseRequestEventArgs e)
+			{
+			if(e.TabPage.Control is System.Windows.Forms.RichTextBox)
+				SaveHelpPage(e.TabPage);
+
+			Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+				);
+			inter.OnListChanged();
+
+			e.Cancel = false;
+			if(e.TabPage.Control is ManagedPuttyPanel)
+				{
+				ManagedPuttyPanel pc = (ManagedPuttyPanel)e.TabPage.Control;
+
+				if(pc.Main)
+					if(CountMainPages() <= 1 || pc.Connected)
+						e.Cancel = true;
+
+				if(pc.Main && e.Cancel == false)
+					CloseMainPage(pc);
+				}
+			}
+
+		/// <summary>
+		/// Before the session is removed, the current session is moved to another main page's
+		/// session, so that CurrentInstance does not keep pointing at a removed session.
+		/// </summary>
+		private void CloseMainPage(ManagedPuttyPanel mp)
+			{
+			mp.pc.Disconnect();
+
+			// save script
+			Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
+					typeof(Interpreter),
+					mp.Session
+					);
+			inter.SaveScripts();
+
+			if(currentSession == mp.Session)
+				{
+				TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+				for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+					{
+					foreach(TabPage page in leaf.TabPages)
+						{
+						if(page.Control != null && page.Control is ManagedPuttyPanel)
+							if(((ManagedPuttyPanel)page.Control).Main)
+								{
+								if(((ManagedPuttyPanel)page.Control).Session != currentSession)
+									{
+									currentSession = ((ManagedPuttyPanel)page.Control).Session;
+									break;
+									}
+								}
+						}
+					}
+
+				}
+
+			// After RemoveSession, this session's services can no longer be looked up, so the
+			// script is saved above, before this call.
+			ServiceManager.Services.RemoveSession(mp.Session);
+			mp.pc = null; // make sure
+			}
+
+		private int CountMainPages()
+			{
+			int count = 0;
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+				{
+				foreach(TabPage page in leaf.TabPages)
+					{
+					if(page.Control != null && page.Control is ManagedPuttyPanel)
+						if(((ManagedPuttyPanel)page.Control).Main)
+							++count;
+					}
+				}
+			return count;
+			}
+
+		/// <summary>
+		/// Comments are written back only when the box is editable and modified. Tag holds the
+		/// group name set by ReadHelpText.
+		/// </summary>
+		private void SaveHelpPage(TabPage tp)
+			{
+			TabPage tpHelp = tp;
+			System.Windows.Forms.RichTextBox tb = (System.Windows.Forms.RichTextBox)tpHelp.Control;
+			if(tb.ReadOnly == false && tb.Modified)
+				{
+				GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
+				groupManager.SetGroupComments((string)tpHelp.Tag, tb.Text);
+				}
+			}
+
+		private TabPage GetPageFromTitle(string title)
+			{
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+				{
+				foreach(TabPage page in leaf.TabPages)
+					{
+					if(page.Title == title) return page;
+					}
+				}
+			return null;
+			}
+
+		/// <summary>
+		/// Hashtable.Add throws if two pads share a title, so pad titles must be unique.
+		/// </summary>
+		public Hashtable GetFilterPopups()
+			{
+			Hashtable a = new Hashtable ();
+			foreach(Content content in dockingManager.Contents)
+				{
+				if(content.Control is ManagedPuttyPanel) a.Add(content.Title, ((ManagedPuttyPanel)content.Control).pc.Filters);
+				}
+			return a;
+			}
+
+		public Hashtable GetFilterWindows()
+			{
+			Hashtable a = new Hashtable();
+
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+				{
+				foreach(TabPage page in leaf.TabPages)
+					if(page.Control != null && page.Control is ManagedPuttyPanel) 
+						{
+						if(!((ManagedPuttyPanel)page.Control).Main) 
+							a.Add(page.Title, ((ManagedPuttyPanel)page.Control).pc.Filters);
+						}
+				}
+
+			return a;
+			}
+
+		private Content FindPadPanel(string title)
+			{
+			foreach(Content content in dockingManager.Contents)
+				{
+				if(content.Title == title) return content;
+				}
+			return null;
+			}
+
+		private TabPage FindWindowPanel(string title)
+			{
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+				{
+				foreach(TabPage page in leaf.TabPages)
+					{
+					if(page.Control != null && page.Control is ManagedPuttyPanel)
+						if(page.Title == title) 
+							return page;
+					}
+				}
+			return null;
+			}
+
+		/// <summary>
+		/// The page is removed inside the foreach, and the method returns straight away, so
+		/// enumeration never resumes over the changed collection. Only the first page with this
+		/// title is affected.
+		/// </summary>
+		public void DeleteWindow(string title) {
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf)) {
+			foreach(TabPage page in leaf.TabPages)
+	if(page.Title == title) { 
+		TGCloseRequestEventArgs e = new TGCloseRequestEventArgs(
+				leaf,
+				(TabControl)leaf.GroupControl,
+				page
+				); 
+		OnPageCloseRequest(tabbedGroups, e);
+		if(!e.Cancel) leaf.TabPages.Remove(page); 
+		return;
+		}
+			}
+		}
+
+		/// <summary>
+		/// Both the short and the full title are changed, so FindPadPanel finds the pad under its
+		/// new name.
+		/// </summary>
+		public void RenamePad(string oldname, string newname)
+			{
+			Content c = FindPadPanel(oldname);
+			if(c != null) 
+				{
+				c.Title = newname;
+				c.FullTitle = newname;
+				}
+			}
+		public void DeletePad(string name)
+			{
+			Content c = FindPadPanel(name);
+			if(c != null) dockingManager.Contents.Remove(c);
+
+			}
+		public bool PadExists(string name)
+			{
+			return (FindPadPanel(name) == null ? false : true);
+			}
+		/// <summary>
+		/// For a pad in a tabbed group, only the pad at the front counts as visible.
+		/// </summary>
+		public bool PadVisible(string name)
+			{
+			Content c = FindPadPanel(name);
+			if(c == null)
+				return false;
+
+			else if(c.ParentWindowContent is WindowContentTabbed)
+				{
+				WindowContentTabbed w = (WindowContentTabbed)c.ParentWindowContent;
+				return (w.CurrentContent == c);
+				}
+			else
+				return c.Visible;
+			}
+
+		public void BringPadToFront(string name)
+			{
+			Content con = FindPadPanel(name);
+			if (con == null) return;
+
+			if (con.ParentWindowContent is WindowContentTabbed) 
+				{
+				WindowContentTabbed wc = (WindowContentTabbed) con.ParentWindowContent;
+				wc.BringContentToFront(con);
+				}
+			else
+				dockingManager.ShowContent(con);
+			}
+
+		/// <summary>
+		/// Every page with this title is selected, but only a main page changes the current
+		/// session.
+		/// </summary>
+		public void MakeWindowCurrent(string name)
+			{
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+				{
+				foreach(TabPage page in leaf.TabPages)
+					{
+					if(page.Title == name)
+						{
+						leaf.TabPages[name].Selected = true;
+						if(page.Control is ManagedPuttyPanel)
+							if(((ManagedPuttyPanel)page.Control).Main)
+								{
+								currentSession = ((ManagedPuttyPanel)page.Control).Session;
+								}
+						}
+					}
+				}
+			}
+
+		public void SetPadFilter(string title, string filters)
+			{
+			Content c = FindPadPanel(title);
+			if(c != null) ((ManagedPuttyPanel)c.Control).pc.Filters = filters;
+			}
+		public string GetPadFilter(string title)
+			{
+			Content c = FindPadPanel(title);
+			if(c != null) return ((ManagedPuttyPanel)c.Control).pc.Filters;
+			return "";
+			}
+		public Control GetPadControl(string title)
+			{
+			Content c = FindPadPanel(title);
+			if(c != null) return c.Control;
+			return null;
+			}
+
+		/// <summary>
+		/// Main windows are never renamed, because their title is the session key.
+		/// </summary>
+		public void RenameWindow(string oldname, string newname)
+			{
+			TabPage page = FindWindowPanel(oldname);
+			if(page != null) if(!(((ManagedPuttyPanel)page.Control).Main))
+				page.Title = newname;
+			}
+		public void SetWindowFilter(string title, string filters)
+			{
+			TabPage page = FindWindowPanel(title);
+			if(page != null) ((ManagedPuttyPanel)page.Control).pc.Filters = filters;
+			}
+		public string GetWindowFilter(string title)
+			{
+			TabPage page = FindWindowPanel(title);
+			if(page != null) return ((ManagedPuttyPanel)page.Control).pc.Filters;
+			return "";
+			}
+
+		public void DeleteWindowFilter(string title)
+			{
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			while(leaf != null) 
+				{
+				// IterIsolate is used wherever pages or contents may be removed during the loop.
+				foreach(TabPage page in new IterIsolate(leaf.TabPages))
+				if(page.Title == title) 
+					{
+					leaf.TabPages.Remove(page); 
+					Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+						);
+					inter.OnListChanged();
+					return;
+					}
+		leaf = tabbedGroups.NextLeaf(leaf);
+				}
+			}
+
+		/// <summary>
+		/// Only a panel pad with this exact title is removed, and browser pads are left alone.
+		/// </summary>
+		public void DeletePadFilter(string title)
+			{
+			foreach(Content content in new IterIsolate(dockingManager.Contents))
+				if(content.Control is ManagedPuttyPanel && content.Title == title)
+					{
+					dockingManager.Contents.Remove(content);
+					return;
+					}
+			}
+
+		/// <summary>
+		/// Only non-main windows and pads of the same session receive the line. The main window
+		/// already got the text in OnTextToDisplay. The pad titled "Debug" is always skipped.
+		/// </summary>
+		private void FilterReceivedText(EncodedString text, string session)
+			{
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+
+			while(leaf != null)
+				{				
+				foreach(TabPage page in leaf.TabPages)
+					if(page.Control != null && page.Control is ManagedPuttyPanel)
+						{
+						ManagedPuttyPanel pc = (ManagedPuttyPanel)page.Control;
+						if(pc.Main == false && pc.Session == session) FilterTextToWindow(pc.pc, text);
+						}
+			leaf = tabbedGroups.NextLeaf(leaf);
+			}
+
+			// happens to be same type...
+			foreach(Content content in dockingManager.Contents)
+				if(content.Control != null && content.Control is ManagedPuttyPanel && content.Title != "Debug")
+					{
+					ManagedPuttyPanel pc = (ManagedPuttyPanel)content.Control;
+					if(pc.Main == false && pc.Session == session) FilterTextToWindow(pc.pc, text);
+					}
+			}
+
+		/// <summary>
+		/// A null filter list lets every line through. Otherwise the line is written once, on the
+		/// first pattern that matches, even when several patterns match.
+		/// </summary>
+		private void FilterTextToWindow(ManagedPuttyControl pc, EncodedString text)
+			{
+			if(pc.filter == null)
+				pc.OutString(text.EncodedText);
+			else
+				foreach(string f in pc.filter)
+					if(text.Match(f))
+						{
+						pc.OutString(text.EncodedText);
+						break;
+						}
+			}
+
+		public void SaveWindowSettingsOnClose()
+			{
+			PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
+
+			if (propertyService.GetProperty("Interpreter.SaveWindowOnShutdown", true))
+				{
+				this.SaveWindowSettings("");
+				}
+			}
+
+		/// <summary>
+		/// An empty file name saves to the last loaded layout path. If no layout has been loaded,
+		/// nothing is saved.
+		/// </summary>
+		public void SaveWindowSettings(string file)
+			{
+			if(file != "")
+				dockingManager.SaveConfigToFile(file, System.Text.Encoding.ASCII);
+			else if(currentWindowSetting != "")
+				dockingManager.SaveConfigToFile(currentWindowSetting, System.Text.Encoding.ASCII);
+			}
+
+		/// <summary>
+		/// The current layout is saved before currentWindowSetting is replaced, because after that
+		/// point the save would go to the new file.
+		/// </summary>
+		public void LoadWindowSettings(string file)
+			{
+			PropertyService ps = (PropertyService)GetSessionService(typeof(PropertyService));
+			if (ps.GetProperty("Interpreter.SaveWindowOnShutdown", true))
+				this.SaveWindowSettings("");
+			// Pages whose connection is live are collected before the docking contents are cleared
+			// and the file is loaded. CreatePagesGroup then attaches their controls to the
+			// reloaded pages, so these connections are carried over into the new layout.
+			ArrayList connectedWindows = new ArrayList();
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			while(leaf != null)
+				{
+				foreach(TabPage page in new IterIsolate(leaf.TabPages))
+					if(page.Control is ManagedPuttyPanel && ((ManagedPuttyPanel)page.Control).Connected)
+						connectedWindows.Add(page);
+				leaf = tabbedGroups.NextLeaf(leaf);
+				}
+
+			((CollectionBase)dockingManager.Contents).Clear();
+			// The requested path is remembered even when it does not exist, so the next save
+			// creates it. Only the load itself falls back to options/defaultwindow.wnd next to the
+			// executable.
+			currentWindowSetting = file;
+			if(!File.Exists(file))
+				{
+				string binDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+				string optionsDir = binDir + Path.DirectorySeparatorChar + "options";
+				file = optionsDir + Path.DirectorySeparatorChar + "defaultwindow.wnd";
+				}
+		try
+			{
+			dockingManager.LoadConfigFromFile(file);
+			}
+		catch(Exception exc)
+			{
+			MessageBox.Show(exc.Message, "Error loading window settings");
+			}
+			CreatePagesGroup(connectedWindows);
+
+		// find main
+			currentSession = "";
+			leaf = tabbedGroups.ActiveLeaf;
+			if(leaf != null)
+				{
+				foreach(TabPage page in leaf.TabPages)
+					if(page.Selected)
+						if(page.Control is ManagedPuttyPanel)
+							if(((ManagedPuttyPanel)page.Control).Main)
+								currentSession = ((ManagedPuttyPanel)page.Control).Session;
+				}
+			if(currentSession == "")
+				{
+				leaf = tabbedGroups.FirstLeaf();
+				while(leaf != null)
+					{
+					foreach(TabPage page in new IterIsolate(leaf.TabPages))
+						if(page.Control is ManagedPuttyPanel)
+							if(((ManagedPuttyPanel)page.Control).Main)
+								{
+								MakeWindowCurrent(((ManagedPuttyPanel)page.Control).Session);
+								break;
+								}
+					leaf = tabbedGroups.NextLeaf(leaf);
+					}
+				}
+			if(currentSession == "")
+				{
+				TabPage page = FindWindowPanel("Main");
+				if(page != null)
+					if(page.Control is ManagedPuttyPanel)
+						if(!(((ManagedPuttyPanel)page.Control).Main))
+							{
+							NewMainWindow("Main", "Main");
+							MakeWindowCurrent("Main");
+							leaf = tabbedGroups.FirstLeaf();
+							while(leaf != null)
+								{
+								foreach(TabPage pg in new IterIsolate(leaf.TabPages))
+									{
+									// The old non-main "Main" page is removed from whichever leaf
+									// holds it. Panels that have no session are assigned to
+									// "Main".
+									if(leaf.TabPages.IndexOf(page) >= 0) leaf.TabPages.Remove(page);
+
+									else if(pg.Control is ManagedPuttyPanel)
+										if(((ManagedPuttyPanel)pg.Control).Session == null)
+											((ManagedPuttyPanel)pg.Control).Session = "Main";
+
+									}
+								leaf = tabbedGroups.NextLeaf(leaf);
+								}
+							}
+				}
+			
+			// Hashtable.Add throws if two main pages carry the same session, so a layout must hold
+			// at most one main page per session.
+			leaf = tabbedGroups.FirstLeaf();
+			Hashtable s = new Hashtable();
+			while(leaf != null)
+				{
+				foreach(TabPage page in leaf.TabPages)
+					if(page.Control is ManagedPuttyPanel)
+						if(((ManagedPuttyPanel)page.Control).Main)
+							s.Add(((ManagedPuttyPanel)page.Control).Session, null);
+				leaf = tabbedGroups.NextLeaf(leaf);
+				}
+
+
+			// Sessions with no main page left in the new layout are unloaded. The interpreter list
+			// is refreshed only when at least one was removed.
+			string[] sessions = ServiceManager.Services.GetSessions() ;
+			bool dirty = false;
+			foreach(string session in sessions)
+				{
+				if(!s.Contains(session))
+					{
+					ServiceManager.Services.RemoveSession(session);
+					dirty = true;
+					}
+				}
+			if(dirty)
+				{
+				Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+						);
+				inter.OnListChanged();
+				}
+
+
+		// Check for load script
+			leaf = tabbedGroups.FirstLeaf();
+			while(leaf != null)
+				{
+				foreach(TabPage page in new IterIsolate(leaf.TabPages))
+					{
+					if(page.Control is ManagedPuttyPanel)
+						if(((ManagedPuttyPanel)page.Control).Main) 
+							{
+							ManagedPuttyPanel pp = (ManagedPuttyPanel)page.Control;
+							Interpreter ipr = (Interpreter)ServiceManager.Services.GetService(typeof(Interpreter), pp.Session);
+							ipr.LoadInitialScript(pp.pc.mud, pp.pc.player);
+							}
+					}
+				leaf = tabbedGroups.NextLeaf(leaf);
+				}
+			}
+
+		/// <summary>
+		/// Matches pages by title. A loaded page whose title matches a connected page receives that
+		/// page's live control, and each connected page is used at most once.
+		/// </summary>
+		protected void CreatePagesGroup(ArrayList connectedWindows)
+			{
+			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+			while(leaf != null)
+				{
+				foreach(TabPage page in new IterIsolate(leaf.TabPages))
+					if(page.Control is ManagedPuttyPanel)
+						{
+						foreach(TabPage p in connectedWindows)
+							if(page.Title == p.Title)
+								{
+								page.Control = p.Control;
+								connectedWindows.Remove(p);
+								break;
+								}
+						}
+				leaf = tabbedGroups.NextLeaf(leaf);
+				}
+
+				// Connected pages whose title is missing from the new layout are appended to the
+				// active leaf. They are dropped if there is no active leaf.
+				foreach(TabPage p in connectedWindows)
+					if(tabbedGroups.ActiveLeaf != null)
+						tabbedGroups.ActiveLeaf.TabPages.Add(p);
+
+			leaf = tabbedGroups.FirstLeaf();
+			// A layout with no leaf gets a single "Untitled" main page, so there is always
+			// somewhere for output to go.
+			if(leaf == null)
+				{
+				tabbedGroups.RootSequence.AddNewLeaf();
+				leaf = tabbedGroups.RootSequence[0] as TabGroupLeaf;				
+				TabPage p = new TabPage(
+					"Untitled",
+					new ManagedPuttyPanel("Untitled", true),
+					0
+					);
+				p.ImageIndex = 0;
+				p.Selected = true;
+				leaf.TabPages.Add(p);
+				}
+
+// remove help tabs
+			leaf = tabbedGroups.FirstLeaf();
+			while(leaf != null)
+				{
+				foreach(TabPage page in new IterIsolate(leaf.TabPages))
+					if(page.Title == "Group Help")
+						leaf.TabPages.Remove(page); 
+
+				leaf = tabbedGroups.NextLeaf(leaf);
+				}
+			}
+
+
+		/// <summary>
+		/// Main pages are looked up by title, so a main page's title must equal its session name.
+		/// The fallbacks are the current session's page and then the first main page. Returns null
+		/// when the page found is not a main page.
+		/// </summary>
+		private ManagedPuttyPanel FindMainPanel(string session)
+			{
+			TabPage page = FindWindowPanel(session);
+			if(page == null) page = FindWindowPanel(currentSession);
+
+				if(page == null)
+					{
+					TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
+					for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+						{
+						foreach(TabPage p in leaf.TabPages)
+							{
+							if(p.Control != null && p.Control is ManagedPuttyPanel)
+								if(((ManagedPuttyPanel)p.Control).Main)
+									{
+									page = p;
+									break;
+									}
+							}
+						}
+					}
+
+			if(page != null && page.Control is ManagedPuttyPanel && ((ManagedPuttyPanel)page.Control).Main)
+				return (ManagedPuttyPanel)page.Control;
+			return null;
+
+			}
+
+		/// <summary>
+		/// Only IManagedControl pads and the Script Explorer are written. Any other pad is not
+		/// restored when the layout is loaded.
+		/// </summary>
+		private void SavePopupDetails(XmlTextWriter x) 
+			{
+			x.WriteStartElement("Popups");
+
+			foreach(Content content in new IterIsolate(dockingManager.Contents)) 
+				{
+				if(content.Control is IManagedControl) 
+					{
+					x.WriteStartElement("Popup");
+					x.WriteAttributeString("Type", ((IManagedControl)content.Control).Type());
+					x.WriteAttributeString("Title", content.Title);
+					((IManagedControl)content.Control).WriteConfig(x);
+					x.WriteEndElement();
+					}
+				else if(content.Title == "Script Explorer") 
+					{
+					x.WriteStartElement("Popup");
+					x.WriteAttributeString("Type", "Script Explorer");
+					x.WriteAttributeString("Title", content.Title);
+					x.WriteEndElement();
+					}
+				}
+
+			x.WriteEndElement();
+			}
+
+		/// <summary>
+		/// Reads to the end of the stream and recreates pads by their Type attribute. Errors
+		/// part-way through are ignored, leaving any pads created so far.
+		/// </summary>
+		private void LoadPopupDetails(XmlTextReader x)
+			{
+			string type, title;
+			PuttyStore ps = (PuttyStore)GetSessionService(typeof(PuttyStore));
+
+			try {
+			while (x.Read() == true)
+				if (x.NodeType == XmlNodeType.Element) 
+					{
+					type = x.GetAttribute("Type");
+					title = x.GetAttribute("Title");
+					if(type == "PuttyPanel")
+						{
+						ManagedPuttyPanel pc = new ManagedPuttyPanel("", false);
+						NewFloatingPad(pc, title);
+						pc.pc.ReadConfig(x);
+						}
+					else if(type == "Browser")
+						{
+						NewFloatingPad(new ManagedBrowser(), title);
+						Content c = dockingManager.Contents[title];
+						((ManagedBrowser)c.Control).ReadConfig(x);
+						}
+					else if(type == "Script Explorer")
+						{
+						VisualScripts visualScripts = (VisualScripts)GetSessionService(typeof(VisualScripts));
+						visualScripts.StartScriptExplorer();
+						}
+					}
+			}
+		catch
+			{
+			}
+		x.Close();
+			}
+
+		public string CurrentInstance()
+			{
+			return currentSession;
+			}
+
+		private void tabbedGroups_PageContextMenu(TabbedGroups tg, Crownwood.Magic.Controls.TGContextMenuEventArgs e)
+			{
+			if(e.TabPage.Control is ManagedPuttyPanel)
+				{
+				ManagedPuttyPanel pc = (ManagedPuttyPanel)e.TabPage.Control;
+				if(pc.Main)
+					if(pc.Session != "Untitled")
+						{
+						MenuCommand mc = new MenuCommand(pc.Connected? "Disconnect" : "Connect");
+						e.ContextMenu.MenuCommands.Add(new MenuCommand("-"));
+						e.ContextMenu.MenuCommands.Add(mc);
+						mc.Tag = pc;
+						mc.Click += new EventHandler(mc_Click);
+						}
+				}
+
+			}
+
+		private void mc_Click(object sender, EventArgs e)
+			{
+			ManagedPuttyPanel pc = (ManagedPuttyPanel)((MenuCommand)sender).Tag;
+			if(pc.Main)
+				{
+				if(pc.Connected)
+					Disconnect(pc.Session);
+				else
+					ReConnect(pc.Session);
+				}
+			}
+
+		private void WorkBench_Load(object sender, EventArgs e)
+			{
+			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
+			this.toolTip.AutoPopDelay = 5000;
+			this.toolTip.InitialDelay = 300;
+			this.toolTip.ReshowDelay = 50;
+			this.toolTip.ShowAlways = true;
+			}
+
+		private void dockingManager_ContentShown(Content c, EventArgs cea)
+			{
+			Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+				);
+			inter.OnListChanged();
+			}
+
+		private void dockingManager_ContentHidden(Content c, EventArgs cea)
+			{
+			Interpreter inter = (Interpreter)GetSessionService(
+						typeof(Interpreter)
+				);
+			inter.OnListChanged();
+			}
+
+		/// <summary>
+		/// The tabbed-groups layout is stored as ASCII text inside the docking manager's own file.
+		/// dockingManager_LoadCustomConfig reads it back.
+		/// </summary>
+		private void dockingManager_SaveCustomConfig(XmlTextWriter xmlOut)
+			{
+			xmlOut.WriteStartElement("WintinData");
+
+			Encoding ascii = Encoding.ASCII;
+			byte[] buffer =  tabbedGroups.SaveConfigToArray(Encoding.ASCII);
+			char[] chars = new char[ascii.GetCharCount(buffer, 0, buffer.Length)];
+			ascii.GetChars(buffer, 0, buffer.Length, chars, 0);
+			xmlOut.WriteElementString("TabbedGroups", new string(chars));
+
+			SavePopupDetails(xmlOut);
+
+			xmlOut.WriteEndElement();
+			}
+
+		private void dockingManager_LoadCustomConfig(XmlTextReader x)
+			{
+			try {
+			while(x.Read() == true)
+				{
+				while(x.NodeType == XmlNodeType.Element)
+					if(x.Name == "TabbedGroups")
+						{
+						Encoding ascii = Encoding.ASCII;
+						// ReadElementString moves the reader past the element, which lets the
+						// inner loop go on to the next sibling.
+						string myString = x.ReadElementString();
+						byte[] buffer =  ascii.GetBytes(myString);
+						tabbedGroups.LoadConfigFromArray(buffer);
+						}
+					else if(x.Name == "Popups") 
+						{
+						LoadPopupDetails(x);
+						}
+
+				if(x.NodeType == XmlNodeType.EndElement && x.Name == "WintinData") return;
+				}
+			}
+			catch (System.Exception exc)
+			{
+			string err = exc.Message;
+			}
+			}
+
+		private void tabbedGroups_TabControlCreated(TabbedGroups tg, TabControl tabControl)
+			{
+			tabControl.PageGotFocus += new EventHandler(this.tabControl_PageGotFocus);
+			}
+
+		private void tabbedGroups_ActiveLeafChanged(object sender, EventArgs e)
+			{
+			if(tabbedGroups.ActiveLeaf != null)
+				{
+				TabControl tc = (TabControl)tabbedGroups.ActiveLeaf.GroupControl;
+				if(tc != null)
+					tabControl_PageGotFocus(tc, null);
+				}
+			}
+
+		/// <summary>
+		/// Focusing a main page makes its session the current one. Other page types leave it
+		/// unchanged.
+		/// </summary>
+		private void tabControl_PageGotFocus(object sender, System.EventArgs e)
+			{
+			TabControl myTabControl = (TabControl)sender;
+			if(myTabControl.SelectedTab != null)
+				if(myTabControl.SelectedTab.Control is ManagedPuttyPanel)
+					{
+					ManagedPuttyPanel pc = (ManagedPuttyPanel)myTabControl.SelectedTab.Control;
+					if(pc.Main) 
+						{
+						currentSession = pc.Session;
+						System.Diagnostics.Debug.WriteLine(currentSession + " got focus");
+						}
+					}
+			}
+
+		public void AddWindowFilter(string title, string filterstring, string session)
+			{
+			TabPage tp;
+			if((tp = GetPageFromTitle(title)) == null)
+				tp = this.NewPage(title, session, false);
+
+			if(tp.Control is ManagedPuttyPanel)
+				{
+				ManagedPuttyControl pc = ((ManagedPuttyPanel)tp.Control).pc;
+				// The same filter rules apply to tab windows. An empty string clears the filter.
+				if(filterstring != "")
+					pc.filter = filterstring.Split('|');
+				else
+					pc.filter = null;
+				}
+			}
+		/// <summary>
+		/// An empty URL becomes about:blank. The browser belongs to the current session.
+		/// </summary>
+		public void AddHtmlWindow(string title, string url)
+			{
+			if(url == "") url = "about:blank";
+			TabPage tp;
+			if((tp = GetPageFromTitle(title)) == null)
+				tp = this.NewHtmlPage(title);
+
+			if(tp.Control is ManagedBrowser)
+				{
+				((ManagedBrowser)tp.Control).Url = url;
+				((ManagedBrowser)tp.Control).Session = currentSession;
+				}
+			}
+		public void AddHtmlPopup(string title, string url)
+			{
+			if(url == "") url = "about:blank";
+			Content c;
+			if((c = dockingManager.Contents[title]) == null)
+				{
+				NewFloatingPad(new ManagedBrowser(), title);
+				c = dockingManager.Contents[title];
+				}
+
+			if(c.Control is ManagedBrowser)
+				{
+				c.BringToFront();
+				c.Control.Size = new Size(c.Control.Size.Width + 1, c.Control.Size.Height);
+				((ManagedBrowser)c.Control).Url = url;
+				c.Control.Invalidate();
+				((ManagedBrowser)c.Control).Session = currentSession;
+				}
+
+			}
+		/// <summary>
+		/// A new pad is wired to the given session's ReceivedText service. An existing pad with
+		/// this title keeps its original session and only has its filter replaced.
+		/// </summary>
+		public void AddPadFilter(string title, string filterstring, string session)
+			{
+			Content c;
+			if((c = dockingManager.Contents[title]) == null)
+				{
+				ManagedPuttyPanel pc = new ManagedPuttyPanel(session, false);
+				NewFloatingPad(pc, title);
+				ReceivedText rt = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
+				pc.pc.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(rt.OnReceivedText);
+				c = dockingManager.Contents[title];
+				}
+
+			if(c.Control is ManagedPuttyPanel)
+				{
+				c.BringToFront();
+				// Each call widens the control by one pixel.
+				c.Control.Size = new Size(c.Control.Size.Width + 1, c.Control.Size.Height);
+				c.Control.Invalidate();
+				ManagedPuttyControl pc = ((ManagedPuttyPanel)c.Control).pc;
+				// The filter string is split on '|', so "tells|says" gives two patterns. An empty
+				// string means no filter, and the pad receives every line.
+				if(filterstring != "")
+					pc.filter = filterstring.Split('|');
+				else
+					pc.filter = null;
+				}
+			}
+		public void ClearWindow(string title)
+			{
+			TabPage tp = GetPageFromTitle(title);
+			if(tp != null)
+				if(tp.Control is IManagedControl) 
+					((IManagedControl)tp.Control).Clear();
+
+			Content c = FindPadPanel(title);
+			if(c != null)
+				if(c.Control is IManagedControl) 
+					((IManagedControl)c.Control).Clear();
+			}
+
+		/// <summary>
+		/// Both a tab and a pad with this title receive the text.
+		/// </summary>
+		public void SendToWindow(string title, string text)
+			{
+			TabPage tp = GetPageFromTitle(title);
+			if(tp != null)
+				((IManagedControl)tp.Control).SetText(text);
+
+			Content c = FindPadPanel(title);
+			if(c != null)
+				if(c.Control is IManagedControl) 
+					((IManagedControl)c.Control).SetText(text);
+			}
+
+		private void BrowseToWindow(string title, string url)
+			{
+			TabPage tp = GetPageFromTitle(title);
+			if(tp != null)
+				if(tp.Control is ManagedBrowser)
+					((ManagedBrowser)tp.Control).Url = url;
+
+			Content c = FindPadPanel(title);
+			if(c != null)
+				if(c.Control is ManagedBrowser)
+					((ManagedBrowser)c.Control).Url = url;
+			}
+
+		private void ClearWindowCommand(string args)
+			{
+			string title = commandInterpreter.GetVArgInBraces(ref args, true);
+			if(title == "") title = CurrentInstance();
+			ClearWindow(title);
+			}
+
+		private void SendToWinCommand(string args)
+			{
+			string title = commandInterpreter.GetVArgInBraces(ref args, false);
+			string text = commandInterpreter.GetArgInBraces(ref args, true);
+			if(title == "" || text == "")
+				{
+				commandInterpreter.Display("#syntax: #sendtowin <window title> <text>.\r\n");
+				return;
+				}
+
+			SendToWindow(title, text + "\r\n");
+			}
+
+		private void PopupCommand(string args, string session)
+			{
+			string title = commandInterpreter.GetVArgInBraces(ref args, false);
+			string filters = commandInterpreter.GetVArgInBraces(ref args, true);
+			if(title == "")
+				{
+				commandInterpreter.Display("#syntax: #popup <window title> <window filter>.\r\n");
+				return;
+				}
+			// These titles are reserved for built-in pads. "Debug" is also skipped by the text
+			// filtering.
+			if(title == "Debug" || title == "Script Explorer")
+				{
+				commandInterpreter.Display("#sorry, you can't use " + title + " as a window title.\r\n");
+				return;
+				}
+			
+			AddPadFilter(title, filters, session);
+			}
+
+		private void HtmlPopupCommand(string args)
+			{
+			string title = commandInterpreter.GetVArgInBraces(ref args, false);
+			string url = commandInterpreter.GetVArgInBraces(ref args, true);
+			if(title == "")
+				{
+				commandInterpreter.Display("#syntax: #htmlpopup <window title> [<url>].\r\n");
+				return;
+				}
+			if(title == "Debug" || title == "Script Explorer")
+				{
+				commandInterpreter.Display("#sorry, you can't use " + title + " as a window title.\r\n");
+				return;
+				}
+			
+			AddHtmlPopup(title, url);
+			}
+
+		private void HtmlWindowCommand(string args)
+			{
+			string title = commandInterpreter.GetVArgInBraces(ref args, false);
+			string url = commandInterpreter.GetVArgInBraces(ref args, true);
+			if(title == "")
+				{
+				commandInterpreter.Display("#syntax: #htmlwindow <title> [<url>].\r\n");
+				return;
+				}
+
+			AddHtmlWindow(title, url);
+			}
+
+		private void HtmlBrowseCommand(string args)
+			{
+			string title = commandInterpreter.GetVArgInBraces(ref args, false);
+			string url = commandInterpreter.GetVArgInBraces(ref args, true);
+			if(title == "" || url == "")
+				{
+				commandInterpreter.Display("#syntax: #htmlbrowse <window title> <url>.\r\n");
+				return;
+				}
+
+			BrowseToWindow(title, url);
+			}
+
+		/// <summary>
+		/// Screen lines are searched from 1 upward, and then the scrollback from -1 backward, until
+		/// a getter returns null. Each match is added at the front of the result. findlast stops
+		/// after the first match, and findall prints the later hits first.
+		/// </summary>
+		private void FindCommand(string args, bool all)
+			{
+			int i = 1;
+			string s;
+			ManagedPuttyPanel pc = FindMainPanel(CurrentInstance());
+			string found = "";
+			args = args.Trim();
+
+			while((found == "" || all) && ((s = pc.pc.GetScreenLine(i++)) != null))
+				if(s.IndexOf(args) >= 0)
+					found = s + "\r\n" + found;
+
+			i = -1;
+			while((found == "" || all) && ((s = pc.pc.GetScrollbackLine(i--)) != null))
+				if(s.IndexOf(args) >= 0)
+					found = s + "\r\n" + found;
+
+			if(found != "") commandInterpreter.Display(found);
+			}
+
+		private void PanelCommand(string args)
+			{
+			string p, t;
+			p = commandInterpreter.GetVArgInBraces(ref args, false);
+			t = commandInterpreter.GetVArgInBraces(ref args, true);
+			int panelNo = PanelCheck(p, t, "#syntax: #panel <panel number> <variable name>.\r\n");
+			if(panelNo < 0) return;
+			displayPanel[panelNo-1].panel.Text = t;
+			displayPanel[panelNo-1].varName = null;
+			}
+
+		private void PanelVarCommand(string args, string session, bool enable)
+			{
+			string p, t;
+			p = commandInterpreter.GetArgInBraces(ref args, false);
+			t = commandInterpreter.GetArgInBraces(ref args, true);
+			int panelNo = PanelCheck(p, t, enable? "#syntax: #pvar <panel number> <variable name>.\r\n":"#syntax: #unpvar <panel number>.\r\n");
+			if(panelNo < 0) return;
+			if(enable)
+				{
+				// One leading '$' is removed, so "$hp" and "hp" bind to the same variable.
+				displayPanel[panelNo-1].varName = (t[0] == '$'? t.Substring(1): t);
+				displayPanel[panelNo-1].varValue = null;
+				displayPanel[panelNo-1].session = session;
+				}
+			else
+				{
+				displayPanel[panelNo-1].varName = null;
+				displayPanel[panelNo-1].panel.Text = "";
+				displayPanel[panelNo-1].session = "";
+				}
+
+			}
+		private void BossCommand()
+			{
+			this.WindowState = FormWindowState.Minimized;
+			}
+
+		private void WindowCommand(string args, string session)
+			{
+			string title = commandInterpreter.GetArgInBraces(ref args, false);
+			string filters = commandInterpreter.GetVArgInBraces(ref args, true);
+			if(title == "")
+				commandInterpreter.Display("#syntax: #window <window title> <window filter>.\r\n");
+			else
+				AddWindowFilter(title, filters, session);
+			}
+
+		/// <summary>
+		/// Panel numbers are 1-based, from 1 to PanelDispItems. Callers index with panelNo-1.
+		/// Returns -1 after showing a message when the input is missing, not a number, or out of
+		/// range.
+		/// </summary>
+		private int PanelCheck(string panelNumber, string panelText, string errorText)
+			{
+			if(panelNumber == null || panelText == null)
+				{
+				commandInterpreter.Display(errorText);
+				return -1;
+				}
+			int panelNo;
+			try
+			{
+			panelNo = System.Convert.ToInt32(panelNumber);
+			}
+			catch
+			{
+			commandInterpreter.Display(errorText);
+			return -1;
+			}
+			if(panelNo <= 0 || panelNo > PanelDispItems)
+				{
+				commandInterpreter.Display("#panel number is out of range.\r\n");
+				return -1;
+				}
+			return panelNo;
+			}
+
+		/// <summary>
+		/// Writes one "#pvar n name" line for each bound panel, so running the saved script binds
+		/// the panels again.
+		/// </summary>
+		public void SavePanels(System.IO.StreamWriter sw)
+			{
+			for(int i=0; i<PanelDispItems; ++i)
+				{
+				if(displayPanel[i].varName != null && displayPanel[i].varName != "")
+					sw.WriteLine("#pvar " + (i+1).ToString() + " " + displayPanel[i].varName);
+				}
+			}
+		#endregion
+
+		private class DisplayPanel
+			{
+			public System.Windows.Forms.StatusBarPanel panel;
+			public string varName;
+			public string varValue;
+			public string session;
+			}
+
+		/// <summary>
+		/// Runs every 200 ms. The clock text changes only when the second changes, and a variable
+		/// panel is redrawn only when its cached value differs from the variable.
+		/// </summary>
+		private void WorkBench_TimerEvent(
+				object myObject,
+				EventArgs myEventArgs
+				)
+			{
+			if (prevTime.Second != System.DateTime.Now.Second)
+				{
+				prevTime = System.DateTime.Now;
+				panelTime.Text = System.DateTime.Now.ToLongTimeString();
+				}
+
+			for(int i=0; i<PanelDispItems; ++i)
+				{
+				if(displayPanel[i].varName != null)
+					{
+					VarList varList = (VarList)ServiceManager.Services.GetService(typeof(VarList), displayPanel[i].session);
+					// If a panel's session has no VarList, the remaining panels are skipped for
+					// this tick.
+					if(varList == null) return;
+					VarItem v = (VarItem)varList.Search(displayPanel[i].varName);
+					if(v != null)
+						{
+						if(displayPanel[i].varValue != v.Payload)
+							{
+							displayPanel[i].panel.Text = v.Payload;
+							displayPanel[i].varValue = v.Payload;
+							}
+						}
+					else 
+						{
+						// "<undefined>" is both the text shown and the cached value, so a missing
+						// variable is written only once.
+						if(displayPanel[i].varValue != "<undefined>")
+							{
+							displayPanel[i].panel.Text = "<undefined>";
+							displayPanel[i].varValue = "<undefined>";
+							}
+						}
+					}
+				}
+			}
+
+		public void ProcessCommand(string verb, string args, string session)
+			{
+			commandInterpreter = (Interpreter)ServiceManager.Services.GetService(typeof(Interpreter), session);
+			if(verb == "panel")
+				PanelCommand(args);
+			else if(verb == "pvar")
+				PanelVarCommand(args, session, true);
+			else if(verb == "unpvar")
+				PanelVarCommand(args, session, false);
+			else if(verb == "window")
+				WindowCommand(args, session);
+			else if(verb == "popup")
+				PopupCommand(args,session);
+			else if(verb == "clearwin")
+				ClearWindowCommand(args);
+			else if(verb == "boss")
+				BossCommand();
+			else if(verb == "sendtowin")
+				SendToWinCommand(args);
+			else if(verb == "findlast")
+				FindCommand(args, false);
+			else if(verb == "findall")
+				FindCommand(args, true);
+			else if(verb == "htmlpopup")
+				HtmlPopupCommand(args);
+			else if(verb == "htmlwindow")
+				HtmlWindowCommand(args);
+			else if(verb == "htmlbrowse")
+				HtmlBrowseCommand(args);
+			else if(verb == "end")
+				this.Close();
+			// The interpreter is held in a field only while one command runs, so the helper
+			// commands can reach it without a parameter. Verbs not listed here are ignored without
+			// any message.
+			commandInterpreter = null;
+			}
+		}
+	}
