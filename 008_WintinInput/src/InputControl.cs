@@ -83,6 +83,9 @@ namespace WintinInput
 
             nativeWindow = new MyNativeWindow(this);
             nativeWindow.AssignHandle(this.textBox.Handle);
+            // Mono's text box inserts Return and Tab from its key-press event, before the window
+            // procedure below can drop their WM_CHAR.
+            textBox.KeyPress += (s, e) => e.Handled = e.KeyChar == '\r' || e.KeyChar == '\t';
 
             SetupSoftkeys();
         }

@@ -1,0 +1,37 @@
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
+using WintinInput;
+using Xunit;
+
+public class InputControlTests
+{
+    // Real X key events through xdotool, as a user types them into the focused window.
+    static void Xdotool(string args)
+    {
+        var p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false });
+        while (!p.HasExited) { Application.DoEvents(); Thread.Sleep(10); }
+        for (int i = 0; i < 10; i++) { Application.DoEvents(); Thread.Sleep(10); }
+    }
+
+    [Fact]
+    public void TypedLineRaisesInputAndIsRecalledFromHistory()
+    {
+        using (var form = new Form { Text = "input-line-test" })
+        {
+            var input = new InputControl { Dock = DockStyle.Fill };
+            form.Controls.Add(input);
+            string got = null;
+            input.Input += (s, e) => { if (!e.special) got = e.str; };
+            form.Show();
+            input.Focus();
+            Application.DoEvents();
+            Xdotool("search --name input-line-test windowfocus --sync type \"look north\"");
+            Xdotool("key Return");
+            Assert.Equal("look north", got);
+            Assert.Equal("", input.Controls[0].Text);
+            Xdotool("key Up");
+            Assert.Equal("look north", input.Controls[0].Text);
+        }
+    }
+}
