@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Xml;
 using System.Net;
 using System.Windows.Forms;
-using Services;
 using ScriptEngine;
 using ICSharpCode.Core.Services;
 

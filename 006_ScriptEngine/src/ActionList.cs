@@ -1,6 +1,5 @@
 using System;
 using ICSharpCode.Core.Services;
-using MagicLibrary;
 
 namespace ScriptEngine
 {

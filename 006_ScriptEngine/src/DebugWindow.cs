@@ -6,8 +6,6 @@ using System.Runtime.InteropServices;
 using ICSharpCode.Core.AddIns;
 using ICSharpCode.Core.Services;
 using IPuttyWinNS;
-using Magic.RuntimeInterface;
-using WintinNet;
 
 
 namespace ScriptEngine 

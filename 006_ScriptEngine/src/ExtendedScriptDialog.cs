@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using ICSharpCode.Core.Services;
 using ICSharpCode.Core;
 using System.Text;
-using MagicLibrary;
+using ScriptTypes = ScriptEngine.ExtendedScriptItem.sType;
 using WintinInput;
 
 namespace ScriptEngine

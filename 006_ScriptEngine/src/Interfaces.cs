@@ -172,6 +172,14 @@ namespace ScriptEngine
 		void Paste();
 	}
 
+	/// <summary>
+	/// Names the session the user is working in now (the focused main page).
+	/// </summary>
+	public interface IInstance
+	{
+		string CurrentInstance();
+	}
+
 	public delegate void InterpreterEventHandler(object sender, InterpreterEventArgs e);
 
 	public delegate void ReceivedTextEventHandler(object sender, ReceivedTextEventArgs e);

@@ -29,7 +29,7 @@ using IPuttyWinNS ;
 
 using WintinInput ;
 
-using ScriptEngine.Iterators ;
+using Iterators;
 
 namespace ScriptEngine
 {
