@@ -853,13 +853,13 @@ namespace ConnectionHandler
 				(infoUri.Scheme != Uri.UriSchemeHttp && infoUri.Scheme != Uri.UriSchemeHttps))
 				return;
 			
-			Exec( "rundll32.exe", "url.dll,FileProtocolHandler " + infoUri.AbsoluteUri );
+			Exec( infoUri.AbsoluteUri, "" );
 		}
 
 		private void pictureBox1_Click(object sender, System.EventArgs e)
 		{
 			// Visit the mud list site when this is clicked.
-			Exec( "rundll32.exe", "url.dll,FileProtocolHandler http://www.mudlists.com" );
+			Exec( "http://www.mudlists.com", "" );
 		}
 
 		private Cursor normalCursor;

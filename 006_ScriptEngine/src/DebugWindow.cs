@@ -16,8 +16,6 @@ namespace ScriptEngine
 	/// </summary>
 	public class DebugWindow : AbstractService, ICommand
 	{
-		[DllImport("KERNEL32")]private static extern bool
-			QueryPerformanceCounter(ref long lpPerformanceCount);
 		private long lastCommandTime = 0;
 		
 		#region member variables
@@ -187,7 +185,7 @@ namespace ScriptEngine
 		public static long Counter()
 		{
 			long x = 0;
-			DebugWindow.QueryPerformanceCounter(ref x);
+			x = System.Diagnostics.Stopwatch.GetTimestamp();
 			return x;
 		}
 		

@@ -4,7 +4,7 @@ using ICSharpCode.Core.Services;
 
 namespace ScriptEngine
 {
-	public class KeyboardHook : AbstractService
+	public class KeyboardHook : AbstractService, System.Windows.Forms.IMessageFilter
 	{
 	    const int        WH_KEYBOARD = 2;
 	
@@ -17,32 +17,6 @@ namespace ScriptEngine
 	    private HookProc proc;
 	    private IntPtr hhook;
 		
-		// kernel dll functions for getting the thread
-	    [DllImport("kernel32")]
-	    public static extern int GetCurrentThreadId();
-
-		// user32 dll functions for hooking
-	    [DllImport("user32.dll", CharSet=CharSet.Auto)]
-	    private static extern IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hMod, int dwThreadId);
-
-	    [DllImport("user32.dll")]
-	    private static extern bool UnhookWindowsHookEx(IntPtr hhk);
-
-	    [DllImport("user32.dll")]
-	    private static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
-
-	    [DllImport("user32.dll")]
-	    public static extern bool ToAscii(
-	        int VirtualKey, 
-	        int ScanCode, 
-	        byte[] lpKeyState, 
-	        ref uint lpChar, 
-	        int uFlags
-	        );
-	   
-	    [DllImport("user32.dll")]
-	    public static extern int GetKeyboardState(byte[] lpKeyState);
-
 		// a boolean to control where keypresses go
 		// and one to signal if the host window wants to alter it
 		private bool capture = true;
@@ -85,12 +59,21 @@ namespace ScriptEngine
 	    	workbench = (WorkBench)GetSessionService(typeof(WorkBench));
 
 			proc = new HookProc(KeyboardProc);
-			hhook = SetWindowsHookEx(WH_KEYBOARD, proc, IntPtr.Zero, GetCurrentThreadId());
+			System.Windows.Forms.Application.AddMessageFilter(this);
 	    }
 		void KeyboardHook_Unload(object sender, EventArgs e)
 		{
 			// unhook the keyboard hook
-			UnhookWindowsHookEx(hhook);
+			System.Windows.Forms.Application.RemoveMessageFilter(this);
+		}
+
+		// The application's message filter sees this thread's key-down and key-up messages with
+		// the key code and flags a thread keyboard hook gets, and lets each message through.
+		public bool PreFilterMessage(ref System.Windows.Forms.Message m)
+		{
+			if (m.Msg == 0x100 || m.Msg == 0x101 || m.Msg == 0x104 || m.Msg == 0x105)
+				proc(0, m.WParam, m.LParam);
+			return false;
 		}
 
 		public IntPtr KeyboardProc(int nCode, IntPtr wParam, IntPtr lParam) {
@@ -109,24 +92,22 @@ namespace ScriptEngine
 		    	if( (char)((int)wParam) == '\x10' ) shift = !up;
 		    	
 				if( !capture ) {
-		        	return CallNextHookEx( hhook, nCode, wParam, lParam );
+		        	return IntPtr.Zero;
 				} else {
 			    	if( !up ) {
 				    	KeyPressedEventArgs k = new KeyPressedEventArgs( (char)((int)wParam), asc, ctrl, alt, shift );
 						OnKeyPressed( k );
 			    	}
-		        	return CallNextHookEx( hhook, nCode, wParam, lParam );
+		        	return IntPtr.Zero;
 				}
 			}
 		}
 		
 	    private char GetAsciiCharacter(int iKeyCode, int iFlags)   
 	    {  
-	      uint iReturnedChar = 0;
-	      byte[] bytKeyState = new byte[256];
-	      GetKeyboardState(bytKeyState);   
-	      ToAscii(iKeyCode, iFlags, bytKeyState, ref iReturnedChar, 0 );    // 0 specifies normal menu activity
-	      return (char)iReturnedChar;
+	      // The key code of a letter or digit is its upper-case character.
+	      char c = (char)iKeyCode;
+	      return char.IsLetterOrDigit(c) ? (shift ? c : char.ToLower(c)) : '\0';
 	    }
 
 		public void SetCapture( bool cap ) {

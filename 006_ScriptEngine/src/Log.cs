@@ -76,7 +76,7 @@ namespace ScriptEngine
 			} else {
 				if( file == "log" ) LogToFile( text );
 				
-				if( !Path.IsPathRooted( file ) ) file = Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"\\"+file;
+				if( !Path.IsPathRooted( file ) ) file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), file);
 				try {
 				StreamWriter sw = new StreamWriter( file, true );
 				sw.WriteLine( text );
@@ -94,7 +94,7 @@ namespace ScriptEngine
 				interpreter.OptionalDisplay( "#Please specify the log file to replay.\r\n" );
 			} else {
 				// make sure it's a valid file to open, etc etc
-				if( !Path.IsPathRooted( file ) ) file = Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"\\"+file;
+				if( !Path.IsPathRooted( file ) ) file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), file);
 				StreamReader sr;
 				
 				try { sr = new StreamReader( file ); }
@@ -147,7 +147,7 @@ namespace ScriptEngine
 		bool OpenLogFile( string fileName ) {
 			if( logging ) CloseLogFile();
 			
-			if( !Path.IsPathRooted( fileName ) ) fileName = Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"\\"+fileName;
+			if( !Path.IsPathRooted( fileName ) ) fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), fileName);
 			
 			try {
 				logStream = new StreamWriter( fileName, true );

@@ -531,7 +531,7 @@ namespace ScriptEngine
 		private void LinkLabelEvent(object sender, PuttyControl.PuttyControl.LabelEventArgs e)
 		{
 			if (e.Leftbutton)
-				Exec("rundll32.exe", "url.dll,FileProtocolHandler " + e.Text);
+				Exec(e.Text, "");
 			else
 			{
 				System.Windows.Forms.ContextMenu contextMenu = new ContextMenu();
@@ -555,7 +555,7 @@ namespace ScriptEngine
 
 		private void li_Click(object sender, EventArgs e)
 		{
-			Exec("rundll32.exe", "url.dll,FileProtocolHandler " + this.linklabel);
+			Exec(this.linklabel, "");
 		}
 
 		private void Exec(string command, string args)

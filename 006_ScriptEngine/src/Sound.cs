@@ -13,10 +13,23 @@ namespace ScriptEngine
 	/// </summary>
 	public class Sound : AbstractService, ICommand
 	{
-		[DllImport("winmm.dll")]
-		private static extern int sndPlaySoundA(string lpszSoundName, int uFlags);
-		[DllImport("winmm.dll")]
-		private static extern int PlaySound(byte [] pszSound, short hMod, long fdwSound);
+		// The framework's sound player does the work: flag 0x0001 plays asynchronously and 0x0008
+		// loops; otherwise the call returns when the sound ends.
+		private static int sndPlaySoundA(string lpszSoundName, int uFlags)
+		{
+			return Start(new System.Media.SoundPlayer(lpszSoundName), uFlags);
+		}
+		private static int PlaySound(byte [] pszSound, short hMod, long fdwSound)
+		{
+			return Start(new System.Media.SoundPlayer(new MemoryStream(pszSound)), (int)fdwSound);
+		}
+		private static int Start(System.Media.SoundPlayer player, int flags)
+		{
+			if ((flags & 0x0008) != 0) player.PlayLooping();
+			else if ((flags & 0x0001) != 0) player.Play();
+			else player.PlaySync();
+			return 1;
+		}
 
 
 		public Sound()
@@ -97,22 +110,19 @@ namespace ScriptEngine
 
 			if (!File.Exists(sSoundFile))
 			{
-				// The parent of the system directory, with a trailing backslash ensured so
-				// "media\\" can be appended.
-				string sMimoded = Directory.GetParent(Environment.SystemDirectory).FullName;
-				if (sMimoded.Substring(sMimoded.Length - 1, 1) != "\\")
-					sMimoded += "\\";
+				// The Windows folder, the parent of the system directory, holds "media".
+				string sMimoded = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
 
 				// Search order: startup folder, then media folder, then config folder, each first
 				// as given and then with ".wav".
-				if (File.Exists(Application.StartupPath + "\\" + sSoundFile))
-					sSoundFile = Application.StartupPath + "\\" + sSoundFile;
-				else if (File.Exists(Application.StartupPath + "\\" + sSoundFile + ".wav"))
-					sSoundFile = Application.StartupPath + "\\" + sSoundFile + ".wav";
-				else if (File.Exists(sMimoded + "media\\" + sSoundFile))
-					sSoundFile = sMimoded + "media\\" + sSoundFile;
-				else if (File.Exists(sMimoded + "media\\" + sSoundFile + ".wav"))
-					sSoundFile = sMimoded + "media\\" + sSoundFile + ".wav";
+				if (File.Exists(Path.Combine(Application.StartupPath, sSoundFile)))
+					sSoundFile = Path.Combine(Application.StartupPath, sSoundFile);
+				else if (File.Exists(Path.Combine(Application.StartupPath, sSoundFile + ".wav")))
+					sSoundFile = Path.Combine(Application.StartupPath, sSoundFile + ".wav");
+				else if (File.Exists(Path.Combine(sMimoded, "media", sSoundFile)))
+					sSoundFile = Path.Combine(sMimoded, "media", sSoundFile);
+				else if (File.Exists(Path.Combine(sMimoded, "media", sSoundFile + ".wav")))
+					sSoundFile = Path.Combine(sMimoded, "media", sSoundFile + ".wav");
 
 				else if (File.Exists(configDir + sSoundFile))
 					sSoundFile = configDir + sSoundFile;

@@ -85,7 +85,7 @@ namespace ScriptEngine
         {
             string name = interpreter.GetArgInBraces(ref args, false);
             string action = interpreter.GetVArgInBraces(ref args, true);
-            string s = interpreter.GetArgInBraces(ref args, true);
+            string s;
             string group = null;
             string trigger = null;
 

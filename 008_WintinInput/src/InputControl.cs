@@ -14,9 +14,6 @@ namespace WintinInput
         const int KF_UP = unchecked((int)0x80000000);
         const int KF_ALTDOWN = unchecked((int)0x20000000);
 
-		[DllImport("user32.dll", ExactSpelling = true, CharSet = CharSet.Auto)]
-		public static extern short GetAsyncKeyState(int keyCode);
-
 		public delegate void InputControlEventHandler (object sender, InputControlEventArgs args);
 		public class InputControlEventArgs: System.EventArgs
 		{
@@ -403,9 +400,9 @@ namespace WintinInput
 		}
 		public void OnHomePressed()
 		{
-			// The high bit of GetAsyncKeyState means Ctrl is down now; Ctrl+Home and Ctrl+End go
+			// Ctrl, as tracked from the key messages, is down now; Ctrl+Home and Ctrl+End go
 			// to the host instead of moving the caret.
-			if ((GetAsyncKeyState(17) & 0xFFFF) != 0)
+			if (ctrl)
 				OnControlPressed(0x24);
 			else
 			{
@@ -415,7 +412,7 @@ namespace WintinInput
 		}
 		public void OnEndPressed()
 		{
-			if ((GetAsyncKeyState(17) & 0xFFFF) != 0)
+			if (ctrl)
 				OnControlPressed(0x23);
 			else
 			{
@@ -512,11 +509,11 @@ namespace WintinInput
 				// handling rather than being typed.
 				if (s[i]=='\r')
 				{
-					SendMessage(textBox.Handle,WM_KEYDOWN,(int)s[i],(IntPtr)(0));
-					SendMessage(textBox.Handle,WM_KEYUP,(int)s[i],(IntPtr)KF_UP);
+					TrackKey(s[i], 0);
+					TrackKey(s[i], KF_UP);
 				}
 				else
-					SendMessage(textBox.Handle, 0x0102 /*WM_CHAR*/, (int)s[i], (IntPtr)(0));
+					textBox.SelectedText = s[i].ToString();
 			}
 			textBox.SelectionLength=0;
 		}
@@ -572,14 +569,5 @@ namespace WintinInput
 		{
             this.OnFocusEvent(false);
         }
-
-        [DllImport("User32.dll")]
-        private static extern int SendMessage(IntPtr hWnd, int msg, int wParam, IntPtr lParam);
-
-        [DllImport("user32.dll")]
-        private static extern int SendMessage(IntPtr windowHandle,
-           int message,
-           IntPtr wParam,
-           IntPtr lParam);
     }
 }

@@ -34,4 +34,25 @@ public class InputControlTests
             Assert.Equal("look north", input.Controls[0].Text);
         }
     }
+
+    [Fact]
+    public void InsertPutsTextAtTheCaretAndCarriageReturnSubmits()
+    {
+        using (var form = new Form { Text = "input-insert-test" })
+        {
+            var input = new InputControl { Dock = DockStyle.Fill };
+            form.Controls.Add(input);
+            string got = null;
+            input.Input += (s, e) => { if (!e.special) got = e.str; };
+            form.Show();
+            input.Focus();
+            Application.DoEvents();
+            Xdotool("search --name input-insert-test windowfocus --sync type \"sayld\"");
+            Xdotool("key Left Left");
+            input.Insert(" wor");
+            Assert.Equal("say world", input.Controls[0].Text);
+            input.Insert("\r");
+            Assert.Equal("say world", got);
+        }
+    }
 }

@@ -9,7 +9,7 @@ namespace ChatServer
 	/// Thin managed front end over a native chat engine; every call forwards to the Wrapper
 	/// instance built in the constructor, so the engine state lives natively.
 	/// </summary>
-	public unsafe class Commands
+	public unsafe partial class Commands
 	{
 		private CChatNotify* pNotify;
 		private Wrapper* pWrapper;

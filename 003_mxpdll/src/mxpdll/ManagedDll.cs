@@ -92,10 +92,28 @@ namespace mxpdll
 	public class Mxp
 	{
 		/// <summary>
-		/// Native processor pointer used by every method below; it is never assigned here, so each
-		/// call passes whatever value it holds to the native side.
+		/// Native processor pointer used by every method below; the constructor sets it to the
+		/// handle of this object's own processor.
 		/// </summary>
 		unsafe private cMXPProcessor* proc;
+
+		///<summary> creates the processor that this object's methods work on</summary>
+		unsafe public Mxp()
+		{
+			proc = Module.CreateProcessor();
+		}
+
+		///<summary> sets the text attributes in force when no tag has changed them</summary>
+		unsafe public void setDefaultText(String font, int size, bool bold, bool underline, bool italic, bool strikeout, Rgb fg, Rgb bg)
+		{
+			Module.SetDefaultText(proc, font, size, bold, underline, italic, strikeout, fg, bg);
+		}
+
+		///<summary> returns the next result (one of the event classes below), or null when there is none</summary>
+		unsafe public object nextResult()
+		{
+			return Module.NextResult(proc);
+		}
 
 		unsafe public void processText(String text)
 		{

@@ -1,0 +1,9 @@
+namespace PuttyControl
+{
+	/// <summary>
+	/// Held by PuttyControl; it parses nothing the control uses.
+	/// </summary>
+	public class MessageParser
+	{
+	}
+}

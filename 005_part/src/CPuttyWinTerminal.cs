@@ -1,0 +1,154 @@
+using System;
+using System.Runtime.InteropServices;
+
+// The rest of CPuttyWin: loading the terminal, and each method passed on through its function
+// table. Main creates the events and store objects whose GCHandle roots the callbacks in Module
+// look their targets up in.
+public unsafe partial class CPuttyWin
+{
+    private CPuttyEvents* events;
+    private CPuttyStore* store;
+
+    // Fills the function table from a new terminal instance, as loading a private copy of the DLL did.
+    private void LoadTerminal()
+    {
+        TerminalEngine.Terminal t = new TerminalEngine.Terminal();
+        putty.init = t.Init;
+        putty.wndproc = t.WndProc;
+        putty.connect = t.Connect;
+        putty.checkconfig = t.CheckConfig;
+        putty.start = t.Start;
+        putty.disconnect = t.Disconnect;
+        putty.send = t.Send;
+        putty.inject = t.Inject;
+        putty.is_echo = t.IsEcho;
+        putty.is_edit = t.IsEdit;
+        putty.set_echo = t.SetEcho;
+        putty.get_colour = t.GetColour;
+        putty.get_screen_line = t.GetScreenLine;
+        putty.get_scrollback_line = t.GetScrollbackLine;
+        putty.do_config = t.DoConfig;
+        putty.save_config = t.SaveConfig;
+        putty.load_config = t.LoadConfig;
+        putty.cleanup = t.Cleanup;
+    }
+
+    public void Main(IntPtr hwnd, string cmdLine, int show, IPuttyWinNS.IPuttyEvents ev, IPuttyWinNS.IPuttyStore st)
+    {
+        this.hwnd = (HWND__*)hwnd.ToPointer();
+        events = (CPuttyEvents*)Marshal.AllocHGlobal(sizeof(CPuttyEvents));
+        Module.SetEventsTarget(Module.InitEventsRoot((d*)events), ev);
+        store = (CPuttyStore*)Marshal.AllocHGlobal(sizeof(CPuttyStore));
+        Module.SetStoreTarget(Module.InitStoreRoot((e*)store), st);
+        LoadTerminal();
+        TerminalEngine.Callbacks cb = new TerminalEngine.Callbacks();
+        cb.events = (IntPtr)events;
+        cb.store = (IntPtr)store;
+        cb.raw_text = Module.raw_text_buffer;
+        cb.connect = Module.connect_event;
+        cb.disconnect = Module.disconnect_event;
+        cb.mouse_label = Module.mouse_label_event;
+        cb.tooltip = Module.tooltip_event;
+        cb.managed_store = Module.managed_store;
+        putty.init(hwnd, cmdLine, show, cb);
+    }
+
+    public bool Connect(string host, int port, string termType, bool enableMxp)
+    {
+        return putty.connect(host, port, termType, enableMxp);
+    }
+
+    public bool CheckConfig()
+    {
+        return putty.checkconfig();
+    }
+
+    public void StartTelnet()
+    {
+        putty.start();
+    }
+
+    public void Disconnect()
+    {
+        putty.disconnect();
+    }
+
+    public void PWndProc(System.Windows.Forms.Message m)
+    {
+        putty.wndproc(m.HWnd, m.Msg, m.WParam, m.LParam);
+    }
+
+    public void InString(string s)
+    {
+        putty.send(s);
+    }
+
+    public void Inject(string s)
+    {
+        putty.inject(s);
+    }
+
+    public string GetScreenLine(int linenum)
+    {
+        return putty.get_screen_line(linenum);
+    }
+
+    public string GetScrollbackLine(int linenum)
+    {
+        return putty.get_scrollback_line(linenum);
+    }
+
+    public uint GetColour(int i)
+    {
+        return putty.get_colour(i);
+    }
+
+    public bool DoConfig()
+    {
+        return putty.do_config();
+    }
+
+    public bool SaveConfig(string session)
+    {
+        return putty.save_config(session);
+    }
+
+    public bool LoadConfig(string session)
+    {
+        return putty.load_config(session);
+    }
+
+    public bool IsEditOn()
+    {
+        return putty.is_edit();
+    }
+
+    public bool IsEchoOn()
+    {
+        return putty.is_echo();
+    }
+
+    public void SetEcho(bool echo, bool edit)
+    {
+        putty.set_echo(echo, edit);
+    }
+
+    // The native destructor: closes the terminal and frees the events and store roots.
+    public void Finalize()
+    {
+        if (putty.cleanup != null)
+            putty.cleanup();
+        if (events != null)
+        {
+            Module.FreeEventsRoot((d*)events);
+            Marshal.FreeHGlobal((IntPtr)events);
+            events = null;
+        }
+        if (store != null)
+        {
+            Module.FreeStoreRoot((e*)store);
+            Marshal.FreeHGlobal((IntPtr)store);
+            store = null;
+        }
+    }
+}

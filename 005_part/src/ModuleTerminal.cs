@@ -1,0 +1,84 @@
+using System;
+using System.Text;
+
+// The Module members the terminal glue still needs: the C runtime start-up hooks, the
+// line-ending state of the raw-text callback, the raw-text callback itself, and cg/cl, which copy
+// store strings into the terminal's buffers. All in managed code: the C runtime externs do not
+// run under Mono.
+internal unsafe partial class Module
+{
+    // Whether the last byte of the previous packet was a CR, or an LF that got a CR added.
+    public static int lastcrseen;
+    public static int lastlfseen;
+
+    public static void __crt_dll_initialize()
+    {
+    }
+
+    public static void __crt_dll_terminate()
+    {
+    }
+
+    // Strings cross to the managed side through new string(sbyte*), which decodes UTF-8 under Mono.
+    private static void CopyOut(string s, sbyte* buf, int buflen)
+    {
+        byte[] b = Encoding.UTF8.GetBytes(s == null ? "" : s);
+        int n = Math.Min(b.Length, buflen - 1);
+        for (int i = 0; i < n; i++)
+            buf[i] = (sbyte)b[i];
+        buf[n] = 0;
+    }
+
+    // ReadSettingS into buf; a missing key leaves buf empty.
+    public static void cg(CPuttyStore* c, sbyte* sessname, sbyte* key, sbyte* buf, int buflen)
+    {
+        CopyOut(GetStoreTarget(((e*)(c))).ReadSettingS(new string(sessname), new string(key), ""), buf, buflen);
+    }
+
+    // EnumSettingsNext into buf; "" after the last session.
+    public static void cl(CPuttyStore* c, sbyte* buf, int buflen)
+    {
+        CopyOut(GetStoreTarget(((e*)(c))).EnumSettingsNext(), buf, buflen);
+    }
+
+    /// <summary>
+    /// The terminal hands each received packet (Latin-1 bytes) here. Every line end leaves as
+    /// CR LF: a lone LF gets its CR, the CR of an LF CR pair is dropped, also when the pair is split
+    /// across packets; NUL (as in telnet's CR NUL) is dropped.
+    /// </summary>
+    public static void raw_text_buffer(void* cp, sbyte* buf, int len)
+    {
+        StringBuilder s = new StringBuilder(len + 16);
+        for (int i = 0; i < len; i++)
+        {
+            char ch = (char)(byte)buf[i];
+            if (ch == '\n')
+            {
+                if (lastcrseen == 0)
+                    s.Append('\r');
+                s.Append('\n');
+                lastlfseen = (lastcrseen == 0) ? 1 : 0;
+                lastcrseen = 0;
+            }
+            else if (ch == '\r')
+            {
+                if (lastlfseen == 0)
+                {
+                    s.Append('\r');
+                    lastcrseen = 1;
+                }
+                lastlfseen = 0;
+            }
+            else if (ch != '\0')
+            {
+                s.Append(ch);
+                lastcrseen = lastlfseen = 0;
+            }
+        }
+        if (s.Length == 0)
+            return;
+        s.Append('\0');
+        fixed (byte* p = Encoding.UTF8.GetBytes(s.ToString()))
+            RaiseRawTextBuffer(((CPuttyEvents*)(cp)), (sbyte*)p);
+    }
+}

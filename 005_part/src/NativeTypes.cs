@@ -1,0 +1,59 @@
+using System;
+
+// The native types the glue names. HWND__ and HINSTANCE__ are the opaque Win32 handle types.
+internal struct HWND__
+{
+    public int unused;
+}
+
+internal struct HINSTANCE__
+{
+    public int unused;
+}
+
+// d and e hold a GCHandle to the events and store targets in their first int (see
+// Module.InitEventsRoot and InitStoreRoot).
+internal struct d
+{
+    public int root;
+}
+
+internal struct e
+{
+    public int root;
+}
+
+// The per-window objects the terminal hands back to its callbacks as their context pointers.
+internal struct CPuttyEvents
+{
+    public d events;
+}
+
+internal struct CPuttyStore
+{
+    public e store;
+}
+
+// The terminal's function table, filled by CPuttyWin.LoadTerminal; the terminal instance behind
+// it stands for the DLL copy each window loaded.
+internal struct fncalls
+{
+    public Action<IntPtr, string, int, TerminalEngine.Callbacks> init;
+    public Func<IntPtr, int, IntPtr, IntPtr, IntPtr> wndproc;
+    public Func<string, int, string, bool, bool> connect;
+    public Func<bool> checkconfig;
+    public Action start;
+    public Action disconnect;
+    public Action<string> send;
+    public Action<string> inject;
+    public Func<bool> is_echo;
+    public Func<bool> is_edit;
+    public Action<bool, bool> set_echo;
+    public Func<int, uint> get_colour;
+    public Func<int, string> get_screen_line;
+    public Func<int, string> get_scrollback_line;
+    public Func<bool> do_config;
+    public Func<string, bool> save_config;
+    public Func<string, bool> load_config;
+    public Action cleanup;
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Xml;
+using System.Windows.Forms;
+using ICSharpCode.Core.Services;
+using IPuttyWinNS;
+
+namespace ScriptEngine
+{
+	/// <summary>
+	/// A terminal page or pad: holds a ManagedPuttyControl filling the panel. A main panel is the
+	/// page of its session: it creates the session's services if the session is new, feeds its
+	/// terminal's events to the session's ReceivedText, and connects to MUDs. Other panels
+	/// (filter windows, pads, the debug window) run a null session that only displays text.
+	/// </summary>
+	public class ManagedPuttyPanel : System.Windows.Forms.UserControl, IManagedControl
+	{
+		public ManagedPuttyControl pc;
+		bool main;
+		bool connected;
+
+		public ManagedPuttyPanel(string session, bool main)
+		{
+			this.main = main;
+
+			if (main)
+				ServiceManager.Services.CreateSession(session);
+
+			pc = new ManagedPuttyControl();
+			pc.Session = session;
+			pc.Dock = DockStyle.Fill;
+			Controls.Add(pc);
+
+			pc.Connected += new PuttyControl.PuttyControl.ConnectEventHandler(pc_Connected);
+			pc.Disconnected += new PuttyControl.PuttyControl.DisconnectEventHandler(pc_Disconnected);
+
+			if (main)
+			{
+				ReceivedText rt = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
+				pc.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(rt.OnReceivedText);
+				pc.Connected += new PuttyControl.PuttyControl.ConnectEventHandler(rt.ConnectEvent);
+				pc.Disconnected += new PuttyControl.PuttyControl.DisconnectEventHandler(rt.DisconnectEvent);
+				pc.MouseLabel += new PuttyControl.PuttyControl.MouseLabelEventHandler(rt.MouseLabelEvent);
+				pc.ToolTip += new PuttyControl.PuttyControl.ToolTipEventHandler(rt.ToolTipEvent);
+			}
+			else
+				pc.NullSession((IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), session));
+		}
+
+		public bool Main
+		{
+			get { return main; }
+		}
+
+		public bool Connected
+		{
+			get { return connected; }
+		}
+
+		void pc_Connected(object sender)
+		{
+			connected = true;
+		}
+
+		void pc_Disconnected(object sender)
+		{
+			connected = false;
+		}
+
+		/// <summary>
+		/// Looks the MUD and character up with the connection handler, connects the terminal,
+		/// records them for reconnecting and starts the auto-logon.
+		/// </summary>
+		public void Connect(string mud, string player)
+		{
+			IConnectionHandler handler = (IConnectionHandler)ServiceManager.Services.GetService(typeof(IConnectionHandler));
+			Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(typeof(Interpreter), Session);
+			string address, scriptfile;
+			int port;
+
+			if (!handler.Lookup(mud, player, out address, out port, out scriptfile))
+			{
+				interpreter.DisplayError("#Unknown mud {" + mud + "}.\r\n");
+				return;
+			}
+
+			IPuttyStore ps = (IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), Session);
+			pc.Connect(address, port, ps, "xterm", interpreter.enableMXP);
+			pc.mud = mud;
+			pc.player = player;
+			handler.AutoLogon(mud, player, Session);
+		}
+
+		// IManagedControl methods, those of the terminal control except its type name
+
+		public string Session
+		{
+			get { return pc.Session; }
+			set { pc.Session = value; }
+		}
+
+		public void SetText(string text)
+		{
+			pc.SetText(text);
+		}
+
+		public void WriteConfig(XmlTextWriter x)
+		{
+			pc.WriteConfig(x);
+		}
+
+		public void ReadConfig(XmlTextReader x)
+		{
+			pc.ReadConfig(x);
+		}
+
+		public string Type()
+		{
+			return "PuttyPanel";
+		}
+
+		public void Clear()
+		{
+			pc.Clear();
+		}
+	}
+}
