@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using ConnectionHandler;
 using ICSharpCode.Core.AddIns;
 using ICSharpCode.Core.Services;
 using ScriptEngine;
@@ -10,106 +15,190 @@ using Xunit;
 /// <summary>
 /// The running program, started once per test process from the shipped Wintin.addin the way
 /// 007's MainForm.Main starts it, on one STA UI thread whose message loop runs until the process
-/// ends. Use it with [Collection("Program")] and a constructor parameter ProgramFixture.
+/// ends. Its main page is connected, as the user's Connect does, to a fake MUD on 127.0.0.1
+/// (an unconnected main page has no terminal to display text in).
+/// Use it with [Collection("Program")] and a constructor parameter ProgramFixture:
 ///   WorkBench        the main window (the global WorkBench service)
-///   Session          the session of the main page the program opened ("Untitled")
+///   Session          the session of the main page ("Untitled")
+///   Mud              the fake MUD: NextLine() = next line it received (null after 5 s),
+///                    Send(text) = text from the MUD to the program
 ///   ConfigDirectory  the fresh per-user config folder in use (PropertyService.ConfigDirectory)
 ///   Run(action), Run(func)  run code on the UI thread and wait; its exception is rethrown
 ///   Pump()           let the UI thread handle everything posted to it so far
 /// </summary>
 public class ProgramFixture : IDisposable
 {
-	readonly string configRoot;
-	readonly Thread uiThread;
-	Exception startError;
+    readonly string configRoot;
+    Exception startError;
 
-	public WorkBench WorkBench { get; private set; }
-	public string Session { get; private set; }
-	public string ConfigDirectory { get { return PropertyService.ConfigDirectory; } }
+    public WorkBench WorkBench { get; private set; }
+    public string Session { get; private set; }
+    public LoopbackMud Mud { get; private set; }
+    public string ConfigDirectory { get { return PropertyService.ConfigDirectory; } }
 
-	public ProgramFixture()
-	{
-		// Under Mono, ApplicationData (the base of the config folder) follows XDG_CONFIG_HOME;
-		// it must be set before the PropertyService type is first touched.
-		configRoot = Path.Combine(Path.GetTempPath(), "wintin-tests-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configRoot);
-		string wintinDir = Path.Combine(configRoot, "Wintin");
-		Directory.CreateDirectory(wintinDir);
-		// An empty window layout: without any layout file the program reports the missing file in
-		// a modal message box, which would stop the UI thread.
-		File.WriteAllText(Path.Combine(wintinDir, "defaultwindow.wnd"), "<DockingConfig/>");
+    public ProgramFixture()
+    {
+        // Under Mono, ApplicationData (the base of the config folder) follows XDG_CONFIG_HOME;
+        // it must be set before the PropertyService type is first touched.
+        configRoot = Path.Combine(Path.GetTempPath(), "wintin-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configRoot);
+        string wintinDir = Path.Combine(configRoot, "Wintin");
+        Directory.CreateDirectory(wintinDir);
+        // An empty window layout: with no layout file at all the program reports the missing file
+        // in a modal message box, which would stop the UI thread.
+        File.WriteAllText(Path.Combine(wintinDir, "defaultwindow.wnd"), "<DockingConfig/>");
 
-		ManualResetEvent ready = new ManualResetEvent(false);
-		uiThread = new Thread(() => UiMain(ready));
-		uiThread.SetApartmentState(ApartmentState.STA);
-		uiThread.IsBackground = true;
-		uiThread.Start();
-		if (!ready.WaitOne(TimeSpan.FromSeconds(120)))
-			throw new TimeoutException("The program did not start");
-		if (startError != null)
-			throw new Exception("The program did not start", startError);
-		if (!ConfigDirectory.StartsWith(configRoot))
-			throw new Exception("Config folder is " + ConfigDirectory + ", not under " + configRoot);
-	}
+        var ready = new ManualResetEvent(false);
+        var uiThread = new Thread(() => UiMain(ready));
+        uiThread.SetApartmentState(ApartmentState.STA);
+        uiThread.IsBackground = true;
+        uiThread.Start();
+        if (!ready.WaitOne(TimeSpan.FromSeconds(120)))
+            throw new TimeoutException("The program did not start");
+        if (startError != null)
+            throw new Exception("The program did not start", startError);
+        if (!ConfigDirectory.StartsWith(configRoot))
+            throw new Exception("Config folder is " + ConfigDirectory + ", not under " + configRoot);
 
-	void UiMain(ManualResetEvent ready)
-	{
-		try
-		{
-			Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
-			Application.ThreadException += (s, e) => Console.Error.WriteLine(e.Exception);
+        Mud = new LoopbackMud();
+        Run(() =>
+        {
+            var mudList = (MudList)ServiceManager.Services.GetService(typeof(MudList));
+            mudList.AddMud(new MudInfo { name = "Loopback", address = "127.0.0.1", port = Mud.Port });
+            ((ISession)WorkBench).Connect("Loopback", "", Session);
+        });
+        Mud.Accept();
+        Pump();
+    }
 
-			ServiceManager.Services.InitializeServicesSubsystem("/Workspace/Services");
-			var autoStartItems = AddInTreeSingleton.AddInTree.GetTreeNode("/Workspace/Autostart").BuildChildItems(null);
-			for (int i = 0; i < autoStartItems.Count; ++i)
-				((ICSharpCode.Core.AddIns.Codons.ICommand)autoStartItems[i]).Run(null, null);
-			AddInTreeSingleton.AddInTree.GetTreeNode("/Workspace/Commands").BuildChildItems(null);
-			AddInTreeSingleton.AddInTree.GetTreeNode("/Workspace/Explorer").BuildChildItems(null);
+    void UiMain(ManualResetEvent ready)
+    {
+        try
+        {
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (s, e) => Console.Error.WriteLine(e.Exception);
 
-			WorkBench = (WorkBench)ServiceManager.Services.GetService(typeof(WorkBench));
-			WorkBench.InitialDisplay();
-			WorkBench.Show();
-			WorkBench.SetFocusToInput();
-			Session = WorkBench.CurrentInstance();
-			WorkBench.BeginInvoke((Action)(() => ready.Set()));
-		}
-		catch (Exception e)
-		{
-			startError = e;
-			ready.Set();
-			return;
-		}
-		Application.Run(WorkBench);
-	}
+            ServiceManager.Services.InitializeServicesSubsystem("/Workspace/Services");
+            var autoStartItems = AddInTreeSingleton.AddInTree.GetTreeNode("/Workspace/Autostart").BuildChildItems(null);
+            for (int i = 0; i < autoStartItems.Count; ++i)
+                ((ICSharpCode.Core.AddIns.Codons.ICommand)autoStartItems[i]).Run(null, null);
+            AddInTreeSingleton.AddInTree.GetTreeNode("/Workspace/Commands").BuildChildItems(null);
+            AddInTreeSingleton.AddInTree.GetTreeNode("/Workspace/Explorer").BuildChildItems(null);
 
-	public void Run(Action action)
-	{
-		Run<object>(() => { action(); return null; });
-	}
+            WorkBench = (WorkBench)ServiceManager.Services.GetService(typeof(WorkBench));
+            WorkBench.InitialDisplay();
+            WorkBench.Show();
+            WorkBench.SetFocusToInput();
+            Session = WorkBench.CurrentInstance();
+            WorkBench.BeginInvoke((Action)(() => ready.Set()));
+        }
+        catch (Exception e)
+        {
+            startError = e;
+            ready.Set();
+            return;
+        }
+        Application.Run(WorkBench);
+    }
 
-	public T Run<T>(Func<T> func)
-	{
-		T result = default(T);
-		Exception error = null;
-		WorkBench.Invoke((Action)(() =>
-		{
-			try { result = func(); }
-			catch (Exception e) { error = e; }
-		}));
-		if (error != null)
-			throw new Exception("On the UI thread: " + error.Message, error);
-		return result;
-	}
+    public void Run(Action action)
+    {
+        Run<object>(() => { action(); return null; });
+    }
 
-	public void Pump()
-	{
-		Run(() => Application.DoEvents());
-	}
+    public T Run<T>(Func<T> func)
+    {
+        T result = default(T);
+        Exception error = null;
+        WorkBench.Invoke((Action)(() =>
+        {
+            try { result = func(); }
+            catch (Exception e) { error = e; }
+        }));
+        if (error != null)
+            throw new Exception("On the UI thread: " + error.Message, error);
+        return result;
+    }
 
-	public void Dispose()
-	{
-		try { Directory.Delete(configRoot, true); } catch (IOException) { }
-	}
+    public void Pump()
+    {
+        Run(() => Application.DoEvents());
+    }
+
+    public void Dispose()
+    {
+        Mud.Dispose();
+        try { Directory.Delete(configRoot, true); } catch (IOException) { }
+    }
+}
+
+/// <summary>
+/// A fake MUD listening on 127.0.0.1 for one client; it collects the lines the client sends.
+/// </summary>
+public class LoopbackMud : IDisposable
+{
+    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    readonly BlockingCollection<string> lines = new BlockingCollection<string>();
+    TcpClient client;
+
+    public int Port { get; private set; }
+
+    public LoopbackMud()
+    {
+        listener.Start();
+        Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+    }
+
+    public void Accept()
+    {
+        var accept = listener.AcceptTcpClientAsync();
+        if (!accept.Wait(TimeSpan.FromSeconds(30)))
+            throw new TimeoutException("The program did not connect to the fake MUD");
+        client = accept.Result;
+        new Thread(ReadLines) { IsBackground = true }.Start();
+    }
+
+    void ReadLines()
+    {
+        var line = new StringBuilder();
+        var buf = new byte[4096];
+        int n;
+        try
+        {
+            while ((n = client.GetStream().Read(buf, 0, buf.Length)) > 0)
+                for (int i = 0; i < n; i++)
+                {
+                    if (buf[i] == '\n')
+                    {
+                        lines.Add(line.ToString().TrimEnd('\r'));
+                        line.Length = 0;
+                    }
+                    else
+                        line.Append((char)buf[i]);
+                }
+        }
+        catch (IOException) { }
+        catch (ObjectDisposedException) { }
+    }
+
+    public string NextLine()
+    {
+        string s;
+        return lines.TryTake(out s, TimeSpan.FromSeconds(5)) ? s : null;
+    }
+
+    public void Send(string text)
+    {
+        byte[] b = Encoding.GetEncoding("iso-8859-1").GetBytes(text);
+        client.GetStream().Write(b, 0, b.Length);
+    }
+
+    public void Dispose()
+    {
+        if (client != null)
+            client.Close();
+        listener.Stop();
+    }
 }
 
 [CollectionDefinition("Program")]
