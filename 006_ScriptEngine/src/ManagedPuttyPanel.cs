@@ -42,8 +42,9 @@ namespace ScriptEngine
 				pc.MouseLabel += new PuttyControl.PuttyControl.MouseLabelEventHandler(rt.MouseLabelEvent);
 				pc.ToolTip += new PuttyControl.PuttyControl.ToolTipEventHandler(rt.ToolTipEvent);
 			}
-			else
-				pc.NullSession((IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), session));
+			// Every terminal starts with no connection, so a main page shows the interpreter's
+			// output before it connects; Connect then opens the connection in the same terminal.
+			pc.NullSession((IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), session));
 		}
 
 		public bool Main
