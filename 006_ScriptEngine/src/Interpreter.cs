@@ -241,8 +241,8 @@ namespace ScriptEngine
 		}
 
 		/// <summary>
-		/// One command: a '#' verb, else an alias, else text for the MUD (variables substituted
-		/// when typed, escapes removed, speedwalks expanded).
+		/// One command: a '#' verb, else an alias, else text for the MUD (variables substituted,
+		/// escapes removed, speedwalks expanded).
 		/// </summary>
 		private void Execute(string piece, bool fromUser, int depth)
 		{
@@ -267,8 +267,7 @@ namespace ScriptEngine
 				return;
 			}
 
-			if (fromUser)
-				piece = ((VarList)GetSessionService(typeof(VarList))).SubstituteMyVars(piece);
+			piece = ((VarList)GetSessionService(typeof(VarList))).SubstituteMyVars(piece);
 			piece = Unescape(piece);
 
 			PathMap pathMap = (PathMap)GetSessionService(typeof(PathMap));

@@ -67,12 +67,31 @@ namespace ScriptEngine
 			System.Windows.Forms.Application.RemoveMessageFilter(this);
 		}
 
+		// the window a key was sent to when the key-pressed handler moved the focus away from it
+		private IntPtr movedFrom;
+
 		// The application's message filter sees this thread's key-down and key-up messages with
 		// the key code and flags a thread keyboard hook gets, and lets each message through.
 		public bool PreFilterMessage(ref System.Windows.Forms.Message m)
 		{
+			System.Windows.Forms.Control target = System.Windows.Forms.Control.FromHandle(m.HWnd);
 			if (m.Msg == 0x100 || m.Msg == 0x101 || m.Msg == 0x104 || m.Msg == 0x105)
+			{
+				bool focused = target != null && target.Focused;
 				proc(0, m.WParam, m.LParam);
+				movedFrom = focused && !target.Focused ? m.HWnd : IntPtr.Zero;
+			}
+			// A Windows hook ran before its key was given to the focused window, so the key went where
+			// the handler moved the focus; here the key was given already, so its character is handed on.
+			else if (m.Msg == 0x102 && m.HWnd == movedFrom)
+			{
+				System.Windows.Forms.Control focus = target.FindForm();
+				while (focus is System.Windows.Forms.ContainerControl && ((System.Windows.Forms.ContainerControl)focus).ActiveControl != null)
+					focus = ((System.Windows.Forms.ContainerControl)focus).ActiveControl;
+				m.HWnd = focus.Handle;
+				focus.WindowTarget.OnMessage(ref m);
+				return true;
+			}
 			return false;
 		}
 

@@ -94,7 +94,8 @@ namespace ScriptEngine
 		
 		private void ManagedBrowser_Load(object sender, System.EventArgs e)
 		{
-			SetUrl("about:blank");
+			// a page or text put in before the view was first shown is kept
+			if( url == "about:blank" ) SetUrl("about:blank");
 		}
 		
 		// when we get the DocumentComplete event, do any specific commands we need to get the form up

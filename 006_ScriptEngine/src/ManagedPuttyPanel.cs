@@ -18,20 +18,32 @@ namespace ScriptEngine
 		bool main;
 		bool connected;
 
-		public ManagedPuttyPanel(string session, bool main)
+		/// <summary>
+		/// A page recreated from a saved layout; ReadConfig then gives it its session.
+		/// </summary>
+		public ManagedPuttyPanel()
 		{
-			this.main = main;
-
-			if (main)
-				ServiceManager.Services.CreateSession(session);
-
 			pc = new ManagedPuttyControl();
-			pc.Session = session;
 			pc.Dock = DockStyle.Fill;
 			Controls.Add(pc);
 
 			pc.Connected += new PuttyControl.PuttyControl.ConnectEventHandler(pc_Connected);
 			pc.Disconnected += new PuttyControl.PuttyControl.DisconnectEventHandler(pc_Disconnected);
+		}
+
+		public ManagedPuttyPanel(string session, bool main) : this()
+		{
+			pc.Session = session;
+			Open(main);
+		}
+
+		void Open(bool main)
+		{
+			string session = pc.Session;
+			this.main = main;
+
+			if (main)
+				ServiceManager.Services.CreateSession(session);
 
 			if (main)
 			{
@@ -45,6 +57,14 @@ namespace ScriptEngine
 			// Every terminal starts with no connection, so a main page shows the interpreter's
 			// output before it connects; Connect then opens the connection in the same terminal.
 			pc.NullSession((IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), session));
+		}
+
+		// NullSession put the cursor on the bottom row of the terminal before the page had its
+		// size; once the page is shown and laid out, it goes to the bottom row again.
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			BeginInvoke(new MethodInvoker(delegate { pc.OutString("\x1B[H\x1B[99B"); }));
 		}
 
 		public bool Main
@@ -107,11 +127,13 @@ namespace ScriptEngine
 		public void WriteConfig(XmlTextWriter x)
 		{
 			pc.WriteConfig(x);
+			if (main) x.WriteAttributeString("main", "True");
 		}
 
 		public void ReadConfig(XmlTextReader x)
 		{
 			pc.ReadConfig(x);
+			Open(x.GetAttribute("main") == "True");
 		}
 
 		public string Type()

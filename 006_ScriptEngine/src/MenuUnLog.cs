@@ -48,4 +48,13 @@ namespace ScriptEngine
 			}
 		}
 
+	// MenuAbout: shows the About box ///////////////////////////////
+	internal class MenuAbout : AbstractMenuCommand
+		{
+		public override void Run(object sender, System.EventArgs e)
+			{
+			new AboutDialog().ShowDialog();
+			}
+		}
+
 }

@@ -82,7 +82,7 @@ namespace ScriptEngine
 		}
 		private void MapCommand(string args)
 		{
-			AddPath(args);
+			AddPath(interpreter.GetArgInBraces(ref args, true));
 		}
 		private void PathCommand(string args)
 		{

@@ -13,8 +13,8 @@ namespace ScriptEngine
 		private System.Windows.Forms.Button buttonCancel;
 		private string result;
 		/// <summary>
-		/// Updated on every keystroke and initially "", so it holds the typed text even when the
-		/// dialog is cancelled.
+		/// Updated on every keystroke and initially the old value, so it holds the typed text even
+		/// when the dialog is cancelled.
 		/// </summary>
 		public string Result {get {return result;}}
 		/// <summary>
@@ -33,7 +33,8 @@ namespace ScriptEngine
 			// character.
 			if (passwordchar!=' ')
 				textBox.PasswordChar=passwordchar;
-			result="";
+			textBox.Text=oldvalue;
+			result=oldvalue;
 		}
 
 		/// <summary>

@@ -733,6 +733,10 @@ namespace ScriptEngine
 
 		private void RaiseReceivedLineEvent(string s, bool terminated)
 		{
+			// a terminated line ends at its '\r\n', which is not part of the line
+			if (terminated)
+				s = s.TrimEnd('\r');
+
 			// decorate urls with codes to give colouring and mouse actions
 			DecorateUrls(ref s);
 

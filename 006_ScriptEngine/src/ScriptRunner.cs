@@ -32,6 +32,8 @@ namespace ScriptEngine
 			// message box rather than thrown.
 			try
 			{
+				// The script's Wintin stops relaying events, so an ended script no longer reacts.
+				wt.Dispose();
 				if (script is IDisposable)
 					((IDisposable)script).Dispose();
 			}

@@ -25,6 +25,8 @@ namespace ScriptEngine
 		}
 		private static int Start(System.Media.SoundPlayer player, int flags)
 		{
+			// Loaded here, so a missing or bad file throws to the caller rather than on the player's thread.
+			player.Load();
 			if ((flags & 0x0008) != 0) player.PlayLooping();
 			else if ((flags & 0x0001) != 0) player.Play();
 			else player.PlaySync();

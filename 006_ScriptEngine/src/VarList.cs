@@ -755,7 +755,7 @@ namespace ScriptEngine
         {
             Args args = new Args();
 
-            // The single argument becomes %1 for the callback.
+            // The single argument becomes %0 for the callback.
             args.Vars[0] = arg;
 
             // substitute for %%(whatever)

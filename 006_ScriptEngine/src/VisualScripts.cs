@@ -645,7 +645,7 @@ namespace ScriptEngine
 
                         if (fprop.ShowDialog() == DialogResult.OK)
                         {
-                            filt.AddFilter(fprop.titletext, fprop.filtertext, "");
+                            filt.AddFilter(fprop.titletext, fprop.filtertext, session);
                             interpreter.OnListChanged();
                         }
 

@@ -82,14 +82,14 @@ namespace ScriptEngine
 			}
 
 		/// <summary>
-		/// Throws when no main panel exists, because FindMainPanel can return null.
+		/// Null when no main panel exists.
 		/// </summary>
 		public ManagedPuttyControl MasterPuttyControl
 			{
 			get
 			{
 			ManagedPuttyPanel main = FindMainPanel(CurrentInstance());
-			return main.pc;
+			return main != null ? main.pc : null;
 			}
 			}
 		public string PanelTickCount
@@ -624,6 +624,11 @@ namespace ScriptEngine
 			int y = propertyService.GetProperty("MainWindow.Y", 100);
 			int width = propertyService.GetProperty("MainWindow.Width", 750);
 			int height = propertyService.GetProperty("MainWindow.Height", 700);
+			// The stored bounds are the window's real place and size: neither the default start
+			// position nor the font scaling done when the form is first shown (Mono's fonts differ
+			// from the designer's) may change them.
+			this.StartPosition = FormStartPosition.Manual;
+			this.AutoScale = false;
 			this.DesktopBounds = new Rectangle(x, y, width, height);
 
 			LoadWindowSettings(

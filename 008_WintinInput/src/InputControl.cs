@@ -80,9 +80,14 @@ namespace WintinInput
 
             nativeWindow = new MyNativeWindow(this);
             nativeWindow.AssignHandle(this.textBox.Handle);
+            // Mono keeps the subclass registered for the destroyed window, and a key message
+            // still queued for it (the key-up of the Return that closed the program) then fails.
+            textBox.HandleDestroyed += (s, e) => nativeWindow.ReleaseHandle();
             // Mono's text box inserts Return and Tab from its key-press event, before the window
             // procedure below can drop their WM_CHAR.
             textBox.KeyPress += (s, e) => e.Handled = e.KeyChar == '\r' || e.KeyChar == '\t';
+            // Its key-down inserts Tab too, before the window procedure below sees the key.
+            textBox.KeyDown += (s, e) => e.Handled = e.KeyCode == Keys.Tab;
 
             SetupSoftkeys();
         }

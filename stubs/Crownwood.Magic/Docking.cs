@@ -163,6 +163,7 @@ namespace Crownwood.Magic.Docking
 			content = c;
 			c.parent = this;
 			c.Control.Dock = DockStyle.Fill;
+			c.Control.Visible = true;
 			Controls.Add(c.Control);
 
 			form = new Form();
@@ -268,6 +269,7 @@ namespace Crownwood.Magic.Docking
 			System.Windows.Forms.TabPage page = new System.Windows.Forms.TabPage(c.Title);
 			page.Tag = c;
 			c.Control.Dock = DockStyle.Fill;
+			c.Control.Visible = true;
 			page.Controls.Add(c.Control);
 			tabs.TabPages.Add(page);
 			tabs.SelectedTab = page;

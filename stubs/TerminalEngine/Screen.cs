@@ -123,6 +123,7 @@ namespace TerminalEngine
 		/// <summary>
 		/// Shrinking drops blank rows below the cursor first and moves the rest from the top into
 		/// the scrollback; growing brings lines back from the scrollback, then adds blank rows.
+		/// A narrower width keeps the cells past it, so a line is whole again when it widens.
 		/// </summary>
 		public void Resize(int rows, int cols)
 		{
@@ -148,10 +149,10 @@ namespace TerminalEngine
 			while (l.Count < rows)
 				l.Add(NewLine(cols));
 			for (int r = 0; r < l.Count; r++)
-				if (l[r].Length != cols)
+				if (l[r].Length < cols)
 				{
 					Cell[] n = NewLine(cols);
-					Array.Copy(l[r], n, Math.Min(cols, l[r].Length));
+					Array.Copy(l[r], n, l[r].Length);
 					l[r] = n;
 				}
 			lines = l.ToArray();
@@ -284,6 +285,8 @@ namespace TerminalEngine
 
 		void Erase(int r, int from, int to)
 		{
+			if (to == Cols)
+				to = lines[r].Length;
 			for (int c = from; c < to; c++)
 				lines[r][c] = Cell.Blank;
 		}

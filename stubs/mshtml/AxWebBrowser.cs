@@ -85,13 +85,15 @@ namespace AxSHDocVw
 
 		/// <summary>
 		/// Loads a new document from a file path or file: address (anything else gives an empty page).
-		/// DocumentComplete follows once the control's messages are processed, as it does for a real load.
+		/// DocumentComplete follows once the UI thread's messages are processed, as it does for a real load
+		/// (once the control has a window, if it is not on the UI thread).
 		/// </summary>
 		public void Navigate(string URL, ref object Flags, ref object TargetFrameName, ref object PostData, ref object Headers)
 		{
 			location = URL;
 			SetDocument(new HTMLDocumentClass(ReadPage(URL)));
 			if (IsHandleCreated) BeginInvoke(new MethodInvoker(OnDocumentComplete));
+			else if (System.Threading.SynchronizationContext.Current != null) System.Threading.SynchronizationContext.Current.Post(delegate { OnDocumentComplete(); }, null);
 			else completePending = true;
 		}
 

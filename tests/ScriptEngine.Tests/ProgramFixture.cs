@@ -15,8 +15,7 @@ using Xunit;
 /// <summary>
 /// The running program, started once per test process from the shipped Wintin.addin the way
 /// 007's MainForm.Main starts it, on one STA UI thread whose message loop runs until the process
-/// ends. Its main page is connected, as the user's Connect does, to a fake MUD on 127.0.0.1
-/// (an unconnected main page has no terminal to display text in).
+/// ends. Its main page is connected, as the user's Connect does, to a fake MUD on 127.0.0.1.
 /// Use it with [Collection("Program")] and a constructor parameter ProgramFixture:
 ///   WorkBench        the main window (the global WorkBench service)
 ///   Session          the session of the main page ("Untitled")
