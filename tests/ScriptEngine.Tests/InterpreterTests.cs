@@ -17,14 +17,9 @@ public class InterpreterTests
         this.program = program;
     }
 
-    static T Service<T>(string session)
-    {
-        return (T)ServiceManager.Services.GetService(typeof(T), session);
-    }
-
     Interpreter Inter
     {
-        get { return Service<Interpreter>(program.Session); }
+        get { return program.Service<Interpreter>(program.Session); }
     }
 
     // Runs the action on the UI thread; returns the text the interpreter displayed and the
@@ -37,7 +32,7 @@ public class InterpreterTests
         InterpreterEventHandler onSend = (s, e) => sent.Add(e.Text);
         program.Run(() =>
         {
-            Interpreter inter = Service<Interpreter>(session ?? program.Session);
+            Interpreter inter = program.Service<Interpreter>(session ?? program.Session);
             inter.TextToDisplay += onShow;
             inter.TextToMud += onSend;
             try { action(inter); }
@@ -48,14 +43,6 @@ public class InterpreterTests
             }
         });
         return (shown, sent);
-    }
-
-    // Skips lines that earlier tests sent; null if the line does not come.
-    string MudReceives(string line)
-    {
-        string got;
-        while ((got = program.Mud.NextLine()) != null && got != line) { }
-        return got;
     }
 
     [Theory]
@@ -79,7 +66,7 @@ public class InterpreterTests
         var r = Capture(i => i.Interpret("look", true));
 
         Assert.Equal(new[] { "look" }, r.sent);
-        Assert.Equal("look", MudReceives("look"));
+        Assert.Equal("look", program.MudReceives("look"));
     }
 
     [Fact]
@@ -100,7 +87,7 @@ public class InterpreterTests
         try
         {
             program.Run(() => Inter.SendTextToMud("later", 50));
-            Assert.Equal("later", MudReceives("later"));
+            Assert.Equal("later", program.MudReceives("later"));
         }
         finally
         {
@@ -132,7 +119,7 @@ public class InterpreterTests
             i.Interpret("#frobnicate", true);
         });
 
-        Assert.Equal("5", Service<VarList>(program.Session).Search("tvar").Payload);
+        Assert.Equal("5", program.Service<VarList>(program.Session).Search("tvar").Payload);
         Assert.Contains(r.shown, s => s.StartsWith("Current path:"));
         Assert.Contains(r.shown, s => s.StartsWith("#Ambiguous command: #re (remkey, remove, replace"));
         Assert.Contains("#Unknown command: #frobnicate\r\n", r.shown);
@@ -174,7 +161,7 @@ public class InterpreterTests
 
         Assert.Empty(quiet.shown);
         Assert.Equal(new[] { "#Ok. {q2} now aliases {quaff}.\r\n" }, typed.shown);
-        Assert.NotNull(Service<AliasList>(program.Session).Search("q1"));
+        Assert.NotNull(program.Service<AliasList>(program.Session).Search("q1"));
     }
 
     [Fact]
@@ -188,8 +175,8 @@ public class InterpreterTests
             i.Interpret("#alias {cc} {cast}", false);
         });
 
-        Assert.Equal("fighting", Service<AliasList>(program.Session).Search("bb").Group);
-        Assert.Equal("", Service<AliasList>(program.Session).Search("cc").Group);
+        Assert.Equal("fighting", program.Service<AliasList>(program.Session).Search("bb").Group);
+        Assert.Equal("", program.Service<AliasList>(program.Session).Search("cc").Group);
     }
 
     [Fact]

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Threading;
 using System.Windows.Forms;
-using ICSharpCode.Core.Services;
 using ScriptEngine;
 using Xunit;
 
@@ -17,39 +14,6 @@ public class MxpJobTests
 	public MxpJobTests(ProgramFixture program)
 	{
 		this.program = program;
-	}
-
-	T Service<T>()
-	{
-		return (T)ServiceManager.Services.GetService(typeof(T), program.Session);
-	}
-
-	// The MUD sends the text; returns what was displayed until a display holding last.
-	List<string> MudSends(string text, string last)
-	{
-		var shown = new List<string>();
-		InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
-		program.Run(() => Service<Interpreter>().TextToDisplay += onShow);
-		try
-		{
-			program.Mud.Send(text);
-			for (int i = 0; i < 100 && !program.Run(() => shown.Exists(s => s.Contains(last))); i++)
-				Thread.Sleep(50);
-		}
-		finally
-		{
-			program.Run(() => Service<Interpreter>().TextToDisplay -= onShow);
-		}
-		Assert.Contains(shown, s => s.Contains(last));
-		return shown;
-	}
-
-	// Skips lines that earlier tests sent; null if the line does not come.
-	string MudReceives(string line)
-	{
-		string got;
-		while ((got = program.Mud.NextLine()) != null && got != line) { }
-		return got;
 	}
 
 	// The terminal of the shared session's main page.
@@ -78,9 +42,9 @@ public class MxpJobTests
 		{
 			program.Run(() =>
 			{
-				Service<Interpreter>().enableMXP = false;
-				Service<ReceivedText>().OnReceivedText(null, "");
-				Service<Interpreter>().enableMXP = true;
+				program.Service<Interpreter>().enableMXP = false;
+				program.Service<ReceivedText>().OnReceivedText(null, "");
+				program.Service<Interpreter>().enableMXP = true;
 			});
 		}
 	}
@@ -90,7 +54,7 @@ public class MxpJobTests
 	{
 		WithMxp(() =>
 		{
-			var shown = MudSends("\x1b[1z<B><COLOR red>mxpj red</COLOR></B> after\r\n", "after");
+			var shown = program.MudSends("\x1b[1z<B><COLOR red>mxpj red</COLOR></B> after\r\n", "after");
 
 			Assert.Contains(shown, s => s.Contains("\x1b[1m\x1b[31mmxpj red") && s.Contains("\x1b[22m after"));
 			Assert.DoesNotContain(shown, s => s.Contains("<"));
@@ -102,13 +66,13 @@ public class MxpJobTests
 	{
 		WithMxp(() =>
 		{
-			var shown = MudSends("\x1b[1z<SEND \"mxpj look\" hint=\"Look here\">the fountain</SEND>\r\n", "the fountain");
+			var shown = program.MudSends("\x1b[1z<SEND \"mxpj look\" hint=\"Look here\">the fountain</SEND>\r\n", "the fountain");
 
 			Assert.Contains(shown, s => s.Contains("\x1b[90mmxpj look\x1b[91m\x1b[92mLook here\x1b[93m"));
 			Assert.Contains(shown, s => s.Contains("the fountain\x1b[94m"));
 			// The terminal reports a left click on the label with its command and hint.
 			program.Run(() => MainTerminal(program.WorkBench).MouseLabelEvent("mxpj look", "Look here", true));
-			Assert.Equal("mxpj look", MudReceives("mxpj look"));
+			Assert.Equal("mxpj look", program.MudReceives("mxpj look"));
 		});
 	}
 
@@ -119,12 +83,12 @@ public class MxpJobTests
 		{
 			try
 			{
-				MudSends("\x1b[1z<VAR mxpjhp>42</VAR> mxpj hp\r\n", "mxpj hp");
-				Assert.Equal("42", program.Run(() => Service<VarList>().SubstituteMyVars("$mxpjhp")));
+				program.MudSends("\x1b[1z<VAR mxpjhp>42</VAR> mxpj hp\r\n", "mxpj hp");
+				Assert.Equal("42", program.Run(() => program.Service<VarList>().SubstituteMyVars("$mxpjhp")));
 			}
 			finally
 			{
-				program.Run(() => Service<Interpreter>().Interpret("#unvariable {mxpjhp}", false));
+				program.Run(() => program.Service<Interpreter>().Interpret("#unvariable {mxpjhp}", false));
 			}
 		});
 	}
@@ -135,14 +99,14 @@ public class MxpJobTests
 		WithMxp(() =>
 		{
 			program.Mud.Send("\x1b[1z<SUPPORT b send>\r\n");
-			Assert.Equal("\x1b[1z<SUPPORTS +b +send>", MudReceives("\x1b[1z<SUPPORTS +b +send>"));
+			Assert.Equal("\x1b[1z<SUPPORTS +b +send>", program.MudReceives("\x1b[1z<SUPPORTS +b +send>"));
 		});
 	}
 
 	[Fact]
 	public void TextBeforeAnyLineTagIsLeftAsIs()
 	{
-		var shown = MudSends("mxpj <B>plain</B> &amp; text\r\n", "mxpj");
+		var shown = program.MudSends("mxpj <B>plain</B> &amp; text\r\n", "mxpj");
 
 		Assert.Contains(shown, s => s.Contains("mxpj <B>plain</B> &amp; text"));
 	}

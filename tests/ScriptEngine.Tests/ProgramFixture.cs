@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -24,6 +25,13 @@ using Xunit;
 ///   ConfigDirectory  the fresh per-user config folder in use (PropertyService.ConfigDirectory)
 ///   Run(action), Run(func)  run code on the UI thread and wait; its exception is rethrown
 ///   Pump()           let the UI thread handle everything posted to it so far
+///   Service<T>(session)  the service T of the session (default: Session)
+///   Type(lines)      type the lines into Session's interpreter; returns what it displayed meanwhile
+///   MudLinesUntil(marker)  type the marker; returns what the MUD received before it
+///   MudSends(text, last)   the MUD sends the text; returns what was displayed until a display holding last
+///   MudReceives(line, mud)  the line once the MUD (default: Mud) receives it, skipping earlier
+///                    lines; null if it does not come
+///   Find<T>(root, match)  the first control T under root that matches (call on the UI thread)
 /// </summary>
 public class ProgramFixture : IDisposable
 {
@@ -122,6 +130,78 @@ public class ProgramFixture : IDisposable
     public void Pump()
     {
         Run(() => Application.DoEvents());
+    }
+
+    public T Service<T>(string session = null)
+    {
+        return (T)ServiceManager.Services.GetService(typeof(T), session ?? Session);
+    }
+
+    public List<string> Type(params string[] lines)
+    {
+        var shown = new List<string>();
+        InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
+        Run(() =>
+        {
+            Service<Interpreter>().TextToDisplay += onShow;
+            try
+            {
+                foreach (string line in lines)
+                    Service<Interpreter>().Interpret(line, true);
+            }
+            finally { Service<Interpreter>().TextToDisplay -= onShow; }
+        });
+        return shown;
+    }
+
+    public List<string> MudLinesUntil(string marker)
+    {
+        Type(marker);
+        var lines = new List<string>();
+        string got;
+        while ((got = Mud.NextLine()) != null && got != marker)
+            lines.Add(got);
+        Assert.Equal(marker, got);
+        return lines;
+    }
+
+    public List<string> MudSends(string text, string last)
+    {
+        var shown = new List<string>();
+        InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
+        Run(() => Service<Interpreter>().TextToDisplay += onShow);
+        try
+        {
+            Mud.Send(text);
+            for (int i = 0; i < 100 && !Run(() => shown.Exists(s => s.Contains(last))); i++)
+                Thread.Sleep(50);
+        }
+        finally
+        {
+            Run(() => Service<Interpreter>().TextToDisplay -= onShow);
+        }
+        Assert.Contains(shown, s => s.Contains(last));
+        return shown;
+    }
+
+    public string MudReceives(string line, LoopbackMud mud = null)
+    {
+        string got;
+        while ((got = (mud ?? Mud).NextLine()) != null && got != line) { }
+        return got;
+    }
+
+    public T Find<T>(Control root, Func<T, bool> match) where T : Control
+    {
+        foreach (Control c in root.Controls)
+        {
+            if (c is T && match((T)c))
+                return (T)c;
+            T found = Find(c, match);
+            if (found != null)
+                return found;
+        }
+        return null;
     }
 
     public void Dispose()

@@ -23,141 +23,86 @@ public class ScriptListJobsTests
         this.program = program;
     }
 
-    T Service<T>(string session = null)
-    {
-        return (T)ServiceManager.Services.GetService(typeof(T), session ?? program.Session);
-    }
-
-    // Types the lines; returns what was displayed meanwhile.
-    List<string> Type(params string[] lines)
-    {
-        var shown = new List<string>();
-        InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
-        program.Run(() =>
-        {
-            Service<Interpreter>().TextToDisplay += onShow;
-            try
-            {
-                foreach (string line in lines)
-                    Service<Interpreter>().Interpret(line, true);
-            }
-            finally { Service<Interpreter>().TextToDisplay -= onShow; }
-        });
-        return shown;
-    }
-
-    // Types the marker and returns what the MUD received before it.
-    List<string> MudLinesUntil(string marker)
-    {
-        Type(marker);
-        var lines = new List<string>();
-        string got;
-        while ((got = program.Mud.NextLine()) != null && got != marker)
-            lines.Add(got);
-        Assert.Equal(marker, got);
-        return lines;
-    }
-
-    // The MUD sends the text; returns what was displayed until a display holding last.
-    List<string> MudSends(string text, string last)
-    {
-        var shown = new List<string>();
-        InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
-        program.Run(() => Service<Interpreter>().TextToDisplay += onShow);
-        try
-        {
-            program.Mud.Send(text);
-            for (int i = 0; i < 100 && !program.Run(() => shown.Exists(s => s.Contains(last))); i++)
-                Thread.Sleep(50);
-        }
-        finally
-        {
-            program.Run(() => Service<Interpreter>().TextToDisplay -= onShow);
-        }
-        Assert.Contains(shown, s => s.Contains(last));
-        return shown;
-    }
-
     string Var(string name)
     {
-        return program.Run(() => { var v = Service<VarList>().Search(name); return v == null ? null : v.Payload; });
+        return program.Run(() => { var v = program.Service<VarList>().Search(name); return v == null ? null : v.Payload; });
     }
 
     [Fact]
     public void AliasInAGroupReachesTheMudUntilDisabledOrRemoved()
     {
-        MudLinesUntil("mark alias15 0");
-        Type("#alias {tell15} {tell %1 %2;say %0} {G|grp15}", "tell15 bob hi there");
-        Assert.Equal(new[] { "tell bob hi", "say bob hi there" }, MudLinesUntil("mark alias15 1"));
+        program.MudLinesUntil("mark alias15 0");
+        program.Type("#alias {tell15} {tell %1 %2;say %0} {G|grp15}", "tell15 bob hi there");
+        Assert.Equal(new[] { "tell bob hi", "say bob hi there" }, program.MudLinesUntil("mark alias15 1"));
 
-        program.Run(() => Service<GroupManager>().EnableGroup("grp15", false));
-        Type("tell15 bob hi");
-        program.Run(() => Service<GroupManager>().EnableGroup("grp15", true));
-        var shown = Type("#unalias {tell15}", "tell15 ann x");
+        program.Run(() => program.Service<GroupManager>().EnableGroup("grp15", false));
+        program.Type("tell15 bob hi");
+        program.Run(() => program.Service<GroupManager>().EnableGroup("grp15", true));
+        var shown = program.Type("#unalias {tell15}", "tell15 ann x");
 
-        Assert.Equal(new[] { "tell15 bob hi", "tell15 ann x" }, MudLinesUntil("mark alias15 2"));
+        Assert.Equal(new[] { "tell15 bob hi", "tell15 ann x" }, program.MudLinesUntil("mark alias15 2"));
         Assert.Contains("#Ok. {tell15} is no longer an alias.\r\n", shown);
     }
 
     [Fact]
     public void CSharpAliasRunsItsScript()
     {
-        MudLinesUntil("mark csalias15 0");
-        Type("#alias {cs15} {public class Script : ScriptEngine.WintinScript { public override void Init() { wintin.SendToMud(\"cs got \" + wintin.Args.Vars[0]); } }} {T|CS}",
+        program.MudLinesUntil("mark csalias15 0");
+        program.Type("#alias {cs15} {public class Script : ScriptEngine.WintinScript { public override void Init() { wintin.SendToMud(\"cs got \" + wintin.Args.Vars[0]); } }} {T|CS}",
             "cs15 apple");
-        Type("#unalias {cs15}");
+        program.Type("#unalias {cs15}");
 
-        Assert.Equal(new[] { "cs got apple" }, MudLinesUntil("mark csalias15 1"));
+        Assert.Equal(new[] { "cs got apple" }, program.MudLinesUntil("mark csalias15 1"));
     }
 
     [Fact]
     public void ActionsFireOnMudLinesOnceOrUntilIgnored()
     {
-        MudLinesUntil("mark action15 0");
-        Type("#action {^The rat15 %1 you} {say rat %1}", "#action {^A bat15 flies} {duck} {O}");
-        MudSends("The rat15 bites you.\r\nA bat15 flies by.\r\nA bat15 flies by.\r\n", "flies");
-        Assert.Equal(new[] { "say rat bites", "duck" }, MudLinesUntil("mark action15 1"));
+        program.MudLinesUntil("mark action15 0");
+        program.Type("#action {^The rat15 %1 you} {say rat %1}", "#action {^A bat15 flies} {duck} {O}");
+        program.MudSends("The rat15 bites you.\r\nA bat15 flies by.\r\nA bat15 flies by.\r\n", "flies");
+        Assert.Equal(new[] { "say rat bites", "duck" }, program.MudLinesUntil("mark action15 1"));
 
-        Type("#ignore on");
-        MudSends("The rat15 kicks you.\r\n", "kicks");
-        Type("#ignore off", "#unaction {^The rat15 %1 you}");
-        MudSends("The rat15 bites you.\r\n", "bites");
-        Assert.Empty(MudLinesUntil("mark action15 2"));
+        program.Type("#ignore on");
+        program.MudSends("The rat15 kicks you.\r\n", "kicks");
+        program.Type("#ignore off", "#unaction {^The rat15 %1 you}");
+        program.MudSends("The rat15 bites you.\r\n", "bites");
+        Assert.Empty(program.MudLinesUntil("mark action15 2"));
     }
 
     [Fact]
     public void PresubMatchesActionsAfterSubstitution()
     {
-        MudLinesUntil("mark presub15 0");
-        Type("#substitute {goblin15} {orc15}", "#action {^An orc15 arrives} {kill orc}");
-        MudSends("An goblin15 arrives.\r\n", "arrives");
-        Type("#presub on");
-        MudSends("An goblin15 arrives.\r\n", "arrives");
-        Type("#presub off", "#unaction {^An orc15 arrives}", "#unsubstitute {goblin15}");
+        program.MudLinesUntil("mark presub15 0");
+        program.Type("#substitute {goblin15} {orc15}", "#action {^An orc15 arrives} {kill orc}");
+        program.MudSends("An goblin15 arrives.\r\n", "arrives");
+        program.Type("#presub on");
+        program.MudSends("An goblin15 arrives.\r\n", "arrives");
+        program.Type("#presub off", "#unaction {^An orc15 arrives}", "#unsubstitute {goblin15}");
 
-        Assert.Equal(new[] { "kill orc" }, MudLinesUntil("mark presub15 1"));
+        Assert.Equal(new[] { "kill orc" }, program.MudLinesUntil("mark presub15 1"));
     }
 
     [Fact]
     public void HighlightTakesXtermColoursAndStyles()
     {
-        Type("#highlight {xterm196, b xterm021, underline} {ruby15}", "#highlight {nosuch, red, blue, green} {x15}");
+        program.Type("#highlight {xterm196, b xterm021, underline} {ruby15}", "#highlight {nosuch, red, blue, green} {x15}");
 
-        var shown = MudSends("A ruby15 glows.\r\n", "glows");
+        var shown = program.MudSends("A ruby15 glows.\r\n", "glows");
 
         Assert.Contains(shown, s => s.StartsWith("A \x1B[38;5;196m\x1B[48;5;21m\x1B[4mruby15\x1B["));
-        Assert.Null(program.Run(() => Service<HighList>().Search("x15")));
-        Type("#unhighlight {ruby15}");
+        Assert.Null(program.Run(() => program.Service<HighList>().Search("x15")));
+        program.Type("#unhighlight {ruby15}");
     }
 
     [Fact]
     public void SubstitutionsToggleAndAntisubstitutionsKeepLines()
     {
-        Type("#substitute {door15} {gate15}", "#antisub {secret15}");
-        var shown = MudSends("A secret15 door15.\r\nA wooden door15.\r\n", "wooden");
-        Type("#togglesubs");
-        var toggled = MudSends("An iron door15.\r\n", "iron");
-        Type("#togglesubs", "#unantisubstitute {secret15}", "#unsubstitute {door15}");
+        program.Type("#substitute {door15} {gate15}", "#antisub {secret15}");
+        var shown = program.MudSends("A secret15 door15.\r\nA wooden door15.\r\n", "wooden");
+        program.Type("#togglesubs");
+        var toggled = program.MudSends("An iron door15.\r\n", "iron");
+        program.Type("#togglesubs", "#unantisubstitute {secret15}", "#unsubstitute {door15}");
 
         Assert.Contains(shown, s => s.StartsWith("A secret15 door15."));
         Assert.Contains(shown, s => s.StartsWith("A wooden gate15."));
@@ -167,25 +112,25 @@ public class ScriptListJobsTests
     [Fact]
     public void ListCommandsChangeVariables()
     {
-        MudLinesUntil("mark vars15 0");
-        Type("#push {l15} {apple}", "#push {l15} {pear}", "#push {l15} {plum}", "#remove {l15} {pear}",
+        program.MudLinesUntil("mark vars15 0");
+        program.Type("#push {l15} {apple}", "#push {l15} {pear}", "#push {l15} {plum}", "#remove {l15} {pear}",
             "#loop {$l15} {say %0}", "#select {l15,next,apple} {say next %0}",
             "#replace {l15,match,plum} {fig}", "#match {m15} {l15} {f%1} {got %1}",
             "#toupper {u15} {abc}", "#replacestring {u15} {B} {x}", "#var {low15} {ABC}", "#tolower {low15} {DEF}",
             "#var {n15} {1234567}", "#format {n15} {C}", "#var {k15[hp]} {10}", "#var {k15[sp]} {5}", "#remkey {k15} {hp}",
             "say $u15 $n15");
 
-        Assert.Equal(new[] { "say apple", "say plum", "say next plum", "say AxC 1,234,567" }, MudLinesUntil("mark vars15 1"));
+        Assert.Equal(new[] { "say apple", "say plum", "say next plum", "say AxC 1,234,567" }, program.MudLinesUntil("mark vars15 1"));
         Assert.Equal("got ig", Var("m15"));
         Assert.Equal("def", Var("low15"));
         Assert.DoesNotContain("hp", Var("k15"));
-        Type("#unvariable {l15}", "#unvariable {m15}", "#unvariable {u15}", "#unvariable {low15}", "#unvariable {n15}", "#unvariable {k15}");
+        program.Type("#unvariable {l15}", "#unvariable {m15}", "#unvariable {u15}", "#unvariable {low15}", "#unvariable {n15}", "#unvariable {k15}");
     }
 
     [Fact]
     public void VariableCommandsReportBadInput()
     {
-        var shown = Type("#match", "#loop {$nosuch15} {say %1}", "#format {nosuch15} {C}", "#variable {1bad} {x}");
+        var shown = program.Type("#match", "#loop {$nosuch15} {say %1}", "#format {nosuch15} {C}", "#variable {1bad} {x}");
 
         Assert.Equal(new[] {
             "#Syntax: #match <outvar> <invar> <match> <format>\r\n",
@@ -197,7 +142,7 @@ public class ScriptListJobsTests
     [Fact]
     public void PromptDialogShowsTheCurrentValueAndStoresTheAnswer()
     {
-        Type("#var {p15} {old}");
+        program.Type("#var {p15} {old}");
         string seen = null;
         program.Run(() =>
         {
@@ -209,51 +154,51 @@ public class ScriptListJobsTests
                 box.Text = "new";
                 dialog.DialogResult = DialogResult.OK;
             }));
-            Service<Interpreter>().Interpret("#prompt {p15} {Your p15}", true);
+            program.Service<Interpreter>().Interpret("#prompt {p15} {Your p15}", true);
         });
 
         Assert.Equal("old", seen);
         Assert.Equal("new", Var("p15"));
-        Type("#unvariable {p15}");
+        program.Type("#unvariable {p15}");
     }
 
     [Fact]
     public void CaptureFillsTheVariableAndRunsItsActions()
     {
-        MudLinesUntil("mark capture15 0");
-        Type("#capture {inv15} {^End of inv15} {A|say carrying $inv15}", "#capture {gone15} {^End of inv15} {A|say gone}",
+        program.MudLinesUntil("mark capture15 0");
+        program.Type("#capture {inv15} {^End of inv15} {A|say carrying $inv15}", "#capture {gone15} {^End of inv15} {A|say gone}",
             "#uncapture {gone15}");
-        MudSends("a sword, sharp\r\na shield\r\nEnd of inv15.\r\nNot captured.\r\n", "Not captured");
+        program.MudSends("a sword, sharp\r\na shield\r\nEnd of inv15.\r\nNot captured.\r\n", "Not captured");
 
-        Assert.Equal(new[] { "say carrying a sword sharp, a shield, End of inv15." }, MudLinesUntil("mark capture15 1"));
-        Assert.Null(program.Run(() => Service<CaptureList>().Search("inv15")));
-        Type("#unvariable {inv15}");
+        Assert.Equal(new[] { "say carrying a sword sharp, a shield, End of inv15." }, program.MudLinesUntil("mark capture15 1"));
+        Assert.Null(program.Run(() => program.Service<CaptureList>().Search("inv15")));
+        program.Type("#unvariable {inv15}");
     }
 
     [Fact]
     public void TickLinesFireActions()
     {
-        MudLinesUntil("mark tick15 0");
-        Type("#action {#TICK!!!} {say tick15}");
-        var shown = Type("#ticksize 60", "#tick");
+        program.MudLinesUntil("mark tick15 0");
+        program.Type("#action {#TICK!!!} {say tick15}");
+        var shown = program.Type("#ticksize 60", "#tick");
         var display = new List<string>();
         InterpreterEventHandler onShow = (s, e) => display.Add(e.Text);
-        program.Run(() => Service<Interpreter>().TextToDisplay += onShow);
+        program.Run(() => program.Service<Interpreter>().TextToDisplay += onShow);
         try
         {
             // #tickset with no number makes the tick come on the next second.
-            shown.AddRange(Type("#tickset"));
+            shown.AddRange(program.Type("#tickset"));
             for (int i = 0; i < 100 && !program.Run(() => display.Exists(s => s.Contains("#TICK!!!"))); i++)
                 Thread.Sleep(50);
         }
         finally
         {
-            program.Run(() => Service<Interpreter>().TextToDisplay -= onShow);
+            program.Run(() => program.Service<Interpreter>().TextToDisplay -= onShow);
         }
         Assert.Contains(display, s => s.Contains("#TICK!!!"));
         Assert.Equal("say tick15", program.Mud.NextLine());
-        shown.AddRange(Type("#tickoff", "#tick", "#ticksize 0"));
-        Type("#unaction {#TICK!!!}");
+        shown.AddRange(program.Type("#tickoff", "#tick", "#ticksize 0"));
+        program.Type("#unaction {#TICK!!!}");
 
         Assert.Equal(new[] { "#OK NEW TICKSIZE SET\r\n", "#TICKER IS NOW ON.\r\n", "THERE'S NOW 60 SECONDS TO NEXT TICK.\r\n",
             "#TICKER IS NOW OFF.\r\n", "MY TICKER IS OFF! DUNNO SECONDS TO TICK\r\n", "#TICKSIZE MUST BE A POSITIVE NUMBER.\r\n" }, shown);
@@ -285,7 +230,7 @@ public class ScriptListJobsTests
         {
             program.Run(() =>
             {
-                var inter = Service<Interpreter>(session);
+                var inter = program.Service<Interpreter>(session);
                 inter.LoadInitialScript("ListMud15", null);
                 foreach (string c in commands)
                     inter.Interpret(c, false);
@@ -293,14 +238,14 @@ public class ScriptListJobsTests
             string before = Saved(session, null);
             program.Run(() =>
             {
-                Service<Interpreter>(session).SaveScripts();
-                Service<ScriptListManager>(session).KillScripts();
-                Service<Interpreter>(session).Interpret(File.ReadAllText(file), false);
+                program.Service<Interpreter>(session).SaveScripts();
+                program.Service<ScriptListManager>(session).KillScripts();
+                program.Service<Interpreter>(session).Interpret(File.ReadAllText(file), false);
             });
 
             Assert.Equal(before, Saved(session, null));
             Assert.Equal(7, before.Split('\n').Length - 1);
-            Assert.Contains("g15", program.Run(() => { Service<GroupManager>(session).RefreshGroupList(); return Service<GroupManager>(session).GroupList.ToArray(); }));
+            Assert.Contains("g15", program.Run(() => { program.Service<GroupManager>(session).RefreshGroupList(); return program.Service<GroupManager>(session).GroupList.ToArray(); }));
         }
         finally
         {
@@ -317,7 +262,7 @@ public class ScriptListJobsTests
         {
             string saved = program.Run(() =>
             {
-                var inter = Service<Interpreter>(session);
+                var inter = program.Service<Interpreter>(session);
                 inter.Interpret("#alias {b15} {bash} {G|fight15}", false);
                 inter.Interpret("#substitute {hits} {HITS} {G|fight15}", false);
                 inter.Interpret("#alias {c15} {cast}", false);
@@ -326,14 +271,14 @@ public class ScriptListJobsTests
             });
             program.Run(() =>
             {
-                Service<ScriptListManager>(session).KillScripts();
-                Service<Interpreter>(session).Interpret(saved, false);
-                Service<Interpreter>(session).Interpret("#defgroup", false);
+                program.Service<ScriptListManager>(session).KillScripts();
+                program.Service<Interpreter>(session).Interpret(saved, false);
+                program.Service<Interpreter>(session).Interpret("#defgroup", false);
             });
 
-            Assert.Equal("fight15", program.Run(() => Service<AliasList>(session).Search("b15").Group));
-            Assert.Equal("fight15", program.Run(() => Service<SubstList>(session).Search("hits").Group));
-            Assert.Null(program.Run(() => Service<AliasList>(session).Search("c15")));
+            Assert.Equal("fight15", program.Run(() => program.Service<AliasList>(session).Search("b15").Group));
+            Assert.Equal("fight15", program.Run(() => program.Service<SubstList>(session).Search("hits").Group));
+            Assert.Null(program.Run(() => program.Service<AliasList>(session).Search("c15")));
         }
         finally
         {
@@ -347,7 +292,7 @@ public class ScriptListJobsTests
     {
         return program.Run(() =>
         {
-            var lists = Service<ScriptListManager>(session);
+            var lists = program.Service<ScriptListManager>(session);
             var groups = group != null ? new List<string> { group } : new List<string> { "" }.Concat(lists.CollectGroups().Keys.Cast<string>().OrderBy(g => g)).ToList();
             string tmp = Path.GetTempFileName();
             using (var sw = new StreamWriter(tmp))
@@ -362,7 +307,7 @@ public class ScriptListJobsTests
     [Fact]
     public void ScriptExplorerShowsSessionsGroupsListsAndItems()
     {
-        Type("#alias {ex15} {look} {G|explore15}");
+        program.Type("#alias {ex15} {look} {G|explore15}");
         var visual = (VisualScripts)ServiceManager.Services.GetService(typeof(VisualScripts));
         var tv = (TreeView)typeof(VisualScripts).GetField("tv", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(visual);
         // The pad as a saved layout opens it; the same call closes it again.
@@ -381,7 +326,7 @@ public class ScriptListJobsTests
             TreeNode list = group.Nodes.Cast<TreeNode>().Single();
             return new[] { list.Text, list.Nodes[0].Text };
         });
-        Type("#unalias {ex15}");
+        program.Type("#unalias {ex15}");
 
         Assert.True(shown);
         Assert.False(program.Run(() => program.WorkBench.PadExists("Script Explorer")));

@@ -27,14 +27,9 @@ public class SessionJobsTests
         this.program = program;
     }
 
-    static T Service<T>(string session)
-    {
-        return (T)ServiceManager.Services.GetService(typeof(T), session);
-    }
-
     void Interpret(string session, string line)
     {
-        program.Run(() => Service<Interpreter>(session).Interpret(line, true));
+        program.Run(() => program.Service<Interpreter>(session).Interpret(line, true));
     }
 
     // Adds the MUD (and a character with auto-logon when given) and opens a main page for it
@@ -48,7 +43,7 @@ public class SessionJobsTests
                 autoLogon = player != "", namePrompt = "Name:", passwordPrompt = "Password:", scriptFile = scriptFile });
             if (player != "")
                 mudList.AddChar(new CharInfo { mudName = session + "Mud", name = player, password = "pw" });
-            Service<Interpreter>(program.Session).Interpret("#session {" + session + "} {" + session + "Mud} {" + player + "}", true);
+            program.Service<Interpreter>(program.Session).Interpret("#session {" + session + "} {" + session + "Mud} {" + player + "}", true);
         });
         mud.Accept();
         WaitFor(() => Panel(session).Connected);
@@ -74,22 +69,9 @@ public class SessionJobsTests
         Assert.True(program.Run(condition));
     }
 
-    static T Find<T>(Control root, Func<T, bool> match) where T : Control
-    {
-        foreach (Control c in root.Controls)
-        {
-            if (c is T && match((T)c))
-                return (T)c;
-            T found = Find(c, match);
-            if (found != null)
-                return found;
-        }
-        return null;
-    }
-
     TabPage Page(string title)
     {
-        return Find<TabPage>(program.WorkBench, p => p.Title == title);
+        return program.Find<TabPage>(program.WorkBench, p => p.Title == title);
     }
 
     ManagedPuttyPanel Panel(string title)
@@ -118,7 +100,7 @@ public class SessionJobsTests
         return program.Run(() =>
         {
             TabPage page = Page(title);
-            TabGroupLeaf leaf = Find<TabbedGroups>(program.WorkBench, t => true).ActiveLeaf;
+            TabGroupLeaf leaf = program.Find<TabbedGroups>(program.WorkBench, t => true).ActiveLeaf;
             var e = new TGCloseRequestEventArgs(leaf, (TabControl)page.Parent.Parent, page);
             Handler("OnPageCloseRequest").Invoke(program.WorkBench, new object[] { null, e });
             if (!e.Cancel)
@@ -157,13 +139,6 @@ public class SessionJobsTests
         program.Pump();
     }
 
-    static string NextLineFrom(LoopbackMud mud, string line)
-    {
-        string got;
-        while ((got = mud.NextLine()) != null && got != line) { }
-        return got;
-    }
-
     [Fact]
     public void ConnectedPageShowsMudTextThroughReceivedText()
     {
@@ -181,11 +156,11 @@ public class SessionJobsTests
 
                 mud.Send("\x1b[1;36mYou see an orc.\x1b[0m\r\n");
 
-                Assert.Equal("kill an orc", NextLineFrom(mud, "kill an orc"));
+                Assert.Equal("kill an orc", program.MudReceives("kill an orc", mud));
                 Assert.Contains("You see an goblin.", Screen("SJText"));
-                Assert.True(program.Run(() => Service<LogonService>("SJText").connected));
+                Assert.True(program.Run(() => program.Service<LogonService>("SJText").connected));
                 mud.Dispose();
-                WaitFor(() => wintinSawDisconnect && !Service<LogonService>("SJText").connected);
+                WaitFor(() => wintinSawDisconnect && !program.Service<LogonService>("SJText").connected);
                 Assert.Contains("#SESSION CLOSED.", Screen("SJText"));
                 program.Run(() => events.Dispose());
             }
@@ -208,10 +183,10 @@ public class SessionJobsTests
             Keys("type --delay 20 \"say typed\"", "key Return", "key Return", "key Up", "key Return",
                 "type --delay 20 \"#alias {VK_F9} {say soft}\"", "key Return", "key F9");
 
-            Assert.Equal("say typed", NextLineFrom(program.Mud, "say typed"));
+            Assert.Equal("say typed", program.MudReceives("say typed"));
             Assert.Equal("", program.Mud.NextLine());
             Assert.Equal("say typed", program.Mud.NextLine());
-            Assert.NotNull(program.Run(() => Service<AliasList>(program.Session).Search("VK_F9")));
+            Assert.NotNull(program.Run(() => program.Service<AliasList>(program.Session).Search("VK_F9")));
             Assert.Equal("say soft", program.Mud.NextLine());
         }
         finally
@@ -234,7 +209,7 @@ public class SessionJobsTests
                 program.Run(() =>
                 {
                     Select("SJDisc");
-                    var session = Find<MenuStrip>(program.WorkBench, m => true).Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "&Session");
+                    var session = program.Find<MenuStrip>(program.WorkBench, m => true).Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "&Session");
                     session.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "&Disconnect").PerformClick();
                 });
                 WaitFor(() => !Panel("SJDisc").Connected);
@@ -282,7 +257,7 @@ public class SessionJobsTests
 
                 Assert.Equal("say to A", mudA.NextLine());
                 Assert.Equal("say to B", mudB.NextLine());
-                Assert.Null(program.Run(() => Service<AliasList>("SJA").Search("sjbalias")));
+                Assert.Null(program.Run(() => program.Service<AliasList>("SJA").Search("sjbalias")));
 
                 Assert.False(Close("SJB"));
                 Interpret("SJB", "#zap");

@@ -22,60 +22,6 @@ public class ToolJobsTests
 		this.program = program;
 	}
 
-	T Service<T>()
-	{
-		return (T)ServiceManager.Services.GetService(typeof(T), program.Session);
-	}
-
-	// Types the lines; returns what was displayed meanwhile.
-	List<string> Type(params string[] lines)
-	{
-		var shown = new List<string>();
-		InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
-		program.Run(() =>
-		{
-			Service<Interpreter>().TextToDisplay += onShow;
-			try
-			{
-				foreach (string line in lines)
-					Service<Interpreter>().Interpret(line, true);
-			}
-			finally { Service<Interpreter>().TextToDisplay -= onShow; }
-		});
-		return shown;
-	}
-
-	// Types the marker and returns what the MUD received before it.
-	List<string> MudLinesUntil(string marker)
-	{
-		Type(marker);
-		var lines = new List<string>();
-		string got;
-		while ((got = program.Mud.NextLine()) != null && got != marker)
-			lines.Add(got);
-		Assert.Equal(marker, got);
-		return lines;
-	}
-
-	// The MUD sends the text; waits until a display holds last.
-	void MudSends(string text, string last)
-	{
-		var shown = new List<string>();
-		InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
-		program.Run(() => Service<Interpreter>().TextToDisplay += onShow);
-		try
-		{
-			program.Mud.Send(text);
-			for (int i = 0; i < 100 && !program.Run(() => shown.Exists(s => s.Contains(last))); i++)
-				Thread.Sleep(50);
-		}
-		finally
-		{
-			program.Run(() => Service<Interpreter>().TextToDisplay -= onShow);
-		}
-		Assert.Contains(shown, s => s.Contains(last));
-	}
-
 	static string TempFile()
 	{
 		return Path.Combine(Path.GetTempPath(), "tooljobs-" + Guid.NewGuid().ToString("N") + ".log");
@@ -87,31 +33,31 @@ public class ToolJobsTests
 		string file = TempFile();
 		try
 		{
-			Assert.Contains("#now logging to file '" + file + "'\r\n", Type("#log {" + file + "}"));
-			MudSends("tj \x1b[32mgreen\x1b[0m line\r\n", "green");
+			Assert.Contains("#now logging to file '" + file + "'\r\n", program.Type("#log {" + file + "}"));
+			program.MudSends("tj \x1b[32mgreen\x1b[0m line\r\n", "green");
 			// Session > Stop Logging
 			var menu = (AbstractMenuCommand)Activator.CreateInstance(typeof(Log).Assembly.GetType("ScriptEngine.MenuUnLog"), true);
 			var shown = new List<string>();
 			InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
 			program.Run(() =>
 			{
-				Service<Interpreter>().TextToDisplay += onShow;
+				program.Service<Interpreter>().TextToDisplay += onShow;
 				try { menu.Run(null, EventArgs.Empty); }
-				finally { Service<Interpreter>().TextToDisplay -= onShow; }
+				finally { program.Service<Interpreter>().TextToDisplay -= onShow; }
 			});
 			Assert.Equal(new[] { "#logging turned off.\r\n" }, shown);
-			Type("#note {" + file + "} {tj note}");
+			program.Type("#note {" + file + "} {tj note}");
 
 			string[] lines = File.ReadAllLines(file);
 			Assert.Equal(new[] { "#now logging to file '" + file + "'", "tj green line", "tj note" }, lines);
 
-			shown = Type("#replay {" + file + "}");
+			shown = program.Type("#replay {" + file + "}");
 			Assert.Equal("tj green line", shown[2]);
 			Assert.Equal("tj note", shown[4]);
 		}
 		finally
 		{
-			Type("#log");
+			program.Type("#log");
 			File.Delete(file);
 		}
 	}
@@ -122,23 +68,23 @@ public class ToolJobsTests
 		string raw = TempFile(), mxp = TempFile();
 		try
 		{
-			Type("#log {" + raw + "} {raw}");
-			MudSends("tj \x1b[31mred\x1b[0m\r\n", "red");
-			Type("#log {" + mxp + "} {mxp}");
-			MudSends("tj <b>bold</b>\r\n", "bold");
-			Type("#log");
+			program.Type("#log {" + raw + "} {raw}");
+			program.MudSends("tj \x1b[31mred\x1b[0m\r\n", "red");
+			program.Type("#log {" + mxp + "} {mxp}");
+			program.MudSends("tj <b>bold</b>\r\n", "bold");
+			program.Type("#log");
 			Assert.Contains("tj \x1b[31mred\x1b[0m\r\n", File.ReadAllText(raw));
 			Assert.EndsWith("'\r\ntj <b>bold</b>\r\n", File.ReadAllText(mxp));
 		}
 		finally
 		{
-			Type("#log");
+			program.Type("#log");
 			File.Delete(raw);
 			File.Delete(mxp);
 		}
 
 		string missing = Path.Combine(Path.GetTempPath(), "tooljobs-no-such-dir", "x.log");
-		var shown = Type("#log {" + missing + "}", "#replay {" + missing + "}", "#note {x}", "#replay");
+		var shown = program.Type("#log {" + missing + "}", "#replay {" + missing + "}", "#note {x}", "#replay");
 		Assert.StartsWith("Log file error: ", shown[0]);
 		Assert.Equal("#error: couldn't open file '" + missing + "' for logging.\r\n", shown[1]);
 		Assert.StartsWith("#Can't open file: ", shown[2]);
@@ -149,46 +95,46 @@ public class ToolJobsTests
 	[Fact]
 	public void SpeedwalkStepsReachTheMudInOrderAndReturnWalksBack()
 	{
-		MudLinesUntil("say tj walk 0");
-		Type("#mark", "#swdelay {100}");
+		program.MudLinesUntil("say tj walk 0");
+		program.Type("#mark", "#swdelay {100}");
 		try
 		{
 			var clock = Stopwatch.StartNew();
-			Type("2ne");
-			Assert.Equal(new[] { "n", "n", "e" }, MudLinesUntil("say tj walk 1"));
+			program.Type("2ne");
+			Assert.Equal(new[] { "n", "n", "e" }, program.MudLinesUntil("say tj walk 1"));
 			Assert.True(clock.ElapsedMilliseconds >= 200);
-			Assert.Equal(new[] { "Current path: n;n;e\r\n" }, Type("#path"));
+			Assert.Equal(new[] { "Current path: n;n;e\r\n" }, program.Type("#path"));
 
-			Type("#return");
-			Assert.Equal(new[] { "w" }, MudLinesUntil("say tj walk 2"));
-			Assert.Equal(new[] { "Current path: n;n\r\n" }, Type("#path"));
+			program.Type("#return");
+			Assert.Equal(new[] { "w" }, program.MudLinesUntil("say tj walk 2"));
+			Assert.Equal(new[] { "Current path: n;n\r\n" }, program.Type("#path"));
 
-			Type("#returnall");
-			Assert.Equal(new[] { "s", "s" }, MudLinesUntil("say tj walk 3"));
-			Assert.Equal(new[] { "Current path: \r\n" }, Type("#path"));
+			program.Type("#returnall");
+			Assert.Equal(new[] { "s", "s" }, program.MudLinesUntil("say tj walk 3"));
+			Assert.Equal(new[] { "Current path: \r\n" }, program.Type("#path"));
 		}
 		finally
 		{
-			Type("#swdelay {0}");
+			program.Type("#swdelay {0}");
 		}
 	}
 
 	[Fact]
 	public void PathdirMapAndSavepathBuildWalks()
 	{
-		MudLinesUntil("say tj dir 0");
+		program.MudLinesUntil("say tj dir 0");
 		try
 		{
-			Type("#pathdir {tjne} {northeast} {southwest}", "#mark", "tjne", "#map {u}", "#map {x}", "#unpath");
-			Assert.Equal(new[] { "northeast" }, MudLinesUntil("say tj dir 1"));
-			Assert.Equal(new[] { "Current path: northeast;u\r\n" }, Type("#path"));
+			program.Type("#pathdir {tjne} {northeast} {southwest}", "#mark", "tjne", "#map {u}", "#map {x}", "#unpath");
+			Assert.Equal(new[] { "northeast" }, program.MudLinesUntil("say tj dir 1"));
+			Assert.Equal(new[] { "Current path: northeast;u\r\n" }, program.Type("#path"));
 
-			Type("#savepath {-tjback}", "tjback");
-			Assert.Equal(new[] { "d", "southwest" }, MudLinesUntil("say tj dir 2"));
-			Type("#unalias {tjback}");
+			program.Type("#savepath {-tjback}", "tjback");
+			Assert.Equal(new[] { "d", "southwest" }, program.MudLinesUntil("say tj dir 2"));
+			program.Type("#unalias {tjback}");
 
-			Type("#mark");
-			var shown = Type("#savepath {tjback}", "#swdelay {9000}", "#pathdir");
+			program.Type("#mark");
+			var shown = program.Type("#savepath {tjback}", "#swdelay {9000}", "#pathdir");
 			Assert.Equal(new[] {
 				"#no path to save.\r\n",
 				"#The delay must be between 0 and 5000 msec (that is 0 to 5 seconds).\r\n",
@@ -196,36 +142,36 @@ public class ToolJobsTests
 		}
 		finally
 		{
-			Type("#pathdir {tjne}", "#mark");
+			program.Type("#pathdir {tjne}", "#mark");
 		}
 	}
 
 	[Fact]
 	public void SwclearEmptiesTheSpeedwalkQueue()
 	{
-		MudLinesUntil("say tj queue 0");
-		Type("#mark", "#swdelay {300}");
+		program.MudLinesUntil("say tj queue 0");
+		program.Type("#mark", "#swdelay {300}");
 		try
 		{
-			Assert.Contains("#Speedwalk cleared.\r\n", Type("4s", "#swclear"));
+			Assert.Contains("#Speedwalk cleared.\r\n", program.Type("4s", "#swclear"));
 			// The step already waiting for its delay still goes; the queued ones do not.
-			Assert.Equal(new[] { "s", "s" }, MudLinesUntil("say tj queue 1"));
+			Assert.Equal(new[] { "s", "s" }, program.MudLinesUntil("say tj queue 1"));
 		}
 		finally
 		{
-			Type("#swdelay {0}", "#mark");
+			program.Type("#swdelay {0}", "#mark");
 		}
 	}
 
 	[Fact]
 	public void TabCompletesFromTheListKeptInTabTxt()
 	{
-		InputControl input = program.Run(() => FindInput(program.WorkBench));
+		InputControl input = program.Run(() => program.Find<InputControl>(program.WorkBench, c => true));
 		Control textBox = program.Run(() => input.Controls[0]);
 		Tabcomplete tabs = (Tabcomplete)ServiceManager.Services.GetService(typeof(Tabcomplete));
 		try
 		{
-			Assert.Equal(new[] { "#OK. {tjgoblin} added to tab completion list.\r\n" }, Type("#tabadd {tjgoblin}"));
+			Assert.Equal(new[] { "#OK. {tjgoblin} added to tab completion list.\r\n" }, program.Type("#tabadd {tjgoblin}"));
 
 			Process.Start(new ProcessStartInfo("xdotool", "search --name ^Wintin.Net windowfocus --sync") { UseShellExecute = false }).WaitForExit();
 			program.Run(() =>
@@ -248,7 +194,7 @@ public class ToolJobsTests
 			program.Run(() => restarted.InitializeService(ServiceType.Global, ""));
 			Assert.Equal("tjwizard", restarted.Complete("tjwiz"));
 
-			var shown = Type("#tabadd {tjgoblin}", "#tablist {tjgob}", "#tabdelete {tjgoblin}", "#tabdelete {tjgoblin}");
+			var shown = program.Type("#tabadd {tjgoblin}", "#tablist {tjgob}", "#tabdelete {tjgoblin}", "#tabdelete {tjgoblin}");
 			Assert.Equal(new[] {
 				"#You already have that in your tab completion list.\r\n",
 				"#Tab completion items matching {tjgob}:\r\n", "   tjgoblin\r\n", "\r\n",
@@ -258,45 +204,34 @@ public class ToolJobsTests
 		finally
 		{
 			program.Run(() => textBox.Text = "");
-			Type("#tabdelete {tjgoblin}");
+			program.Type("#tabdelete {tjgoblin}");
 		}
-	}
-
-	static InputControl FindInput(Control parent)
-	{
-		foreach (Control c in parent.Controls)
-		{
-			InputControl found = c as InputControl ?? FindInput(c);
-			if (found != null)
-				return found;
-		}
-		return null;
 	}
 
 	[Fact]
 	public void CSharpScriptAndActionSendLinesWhenMudLinesArrive()
 	{
-		MudLinesUntil("say tj script 0");
+		program.MudLinesUntil("say tj script 0");
 		try
 		{
-			var shown = Type("#script {tjscript} {using ScriptEngine; public class Script : WintinScript { public override void Init() { wintin.ReceivedLine += OnLine; } "
+			var shown = program.Type("#script {tjscript} {using ScriptEngine; public class Script : WintinScript { public override void Init() { wintin.ReceivedLine += OnLine; } "
 				+ "void OnLine(object s, EncodedString e) { if (e.ClearText.StartsWith(\"tj ping\")) wintin.SendToMud(\"say tj pong\"); } }} {T|CS}");
 			Assert.DoesNotContain(shown, s => s.Contains("error"));
-			MudSends("tj ping\r\n", "tj ping");
-			Assert.Equal(new[] { "say tj pong" }, MudLinesUntil("say tj script 1"));
+			program.MudSends("tj ping\r\n", "tj ping");
+			Assert.Equal(new[] { "say tj pong" }, program.MudLinesUntil("say tj script 1"));
 
 			// An ended script no longer reacts.
-			Type("#unscript {tjscript}");
-			MudSends("tj ping\r\n", "tj ping");
-			Assert.Empty(MudLinesUntil("say tj script 2"));
+			program.Type("#unscript {tjscript}");
+			program.MudSends("tj ping\r\n", "tj ping");
+			Assert.Empty(program.MudLinesUntil("say tj script 2"));
 
-			Type("#action {tj knock %0} {public class Script : ScriptEngine.IScript { public void Main(ScriptEngine.Wintin w) { w.SendToMud(\"say tj who \" + w.Line); } }} {T|CS}");
-			MudSends("tj knock twice\r\n", "tj knock");
-			Assert.Equal(new[] { "say tj who tj knock twice" }, MudLinesUntil("say tj script 3"));
+			program.Type("#action {tj knock %0} {public class Script : ScriptEngine.IScript { public void Main(ScriptEngine.Wintin w) { w.SendToMud(\"say tj who \" + w.Line); } }} {T|CS}");
+			program.MudSends("tj knock twice\r\n", "tj knock");
+			Assert.Equal(new[] { "say tj who tj knock twice" }, program.MudLinesUntil("say tj script 3"));
 		}
 		finally
 		{
-			Type("#unscript {tjscript}", "#unaction {tj knock %0}");
+			program.Type("#unscript {tjscript}", "#unaction {tj knock %0}");
 		}
 	}
 
@@ -305,17 +240,17 @@ public class ToolJobsTests
 	{
 		try
 		{
-			var shown = Type("#script {tjbad} {public class Script\\n{\\n  int x = ;\\n}} {T|CS}");
+			var shown = program.Type("#script {tjbad} {public class Script\\n{\\n  int x = ;\\n}} {T|CS}");
 			Assert.Equal("\r\nCompile error(s) in script for 'tjbad':\r\n", shown[0]);
 			Assert.StartsWith("\r\n(3,", shown[1]);
 			Assert.Contains("error CS1525", shown[1]);
 
-			shown = Type("#script {tjvb} {Public Class Script\\nEnd Class} {T|VB}");
+			shown = program.Type("#script {tjvb} {Public Class Script\\nEnd Class} {T|VB}");
 			Assert.StartsWith("No compiler for '.vb' script files", shown[1]);
 		}
 		finally
 		{
-			Type("#unscript {tjbad}", "#unscript {tjvb}");
+			program.Type("#unscript {tjbad}", "#unscript {tjvb}");
 		}
 	}
 }

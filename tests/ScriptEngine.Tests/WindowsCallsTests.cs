@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using ICSharpCode.Core.Services;
 using ScriptEngine;
 using WintinInput;
 using Xunit;
@@ -22,24 +21,6 @@ public class WindowsCallsTests
 		this.program = program;
 	}
 
-	T Service<T>()
-	{
-		return (T)ServiceManager.Services.GetService(typeof(T), program.Session);
-	}
-
-	static T Find<T>(Control parent, Func<T, bool> match) where T : Control
-	{
-		foreach (Control c in parent.Controls)
-		{
-			if (c is T t && match(t))
-				return t;
-			T found = Find(c, match);
-			if (found != null)
-				return found;
-		}
-		return null;
-	}
-
 	// Real X key events through xdotool, as a user types them into the focused window.
 	void Xdotool(string args)
 	{
@@ -51,12 +32,12 @@ public class WindowsCallsTests
 	[Fact]
 	public void KeyTypedInTheTerminalReachesTheInputLine()
 	{
-		InputControl input = program.Run(() => Find<InputControl>(program.WorkBench, c => true));
+		InputControl input = program.Run(() => program.Find<InputControl>(program.WorkBench, c => true));
 		Control textBox = program.Run(() => input.Controls[0]);
 		Xdotool("search --name ^Wintin.Net windowfocus --sync");
 		try
 		{
-			Assert.True(program.Run(() => Find<ManagedPuttyPanel>(program.WorkBench, p => p.Main && p.Session == program.Session).pc.Focus()));
+			Assert.True(program.Run(() => program.Find<ManagedPuttyPanel>(program.WorkBench, p => p.Main && p.Session == program.Session).pc.Focus()));
 			Assert.False(program.Run(() => textBox.Focused));
 
 			Xdotool("key k");
@@ -81,9 +62,9 @@ public class WindowsCallsTests
 		InterpreterEventHandler onShow = (s, e) => shown.Add(e.Text);
 		program.Run(() =>
 		{
-			Service<Interpreter>().TextToDisplay += onShow;
-			try { Service<Interpreter>().Interpret("#sound {" + missing + "}", false); }
-			finally { Service<Interpreter>().TextToDisplay -= onShow; }
+			program.Service<Interpreter>().TextToDisplay += onShow;
+			try { program.Service<Interpreter>().Interpret("#sound {" + missing + "}", false); }
+			finally { program.Service<Interpreter>().TextToDisplay -= onShow; }
 		});
 		Assert.Empty(shown);
 

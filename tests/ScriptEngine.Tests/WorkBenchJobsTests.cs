@@ -19,11 +19,6 @@ public class WorkBenchJobsTests
 		this.program = program;
 	}
 
-	void Type(string command)
-	{
-		program.Run(() => ((Interpreter)ServiceManager.Services.GetService(typeof(Interpreter), program.Session)).Interpret(command, true));
-	}
-
 	// Pumps the UI thread until the condition holds (false after 5 s).
 	bool WaitFor(Func<bool> condition)
 	{
@@ -68,8 +63,8 @@ public class WorkBenchJobsTests
 	[Fact]
 	public void FilterRoutesMudLineToItsPad()
 	{
-		Type("#popup {wbj pad} {dragon|troll}");
-		Type("#window {wbj tab} {sheep}");
+		program.Type("#popup {wbj pad} {dragon|troll}");
+		program.Type("#window {wbj tab} {sheep}");
 		try
 		{
 			program.Mud.Send("wbj a dragon lands\r\nwbj a sheep bleats\r\n");
@@ -78,9 +73,9 @@ public class WorkBenchJobsTests
 			var tab = program.Run(() => (ManagedPuttyPanel)Page("wbj tab").Control);
 			Assert.True(WaitFor(() => Shows(tab, "wbj a sheep bleats") && !Shows(tab, "dragon")));
 
-			Type("#sendtowin {wbj pad} {wbj sent here}");
+			program.Type("#sendtowin {wbj pad} {wbj sent here}");
 			Assert.True(WaitFor(() => Shows(Pad("wbj pad"), "wbj sent here")));
-			Type("#clearwin {wbj pad}");
+			program.Type("#clearwin {wbj pad}");
 			Assert.True(WaitFor(() => !Shows(Pad("wbj pad"), "wbj")));
 		}
 		finally
@@ -93,18 +88,18 @@ public class WorkBenchJobsTests
 	public void PvarShowsVariableInStatusBar()
 	{
 		StatusBar bar = program.Run(() => program.WorkBench.Controls.OfType<StatusBar>().Single());
-		Type("#variable {wbjhp} {42}");
-		Type("#pvar {1} {$wbjhp}");
+		program.Type("#variable {wbjhp} {42}");
+		program.Type("#pvar {1} {$wbjhp}");
 		try
 		{
 			Assert.True(WaitFor(() => bar.Panels[1].Text == "42"));
-			Type("#variable {wbjhp} {17}");
+			program.Type("#variable {wbjhp} {17}");
 			Assert.True(WaitFor(() => bar.Panels[1].Text == "17"));
 		}
 		finally
 		{
-			Type("#unpvar {1}");
-			Type("#unvariable {wbjhp}");
+			program.Type("#unpvar {1}");
+			program.Type("#unvariable {wbjhp}");
 		}
 		Assert.Equal("", program.Run(() => bar.Panels[1].Text));
 	}
@@ -112,16 +107,16 @@ public class WorkBenchJobsTests
 	[Fact]
 	public void FillChangesTableCells()
 	{
-		Type("#htmlwindow {wbj html}");
+		program.Type("#htmlwindow {wbj html}");
 		try
 		{
 			var browser = program.Run(() => (ManagedBrowser)Page("wbj html").Control);
 			var view = program.Run(() => (AxSHDocVw.AxWebBrowser)browser.Controls[0]);
 			Func<string[]> cells = () => ((mshtml.IHTMLDocument2)view.Document).all.Cast<object>().OfType<mshtml.HTMLTableCellClass>().Select(c => c.innerHTML.Trim()).ToArray();
 
-			Type("#sendtowin {wbj html} {#table 1 3}");
+			program.Type("#sendtowin {wbj html} {#table 1 3}");
 			Assert.True(WaitFor(() => cells().Length == 3));
-			Type("#sendtowin {wbj html} {#fill {gold,silver}}");
+			program.Type("#sendtowin {wbj html} {#fill {gold,silver}}");
 			Assert.True(WaitFor(() => cells()[0] == "gold"));
 			program.Run(() => program.WorkBench.MakeWindowCurrent("wbj html"));
 			program.Pump();
@@ -144,7 +139,7 @@ public class WorkBenchJobsTests
 		program.Run(() => inter.TextToDisplay += onShow);
 		try
 		{
-			Type("#findlast orc hits");
+			program.Type("#findlast orc hits");
 		}
 		finally
 		{
@@ -172,15 +167,15 @@ public class WorkBenchJobsTests
 	[Fact]
 	public void DebugWindowTracesTextSentToMud()
 	{
-		Type("#debug on");
+		program.Type("#debug on");
 		try
 		{
-			Type("wbj ping");
+			program.Type("wbj ping");
 			Assert.True(WaitFor(() => Shows(Pad("Debug"), "to mud: wbj ping")));
 		}
 		finally
 		{
-			Type("#debug off");
+			program.Type("#debug off");
 		}
 		Assert.False(program.Run(() => program.WorkBench.PadExists("Debug")));
 	}
@@ -190,8 +185,8 @@ public class WorkBenchJobsTests
 	{
 		string file = Path.Combine(program.ConfigDirectory, "wbj.wnd");
 		string before = program.Run(() => (string)typeof(WorkBench).GetField("currentWindowSetting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(program.WorkBench));
-		Type("#popup {wbj saved} {wyvern}");
-		Type("#window {wbj tab} {basilisk}");
+		program.Type("#popup {wbj saved} {wyvern}");
+		program.Type("#window {wbj tab} {basilisk}");
 		program.Run(() => program.WorkBench.SaveWindowSettings(file));
 		program.Run(() => { program.WorkBench.DeletePadFilter("wbj saved"); program.WorkBench.DeleteWindowFilter("wbj tab"); });
 		Assert.False(program.Run(() => program.WorkBench.PadExists("wbj saved")));
