@@ -155,6 +155,8 @@ namespace ScriptEngine
 
         public void RebuildGroups()
         {
+            // A dialog may have renamed an item in place; Search's binary search needs the order.
+            scriptList.Sort();
             foreach (AbstractScriptItem a in scriptList)
                 if (a.Group != "" && !groupList.Contains(a.Group))
                     groupList.Add(a.Group, null);

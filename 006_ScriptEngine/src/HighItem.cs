@@ -258,7 +258,8 @@ namespace ScriptEngine
 
 		/// <summary>
 		/// Opens the 256-colour chooser on the current choices (an unset or style-only choice
-		/// starts at colour 0) and selects what was picked.
+		/// starts at colour 0) and selects what was picked; a background left at that unset 0
+		/// stays unset.
 		/// </summary>
 		private void buttonXterm_Click(object sender, System.EventArgs e)
 		{
@@ -272,7 +273,7 @@ namespace ScriptEngine
 				int bi = highList.XtermNumberToString(chooser.bCol, false);
 				if (fi >= 0)
 					cbFore.SelectedIndex = fi;
-				if (bi >= 0)
+				if (bi >= 0 && (b >= 0 || chooser.bCol != 0))
 					cbBack.SelectedIndex = bi;
 			}
 		}

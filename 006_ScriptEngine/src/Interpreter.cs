@@ -465,7 +465,8 @@ namespace ScriptEngine
 		/// <summary>
 		/// Loads the script file the connection handler names for this mud and character, after
 		/// saving and clearing the current one. Nothing happens when the same file is loaded
-		/// already or there is no such file.
+		/// already; a file not yet there is only remembered, for SaveScripts to write. The
+		/// file's #defgroup does not outlast the reading.
 		/// </summary>
 		public void LoadInitialScript(string mudName, string charName)
 		{
@@ -477,7 +478,7 @@ namespace ScriptEngine
 			IConnectionHandler handler = (IConnectionHandler)ServiceManager.Services.GetService(typeof(IConnectionHandler));
 			if (handler == null || !handler.Lookup(mudName, charName == null ? "" : charName, out address, out port, out file))
 				return;
-			if (file == null || file == "" || file == scriptFile || !File.Exists(file))
+			if (file == null || file == "" || file == scriptFile)
 				return;
 
 			SaveScripts();
@@ -486,16 +487,20 @@ namespace ScriptEngine
 			scriptFile = file;
 
 			bool oldVerbose = verbose;
+			GroupManager groups = (GroupManager)GetSessionService(typeof(GroupManager));
+			string oldGroup = groups.DefaultGroup;
 			verbose = false;
 			try
 			{
-				foreach (string line in File.ReadAllLines(file))
-					if (line.Trim() != "")
-						Interpret(line, false);
+				if (File.Exists(file))
+					foreach (string line in File.ReadAllLines(file))
+						if (line.Trim() != "")
+							Interpret(line, false);
 			}
 			finally
 			{
 				verbose = oldVerbose;
+				groups.DefaultGroup = oldGroup;
 			}
 
 			if (scriptChanged != null)

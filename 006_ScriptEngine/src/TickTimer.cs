@@ -105,7 +105,7 @@ namespace ScriptEngine
 			catch
 			{
 				if(secsLeft != 0)
-					interpreter.Display("#TICKSIZE IS " + (secsLeft / 10).ToString() + "\r\n");
+					interpreter.Display("#TICKSIZE IS " + interval.ToString() + "\r\n");
 				else
 					interpreter.Display("#TICKSIZE NEEDS A NUMBER!\r\n");
 				return;

@@ -1121,12 +1121,12 @@ namespace ScriptEngine
                                 build.Append(((int)ts.TotalSeconds).ToString());
                             }
                             else
-                                build.Append(strc, pos, stringlen);
+                                build.Append('$', i).Append(strc, pos, stringlen);
 
                             pos += stringlen;
                         }
                         else
-                            build.Append(strc[pos++]);
+                            build.Append('$', i).Append(strc[pos++]);
 
                         continue;
                     }

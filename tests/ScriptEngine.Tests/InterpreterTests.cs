@@ -134,9 +134,10 @@ public class InterpreterTests
             i.Interpret("#variable {weapon} {sword}", true);
             i.Interpret("#alias {hit} {wield $weapon;kill %1}", true);
             i.Interpret("hit orc", true);
+            i.Interpret("say costs $5 and $nosuch", true);
         });
 
-        Assert.Equal(new[] { "wield sword", "kill orc" }, r.sent);
+        Assert.Equal(new[] { "wield sword", "kill orc", "say costs $5 and $nosuch" }, r.sent);
     }
 
     [Fact]

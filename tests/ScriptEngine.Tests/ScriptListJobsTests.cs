@@ -93,6 +93,27 @@ public class ScriptListJobsTests
         Assert.Contains(shown, s => s.StartsWith("A \x1B[38;5;196m\x1B[48;5;21m\x1B[4mruby15\x1B["));
         Assert.Null(program.Run(() => program.Service<HighList>().Search("x15")));
         program.Type("#unhighlight {ruby15}");
+
+        // In the dialog's xterm chooser only a foreground is picked.
+        program.Type("#highlight {red} {opal15}");
+        program.Run(() =>
+        {
+            program.WorkBench.BeginInvoke((Action)(() =>
+            {
+                var dialog = Application.OpenForms.OfType<HighItemDialog>().Single();
+                program.WorkBench.BeginInvoke((Action)(() =>
+                {
+                    var chooser = Application.OpenForms.OfType<XtermColourChooser>().Single();
+                    chooser.fCol = 196;
+                    chooser.DialogResult = DialogResult.OK;
+                }));
+                program.Find<Button>(dialog, b => b.Text == "Xterm colours...").PerformClick();
+                program.Find<Button>(dialog, b => b.Text == "OK").PerformClick();
+            }));
+            program.Service<HighList>().PropertyDialog(program.Service<HighList>().Search("opal15"));
+        });
+        Assert.Equal("xterm196", program.Run(() => program.Service<HighList>().Search("opal15").Payload));
+        program.Type("#unhighlight {opal15}");
     }
 
     [Fact]
@@ -180,7 +201,7 @@ public class ScriptListJobsTests
     {
         program.MudLinesUntil("mark tick15 0");
         program.Type("#action {#TICK!!!} {say tick15}");
-        var shown = program.Type("#ticksize 60", "#tick");
+        var shown = program.Type("#ticksize 60", "#ticksize abc", "#tick");
         var display = new List<string>();
         InterpreterEventHandler onShow = (s, e) => display.Add(e.Text);
         program.Run(() => program.Service<Interpreter>().TextToDisplay += onShow);
@@ -200,7 +221,7 @@ public class ScriptListJobsTests
         shown.AddRange(program.Type("#tickoff", "#tick", "#ticksize 0"));
         program.Type("#unaction {#TICK!!!}");
 
-        Assert.Equal(new[] { "#OK NEW TICKSIZE SET\r\n", "#TICKER IS NOW ON.\r\n", "THERE'S NOW 60 SECONDS TO NEXT TICK.\r\n",
+        Assert.Equal(new[] { "#OK NEW TICKSIZE SET\r\n", "#TICKER IS NOW ON.\r\n", "#TICKSIZE IS 60\r\n", "THERE'S NOW 60 SECONDS TO NEXT TICK.\r\n",
             "#TICKER IS NOW OFF.\r\n", "MY TICKER IS OFF! DUNNO SECONDS TO TICK\r\n", "#TICKSIZE MUST BE A POSITIVE NUMBER.\r\n" }, shown);
     }
 
@@ -209,7 +230,7 @@ public class ScriptListJobsTests
     {
         const string session = "ListSave15";
         string file = Path.Combine(program.ConfigDirectory, "lists15.ws");
-        File.WriteAllText(file, "#nop " + file + "\r\n");
+        // The character's script file is not there yet: SaveScripts writes it under the name given.
         string[] commands = {
             "#alias {a15} {say one;say %1} {G|g15}",
             "#action {^You are hungry} {eat bread} {T|WT}",
@@ -269,16 +290,19 @@ public class ScriptListJobsTests
                 // The Script Explorer's "Save Group" file: a #defgroup header, then the group.
                 return "#defgroup fight15\r\n\r\n" + Saved(session, "fight15");
             });
+            string file = Path.Combine(program.ConfigDirectory, "fight15.ws");
+            File.WriteAllText(file, saved);
             program.Run(() =>
             {
-                program.Service<ScriptListManager>(session).KillScripts();
-                program.Service<Interpreter>(session).Interpret(saved, false);
-                program.Service<Interpreter>(session).Interpret("#defgroup", false);
+                var mudList = (MudList)ServiceManager.Services.GetService(typeof(MudList));
+                mudList.AddMud(new MudInfo { name = "GroupMud15", scriptFile = file });
+                program.Service<Interpreter>(session).LoadInitialScript("GroupMud15", null);
             });
 
             Assert.Equal("fight15", program.Run(() => program.Service<AliasList>(session).Search("b15").Group));
             Assert.Equal("fight15", program.Run(() => program.Service<SubstList>(session).Search("hits").Group));
             Assert.Null(program.Run(() => program.Service<AliasList>(session).Search("c15")));
+            Assert.Equal("", program.Run(() => program.Service<GroupManager>(session).DefaultGroup));
         }
         finally
         {
@@ -326,8 +350,22 @@ public class ScriptListJobsTests
             TreeNode list = group.Nodes.Cast<TreeNode>().Single();
             return new[] { list.Text, list.Nodes[0].Text };
         });
-        program.Type("#unalias {ex15}");
+        // Renamed in its dialog (opened from the Explorer), the item moves to its new place.
+        program.Type("#alias {kk15} {kick %1}");
+        program.Run(() =>
+        {
+            program.WorkBench.BeginInvoke((Action)(() =>
+            {
+                var dialog = Application.OpenForms.OfType<ExtendedScriptDialog>().Single();
+                program.Find<TextBox>(dialog, t => t.Name == "tbTrigger").Text = "zz15";
+                program.Find<Button>(dialog, b => b.Name == "buttonOK").PerformClick();
+            }));
+            program.Service<AliasList>().PropertyDialog(program.Service<AliasList>().Search("ex15"));
+        });
+        var listed = program.Type("#alias");
+        program.Type("#unalias {zz15}", "#unalias {kk15}");
 
+        Assert.True(listed.FindIndex(s => s.Contains("{kk15}")) < listed.FindIndex(s => s.Contains("{zz15}")));
         Assert.True(shown);
         Assert.False(program.Run(() => program.WorkBench.PadExists("Script Explorer")));
         Assert.Equal(new[] { "Aliases", "ex15" }, path);
