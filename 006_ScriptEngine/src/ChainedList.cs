@@ -7,21 +7,22 @@ namespace ScriptEngine
 	{
         public ChainedList (string payload)
         {
-            // An empty payload still gives one empty entry.
+            // An empty payload gives an empty list, not one empty entry.
             string[] splitted = payload.Split(new char[]{','});
-            foreach (string s in splitted)
-                Add (s.Trim());
+            if (payload != "")
+                foreach (string s in splitted)
+                    Add (s.Trim());
         }
 
         public string Render()
         {
-            string s = "";
+            string s = null;
             foreach (string t in this)
-                if (s == "")
-                    s += t;
+                if (s == null)
+                    s = t;
                 else
                     s = s + "," + t;
-            return s;
+            return s == null ? "" : s;
         }
 
         private bool IsEven(int i)
@@ -43,6 +44,9 @@ namespace ScriptEngine
                     Add (val);
             else
             {
+                // An odd count gets an empty value first, so the new key lands at an even index.
+                if (!IsEven(Count))
+                    Add ("");
                 Add (key);
                 Add (val);
             }

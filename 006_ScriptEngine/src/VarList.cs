@@ -490,9 +490,8 @@ namespace ScriptEngine
 
             item = SubstituteMyVars(item);
 
-            // A blank list name throws here on listname[0], since the empty check of the other
-            // commands is missing.
-            if (listname[0] == '$')
+            // A blank list name finds no variable and gets the bad list name message.
+            if (listname.Length > 0 && listname[0] == '$')
                 listname = listname.Substring(1);
 
             VarItem vi = (VarItem)Search(listname);
@@ -559,7 +558,7 @@ namespace ScriptEngine
 
             item = SubstituteMyVars(item);
 
-            if (listname[0] == '$')
+            if (listname.Length > 0 && listname[0] == '$')
                 listname = listname.Substring(1);
 
             VarItem vi = (VarItem)Search(listname);
@@ -735,9 +734,9 @@ namespace ScriptEngine
                     break;
                 case 'E':
                     output = vi.Payload.Trim();
-                    // E centres by padding both sides until the text passes the width; an odd gap
-                    // overshoots by one, so "ab" with E5 becomes "  ab  ", 6 characters.
-                    while (precision > output.Length-1)
+                    // E centres by padding both sides while two more characters fit in the width;
+                    // an odd gap stays one short, so "ab" with E5 becomes " ab ", 4 characters.
+                    while (precision > output.Length+1)
                     {
                         output = ' ' + output + ' ';
                     }
@@ -819,6 +818,7 @@ namespace ScriptEngine
             kh.SetOverride(true);
             bool cancel = pd.ShowDialog() == DialogResult.Cancel;
             kh.SetOverride(false);
+            pd.Dispose();
 
             if (cancel)
                 return;
@@ -1195,9 +1195,8 @@ namespace ScriptEngine
             maxvar = -1;
             while (pos < trigger.Length-1)
                 {
-                // This tests the '%' itself against the escape character, not the one before it,
-                // so it never excludes anything.
-                if (trigger[pos] == '%' && (pos == 0 || trigger[pos] != interpreter.escapeChar))
+                // An escaped placeholder is not counted.
+                if (trigger[pos] == '%' && (pos == 0 || trigger[pos-1] != interpreter.escapeChar))
                     if (Char.IsDigit(trigger[pos+1]) && trigger[pos+1]-48 > maxvar)
                         maxvar = trigger[pos+1]-48;
                 pos++;
@@ -1254,6 +1253,9 @@ namespace ScriptEngine
             // variable's current value.
             string tmptrig = SubstituteMyVars(trigger);
             match = tmptrig.ToCharArray();
+            // A trigger whose variables expand to nothing matches no line.
+            if (match.Length == 0)
+                return false;
             vars = new ArrayList();
             // Ten blank slots, %0 to %9, so any single-digit capture has a place.
             for(end = 0; end < 10; end++)
@@ -1366,7 +1368,7 @@ namespace ScriptEngine
             // Finds the highest %N or $N in the payload, which sets how many words become numbered
             // arguments.
             for ( ; pos+1 < payload.Length; pos++)
-                if (pos == 0 || payload[pos] != interpreter.escapeChar)
+                if (pos == 0 || payload[pos-1] != interpreter.escapeChar)
                     if (payload[pos] == '%' || payload[pos] == '$')
                         if (Char.IsDigit(payload[pos+1]))
                             if (payload[pos+1]-48 > maxvar)
@@ -1403,14 +1405,14 @@ namespace ScriptEngine
                     {
                         if ((pos1 = words[i].IndexOf(interpreter.closeBrace)) >= 0)
                         {
-                            if (pos1 < words[i].Length-1)
-                                args.Vars[pos] = (string)args.Vars[pos] + 
+                            if (pos1 > 0)
+                                args.Vars[pos] = (string)args.Vars[pos] + " " +
                                     words[i].Substring(0, pos1);
                             i++;                                    
                             break;
                         }
                         else
-                            args.Vars[pos] = (string)args.Vars[pos] + words[i++];
+                            args.Vars[pos] = (string)args.Vars[pos] + " " + words[i++];
                     }
                 }
                 else
@@ -1418,7 +1420,7 @@ namespace ScriptEngine
                 pos++;
             }
             while (i < words.Length)
-                args.Remvars += words[i++];
+                args.Remvars += (args.Remvars == "" ? "" : " ") + words[i++];
         }
 
         #region AbstractScriptList Overrides

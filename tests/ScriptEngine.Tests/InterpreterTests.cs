@@ -135,9 +135,11 @@ public class InterpreterTests
             i.Interpret("#alias {hit} {wield $weapon;kill %1}", true);
             i.Interpret("hit orc", true);
             i.Interpret("say costs $5 and $nosuch", true);
+            i.Interpret("#alias {gv} {say %1 then %r}", true);
+            i.Interpret("gv a{b c} d e", true);
         });
 
-        Assert.Equal(new[] { "wield sword", "kill orc", "say costs $5 and $nosuch" }, r.sent);
+        Assert.Equal(new[] { "wield sword", "kill orc", "say costs $5 and $nosuch", "say {b c then d e" }, r.sent);
     }
 
     [Fact]

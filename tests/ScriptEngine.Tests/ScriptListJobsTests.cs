@@ -139,13 +139,14 @@ public class ScriptListJobsTests
             "#replace {l15,match,plum} {fig}", "#match {m15} {l15} {f%1} {got %1}",
             "#toupper {u15} {abc}", "#replacestring {u15} {B} {x}", "#var {low15} {ABC}", "#tolower {low15} {DEF}",
             "#var {n15} {1234567}", "#format {n15} {C}", "#var {k15[hp]} {10}", "#var {k15[sp]} {5}", "#remkey {k15} {hp}",
-            "say $u15 $n15");
+            "#var {o15} {a}", "#var {o15[k]} {v}", "#var {o15[k]} {w}", "say $u15 $n15 $o15[k]");
 
-        Assert.Equal(new[] { "say apple", "say plum", "say next plum", "say AxC 1,234,567" }, program.MudLinesUntil("mark vars15 1"));
+        Assert.Equal(new[] { "say apple", "say plum", "say next plum", "say AxC 1,234,567 w" }, program.MudLinesUntil("mark vars15 1"));
+        Assert.Equal("a,,k,w", Var("o15"));
         Assert.Equal("got ig", Var("m15"));
         Assert.Equal("def", Var("low15"));
         Assert.DoesNotContain("hp", Var("k15"));
-        program.Type("#unvariable {l15}", "#unvariable {m15}", "#unvariable {u15}", "#unvariable {low15}", "#unvariable {n15}", "#unvariable {k15}");
+        program.Type("#unvariable {l15}", "#unvariable {m15}", "#unvariable {u15}", "#unvariable {low15}", "#unvariable {n15}", "#unvariable {k15}", "#unvariable {o15}");
     }
 
     [Fact]
