@@ -43,6 +43,7 @@ namespace ScriptEngine
                                    input.EncodedText + "\r\n  (.net script)\r\n\r\n");
                     
                     RunScript(input.ClearText, Parent.args);
+                    return new EncodedString("");
                 }
 			}
 			return null;

@@ -91,7 +91,7 @@ namespace ScriptEngine
                     }
                     else if (argopt[0] == 'T')
                     {
-                        if (argopt[1] == '|' && argopt.Length >= 4)
+                        if (argopt.Length >= 4 && argopt[1] == '|')
                         {
                             switch (argopt.Substring(2,2))
                             {
@@ -143,8 +143,8 @@ namespace ScriptEngine
 				}
 			}
 
-			// Script-type actions return null, so they never count as fired and are not removed as
-			// one-shot.
+			// Script-type actions return an empty result once their script has run, so they count
+			// as fired and a one-shot one is removed.
 			return fired;
          }
 

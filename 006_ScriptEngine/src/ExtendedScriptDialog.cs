@@ -62,7 +62,7 @@ namespace ScriptEngine
 			// the group text is set anyway so a name not in the list still shows.
 			int index		= cbGroup.FindStringExact(scriptItem.Group);
 			if (index >= 0)
-				cbGroup.SelectedItem					= index;
+				cbGroup.SelectedIndex					= index;
 			cbGroup.Text	= scriptItem.Group;
 
 			switch (item.ScriptType)

@@ -144,9 +144,9 @@ namespace ScriptEngine
 
             if (ScriptType ==(int)sType.CS || ScriptType ==(int)sType.VB)
             {
-                string csFile = Path.GetTempFileName();
+                string tempFile = Path.GetTempFileName();
                 // The extension tells CS-Script which compiler to use for the file.
-                csFile += (ScriptType == (int)sType.CS) ? ".cs" : ".vb";
+                string csFile = tempFile + ((ScriptType == (int)sType.CS) ? ".cs" : ".vb");
                 try
                 {
                     using (StreamWriter sw = new StreamWriter(csFile))
@@ -155,7 +155,8 @@ namespace ScriptEngine
                     }
 
                     // The assembly must contain a type named Script that implements IScript.
-                    // Otherwise the cast throws and is reported as a compile error.
+                    // Otherwise the cast throws and is reported as a compile error, and the item
+                    // is left without compiled code.
                     compiledCode = CSScript.Load(csFile, null, false);
 
                     if (compiledCode != null)
@@ -167,13 +168,15 @@ namespace ScriptEngine
 
                 catch (Exception e)
                 {
+                    compiledCode = null;
                     ReportCompileErrors(e);
                     retval = false;
                 }
                 finally
                 {
-                    // The temporary source file is deleted whether or not compilation succeeded.
+                    // The temporary files are deleted whether or not compilation succeeded.
                     File.Delete(csFile);
+                    File.Delete(tempFile);
                 }
             }
             return retval;

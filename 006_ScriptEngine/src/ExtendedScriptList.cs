@@ -69,13 +69,13 @@ namespace ScriptEngine
 
                     if (argopt[0] == 'G')
                     {
-                        if (argopt[1] == '|' && argopt.Length > 2)
+                        if (argopt.Length > 2 && argopt[1] == '|')
                             group = argopt.Substring(2);
                     }
 
                     else if (argopt[0] == 'T')
                     {
-                        if (argopt[1] == '|' && argopt.Length >= 4)
+                        if (argopt.Length >= 4 && argopt[1] == '|')
                         {
                             switch (argopt.Substring(2,2))
                             {
@@ -136,12 +136,14 @@ namespace ScriptEngine
 
         public override bool PropertyDialog(AbstractScriptItem it)
         {
-            ExtendedScriptDialog esd = new ExtendedScriptDialog((ExtendedScriptItem) it);
-            if (esd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            using (ExtendedScriptDialog esd = new ExtendedScriptDialog((ExtendedScriptItem) it))
             {
-				RebuildGroups();
-                interpreter.OnListChanged();
-                return true;
+                if (esd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    RebuildGroups();
+                    interpreter.OnListChanged();
+                    return true;
+                }
             }
             return false;
         }

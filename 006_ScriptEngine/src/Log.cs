@@ -74,7 +74,7 @@ namespace ScriptEngine
 			if( file == "" || text == "" ) {
 				interpreter.Display( "#Syntax: #note {filename} {note}\r\n" );
 			} else {
-				if( file == "log" ) LogToFile( text );
+				if( file == "log" ) { LogToFile( text ); return; }
 				
 				if( !Path.IsPathRooted( file ) ) file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), file);
 				try {

@@ -77,8 +77,8 @@ namespace ScriptEngine
 
 		public int ReadSettingI(string sessionName, string key, int value)
 		{
-			// A missing key yields 0 whatever value is passed.
-			return ps.GetProperty(psPrefix+sessionName+"."+key, 0);
+			// A missing key yields the value passed as the default.
+			return ps.GetProperty(psPrefix+sessionName+"."+key, value);
 		}
 		public void CloseSettingsR(string sessionName)
 		{

@@ -64,7 +64,7 @@ namespace ScriptEngine
 			int index = cbGroup.FindStringExact(scriptItem.Group);
 
 			if( index >= 0 )
-				cbGroup.SelectedItem = index;
+				cbGroup.SelectedIndex = index;
 
 			cbGroup.Text = scriptItem.Group;
 

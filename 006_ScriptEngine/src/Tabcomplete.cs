@@ -44,9 +44,9 @@ namespace ScriptEngine
 
 		void Tabcomplete_Unload(object sender, EventArgs e)
 		{
-			// An empty list is not written, so deleting every entry leaves the old file in place
-			// and it reloads next start.
-			if( tablist.Count > 0 )
+			// An empty list is written only over an existing file, so deleting every entry empties
+			// it and no empty file is made where there was none.
+			if( tablist.Count > 0 || File.Exists(PropertyService.ConfigDirectory + "tab.txt") )
 			{
 				PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
 

@@ -116,9 +116,10 @@ namespace ScriptEngine
 
 		public void SetVariable(string name,string val)
 		{
-			// The name and value are placed inside braces unescaped, so a value holding a brace or
-			// command separator changes the command that gets interpreted.
-			Interpret("#var {"+name+"} {"+val+"}");
+			// The name and value go to the variable list as they are, not through a #var command,
+			// so braces or separators in the value are stored as text.
+			VarList vars = (VarList)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(VarList),Session);
+			vars.AddVariable(name,val,null);
 		}
 		
 		#region Event Definitions
@@ -193,9 +194,14 @@ namespace ScriptEngine
 
 		public void Dispose()
 		{
-			// Only sets the flag; the handlers added in the constructor stay attached, so the
-			// services keep this object alive while the On* methods drop every event.
+			// Detaches the handlers added in the constructor, so the services no longer hold or
+			// call this object.
 			disposed = true;
+			receivedText.Disconnected-=new ReceivedText.DisconnectEventHandler(receivedText_Disconnected);
+			receivedText.Connected-=new ReceivedText.ConnectEventHandler(receivedText_Connected);
+			receivedText.ReceivedLine -=new ReceivedTextEventHandler(receivedText_ReceivedLine);
+			interpreter.TextToDisplay -=new InterpreterEventHandler(interpreter_TextToDisplay);
+			interpreter.TextToMud -=new InterpreterEventHandler(interpreter_TextToMud);
 		}
 	}
 }

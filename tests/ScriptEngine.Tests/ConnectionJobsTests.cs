@@ -340,6 +340,8 @@ public class ConnectionJobsTests
         try
         {
             Assert.Equal(17, program.Run(() => store.ReadSettingI("Default Settings", "FontHeight", 0)));
+            // A setting never stored reads as the default asked for.
+            Assert.Equal(12, program.Run(() => store.ReadSettingI("Default Settings", "LineSpacing", 12)));
             Assert.Equal("Default Settings", Service<PropertyService>().GetProperty("PuttyStoreList", ""));
         }
         finally

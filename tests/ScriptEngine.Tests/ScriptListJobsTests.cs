@@ -34,6 +34,10 @@ public class ScriptListJobsTests
         program.MudLinesUntil("mark alias15 0");
         program.Type("#alias {tell15} {tell %1 %2;say %0} {G|grp15}", "tell15 bob hi there");
         Assert.Equal(new[] { "tell bob hi", "say bob hi there" }, program.MudLinesUntil("mark alias15 1"));
+        // An option of just its letter is passed over.
+        var added = program.Type("#alias {bow15} {bow} {G}", "#alias {nod15} {nod} {T}", "bow15", "nod15", "#unalias {bow15}", "#unalias {nod15}");
+        Assert.DoesNotContain(added, s => s.StartsWith("#Error"));
+        Assert.Equal(new[] { "bow", "nod" }, program.MudLinesUntil("mark alias15 1b"));
 
         program.Run(() => program.Service<GroupManager>().EnableGroup("grp15", false));
         program.Type("tell15 bob hi");
@@ -59,9 +63,10 @@ public class ScriptListJobsTests
     public void ActionsFireOnMudLinesOnceOrUntilIgnored()
     {
         program.MudLinesUntil("mark action15 0");
-        program.Type("#action {^The rat15 %1 you} {say rat %1}", "#action {^A bat15 flies} {duck} {O}");
-        program.MudSends("The rat15 bites you.\r\nA bat15 flies by.\r\nA bat15 flies by.\r\n", "flies");
-        Assert.Equal(new[] { "say rat bites", "duck" }, program.MudLinesUntil("mark action15 1"));
+        program.Type("#action {^The rat15 %1 you} {say rat %1}", "#action {^A bat15 flies} {duck} {O}",
+            "#action {^An owl15 hoots} {public class Script : ScriptEngine.IScript { public void Main(ScriptEngine.Wintin w) { w.SendToMud(\"wave\"); } }} {T|CS} {O}");
+        program.MudSends("The rat15 bites you.\r\nA bat15 flies by.\r\nA bat15 flies by.\r\nAn owl15 hoots.\r\nAn owl15 hoots.\r\n", "hoots");
+        Assert.Equal(new[] { "say rat bites", "duck", "wave" }, program.MudLinesUntil("mark action15 1"));
 
         program.Type("#ignore on");
         program.MudSends("The rat15 kicks you.\r\n", "kicks");

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.Core.Services;
@@ -212,6 +214,13 @@ public class ToolJobsTests
 	public void CSharpScriptAndActionSendLinesWhenMudLinesArrive()
 	{
 		program.MudLinesUntil("say tj script 0");
+		// How many script wrappers the session's received text calls on each line.
+		Func<int> wrappers = () => program.Run(() =>
+		{
+			var handlers = (Delegate)typeof(ReceivedText).GetField("ReceivedLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program.Service<ReceivedText>());
+			return handlers == null ? 0 : handlers.GetInvocationList().Count(d => d.Target is ScriptEngine.Wintin);
+		});
+		int wrappersBefore = wrappers();
 		try
 		{
 			var shown = program.Type("#script {tjscript} {using ScriptEngine; public class Script : WintinScript { public override void Init() { wintin.ReceivedLine += OnLine; } "
@@ -220,10 +229,16 @@ public class ToolJobsTests
 			program.MudSends("tj ping\r\n", "tj ping");
 			Assert.Equal(new[] { "say tj pong" }, program.MudLinesUntil("say tj script 1"));
 
-			// An ended script no longer reacts.
+			// An ended script no longer reacts, and its wrapper is let go.
 			program.Type("#unscript {tjscript}");
 			program.MudSends("tj ping\r\n", "tj ping");
 			Assert.Empty(program.MudLinesUntil("say tj script 2"));
+			Assert.Equal(wrappersBefore, wrappers());
+
+			// A value a script stores is kept as it is, braces and all.
+			program.Type("#action {tj grins %0} {public class Script : ScriptEngine.IScript { public void Main(ScriptEngine.Wintin w) { w.SetVariable(\"tjgrin\", w.Line); } }} {T|CS}");
+			program.MudSends("tj grins :-}\r\n", "tj grins");
+			Assert.Equal("tj grins :-}", program.Run(() => { var v = program.Service<VarList>().Search("tjgrin"); return v == null ? null : v.Payload; }));
 
 			program.Type("#action {tj knock %0} {public class Script : ScriptEngine.IScript { public void Main(ScriptEngine.Wintin w) { w.SendToMud(\"say tj who \" + w.Line); } }} {T|CS}");
 			program.MudSends("tj knock twice\r\n", "tj knock");
@@ -231,7 +246,7 @@ public class ToolJobsTests
 		}
 		finally
 		{
-			program.Type("#unscript {tjscript}", "#unaction {tj knock %0}");
+			program.Type("#unscript {tjscript}", "#unaction {tj knock %0}", "#unaction {tj grins %0}", "#unvar {tjgrin}");
 		}
 	}
 
@@ -247,10 +262,22 @@ public class ToolJobsTests
 
 			shown = program.Type("#script {tjvb} {Public Class Script\\nEnd Class} {T|VB}");
 			Assert.StartsWith("No compiler for '.vb' script files", shown[1]);
+
+			// An action whose script has no Script class reports it once and then does nothing
+			// when its line comes.
+			shown = program.Type("#action {tj nobody} {public class Other { }} {T|CS}");
+			Assert.Equal("\r\nCompile error(s) in script for 'tj nobody':\r\n", shown[0]);
+			program.MudSends("tj nobody home\r\n", "tj nobody");
+			Assert.Empty(program.Run(() => Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).Select(f => f.Text).ToList()));
 		}
 		finally
 		{
-			program.Type("#unscript {tjbad}", "#unscript {tjvb}");
+			program.Run(() =>
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+					f.DialogResult = DialogResult.OK;
+			});
+			program.Type("#unscript {tjbad}", "#unscript {tjvb}", "#unaction {tj nobody}");
 		}
 	}
 }
