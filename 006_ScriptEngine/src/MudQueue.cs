@@ -119,6 +119,8 @@ public class MudQueue : AbstractService, ICommand
 		lock (this)
 		{
 			mudQueue.Clear();
+			delayTimer.Stop();
+			currentItem = null;
 			interpreter.Display("#Speedwalk cleared.\r\n");
 		}
 	}

@@ -99,7 +99,7 @@ public class MxpConvert
 			outstr=Regex.Replace(outstr, pattern,"</font>", RegexOptions.IgnoreCase);
 
 			// SEND
-			pattern="<\\s*SEND(\\s+(HREF=)?(\\\"|\\')?(?'href'[^>]+)(\\\"|\\')?)\\s*>(?'prompt'((?!<\\s*\\/?SEND\\s*>).)+)<\\s*\\/\\s*SEND\\s*>";
+			pattern="<\\s*SEND(\\s+(HREF=)?(\\\"|\\')?(?'href'[^>]+?)(\\\"|\\')?)\\s*>(?'prompt'((?!<\\s*\\/?SEND\\s*>).)+)<\\s*\\/\\s*SEND\\s*>";
 			outstr=Regex.Replace(outstr, pattern, "<u SENDREF=\"${href}\">${prompt}</u>", RegexOptions.IgnoreCase);		
 			
 			// SEND

@@ -172,7 +172,7 @@ namespace ScriptEngine
 				interpreter.Display("#Syntax: #pathdir {abbreviation} {direction} [{opposite}]\r\n");
 			else
 			{
-				// Both entries are removed first because Hashtable.Add throws on a key that
+				// The abbreviation is removed first because Hashtable.Add throws on a key that
 				// already exists.
 				pathdirs.Remove(abbrev);
 				pathopps.Remove(abbrev);
@@ -186,8 +186,9 @@ namespace ScriptEngine
 					if (opp!="")
 					{
 						// Opposites are keyed by the full direction, because ReturnCommand looks
-						// up recorded path entries, and those are direction values.
-						pathopps.Add(dir, opp);
+						// up recorded path entries, and those are direction values. A direction
+						// given again, under this or another abbreviation, takes the new opposite.
+						pathopps[dir] = opp;
 						s = s + " and {"+opp+"} is its opposite.";
 					}
 					interpreter.OptionalDisplay(s+"\r\n");
@@ -243,8 +244,8 @@ namespace ScriptEngine
 				string s = (string)de.Key;
 				if (s.Length>1 || "nsewud".IndexOf(s)<0)
 				{
-					if (pathopps[de.Key] !=null)
-						sw.WriteLine("#pathdir {"+s+"} {"+(string)de.Value+"} {"+pathopps[de.Key]+"}");
+					if (pathopps[de.Value] !=null)
+						sw.WriteLine("#pathdir {"+s+"} {"+(string)de.Value+"} {"+pathopps[de.Value]+"}");
 					else
 						sw.WriteLine("#pathdir {"+s+"} {"+(string)de.Value+"}");
 				}

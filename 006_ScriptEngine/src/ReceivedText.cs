@@ -274,9 +274,9 @@ namespace ScriptEngine
 
 			if (posHttp < 0 && posWww < 0)
 				return -1;
-			else if (posHttp > 0 && posWww < 0)
+			else if (posHttp >= 0 && posWww < 0)
 				return posHttp;
-			else if (posHttp < 0 && posWww > 0 || posWww < posHttp)
+			else if (posHttp < 0 && posWww >= 0 || posWww < posHttp)
 			{
 				str = Substitute(pos, str, "www.", "http://www.");
 				return posWww;
@@ -333,7 +333,7 @@ namespace ScriptEngine
 		{
 			int posHttp;
 			for (posHttp = FindAndStandardiseUrl(0, ref str);
-				posHttp > 0 && posHttp < str.Length;
+				posHttp >= 0 && posHttp < str.Length;
 				posHttp = FindAndStandardiseUrl(posHttp, ref str))
 			{
 				string url = ExtractUrl(posHttp, str);
@@ -487,7 +487,7 @@ namespace ScriptEngine
 			if (value.Length > 0 && value[value.Length - 1] == '\n')
 				value = value.Substring(0, value.Length - 1);
 
-			value = value.Replace("\n", "\\nn");
+			value = value.Replace("\n", "\\n");
 
 			if (!v.erase)
 				varList.AddVariable(v.name, value, "mxp");

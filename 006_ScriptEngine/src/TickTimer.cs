@@ -86,12 +86,13 @@ namespace ScriptEngine
 				newticks = 0;
 			}
 
-			// A non-positive or unparsable argument, or one not below both elapsed and remaining
-			// seconds, sets secsLeft to 1 so the tick fires on the next second.
+			// A number below both elapsed and remaining seconds becomes the seconds left. A
+			// non-positive or unparsable argument, or any other number, sets secsLeft to 1 so the
+			// tick fires on the next second.
 			if(newticks > 0 && secsLeft > newticks && (interval-secsLeft) > newticks)
-				return;
-
-			secsLeft = 1;
+				secsLeft = newticks;
+			else
+				secsLeft = 1;
 		}
 
 		private void TickSizeCommand(string args)

@@ -192,7 +192,7 @@ public class InterpreterTests
             "#alias  {k} {kill %1} {T|WT}\r\n" +
             "\r\n" +
             "#variable {hp} {100}\r\n" +
-            "#pathdir {ne} {northeast}\r\n");
+            "#pathdir {ne} {northeast} {sw}\r\n");
         program.Run(() =>
         {
             ServiceManager.Services.CreateSession(session);
@@ -210,7 +210,7 @@ public class InterpreterTests
             string saved = File.ReadAllText(file);
             Assert.Contains("#alias  {h} {heal} {T|WT}\r\n#alias  {k} {kill %1} {T|WT}\r\n", saved);
             Assert.Contains("#variable {hp} {100}\r\n", saved);
-            Assert.Contains("#pathdir {ne} {northeast}\r\n#swdelay {0}\r\n", saved);
+            Assert.Contains("#pathdir {ne} {northeast} {sw}\r\n#swdelay {0}\r\n", saved);
             Assert.Contains("#debug off\r\n#log\r\n", saved);
         }
         finally

@@ -73,6 +73,10 @@ public class MxpJobTests
 			// The terminal reports a left click on the label with its command and hint.
 			program.Run(() => MainTerminal(program.WorkBench).MouseLabelEvent("mxpj look", "Look here", true));
 			Assert.Equal("mxpj look", program.MudReceives("mxpj look"));
+
+			// A web address at the very start of a line becomes a label too.
+			shown = program.MudSends("http://mxpj.example/map is the map\r\n", "is the map");
+			Assert.Contains(shown, s => s.Contains("\x1b[90mhttp://mxpj.example/map\x1b[91m"));
 		});
 	}
 

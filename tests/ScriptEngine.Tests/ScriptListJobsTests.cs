@@ -224,11 +224,13 @@ public class ScriptListJobsTests
         }
         Assert.Contains(display, s => s.Contains("#TICK!!!"));
         Assert.Equal("say tick15", program.Mud.NextLine());
-        shown.AddRange(program.Type("#tickoff", "#tick", "#ticksize 0"));
+        // Some seconds after the tick, #tickset with a smaller number sets the seconds left.
+        Thread.Sleep(3500);
+        shown.AddRange(program.Type("#tickset 2", "#tick", "#tickoff", "#tick", "#ticksize 0"));
         program.Type("#unaction {#TICK!!!}");
 
         Assert.Equal(new[] { "#OK NEW TICKSIZE SET\r\n", "#TICKER IS NOW ON.\r\n", "#TICKSIZE IS 60\r\n", "THERE'S NOW 60 SECONDS TO NEXT TICK.\r\n",
-            "#TICKER IS NOW OFF.\r\n", "MY TICKER IS OFF! DUNNO SECONDS TO TICK\r\n", "#TICKSIZE MUST BE A POSITIVE NUMBER.\r\n" }, shown);
+            "THERE'S NOW 2 SECONDS TO NEXT TICK.\r\n", "#TICKER IS NOW OFF.\r\n", "MY TICKER IS OFF! DUNNO SECONDS TO TICK\r\n", "#TICKSIZE MUST BE A POSITIVE NUMBER.\r\n" }, shown);
     }
 
     [Fact]

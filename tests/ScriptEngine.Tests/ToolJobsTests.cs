@@ -127,7 +127,9 @@ public class ToolJobsTests
 		program.MudLinesUntil("say tj dir 0");
 		try
 		{
-			program.Type("#pathdir {tjne} {northeast} {southwest}", "#mark", "tjne", "#map {u}", "#map {x}", "#unpath");
+			// A direction given again, under another abbreviation or the same one, takes the last opposite.
+			program.Type("#pathdir {tjne} {northeast} {tjsw}", "#pathdir {tjnor} {northeast} {tjsw}", "#pathdir {tjne} {northeast} {southwest}");
+			program.Type("#mark", "tjne", "#map {u}", "#map {x}", "#unpath");
 			Assert.Equal(new[] { "northeast" }, program.MudLinesUntil("say tj dir 1"));
 			Assert.Equal(new[] { "Current path: northeast;u\r\n" }, program.Type("#path"));
 
@@ -144,7 +146,7 @@ public class ToolJobsTests
 		}
 		finally
 		{
-			program.Type("#pathdir {tjne}", "#mark");
+			program.Type("#pathdir {tjne}", "#pathdir {tjnor}", "#mark");
 		}
 	}
 
@@ -156,8 +158,8 @@ public class ToolJobsTests
 		try
 		{
 			Assert.Contains("#Speedwalk cleared.\r\n", program.Type("4s", "#swclear"));
-			// The step already waiting for its delay still goes; the queued ones do not.
-			Assert.Equal(new[] { "s", "s" }, program.MudLinesUntil("say tj queue 1"));
+			// Only the first step, sent at once, goes; the one waiting for its delay and the queued ones do not.
+			Assert.Equal(new[] { "s" }, program.MudLinesUntil("say tj queue 1"));
 		}
 		finally
 		{

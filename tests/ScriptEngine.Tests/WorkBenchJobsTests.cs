@@ -121,6 +121,11 @@ public class WorkBenchJobsTests
 			program.Run(() => program.WorkBench.MakeWindowCurrent("wbj html"));
 			program.Pump();
 			Assert.Equal(new[] { "gold", "silver", "" }, program.Run(cells));
+
+			// An MXP SEND link with a quoted command keeps the command without its quotes.
+			program.Type("#sendtowin {wbj html} {<SEND 'say wbj'>the gate</SEND>}");
+			Assert.Equal(new object[] { "say wbj" }, program.Run(() => ((mshtml.IHTMLDocument2)view.Document).all.Cast<mshtml.IHTMLElement>()
+				.Select(e => e.getAttribute("SENDREF", 0)).Where(a => a != null).ToArray()));
 		}
 		finally
 		{
