@@ -347,7 +347,8 @@ namespace ConnectionHandler
 		private void listMuds_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			listChars.Items.Clear();
-			listChars.Items.AddRange( mudList.MudChars( listMuds.SelectedItem.ToString() ) );
+			if (listMuds.SelectedIndex >= 0)
+				listChars.Items.AddRange( mudList.MudChars( listMuds.SelectedItem.ToString() ) );
 
 			EnableMudButtons();
 			EnableCharButtons();
@@ -401,9 +402,8 @@ namespace ConnectionHandler
 
 		private void bConnectMud_Click(object sender, System.EventArgs e)
 		{
-			ConnectToMud(false);
-
-			Close();
+			if (ConnectToMud(false))
+				Close();
 		}
 
 		private void bDeleteMud_Click(object sender, System.EventArgs e)
@@ -477,9 +477,8 @@ namespace ConnectionHandler
 
 		private void bConnectChar_Click(object sender, System.EventArgs e)
 		{
-			ConnectToMud(true);
-
-			Close();
+			if (ConnectToMud(true))
+				Close();
 		}
 
 		private void bDeleteChar_Click(object sender, System.EventArgs e)
@@ -498,14 +497,14 @@ namespace ConnectionHandler
 			Close();
 		}
 
-		private void ConnectToMud(bool permitAuto)
+		private bool ConnectToMud(bool permitAuto)
 		{
 			string session = tbSession.Text;
 
 			if (session == "")
 			{
 				MessageBox.Show("Please enter a name for this connection.");
-				return;
+				return false;
 			}
 
 			// Select the appropriate window configuration file.
@@ -545,6 +544,7 @@ namespace ConnectionHandler
 						permitAuto ? listChars.SelectedItem.ToString() : "",
 						session);
 			}
+			return true;
 		}
 
         /// <summary>

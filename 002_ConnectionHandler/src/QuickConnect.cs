@@ -539,8 +539,12 @@ namespace ConnectionHandler {
 			// A null resolver stops external entities and DTDs from being fetched while the file
 			// is read.
 			tr.XmlResolver = null;
-			ReadXml(tr);
-			tr.Close();
+			try {
+				ReadXml(tr);
+			}
+			finally {
+				tr.Close();
+			}
 		}
 		
 		/// <summary>

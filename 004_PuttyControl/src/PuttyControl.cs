@@ -198,7 +198,7 @@ namespace PuttyControl
 				initialised = true;
 			}
 			// Start the connection attempt
-			cp.Connect(host, port, termType, enableMxp);
+			bool ok = cp.Connect(host, port, termType, enableMxp);
 			// Did the user get prompted for a config?
 			if (cp.CheckConfig())
 			{
@@ -206,8 +206,8 @@ namespace PuttyControl
 				return true;
 			}
 			else
-				// No, just try and connect
-				return cp.Connect(host, port, termType, enableMxp);
+				// No, so the attempt's own result is returned
+				return ok;
 		}
 
 		public void Disconnect()

@@ -133,7 +133,7 @@ namespace WintinInput
 
                     case WM_KEYUP:
                     case WM_SYSKEYUP:
-                        (ic).TrackKey((int)m.WParam, (int)m.LParam);
+                        (ic).TrackKey((int)m.WParam, (int)m.LParam.ToInt64());
                         suppress_char = false;
                         break;
 

@@ -3,13 +3,14 @@ using System;
 namespace ChatServer
 {
     /// <summary>
-    /// Native code sees this as one pointer-sized field, so the managed layout must keep exactly
-    /// that size.
+    /// Native code sees this as two pointer-sized fields, the vtable pointer and then the events
+    /// slot, so the managed layout must keep exactly that size.
     /// </summary>
     public struct CChatNotify {
-        // Unused dummy member, to ensure native struct has correct size:
+        // Unused dummy members, to ensure native struct has correct size:
         #pragma warning disable 169
         private IntPtr __dummy__;
+        private IntPtr __events__;
         #pragma warning restore 169
     }
 
@@ -29,29 +30,29 @@ namespace ChatServer
     internal unsafe partial class Module
     {
         /// <summary>
-        /// The events slot sits 4 bytes past the notifier, which assumes 32-bit pointers. The
-        /// native text is copied into a managed string before dispatch.
+        /// The events slot sits one pointer past the start of the notifier, after its vtable
+        /// pointer. The native text is copied into a managed string before dispatch.
         /// </summary>
         public static unsafe int OnPrintChatText(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + 4))).PrintChatText(new string(szMsg));
+            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatText(new string(szMsg));
             // Every handler returns 1 after dispatching. An exception from the event handler is
             // not caught here and would cross into native code.
             return 0x1;
         }
         public static unsafe int OnPrintSnoop(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + 4))).PrintSnoop(new string(szMsg));
+            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintSnoop(new string(szMsg));
             return 0x1;
         }
         public static unsafe int OnPrintChatMessage(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + 4))).PrintChatMessage(new string(szMsg));
+            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatMessage(new string(szMsg));
             return 0x1;
         }
         public static unsafe int OnExecuteCommand(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + 4))).ExecuteCommand(new string(szMsg));
+            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).ExecuteCommand(new string(szMsg));
             return 0x1;
         }
     }

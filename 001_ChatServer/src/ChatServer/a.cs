@@ -22,10 +22,8 @@ namespace ChatServer
             // A null target still yields a valid handle, so a later SetEvents can change the
             // target without allocating again.
             GCHandle handle = GCHandle.Alloc((object)null);
-            // The slot holds only 32 bits, so handle values above that range would be truncated on
-            // a 64-bit process.
             IntPtr pointer = (IntPtr)handle;
-            *(int*)root = pointer.ToInt32();
+            *(IntPtr*)root = pointer;
             // Returned so constructor-style callers can chain on the same slot.
             return root;
         }
@@ -37,9 +35,9 @@ namespace ChatServer
         {
             // The slot must hold a live handle. Freeing twice, or after the slot was zeroed,
             // throws.
-            GCHandle handle = (GCHandle)new IntPtr(*(int*)root);
+            GCHandle handle = (GCHandle)(*(IntPtr*)root);
             handle.Free();
-            *(int*)root = 0;
+            *(IntPtr*)root = IntPtr.Zero;
         }
 
         /// <summary>
@@ -48,7 +46,7 @@ namespace ChatServer
         /// </summary>
         public static unsafe EventsRoot* SetEvents(EventsRoot* root, ChatServer.IChatEvents events)
         {
-            GCHandle handle = (GCHandle)new IntPtr(*(int*)root);
+            GCHandle handle = (GCHandle)(*(IntPtr*)root);
             // A normal handle keeps the events object alive until the slot is freed.
             handle.Target = (object)events;
             return root;
@@ -62,7 +60,7 @@ namespace ChatServer
         {
             // A null target gives a null result, so callbacks made before SetEvents would fail on
             // the call.
-            GCHandle handle = (GCHandle)new IntPtr(*(int*)root);
+            GCHandle handle = (GCHandle)(*(IntPtr*)root);
             return (ChatServer.IChatEvents)handle.Target;
         }
     }

@@ -687,8 +687,7 @@ namespace mxpdll
 			sb.Append(String.Format("Gaufe - variable : {0}",variable));
 			sb.Append(String.Format(" maxvariable : {0}",maxvariable));
 			sb.Append(String.Format(" caption : {0}",caption));
-			// Throws if color was never set, since it starts as null.
-			sb.Append(String.Format(" color : {0}",color.ToString()));
+			sb.Append(String.Format(" color : {0}",color));
 			return sb.ToString();
 		}
 	}
