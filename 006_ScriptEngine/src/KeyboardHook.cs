@@ -7,6 +7,7 @@ namespace ScriptEngine
 	public class KeyboardHook : AbstractService, System.Windows.Forms.IMessageFilter
 	{
 	    const int        WH_KEYBOARD = 2;
+	    const int        HC_NOREMOVE = 3;
 	
 	    const int        KF_UP = unchecked((int)0x80000000);
 	    const int        KF_ALTDOWN = 0x20000000;
@@ -96,6 +97,7 @@ namespace ScriptEngine
 		}
 
 		public IntPtr KeyboardProc(int nCode, IntPtr wParam, IntPtr lParam) {
+			if( nCode < 0 || nCode == HC_NOREMOVE ) return IntPtr.Zero;
 			lock(this) {
 				string s = "";
 				s += "key pressed: capture "+(capture ? "on" : "off");

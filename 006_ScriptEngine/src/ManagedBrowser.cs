@@ -40,6 +40,7 @@ namespace ScriptEngine
         protected override void Dispose( bool disposing )
         {
             if( disposing && components != null) components.Dispose();
+            if( disposing && m_ConnectionPointCookie != -1 ) m_ConnectionPoint.Unadvise( m_ConnectionPointCookie );
             base.Dispose( disposing );
         }
         
@@ -280,6 +281,7 @@ namespace ScriptEngine
 		
 		private void axWebBrowser1_DocumentComplete(object sender, AxSHDocVw.DWebBrowserEvents2_DocumentCompleteEvent e)
 		{
+			SetConnectionPoint();
 			if( commandString != "" ) Command( commandString, commandArgs );
 		}
 				
@@ -306,7 +308,7 @@ namespace ScriptEngine
 				el = el2;
 			} while( (el != null) );
 			
-			return false;
+			return true;
 		}
 		
 		// The HTML page has loaded and new data is available.
@@ -396,8 +398,7 @@ namespace ScriptEngine
 		public void onmousedown(mshtml.IHTMLEventObj pEvtObj) {}
 		// Event handler for the onclick event.
 		public bool onclick(mshtml.IHTMLEventObj pEvtObj) {
-			ClickEventHandler( pEvtObj );
-			return true;
+			return ClickEventHandler( pEvtObj );
 		}
 	}
 }

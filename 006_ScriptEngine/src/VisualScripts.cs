@@ -171,7 +171,7 @@ namespace ScriptEngine
                 if (child.Text != "(ungrouped)" && child.Text != "(filters)")
                     if (groupManager.IsGroupEnabled(child.Text))
                         child.NodeFont = tv.Font;
-                    else
+                    else if (child.NodeFont == null || !child.NodeFont.Strikeout)
                         child.NodeFont = new Font(tv.Font, tv.Font.Style | FontStyle.Strikeout);
             }
         }
@@ -337,12 +337,12 @@ namespace ScriptEngine
         {
             if (listChanged)
             {
+                // The flag is cleared before the rebuild, so a change raised during the rebuild
+                // itself brings another rebuild on the next tick.
+                listChanged = false;
                 foreach (string s in ICSharpCode.Core.Services.ServiceManager.Services.GetSessions())
                     RebuildTreeView(s);
             }
-            // The flag is cleared after the rebuild, so a change raised during the rebuild itself
-            // is lost until the next change.
-            listChanged = false;
         }
 
         void tv_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
@@ -352,10 +352,11 @@ namespace ScriptEngine
             if (e.Node.Parent==null || e.Node.Parent.Parent != null || e.Node.Text=="(ungrouped)" || e.Node.Text=="(filters)")
                 e.CancelEdit=true;
 
-            // The keyboard override is switched on so typed keys go to the label editor;
-            // AfterLabelEdit switches it off again.
+            // For an edit that goes ahead, the keyboard override is switched on so typed keys go to
+            // the label editor; AfterLabelEdit switches it off again.
             KeyboardHook keyboardHook = (KeyboardHook) GetSessionService(typeof(KeyboardHook));
-            keyboardHook.SetOverride(true);
+            if (!e.CancelEdit)
+                keyboardHook.SetOverride(true);
         }
 
         void tv_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
@@ -553,6 +554,8 @@ namespace ScriptEngine
                     dropGroup = tp.Text;
                 else if (tp.Parent.Parent.Parent == null)
                         dropGroup = tp.Parent.Text;
+                else
+                    return;
 
                 if (dropGroup == "(filters)")
                     return;

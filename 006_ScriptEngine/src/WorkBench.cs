@@ -905,7 +905,7 @@ namespace ScriptEngine
 			{
 			ManagedPuttyPanel main = FindMainPanel(e.Session);
 
-			if(!e.OmitMainWindow)
+			if(!e.OmitMainWindow && main != null)
 				main.pc.OutString(e.Text);
 
 			string buf = e.Text;
@@ -1129,7 +1129,7 @@ namespace ScriptEngine
 			if(currentSession == mp.Session)
 				{
 				TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
-				for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+				for(; leaf != null && currentSession == mp.Session; leaf = tabbedGroups.NextLeaf(leaf))
 					{
 					foreach(TabPage page in leaf.TabPages)
 						{
@@ -1549,7 +1549,7 @@ namespace ScriptEngine
 			if(currentSession == "")
 				{
 				leaf = tabbedGroups.FirstLeaf();
-				while(leaf != null)
+				while(leaf != null && currentSession == "")
 					{
 					foreach(TabPage page in new IterIsolate(leaf.TabPages))
 						if(page.Control is ManagedPuttyPanel)
@@ -1715,7 +1715,7 @@ namespace ScriptEngine
 				if(page == null)
 					{
 					TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
-					for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
+					for(; leaf != null && page == null; leaf = tabbedGroups.NextLeaf(leaf))
 						{
 						foreach(TabPage p in leaf.TabPages)
 							{
@@ -1903,6 +1903,7 @@ namespace ScriptEngine
 						{
 						LoadPopupDetails(x);
 						}
+					else break;
 
 				if(x.NodeType == XmlNodeType.EndElement && x.Name == "WintinData") return;
 				}
@@ -2196,7 +2197,7 @@ namespace ScriptEngine
 			string p, t;
 			p = commandInterpreter.GetArgInBraces(ref args, false);
 			t = commandInterpreter.GetArgInBraces(ref args, true);
-			int panelNo = PanelCheck(p, t, enable? "#syntax: #pvar <panel number> <variable name>.\r\n":"#syntax: #unpvar <panel number>.\r\n");
+			int panelNo = PanelCheck(p, enable && t == ""? null : t, enable? "#syntax: #pvar <panel number> <variable name>.\r\n":"#syntax: #unpvar <panel number>.\r\n");
 			if(panelNo < 0) return;
 			if(enable)
 				{

@@ -358,6 +358,13 @@ public class ScriptListJobsTests
             TreeNode list = group.Nodes.Cast<TreeNode>().Single();
             return new[] { list.Text, list.Nodes[0].Text };
         });
+        // Renaming a session's node is refused, and leaves the keys going where they went.
+        var hook = (KeyboardHook)ServiceManager.Services.GetService(typeof(KeyboardHook));
+        bool overridden = program.Run(() =>
+        {
+            tv.Nodes.Cast<TreeNode>().Single(n => n.Text == program.Session).BeginEdit();
+            return (bool)typeof(KeyboardHook).GetField("overRide", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(hook);
+        });
         // Renamed in its dialog (opened from the Explorer), the item moves to its new place.
         program.Type("#alias {kk15} {kick %1}");
         program.Run(() =>
@@ -377,5 +384,6 @@ public class ScriptListJobsTests
         Assert.True(shown);
         Assert.False(program.Run(() => program.WorkBench.PadExists("Script Explorer")));
         Assert.Equal(new[] { "Aliases", "ex15" }, path);
+        Assert.False(overridden);
     }
 }

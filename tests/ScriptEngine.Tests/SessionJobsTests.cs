@@ -100,7 +100,10 @@ public class SessionJobsTests
         return program.Run(() =>
         {
             TabPage page = Page(title);
-            TabGroupLeaf leaf = program.Find<TabbedGroups>(program.WorkBench, t => true).ActiveLeaf;
+            TabbedGroups groups = program.Find<TabbedGroups>(program.WorkBench, t => true);
+            TabGroupLeaf leaf = groups.FirstLeaf();
+            while (leaf.GroupControl != page.Parent.Parent)
+                leaf = groups.NextLeaf(leaf);
             var e = new TGCloseRequestEventArgs(leaf, (TabControl)page.Parent.Parent, page);
             Handler("OnPageCloseRequest").Invoke(program.WorkBench, new object[] { null, e });
             if (!e.Cancel)
@@ -241,6 +244,8 @@ public class SessionJobsTests
     {
         string file = Path.Combine(program.ConfigDirectory, "sjb.ws");
         File.WriteAllText(file, "#nop sjb\r\n");
+        TabbedGroups groups = program.Run(() => program.Find<TabbedGroups>(program.WorkBench, t => true));
+        TabGroupLeaf laterLeaf = null;
         using (var mudA = new LoopbackMud())
         using (var mudB = new LoopbackMud())
         {
@@ -262,7 +267,19 @@ public class SessionJobsTests
                 Assert.False(Close("SJB"));
                 Interpret("SJB", "#zap");
                 WaitFor(() => !Panel("SJB").Connected);
+                // SJB's page, the current one, in a leaf after the one holding the other main pages:
+                // its close makes the first other main page current.
+                program.Run(() =>
+                {
+                    TabPage page = Page("SJB");
+                    groups.FirstLeaf().TabPages.Remove(page);
+                    laterLeaf = groups.RootSequence.AddNewLeaf();
+                    laterLeaf.TabPages.Add(page);
+                    Select("SJB");
+                });
+                Assert.Equal("SJB", program.Run(() => program.WorkBench.CurrentInstance()));
                 Assert.True(Close("SJB"));
+                Assert.Equal(program.Session, program.Run(() => program.WorkBench.CurrentInstance()));
 
                 Assert.Null(program.Run(() => Page("SJB")));
                 Assert.DoesNotContain("SJB", ServiceManager.Services.GetSessions());
@@ -273,6 +290,12 @@ public class SessionJobsTests
                 if (program.Run(() => Page("SJB")) != null)
                     CloseSession("SJB");
                 CloseSession("SJA");
+                if (laterLeaf != null)
+                    program.Run(() =>
+                    {
+                        ((System.Collections.ArrayList)typeof(TabGroupSequence).GetProperty("Children", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(groups.RootSequence)).Remove(laterLeaf);
+                        typeof(TabbedGroups).GetMethod("LayoutLeaves", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(groups, null);
+                    });
             }
         }
     }

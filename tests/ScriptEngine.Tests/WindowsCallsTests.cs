@@ -40,6 +40,11 @@ public class WindowsCallsTests
 			Assert.True(program.Run(() => program.Find<ManagedPuttyPanel>(program.WorkBench, p => p.Main && p.Session == program.Session).pc.Focus()));
 			Assert.False(program.Run(() => textBox.Focused));
 
+			// A key event only peeked at, or with a negative hook code, is passed straight on.
+			var hook = (KeyboardHook)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(KeyboardHook));
+			program.Run(() => { hook.KeyboardProc(3, (IntPtr)'J', IntPtr.Zero); hook.KeyboardProc(-1, (IntPtr)'J', IntPtr.Zero); });
+			Assert.False(program.Run(() => textBox.Focused));
+
 			Xdotool("key k");
 
 			Assert.True(program.Run(() => textBox.Focused));

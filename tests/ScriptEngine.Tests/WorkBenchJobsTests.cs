@@ -92,6 +92,7 @@ public class WorkBenchJobsTests
 		program.Type("#pvar {1} {$wbjhp}");
 		try
 		{
+			Assert.Contains("#syntax: #pvar <panel number> <variable name>.\r\n", program.Type("#pvar {2}"));
 			Assert.True(WaitFor(() => bar.Panels[1].Text == "42"));
 			program.Type("#variable {wbjhp} {17}");
 			Assert.True(WaitFor(() => bar.Panels[1].Text == "17"));
@@ -211,5 +212,14 @@ public class WorkBenchJobsTests
 		}
 		Assert.False(program.Run(() => program.WorkBench.PadExists("wbj saved")));
 		Assert.False(program.Run(() => program.WorkBench.IsWindow("wbj tab")));
+
+		// The program's data in a layout holding an element of another name is read on past it
+		// (on a thread of its own, which is left behind if the read never ends).
+		var data = new System.Xml.XmlTextReader(new StringReader("<WintinData><Notes>kept by hand</Notes></WintinData>"));
+		data.MoveToContent();
+		var read = new Thread(() => typeof(WorkBench).GetMethod("dockingManager_LoadCustomConfig", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(program.WorkBench, new object[] { data }));
+		read.IsBackground = true;
+		read.Start();
+		Assert.True(read.Join(5000));
 	}
 }
