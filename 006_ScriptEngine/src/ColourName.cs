@@ -45,7 +45,7 @@ namespace ScriptEngine
 
             // Starting bound for the search. Only an entry whose distance is strictly below the
             // best so far replaces it.
-            int dist = 99999;
+            int dist = int.MaxValue;
 
             // Wraps the query in a ColourCode so it can use the same Distance method as the table
             // entries. The empty name is never returned.
@@ -296,7 +296,7 @@ namespace ScriptEngine
 			Add("LightBlue2",  178, 223, 238  );
 			Add("LightBlue3",  154, 192, 205  );
 			Add("LightBlue4",  104, 131, 139  );
-			Add(");LightCyan",  224, 255, 255  );
+			Add("LightCyan",  224, 255, 255  );
 			Add("LightCyan1",  224, 255, 255  );
 			Add("LightCyan2",  209, 238, 238  );
 			Add("LightCyan3",  180, 205, 205  );
@@ -311,14 +311,14 @@ namespace ScriptEngine
 			Add("LightSteelBlue1",  202, 225, 255  );
 			Add("LightSteelBlue2",  188, 210, 238  );
 			Add("LightSteelBlue3",  162, 181, 205  );
-			Add(");LightSteelBlue4",  110, 123, 139  );
+			Add("LightSteelBlue4",  110, 123, 139  );
 			Add("MediumAquamarine",  102, 205, 170  );
-			Add(");MediumBlue",  0, 0, 205  );
-			Add(");MediumSlateBlue",  123, 104, 238  );
+			Add("MediumBlue",  0, 0, 205  );
+			Add("MediumSlateBlue",  123, 104, 238  );
 			Add("MediumTurquoise",  72, 209, 204  );
 			Add("MidnightBlue",  25, 25, 112  );
 			Add("NavyBlue",  0, 0, 128  );
-			Add(");PaleTurquoise",  175, 238, 238  );
+			Add("PaleTurquoise",  175, 238, 238  );
 			Add("PaleTurquoise1",  187, 255, 255  );
 			Add("PaleTurquoise2",  174, 238, 238  );
 			Add("PaleTurquoise3",  150, 205, 205  );
@@ -330,7 +330,7 @@ namespace ScriptEngine
 			Add("RoyalBlue3",  58, 95, 205  );
 			Add("RoyalBlue4",  39, 64, 139  );
 			Add("RoyalBlue5",  0, 34, 102  );
-			Add(");SkyBlue",  135, 206, 235  );
+			Add("SkyBlue",  135, 206, 235  );
 			Add("SkyBlue1",  135, 206, 255  );
 			Add("SkyBlue2",  126, 192, 238  );
 			Add("SkyBlue3",  108, 166, 205  );
@@ -359,15 +359,15 @@ namespace ScriptEngine
 			Add("blue1",  0, 0, 255  );
 			Add("blue2",  0, 0, 238  );
 			Add("blue3",  0, 0, 205  );
-			Add(");blue4",  0, 0, 139  );
+			Add("blue4",  0, 0, 139  );
 			Add("cyan",  0, 255, 255  );
 			Add("cyan1",  0, 255, 255  );
 			Add("cyan2",  0, 238, 238  );
-			Add(");cyan3",  0, 205, 205  );
+			Add("cyan3",  0, 205, 205  );
 			Add("cyan4",  0, 139, 139  );
 			Add("navy",  0, 0, 128  );
 			Add("turquoise",  64, 224, 208  );
-			Add(");turquoise1",  0, 245, 255  );
+			Add("turquoise1",  0, 245, 255  );
 			Add("turquoise2",  0, 229, 238  );
 			Add("turquoise3",  0, 197, 205  );
 			Add("turquoise4",  0, 134, 139  );
@@ -375,19 +375,19 @@ namespace ScriptEngine
 			Add("DarkSlateGray1",  151, 255, 255  );
 			Add("DarkSlateGray2",  141, 238, 238  );
 			Add("DarkSlateGray3",  121, 205, 205  );
-			Add(");DarkSlateGray4",  82, 139, 139  );
+			Add("DarkSlateGray4",  82, 139, 139  );
 			Add("RosyBrown",  188, 143, 143  );
 			Add("RosyBrown1",  255, 193, 193  );
 			Add("RosyBrown2",  238, 180, 180  );
 			Add("RosyBrown3",  205, 155, 155  );
 			Add("RosyBrown4",  139, 105, 105  );
 			Add("SaddleBrown",  139, 69, 19  );
-			Add(");SandyBrown",  244, 164, 96  );
-			Add(");beige",  245, 245, 220  );
+			Add("SandyBrown",  244, 164, 96  );
+			Add("beige",  245, 245, 220  );
 			Add("brown",  165, 42, 42  );
 			Add("brown1",  255, 64, 64  );
 			Add("brown2",  238, 59, 59  );
-			Add(");brown3",  205, 51, 51  );
+			Add("brown3",  205, 51, 51  );
 			Add("brown4",  139, 35, 35  );
 			Add("burlywood",  222, 184, 135  );
 			Add("burlywood1",  255, 211, 155  );
@@ -425,8 +425,8 @@ namespace ScriptEngine
 			Add("MediumSeaGreen",  60, 179, 113  );
 			Add("MediumSpringGreen",  0, 250, 154  );
 			Add("MintCream",  245, 255, 250  );
-			Add(");OliveDrab",  107, 142, 35  );
-			Add(");OliveDrab1",  192, 255, 62  );
+			Add("OliveDrab",  107, 142, 35  );
+			Add("OliveDrab1",  192, 255, 62  );
 			Add("OliveDrab2",  179, 238, 58  );
 			Add("OliveDrab3",  154, 205, 50  );
 			Add("OliveDrab4",  105, 139, 34  );
@@ -446,7 +446,7 @@ namespace ScriptEngine
 			Add("SpringGreen3",  0, 205, 102  );
 			Add("SpringGreen4",  0, 139, 69  );
 			Add("YellowGreen",  154, 205, 50  );
-			Add(");chartreuse",  127, 255, 0  );
+			Add("chartreuse",  127, 255, 0  );
 			Add("chartreuse1",  127, 255, 0  );
 			Add("chartreuse2",  118, 238, 0  );
 			Add("chartreuse3",  102, 205, 0  );
@@ -465,9 +465,9 @@ namespace ScriptEngine
 			Add("DarkOrange1",  255, 127, 0  );
 			Add("DarkOrange2",  238, 118, 0  );
 			Add("DarkOrange3",  205, 102, 0  );
-			Add(");DarkOrange4",  139, 69, 0  );
-			Add(");DarkSalmon",  233, 150, 122  );
-			Add(");LightCoral",  240, 128, 128  );
+			Add("DarkOrange4",  139, 69, 0  );
+			Add("DarkSalmon",  233, 150, 122  );
+			Add("LightCoral",  240, 128, 128  );
 			Add("LightSalmon",  255, 160, 122  );
 			Add("LightSalmon1",  255, 160, 122  );
 			Add("LightSalmon2",  238, 149, 114  );
@@ -483,7 +483,7 @@ namespace ScriptEngine
 			Add("bisque2",  238, 213, 183  );
 			Add("bisque3",  205, 183, 158  );
 			Add("bisque4",  139, 125, 107  );
-			Add(");coral",  255, 127, 80  );
+			Add("coral",  255, 127, 80  );
 			Add("coral1",  255, 114, 86  );
 			Add("coral2",  238, 106, 80  );
 			Add("coral3",  205, 91, 69  );
@@ -509,12 +509,12 @@ namespace ScriptEngine
 			Add("sienna3",  205, 104, 57  );
 			Add("sienna4",  139, 71, 38  );
 			Add("DeepPink",  255, 20, 147  );
-			Add(");DeepPink1",  255, 20, 147  );
+			Add("DeepPink1",  255, 20, 147  );
 			Add("DeepPink2",  238, 18, 137  );
 			Add("DeepPink3",  205, 16, 118  );
 			Add("DeepPink4",  139, 10, 80  );
 			Add("HotPink",  255, 105, 180  );
-			Add(");HotPink1",  255, 110, 180  );
+			Add("HotPink1",  255, 110, 180  );
 			Add("HotPink2",  238, 106, 167  );
 			Add("HotPink3",  205, 96, 144  );
 			Add("HotPink4",  139, 58, 98  );
@@ -526,7 +526,7 @@ namespace ScriptEngine
 			Add("LightPink",  255, 182, 193  );
 			Add("LightPink1",  255, 174, 185  );
 			Add("LightPink2",  238, 162, 173  );
-			Add(");LightPink3",  205, 140, 149  );
+			Add("LightPink3",  205, 140, 149  );
 			Add("LightPink4",  139, 95, 101  );
 			Add("MediumVioletRed",  199, 21, 133  );
 			Add("MistyRose",  255, 228, 225  );
@@ -609,7 +609,7 @@ namespace ScriptEngine
 			Add("plum",  221, 160, 221  );
 			Add("plum1",  255, 187, 255  );
 			Add("plum2",  238, 174, 238  );
-			Add(");plum3",  205, 150, 205  );
+			Add("plum3",  205, 150, 205  );
 			Add("plum4",  139, 102, 139  );
 			Add("purple",  160, 32, 240  );
 			Add("purple1",  155, 48, 255  );
@@ -622,7 +622,7 @@ namespace ScriptEngine
 			Add("thistle3",  205, 181, 205  );
 			Add("thistle4",  139, 123, 139  );
 			Add("violet",  238, 130, 238  );
-			Add(");AntiqueWhite",  250, 235, 215  );
+			Add("AntiqueWhite",  250, 235, 215  );
 			Add("AntiqueWhite1",  255, 239, 219  );
 			Add("AntiqueWhite2",  238, 223, 204  );
 			Add("AntiqueWhite3",  205, 192, 176  );

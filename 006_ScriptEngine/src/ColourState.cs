@@ -92,19 +92,26 @@ namespace ScriptEngine
 		
 		private void ParseEscape(string seq)
 		{
-			// The first parameter picks the parser: 38 or 48 selects the 256-colour form; anything
-			// unparseable is ignored.
+			// The parameters are taken in turn: 38 or 48 selects the 256-colour form together with
+			// the two after it, any other is a basic code; anything unparseable is ignored.
 			string[] parts = seq.Split(new char[] {';'});
-			try
+			for(int i = 0; i < parts.Length; i++)
 			{
-				int code = int.Parse(parts[0]);
-				if(code == 38 || code == 48)
-					Parse256Escape(seq);
-				else
-					ParseBasicEscape(seq);
-			}
-			catch
-			{
+				try
+				{
+					int code = int.Parse(parts[i]);
+					if(code == 38 || code == 48)
+					{
+						Parse256Escape(String.Join(";", parts, i, parts.Length - i));
+						// Any form but the indexed 5;n leaves the rest of the sequence unread.
+						i = (int.Parse(parts[i + 1]) == 5) ? i + 2 : parts.Length;
+					}
+					else
+						ParseBasicEscape(parts[i]);
+				}
+				catch
+				{
+				}
 			}
 		}
 		
@@ -143,7 +150,6 @@ namespace ScriptEngine
 								style |= (int)States.UNDERLINE;
 								break;
 						}
-						ftype = (int)Type.Basic;
 					}
 					else if(code > 20 && code <= 27)
 					{
@@ -162,16 +168,15 @@ namespace ScriptEngine
 								style &= ~(int)States.UNDERLINE;
 								break;
 						}
-						ftype = (int)Type.Basic;
 					}
 					else if(code == 0)
 					{
-						// A reset stores zeros rather than the constructor defaults 37 and 40, so
-						// a reset state never equals a new ColourState.
-						fore = 0;
-						back = 0;
+						// A reset goes back to the constructor defaults, so a reset state equals a
+						// new ColourState.
+						fore = 37;
+						back = 40;
 						style = 0;
-						ftype = (int)Type.Basic;
+						ftype = btype = (int)Type.Basic;
 					}
 				}
 				catch
@@ -293,11 +298,11 @@ namespace ScriptEngine
 				if(ftype == (int)Type.Basic)
 					codes = codes + "\u001B[" + fore + "m" + StyleToString();
 				else
-					codes = codes + "\u001B[38;5;" + fore + "m";
+					codes = codes + "\u001B[38;5;" + fore + "m" + StyleToString();
 			}
 			if(background)
 			{
-				// A basic background of zero, as left by a reset, is written in the 256-colour
+				// A basic background of zero, which no code sets, is written in the 256-colour
 				// form as 48;5;0.
 				if(btype == (int)Type.Basic && back != 0)
 					codes = codes + "\u001B[" + back + "m";
@@ -313,18 +318,19 @@ namespace ScriptEngine
 		/// <param name="seq">The encoded text.</param>
 		public string RevertCode(string seq)
 		{
-			// Starting from all zeros means any non-zero field afterwards marks what seq changed.
+			// Starting from colours of -1, which no code sets, and no style means any other value
+			// afterwards marks what seq changed.
 			ColourState changes = new ColourState();
-			changes.fore = 0;
-			changes.back = 0;
+			changes.fore = -1;
+			changes.back = -1;
 			changes.style = 0;
 			changes.Track(seq);
 			string codes = "";
 			// Only the parts seq changed are restored: foreground and style together, background
 			// separately.
-			if(changes.fore != 0 || changes.style != 0)
+			if(changes.fore != -1 || changes.style != 0)
 				codes += Codes(true, false);
-			if(changes.back != 0)
+			if(changes.back != -1)
 				codes += Codes(false, true);
 			return codes;
 		}

@@ -130,11 +130,12 @@ namespace ScriptEngine
 			
 			string ans = encodedText.Substring(0, positions[clearpos]);
 			ans = ans + newstr;
-			// When the match reaches the end of the clear text, trailing escape codes after the
-			// last clear character are dropped.
-			if(clearpos + oldstr.Length < clearText.Length)
-				ans = ans + encodedText.Substring(positions[clearpos + oldstr.Length],
-												encodedText.Length - positions[clearpos + oldstr.Length]);
+			// The rest is kept from just after the match's last character, so escape codes that
+			// follow the match stay, also when it ends the clear text.
+			if(oldstr.Length > 0)
+				ans = ans + encodedText.Substring(positions[clearpos + oldstr.Length - 1] + 1);
+			else if(clearpos < clearText.Length)
+				ans = ans + encodedText.Substring(positions[clearpos]);
 			return new EncodedString(ans);
 		}
 		/// <summary>
@@ -178,11 +179,13 @@ namespace ScriptEngine
 			// piece by piece and whole runs are kept or dropped.
 			string[] completeCodes = encodedText.Split(new char[] {(char)0x1b});
 			string ns = "";
+			bool first = true;
 			foreach(string str in completeCodes)
 			{
-				// The ESC is put back on every piece, including the first, even if the text did
-				// not begin with one.
-				string nsn = (char)0x1b + str;
+				// The ESC is put back on every piece but the first, which is the text before the
+				// first escape sequence.
+				string nsn = first ? str : (char)0x1b + str;
+				first = false;
 				mcsp.Track(nsn);
 				if(mcsp.IsEqual(mcs))
 					ns += nsn;

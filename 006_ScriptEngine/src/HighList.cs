@@ -114,7 +114,7 @@ namespace ScriptEngine
                 foreach (DictionaryEntry e in highCodes)
                 {
                     Codes code = (Codes)e.Value;
-                    output += code.sel + ":" + (string)e.Key;
+                    output += (output == "" ? "" : ", ") + code.sel + ":" + (string)e.Key;
                     col++;
                     // Sends a line each time the fifth, tenth, fifteenth entry and so on has been
                     // added.
@@ -124,6 +124,9 @@ namespace ScriptEngine
                         output = "";
                     }
                 }
+                // The entries after the last full line of five.
+                if (output != "")
+                    interpreter.DisplayError(output + "\r\n");
             }
 
             /// <summary>
@@ -785,8 +788,7 @@ namespace ScriptEngine
             if (group.Length > 2 && group[0] == 'G' && group[1] == '|')
                 opt = group.Substring(2);
             // A null colourString means ParseHighlightCode rejected the specification and has
-            // already shown an error. An empty string is not null, so a specification whose codes
-            // are all unknown still adds an item.
+            // already shown an error.
             if (colourString != null)
             {
                 // The stored payload is the normalised colour list, not the raw text the user
@@ -798,9 +800,9 @@ namespace ScriptEngine
         }
 
         /// <summary>
-        /// Returns the recognised codes rejoined with ", ", keeping the user's own spelling or
-        /// numbers. "red,xx , 33" gives "red, 33" because unknown codes are dropped. More than
-        /// three comma-separated parts gives null.
+        /// Returns the codes rejoined with ", ", keeping the user's own spelling or numbers.
+        /// "red , 33" gives "red, 33". An unknown code lists the valid values and gives null; more
+        /// than three comma-separated parts gives null.
         /// </summary>
         private string ParseHighlightCode(string input)
         {
@@ -821,7 +823,7 @@ namespace ScriptEngine
                 {
                     code = code2.Trim();
                     if (colourTable.FindByIndexOrName(code) == null)
-                        continue;
+                        throw new System.FormatException();
                     if (output == "")
                         output += code;
                     else

@@ -218,6 +218,9 @@ namespace ScriptEngine
 			cl = (int)map[fCol];
 			b.Color = Color.FromArgb(cl & 0xff, (cl>>8) & 0xff, (cl>>16) & 0xff);
 			g.DrawString("Sample", f, b, z2, sf);
+			sf.Dispose();
+			f.Dispose();
+			b.Dispose();
 		}
 
 		private void XtermColourChooser_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

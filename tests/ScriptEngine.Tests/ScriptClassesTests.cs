@@ -90,7 +90,24 @@ public class ScriptClassesTests
         Assert.Contains(shown, s => s.StartsWith("A \x1B[31;1mdragon\x1B[") && s.Contains("m appears."));
         // After the highlight the line's own green comes back.
         Assert.Contains(shown, s => s.StartsWith("\x1B[32mThe green \x1B[31;1mdragon\x1B[32m") && s.Contains("m sleeps."));
+
+        // A reset keeps the background that follows it; a 256-colour foreground stays through
+        // style codes, also when it comes after another code.
+        shown = program.MudSends("\x1B[0m\x1B[44mThe blue dragon dozes.\r\n\x1B[38;5;196m\x1B[1mThe red dragon roars.\r\n"
+            + "\x1B[38;5;196m\x1B[22mThe red dragon rests.\r\n\x1B[0;1;38;5;196mThe red dragon flies.\r\n", "flies");
+        Assert.Contains(shown, s => s.StartsWith("\x1B[0m\x1B[44mThe blue \x1B[31;1mdragon\x1B[37m\x1B[25;22;24;27m dozes."));
+        Assert.Contains(shown, s => s.StartsWith("\x1B[38;5;196m\x1B[1mThe red \x1B[31;1mdragon\x1B[38;5;196m\x1B[25;1;24;27m roars."));
+        Assert.Contains(shown, s => s.StartsWith("\x1B[38;5;196m\x1B[22mThe red \x1B[31;1mdragon\x1B[38;5;196m\x1B[25;22;24;27m rests."));
+        Assert.Contains(shown, s => s.StartsWith("\x1B[0;1;38;5;196mThe red \x1B[31;1mdragon\x1B[38;5;196m\x1B[25;1;24;27m flies."));
         Interpret("#unhighlight {dragon}");
+    }
+
+    [Fact]
+    public void ColourNameAndColourFilterGiveWholeText()
+    {
+        Assert.Equal("LightCyan  (Exact)", new ColourName().Match(224, 255, 255));
+        // Text before the first escape code, and text after a reset, has the default colour.
+        Assert.Equal("A  word", new EncodedString("A \x1B[31mred\x1B[0m word").ColourFilter(new ColourState()).ClearText);
     }
 
     [Fact]

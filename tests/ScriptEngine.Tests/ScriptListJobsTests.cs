@@ -99,6 +99,15 @@ public class ScriptListJobsTests
         Assert.Null(program.Run(() => program.Service<HighList>().Search("x15")));
         program.Type("#unhighlight {ruby15}");
 
+        // A misspelt colour lists the valid ones and adds nothing.
+        Assert.Contains(program.Type("#highlight {rde} {y15}"), s => s.StartsWith("Invalid Highlighting color"));
+        Assert.Null(program.Run(() => program.Service<HighList>().Search("y15")));
+        // After colour 0 the line's own colour comes back.
+        program.Type("#highlight {xterm000} {onyx15}");
+        shown = program.MudSends("\x1B[0m\x1B[32mAn onyx15 gleams.\r\n", "gleams");
+        Assert.Contains(shown, s => s.StartsWith("\x1B[0m\x1B[32mAn \x1B[38;5;0monyx15\x1B[32m\x1B[25;22;24;27m gleams."));
+        program.Type("#unhighlight {onyx15}");
+
         // In the dialog's xterm chooser only a foreground is picked.
         program.Type("#highlight {red} {opal15}");
         program.Run(() =>
