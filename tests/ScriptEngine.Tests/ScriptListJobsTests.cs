@@ -135,6 +135,8 @@ public class ScriptListJobsTests
     {
         program.Type("#substitute {door15} {gate15}", "#antisub {secret15}");
         var shown = program.MudSends("A secret15 door15.\r\nA wooden door15.\r\n", "wooden");
+        // The colour codes after a substituted word stay.
+        var coloured = program.MudSends("\x1B[33mA painted door15\x1B[0m\r\n", "painted");
         program.Type("#togglesubs");
         var toggled = program.MudSends("An iron door15.\r\n", "iron");
         program.Type("#togglesubs", "#unantisubstitute {secret15}", "#unsubstitute {door15}");
@@ -142,6 +144,7 @@ public class ScriptListJobsTests
         Assert.Contains(shown, s => s.StartsWith("A secret15 door15."));
         Assert.Contains(shown, s => s.StartsWith("A wooden gate15."));
         Assert.Contains(toggled, s => s.StartsWith("An iron door15."));
+        Assert.Contains(coloured, s => s.StartsWith("\x1B[33mA painted gate15\x1B[0m"));
     }
 
     [Fact]
