@@ -18,7 +18,7 @@ using Xunit;
 using Dialog = ConnectionHandler.ConnectionHandler;
 
 /// <summary>
-/// The jobs of 002_ConnectionHandler in the running program: the stored MUD list, auto-logon
+/// The jobs of ConnectionHandler in the running program: the stored MUD list, auto-logon
 /// and auto-reconnect against the stand-in MUD, #session/#zap/#autooff, the MUD-list refresh
 /// through the stand-in list server, and the terminal settings.
 /// </summary>
