@@ -9,22 +9,22 @@ namespace ChatServer
 {
     internal unsafe partial class Module
     {
-        /// <param name="p0">Type: <c>HINSTANCE</c></param>
+        /// <param name="hModule">Type: <c>HINSTANCE</c></param>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int _DllMainCRTStartup(void* p0, uint p1, void* p2);
+        public static extern int _DllMainCRTStartup(void* hModule, uint dwReason, void* lpvReserved);
         
-        /// <param name="p0">Type: <c>DWORD</c></param>
+        /// <param name="dwMilliseconds">Type: <c>DWORD</c></param>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern void Sleep(uint p0);
+        public static extern void Sleep(uint dwMilliseconds);
         
-        /// <param name="p0">Type: <c>LONG*</c></param>
-        /// <param name="p1">Type: <c>LONG</c></param>
+        /// <param name="target">Type: <c>LONG*</c></param>
+        /// <param name="value">Type: <c>LONG</c></param>
         /// <returns>Type: <c>LONG</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int InterlockedExchange(int* p0, int p1);
+        public static extern int InterlockedExchange(int* target, int value);
 
         /// <returns>Type: <c>DWORD</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -39,262 +39,262 @@ namespace ChatServer
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SpecialName]
         [SuppressUnmanagedCodeSecurity]
-        public static extern Wrapper* WrapperConstruct(Wrapper* p0, IChatNotify* p1);
+        public static extern Wrapper* Wrapper_ctor(Wrapper* wrapper, IChatNotify* notify);
         
         /// <returns>Type: <c>void*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern void* OperatorNew(uint p0);
+        public static extern void* OperatorNew(uint size);
         
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod01(Wrapper* p0);
+        public static extern int Wrapper_StartChatServer(Wrapper* wrapper);
         
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod02(Wrapper* p0);
+        public static extern int Wrapper_StopChatServer(Wrapper* wrapper);
         
-        /// <param name="p1">Type: <c>bool</c></param>
+        /// <param name="acc">Type: <c>bool</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod03(Wrapper* p0, bool p1);
+        public static extern int Wrapper_AutoAccept(Wrapper* wrapper, bool acc);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const char*</c></param>
+        /// <param name="address">Type: <c>const char*</c></param>
+        /// <param name="port">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod04(Wrapper* p0, sbyte* p1, sbyte* p2);
+        public static extern int Wrapper_Call(Wrapper* wrapper, sbyte* address, sbyte* port);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
+        /// <param name="line">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod05(Wrapper* p0, sbyte* p1, sbyte* p2);
+        public static extern int Wrapper_Chat(Wrapper* wrapper, sbyte* name, sbyte* line);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="line">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod06(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatAll(Wrapper* wrapper, sbyte* line);
         
-        /// <param name="p1">Type: <c>int</c></param>
+        /// <param name="nBack">Type: <c>int</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod07(Wrapper* p0, int p1);
+        public static extern int Wrapper_ChatBack(Wrapper* wrapper, int nBack);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod08(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatCommands(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>int</c></param>
+        /// <param name="nFore">Type: <c>int</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod09(Wrapper* p0, int p1);
+        public static extern int Wrapper_ChatFore(Wrapper* wrapper, int nFore);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const char*</c></param>
+        /// <param name="group">Type: <c>const char*</c></param>
+        /// <param name="line">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod10(Wrapper* p0, sbyte* p1, sbyte* p2);
+        public static extern int Wrapper_ChatGroup(Wrapper* wrapper, sbyte* group, sbyte* line);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod11(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatGroupRemove(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
+        /// <param name="group">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod12(Wrapper* p0, sbyte* p1, sbyte* p2);
+        public static extern int Wrapper_ChatGroupSet(Wrapper* wrapper, sbyte* name, sbyte* group);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod13(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatIgnore(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod14(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatName(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>int</c></param>
+        /// <param name="port">Type: <c>int</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod15(Wrapper* p0, int p1);
+        public static extern int Wrapper_ChatPort(Wrapper* wrapper, int port);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod16(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatPrivate(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod17(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatServe(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod18(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatSnoop(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod19(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_ChatTransfers(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="data">Type: <c>const char*</c></param>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern void WrapperMethod20(Wrapper* p0, sbyte* p1);
+        public static extern void Wrapper_DeleteData(Wrapper* wrapper, sbyte* data);
         
         /// <returns>Type: <c>const char*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern sbyte* WrapperMethod21(Wrapper* p0);
+        public static extern sbyte* Wrapper_ChatList(Wrapper* wrapper);
         
         /// <returns>Type: <c>const char*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern sbyte* WrapperMethod22(Wrapper* p0);
+        public static extern sbyte* Wrapper_ChatVersions(Wrapper* wrapper);
         
-        /// <param name="p1">Type: <c>const bool</c></param>
+        /// <param name="flg">Type: <c>const bool</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod23(Wrapper* p0, bool p1);
+        public static extern int Wrapper_DND(Wrapper* wrapper, bool flg);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="path">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod24(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_DownloadPath(Wrapper* wrapper, sbyte* path);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
+        /// <param name="line">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod25(Wrapper* p0, sbyte* p1, sbyte* p2);
+        public static extern int Wrapper_Emote(Wrapper* wrapper, sbyte* name, sbyte* line);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="line">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod26(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_EmoteAll(Wrapper* wrapper, sbyte* line);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const char*</c></param>
+        /// <param name="group">Type: <c>const char*</c></param>
+        /// <param name="line">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod27(Wrapper* p0, sbyte* p1, sbyte* p2);
+        public static extern int Wrapper_EmoteGroup(Wrapper* wrapper, sbyte* group, sbyte* line);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod28(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_FileCancel(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>const char*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern sbyte* WrapperMethod29(Wrapper* p0, sbyte* p1);
+        public static extern sbyte* Wrapper_FileStatus(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod30(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_PeekConnections(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod31(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_Ping(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod32(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_RequestConnects(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
+        /// <param name="file">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod33(Wrapper* p0, sbyte* p1, sbyte* p2);
+        public static extern int Wrapper_SendFile(Wrapper* wrapper, sbyte* name, sbyte* file);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
-        /// <param name="p2">Type: <c>const int</c></param>
-        /// <param name="p3">Type: <c>const int</c></param>
+        /// <param name="line">Type: <c>const char*</c></param>
+        /// <param name="fore">Type: <c>const int</c></param>
+        /// <param name="back">Type: <c>const int</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod34(Wrapper* p0, sbyte* p1, int p2, int p3);
+        public static extern int Wrapper_SendSnoop(Wrapper* wrapper, sbyte* line, int fore, int back);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="address">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod35(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_SetIP(Wrapper* wrapper, sbyte* address);
         
-        /// <param name="p1">Type: <c>const int</c></param>
+        /// <param name="port">Type: <c>const int</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod36(Wrapper* p0, int p1);
+        public static extern int Wrapper_SetPort(Wrapper* wrapper, int port);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="version">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod37(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_SetVersion(Wrapper* wrapper, sbyte* version);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod38(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_Snoop(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="path">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod39(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_SoundPath(Wrapper* wrapper, sbyte* path);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="name">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod40(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_UnChat(Wrapper* wrapper, sbyte* name);
         
-        /// <param name="p1">Type: <c>const char*</c></param>
+        /// <param name="path">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int WrapperMethod41(Wrapper* p0, sbyte* p1);
+        public static extern int Wrapper_UploadPath(Wrapper* wrapper, sbyte* path);
         #endregion
     }
 }
