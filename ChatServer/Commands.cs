@@ -14,14 +14,14 @@ namespace ChatServer
 		private CChatNotify* pNotify;
 		private Wrapper* pWrapper;
 
-		public Commands(IChatEvents pE)
+		public Commands(IChatEvents events)
 		{
 			// Native memory is taken with malloc and built in place by calling the constructor
 			// directly; the garbage collector never frees or moves it.
 			pNotify = (CChatNotify*) malloc(sizeof(CChatNotify));
 			// The constructor's returned pointer replaces the raw block, so later calls use
 			// whatever address it hands back.
-			if(pNotify != null) pNotify = CChatNotify_ctor(pNotify, pE);
+			if(pNotify != null) pNotify = CChatNotify_ctor(pNotify, events);
 			else pNotify = null;
 
 			// The wrapper is given the notifier as its callback interface, so it must be built

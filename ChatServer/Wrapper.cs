@@ -79,9 +79,9 @@ namespace ChatServer
 			lock(handles) return handles[key - 1];
 		}
 
-		private static ChatEngine Engine(Wrapper* p)
+		private static ChatEngine Engine(Wrapper* wrapper)
 		{
-			return (ChatEngine) GetHandle(p->handle);
+			return (ChatEngine) GetHandle(wrapper->handle);
 		}
 
 		// Engine text handed back as an ANSI buffer, released again by Wrapper_DeleteData.
@@ -96,58 +96,58 @@ namespace ChatServer
 		}
 
 		// The notifier's first slot keeps the key of the caller's IChatEvents.
-		private static CChatNotify* CChatNotify_ctor(CChatNotify* notify, IChatEvents pE)
+		private static CChatNotify* CChatNotify_ctor(CChatNotify* notify, IChatEvents events)
 		{
-			*(int*) notify = AddHandle(pE);
+			*(int*) notify = AddHandle(events);
 			return notify;
 		}
 
-		private static Wrapper* Wrapper_ctor(Wrapper* p, IChatNotify* notify)
+		private static Wrapper* Wrapper_ctor(Wrapper* wrapper, IChatNotify* notify)
 		{
-			p->handle = AddHandle(new ChatEngine((IChatEvents) GetHandle(*(int*) notify)));
-			return p;
+			wrapper->handle = AddHandle(new ChatEngine((IChatEvents) GetHandle(*(int*) notify)));
+			return wrapper;
 		}
 
-		private static int Wrapper_StartChatServer(Wrapper* p) { return Engine(p).StartChatServer(); }
-		private static int Wrapper_StopChatServer(Wrapper* p) { return Engine(p).StopChatServer(); }
-		private static int Wrapper_AutoAccept(Wrapper* p, bool acc) { return Engine(p).AutoAccept(acc); }
-		private static int Wrapper_Call(Wrapper* p, sbyte* address, sbyte* port) { return Engine(p).Call(new string(address), new string(port)); }
-		private static int Wrapper_Chat(Wrapper* p, sbyte* name, sbyte* line) { return Engine(p).Chat(new string(name), new string(line)); }
-		private static int Wrapper_ChatAll(Wrapper* p, sbyte* line) { return Engine(p).ChatAll(new string(line)); }
-		private static int Wrapper_ChatBack(Wrapper* p, int nBack) { return Engine(p).ChatBack(nBack); }
-		private static int Wrapper_ChatCommands(Wrapper* p, sbyte* name) { return Engine(p).ChatCommands(new string(name)); }
-		private static int Wrapper_ChatFore(Wrapper* p, int nFore) { return Engine(p).ChatFore(nFore); }
-		private static int Wrapper_ChatGroup(Wrapper* p, sbyte* group, sbyte* line) { return Engine(p).ChatGroup(new string(group), new string(line)); }
-		private static int Wrapper_ChatGroupRemove(Wrapper* p, sbyte* name) { return Engine(p).ChatGroupRemove(new string(name)); }
-		private static int Wrapper_ChatGroupSet(Wrapper* p, sbyte* name, sbyte* group) { return Engine(p).ChatGroupSet(new string(name), new string(group)); }
-		private static int Wrapper_ChatIgnore(Wrapper* p, sbyte* name) { return Engine(p).ChatIgnore(new string(name)); }
-		private static int Wrapper_ChatName(Wrapper* p, sbyte* name) { return Engine(p).ChatName(new string(name)); }
-		private static int Wrapper_ChatPort(Wrapper* p, int port) { return Engine(p).ChatPort(port); }
-		private static int Wrapper_ChatPrivate(Wrapper* p, sbyte* name) { return Engine(p).ChatPrivate(new string(name)); }
-		private static int Wrapper_ChatServe(Wrapper* p, sbyte* name) { return Engine(p).ChatServe(new string(name)); }
-		private static int Wrapper_ChatSnoop(Wrapper* p, sbyte* name) { return Engine(p).ChatSnoop(new string(name)); }
-		private static int Wrapper_ChatTransfers(Wrapper* p, sbyte* name) { return Engine(p).ChatTransfers(new string(name)); }
-		private static void Wrapper_DeleteData(Wrapper* p, sbyte* data) { Marshal.FreeHGlobal((IntPtr) data); }
-		private static sbyte* Wrapper_ChatList(Wrapper* p) { return Buffer(Engine(p).ChatList()); }
-		private static sbyte* Wrapper_ChatVersions(Wrapper* p) { return Buffer(Engine(p).ChatVersions()); }
-		private static int Wrapper_DND(Wrapper* p, bool flg) { return Engine(p).DND(flg); }
-		private static int Wrapper_DownloadPath(Wrapper* p, sbyte* path) { return Engine(p).DownloadPath(new string(path)); }
-		private static int Wrapper_Emote(Wrapper* p, sbyte* name, sbyte* line) { return Engine(p).Emote(new string(name), new string(line)); }
-		private static int Wrapper_EmoteAll(Wrapper* p, sbyte* line) { return Engine(p).EmoteAll(new string(line)); }
-		private static int Wrapper_EmoteGroup(Wrapper* p, sbyte* group, sbyte* line) { return Engine(p).EmoteGroup(new string(group), new string(line)); }
-		private static int Wrapper_FileCancel(Wrapper* p, sbyte* name) { return Engine(p).FileCancel(new string(name)); }
-		private static sbyte* Wrapper_FileStatus(Wrapper* p, sbyte* name) { return Buffer(Engine(p).FileStatus(new string(name))); }
-		private static int Wrapper_PeekConnections(Wrapper* p, sbyte* name) { return Engine(p).PeekConnections(new string(name)); }
-		private static int Wrapper_Ping(Wrapper* p, sbyte* name) { return Engine(p).Ping(new string(name)); }
-		private static int Wrapper_RequestConnects(Wrapper* p, sbyte* name) { return Engine(p).RequestConnects(new string(name)); }
-		private static int Wrapper_SendFile(Wrapper* p, sbyte* name, sbyte* file) { return Engine(p).SendFile(new string(name), new string(file)); }
-		private static int Wrapper_SendSnoop(Wrapper* p, sbyte* line, int fore, int back) { return Engine(p).SendSnoop(new string(line), fore, back); }
-		private static int Wrapper_SetIP(Wrapper* p, sbyte* address) { return Engine(p).SetIP(new string(address)); }
-		private static int Wrapper_SetPort(Wrapper* p, int port) { return Engine(p).SetPort(port); }
-		private static int Wrapper_SetVersion(Wrapper* p, sbyte* version) { return Engine(p).SetVersion(new string(version)); }
-		private static int Wrapper_Snoop(Wrapper* p, sbyte* name) { return Engine(p).Snoop(new string(name)); }
-		private static int Wrapper_SoundPath(Wrapper* p, sbyte* path) { return Engine(p).SoundPath(new string(path)); }
-		private static int Wrapper_UnChat(Wrapper* p, sbyte* name) { return Engine(p).UnChat(new string(name)); }
-		private static int Wrapper_UploadPath(Wrapper* p, sbyte* path) { return Engine(p).UploadPath(new string(path)); }
+		private static int Wrapper_StartChatServer(Wrapper* wrapper) { return Engine(wrapper).StartChatServer(); }
+		private static int Wrapper_StopChatServer(Wrapper* wrapper) { return Engine(wrapper).StopChatServer(); }
+		private static int Wrapper_AutoAccept(Wrapper* wrapper, bool acc) { return Engine(wrapper).AutoAccept(acc); }
+		private static int Wrapper_Call(Wrapper* wrapper, sbyte* address, sbyte* port) { return Engine(wrapper).Call(new string(address), new string(port)); }
+		private static int Wrapper_Chat(Wrapper* wrapper, sbyte* name, sbyte* line) { return Engine(wrapper).Chat(new string(name), new string(line)); }
+		private static int Wrapper_ChatAll(Wrapper* wrapper, sbyte* line) { return Engine(wrapper).ChatAll(new string(line)); }
+		private static int Wrapper_ChatBack(Wrapper* wrapper, int nBack) { return Engine(wrapper).ChatBack(nBack); }
+		private static int Wrapper_ChatCommands(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatCommands(new string(name)); }
+		private static int Wrapper_ChatFore(Wrapper* wrapper, int nFore) { return Engine(wrapper).ChatFore(nFore); }
+		private static int Wrapper_ChatGroup(Wrapper* wrapper, sbyte* group, sbyte* line) { return Engine(wrapper).ChatGroup(new string(group), new string(line)); }
+		private static int Wrapper_ChatGroupRemove(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatGroupRemove(new string(name)); }
+		private static int Wrapper_ChatGroupSet(Wrapper* wrapper, sbyte* name, sbyte* group) { return Engine(wrapper).ChatGroupSet(new string(name), new string(group)); }
+		private static int Wrapper_ChatIgnore(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatIgnore(new string(name)); }
+		private static int Wrapper_ChatName(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatName(new string(name)); }
+		private static int Wrapper_ChatPort(Wrapper* wrapper, int port) { return Engine(wrapper).ChatPort(port); }
+		private static int Wrapper_ChatPrivate(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatPrivate(new string(name)); }
+		private static int Wrapper_ChatServe(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatServe(new string(name)); }
+		private static int Wrapper_ChatSnoop(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatSnoop(new string(name)); }
+		private static int Wrapper_ChatTransfers(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).ChatTransfers(new string(name)); }
+		private static void Wrapper_DeleteData(Wrapper* wrapper, sbyte* data) { Marshal.FreeHGlobal((IntPtr) data); }
+		private static sbyte* Wrapper_ChatList(Wrapper* wrapper) { return Buffer(Engine(wrapper).ChatList()); }
+		private static sbyte* Wrapper_ChatVersions(Wrapper* wrapper) { return Buffer(Engine(wrapper).ChatVersions()); }
+		private static int Wrapper_DND(Wrapper* wrapper, bool flg) { return Engine(wrapper).DND(flg); }
+		private static int Wrapper_DownloadPath(Wrapper* wrapper, sbyte* path) { return Engine(wrapper).DownloadPath(new string(path)); }
+		private static int Wrapper_Emote(Wrapper* wrapper, sbyte* name, sbyte* line) { return Engine(wrapper).Emote(new string(name), new string(line)); }
+		private static int Wrapper_EmoteAll(Wrapper* wrapper, sbyte* line) { return Engine(wrapper).EmoteAll(new string(line)); }
+		private static int Wrapper_EmoteGroup(Wrapper* wrapper, sbyte* group, sbyte* line) { return Engine(wrapper).EmoteGroup(new string(group), new string(line)); }
+		private static int Wrapper_FileCancel(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).FileCancel(new string(name)); }
+		private static sbyte* Wrapper_FileStatus(Wrapper* wrapper, sbyte* name) { return Buffer(Engine(wrapper).FileStatus(new string(name))); }
+		private static int Wrapper_PeekConnections(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).PeekConnections(new string(name)); }
+		private static int Wrapper_Ping(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).Ping(new string(name)); }
+		private static int Wrapper_RequestConnects(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).RequestConnects(new string(name)); }
+		private static int Wrapper_SendFile(Wrapper* wrapper, sbyte* name, sbyte* file) { return Engine(wrapper).SendFile(new string(name), new string(file)); }
+		private static int Wrapper_SendSnoop(Wrapper* wrapper, sbyte* line, int fore, int back) { return Engine(wrapper).SendSnoop(new string(line), fore, back); }
+		private static int Wrapper_SetIP(Wrapper* wrapper, sbyte* address) { return Engine(wrapper).SetIP(new string(address)); }
+		private static int Wrapper_SetPort(Wrapper* wrapper, int port) { return Engine(wrapper).SetPort(port); }
+		private static int Wrapper_SetVersion(Wrapper* wrapper, sbyte* version) { return Engine(wrapper).SetVersion(new string(version)); }
+		private static int Wrapper_Snoop(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).Snoop(new string(name)); }
+		private static int Wrapper_SoundPath(Wrapper* wrapper, sbyte* path) { return Engine(wrapper).SoundPath(new string(path)); }
+		private static int Wrapper_UnChat(Wrapper* wrapper, sbyte* name) { return Engine(wrapper).UnChat(new string(name)); }
+		private static int Wrapper_UploadPath(Wrapper* wrapper, sbyte* path) { return Engine(wrapper).UploadPath(new string(path)); }
 	}
 }
