@@ -35,24 +35,24 @@ namespace ChatServer
         /// </summary>
         public static unsafe int OnPrintChatText(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatText(new string(szMsg));
+            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatText(new string(szMsg));
             // Every handler returns 1 after dispatching. An exception from the event handler is
             // not caught here and would cross into native code.
             return 0x1;
         }
         public static unsafe int OnPrintSnoop(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintSnoop(new string(szMsg));
+            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintSnoop(new string(szMsg));
             return 0x1;
         }
         public static unsafe int OnPrintChatMessage(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatMessage(new string(szMsg));
+            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatMessage(new string(szMsg));
             return 0x1;
         }
         public static unsafe int OnExecuteCommand(CChatNotify* notify, sbyte* szMsg)
         {
-            ((ChatServer.IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).ExecuteCommand(new string(szMsg));
+            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).ExecuteCommand(new string(szMsg));
             return 0x1;
         }
     }

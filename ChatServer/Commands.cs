@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using IChatEvents;
-
 namespace ChatServer
 {
 	/// <summary>

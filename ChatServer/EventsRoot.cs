@@ -44,7 +44,7 @@ namespace ChatServer
         /// Attaches an object that implements <see cref="IChatEvents"/> to the slot, by setting the target of its
         /// <see cref="System.Runtime.InteropServices.GCHandle"/> instance.
         /// </summary>
-        public static unsafe EventsRoot* SetEvents(EventsRoot* root, ChatServer.IChatEvents events)
+        public static unsafe EventsRoot* SetEvents(EventsRoot* root, IChatEvents events)
         {
             GCHandle handle = (GCHandle)(*(IntPtr*)root);
             // A normal handle keeps the events object alive until the slot is freed.
@@ -56,12 +56,12 @@ namespace ChatServer
         /// Restores the object which implements <see cref="IChatEvents"/> from the slot, by reading the target of its
         /// <see cref="System.Runtime.InteropServices.GCHandle"/> instance.
         /// </summary>
-        public static unsafe ChatServer.IChatEvents GetEvents(EventsRoot* root)
+        public static unsafe IChatEvents GetEvents(EventsRoot* root)
         {
             // A null target gives a null result, so callbacks made before SetEvents would fail on
             // the call.
             GCHandle handle = (GCHandle)(*(IntPtr*)root);
-            return (ChatServer.IChatEvents)handle.Target;
+            return (IChatEvents)handle.Target;
         }
     }
 }

@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-// Named by "using IChatEvents;" in Commands.cs, once the events assembly; the interface itself now
-// lives in ChatServer, so the namespace stays empty.
-namespace IChatEvents
-{
-}
-
 /// <summary>
 /// Stands for the C runtime start-up of the mixed-mode image that ManagedWrapper runs; a managed
 /// assembly has nothing to start, so it reports success.
