@@ -35,25 +35,25 @@ namespace ChatServer
         /// </summary>
         public static unsafe int OnPrintChatText(CChatNotify* notify, sbyte* szMsg)
         {
-            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatText(new string(szMsg));
+            Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr))).PrintChatText(new string(szMsg));
             // Every handler returns 1 after dispatching. An exception from the event handler is
             // not caught here and would cross into native code.
-            return 0x1;
+            return 1;
         }
         public static unsafe int OnPrintSnoop(CChatNotify* notify, sbyte* szMsg)
         {
-            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintSnoop(new string(szMsg));
-            return 0x1;
+            Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr))).PrintSnoop(new string(szMsg));
+            return 1;
         }
         public static unsafe int OnPrintChatMessage(CChatNotify* notify, sbyte* szMsg)
         {
-            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).PrintChatMessage(new string(szMsg));
-            return 0x1;
+            Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr))).PrintChatMessage(new string(szMsg));
+            return 1;
         }
         public static unsafe int OnExecuteCommand(CChatNotify* notify, sbyte* szMsg)
         {
-            ((IChatEvents)Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr)))).ExecuteCommand(new string(szMsg));
-            return 0x1;
+            Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr))).ExecuteCommand(new string(szMsg));
+            return 1;
         }
     }
 }

@@ -21,9 +21,8 @@ namespace ChatServer
         {
             // A null target still yields a valid handle, so a later SetEvents can change the
             // target without allocating again.
-            GCHandle handle = GCHandle.Alloc((object)null);
-            IntPtr pointer = (IntPtr)handle;
-            *(IntPtr*)root = pointer;
+            GCHandle handle = GCHandle.Alloc(null);
+            *(IntPtr*)root = (IntPtr)handle;
             // Returned so constructor-style callers can chain on the same slot.
             return root;
         }
@@ -48,7 +47,7 @@ namespace ChatServer
         {
             GCHandle handle = (GCHandle)(*(IntPtr*)root);
             // A normal handle keeps the events object alive until the slot is freed.
-            handle.Target = (object)events;
+            handle.Target = events;
             return root;
         }
 
