@@ -1,4 +1,5 @@
 using System;
+using ChatServer;
 
 public unsafe class ManagedWrapper
 {

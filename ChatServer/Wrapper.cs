@@ -2,18 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// Stands for the C runtime start-up of the mixed-mode image that ManagedWrapper runs; a managed
-/// assembly has nothing to start, so it reports success.
-/// </summary>
-internal static class Module
-{
-	public static int __crt_dll_initialize()
-	{
-		return 1;
-	}
-}
-
 namespace ChatServer
 {
 	/// <summary>
