@@ -7,10 +7,12 @@ namespace ChatServer
     /// slot, so the managed layout must keep exactly that size.
     /// </summary>
     public struct CChatNotify {
-        // Unused dummy members, to ensure native struct has correct size:
+        // Reached through the notifier's address, not by name. The vtable pointer's slot keeps the
+        // handle-table key of the caller's IChatEvents (CChatNotify_ctor); the On* callbacks read
+        // the events root in the second slot.
         #pragma warning disable 169
-        private IntPtr __dummy__;
-        private IntPtr __events__;
+        private IntPtr eventsKey;
+        private IntPtr eventsRoot;
         #pragma warning restore 169
     }
 
