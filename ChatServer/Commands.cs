@@ -68,8 +68,8 @@ namespace ChatServer
 
 			// Both buffers are freed only after the native call returns, so the engine must not
 			// keep these pointers; if it throws, the buffers are not freed.
-			Marshal.FreeHGlobal((IntPtr) szAddress);
-			Marshal.FreeHGlobal((IntPtr) szPort);
+			Marshal.FreeHGlobal(iptrAddress);
+			Marshal.FreeHGlobal(iptrPort);
 
 			return nResult;
 		}
@@ -84,8 +84,8 @@ namespace ChatServer
 
 			int nResult = Wrapper_Chat(pWrapper, szName, szLine);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
-			Marshal.FreeHGlobal((IntPtr) szLine);
+			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
 		}
@@ -97,7 +97,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatAll(pWrapper, szLine);
 
-			Marshal.FreeHGlobal((IntPtr) szLine);
+			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
 		}
@@ -117,7 +117,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatCommands(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -137,8 +137,8 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatGroup(pWrapper, szName, szLine);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
-			Marshal.FreeHGlobal((IntPtr) szLine);
+			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
 		}
@@ -150,7 +150,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatGroupRemove(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -165,8 +165,8 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatGroupSet(pWrapper, szName, szGroup);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
-			Marshal.FreeHGlobal((IntPtr) szGroup);
+			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrGroup);
 
 			return nResult;
 		}
@@ -178,7 +178,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatIgnore(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -190,7 +190,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatName(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -207,7 +207,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatPrivate(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -219,7 +219,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatServe(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -231,7 +231,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatSnoop(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -243,7 +243,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_ChatTransfers(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -296,7 +296,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_DownloadPath(pWrapper, szPath);
 
-			Marshal.FreeHGlobal((IntPtr) szPath);
+			Marshal.FreeHGlobal(iptrPath);
 
 			return nResult;
 		}
@@ -311,8 +311,8 @@ namespace ChatServer
 
 			int nResult = Wrapper_Emote(pWrapper, szName, szLine);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
-			Marshal.FreeHGlobal((IntPtr) szLine);
+			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
 		}
@@ -324,7 +324,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_EmoteAll(pWrapper, szLine);
 
-			Marshal.FreeHGlobal((IntPtr) szLine);
+			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
 		}
@@ -339,8 +339,8 @@ namespace ChatServer
 
 			int nResult = Wrapper_EmoteGroup(pWrapper, szName, szLine);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
-			Marshal.FreeHGlobal((IntPtr) szLine);
+			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
 		}
@@ -352,7 +352,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_FileCancel(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -373,7 +373,7 @@ namespace ChatServer
 			// Copied before either buffer is released, so the string does not depend on native
 			// memory.
 			status = new string(manStatus);
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 			Wrapper_DeleteData(pWrapper, manStatus);
 
 			return status;
@@ -386,7 +386,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_PeekConnections(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -398,7 +398,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_Ping(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -410,7 +410,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_RequestConnects(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -425,8 +425,8 @@ namespace ChatServer
 
 			int nResult = Wrapper_SendFile(pWrapper, szName, szFile);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
-			Marshal.FreeHGlobal((IntPtr) szFile);
+			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrFile);
 
 			return nResult;
 		}
@@ -441,7 +441,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_SendSnoop(pWrapper, szLine, fore, back);
 
-			Marshal.FreeHGlobal((IntPtr) szLine);
+			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
 		}
@@ -456,7 +456,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_SetIP(pWrapper, szAddress);
 
-			Marshal.FreeHGlobal((IntPtr) szAddress);
+			Marshal.FreeHGlobal(iptrAddress);
 
 			return nResult;
 		}
@@ -475,7 +475,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_SetVersion(pWrapper, szVersion);
 
-			Marshal.FreeHGlobal((IntPtr) szVersion);
+			Marshal.FreeHGlobal(iptrVersion);
 
 			return nResult;
 		}
@@ -487,7 +487,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_Snoop(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -499,7 +499,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_SoundPath(pWrapper, szPath);
 
-			Marshal.FreeHGlobal((IntPtr) szPath);
+			Marshal.FreeHGlobal(iptrPath);
 
 			return nResult;
 		}
@@ -511,7 +511,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_UnChat(pWrapper, szName);
 
-			Marshal.FreeHGlobal((IntPtr) szName);
+			Marshal.FreeHGlobal(iptrName);
 
 			return nResult;
 		}
@@ -523,7 +523,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_UploadPath(pWrapper, szPath);
 
-			Marshal.FreeHGlobal((IntPtr) szPath);
+			Marshal.FreeHGlobal(iptrPath);
 
 			return nResult;
 		}
