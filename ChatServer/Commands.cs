@@ -20,7 +20,6 @@ namespace ChatServer
 			// The constructor's returned pointer replaces the raw block, so later calls use
 			// whatever address it hands back.
 			if(pNotify != null) pNotify = CChatNotify_ctor(pNotify, events);
-			else pNotify = null;
 
 			// The wrapper is given the notifier as its callback interface, so it must be built
 			// after pNotify and must not outlive it.
@@ -28,7 +27,6 @@ namespace ChatServer
 			// If the notifier allocation failed, pNotify is null here and the wrapper is built
 			// with a null callback target.
 			if(pWrapper != null) Wrapper_ctor(pWrapper, (IChatNotify*) pNotify);
-			else pWrapper = null;
 		}
 
 		public int StartChatServer()
@@ -254,13 +252,10 @@ namespace ChatServer
 		/// </summary>
 		public string ChatList()
 		{
-			sbyte* list;
-			string manList = null;
-
-			list = Wrapper_ChatList(pWrapper);
+			sbyte* list = Wrapper_ChatList(pWrapper);
 			// The copy must happen before Wrapper_DeleteData, since the pointer is invalid once
 			// the buffer is released.
-			manList = new string(list);
+			string manList = new string(list);
 			// Released through the wrapper rather than FreeHGlobal because the engine allocated
 			// it.
 			Wrapper_DeleteData(pWrapper, list);
@@ -270,12 +265,9 @@ namespace ChatServer
 
 		public string ChatVersions()
 		{
-			sbyte* versions;
-			string manVersions = null;
-
-			versions = Wrapper_ChatVersions(pWrapper);
+			sbyte* versions = Wrapper_ChatVersions(pWrapper);
 			// Same ownership rule as ChatList: copy first, then return the buffer to the engine.
-			manVersions = new string(versions);
+			string manVersions = new string(versions);
 			Wrapper_DeleteData(pWrapper, versions);
 
 			return manVersions;
@@ -366,15 +358,12 @@ namespace ChatServer
 			IntPtr iptrName = Marshal.StringToHGlobalAnsi(name);
 			sbyte* szName = (sbyte*) iptrName.ToPointer();
 
-			sbyte* manStatus = null;
-			string status = null;
-
-			manStatus = Wrapper_FileStatus(pWrapper, szName);
+			sbyte* szStatus = Wrapper_FileStatus(pWrapper, szName);
 			// Copied before either buffer is released, so the string does not depend on native
 			// memory.
-			status = new string(manStatus);
+			string status = new string(szStatus);
 			Marshal.FreeHGlobal(iptrName);
-			Wrapper_DeleteData(pWrapper, manStatus);
+			Wrapper_DeleteData(pWrapper, szStatus);
 
 			return status;
 		}
