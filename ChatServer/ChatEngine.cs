@@ -9,7 +9,7 @@ using System.Threading;
 namespace ChatServer
 {
 	/// <summary>
-	/// The chat engine Commands drives in place of the native Wrapper: a listening socket and one
+	/// The chat engine Commands drives through its Wrapper: a listening socket and one
 	/// TCP connection per peer speaking the peer-to-peer MUD chat protocol. Everything it has to
 	/// say goes to the caller through IChatEvents, from the calling thread or a connection's thread.
 	/// Results are 0 for done and -1 for failed, the reason going out as chat text.

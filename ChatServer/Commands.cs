@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 namespace ChatServer
 {
 	/// <summary>
-	/// Thin managed front end over a native chat engine; every call forwards to the Wrapper
-	/// instance built in the constructor, so the engine state lives natively.
+	/// Thin front end over the chat engine; every call forwards to the Wrapper instance built in
+	/// the constructor, so the engine state lives behind it.
 	/// </summary>
 	public unsafe partial class Commands
 	{
@@ -31,14 +31,14 @@ namespace ChatServer
 
 		public int StartChatServer()
 		{
-			// The native result is passed through unchanged.
+			// The engine's result is passed through unchanged.
 			return Wrapper_StartChatServer(pWrapper);
 		}
 
 		public int StopChatServer()
 		{
 			Wrapper_StopChatServer(pWrapper);
-			// The native stop call gives no result, so success is always reported as zero.
+			// The stop call's result is not passed on, so success is always reported as zero.
 			return 0;
 		}
 
@@ -436,7 +436,7 @@ namespace ChatServer
 		}
 
 		/// <summary>
-		/// The address is sent as ANSI text, and any parsing happens natively.
+		/// The address is sent as ANSI text, and any parsing happens in the engine.
 		/// </summary>
 		public int SetIP(string address)
 		{
@@ -452,7 +452,7 @@ namespace ChatServer
 
 		public int SetPort(int port)
 		{
-			// As with StopChatServer, the native call gives no result, so zero is always returned.
+			// As with StopChatServer, the call's result is not passed on, so zero is always returned.
 			Wrapper_SetPort(pWrapper, port);
 			return 0;
 		}

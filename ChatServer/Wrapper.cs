@@ -39,9 +39,9 @@ namespace ChatServer
 	}
 
 	/// <summary>
-	/// The native pieces Commands calls, in managed code: malloc, the notifier and engine
-	/// constructors, and one Wrapper_ method per engine call. The unmanaged blocks hold only keys
-	/// into a handle table, never a pointer or GCHandle squeezed into an int.
+	/// The pieces Commands calls: malloc, the notifier and engine constructors, and one Wrapper_
+	/// method per engine call. The unmanaged blocks hold only keys into a handle table, not
+	/// pointers or GCHandles.
 	/// </summary>
 	public unsafe partial class Commands
 	{
