@@ -24,9 +24,7 @@ namespace ScriptEngine
 
         {
 
-            ColourCode tmp = new ColourCode(name, r, g, b);
-
-            colourList.Add(tmp);
+            colourList.Add(new ColourCode(name, r, g, b));
 
         }
 
@@ -49,40 +47,40 @@ namespace ScriptEngine
 
             // Wraps the query in a ColourCode so it can use the same Distance method as the table
             // entries. The empty name is never returned.
-            ColourCode cc1 = new ColourCode("", r, g, b);
+            ColourCode query = new ColourCode("", r, g, b);
 
-            ColourCode cc2 = null;
+            ColourCode nearest = null;
 
-            foreach (ColourCode cc in colourList)
+            foreach (ColourCode entry in colourList)
 
             {
 
                 // The strict less-than keeps the first of several equally near entries. For
                 // example, black and grey0 are both (0, 0, 0), and black is reported because it
                 // comes first.
-                if (cc1.Distance(cc) < dist)
+                if (query.Distance(entry) < dist)
 
                 {
 
                     // Distance is computed a second time here rather than reused from the test
                     // above. It is a pure calculation, so both calls give the same value.
-                    dist = cc1.Distance(cc);
+                    dist = query.Distance(entry);
 
-                    cc2 = cc;
+                    nearest = entry;
 
                 }
 
                 // A distance of zero cannot be beaten, so the scan stops at the first exact match.
-                // At that point cc is the entry that was just stored in cc2.
+                // At that point entry is the one that was just stored in nearest.
                 if (dist == 0)
 
-                    return cc.name + "  (Exact)";
+                    return entry.name + "  (Exact)";
 
             }
 
             // Only reached when no entry matched exactly. dist is then the smallest squared
             // distance found.
-            return cc2.name + "   (" + dist + ")";
+            return nearest.name + "   (" + dist + ")";
 
         }
 
@@ -107,11 +105,11 @@ namespace ScriptEngine
             /// <summary>
             /// Stores the values exactly as given, without any range check.
             /// </summary>
-            public ColourCode(string n, int r, int g, int b)
+            public ColourCode(string name, int r, int g, int b)
 
             {
 
-                name = n;
+                this.name = name;
 
                 red = r;
 
@@ -127,11 +125,11 @@ namespace ScriptEngine
             /// largest value for channels in 0..255 is 3 × 255² = 195075, which fits easily in an
             /// int. Example: (10, 20, 30) against (13, 24, 30) gives 9 + 16 + 0 = 25.
             /// </summary>
-            public int Distance(ColourCode a)
+            public int Distance(ColourCode other)
 
             {
 
-                return (((a.red - red) * (a.red - red)) + ((a.blue - blue) * (a.blue - blue)) + ((a.green - green) * (a.green - green)));
+                return (((other.red - red) * (other.red - red)) + ((other.blue - blue) * (other.blue - blue)) + ((other.green - green) * (other.green - green)));
             }
 
         }
