@@ -14,12 +14,12 @@ namespace ScriptEngine
 		/// </summary>
 		private int fore;
 		private int back;
-		private int style;
-		private int ftype;
 		/// <summary>
 		/// style is a bit set from States, separate from the SGR numbers in StateCodes and
 		/// AntiCodes.
 		/// </summary>
+		private int style;
+		private int ftype;
 		private int btype;
 		#endregion
 		
@@ -48,7 +48,7 @@ namespace ScriptEngine
 			UNDERLINE = 8,
 		}
 		
-		private enum Type : int
+		private enum ColourType : int
 		{
 			Basic = 0,
 			T256 = 1,
@@ -63,7 +63,7 @@ namespace ScriptEngine
 			fore = 37;
 			back = 40;
 			style = 0;
-			ftype = btype = (int)Type.Basic;
+			ftype = btype = (int)ColourType.Basic;
 		}
 		
 		/// <summary>
@@ -126,12 +126,12 @@ namespace ScriptEngine
 					if(code >= 30 && code <= 37)
 					{
 						fore = code;
-						ftype = (int)Type.Basic;
+						ftype = (int)ColourType.Basic;
 					}
 					else if(code >= 40 && code <= 47)
 					{
 						back = code;
-						btype = (int)Type.Basic;
+						btype = (int)ColourType.Basic;
 					}
 					else if(code > 0 && code <= 7)
 					{
@@ -176,7 +176,7 @@ namespace ScriptEngine
 						fore = 37;
 						back = 40;
 						style = 0;
-						ftype = btype = (int)Type.Basic;
+						ftype = btype = (int)ColourType.Basic;
 					}
 				}
 				catch
@@ -200,12 +200,12 @@ namespace ScriptEngine
 				if(target == 38)
 				{
 					fore = colour;
-					ftype = (int)Type.T256;
+					ftype = (int)ColourType.T256;
 				}
 				else if(target == 48)
 				{
 					back = colour;
-					btype = (int)Type.T256;
+					btype = (int)ColourType.T256;
 				}
 			}
 			catch
@@ -295,7 +295,7 @@ namespace ScriptEngine
 			string codes = "";
 			if(foreground)
 			{
-				if(ftype == (int)Type.Basic)
+				if(ftype == (int)ColourType.Basic)
 					codes = codes + "\u001B[" + fore + "m" + StyleToString();
 				else
 					codes = codes + "\u001B[38;5;" + fore + "m" + StyleToString();
@@ -304,7 +304,7 @@ namespace ScriptEngine
 			{
 				// A basic background of zero, which no code sets, is written in the 256-colour
 				// form as 48;5;0.
-				if(btype == (int)Type.Basic && back != 0)
+				if(btype == (int)ColourType.Basic && back != 0)
 					codes = codes + "\u001B[" + back + "m";
 				else
 					codes = codes + "\u001B[48;5;" + back + "m";
