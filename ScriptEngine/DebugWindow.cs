@@ -135,7 +135,7 @@ namespace ScriptEngine
 			viewManager.DeletePad("Debug"); // shouldn't be needed
 			
 			ManagedPuttyPanel debugPane = new ManagedPuttyPanel("", false);
-			viewManager.NewFloatingPad(debugPane, ("Debug"));
+			viewManager.NewFloatingPad(debugPane, "Debug");
 			viewManager.BringPadToFront("Debug");
 		}
 	
@@ -184,9 +184,7 @@ namespace ScriptEngine
 		
 		public static long Counter()
 		{
-			long x = 0;
-			x = System.Diagnostics.Stopwatch.GetTimestamp();
-			return x;
+			return System.Diagnostics.Stopwatch.GetTimestamp();
 		}
 		
 		public void DebugTraceCommand(string text)
@@ -201,13 +199,13 @@ namespace ScriptEngine
 			
 			// The value is the raw performance-counter tick difference, not milliseconds; the
 			// first call measures from zero.
-			long curTime = DebugWindow.Counter() - lastCommandTime;
+			long elapsed = DebugWindow.Counter() - lastCommandTime;
 			// The counter is read a second time here, so the ticks spent between the two reads are
 			// left out of the next interval.
 			lastCommandTime = DebugWindow.Counter();
 			
 			managedPuttyPanel.Show();
-			managedPuttyPanel.pc.OutString(curTime + ": " + text);
+			managedPuttyPanel.pc.OutString(elapsed + ": " + text);
 		}
 		#endregion
 		
