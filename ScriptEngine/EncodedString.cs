@@ -171,26 +171,26 @@ namespace ScriptEngine
 		/// <summary>
 		/// Keeps text from the string only if its colour is the same as the given colour.
 		/// </summary>
-		/// <param name="mcs">The colour to keep.</param> <returns>The new string.</returns>
-		public EncodedString ColourFilter(ColourState mcs)
+		/// <param name="colour">The colour to keep.</param> <returns>The new string.</returns>
+		public EncodedString ColourFilter(ColourState colour)
 		{
-			ColourState mcsp = new ColourState();
+			ColourState state = new ColourState();
 			// Each piece after the split starts at an escape sequence, so colour state is tracked
 			// piece by piece and whole runs are kept or dropped.
-			string[] completeCodes = encodedText.Split(new char[] {(char)0x1b});
-			string ns = "";
+			string[] parts = encodedText.Split(new char[] {(char)0x1b});
+			string kept = "";
 			bool first = true;
-			foreach(string str in completeCodes)
+			foreach(string part in parts)
 			{
 				// The ESC is put back on every piece but the first, which is the text before the
 				// first escape sequence.
-				string nsn = first ? str : (char)0x1b + str;
+				string piece = first ? part : (char)0x1b + part;
 				first = false;
-				mcsp.Track(nsn);
-				if(mcsp.IsEqual(mcs))
-					ns += nsn;
+				state.Track(piece);
+				if(state.IsEqual(colour))
+					kept += piece;
 			}
-			return new EncodedString(ns);
+			return new EncodedString(kept);
 		}
 		/// <summary>
 		/// Checks to see if the current position is within an MXP escape opening/closing tag sequence.
@@ -205,13 +205,13 @@ namespace ScriptEngine
 			if(clearpos < 0 || clearpos >= positions.GetLength(0))
 				return false;
 			
-			int localpos = positions[clearpos];
-			if(localpos < 5)
+			int encodedPos = positions[clearpos];
+			if(encodedPos < 5)
 				return false; // definitely can't be
 			int idx;
 			bool inMxp = false;
-			// Stops four characters early so the idx + 4 lookahead always stays before localpos.
-			for(idx = 0; idx < localpos - 4; idx++)
+			// Stops four characters early so the idx + 4 lookahead always stays before encodedPos.
+			for(idx = 0; idx < encodedPos - 4; idx++)
 			{
 				if(encodedText[idx] == 27 && encodedText[idx + 1] == '[')
 				if(encodedText[idx + 2] == '9')
