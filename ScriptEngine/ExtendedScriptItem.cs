@@ -104,15 +104,15 @@ namespace ScriptEngine
         }
 
         /// <summary>
-        /// Any type value other than 1 or 2 saves as WT.
+        /// Any type value other than VB or CS saves as WT.
         /// </summary>
         private string ToType()
         {
             switch (type)
             {
-                case 2:
+                case (int)sType.CS:
                     return "CS";
-                case 1:
+                case (int)sType.VB:
                     return "VB";
                 default:
                     return "WT";
@@ -146,10 +146,10 @@ namespace ScriptEngine
             {
                 string tempFile = Path.GetTempFileName();
                 // The extension tells CS-Script which compiler to use for the file.
-                string csFile = tempFile + ((ScriptType == (int)sType.CS) ? ".cs" : ".vb");
+                string sourceFile = tempFile + ((ScriptType == (int)sType.CS) ? ".cs" : ".vb");
                 try
                 {
-                    using (StreamWriter sw = new StreamWriter(csFile))
+                    using (StreamWriter sw = new StreamWriter(sourceFile))
                     {
                         sw.Write(payload);
                     }
@@ -157,7 +157,7 @@ namespace ScriptEngine
                     // The assembly must contain a type named Script that implements IScript.
                     // Otherwise the cast throws and is reported as a compile error, and the item
                     // is left without compiled code.
-                    compiledCode = CSScript.Load(csFile, null, false);
+                    compiledCode = CSScript.Load(sourceFile, null, false);
 
                     if (compiledCode != null)
                     {
@@ -175,7 +175,7 @@ namespace ScriptEngine
                 finally
                 {
                     // The temporary files are deleted whether or not compilation succeeded.
-                    File.Delete(csFile);
+                    File.Delete(sourceFile);
                     File.Delete(tempFile);
                 }
             }
@@ -218,8 +218,8 @@ namespace ScriptEngine
             int n = msg.IndexOf("(");
             if (n > 0)
             {
-                string dummy = msg.Substring(0, n);
-                msg = msg.Replace(dummy, "\r\n");
+                string fileName = msg.Substring(0, n);
+                msg = msg.Replace(fileName, "\r\n");
             }
 
             parent.interpreter.DisplayError("\r\nCompile error(s) in script for '" + trigger + "':");
