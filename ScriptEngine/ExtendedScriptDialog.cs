@@ -20,7 +20,7 @@ namespace ScriptEngine
 		private System.Windows.Forms.TextBox tbPayload;
 		private System.Windows.Forms.Button buttonOK;
 		private System.Windows.Forms.Button buttonCancel;
-		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label labelGroup;
 		private System.Windows.Forms.ComboBox cbGroup;
 		private System.Windows.Forms.Label labelTrigger;
 		private System.Windows.Forms.Label labelPayload;
@@ -94,7 +94,7 @@ namespace ScriptEngine
 			this.tbPayload = new System.Windows.Forms.TextBox();
 			this.buttonOK = new System.Windows.Forms.Button();
 			this.buttonCancel = new System.Windows.Forms.Button();
-			this.label3 = new System.Windows.Forms.Label();
+			this.labelGroup = new System.Windows.Forms.Label();
 			this.cbGroup = new System.Windows.Forms.ComboBox();
 			this.rbWintin = new System.Windows.Forms.RadioButton();
 			this.rbVB = new System.Windows.Forms.RadioButton();
@@ -164,14 +164,14 @@ namespace ScriptEngine
 			this.buttonCancel.TabIndex = 5;
 			this.buttonCancel.Text = "Cancel";
 			// 
-			// label3
+			// labelGroup
 			// 
-			this.label3.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
-			this.label3.Location = new System.Drawing.Point(14, 340);
-			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(76, 16);
-			this.label3.TabIndex = 6;
-			this.label3.Text = "Group";
+			this.labelGroup.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
+			this.labelGroup.Location = new System.Drawing.Point(14, 340);
+			this.labelGroup.Name = "labelGroup";
+			this.labelGroup.Size = new System.Drawing.Size(76, 16);
+			this.labelGroup.TabIndex = 6;
+			this.labelGroup.Text = "Group";
 			// 
 			// cbGroup
 			// 
@@ -229,7 +229,7 @@ namespace ScriptEngine
 			this.Controls.Add(this.rbVB);
 			this.Controls.Add(this.rbWintin);
 			this.Controls.Add(this.cbGroup);
-			this.Controls.Add(this.label3);
+			this.Controls.Add(this.labelGroup);
 			this.Controls.Add(this.buttonCancel);
 			this.Controls.Add(this.buttonOK);
 			this.Controls.Add(this.tbPayload);
@@ -261,7 +261,7 @@ namespace ScriptEngine
 		protected virtual bool ValidateTrigger(string trigger)
 		{
 			if (trigger.Length == 0) return false;
-			ExtendedScriptItem item = (ExtendedScriptItem)scriptItem.Parent.Search(trigger);
+			AbstractScriptItem item = scriptItem.Parent.Search(trigger);
 			return item == null || item == scriptItem;
 		}
 
@@ -409,7 +409,7 @@ namespace ScriptEngine
 		/// </summary>
 		private bool IndentRequired(string txt, int i)
 		{
-			int       n = 0;
+			int       depth = 0;
 
 			while (i < txt.Length) {
 				switch (txt[i]) {
@@ -418,12 +418,12 @@ namespace ScriptEngine
 					case ';':
 						return true;
 					case '{':
-						n++;
+						depth++;
 						break;
 					case '}':
-						if (n == 0) 
+						if (depth == 0) 
 							return false;
-						n--;
+						depth--;
 						break;
 					default:
 						break;
@@ -463,21 +463,21 @@ namespace ScriptEngine
 		{
 			StringBuilder    res = new StringBuilder("");
 			int              i = 0;
-			bool             skiplist = true;
+			bool             atLineStart = true;
 
 			while (i < txt.Length) {
 				switch (txt[i]) {
 					case '\n':
 					case '\r':
-						skiplist = true;
+						atLineStart = true;
 						break;
 					case ' ':
 					case '\t': // Remove prefix whitespace if on newline
-						if (!skiplist)
+						if (!atLineStart)
 							res.Append(txt[i]);
 						break;
 					default:
-						skiplist = false; 
+						atLineStart = false; 
 						res.Append(txt[i]);
 						break;
 				}
