@@ -8,8 +8,8 @@ namespace ScriptEngine
 {
 	public class FilterProperties : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Label labelPayload;
-		private System.Windows.Forms.Label labelTrigger;
+		private System.Windows.Forms.Label labelFilter;
+		private System.Windows.Forms.Label labelTitle;
 		private System.Windows.Forms.TextBox tbFilter;
 		private System.Windows.Forms.TextBox tbTitle;
 		private System.Windows.Forms.Button buttonCancel;
@@ -47,8 +47,8 @@ namespace ScriptEngine
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FilterProperties));
 			this.tbFilter = new System.Windows.Forms.TextBox();
 			this.tbTitle = new System.Windows.Forms.TextBox();
-			this.labelPayload = new System.Windows.Forms.Label();
-			this.labelTrigger = new System.Windows.Forms.Label();
+			this.labelFilter = new System.Windows.Forms.Label();
+			this.labelTitle = new System.Windows.Forms.Label();
 			this.buttonCancel = new System.Windows.Forms.Button();
 			this.buttonOK = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -73,21 +73,21 @@ namespace ScriptEngine
 			this.tbTitle.Text = "";
 			this.tbTitle.TextChanged += new System.EventHandler(this.tbTitle_TextChanged);
 			// 
-			// labelPayload
+			// labelFilter
 			// 
-			this.labelPayload.Location = new System.Drawing.Point(6, 56);
-			this.labelPayload.Name = "labelPayload";
-			this.labelPayload.Size = new System.Drawing.Size(168, 16);
-			this.labelPayload.TabIndex = 4;
-			this.labelPayload.Text = "Filter";
+			this.labelFilter.Location = new System.Drawing.Point(6, 56);
+			this.labelFilter.Name = "labelFilter";
+			this.labelFilter.Size = new System.Drawing.Size(168, 16);
+			this.labelFilter.TabIndex = 4;
+			this.labelFilter.Text = "Filter";
 			// 
-			// labelTrigger
+			// labelTitle
 			// 
-			this.labelTrigger.Location = new System.Drawing.Point(6, 8);
-			this.labelTrigger.Name = "labelTrigger";
-			this.labelTrigger.Size = new System.Drawing.Size(168, 16);
-			this.labelTrigger.TabIndex = 3;
-			this.labelTrigger.Text = "Window Name";
+			this.labelTitle.Location = new System.Drawing.Point(6, 8);
+			this.labelTitle.Name = "labelTitle";
+			this.labelTitle.Size = new System.Drawing.Size(168, 16);
+			this.labelTitle.TabIndex = 3;
+			this.labelTitle.Text = "Window Name";
 			// 
 			// buttonCancel
 			// 
@@ -118,8 +118,8 @@ namespace ScriptEngine
 			this.Controls.Add(this.buttonOK);
 			this.Controls.Add(this.tbFilter);
 			this.Controls.Add(this.tbTitle);
-			this.Controls.Add(this.labelPayload);
-			this.Controls.Add(this.labelTrigger);
+			this.Controls.Add(this.labelFilter);
+			this.Controls.Add(this.labelTitle);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "FilterProperties";
 			this.Text = "Filter Properties";
