@@ -87,11 +87,11 @@ namespace ScriptEngine
 			try
 			{
 				r = new Regex(name);
-				foreach (AbstractScriptItem a in scriptList)
+				foreach (AbstractScriptItem item in scriptList)
 				{
-					m = r.Match(a.Trigger);
+					m = r.Match(item.Trigger);
 					if (m.Success)
-						retval.Add(a);
+						retval.Add(item);
 				}
 			}
 			catch
@@ -157,9 +157,9 @@ namespace ScriptEngine
         {
             // A dialog may have renamed an item in place; Search's binary search needs the order.
             scriptList.Sort();
-            foreach (AbstractScriptItem a in scriptList)
-                if (a.Group != "" && !groupList.Contains(a.Group))
-                    groupList.Add(a.Group, null);
+            foreach (AbstractScriptItem item in scriptList)
+                if (item.Group != "" && !groupList.Contains(item.Group))
+                    groupList.Add(item.Group, null);
         }
 
 		/// <summary>
@@ -253,20 +253,20 @@ namespace ScriptEngine
 
 			ArrayList defs = SearchWithRegex(exp);
 
-			foreach (AbstractScriptItem d in defs)
+			foreach (AbstractScriptItem item in defs)
 			{
 				if (!found)
 				{
 					interpreter.Display("#Defined " + Pluralise(descVerb) + ":\r\n");
                     found = true;
 				}
-                if (d.Payload != "")
-                    line = "{" + d.Trigger + "} --> {" + d.Payload + "}";
+                if (item.Payload != "")
+                    line = "{" + item.Trigger + "} --> {" + item.Payload + "}";
                 else
-                    line = "{" + d.Trigger + "}";
+                    line = "{" + item.Trigger + "}";
 
-                if (d.Group != "")
-                    line += " {G|" + d.Group + "}\r\n";
+                if (item.Group != "")
+                    line += " {G|" + item.Group + "}\r\n";
                 else
                     line += "\r\n";
 
@@ -293,12 +293,12 @@ namespace ScriptEngine
 
 			// Loops over the separate search result, so removing from scriptList inside the loop
 			// is allowed.
-			foreach (AbstractScriptItem d in todel)
+			foreach (AbstractScriptItem item in todel)
 			{
 				found = true;
-				RemoveItem(d);
+				RemoveItem(item);
                 if (descVerb != "")
-                    interpreter.OptionalDisplay("#Ok. {" + d.Trigger + "} is no longer " + descVerb + ".\r\n");
+                    interpreter.OptionalDisplay("#Ok. {" + item.Trigger + "} is no longer " + descVerb + ".\r\n");
 			}
 			if (found)
             {
@@ -359,12 +359,12 @@ namespace ScriptEngine
         {
             bool enabledSomeThing = false;
 
-            foreach (AbstractScriptItem it2 in scriptList)
+            foreach (AbstractScriptItem item in scriptList)
             {
-                if (it2.Group == group)
+                if (item.Group == group)
                 {
                     enabledSomeThing = true;
-                    it2.Enabled = enabled;
+                    item.Enabled = enabled;
                 }
                 if (enabledSomeThing)
                     interpreter.OnListChanged();
@@ -377,12 +377,12 @@ namespace ScriptEngine
             
             // Items are removed from scriptList inside this loop, so the loop must not enumerate
             // the live list directly.
-            foreach (AbstractScriptItem it2 in new Iterators.IterIsolate(scriptList))
+            foreach (AbstractScriptItem item in new Iterators.IterIsolate(scriptList))
             {
                 // "(ungrouped)" also covers entries whose group is empty.
-                if (it2.Group == group || (it2.Group=="" && group=="(ungrouped)"))
+                if (item.Group == group || (item.Group=="" && group=="(ungrouped)"))
                 {
-                    scriptList.Remove(it2);
+                    scriptList.Remove(item);
                     delSomeThing = true;
                 }
             }

@@ -22,12 +22,12 @@ namespace ScriptEngine
 
             if (trigger == cmd)
 			{
-				Args a;
+				Args args;
 
-				Parent.varlist.ExtractArgs(line, payload, out a);
+				Parent.varlist.ExtractArgs(line, payload, out args);
                 if (type == (int)sType.Wintin)
                 {
-                    retval = Parent.varlist.PrepareActionAlias(payload, a);
+                    retval = Parent.varlist.PrepareActionAlias(payload, args);
                     // String == compares content, so a payload whose substitution changes nothing
                     // also counts as no substitution.
                     if (retval == payload) // i.e. no substitution was done.
@@ -35,7 +35,7 @@ namespace ScriptEngine
                 }
                 else
                 {
-                    RunScript(line, a);
+                    RunScript(line, args);
                     retval = "";
                 }
             }

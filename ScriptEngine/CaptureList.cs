@@ -35,56 +35,54 @@ namespace ScriptEngine
         {
             string name = interpreter.GetVArgInBraces(ref args, false);
             string trigger = interpreter.GetArgInBraces(ref args, true);
-            string p;
-            string options="";
-            string act="";
+            string option;
+            string group="";
+            string actions="";
             // With no trigger given, the command lists the captures instead of adding one.
             if (trigger == "")
                 ListCommand(name, "capture");
             else
             {
-                // Each option has the form "X|value"; G sets the group options and A sets the
+                // Each option has the form "X|value"; G sets the group and A sets the
                 // follow-up actions. A later option of the same letter overrides an earlier one.
-                while ((p = interpreter.GetArgInBraces(ref args, true)) != "")
+                while ((option = interpreter.GetArgInBraces(ref args, true)) != "")
                 {
                     // Anything shorter than three chars or without '|' second aborts the whole
                     // command, and no item is added.
-                    if (p.Length <= 2 || p[1] != '|')
+                    if (option.Length <= 2 || option[1] != '|')
                     {
-                        interpreter.Display("Bad option: "+p+"\r\n");
+                        interpreter.Display("Bad option: "+option+"\r\n");
                         return;
                     }
-                    if (p[0] == 'G')
-                        options = p.Substring(2);
-                    else if (p[0] == 'A')
-                        act = p.Substring(2);
+                    if (option[0] == 'G')
+                        group = option.Substring(2);
+                    else if (option[0] == 'A')
+                        actions = option.Substring(2);
                 }
 
-                AddItem(newitem,name,trigger,options);
-                newitem.actions = act;
+                AddItem(newitem,name,trigger,group);
+                newitem.actions = actions;
                 interpreter.OptionalDisplay("#Ok. {"+name+"} now captures {"+trigger+"}.\r\n");
             }
         }
 
         public bool Apply(EncodedString input)
         {
-            EncodedString es;
-            bool doit = false;
+            bool fired = false;
             // The iteration runs over an isolated copy because matched items are removed from
             // scriptList inside the loop.
-            foreach (CaptureItem a in new IterIsolate(scriptList))
+            foreach (CaptureItem capture in new IterIsolate(scriptList))
             {
-                es = a.Apply (input);
-                if (es != null)
+                if (capture.Apply (input) != null)
                 {
-                    RemoveFromList(a);
+                    RemoveFromList(capture);
                     // Every capture gets each line, so several can fire on one line; the result is
                     // true if any fired.
-                    doit = true;
+                    fired = true;
                 }
             }
 
-            return doit;
+            return fired;
         }
 
         public override AbstractScriptItem NewItem(){ return new CaptureItem(this); }
