@@ -131,15 +131,15 @@ namespace ScriptEngine
 			// Loops over an isolated view so one-shot actions can be removed mid-loop. Every
 			// matching action fires in trigger order, and each result is interpreted before the
 			// next action is tried.
-			foreach (ActionItem a in new Iterators.IterIsolate(scriptList))
+			foreach (ActionItem action in new Iterators.IterIsolate(scriptList))
 			{
-				output = a.Apply(input);
+				output = action.Apply(input);
 				if (output != null)
 				{
 					interpreter.Interpret(output.ClearText, false);
 					fired = true;
-                    if (a.oneshot)
-                        RemoveFromList(a);
+                    if (action.oneshot)
+                        RemoveFromList(action);
 				}
 			}
 

@@ -27,8 +27,8 @@ namespace ScriptEngine
         {
             // Stops at the first matching antisub, so later items are not tried once one has
             // matched.
-            foreach (AntisubItem a in scriptList)
-                if (a.Apply(input))
+            foreach (AntisubItem antisub in scriptList)
+                if (antisub.Apply(input))
                     return true;
             return false;
         }
