@@ -101,12 +101,12 @@ namespace ScriptEngine
 			cbStyle.Items.AddRange(highList.styles);
 
 			// A new item has no colours yet and starts with the list's default.
-			int f, b, s;
-			if (!highList.ColourSelections(item.Payload, out f, out b, out s))
-				highList.ColourSelections(highList.DefaultPayload(), out f, out b, out s);
-			cbFore.SelectedIndex = f;
-			cbBack.SelectedIndex = b;
-			cbStyle.SelectedIndex = s;
+			int fore, back, style;
+			if (!highList.ColourSelections(item.Payload, out fore, out back, out style))
+				highList.ColourSelections(highList.DefaultPayload(), out fore, out back, out style);
+			cbFore.SelectedIndex = fore;
+			cbBack.SelectedIndex = back;
+			cbStyle.SelectedIndex = style;
 
 			GroupManager groupManager = (GroupManager)ServiceManager.Services.GetService(typeof(GroupManager), item.Parent.ServiceInstance);
 			foreach (string g in groupManager.GroupList)
@@ -252,8 +252,8 @@ namespace ScriptEngine
 		/// </summary>
 		void ValidateEntry(object sender, EventArgs e)
 		{
-			AbstractScriptItem s = highList.Search(tbTrigger.Text);
-			buttonOK.Enabled = tbTrigger.Text.Length > 0 && (s == null || s == highItem);
+			AbstractScriptItem existing = highList.Search(tbTrigger.Text);
+			buttonOK.Enabled = tbTrigger.Text.Length > 0 && (existing == null || existing == highItem);
 		}
 
 		/// <summary>
@@ -263,18 +263,18 @@ namespace ScriptEngine
 		/// </summary>
 		private void buttonXterm_Click(object sender, System.EventArgs e)
 		{
-			int f = cbFore.SelectedIndex > 0 ? highList.StringToXtermNumber(highList.foreColours[cbFore.SelectedIndex]) : -1;
-			int b = cbBack.SelectedIndex > 0 ? highList.StringToXtermNumber(highList.backColours[cbBack.SelectedIndex]) : -1;
+			int fore = cbFore.SelectedIndex > 0 ? highList.StringToXtermNumber(highList.foreColours[cbFore.SelectedIndex]) : -1;
+			int back = cbBack.SelectedIndex > 0 ? highList.StringToXtermNumber(highList.backColours[cbBack.SelectedIndex]) : -1;
 
-			XtermColourChooser chooser = new XtermColourChooser(f < 0 ? 0 : f, b < 0 ? 0 : b);
+			XtermColourChooser chooser = new XtermColourChooser(fore < 0 ? 0 : fore, back < 0 ? 0 : back);
 			if (chooser.ShowDialog() == DialogResult.OK)
 			{
-				int fi = highList.XtermNumberToString(chooser.fCol, true);
-				int bi = highList.XtermNumberToString(chooser.bCol, false);
-				if (fi >= 0)
-					cbFore.SelectedIndex = fi;
-				if (bi >= 0 && (b >= 0 || chooser.bCol != 0))
-					cbBack.SelectedIndex = bi;
+				int foreIndex = highList.XtermNumberToIndex(chooser.fCol, true);
+				int backIndex = highList.XtermNumberToIndex(chooser.bCol, false);
+				if (foreIndex >= 0)
+					cbFore.SelectedIndex = foreIndex;
+				if (backIndex >= 0 && (back >= 0 || chooser.bCol != 0))
+					cbBack.SelectedIndex = backIndex;
 			}
 		}
 

@@ -80,10 +80,10 @@ namespace ScriptEngine
             /// Tries the name first, then the number. " 2 " is trimmed and resolves to "red" (sel
             /// 2); " b red " resolves by name.
             /// </summary>
-            public Codes FindByIndexOrName(string fnd)
+            public Codes FindByIndexOrName(string text)
             {
-                fnd = fnd.Trim();
-                Codes c = FindByName(fnd);
+                text = text.Trim();
+                Codes c = FindByName(text);
                 if (c != null)
                     return c;
 
@@ -92,7 +92,7 @@ namespace ScriptEngine
                 // method.
                 try
                 {
-                    c = FindByIndex(int.Parse(fnd));
+                    c = FindByIndex(int.Parse(text));
                 }
                 catch
                 {
@@ -147,16 +147,16 @@ namespace ScriptEngine
                 }
 
                 // The position of a name in this array is the combo-box index used by
-                // ColourSelections, PayloadFromSelections and XtermNumberToString. That position
+                // ColourSelections, PayloadFromSelections and XtermNumberToIndex. That position
                 // follows alphabetical order, not sel.
                 return (string[])temp.ToArray(typeof(string));
             }
 
-            #region Setup useful highlilghting codes
+            #region Setup useful highlighting codes
             /// <summary>
             /// The sel ranges set here are a rule other code depends on: 1–16 basic foreground,
             /// 17–24 basic background, 33–38 styles, 1000–1255 xterm foreground and 2000–2255 xterm
-            /// background. StringToXtermNumber and XtermNumberToString compute xterm numbers from
+            /// background. StringToXtermNumber and XtermNumberToIndex compute xterm numbers from
             /// these offsets. SortedList.Add throws on a duplicate name.
             /// </summary>
             private void SetupCodes()
@@ -764,38 +764,37 @@ namespace ScriptEngine
         #region /highlight command
 
         /// <summary>
-        /// The first braced argument is read into trigger but holds the colour specification. The
-        /// second, read into codes, is the text that gets highlighted; the Ok message shows this
-        /// order.
+        /// The first braced argument is the colour specification, the second the text that gets
+        /// highlighted; the Ok message shows this order.
         /// </summary>
         void AddHighlight(string args)	// args we need to work it out from
         {
-            string trigger, codes, group;
-            trigger = interpreter.GetVArgInBraces(ref args, false);
-            codes = interpreter.GetArgInBraces(ref args, true);
+            string colours, text, group;
+            colours = interpreter.GetVArgInBraces(ref args, false);
+            text = interpreter.GetArgInBraces(ref args, true);
             group = interpreter.GetArgInBraces(ref args, true);
             // With no text to match, the command lists existing highlights that match the first
             // argument instead of adding one.
-            if (codes == "")
+            if (text == "")
             {
-                ListCommand(trigger, "highlight");
+                ListCommand(colours, "highlight");
                 return;
             }
-            string colourString = ParseHighlightCode(trigger);
-            string opt = "";
+            string colourString = ParseHighlightCode(colours);
+            string groupName = "";
             // A group is accepted only in the form "G|name". "G|" alone, being two characters,
             // gives an empty group, and any other form is ignored.
             if (group.Length > 2 && group[0] == 'G' && group[1] == '|')
-                opt = group.Substring(2);
+                groupName = group.Substring(2);
             // A null colourString means ParseHighlightCode rejected the specification and has
             // already shown an error.
             if (colourString != null)
             {
                 // The stored payload is the normalised colour list, not the raw text the user
                 // typed.
-                AddItem(new HighItem(this), codes, colourString, opt);
+                AddItem(new HighItem(this), text, colourString, groupName);
 
-                interpreter.OptionalDisplay("#Ok. {" + codes + "} is now highlighted {" + trigger + "}\r\n");
+                interpreter.OptionalDisplay("#Ok. {" + text + "} is now highlighted {" + colours + "}\r\n");
             }
         }
 
@@ -819,9 +818,9 @@ namespace ScriptEngine
 
             try
             {
-                foreach (string code2 in codes)
+                foreach (string part in codes)
                 {
-                    code = code2.Trim();
+                    code = part.Trim();
                     if (colourTable.FindByIndexOrName(code) == null)
                         throw new System.FormatException();
                     if (output == "")
@@ -947,7 +946,7 @@ namespace ScriptEngine
             if (codes.Length < 1 || codes.Length > 3)
                 return false;
 
-            foreach (string p in colourString.Split(','))
+            foreach (string p in codes)
             {
                 // The part is not trimmed here because FindByIndexOrName trims it, so payloads
                 // written as "red, bold" with spaces still resolve.
@@ -1017,7 +1016,7 @@ namespace ScriptEngine
         /// sel. num 196 with fore true gives sel 1196, which is "xterm196", and then that name's
         /// position in foreColours. Numbers outside 0–255 find no entry and give -1.
         /// </summary>
-        public int XtermNumberToString(int num, bool fore) // given an xterm number returns its combo-box index, "fore" selects foreground or background
+        public int XtermNumberToIndex(int num, bool fore) // given an xterm number returns its combo-box index, "fore" selects foreground or background
         {
             if (fore)
                 num += 1000;
