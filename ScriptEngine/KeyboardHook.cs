@@ -28,12 +28,12 @@ namespace ScriptEngine
 		
 		// an event handler so external people can get notified of keypresses
 	    public class KeyPressedEventArgs : EventArgs {
-			public readonly char c,asc;
+			public readonly char keyCode,asc;
 			public readonly bool ctrl,alt,shift;
 	    	
-			public KeyPressedEventArgs(char c, char a, bool ctrl, bool alt, bool shift) {
-				this.c = c;
-				this.asc = a;
+			public KeyPressedEventArgs(char keyCode, char asc, bool ctrl, bool alt, bool shift) {
+				this.keyCode = keyCode;
+				this.asc = asc;
 				this.ctrl = ctrl;
 				this.alt =alt;
 				this.shift = shift;
@@ -76,7 +76,7 @@ namespace ScriptEngine
 		public bool PreFilterMessage(ref System.Windows.Forms.Message m)
 		{
 			System.Windows.Forms.Control target = System.Windows.Forms.Control.FromHandle(m.HWnd);
-			if (m.Msg == 0x100 || m.Msg == 0x101 || m.Msg == 0x104 || m.Msg == 0x105)
+			if (m.Msg == PuttyControl.WMKS.WM_KEYDOWN || m.Msg == PuttyControl.WMKS.WM_KEYUP || m.Msg == PuttyControl.WMKS.WM_SYSKEYDOWN || m.Msg == PuttyControl.WMKS.WM_SYSKEYUP)
 			{
 				bool focused = target != null && target.Focused;
 				proc(0, m.WParam, m.LParam);
@@ -84,7 +84,7 @@ namespace ScriptEngine
 			}
 			// A Windows hook ran before its key was given to the focused window, so the key went where
 			// the handler moved the focus; here the key was given already, so its character is handed on.
-			else if (m.Msg == 0x102 && m.HWnd == movedFrom)
+			else if (m.Msg == PuttyControl.WMKS.WM_CHAR && m.HWnd == movedFrom)
 			{
 				System.Windows.Forms.Control focus = target.FindForm();
 				while (focus is System.Windows.Forms.ContainerControl && ((System.Windows.Forms.ContainerControl)focus).ActiveControl != null)
@@ -109,8 +109,8 @@ namespace ScriptEngine
 								
 		    	s += "  code : "+asc.ToString();
 		    	
-		    	if( (char)((int)wParam) == '\x11' ) ctrl = !up;
-		    	if( (char)((int)wParam) == '\x10' ) shift = !up;
+		    	if( (char)((int)wParam) == (char)System.Windows.Forms.Keys.ControlKey ) ctrl = !up;
+		    	if( (char)((int)wParam) == (char)System.Windows.Forms.Keys.ShiftKey ) shift = !up;
 		    	
 				if( !capture ) {
 		        	return IntPtr.Zero;
