@@ -85,8 +85,8 @@ namespace ScriptEngine
 		}
 		
 		private void SetUrl( string u ) {
-			object dummy = System.Reflection.Missing.Value;
-			axWebBrowser1.Navigate( u, ref dummy, ref dummy, ref dummy, ref dummy );
+			object missing = System.Reflection.Missing.Value;
+			axWebBrowser1.Navigate( u, ref missing, ref missing, ref missing, ref missing );
 			SetConnectionPoint();
 			url = u;
 			commandString = "";
@@ -112,16 +112,16 @@ namespace ScriptEngine
 			
 			// get the arglist out
 			string arglist = interpreter.GetArgInBraces( ref args, false );
-			ChainedList ary;
+			ChainedList values;
 			if( arglist[0] == '$' ) {
 				VarItem v = (VarItem)variables.Search( arglist.Substring(1) );
 				if( v == null ) {
 					interpreter.DisplayError( "#no variable '"+arglist+"'\n" );
 					return;
 				}
-				ary = new ChainedList( v.Payload );
+				values = new ChainedList( v.Payload );
 			} else {
-				ary = new ChainedList( arglist );
+				values = new ChainedList( arglist );
 			}
 			
 			// go through the doc and fill the blanks with values from the list, decoding MXP to html
@@ -130,9 +130,9 @@ namespace ScriptEngine
 		    mshtml.IHTMLElementCollection all = htmlDoc.all;
 		    int i = 0;
 		    foreach( object e in all ) {
-		    	if( e is mshtml.HTMLTableCellClass && i < ary.Count ) {
+		    	if( e is mshtml.HTMLTableCellClass && i < values.Count ) {
 		    		mshtml.HTMLTableCellClass cell = (mshtml.HTMLTableCellClass)e;
-		    		cell.innerHTML = MxpConvert.ToHtml( (string)ary[i++] );
+		    		cell.innerHTML = MxpConvert.ToHtml( (string)values[i++] );
 		    	}
 		    }
 		}
@@ -229,11 +229,11 @@ namespace ScriptEngine
 				
 				oldDoc = htmlDoc;
 				
-			    Guid g = typeof(mshtml.HTMLDocumentEvents2).GUID;
+			    Guid eventsGuid = typeof(mshtml.HTMLDocumentEvents2).GUID;
 			    
 			    UCOMIConnectionPointContainer container = (UCOMIConnectionPointContainer)htmlDoc;
-			    container.FindConnectionPoint( ref g, out m_ConnectionPoint );
-			    m_ConnectionPoint.Advise( (object)this, out m_ConnectionPointCookie );
+			    container.FindConnectionPoint( ref eventsGuid, out m_ConnectionPoint );
+			    m_ConnectionPoint.Advise( this, out m_ConnectionPointCookie );
         	}
 		}
 	    
@@ -266,8 +266,8 @@ namespace ScriptEngine
 					if( x.Name == "CustomPageData" || x.Name == "Popup" ) break;
 				}
 			}
-			} catch( Exception e ) {
-				string s = e.Message;
+			} catch( Exception ) {
+				// an unreadable layout ends the reading; what was read so far is kept
 			}
 		}
 	
@@ -304,8 +304,7 @@ namespace ScriptEngine
 					}					
 				} catch {}
 				
-				mshtml.IHTMLElement el2 = el.parentElement;
-				el = el2;
+				el = el.parentElement;
 			} while( (el != null) );
 			
 			return true;
