@@ -47,8 +47,8 @@ namespace ScriptEngine
 				ps.SetProperty(psSessions, sessionName);
 			else
 			{
-				string[] ssa = sessions.Split('|');
-				foreach (string s in ssa)
+				string[] names = sessions.Split('|');
+				foreach (string s in names)
 					if (s==sessionName)
 						return;
 				ps.SetProperty(psSessions, sessions+"|"+sessionName);
@@ -57,8 +57,8 @@ namespace ScriptEngine
 		public bool OpenSettingsR(string sessionName)
 		{
 			string sessions = ps.GetProperty(psSessions, "");
-			string[] ssa = sessions.Split('|');
-			foreach (string s in ssa)
+			string[] names = sessions.Split('|');
+			foreach (string s in names)
 				if (s==sessionName)
 					return true;
 			return false;
@@ -88,13 +88,13 @@ namespace ScriptEngine
 		/// </summary>
 		public void DelSettings(string sessionName)
 		{
-			string ss=ps.GetProperty(psSessions, "");
-			string[] ssa = ss.Split('|');
-			string newss="";
-			foreach (string s in ssa)
+			string sessions=ps.GetProperty(psSessions, "");
+			string[] names = sessions.Split('|');
+			string remaining="";
+			foreach (string s in names)
 				if (s!=sessionName)
-					newss = (newss=="" ? s : newss+"|"+s);
-			ps.SetProperty(psSessions, newss);
+					remaining = (remaining=="" ? s : remaining+"|"+s);
+			ps.SetProperty(psSessions, remaining);
 		}
 		public int EnumSettingsStart()
 		{
@@ -106,10 +106,10 @@ namespace ScriptEngine
 		{
 			// Returns "" after the last name. An empty list also returns "" first, because Split
 			// yields one empty element.
-			string ss=ps.GetProperty(psSessions, "");
-			string[] ssa = ss.Split('|');
-			if (counter<ssa.Length)
-				return ssa[counter++];
+			string sessions=ps.GetProperty(psSessions, "");
+			string[] names = sessions.Split('|');
+			if (counter<names.Length)
+				return names[counter++];
 			else
 				return "";
 		}
