@@ -36,8 +36,7 @@ namespace ScriptEngine
 
 		public override AbstractScriptItem NewItem()
 		{
-			ExtendedScriptItem newitem = new PersistentScriptItem(this);
-			return newitem;
+			return new PersistentScriptItem(this);
 		}
 
 		public override string PropertyDialogStrings()

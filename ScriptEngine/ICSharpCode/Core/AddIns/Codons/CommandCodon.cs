@@ -18,7 +18,7 @@ namespace ICSharpCode.Core.AddIns.Codons
 			Debug.Assert(this.Class != null && this.Class.Length > 0);
 			// Only the type of the created object is registered under the codon ID, so the
 			// instance built here is discarded and the interpreter works from the type.
-			inter.RegisterCommand( ((object) AddIn.CreateObject(this.Class)).GetType(), this.ID);
+			inter.RegisterCommand( AddIn.CreateObject(this.Class).GetType(), this.ID);
 			// Nothing is added to the add-in tree for this codon; registration with the
 			// interpreter is its only effect.
 			return null;

@@ -18,7 +18,7 @@ namespace ICSharpCode.Core.AddIns.Codons
 			ScriptListManager slm = (ScriptListManager)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptListManager), "");
 			
 			Debug.Assert(this.Class != null && this.Class.Length > 0);
-			object retValue = (object) ICSharpCode.Core.Services.ServiceManager.Services.GetService(((object) AddIn.CreateObject(this.Class)).GetType(), "");
+			object retValue = ICSharpCode.Core.Services.ServiceManager.Services.GetService(AddIn.CreateObject(this.Class).GetType(), "");
 			// The same object registered with the manager is returned as the built item.
 			slm.Register((IScriptList)retValue, this.ID);
 			return retValue;
