@@ -8,7 +8,7 @@ using ICSharpCode.Core.Services;
 namespace ScriptEngine
 {
 	// SdMenuCommand
-	// Our new and imroved version of MenuCommand that allows us to
+	// Our new and improved version of MenuCommand that allows us to
 	// associate an id with the menu item.
 
 	public class SdMenuCommand : MenuCommand

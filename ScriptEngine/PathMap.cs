@@ -12,7 +12,7 @@ namespace ScriptEngine
 	/// </summary>
 	public class PathMap : AbstractService, ICommand
 	{
-		//routinas to handle the "path" command
+		//routines to handle the "path" command
 		private string currentPath;
 		private int swDelay;
 		private Queue delayPath;

@@ -4,7 +4,7 @@ using System.Collections;
 namespace Iterators
 {
 	/// <summary>
-	/// IterIsoloate modifies the behaviour of Enumerable objects that can only be enumerated once
+	/// IterIsolate modifies the behaviour of Enumerable objects that can only be enumerated once
     /// (and since they have no Reset method, can't be reset for further enumeration). It is used
     /// as a wrapper around such an object.
     /// 
