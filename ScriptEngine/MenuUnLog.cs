@@ -8,20 +8,18 @@ using ICSharpCode.Core.Services;
 namespace ScriptEngine
 {
 	/// <summary>
-	/// Summary description for MenuUnLog.
+	/// Menu command that turns logging off for the current session.
 	/// </summary>
 	internal class MenuUnLog : AbstractMenuCommand
 	{
 		public override void Run(object sender, System.EventArgs e)
 		{
-					WorkBench workbench;
-					workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+					WorkBench workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
 
 					Log log=(Log) ServiceManager.Services.GetService(typeof(Log),workbench.CurrentInstance());
 					log.CloseLogFile();
 
-					Interpreter interpreter;
-					interpreter=(Interpreter)ServiceManager.Services.GetService(typeof(Interpreter),workbench.CurrentInstance());
+					Interpreter interpreter=(Interpreter)ServiceManager.Services.GetService(typeof(Interpreter),workbench.CurrentInstance());
 					interpreter.Display("#logging turned off.\r\n");
 		}
 	}
@@ -31,8 +29,7 @@ namespace ScriptEngine
 		{
 		public override void Run(object sender, System.EventArgs e)
 			{
-			WorkBench workbench;
-			workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+			WorkBench workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
 			workbench.ShowTabs(true);
 			}
 		}
@@ -42,8 +39,7 @@ namespace ScriptEngine
 		{
 		public override void Run(object sender, System.EventArgs e)
 			{
-			WorkBench workbench;
-			workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+			WorkBench workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
 			workbench.ShowTabs(false);
 			}
 		}

@@ -6,7 +6,7 @@ using ICSharpCode.Core.Services;
 namespace ScriptEngine
 {
 	/// <summary>
-	/// Summary description for Notepad.
+	/// A text pad; while an editable one has the focus, keys are not redirected to the input line.
 	/// </summary>
 	public class Notepad : System.Windows.Forms.RichTextBox
 	{
