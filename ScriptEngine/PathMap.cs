@@ -155,8 +155,7 @@ namespace ScriptEngine
 		}
 		private void UnPathCommand()
 		{
-			int i;
-			i=currentPath.LastIndexOf(";");
+			int i=currentPath.LastIndexOf(";");
 			if (i>0)
 				currentPath=currentPath.Substring(0,i);
 			else
@@ -181,8 +180,7 @@ namespace ScriptEngine
 				else
 				{
 					pathdirs.Add(abbrev, dir);
-					string s;
-					s = "OK, {"+abbrev+"} is a speedwalk abbreviation for {"+dir+"}";
+					string s = "OK, {"+abbrev+"} is a speedwalk abbreviation for {"+dir+"}";
 					if (opp!="")
 					{
 						// Opposites are keyed by the full direction, because ReturnCommand looks
@@ -197,11 +195,10 @@ namespace ScriptEngine
 		}
 		private void SpeedwalkDelayCommand(string args)
 		{
-			int i;
+			int delay;
 			try
 			{
-				string s = interpreter.GetVArgInBraces(ref args, false);
-				i = int.Parse(s);
+				delay = int.Parse(interpreter.GetVArgInBraces(ref args, false));
 			}
 			catch
 			{
@@ -210,10 +207,10 @@ namespace ScriptEngine
 			}
 			// The delay is in milliseconds, from 0 to 5000. Out-of-range values leave the old
 			// delay unchanged.
-			if (i<0 || i>5000)
+			if (delay<0 || delay>5000)
 				interpreter.Display("#The delay must be between 0 and 5000 msec (that is 0 to 5 seconds).\r\n");
 			else
-				swDelay = i;
+				swDelay = delay;
 		}
 		/// <summary>
 		/// Removes every user-defined entry and keeps only the six single-letter built-ins. Entries
