@@ -13,12 +13,12 @@ namespace ICSharpCode.Core.AddIns.Codons
 	{
 		public override object BuildItem(object owner, ArrayList subItems, ConditionFailedAction action)
 		{
-			Interpreter inter = (Interpreter)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(Interpreter), "");
+			Interpreter interpreter = (Interpreter)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(Interpreter), "");
 			
 			Debug.Assert(this.Class != null && this.Class.Length > 0);
 			// Only the type of the created object is registered under the codon ID, so the
 			// instance built here is discarded and the interpreter works from the type.
-			inter.RegisterCommand( AddIn.CreateObject(this.Class).GetType(), this.ID);
+			interpreter.RegisterCommand( AddIn.CreateObject(this.Class).GetType(), this.ID);
 			// Nothing is added to the add-in tree for this codon; registration with the
 			// interpreter is its only effect.
 			return null;
