@@ -59,7 +59,7 @@ namespace ScriptEngine
             }
 
             /// <summary>
-            /// Linear scan over all 540 entries. It returns null when no entry has this sel, for
+            /// Linear scan over all 542 entries. It returns null when no entry has this sel, for
             /// example 25–32, 39–999 or 1256–1999.
             /// </summary>
             public Codes FindByIndex(int index)
