@@ -12,7 +12,7 @@ using ICSharpCode.Core.Services;
 namespace ConnectionHandler
 {
 	/// <summary>
-	/// Summary description for ConnectionHandler.
+	/// The Connect dialog: the stored muds and their characters, and the session to connect.
 	/// </summary>
 	public class ConnectionHandler : Form
 	{
@@ -35,13 +35,13 @@ namespace ConnectionHandler
 		private System.Windows.Forms.CheckBox cbAddToWindows;
 		private System.Windows.Forms.Button bRefresh;
 		private System.Windows.Forms.LinkLabel linkInfo;
-		private System.Windows.Forms.PictureBox pictureBox1;
-		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.PictureBox pbMudLists;
+		private System.Windows.Forms.Label lRank;
 		private System.ComponentModel.Container components = null;
 
 		public ConnectionHandler()
 		{
-			// Reuired for Windows Form Designer support
+			// Required for Windows Form Designer support
 			InitializeComponent();
 
 			mudList = (MudList) GetSessionService(typeof(MudList));
@@ -76,8 +76,8 @@ namespace ConnectionHandler
 			bNewChar = new System.Windows.Forms.Button();
 			listChars = new System.Windows.Forms.ListBox();
 			groupBox1 = new System.Windows.Forms.GroupBox();
-			label2 = new System.Windows.Forms.Label();
-			pictureBox1 = new System.Windows.Forms.PictureBox();
+			lRank = new System.Windows.Forms.Label();
+			pbMudLists = new System.Windows.Forms.PictureBox();
 			linkInfo = new System.Windows.Forms.LinkLabel();
 			bRefresh = new System.Windows.Forms.Button();
 			groupBox3 = new System.Windows.Forms.GroupBox();
@@ -197,8 +197,8 @@ namespace ConnectionHandler
 			// 
 			this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
-			groupBox1.Controls.Add(label2);
-			groupBox1.Controls.Add(pictureBox1);
+			groupBox1.Controls.Add(lRank);
+			groupBox1.Controls.Add(pbMudLists);
 			groupBox1.Controls.Add(linkInfo);
 			groupBox1.Controls.Add(bRefresh);
 			groupBox1.Location = new System.Drawing.Point(8, 72);
@@ -208,25 +208,25 @@ namespace ConnectionHandler
 			groupBox1.TabStop = false;
 			groupBox1.Text = "Muds";
 			// 
-			// label2
+			// lRank
 			// 
-			label2.Location = new System.Drawing.Point(152, 165);
-			label2.Name = "label2";
-			label2.Size = new System.Drawing.Size(64, 16);
-			label2.TabIndex = 20;
-			label2.Text = "Rank: 999";
+			lRank.Location = new System.Drawing.Point(152, 165);
+			lRank.Name = "lRank";
+			lRank.Size = new System.Drawing.Size(64, 16);
+			lRank.TabIndex = 20;
+			lRank.Text = "Rank: 999";
 			// 
-			// pictureBox1
+			// pbMudLists
 			// 
-			this.pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
-			this.pictureBox1.Location = new System.Drawing.Point(8, 144);
-			this.pictureBox1.Name = "pictureBox1";
-			this.pictureBox1.Size = new System.Drawing.Size(136, 32);
-			this.pictureBox1.TabIndex = 2;
-			this.pictureBox1.TabStop = false;
-			this.pictureBox1.Click += new System.EventHandler(this.pictureBox1_Click);
-			this.pictureBox1.MouseEnter += new System.EventHandler(this.pictureBox1_MouseEnter);
-			this.pictureBox1.MouseLeave += new System.EventHandler(this.pictureBox1_MouseLeave);
+			this.pbMudLists.Image = ((System.Drawing.Image)(resources.GetObject("pbMudLists.Image")));
+			this.pbMudLists.Location = new System.Drawing.Point(8, 144);
+			this.pbMudLists.Name = "pbMudLists";
+			this.pbMudLists.Size = new System.Drawing.Size(136, 32);
+			this.pbMudLists.TabIndex = 2;
+			this.pbMudLists.TabStop = false;
+			this.pbMudLists.Click += new System.EventHandler(this.pbMudLists_Click);
+			this.pbMudLists.MouseEnter += new System.EventHandler(this.pbMudLists_MouseEnter);
+			this.pbMudLists.MouseLeave += new System.EventHandler(this.pbMudLists_MouseLeave);
 			// 
 			// linkInfo
 			// 
@@ -338,7 +338,7 @@ namespace ConnectionHandler
 
 				linkInfo.Enabled = (mudInfo.infoUrl != "");
 
-				label2.Text = "Rank: " + mudInfo.ratingUrl;
+				lRank.Text = "Rank: " + mudInfo.ratingUrl;
 			}
 			else
 				linkInfo.Enabled = false;
@@ -550,11 +550,11 @@ namespace ConnectionHandler
         /// <summary>
         /// Initiate connection of a session to a mud.
         /// </summary>
-        public void ConnectSessionToMud(string mudName, string charName, string sess)
+        public void ConnectSessionToMud(string mudName, string charName, string sessionName)
         {
             // Connect to the mud.
-            ISession session = (ISession)ServiceManager.Services.GetService(typeof(ISession), sess);
-            session.Connect(mudName, charName, sess);
+            ISession session = (ISession)ServiceManager.Services.GetService(typeof(ISession), sessionName);
+            session.Connect(mudName, charName, sessionName);
         }
 	
 		private void ConnectionHandler_Closing(object sender, CancelEventArgs e)
@@ -660,7 +660,7 @@ namespace ConnectionHandler
 
 		private string FindSuitableSessionName()
 		{
-			string baseName = FindSuitableSessionBasics();
+			string baseName = FindSuitableSessionBaseName();
 
 			if (!IsSessionConnected(baseName))
 				return baseName;
@@ -679,15 +679,15 @@ namespace ConnectionHandler
 			return logonService.connected;
 		}
 
-		private string FindSuitableSessionBasics()
+		private string FindSuitableSessionBaseName()
 		{
 			/* Creates a name like "mud/character". */
 
-			string muddName;
+			string mudName;
 			if (listMuds.SelectedItem != null)
-				muddName = listMuds.SelectedItem.ToString();
+				mudName = listMuds.SelectedItem.ToString();
 			else
-				muddName = "";
+				mudName = "";
 
 			string charName;
 			if (listChars.SelectedItem != null)
@@ -695,7 +695,7 @@ namespace ConnectionHandler
 			else
 				charName = "";
 
-			string name = muddName;
+			string name = mudName;
 			if (charName != "")
 				name = name + "/" + charName;
 			if (name == "")
@@ -711,17 +711,17 @@ namespace ConnectionHandler
 			GetHtmlPageSource("http://www.mudlists.com/cgi-bin/wintin/generate_wintin.pl", "", "");
 			
 			// Download the MudList connection file
-			string iPath = GetHtmlPageSource("http://www.mudlists.com/resources/clients/wintin/ConnectionData.dat", "", "");
-			if (iPath == null)
+			string connectionData = GetHtmlPageSource("http://www.mudlists.com/resources/clients/wintin/ConnectionData.dat", "", "");
+			if (connectionData == null)
 				return;
 
 			// Set this file to our currently loaded muds so we can change, modify, and remove certain muds
-			MudList ml = new MudList();
-			XmlTextReader reader = new XmlTextReader(new StringReader(iPath));
+			MudList downloaded = new MudList();
+			XmlTextReader reader = new XmlTextReader(new StringReader(connectionData));
 			reader.XmlResolver = null;
 			try
 			{
-				ml.ReadXml(reader);
+				downloaded.ReadXml(reader);
 			}
 			catch (Exception)
 			{
@@ -735,11 +735,11 @@ namespace ConnectionHandler
 			// blank out any muds that are no longer on the list
 			foreach (MudInfo mudInfo in mudList.muds.Values)
 			{
-				if (ml.FindMud( mudInfo.name ) == null)
+				if (downloaded.FindMud( mudInfo.name ) == null)
 					mudInfo.ratingUrl = "";
 			}
 			// look though all muds in the list and see if they're on our mud list
-			foreach(MudInfo newMud in ml.muds.Values)
+			foreach(MudInfo newMud in downloaded.muds.Values)
 			{
 				MudInfo mudInfo = mudList.FindMud( newMud.name );
 
@@ -839,8 +839,8 @@ namespace ConnectionHandler
 			catch (Win32Exception e)
 			{
 				WorkBench wb = (WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
-				Interpreter profile = (Interpreter) ServiceManager.Services.GetService(typeof(Interpreter), wb.CurrentInstance());
-				profile.Display ( e.Message + "\r\n" );
+				Interpreter interpreter = (Interpreter) ServiceManager.Services.GetService(typeof(Interpreter), wb.CurrentInstance());
+				interpreter.Display ( e.Message + "\r\n" );
 			}
 		}
 
@@ -856,7 +856,7 @@ namespace ConnectionHandler
 			Exec( infoUri.AbsoluteUri, "" );
 		}
 
-		private void pictureBox1_Click(object sender, System.EventArgs e)
+		private void pbMudLists_Click(object sender, System.EventArgs e)
 		{
 			// Visit the mud list site when this is clicked.
 			Exec( "http://www.mudlists.com", "" );
@@ -864,13 +864,13 @@ namespace ConnectionHandler
 
 		private Cursor normalCursor;
 
-		private void pictureBox1_MouseEnter(object sender, System.EventArgs e)
+		private void pbMudLists_MouseEnter(object sender, System.EventArgs e)
 		{
 			normalCursor = Cursor;
 			Cursor = Cursors.Hand;
 		}
 
-		private void pictureBox1_MouseLeave(object sender, System.EventArgs e)
+		private void pbMudLists_MouseLeave(object sender, System.EventArgs e)
 		{
 			Cursor = normalCursor;
 		}
