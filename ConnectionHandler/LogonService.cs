@@ -54,7 +54,7 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Event handler
 		/// </summary>
-		private ScriptEngine.ReceivedTextEventHandler rteventHandler;
+		private ScriptEngine.ReceivedTextEventHandler receivedLineHandler;
 		
 		/// <summary>
 		/// The script-interpreter for this session.
@@ -127,7 +127,7 @@ namespace ConnectionHandler {
 			
 			// create our event handler
 			
-			rteventHandler = new ScriptEngine.ReceivedTextEventHandler(OnReceivedLine);
+			receivedLineHandler = new ScriptEngine.ReceivedTextEventHandler(OnReceivedLine);
 			
 			// find the interpreter
 			
@@ -183,7 +183,7 @@ namespace ConnectionHandler {
 			// or when logged in for when we lose connection and are logging back in
 			
 			if (state == State.Disabled || state == State.LoggedIn)
-				receivedText.ReceivedLine += rteventHandler;
+				receivedText.ReceivedLine += receivedLineHandler;
 			
 			// ready for the user name
 			
@@ -197,7 +197,7 @@ namespace ConnectionHandler {
 		{
 			// remove our event handler
 			
-			receivedText.ReceivedLine -= rteventHandler;
+			receivedText.ReceivedLine -= receivedLineHandler;
 			
 			// no longer active
 			
@@ -274,9 +274,8 @@ namespace ConnectionHandler {
 
 			// save the session
 			
-			ScriptEngine.WorkBench workbench;
 			// The window layout is saved on every disconnect, before any reconnect starts.
-			workbench = (ScriptEngine.WorkBench)GetSessionService(typeof(ScriptEngine.WorkBench));
+			ScriptEngine.WorkBench workbench = (ScriptEngine.WorkBench)GetSessionService(typeof(ScriptEngine.WorkBench));
 			workbench.SaveWindowSettingsOnClose();
 			
 			// if we are enabled, we want to reconnect, and we'll be auto-logging back in...
@@ -285,7 +284,7 @@ namespace ConnectionHandler {
 			{
 				// recover from the LoggedIn state
 				if (state == State.LoggedIn)
-					receivedText.ReceivedLine += rteventHandler;
+					receivedText.ReceivedLine += receivedLineHandler;
 				
 				// ready for the user name
 				state = State.Username;
@@ -318,8 +317,8 @@ namespace ConnectionHandler {
 				reconnect = false;
 			else if (verb == "zap")
 			{
-				ScriptEngine.ISession session1 = (ScriptEngine.ISession)GetSessionService(typeof(ScriptEngine.ISession));
-				session1.Disconnect(this.ServiceInstance);
+				ScriptEngine.ISession sessionService = (ScriptEngine.ISession)GetSessionService(typeof(ScriptEngine.ISession));
+				sessionService.Disconnect(this.ServiceInstance);
 			}
 			else if (verb == "session")
 				SessionCommand(args);
@@ -348,19 +347,18 @@ namespace ConnectionHandler {
 				interpreter.Display("#syntax: #session {session} {mud} [{player}].\r\n");
 			else {
 				// check if session is valid (we don't want to clobber system windows) and if we're already connected...
-				ScriptEngine.IViewManager vmanager;
-				vmanager = (ScriptEngine.IViewManager)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.IViewManager));
+				ScriptEngine.IViewManager viewManager = (ScriptEngine.IViewManager)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.IViewManager));
 				
 				// An existing window with the name is reused only if it is a main window, so other
 				// windows are never turned into sessions.
-				if (vmanager.IsWindow(newSession) && !vmanager.IsMainWindow(newSession))
+				if (viewManager.IsWindow(newSession) && !viewManager.IsMainWindow(newSession))
 					interpreter.Display("#An incompatible window with that title already exists. Please close the window or choose another name for your session.");
 				else {
-					if (!vmanager.IsMainWindow(newSession))
-						vmanager.NewMainWindow(newSession, newSession);
+					if (!viewManager.IsMainWindow(newSession))
+						viewManager.NewMainWindow(newSession, newSession);
 					// An already connected window is disconnected first, so Connect starts a fresh
 					// login.
-					if (vmanager.IsMainWindowConnected(newSession))
+					if (viewManager.IsMainWindowConnected(newSession))
 						session.Disconnect(newSession);
 
 					// end session, reconnect, and auto-login for the new window

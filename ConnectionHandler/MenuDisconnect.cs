@@ -26,10 +26,10 @@ namespace ConnectionHandler {
 			
 			// if we are set up for auto-login, turn it off or we'll automatically reconnect
 			
-			LogonService logon1 = (LogonService)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(LogonService), workbench.CurrentInstance());
+			LogonService logonService = (LogonService)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(LogonService), workbench.CurrentInstance());
 			// Disable must come before Disconnect: the disconnect handler reconnects unless the
 			// state is Disabled.
-			logon1.Disable();
+			logonService.Disable();
 			
 	    	// disconnect the mud
 	    	
