@@ -83,83 +83,80 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Copy constructor.
 		/// </summary>
-		public MudInfo(MudInfo c)
+		public MudInfo(MudInfo source)
 		{
-			name = c.name;
-			address = c.address;
-			port = c.port;
-			autoLogon = c.autoLogon;
-			reconnect = c.reconnect;
-			namePrompt = c.namePrompt;
-			passwordPrompt = c.passwordPrompt;
-			scriptFile = c.scriptFile;
-			windowFile = c.windowFile;
-			infoUrl = c.infoUrl;
-			ratingUrl = c.ratingUrl;
+			name = source.name;
+			address = source.address;
+			port = source.port;
+			autoLogon = source.autoLogon;
+			reconnect = source.reconnect;
+			namePrompt = source.namePrompt;
+			passwordPrompt = source.passwordPrompt;
+			scriptFile = source.scriptFile;
+			windowFile = source.windowFile;
+			infoUrl = source.infoUrl;
+			ratingUrl = source.ratingUrl;
 		}
 
 		/// <summary>
 		/// Read from xml file.
 		/// </summary>
-		/// <param name="x">
+		/// <param name="reader">
 		/// The xml text-reader.
 		/// </param>
-		public void ReadXml(XmlReader x)
+		public void ReadXml(XmlReader reader)
 		{
-			while (x.Read())
+			while (reader.Read())
 			{
-				if (x.NodeType == XmlNodeType.Element)
+				if (reader.NodeType == XmlNodeType.Element)
 				{				
 					// ReadString consumes the element's text, so a repeated element overwrites the
 					// earlier value.
-					if ( x.Name == "Name" )					
-						name = x.ReadString();
+					if ( reader.Name == "Name" )					
+						name = reader.ReadString();
 						
-					else if ( x.Name == "Address" )					
-						address = x.ReadString();
+					else if ( reader.Name == "Address" )					
+						address = reader.ReadString();
 						
-					else if ( x.Name == "Port" ) {				
-						string tmp = x.ReadString();
+					else if ( reader.Name == "Port" ) {				
 						// int.Parse throws on an empty or non-numeric Port, and the caller catches
 						// that for this entry.
-						port = int.Parse(tmp);
+						port = int.Parse(reader.ReadString());
                     }
                     				
-					else if (x.Name == "Reconnect" ) {				
-						string tmp = x.ReadString();
+					else if (reader.Name == "Reconnect" ) {				
 						// Only the exact lowercase "true" enables the flag; anything else,
 						// including "True", reads as false.
-						reconnect = (tmp == "true");
+						reconnect = (reader.ReadString() == "true");
 					}
                     
-					else if ( x.Name == "NamePrompt" )					
-						namePrompt = x.ReadString();
+					else if ( reader.Name == "NamePrompt" )					
+						namePrompt = reader.ReadString();
 						
-					else if ( x.Name == "PasswordPrompt" )					
-						passwordPrompt = x.ReadString();
+					else if ( reader.Name == "PasswordPrompt" )					
+						passwordPrompt = reader.ReadString();
 						
-					else if ( x.Name == "AutoLogon" ) {				
-						string tmp = x.ReadString();
-						autoLogon = (tmp == "true");
+					else if ( reader.Name == "AutoLogon" ) {				
+						autoLogon = (reader.ReadString() == "true");
 					}
 					
-					else if ( x.Name == "Scriptfile" )					
-						scriptFile = x.ReadString();
+					else if ( reader.Name == "Scriptfile" )					
+						scriptFile = reader.ReadString();
 
-					else if ( x.Name == "Windowfile" )					
-						windowFile = x.ReadString();
+					else if ( reader.Name == "Windowfile" )					
+						windowFile = reader.ReadString();
 
-					else if ( x.Name == "Info" )					
-						infoUrl = x.ReadString();
+					else if ( reader.Name == "Info" )					
+						infoUrl = reader.ReadString();
 						
-					else if ( x.Name == "Rating" )					
-						ratingUrl = x.ReadString();
+					else if ( reader.Name == "Rating" )					
+						ratingUrl = reader.ReadString();
 				}
-				else if ( x.NodeType == XmlNodeType.EndElement )
+				else if ( reader.NodeType == XmlNodeType.EndElement )
 				{
 					// Reading stops at this entry's closing Muds tag, leaving the reader
 					// positioned for the next entry.
-					if ( x.Name == "Muds" )
+					if ( reader.Name == "Muds" )
 					{
 						// An unnamed entry takes its address as its name because the name is used
 						// as the hashtable key.
@@ -174,28 +171,28 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Write to xml file.
 		/// </summary>
-		/// <param name="xw">
+		/// <param name="writer">
 		/// The xml text-writer.
 		/// </param>
-		public void WriteXml(XmlWriter xw)
+		public void WriteXml(XmlWriter writer)
 		{	
 			// Element names must match those in ReadXml, including the casing of "Scriptfile" and
 			// "Windowfile".
-			xw.WriteStartElement("Muds");
+			writer.WriteStartElement("Muds");
 			
-			xw.WriteElementString("Name",name);
-			xw.WriteElementString("Address",address);
-			xw.WriteElementString("Port",port.ToString());
-			xw.WriteElementString("Reconnect",(reconnect?"true":"false"));
-			xw.WriteElementString("NamePrompt",namePrompt);
-			xw.WriteElementString("PasswordPrompt",passwordPrompt);
-			xw.WriteElementString("AutoLogon",(autoLogon?"true":"false"));
-			xw.WriteElementString("Scriptfile", scriptFile);
-			xw.WriteElementString("Windowfile", windowFile);
-			xw.WriteElementString("Info", infoUrl);
-			xw.WriteElementString("Rating", ratingUrl);
+			writer.WriteElementString("Name",name);
+			writer.WriteElementString("Address",address);
+			writer.WriteElementString("Port",port.ToString());
+			writer.WriteElementString("Reconnect",(reconnect?"true":"false"));
+			writer.WriteElementString("NamePrompt",namePrompt);
+			writer.WriteElementString("PasswordPrompt",passwordPrompt);
+			writer.WriteElementString("AutoLogon",(autoLogon?"true":"false"));
+			writer.WriteElementString("Scriptfile", scriptFile);
+			writer.WriteElementString("Windowfile", windowFile);
+			writer.WriteElementString("Info", infoUrl);
+			writer.WriteElementString("Rating", ratingUrl);
 
-			xw.WriteEndElement();
+			writer.WriteEndElement();
 		}
 	}
 	
@@ -250,42 +247,41 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Read from xml file.
 		/// </summary>
-		/// <param name="x">
+		/// <param name="reader">
 		/// The xml text-reader.
 		/// </param>
-		public void ReadXml(XmlReader x)
+		public void ReadXml(XmlReader reader)
 		{
-			while (x.Read())
+			while (reader.Read())
 			{
-				if (x.NodeType == XmlNodeType.Element)
+				if (reader.NodeType == XmlNodeType.Element)
 				{
-					if ( x.Name == "Mudname" )
-						mudName = x.ReadString();
+					if ( reader.Name == "Mudname" )
+						mudName = reader.ReadString();
 					
-					else if ( x.Name == "Name" )
-						name = x.ReadString();
+					else if ( reader.Name == "Name" )
+						name = reader.ReadString();
 					
-					else if ( x.Name == "ID" ) {
-						string tmp = x.ReadString();
-						id = int.Parse(tmp);
+					else if ( reader.Name == "ID" ) {
+						id = int.Parse(reader.ReadString());
 					}
 					
-					else if ( x.Name == "Password" )
-						password = x.ReadString();
+					else if ( reader.Name == "Password" )
+						password = reader.ReadString();
 
-					else if ( x.Name == "Notes" )
-						notes = x.ReadString();
+					else if ( reader.Name == "Notes" )
+						notes = reader.ReadString();
 						
-					else if ( x.Name == "Scriptfile" )
-						scriptFile = x.ReadString();
+					else if ( reader.Name == "Scriptfile" )
+						scriptFile = reader.ReadString();
 
-					else if ( x.Name == "Windowfile" )
-						windowFile = x.ReadString();
+					else if ( reader.Name == "Windowfile" )
+						windowFile = reader.ReadString();
 				}
-				else if ( x.NodeType == XmlNodeType.EndElement )
+				else if ( reader.NodeType == XmlNodeType.EndElement )
 				{
 					// Stops at this character's closing tag so the outer loop resumes after it.
-					if ( x.Name == "Characters" )
+					if ( reader.Name == "Characters" )
 						return;
 				}
 			}
@@ -294,24 +290,24 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Write to xml file.
 		/// </summary>
-		/// <param name="xw">
+		/// <param name="writer">
 		/// The xml text-writer.
 		/// </param>
-		public void WriteXml(XmlWriter xw)
+		public void WriteXml(XmlWriter writer)
 		{
-			xw.WriteStartElement("Characters");
-			xw.WriteElementString("Mudname",mudName);
-			xw.WriteElementString("Name",name);
-			xw.WriteElementString("Password",password);
+			writer.WriteStartElement("Characters");
+			writer.WriteElementString("Mudname",mudName);
+			writer.WriteElementString("Name",name);
+			writer.WriteElementString("Password",password);
 			// Notes are written as CDATA so that line breaks and markup characters are kept
 			// unchanged.
-			xw.WriteStartElement("Notes");
-			xw.WriteCData(notes);
-			xw.WriteEndElement();
-			xw.WriteElementString("ID",id.ToString());
-			xw.WriteElementString("Scriptfile",scriptFile);
-			xw.WriteElementString("Windowfile",windowFile);
-			xw.WriteEndElement();
+			writer.WriteStartElement("Notes");
+			writer.WriteCData(notes);
+			writer.WriteEndElement();
+			writer.WriteElementString("ID",id.ToString());
+			writer.WriteElementString("Scriptfile",scriptFile);
+			writer.WriteElementString("Windowfile",windowFile);
+			writer.WriteEndElement();
 		}
 	}
 
@@ -357,15 +353,15 @@ namespace ConnectionHandler {
 			PropertyService props = (PropertyService)GetSessionService(typeof(PropertyService));
 			// This is the same property and default that WriteFile uses, so saves go back to the
 			// configured file even when data was loaded from the fallback.
-			string fn = props.GetProperty("ConnectionHandler.Filename", PropertyService.ConfigDirectory + "ConnectionData.xml");
+			string fileName = props.GetProperty("ConnectionHandler.Filename", PropertyService.ConfigDirectory + "ConnectionData.xml");
 			
-			if (File.Exists(fn))
-				ReadFile(fn);
+			if (File.Exists(fileName))
+				ReadFile(fileName);
 			else {
 				// fall back to the options directory beside the application
-				string fn2 = defaultPropertyDirectory + Path.DirectorySeparatorChar + "ConnectionData.xml";
-				if (File.Exists(fn2))
-					ReadFile(fn2);
+				string defaultFileName = defaultPropertyDirectory + Path.DirectorySeparatorChar + "ConnectionData.xml";
+				if (File.Exists(defaultFileName))
+					ReadFile(defaultFileName);
 			}
 		}
 
@@ -535,15 +531,15 @@ namespace ConnectionHandler {
 		/// </param>
 		public void ReadFile(string fileName)
 		{
-			XmlTextReader tr = new XmlTextReader(fileName);
+			XmlTextReader reader = new XmlTextReader(fileName);
 			// A null resolver stops external entities and DTDs from being fetched while the file
 			// is read.
-			tr.XmlResolver = null;
+			reader.XmlResolver = null;
 			try {
-				ReadXml(tr);
+				ReadXml(reader);
 			}
 			finally {
-				tr.Close();
+				reader.Close();
 			}
 		}
 		
@@ -552,11 +548,11 @@ namespace ConnectionHandler {
 		/// </summary>
 		public void WriteFile(string fileName)
 		{
-			XmlTextWriter tw = new XmlTextWriter( fileName, System.Text.Encoding.UTF8);
-			tw.WriteStartDocument();
-			WriteXml(tw);
-			tw.WriteEndDocument();
-			tw.Close();
+			XmlTextWriter writer = new XmlTextWriter( fileName, System.Text.Encoding.UTF8);
+			writer.WriteStartDocument();
+			WriteXml(writer);
+			writer.WriteEndDocument();
+			writer.Close();
 		}
 		
 		/// <summary>
@@ -565,66 +561,63 @@ namespace ConnectionHandler {
 		public void WriteFile()
 		{
 			PropertyService props = (PropertyService)GetSessionService(typeof(PropertyService));
-			string fn = props.GetProperty("ConnectionHandler.Filename", PropertyService.ConfigDirectory + "ConnectionData.xml");
-			WriteFile(fn);
+			string fileName = props.GetProperty("ConnectionHandler.Filename", PropertyService.ConfigDirectory + "ConnectionData.xml");
+			WriteFile(fileName);
 		}
 		
 		/// <summary>
 		/// Read from xml file.
 		/// </summary>
-		/// <param name="x">
+		/// <param name="reader">
 		/// The xml text-reader.
 		/// </param>
-		public void ReadXml(XmlReader x)
+		public void ReadXml(XmlReader reader)
 		{
 			try {
-				while (x.Read())
+				while (reader.Read())
 				{
-					if (x.NodeType == XmlNodeType.Element)
+					if (reader.NodeType == XmlNodeType.Element)
 					{						
-						if ( x.Name == "Muds" )
+						if ( reader.Name == "Muds" )
 						{
 							MudInfo mi = new MudInfo();
 							
 							try {
-								mi.ReadXml(x);
+								mi.ReadXml(reader);
 								// A duplicate mud name throws here and is reported like a read
 								// error, so only the first entry with that name is kept.
 								muds.Add(mi.name,mi);
 							}
 							catch ( Exception exc )
 							{
-								string s = exc.Message;
-								MessageBox.Show("Error reading information for " + mi.name + ":\r\n" + s);
+								MessageBox.Show("Error reading information for " + mi.name + ":\r\n" + exc.Message);
 							}
 						}
 						
-						else if ( x.Name == "Characters" )
+						else if ( reader.Name == "Characters" )
 						{
 							CharInfo ci = new CharInfo();
 							
 							try {
-								ci.ReadXml(x);
+								ci.ReadXml(reader);
 								chars.Add(ci);
 							}
 							catch ( Exception exc )
 							{
-								string s = exc.Message;
-								MessageBox.Show("Error reading information for " + ci.name + ":\r\n" + s);
+								MessageBox.Show("Error reading information for " + ci.name + ":\r\n" + exc.Message);
 							}
 						}
 					}
-					else if ( x.NodeType == XmlNodeType.EndElement )
+					else if ( reader.NodeType == XmlNodeType.EndElement )
 					{
-						if ( x.Name == "MudDataSet" )
+						if ( reader.Name == "MudDataSet" )
 							return;
 					}
 				}
 			}
 			catch ( Exception exc )
 			{
-				string s = exc.Message;
-				MessageBox.Show("Error reading Connection Data:\r\n" + s);
+				MessageBox.Show("Error reading Connection Data:\r\n" + exc.Message);
 				// "throw exc" resets the stack trace; the partial data read so far stays in muds
 				// and chars.
 				throw exc;
@@ -634,27 +627,27 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Write to xml file.
 		/// </summary>
-		/// <param name="xw">
+		/// <param name="writer">
 		/// The xml text-writer.
 		/// </param>
-		public void WriteXml(XmlWriter xw)
+		public void WriteXml(XmlWriter writer)
 		{	
-			xw.WriteStartElement("MudDataSet");
+			writer.WriteStartElement("MudDataSet");
 			
 			// Hashtable order is unspecified, so muds may be written in a different order than
 			// they were read.
 			foreach (DictionaryEntry de in muds)
 			{
 				MudInfo mi = (MudInfo)de.Value;
-				mi.WriteXml(xw);
+				mi.WriteXml(writer);
 			}
 					
 			foreach (CharInfo ci in chars)
 			{
-				ci.WriteXml(xw);
+				ci.WriteXml(writer);
 			}
 
-			xw.WriteEndElement();
+			writer.WriteEndElement();
 		}
 
 		/// <summary>
@@ -673,7 +666,6 @@ namespace ConnectionHandler {
 			// find the character
 			CharInfo ci = FindChar(mi.name,charName);
 			// A character script takes priority; an empty one falls back to the mud's script.
-			scriptFile = "";
 			if (ci != null)
 				scriptFile = ci.scriptFile;
 			if (scriptFile == "")
@@ -719,11 +711,11 @@ namespace ConnectionHandler {
 
 			// is auto-logon supposed to be running?
 			// notice that it is single-use per session
-			LogonService logon1 = (LogonService)ServiceManager.Services.GetService(typeof(LogonService), session);
+			LogonService logonService = (LogonService)ServiceManager.Services.GetService(typeof(LogonService), session);
 			// Auto-logon is enabled only when the mud has it on and the character exists; without
 			// that, the session connects without logging in.
-			if (mi != null && mi.autoLogon)
-				logon1.Enable( mi.namePrompt, ci.name, mi.passwordPrompt, ci.password, mi.reconnect, address, mi.port);
+			if (mi.autoLogon)
+				logonService.Enable( mi.namePrompt, ci.name, mi.passwordPrompt, ci.password, mi.reconnect, address, mi.port);
 		}
 	}
 }
