@@ -338,7 +338,7 @@ namespace ConnectionHandler
 
 				linkInfo.Enabled = (mudInfo.infoUrl != "");
 
-				lRank.Text = "Rank: " + mudInfo.ratingUrl;
+				lRank.Text = "Rank: " + mudInfo.rating;
 			}
 			else
 				linkInfo.Enabled = false;
@@ -736,7 +736,7 @@ namespace ConnectionHandler
 			foreach (MudInfo mudInfo in mudList.muds.Values)
 			{
 				if (downloaded.FindMud( mudInfo.name ) == null)
-					mudInfo.ratingUrl = "";
+					mudInfo.rating = "";
 			}
 			// look though all muds in the list and see if they're on our mud list
 			foreach(MudInfo newMud in downloaded.muds.Values)
@@ -769,8 +769,8 @@ namespace ConnectionHandler
 						mudInfo.port = newMud.port;
 						modified = true;
 					}
-					if(mudInfo.ratingUrl != newMud.ratingUrl) {
-						mudInfo.ratingUrl = newMud.ratingUrl;
+					if(mudInfo.rating != newMud.rating) {
+						mudInfo.rating = newMud.rating;
 						modified = true;
 					}
 

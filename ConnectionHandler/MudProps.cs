@@ -34,8 +34,8 @@ namespace ConnectionHandler
 		private System.Windows.Forms.Button bWindowFile;
 		private System.Windows.Forms.Label lInfoUrl;
 		private System.Windows.Forms.TextBox tbInfoUrl;
-		private System.Windows.Forms.Label lRatingUrl;
-		private System.Windows.Forms.TextBox tbRatingUrl;
+		private System.Windows.Forms.Label lRating;
+		private System.Windows.Forms.TextBox tbRating;
 		private System.Windows.Forms.Button bOK;
 		private System.Windows.Forms.Button bCancel;
 		private System.ComponentModel.Container components = null;
@@ -58,7 +58,7 @@ namespace ConnectionHandler
 			tbScriptFile.Text = mudInfo.scriptFile;
 			tbWindowFile.Text = mudInfo.windowFile;
 			tbInfoUrl.Text = mudInfo.infoUrl;
-			tbRatingUrl.Text = mudInfo.ratingUrl;
+			tbRating.Text = mudInfo.rating;
 		}
 
 		protected override void Dispose( bool disposing )
@@ -91,8 +91,8 @@ namespace ConnectionHandler
 			bWindowFile = new System.Windows.Forms.Button();
 			lInfoUrl = new System.Windows.Forms.Label();
 			tbInfoUrl = new System.Windows.Forms.TextBox();
-			lRatingUrl = new System.Windows.Forms.Label();
-			tbRatingUrl = new System.Windows.Forms.TextBox();
+			lRating = new System.Windows.Forms.Label();
+			tbRating = new System.Windows.Forms.TextBox();
 			bOK = new System.Windows.Forms.Button();
 			bCancel = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(nudPort)).BeginInit();
@@ -245,19 +245,19 @@ namespace ConnectionHandler
 			tbInfoUrl.Size = new System.Drawing.Size(232, 20);
 			tbInfoUrl.TabIndex = 11;
 			// 
-			// lRatingUrl
+			// lRating
 			// 
-			lRatingUrl.Location = new System.Drawing.Point(8, 284);
-			lRatingUrl.Name = "lRatingUrl";
-			lRatingUrl.Size = new System.Drawing.Size(104, 16);
-			lRatingUrl.Text = "Rating";
+			lRating.Location = new System.Drawing.Point(8, 284);
+			lRating.Name = "lRating";
+			lRating.Size = new System.Drawing.Size(104, 16);
+			lRating.Text = "Rating";
 			// 
-			// tbRatingUrl
+			// tbRating
 			// 
-			tbRatingUrl.Location = new System.Drawing.Point(112, 280);
-			tbRatingUrl.Name = "tbRatingUrl";
-			tbRatingUrl.Size = new System.Drawing.Size(232, 20);
-			tbRatingUrl.TabIndex = 12;
+			tbRating.Location = new System.Drawing.Point(112, 280);
+			tbRating.Name = "tbRating";
+			tbRating.Size = new System.Drawing.Size(232, 20);
+			tbRating.TabIndex = 12;
 			// 
 			// bOK
 			// 
@@ -303,8 +303,8 @@ namespace ConnectionHandler
 			Controls.Add(bWindowFile);
 			Controls.Add(lInfoUrl);
 			Controls.Add(tbInfoUrl);
-			Controls.Add(lRatingUrl);
-			Controls.Add(tbRatingUrl);
+			Controls.Add(lRating);
+			Controls.Add(tbRating);
 			Controls.Add(bOK);
 			Controls.Add(bCancel);
 			FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -353,7 +353,7 @@ namespace ConnectionHandler
 			mudInfo.scriptFile = tbScriptFile.Text;
 			mudInfo.windowFile = tbWindowFile.Text;
 			mudInfo.infoUrl = tbInfoUrl.Text;
-			mudInfo.ratingUrl = tbRatingUrl.Text;
+			mudInfo.rating = tbRating.Text;
 
 			DialogResult = DialogResult.OK;
 		}

@@ -69,9 +69,9 @@ namespace ConnectionHandler {
 		public string infoUrl = "";
 		
 		/// <summary>
-		/// Mud-bytes rating url for this mud.
+		/// Mud-bytes rating for this mud, shown as its rank.
 		/// </summary>
-		public string ratingUrl = "";
+		public string rating = "";
 			
 		/// <summary>
 		/// Constructor
@@ -95,7 +95,7 @@ namespace ConnectionHandler {
 			scriptFile = source.scriptFile;
 			windowFile = source.windowFile;
 			infoUrl = source.infoUrl;
-			ratingUrl = source.ratingUrl;
+			rating = source.rating;
 		}
 
 		/// <summary>
@@ -150,7 +150,7 @@ namespace ConnectionHandler {
 						infoUrl = reader.ReadString();
 						
 					else if ( reader.Name == "Rating" )					
-						ratingUrl = reader.ReadString();
+						rating = reader.ReadString();
 				}
 				else if ( reader.NodeType == XmlNodeType.EndElement )
 				{
@@ -190,7 +190,7 @@ namespace ConnectionHandler {
 			writer.WriteElementString("Scriptfile", scriptFile);
 			writer.WriteElementString("Windowfile", windowFile);
 			writer.WriteElementString("Info", infoUrl);
-			writer.WriteElementString("Rating", ratingUrl);
+			writer.WriteElementString("Rating", rating);
 
 			writer.WriteEndElement();
 		}
