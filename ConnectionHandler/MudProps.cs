@@ -136,7 +136,7 @@ namespace ConnectionHandler
 			// nudPort
 			// 
 			nudPort.Location = new System.Drawing.Point(112, 64);
-			nudPort.Maximum = new decimal(65535);
+			nudPort.Maximum = System.Net.IPEndPoint.MaxPort;
 			nudPort.Name = "nudPort";
 			nudPort.Size = new System.Drawing.Size(80, 20);
 			nudPort.TabIndex = 2;
