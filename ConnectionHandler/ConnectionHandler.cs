@@ -522,24 +522,24 @@ namespace ConnectionHandler
 
 				if (windowFile != "")
 				{
-					WorkBench wb = (WorkBench) GetSessionService(typeof(WorkBench));
-					wb.LoadWindowSettings(windowFile);
+					WorkBench workbench = (WorkBench) GetSessionService(typeof(WorkBench));
+					workbench.LoadWindowSettings(windowFile);
 				}
 			}
 			// Check for existing window.
-			IViewManager vm = (IViewManager) ServiceManager.Services.GetService(typeof(IViewManager), "");
-			if (vm.IsWindow(session) && !vm.IsMainWindow(session))
+			IViewManager viewManager = (IViewManager) ServiceManager.Services.GetService(typeof(IViewManager), "");
+			if (viewManager.IsWindow(session) && !viewManager.IsMainWindow(session))
 				MessageBox.Show("An incompatible window with that title already exists. Please close the window or choose another title.");
 			else
 			{
-				if (!vm.IsMainWindow(session))
-					vm.NewMainWindow(session, session);
+				if (!viewManager.IsMainWindow(session))
+					viewManager.NewMainWindow(session, session);
 				// The default window might end up as the current window if the
 				// main window configuration can't be loaded (for example, if
 				// the configuration size doesn't match the muds).
-				vm.MakeWindowCurrent(session);
+				viewManager.MakeWindowCurrent(session);
 				// Get rid of the default console. 
-				vm.DeleteWindow("Untitled");
+				viewManager.DeleteWindow("Untitled");
 				ConnectSessionToMud(listMuds.SelectedItem.ToString(),
 						permitAuto ? listChars.SelectedItem.ToString() : "",
 						session);
@@ -622,8 +622,8 @@ namespace ConnectionHandler
 					DialogResult.OK)
 					return existing;
 				
-				WorkBench wb = (WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
-				wb.SaveWindowSettings(fileName);
+				WorkBench workbench = (WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+				workbench.SaveWindowSettings(fileName);
 			}
 
 			return fileName;
@@ -838,8 +838,8 @@ namespace ConnectionHandler
 			}
 			catch (Win32Exception e)
 			{
-				WorkBench wb = (WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
-				Interpreter interpreter = (Interpreter) ServiceManager.Services.GetService(typeof(Interpreter), wb.CurrentInstance());
+				WorkBench workbench = (WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+				Interpreter interpreter = (Interpreter) ServiceManager.Services.GetService(typeof(Interpreter), workbench.CurrentInstance());
 				interpreter.Display ( e.Message + "\r\n" );
 			}
 		}
