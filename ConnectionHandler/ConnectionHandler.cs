@@ -631,7 +631,6 @@ namespace ConnectionHandler
 
 		public static string ChooseFile(string existing, string filter)
 		{
-			PropertyService propertyService = (PropertyService)ServiceManager.Services.GetService(typeof(PropertyService));
 			OpenFileDialog dlg = new OpenFileDialog();
 			if (existing != "")
 				dlg.FileName = existing;

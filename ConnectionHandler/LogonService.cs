@@ -328,18 +328,17 @@ namespace ConnectionHandler {
         /// "Session" command.
         /// </summary>
         /// <param name="args">
-        /// The command.
+        /// The arguments: {session} {mud} [{player}].
         /// </param>
 		private void SessionCommand(string args)
 		{
-			string mud, player, newSession;
 			ScriptEngine.ISession session = (ScriptEngine.ISession)GetSessionService(typeof(ScriptEngine.ISession));
 			
 			// Arguments are taken in order: session, then mud, then an optional player, each
 			// removed from the front of args.
-			newSession = interpreter.GetArgInBraces(ref args, false);
-			mud = interpreter.GetArgInBraces(ref args, false);
-			player = interpreter.GetArgInBraces(ref args, false);
+			string newSession = interpreter.GetArgInBraces(ref args, false);
+			string mud = interpreter.GetArgInBraces(ref args, false);
+			string player = interpreter.GetArgInBraces(ref args, false);
 
 			// A missing player is allowed and is passed through as whatever GetArgInBraces
 			// returned.
