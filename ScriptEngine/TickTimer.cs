@@ -5,7 +5,7 @@ namespace ScriptEngine
 {
 	public class TickTimer : ICSharpCode.Core.Services.AbstractService, ICommand
 	{
-		private System.Windows.Forms.Timer myTimer = new System.Windows.Forms.Timer();
+		private System.Windows.Forms.Timer pollTimer = new System.Windows.Forms.Timer();
 
 		private bool			ticking;
 		private int				interval;				// seconds between "ticks"
@@ -31,11 +31,11 @@ namespace ScriptEngine
 
 			// add some resolution to avoid false ticks...
 
-			myTimer.Tick += new EventHandler(TimerEventProcessor);
+			pollTimer.Tick += new EventHandler(TimerEventProcessor);
 			// Polled every 0.1 s, but whole-second counting happens in TimerEventProcessor against
 			// wall time, so a late timer event doesn't lose seconds.
-			myTimer.Interval = 100; // 100 mills == 0.1 seconds
-			myTimer.Start();
+			pollTimer.Interval = 100; // 100 mills == 0.1 seconds
+			pollTimer.Start();
 		}
 
 		public void ProcessCommand(string verb, string args, string session)
@@ -127,9 +127,9 @@ namespace ScriptEngine
 		}
 
 
-		private void TimerEventProcessor(Object myObject, EventArgs myEventArgs) 
+		private void TimerEventProcessor(Object sender, EventArgs e) 
 		{	
-			long now = DateTime.Now.Ticks / 10000000; // ticks to seconds
+			long now = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 
 			// Catches up one DecrementTick per elapsed second, but only for gaps of 10 s or less;
 			// a longer gap or ticking off just resynchronises lastTick without counting.

@@ -74,7 +74,7 @@ namespace ScriptEngine
 	/// </summary>
 	public class TimerList : AbstractScriptList, ICommand
 	{
-		private System.Windows.Forms.Timer myTimer;
+		private System.Windows.Forms.Timer pollTimer;
 		private long lastSecond;
 
 		public TimerList()
@@ -88,15 +88,15 @@ namespace ScriptEngine
 			lastSecond = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 
 			// Polled ten times a second; whole seconds are counted against the clock.
-			myTimer = new System.Windows.Forms.Timer();
-			myTimer.Tick += new EventHandler(TimerEventProcessor);
-			myTimer.Interval = 100;
-			myTimer.Start();
+			pollTimer = new System.Windows.Forms.Timer();
+			pollTimer.Tick += new EventHandler(TimerEventProcessor);
+			pollTimer.Interval = 100;
+			pollTimer.Start();
 		}
 
 		private void TimerList_Unload(object sender, EventArgs e)
 		{
-			myTimer.Stop();
+			pollTimer.Stop();
 		}
 
 		public void ProcessCommand(string verb, string args, string session)
@@ -142,7 +142,7 @@ namespace ScriptEngine
 		/// Each second passed since the last poll is run in turn; after a gap of more than ten
 		/// seconds the missed ones are skipped.
 		/// </summary>
-		private void TimerEventProcessor(Object myObject, EventArgs myEventArgs)
+		private void TimerEventProcessor(Object sender, EventArgs e)
 		{
 			long now = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 
