@@ -113,7 +113,7 @@ namespace ScriptEngine
 			if (!File.Exists(sSoundFile))
 			{
 				// The Windows folder, the parent of the system directory, holds "media".
-				string sMimoded = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
+				string windowsDir = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
 
 				// Search order: startup folder, then media folder, then config folder, each first
 				// as given and then with ".wav".
@@ -121,10 +121,10 @@ namespace ScriptEngine
 					sSoundFile = Path.Combine(Application.StartupPath, sSoundFile);
 				else if (File.Exists(Path.Combine(Application.StartupPath, sSoundFile + ".wav")))
 					sSoundFile = Path.Combine(Application.StartupPath, sSoundFile + ".wav");
-				else if (File.Exists(Path.Combine(sMimoded, "media", sSoundFile)))
-					sSoundFile = Path.Combine(sMimoded, "media", sSoundFile);
-				else if (File.Exists(Path.Combine(sMimoded, "media", sSoundFile + ".wav")))
-					sSoundFile = Path.Combine(sMimoded, "media", sSoundFile + ".wav");
+				else if (File.Exists(Path.Combine(windowsDir, "media", sSoundFile)))
+					sSoundFile = Path.Combine(windowsDir, "media", sSoundFile);
+				else if (File.Exists(Path.Combine(windowsDir, "media", sSoundFile + ".wav")))
+					sSoundFile = Path.Combine(windowsDir, "media", sSoundFile + ".wav");
 
 				else if (File.Exists(configDir + sSoundFile))
 					sSoundFile = configDir + sSoundFile;

@@ -78,9 +78,9 @@ namespace ScriptEngine
 			string add = interpreter.GetVArgInBraces(ref args, false);
 
 			// Duplicates are refused so each completion appears once in the file.
-			foreach(string myString in tablist)
+			foreach(string entry in tablist)
 			{
-				if( myString == add )
+				if( entry == add )
 				{
 					interpreter.Display("#You already have that in your tab completion list.\r\n");
 					return;
@@ -99,13 +99,13 @@ namespace ScriptEngine
 
 			string delete = interpreter.GetVArgInBraces(ref args, false);
 
-			foreach(string myString in tablist)
+			foreach(string entry in tablist)
 			{
-				if( myString == delete )
+				if( entry == delete )
 				{
 					// Returns straight after removing, which avoids continuing to enumerate a list
 					// that was just modified.
-					tablist.Remove(myString);
+					tablist.Remove(entry);
 					interpreter.OptionalDisplay("#OK. {" + delete + "} removed from tab completion list.\r\n");
 					return;
 				}
@@ -119,26 +119,26 @@ namespace ScriptEngine
 			Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(
 				typeof(Interpreter), workbench.CurrentInstance() );
 
-			string pat = interpreter.GetArgInBraces(ref args, false);
+			string pattern = interpreter.GetArgInBraces(ref args, false);
 
-			if( pat != "" )
-				interpreter.Display("#Tab completion items matching {" + pat + "}:\r\n");
+			if( pattern != "" )
+				interpreter.Display("#Tab completion items matching {" + pattern + "}:\r\n");
 			else
 				interpreter.Display("#Tab completion items:\r\n");
 
-			foreach (string myString in tablist)
-				if( pat == "" || myString.IndexOf(pat) >= 0 )
-					interpreter.Display("   " + myString + "\r\n");
+			foreach (string entry in tablist)
+				if( pattern == "" || entry.IndexOf(pattern) >= 0 )
+					interpreter.Display("   " + entry + "\r\n");
 
 			interpreter.Display("\r\n");
 		}
 
-		public string Complete(string abb)
+		public string Complete(string prefix)
 		{
 			// First prefix match in insertion order wins; returns "" when none.
-			foreach(string this_array in tablist)
-				if( this_array.IndexOf(abb) == 0)
-					return this_array;
+			foreach(string entry in tablist)
+				if( entry.IndexOf(prefix) == 0)
+					return entry;
 
 			return "";
 		}
