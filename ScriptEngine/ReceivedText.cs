@@ -251,14 +251,13 @@ namespace ScriptEngine
 			// reset back to standard cyan foreground after text
 			const string expired = "\x1B[96m";
 
-			string x = expirable + e.text + expired;
-			HandleReceivedText(x);
+			HandleReceivedText(expirable + e.text + expired);
 		}
 
 		// string substitution
-		private string Substitute(int p, string str, string old, string subst)
+		private string Substitute(int from, string str, string old, string subst)
 		{
-			int start = str.IndexOf(old, p);
+			int start = str.IndexOf(old, from);
 			if (start < 0)
 				return str;
 			else
@@ -289,44 +288,44 @@ namespace ScriptEngine
 		{
 			// get text following (and including) http:
 
-			EncodedString s = new EncodedString(str.Substring(pos));
-			string s2 = s.ClearText;
+			EncodedString encoded = new EncodedString(str.Substring(pos));
+			string text = encoded.ClearText;
 
-			int start = s2.IndexOf("http://");
+			int start = text.IndexOf("http://");
 			if (start < 0) return null;
 
 			int end = start;
 
 			// extend until non-url character
-			while (end < s2.Length &&
+			while (end < text.Length &&
 				(
-				char.IsLetterOrDigit(s2[end])
-				|| s2[end] == '+'
-				|| s2[end] == '-'
-				|| s2[end] == '='
-				|| s2[end] == '.'
-				|| s2[end] == '_'
-				|| s2[end] == '/'
-				|| s2[end] == '*'
-				|| s2[end] == '('
-				|| s2[end] == ')'
-				|| s2[end] == ','
-				|| s2[end] == '@'
-				|| s2[end] == '\''
-				|| s2[end] == '$'
-				|| s2[end] == ':'
-				|| s2[end] == ';'
-				|| s2[end] == '&'
-				|| s2[end] == '!'
-				|| s2[end] == '?'
-				|| s2[end] == '%'
+				char.IsLetterOrDigit(text[end])
+				|| text[end] == '+'
+				|| text[end] == '-'
+				|| text[end] == '='
+				|| text[end] == '.'
+				|| text[end] == '_'
+				|| text[end] == '/'
+				|| text[end] == '*'
+				|| text[end] == '('
+				|| text[end] == ')'
+				|| text[end] == ','
+				|| text[end] == '@'
+				|| text[end] == '\''
+				|| text[end] == '$'
+				|| text[end] == ':'
+				|| text[end] == ';'
+				|| text[end] == '&'
+				|| text[end] == '!'
+				|| text[end] == '?'
+				|| text[end] == '%'
 				))
 				end++;
 
 			end--;
 			if (end <= start) return null;
 
-			return s2.Substring(start, end - start + 1);
+			return text.Substring(start, end - start + 1);
 		}
 
 		private void DecorateUrls(ref string str)
@@ -536,11 +535,11 @@ namespace ScriptEngine
 			{
 				System.Windows.Forms.ContextMenu contextMenu = new ContextMenu();
 
-				linklabel = e.Text;
+				linkTarget = e.Text;
 
 				MenuItem menuItem;
 				menuItem = new MenuItem("Navigate to " + e.Text);
-				menuItem.Click += new System.EventHandler(li_Click);
+				menuItem.Click += new System.EventHandler(linkMenuItem_Click);
 				menuItem.DefaultItem = true;
 				contextMenu.MenuItems.Add(menuItem);
 
@@ -551,11 +550,11 @@ namespace ScriptEngine
 			}
 		}
 
-		string linklabel;
+		string linkTarget;
 
-		private void li_Click(object sender, EventArgs e)
+		private void linkMenuItem_Click(object sender, EventArgs e)
 		{
-			Exec(this.linklabel, "");
+			Exec(this.linkTarget, "");
 		}
 
 		private void Exec(string command, string args)
@@ -603,7 +602,7 @@ namespace ScriptEngine
 					if (i==0)
 						menuItem.DefaultItem = true;
 
-					menuItem.Click += new System.EventHandler(mi_Click);
+					menuItem.Click += new System.EventHandler(sendMenuItem_Click);
 					contextMenu.MenuItems.Add(menuItem);
 
 				}
@@ -614,7 +613,7 @@ namespace ScriptEngine
 		}
 
 		/// Context menu item selected: send command.
-		private void mi_Click(object sender, EventArgs e)
+		private void sendMenuItem_Click(object sender, EventArgs e)
 		{
 			MenuItem menuItem = (MenuItem) sender;
 			int offset = (mouseLabelCommands.Length < mouseLabelHints.Length) ? 1 : 0;
@@ -714,7 +713,7 @@ namespace ScriptEngine
 			}
 		}
 
-		private void LineTimer_Tick(object sneder, EventArgs e)
+		private void LineTimer_Tick(object sender, EventArgs e)
 		{
 			// lock access for each complete receipt of text
 			lock (this)
