@@ -33,7 +33,7 @@ namespace ScriptEngine
         {
             startedTime = System.DateTime.Now;
             defaultArgs = new Args();
-            // Any of these characters in a string means SubstituteMyVars or CheckAAction has work
+            // Any of these characters in a string means SubstituteMyVars or MatchTrigger has work
             // to do; a string without them is passed through untouched.
             varParams = new char[] {'$', '%', interpreter.openBrace, interpreter.closeBrace};
             // Note that ] and [ are reserved chars in a regex!
@@ -259,15 +259,15 @@ namespace ScriptEngine
 
                 s = listname.Substring(popflag ? 2 : 1);
 
-                VarItem que = (VarItem)Search(s);
+                VarItem listVar = (VarItem)Search(s);
 
-                if (que == null)
+                if (listVar == null)
                 {
                     interpreter.Display("#Nonexistent listname '" + s + "' in #loop\r\n");
                     return;
                 }
 
-                ChainedList chain = new ChainedList(que.Payload);
+                ChainedList chain = new ChainedList(listVar.Payload);
                 foreach (string item in chain)
                 {
                     Args itemArgs = new Args();
@@ -277,18 +277,18 @@ namespace ScriptEngine
                     if ((string)itemArgs.Vars[0] == "") continue;
 
                     // substitute for %%(whatever)
-                    string burger = SubstituteVars(option, itemArgs);
+                    string command = SubstituteVars(option, itemArgs);
 
                     // substitute for $(whatever)
-                    burger = SubstituteMyVars(burger);
+                    command = SubstituteMyVars(command);
 
-                    interpreter.Interpret(burger, false);
+                    interpreter.Interpret(command, false);
                 }
 
                 // The list is emptied only after every item has run, so the body still reads the
                 // whole list through $name.
                 if (popflag)
-                    que.Payload = "";
+                    listVar.Payload = "";
             }
             else
             {
@@ -325,12 +325,12 @@ namespace ScriptEngine
                     itemArgs.Vars[0] = i.ToString();
 
                     // substitute for %%(whatever)
-                    string burger = SubstituteVars(option, itemArgs);
+                    string command = SubstituteVars(option, itemArgs);
 
                     // substitute for $(whatever)
-                    burger = SubstituteMyVars(burger);
+                    command = SubstituteMyVars(command);
 
-                    interpreter.Interpret(burger, false);
+                    interpreter.Interpret(command, false);
 
                     // if done...
                     if (i == y)
@@ -642,8 +642,8 @@ namespace ScriptEngine
         public void FormatCommand(string args)
         {
             string varname = interpreter.GetArgInBraces(ref args, false);
-            string perc = interpreter.GetVArgInBraces(ref args, false);
-            if (varname.Length == 0 || perc.Length == 0)
+            string format = interpreter.GetVArgInBraces(ref args, false);
+            if (varname.Length == 0 || format.Length == 0)
             {
                 interpreter.Display("#syntax: #format {variable} {format}\r\n");
                 return;
@@ -662,7 +662,7 @@ namespace ScriptEngine
             double divided = 0;
             // Only C, K, M and B need a number; the other modes work on the text, so a non-numeric
             // value stays valid there.
-            if (perc[0] == 'C' || perc[0] == 'K' || perc[0] == 'M' || perc[0] == 'B')
+            if (format[0] == 'C' || format[0] == 'K' || format[0] == 'M' || format[0] == 'B')
             {
                 try
                 {
@@ -680,11 +680,11 @@ namespace ScriptEngine
             precision = 0;
             // The digits after the mode letter are the width or decimal places: "K2" turns 12345
             // into "12.35" and "L10" pads to 10 characters.
-            if (perc.Length > 1)
+            if (format.Length > 1)
             {
                 try
                 {
-                    precision = Int32.Parse(perc.Substring(1, perc.Length - 1));
+                    precision = Int32.Parse(format.Substring(1, format.Length - 1));
                 }
                 catch
                 {
@@ -699,7 +699,7 @@ namespace ScriptEngine
                 return;
             }
             output = vi.Payload;
-            switch (perc[0])
+            switch (format[0])
             {
                 case 'C':
                     // C ignores the precision and always shows grouped whole numbers: 1234567
@@ -877,7 +877,7 @@ namespace ScriptEngine
                             {
                                 // Only one digit is read, so "%12" is %1 followed by "2"; Vars
                                 // must hold at least ten entries for digits up to 9.
-                                k = (int)(strc[pos+i]-48);
+                                k = strc[pos+i]-48;
                                 ret += (string)args.Vars[k];
                                 pos += i+1;
                             }
@@ -910,7 +910,7 @@ namespace ScriptEngine
                             strc[pos+i] == '$') i++;
                         if (pos + i < strc.Length && Char.IsDigit(strc[pos+i]) && i == bcount + 1)
                         {
-                            k = (int)(strc[pos+i]-48);
+                            k = strc[pos+i]-48;
                             // substitute everything between semis
                             int m = 0;
                             // The $N form inserts the argument with every ';' dropped, so a list
@@ -1185,11 +1185,11 @@ namespace ScriptEngine
             int pos;
             int maxvar;
 
-            System.Collections.ArrayList tmargs;
-            if (!CheckAAction(line, trigger, out tmargs))
+            System.Collections.ArrayList matchedVars;
+            if (!MatchTrigger(line, trigger, out matchedVars))
                 return false;
-            if (tmargs != null)
-                args.Vars = tmargs;
+            if (matchedVars != null)
+                args.Vars = matchedVars;
 
             pos = 0;
             maxvar = -1;
@@ -1220,7 +1220,7 @@ namespace ScriptEngine
             return true;
         }
 
-        private bool CheckAAction(string str, string trigger, out System.Collections.ArrayList vars)
+        private bool MatchTrigger(string str, string trigger, out System.Collections.ArrayList vars)
         {
             vars = null;
             int mi;
