@@ -139,28 +139,28 @@ namespace ScriptEngine
 				Disconnected (this);			
 		}		
 	
-		public delegate void ReceivedLineEventHandler (object sender,EncodedString et);
+		public delegate void ReceivedLineEventHandler (object sender,EncodedString text);
 		public event ReceivedLineEventHandler ReceivedLine;
-		protected virtual void OnReceivedLine (EncodedString et)
+		protected virtual void OnReceivedLine (EncodedString text)
 		{
 			if (!disposed && ReceivedLine != null)
-				ReceivedLine (this,et);		
+				ReceivedLine (this,text);		
 		}
 		
-		public delegate void TextToDisplayEventHandler (object sender,string t);
+		public delegate void TextToDisplayEventHandler (object sender,string text);
 		public event TextToDisplayEventHandler TextToDisplay;
-		protected virtual void OnTextToDisplay (string t)
+		protected virtual void OnTextToDisplay (string text)
 		{
 			if (!disposed && TextToDisplay != null)
-				TextToDisplay (this,t);
+				TextToDisplay (this,text);
 		}
 
-		public delegate void TextToMudEventHandler (object sender,string t);
+		public delegate void TextToMudEventHandler (object sender,string text);
 		public event TextToMudEventHandler TextToMud;
-		protected virtual void OnTextToMud (string t)
+		protected virtual void OnTextToMud (string text)
 		{
 			if (!disposed && TextToMud != null)
-				TextToMud (this,t);
+				TextToMud (this,text);
 		}
 		
 		#endregion 
