@@ -14,9 +14,9 @@ namespace ScriptEngine
         Hashtable groupIndex;
         ToolTip toolTip;
         IViewManager viewManager;
-        int mx;
-        int my;
-        System.Windows.Forms.Timer myTimer = new System.Windows.Forms.Timer();
+        int mouseX;
+        int mouseY;
+        System.Windows.Forms.Timer rebuildTimer = new System.Windows.Forms.Timer();
         bool dragDrop;
         TreeNode dragNode;
         string dragSession;
@@ -39,9 +39,9 @@ namespace ScriptEngine
         {
             viewManager = (IViewManager) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(IViewManager), ""); 
 
-            myTimer.Tick += new EventHandler(TimerEventProcessor);
-            myTimer.Interval=1000;
-            myTimer.Start();
+            rebuildTimer.Tick += new EventHandler(TimerEventProcessor);
+            rebuildTimer.Interval=1000;
+            rebuildTimer.Start();
 
 
             tv.MouseMove += new MouseEventHandler(tv_MouseMove);
@@ -333,7 +333,7 @@ namespace ScriptEngine
         /// Changes only set a flag; the one-second timer rebuilds all sessions in one pass, so
         /// bursts of events cause a single rebuild on the UI thread.
         /// </summary>
-        private void TimerEventProcessor(Object myObject, EventArgs myEventArgs)
+        private void TimerEventProcessor(Object sender, EventArgs e)
         {
             if (listChanged)
             {
@@ -414,8 +414,8 @@ namespace ScriptEngine
 
         void tv_MouseMove(object sender, MouseEventArgs e)
         {
-            mx = e.X;
-            my = e.Y;
+            mouseX = e.X;
+            mouseY = e.Y;
             TreeNode tp = tv.GetNodeAt(e.X, e.Y);
             toolTip.Active = true;
 
@@ -463,7 +463,7 @@ namespace ScriptEngine
             dragDrop = false;
 
             // DoubleClick has no coordinates, so the last position stored by MouseMove is used.
-            TreeNode tp = tv.GetNodeAt(mx, my);
+            TreeNode tp = tv.GetNodeAt(mouseX, mouseY);
             if (tp== null || tp.Parent == null || (tp.Parent.Parent == null))
                 return;
 
