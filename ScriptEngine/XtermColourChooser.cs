@@ -12,11 +12,11 @@ namespace ScriptEngine
 	/// </summary>
 	public class XtermColourChooser : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Button button1;
-		private System.Windows.Forms.Button button2;
+		private System.Windows.Forms.Button buttonOK;
+		private System.Windows.Forms.Button buttonCancel;
 
-		private WorkBench wb;
-		long[] map;
+		private WorkBench workbench;
+		long[] colourMap;
 		private System.Windows.Forms.RadioButton rbBack;
 		private System.Windows.Forms.RadioButton rbFore;
 		public int fCol;
@@ -29,19 +29,19 @@ namespace ScriptEngine
 		private System.ComponentModel.Container components = null;
 
 		/// <summary>
-		/// f and b are initial palette indexes (0-255); the chosen ones are read back from fCol and
-		/// bCol after the dialog closes.
+		/// foreground and background are initial palette indexes (0-255); the chosen ones are read
+		/// back from fCol and bCol after the dialog closes.
 		/// </summary>
-		public XtermColourChooser(int f, int b)
+		public XtermColourChooser(int foreground, int background)
 		{
 			InitializeComponent();
 
-			wb = (WorkBench)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(WorkBench));
+			workbench = (WorkBench)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(WorkBench));
 			// The palette is read once here and is not refreshed while the dialog is open.
-			map = wb.MasterPuttyControl.GetColourMap();
+			colourMap = workbench.MasterPuttyControl.GetColourMap();
 
-			this.fCol = f;
-			this.bCol = b;
+			this.fCol = foreground;
+			this.bCol = background;
 			// Foreground is the default target of clicks.
 			this.rbFore.Checked = true;
 		}
@@ -69,29 +69,29 @@ namespace ScriptEngine
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.button1 = new System.Windows.Forms.Button();
-			this.button2 = new System.Windows.Forms.Button();
+			this.buttonOK = new System.Windows.Forms.Button();
+			this.buttonCancel = new System.Windows.Forms.Button();
 			this.rbFore = new System.Windows.Forms.RadioButton();
 			this.rbBack = new System.Windows.Forms.RadioButton();
 			this.SuspendLayout();
 			// 
-			// button1
+			// buttonOK
 			// 
-			this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.button1.Location = new System.Drawing.Point(496, 262);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(84, 22);
-			this.button1.TabIndex = 0;
-			this.button1.Text = "OK";
+			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.buttonOK.Location = new System.Drawing.Point(496, 262);
+			this.buttonOK.Name = "buttonOK";
+			this.buttonOK.Size = new System.Drawing.Size(84, 22);
+			this.buttonOK.TabIndex = 0;
+			this.buttonOK.Text = "OK";
 			// 
-			// button2
+			// buttonCancel
 			// 
-			this.button2.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.button2.Location = new System.Drawing.Point(598, 262);
-			this.button2.Name = "button2";
-			this.button2.Size = new System.Drawing.Size(84, 22);
-			this.button2.TabIndex = 1;
-			this.button2.Text = "Cancel";
+			this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.buttonCancel.Location = new System.Drawing.Point(598, 262);
+			this.buttonCancel.Name = "buttonCancel";
+			this.buttonCancel.Size = new System.Drawing.Size(84, 22);
+			this.buttonCancel.TabIndex = 1;
+			this.buttonCancel.Text = "Cancel";
 			// 
 			// rbFore
 			// 
@@ -115,8 +115,8 @@ namespace ScriptEngine
 			this.ClientSize = new System.Drawing.Size(692, 294);
 			this.Controls.Add(this.rbBack);
 			this.Controls.Add(this.rbFore);
-			this.Controls.Add(this.button2);
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.buttonCancel);
+			this.Controls.Add(this.buttonOK);
 			this.Name = "XtermColourChooser";
 			this.Text = "Choose Colour";
 			this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.XtermColourChooser_MouseDown);
@@ -130,13 +130,13 @@ namespace ScriptEngine
 		private void XtermColourChooser_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			int i, j;
-			int sz = 16;
+			int squareSize = 16;
 			System.Drawing.Graphics g = e.Graphics;
-			System.Drawing.SolidBrush b = new SolidBrush(Color.Red);
-			System.Drawing.Rectangle z;
-			System.Drawing.Size zz = new Size(sz, sz);
-			System.Drawing.Point cp = new Point(sz, sz);
-			int cl;
+			System.Drawing.SolidBrush brush = new SolidBrush(Color.Red);
+			System.Drawing.Rectangle zone;
+			System.Drawing.Size square = new Size(squareSize, squareSize);
+			System.Drawing.Point corner = new Point(squareSize, squareSize);
+			int colour;
 
 			// Rebuilt on every paint, so MouseDown hit-tests against the last drawn layout; a
 			// click before the first paint finds zones null.
@@ -145,25 +145,25 @@ namespace ScriptEngine
 			// System colours 0-15 are drawn as two rows of eight.
 			for(i=0; i<16; i++)
 			{
-				z = new Rectangle(cp, zz);
-				zones[i] = z;
+				zone = new Rectangle(corner, square);
+				zones[i] = zone;
 
-				cl = (int)map[i];
+				colour = (int)colourMap[i];
 				// Map entries pack red in the low byte, then green, then blue; e.g. 0x0000FF gives
 				// pure red.
-				b.Color = Color.FromArgb(cl & 0xff, (cl>>8) & 0xff, (cl>>16) & 0xff);
+				brush.Color = Color.FromArgb(colour & 0xff, (colour>>8) & 0xff, (colour>>16) & 0xff);
 
-				g.FillRectangle(b, z);
-				cp.X += sz;
+				g.FillRectangle(brush, zone);
+				corner.X += squareSize;
 				if(i==7)
 				{
-					cp.Y += sz;
-					cp.X = sz;
+					corner.Y += squareSize;
+					corner.X = squareSize;
 				}
 			}
 			// Leave one empty row between sections.
-			cp.Y += sz*2;
-			cp.X = sz;
+			corner.Y += squareSize*2;
+			corner.X = squareSize;
 			for(i=16; i<16+36; i++)
 			{
 				for(j=0; j<6; j++)
@@ -171,56 +171,56 @@ namespace ScriptEngine
 					// Slot j of row i holds colour i+36*j, so each of the six blocks is one
 					// 36-colour slab, drawn 7 squares apart so blocks are 6 wide plus a one-square
 					// gap.
-					z = new Rectangle(new Point(cp.X + j*sz*7, cp.Y), zz);
-					zones[i+36*j] = z;
+					zone = new Rectangle(new Point(corner.X + j*squareSize*7, corner.Y), square);
+					zones[i+36*j] = zone;
 
-					cl = (int)map[i+36*j];
-					b.Color = Color.FromArgb(cl & 0xff, (cl>>8) & 0xff, (cl>>16) & 0xff);
+					colour = (int)colourMap[i+36*j];
+					brush.Color = Color.FromArgb(colour & 0xff, (colour>>8) & 0xff, (colour>>16) & 0xff);
 
-					g.FillRectangle(b, z);
+					g.FillRectangle(brush, zone);
 				}
 				// Row break after every sixth colour: i=21 is the sixth (16..21), then 27, 33 and
 				// so on, giving 6 rows of 6 per block.
 				if((i-21)%6!=0)
-					cp.X += sz;
+					corner.X += squareSize;
 				else
 				{
-					cp.Y += sz;
-					cp.X = sz;
+					corner.Y += squareSize;
+					corner.X = squareSize;
 				}
 			}
 
-			cp.Y += sz*2;
-			cp.X = sz;
+			corner.Y += squareSize*2;
+			corner.X = squareSize;
 			// Grey ramp 232-255 as a single row of 24 squares.
 			for(i=232; i<256; i++)
 			{
-				z = new Rectangle(cp, zz);
-				zones[i] = z;
+				zone = new Rectangle(corner, square);
+				zones[i] = zone;
 
-				cl = (int)map[i];
-				b.Color = Color.FromArgb(cl & 0xff, (cl>>8) & 0xff, (cl>>16) & 0xff);
+				colour = (int)colourMap[i];
+				brush.Color = Color.FromArgb(colour & 0xff, (colour>>8) & 0xff, (colour>>16) & 0xff);
 
-				g.FillRectangle(b, z);
-				cp.X += sz;
+				g.FillRectangle(brush, zone);
+				corner.X += squareSize;
 			}
 			// Sample box sits to the right of the grey row, filled with the background colour and
 			// lettered in the foreground colour.
-			System.Drawing.Rectangle z2 = new Rectangle(cp.X+100, cp.Y, 100, 2*sz);
-			// fCol and bCol index map directly, so they must lie in 0-255.
-			cl = (int)map[bCol];
-			b.Color = Color.FromArgb(cl & 0xff, (cl>>8) & 0xff, (cl>>16) & 0xff);
+			System.Drawing.Rectangle sampleBox = new Rectangle(corner.X+100, corner.Y, 100, 2*squareSize);
+			// fCol and bCol index colourMap directly, so they must lie in 0-255.
+			colour = (int)colourMap[bCol];
+			brush.Color = Color.FromArgb(colour & 0xff, (colour>>8) & 0xff, (colour>>16) & 0xff);
 
-			g.FillRectangle(b, z2);
+			g.FillRectangle(brush, sampleBox);
 
-			System.Drawing.Font f = new Font("Arial", 16);
+			System.Drawing.Font font = new Font("Arial", 16);
 			System.Drawing.StringFormat sf = new StringFormat();
-			cl = (int)map[fCol];
-			b.Color = Color.FromArgb(cl & 0xff, (cl>>8) & 0xff, (cl>>16) & 0xff);
-			g.DrawString("Sample", f, b, z2, sf);
+			colour = (int)colourMap[fCol];
+			brush.Color = Color.FromArgb(colour & 0xff, (colour>>8) & 0xff, (colour>>16) & 0xff);
+			g.DrawString("Sample", font, brush, sampleBox, sf);
 			sf.Dispose();
-			f.Dispose();
-			b.Dispose();
+			font.Dispose();
+			brush.Dispose();
 		}
 
 		private void XtermColourChooser_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
