@@ -19,7 +19,7 @@ namespace ScriptEngine
 		private System.Windows.Forms.TextBox tbPayload;
 		private System.Windows.Forms.Button buttonOK;
 		private System.Windows.Forms.Button buttonCancel;
-		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label labelGroup;
 		private System.Windows.Forms.ComboBox cbGroup;
 		private System.Windows.Forms.Label labelTrigger;
 		private System.Windows.Forms.Label labelPayload;
@@ -102,7 +102,7 @@ namespace ScriptEngine
 			this.tbPayload = new System.Windows.Forms.TextBox();
 			this.buttonOK = new System.Windows.Forms.Button();
 			this.buttonCancel = new System.Windows.Forms.Button();
-			this.label3 = new System.Windows.Forms.Label();
+			this.labelGroup = new System.Windows.Forms.Label();
 			this.cbGroup = new System.Windows.Forms.ComboBox();
 			this.SuspendLayout();
 			// 
@@ -163,13 +163,13 @@ namespace ScriptEngine
 			this.buttonCancel.TabIndex = 5;
 			this.buttonCancel.Text = "Cancel";
 			// 
-			// label3
+			// labelGroup
 			// 
-			this.label3.Location = new System.Drawing.Point(8, 104);
-			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(168, 16);
-			this.label3.TabIndex = 6;
-			this.label3.Text = "Group";
+			this.labelGroup.Location = new System.Drawing.Point(8, 104);
+			this.labelGroup.Name = "labelGroup";
+			this.labelGroup.Size = new System.Drawing.Size(168, 16);
+			this.labelGroup.TabIndex = 6;
+			this.labelGroup.Text = "Group";
 			// 
 			// cbGroup
 			// 
@@ -187,7 +187,7 @@ namespace ScriptEngine
 			this.CancelButton = this.buttonCancel;
 			this.ClientSize = new System.Drawing.Size(336, 181);
 			this.Controls.Add(this.cbGroup);
-			this.Controls.Add(this.label3);
+			this.Controls.Add(this.labelGroup);
 			this.Controls.Add(this.buttonCancel);
 			this.Controls.Add(this.buttonOK);
 			this.Controls.Add(this.tbPayload);
