@@ -66,7 +66,7 @@ namespace ScriptEngine
 		string currentSession;
 		private System.Windows.Forms.ToolTip toolTip;
 
-		System.Windows.Forms.Timer myTimer = new System.Windows.Forms.Timer();
+		System.Windows.Forms.Timer statusTimer = new System.Windows.Forms.Timer();
 		System.DateTime prevTime = System.DateTime.Now;
 
 		VarList varList;
@@ -200,20 +200,20 @@ namespace ScriptEngine
 
 		public bool IsWindow(string title)
 			{
-			TabPage puttyControl = FindWindowPanel(title);
-			return (puttyControl == null? false : true);
+			TabPage page = FindWindowPanel(title);
+			return page != null;
 			}
 		public bool IsMainWindow(string title)
 			{
-			TabPage puttyControl = FindWindowPanel(title);
-			if(puttyControl == null || !(puttyControl.Control is ManagedPuttyPanel)) return false;
-			return ((ManagedPuttyPanel)puttyControl.Control).Main;
+			TabPage page = FindWindowPanel(title);
+			if(page == null || !(page.Control is ManagedPuttyPanel)) return false;
+			return ((ManagedPuttyPanel)page.Control).Main;
 			}
 		public bool IsMainWindowConnected(string title)
 			{
-			TabPage puttyControl = FindWindowPanel(title);
-			if(puttyControl == null || !(puttyControl.Control is ManagedPuttyPanel)) return false;
-			return ((ManagedPuttyPanel)puttyControl.Control).Connected;
+			TabPage page = FindWindowPanel(title);
+			if(page == null || !(page.Control is ManagedPuttyPanel)) return false;
+			return ((ManagedPuttyPanel)page.Control).Connected;
 			}
 		/// <summary>
 		/// Returns null when there is no active leaf. The new page belongs to the given session's
@@ -223,11 +223,11 @@ namespace ScriptEngine
 			{
 			if (tabbedGroups.ActiveLeaf != null) 
 				{
-				ManagedPuttyPanel pc = new ManagedPuttyPanel(session, main);
+				ManagedPuttyPanel panel = new ManagedPuttyPanel(session, main);
 				
 				TabPage page = new TabPage(
 					title,
-					pc,
+					panel,
 					1
 					);
 
@@ -359,7 +359,7 @@ namespace ScriptEngine
 				title
 				);
 
-			WindowContent wc = dockingManager.AddContentWithState(
+			dockingManager.AddContentWithState(
 				c, 
 				State.DockRight
 				);
@@ -382,7 +382,7 @@ namespace ScriptEngine
 
 			c.CloseOnHide = false;
 
-			WindowContent wc = dockingManager.AddContentWithState(
+			dockingManager.AddContentWithState(
 				c, 
 				State.Floating // Floating, DockLeft, DockTop, DockRight, DockBottom, Document
 				);
@@ -405,9 +405,9 @@ namespace ScriptEngine
 		/// </summary>
 		public void Paste()
 			{
-			IDataObject d = Clipboard.GetDataObject() ;
-			if (d.GetDataPresent(DataFormats.Text))
-				inputControl.Insert(d.GetData(DataFormats.Text).ToString());
+			IDataObject data = Clipboard.GetDataObject() ;
+			if (data.GetDataPresent(DataFormats.Text))
+				inputControl.Insert(data.GetData(DataFormats.Text).ToString());
 			}
 
 		/// <summary>
@@ -427,11 +427,11 @@ namespace ScriptEngine
 				}
 			}
 
-		public void ShowContextMenu(System.Windows.Forms.ContextMenu mi)
+		public void ShowContextMenu(System.Windows.Forms.ContextMenu menu)
 			{
 			Point pos;
 			pos = this.PointToClient(Cursor.Position);
-			mi.Show(this, pos);
+			menu.Show(this, pos);
 			}
 
 		public void InsertCommand(string str)
@@ -548,7 +548,7 @@ namespace ScriptEngine
 		/// </summary>
 		private void InitDisplayPanel()
 			{
-			myTimer.Stop();
+			statusTimer.Stop();
 			if(displayPanel != null)
 				{
 				for (int i = 0; i < displayPanel.Length; i++)
@@ -601,7 +601,7 @@ namespace ScriptEngine
 				}
 			statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
 				panelTickCount, panelTime});
-			myTimer.Start();
+			statusTimer.Start();
 			}
 
 		public void InitialDisplay()
@@ -649,16 +649,16 @@ namespace ScriptEngine
 
 			varList = (VarList)GetSessionService(typeof(VarList));
 
-			this.myTimer.Tick += new EventHandler(WorkBench_TimerEvent);
-			this.myTimer.Interval = 200;
-			this.myTimer.Start() ;
+			this.statusTimer.Tick += new EventHandler(WorkBench_TimerEvent);
+			this.statusTimer.Interval = 200;
+			this.statusTimer.Start() ;
 
 			this.inputControl.TabComplete = (TabCompleteNS.ITabComplete)GetSessionService(typeof(TabCompleteNS.ITabComplete));
 
-			KeyboardHook kb = (KeyboardHook)GetSessionService(
+			KeyboardHook keyboardHook = (KeyboardHook)GetSessionService(
 				typeof(KeyboardHook)
 				);
-			kb.KeyPressed += new KeyboardHook.KeyPressedEventHandler(keyboardhook_KeyPressed);
+			keyboardHook.KeyPressed += new KeyboardHook.KeyPressedEventHandler(keyboardhook_KeyPressed);
 
 			Interpreter inter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
@@ -949,19 +949,18 @@ namespace ScriptEngine
 
 				switch(args.control)
 					{
-					// These are the Windows virtual-key codes for Page Up (33), Page Down (34),
-					// End (35) and Home (36). They are turned into scroll messages posted to the
-					// current main window.
-					case 33:
+					// The virtual-key codes of Page Up, Page Down, Home and End are turned into
+					// scroll messages posted to the current main window.
+					case (int)Keys.PageUp:
 						action = PuttyInterface.WM_VSCROLL_PAGEUP;
 						break;
-					case 34:
+					case (int)Keys.PageDown:
 						action = PuttyInterface.WM_VSCROLL_PAGEDOWN;
 						break;
-					case 36:
+					case (int)Keys.Home:
 						action = PuttyInterface.WM_VSCROLL_HOME;
 						break;
-					case 35:
+					case (int)Keys.End:
 						action = PuttyInterface.WM_VSCROLL_END;
 						break;
 					}
@@ -1033,10 +1032,10 @@ namespace ScriptEngine
 		/// </summary>
 		private void inputControl_FocusEvent(object sender, bool hasFocus)
 			{
-			KeyboardHook kb = (KeyboardHook)GetSessionService(
+			KeyboardHook keyboardHook = (KeyboardHook)GetSessionService(
 				typeof(KeyboardHook)
 				);
-			kb.SetCapture(!hasFocus);
+			keyboardHook.SetCapture(!hasFocus);
 			}
 
 		public void SetFocusToInput()
@@ -1100,14 +1099,14 @@ namespace ScriptEngine
 			e.Cancel = false;
 			if(e.TabPage.Control is ManagedPuttyPanel)
 				{
-				ManagedPuttyPanel pc = (ManagedPuttyPanel)e.TabPage.Control;
+				ManagedPuttyPanel panel = (ManagedPuttyPanel)e.TabPage.Control;
 
-				if(pc.Main)
-					if(CountMainPages() <= 1 || pc.Connected)
+				if(panel.Main)
+					if(CountMainPages() <= 1 || panel.Connected)
 						e.Cancel = true;
 
-				if(pc.Main && e.Cancel == false)
-					CloseMainPage(pc);
+				if(panel.Main && e.Cancel == false)
+					CloseMainPage(panel);
 				}
 			}
 
@@ -1115,21 +1114,21 @@ namespace ScriptEngine
 		/// Before the session is removed, the current session is moved to another main page's
 		/// session, so that CurrentInstance does not keep pointing at a removed session.
 		/// </summary>
-		private void CloseMainPage(ManagedPuttyPanel mp)
+		private void CloseMainPage(ManagedPuttyPanel panel)
 			{
-			mp.pc.Disconnect();
+			panel.pc.Disconnect();
 
 			// save script
 			Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
 					typeof(Interpreter),
-					mp.Session
+					panel.Session
 					);
 			inter.SaveScripts();
 
-			if(currentSession == mp.Session)
+			if(currentSession == panel.Session)
 				{
 				TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
-				for(; leaf != null && currentSession == mp.Session; leaf = tabbedGroups.NextLeaf(leaf))
+				for(; leaf != null && currentSession == panel.Session; leaf = tabbedGroups.NextLeaf(leaf))
 					{
 					foreach(TabPage page in leaf.TabPages)
 						{
@@ -1149,8 +1148,8 @@ namespace ScriptEngine
 
 			// After RemoveSession, this session's services can no longer be looked up, so the
 			// script is saved above, before this call.
-			ServiceManager.Services.RemoveSession(mp.Session);
-			mp.pc = null; // make sure
+			ServiceManager.Services.RemoveSession(panel.Session);
+			panel.pc = null; // make sure
 			}
 
 		private int CountMainPages()
@@ -1173,9 +1172,8 @@ namespace ScriptEngine
 		/// Comments are written back only when the box is editable and modified. Tag holds the
 		/// group name set by ReadHelpText.
 		/// </summary>
-		private void SaveHelpPage(TabPage tp)
+		private void SaveHelpPage(TabPage tpHelp)
 			{
-			TabPage tpHelp = tp;
 			System.Windows.Forms.RichTextBox tb = (System.Windows.Forms.RichTextBox)tpHelp.Control;
 			if(tb.ReadOnly == false && tb.Modified)
 				{
@@ -1202,17 +1200,17 @@ namespace ScriptEngine
 		/// </summary>
 		public Hashtable GetFilterPopups()
 			{
-			Hashtable a = new Hashtable ();
+			Hashtable filters = new Hashtable ();
 			foreach(Content content in dockingManager.Contents)
 				{
-				if(content.Control is ManagedPuttyPanel) a.Add(content.Title, ((ManagedPuttyPanel)content.Control).pc.Filters);
+				if(content.Control is ManagedPuttyPanel) filters.Add(content.Title, ((ManagedPuttyPanel)content.Control).pc.Filters);
 				}
-			return a;
+			return filters;
 			}
 
 		public Hashtable GetFilterWindows()
 			{
-			Hashtable a = new Hashtable();
+			Hashtable filters = new Hashtable();
 
 			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
 			for(; leaf != null; leaf = tabbedGroups.NextLeaf(leaf))
@@ -1221,11 +1219,11 @@ namespace ScriptEngine
 					if(page.Control != null && page.Control is ManagedPuttyPanel) 
 						{
 						if(!((ManagedPuttyPanel)page.Control).Main) 
-							a.Add(page.Title, ((ManagedPuttyPanel)page.Control).pc.Filters);
+							filters.Add(page.Title, ((ManagedPuttyPanel)page.Control).pc.Filters);
 						}
 				}
 
-			return a;
+			return filters;
 			}
 
 		private Content FindPadPanel(string title)
@@ -1295,7 +1293,7 @@ namespace ScriptEngine
 			}
 		public bool PadExists(string name)
 			{
-			return (FindPadPanel(name) == null ? false : true);
+			return FindPadPanel(name) != null;
 			}
 		/// <summary>
 		/// For a pad in a tabbed group, only the pad at the front counts as visible.
@@ -1438,8 +1436,8 @@ namespace ScriptEngine
 				foreach(TabPage page in leaf.TabPages)
 					if(page.Control != null && page.Control is ManagedPuttyPanel)
 						{
-						ManagedPuttyPanel pc = (ManagedPuttyPanel)page.Control;
-						if(pc.Main == false && pc.Session == session) FilterTextToWindow(pc.pc, text);
+						ManagedPuttyPanel panel = (ManagedPuttyPanel)page.Control;
+						if(panel.Main == false && panel.Session == session) FilterTextToWindow(panel.pc, text);
 						}
 			leaf = tabbedGroups.NextLeaf(leaf);
 			}
@@ -1448,8 +1446,8 @@ namespace ScriptEngine
 			foreach(Content content in dockingManager.Contents)
 				if(content.Control != null && content.Control is ManagedPuttyPanel && content.Title != "Debug")
 					{
-					ManagedPuttyPanel pc = (ManagedPuttyPanel)content.Control;
-					if(pc.Main == false && pc.Session == session) FilterTextToWindow(pc.pc, text);
+					ManagedPuttyPanel panel = (ManagedPuttyPanel)content.Control;
+					if(panel.Main == false && panel.Session == session) FilterTextToWindow(panel.pc, text);
 					}
 			}
 
@@ -1498,8 +1496,8 @@ namespace ScriptEngine
 		/// </summary>
 		public void LoadWindowSettings(string file)
 			{
-			PropertyService ps = (PropertyService)GetSessionService(typeof(PropertyService));
-			if (ps.GetProperty("Interpreter.SaveWindowOnShutdown", true))
+			PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
+			if (propertyService.GetProperty("Interpreter.SaveWindowOnShutdown", true))
 				this.SaveWindowSettings("");
 			// Pages whose connection is live are collected before the docking contents are cleared
 			// and the file is loaded. CreatePagesGroup then attaches their controls to the
@@ -1593,13 +1591,13 @@ namespace ScriptEngine
 			// Hashtable.Add throws if two main pages carry the same session, so a layout must hold
 			// at most one main page per session.
 			leaf = tabbedGroups.FirstLeaf();
-			Hashtable s = new Hashtable();
+			Hashtable mainSessions = new Hashtable();
 			while(leaf != null)
 				{
 				foreach(TabPage page in leaf.TabPages)
 					if(page.Control is ManagedPuttyPanel)
 						if(((ManagedPuttyPanel)page.Control).Main)
-							s.Add(((ManagedPuttyPanel)page.Control).Session, null);
+							mainSessions.Add(((ManagedPuttyPanel)page.Control).Session, null);
 				leaf = tabbedGroups.NextLeaf(leaf);
 				}
 
@@ -1610,7 +1608,7 @@ namespace ScriptEngine
 			bool dirty = false;
 			foreach(string session in sessions)
 				{
-				if(!s.Contains(session))
+				if(!mainSessions.Contains(session))
 					{
 					ServiceManager.Services.RemoveSession(session);
 					dirty = true;
@@ -1634,9 +1632,9 @@ namespace ScriptEngine
 					if(page.Control is ManagedPuttyPanel)
 						if(((ManagedPuttyPanel)page.Control).Main) 
 							{
-							ManagedPuttyPanel pp = (ManagedPuttyPanel)page.Control;
-							Interpreter ipr = (Interpreter)ServiceManager.Services.GetService(typeof(Interpreter), pp.Session);
-							ipr.LoadInitialScript(pp.pc.mud, pp.pc.player);
+							ManagedPuttyPanel panel = (ManagedPuttyPanel)page.Control;
+							Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(typeof(Interpreter), panel.Session);
+							interpreter.LoadInitialScript(panel.pc.mud, panel.pc.player);
 							}
 					}
 				leaf = tabbedGroups.NextLeaf(leaf);
@@ -1739,58 +1737,58 @@ namespace ScriptEngine
 		/// Only IManagedControl pads and the Script Explorer are written. Any other pad is not
 		/// restored when the layout is loaded.
 		/// </summary>
-		private void SavePopupDetails(XmlTextWriter x) 
+		private void SavePopupDetails(XmlTextWriter xmlOut) 
 			{
-			x.WriteStartElement("Popups");
+			xmlOut.WriteStartElement("Popups");
 
 			foreach(Content content in new IterIsolate(dockingManager.Contents)) 
 				{
 				if(content.Control is IManagedControl) 
 					{
-					x.WriteStartElement("Popup");
-					x.WriteAttributeString("Type", ((IManagedControl)content.Control).Type());
-					x.WriteAttributeString("Title", content.Title);
-					((IManagedControl)content.Control).WriteConfig(x);
-					x.WriteEndElement();
+					xmlOut.WriteStartElement("Popup");
+					xmlOut.WriteAttributeString("Type", ((IManagedControl)content.Control).Type());
+					xmlOut.WriteAttributeString("Title", content.Title);
+					((IManagedControl)content.Control).WriteConfig(xmlOut);
+					xmlOut.WriteEndElement();
 					}
 				else if(content.Title == "Script Explorer") 
 					{
-					x.WriteStartElement("Popup");
-					x.WriteAttributeString("Type", "Script Explorer");
-					x.WriteAttributeString("Title", content.Title);
-					x.WriteEndElement();
+					xmlOut.WriteStartElement("Popup");
+					xmlOut.WriteAttributeString("Type", "Script Explorer");
+					xmlOut.WriteAttributeString("Title", content.Title);
+					xmlOut.WriteEndElement();
 					}
 				}
 
-			x.WriteEndElement();
+			xmlOut.WriteEndElement();
 			}
 
 		/// <summary>
 		/// Reads to the end of the stream and recreates pads by their Type attribute. Errors
 		/// part-way through are ignored, leaving any pads created so far.
 		/// </summary>
-		private void LoadPopupDetails(XmlTextReader x)
+		private void LoadPopupDetails(XmlTextReader xmlIn)
 			{
 			string type, title;
 			PuttyStore ps = (PuttyStore)GetSessionService(typeof(PuttyStore));
 
 			try {
-			while (x.Read() == true)
-				if (x.NodeType == XmlNodeType.Element) 
+			while (xmlIn.Read() == true)
+				if (xmlIn.NodeType == XmlNodeType.Element) 
 					{
-					type = x.GetAttribute("Type");
-					title = x.GetAttribute("Title");
+					type = xmlIn.GetAttribute("Type");
+					title = xmlIn.GetAttribute("Title");
 					if(type == "PuttyPanel")
 						{
-						ManagedPuttyPanel pc = new ManagedPuttyPanel("", false);
-						NewFloatingPad(pc, title);
-						pc.pc.ReadConfig(x);
+						ManagedPuttyPanel panel = new ManagedPuttyPanel("", false);
+						NewFloatingPad(panel, title);
+						panel.pc.ReadConfig(xmlIn);
 						}
 					else if(type == "Browser")
 						{
 						NewFloatingPad(new ManagedBrowser(), title);
 						Content c = dockingManager.Contents[title];
-						((ManagedBrowser)c.Control).ReadConfig(x);
+						((ManagedBrowser)c.Control).ReadConfig(xmlIn);
 						}
 					else if(type == "Script Explorer")
 						{
@@ -1802,7 +1800,7 @@ namespace ScriptEngine
 		catch
 			{
 			}
-		x.Close();
+		xmlIn.Close();
 			}
 
 		public string CurrentInstance()
@@ -1814,29 +1812,29 @@ namespace ScriptEngine
 			{
 			if(e.TabPage.Control is ManagedPuttyPanel)
 				{
-				ManagedPuttyPanel pc = (ManagedPuttyPanel)e.TabPage.Control;
-				if(pc.Main)
-					if(pc.Session != "Untitled")
+				ManagedPuttyPanel panel = (ManagedPuttyPanel)e.TabPage.Control;
+				if(panel.Main)
+					if(panel.Session != "Untitled")
 						{
-						MenuCommand mc = new MenuCommand(pc.Connected? "Disconnect" : "Connect");
+						MenuCommand menuCommand = new MenuCommand(panel.Connected? "Disconnect" : "Connect");
 						e.ContextMenu.MenuCommands.Add(new MenuCommand("-"));
-						e.ContextMenu.MenuCommands.Add(mc);
-						mc.Tag = pc;
-						mc.Click += new EventHandler(mc_Click);
+						e.ContextMenu.MenuCommands.Add(menuCommand);
+						menuCommand.Tag = panel;
+						menuCommand.Click += new EventHandler(connectionMenuCommand_Click);
 						}
 				}
 
 			}
 
-		private void mc_Click(object sender, EventArgs e)
+		private void connectionMenuCommand_Click(object sender, EventArgs e)
 			{
-			ManagedPuttyPanel pc = (ManagedPuttyPanel)((MenuCommand)sender).Tag;
-			if(pc.Main)
+			ManagedPuttyPanel panel = (ManagedPuttyPanel)((MenuCommand)sender).Tag;
+			if(panel.Main)
 				{
-				if(pc.Connected)
-					Disconnect(pc.Session);
+				if(panel.Connected)
+					Disconnect(panel.Session);
 				else
-					ReConnect(pc.Session);
+					ReConnect(panel.Session);
 				}
 			}
 
@@ -1884,28 +1882,28 @@ namespace ScriptEngine
 			xmlOut.WriteEndElement();
 			}
 
-		private void dockingManager_LoadCustomConfig(XmlTextReader x)
+		private void dockingManager_LoadCustomConfig(XmlTextReader xmlIn)
 			{
 			try {
-			while(x.Read() == true)
+			while(xmlIn.Read() == true)
 				{
-				while(x.NodeType == XmlNodeType.Element)
-					if(x.Name == "TabbedGroups")
+				while(xmlIn.NodeType == XmlNodeType.Element)
+					if(xmlIn.Name == "TabbedGroups")
 						{
 						Encoding ascii = Encoding.ASCII;
 						// ReadElementString moves the reader past the element, which lets the
 						// inner loop go on to the next sibling.
-						string myString = x.ReadElementString();
-						byte[] buffer =  ascii.GetBytes(myString);
+						string layout = xmlIn.ReadElementString();
+						byte[] buffer =  ascii.GetBytes(layout);
 						tabbedGroups.LoadConfigFromArray(buffer);
 						}
-					else if(x.Name == "Popups") 
+					else if(xmlIn.Name == "Popups") 
 						{
-						LoadPopupDetails(x);
+						LoadPopupDetails(xmlIn);
 						}
 					else break;
 
-				if(x.NodeType == XmlNodeType.EndElement && x.Name == "WintinData") return;
+				if(xmlIn.NodeType == XmlNodeType.EndElement && xmlIn.Name == "WintinData") return;
 				}
 			}
 			catch (System.Exception exc)
@@ -1935,14 +1933,14 @@ namespace ScriptEngine
 		/// </summary>
 		private void tabControl_PageGotFocus(object sender, System.EventArgs e)
 			{
-			TabControl myTabControl = (TabControl)sender;
-			if(myTabControl.SelectedTab != null)
-				if(myTabControl.SelectedTab.Control is ManagedPuttyPanel)
+			TabControl tabControl = (TabControl)sender;
+			if(tabControl.SelectedTab != null)
+				if(tabControl.SelectedTab.Control is ManagedPuttyPanel)
 					{
-					ManagedPuttyPanel pc = (ManagedPuttyPanel)myTabControl.SelectedTab.Control;
-					if(pc.Main) 
+					ManagedPuttyPanel panel = (ManagedPuttyPanel)tabControl.SelectedTab.Control;
+					if(panel.Main) 
 						{
-						currentSession = pc.Session;
+						currentSession = panel.Session;
 						System.Diagnostics.Debug.WriteLine(currentSession + " got focus");
 						}
 					}
@@ -2009,10 +2007,10 @@ namespace ScriptEngine
 			Content c;
 			if((c = dockingManager.Contents[title]) == null)
 				{
-				ManagedPuttyPanel pc = new ManagedPuttyPanel(session, false);
-				NewFloatingPad(pc, title);
-				ReceivedText rt = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
-				pc.pc.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(rt.OnReceivedText);
+				ManagedPuttyPanel panel = new ManagedPuttyPanel(session, false);
+				NewFloatingPad(panel, title);
+				ReceivedText receivedText = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
+				panel.pc.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(receivedText.OnReceivedText);
 				c = dockingManager.Contents[title];
 				}
 
@@ -2165,16 +2163,16 @@ namespace ScriptEngine
 			{
 			int i = 1;
 			string s;
-			ManagedPuttyPanel pc = FindMainPanel(CurrentInstance());
+			ManagedPuttyPanel panel = FindMainPanel(CurrentInstance());
 			string found = "";
 			args = args.Trim();
 
-			while((found == "" || all) && ((s = pc.pc.GetScreenLine(i++)) != null))
+			while((found == "" || all) && ((s = panel.pc.GetScreenLine(i++)) != null))
 				if(s.IndexOf(args) >= 0)
 					found = s + "\r\n" + found;
 
 			i = -1;
-			while((found == "" || all) && ((s = pc.pc.GetScrollbackLine(i--)) != null))
+			while((found == "" || all) && ((s = panel.pc.GetScrollbackLine(i--)) != null))
 				if(s.IndexOf(args) >= 0)
 					found = s + "\r\n" + found;
 
@@ -2183,26 +2181,26 @@ namespace ScriptEngine
 
 		private void PanelCommand(string args)
 			{
-			string p, t;
-			p = commandInterpreter.GetVArgInBraces(ref args, false);
-			t = commandInterpreter.GetVArgInBraces(ref args, true);
-			int panelNo = PanelCheck(p, t, "#syntax: #panel <panel number> <variable name>.\r\n");
+			string panelNumber, text;
+			panelNumber = commandInterpreter.GetVArgInBraces(ref args, false);
+			text = commandInterpreter.GetVArgInBraces(ref args, true);
+			int panelNo = PanelCheck(panelNumber, text, "#syntax: #panel <panel number> <variable name>.\r\n");
 			if(panelNo < 0) return;
-			displayPanel[panelNo-1].panel.Text = t;
+			displayPanel[panelNo-1].panel.Text = text;
 			displayPanel[panelNo-1].varName = null;
 			}
 
 		private void PanelVarCommand(string args, string session, bool enable)
 			{
-			string p, t;
-			p = commandInterpreter.GetArgInBraces(ref args, false);
-			t = commandInterpreter.GetArgInBraces(ref args, true);
-			int panelNo = PanelCheck(p, enable && t == ""? null : t, enable? "#syntax: #pvar <panel number> <variable name>.\r\n":"#syntax: #unpvar <panel number>.\r\n");
+			string panelNumber, varName;
+			panelNumber = commandInterpreter.GetArgInBraces(ref args, false);
+			varName = commandInterpreter.GetArgInBraces(ref args, true);
+			int panelNo = PanelCheck(panelNumber, enable && varName == ""? null : varName, enable? "#syntax: #pvar <panel number> <variable name>.\r\n":"#syntax: #unpvar <panel number>.\r\n");
 			if(panelNo < 0) return;
 			if(enable)
 				{
 				// One leading '$' is removed, so "$hp" and "hp" bind to the same variable.
-				displayPanel[panelNo-1].varName = (t[0] == '$'? t.Substring(1): t);
+				displayPanel[panelNo-1].varName = (varName[0] == '$'? varName.Substring(1): varName);
 				displayPanel[panelNo-1].varValue = null;
 				displayPanel[panelNo-1].session = session;
 				}
@@ -2286,8 +2284,8 @@ namespace ScriptEngine
 		/// panel is redrawn only when its cached value differs from the variable.
 		/// </summary>
 		private void WorkBench_TimerEvent(
-				object myObject,
-				EventArgs myEventArgs
+				object sender,
+				EventArgs e
 				)
 			{
 			if (prevTime.Second != System.DateTime.Now.Second)
