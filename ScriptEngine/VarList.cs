@@ -16,8 +16,8 @@ namespace ScriptEngine
         private DateTime startedTime;
         private Args defaultArgs;
 
-        private char[] varParams;
-        private string regParams;
+        private char[] markerChars;
+        private string markerPattern;
 
         /// <summary>
         /// Standard dude.
@@ -35,9 +35,9 @@ namespace ScriptEngine
             defaultArgs = new Args();
             // Any of these characters in a string means SubstituteMyVars or MatchTrigger has work
             // to do; a string without them is passed through untouched.
-            varParams = new char[] {'$', '%', interpreter.openBrace, interpreter.closeBrace};
+            markerChars = new char[] {'$', '%', interpreter.openBrace, interpreter.closeBrace};
             // Note that ] and [ are reserved chars in a regex!
-            regParams = "[$%" + interpreter.openBrace + interpreter.closeBrace + "]";
+            markerPattern = "[$%" + interpreter.openBrace + interpreter.closeBrace + "]";
         }
 
         /// <summary>
@@ -302,14 +302,14 @@ namespace ScriptEngine
                     return;
                 }
 
-                int x, y;
+                int first, last;
 
                 try 
                 {
                     // Convert.ToInt32 throws on non-numbers or overflow; either ends the command
                     // with a message.
-                    x = Convert.ToInt32(items[0].Trim());
-                    y = Convert.ToInt32(items[1].Trim());
+                    first = Convert.ToInt32(items[0].Trim());
+                    last = Convert.ToInt32(items[1].Trim());
                 }
                 catch
                 {
@@ -319,7 +319,7 @@ namespace ScriptEngine
 
                 // The step follows the direction of the bounds, and the test sits at the end so
                 // both bounds run: "3,1" runs 3, 2, 1 and "5,5" runs once.
-                for (int i = x; ; i += (y > x) ? 1 : -1)
+                for (int i = first; ; i += (last > first) ? 1 : -1)
                 {
                     Args itemArgs = new Args();
                     itemArgs.Vars[0] = i.ToString();
@@ -333,7 +333,7 @@ namespace ScriptEngine
                     interpreter.Interpret(command, false);
 
                     // if done...
-                    if (i == y)
+                    if (i == last)
                         break;
                 }
             }
@@ -1042,7 +1042,7 @@ namespace ScriptEngine
             VarItem it;
 
             // This quick test returns the same string when no marker or brace is present.
-            if (str.IndexOfAny(varParams) < 0)
+            if (str.IndexOfAny(markerChars) < 0)
                 return str;
 
             StringBuilder build = new StringBuilder(50);
@@ -1230,7 +1230,7 @@ namespace ScriptEngine
             // the pos in the trigger
             mi =0;
             
-            if (trigger.IndexOfAny(varParams) < 0)
+            if (trigger.IndexOfAny(markerChars) < 0)
             {
                 // Without markers, '^' means a prefix match and otherwise any substring matches.
                 if (trigger[0] == '^')
