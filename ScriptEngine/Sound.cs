@@ -78,16 +78,16 @@ namespace ScriptEngine
 		{
 			// 0x0004 is always set for the byte-array form; asynchronous adds 0x0001, no default
 			// 0x0002, loop 0x0008, no stop 0x0010.
-			int nSelect = 0x0004;
+			int flags = 0x0004;
 
-			if (!bSynchronous) nSelect += 0x0001;
-			if (bNoDefault) nSelect += 0x0002;
-			if (bLoop) nSelect += 0x0008;
-			if (bNoStop) nSelect += 0x0010;
+			if (!bSynchronous) flags += 0x0001;
+			if (bNoDefault) flags += 0x0002;
+			if (bLoop) flags += 0x0008;
+			if (bNoStop) flags += 0x0010;
 
 			try
 			{
-				return PlaySound(audio, 0, nSelect);
+				return PlaySound(audio, 0, flags);
 			}
 			catch (Exception e)
 			{
@@ -135,16 +135,16 @@ namespace ScriptEngine
 					throw new FileNotFoundException("Sound file doesn't exist.");
 			}
 
-			int nSelect = 0x0000;
+			int flags = 0x0000;
 			// Assignment rather than addition here, since the base value is zero.
-			if (!bSynchronous) nSelect = 0x0001;
-			if (bNoDefault) nSelect += 0x0002;
-			if (bLoop) nSelect += 0x0008;
-			if (bNoStop) nSelect += 0x0010;
+			if (!bSynchronous) flags = 0x0001;
+			if (bNoDefault) flags += 0x0002;
+			if (bLoop) flags += 0x0008;
+			if (bNoStop) flags += 0x0010;
 
 			try
 			{
-				return sndPlaySoundA(sSoundFile, nSelect);
+				return sndPlaySoundA(sSoundFile, flags);
 			}
 			catch (Exception e)
 			{
