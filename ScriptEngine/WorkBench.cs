@@ -867,18 +867,18 @@ namespace ScriptEngine
 		/// </summary>
 		private string GetOneLine(ref string buf)
 			{
-			string rtn;
+			string line;
 			int len;
 			char[] endOfLine = {'\r', '\n'};
 			len = buf.IndexOfAny(endOfLine);
 			if(len < 0)
 				{
-				rtn = buf;
+				line = buf;
 				buf = "";
-				return rtn;
+				return line;
 				}
 
-			rtn = buf.Substring(0,len);
+			line = buf.Substring(0,len);
 			if(buf.Length == len + 1)
 				buf = "";
 			else
@@ -894,11 +894,11 @@ namespace ScriptEngine
 						else
 							buf = buf.Substring(len+2);
 
-						return rtn;
+						return line;
 						}
 				buf = buf.Substring(len+1);
 				}
-			return rtn;
+			return line;
 			}
 
 		public void OnTextToDisplay(object sender, InterpreterEventArgs e)
