@@ -143,7 +143,7 @@ namespace ScriptEngine
             foreach (DictionaryEntry de in ht)
             {
                 AbstractScriptItem item = (AbstractScriptItem) de.Value;
-                AddListItem(listName, item.Group=="" ? "(ungrouped)" : item.Group, (string) de.Key, (AbstractScriptItem) de.Value, session);
+                AddListItem(listName, item.Group=="" ? "(ungrouped)" : item.Group, (string) de.Key, item, session);
             }
         }
 
