@@ -438,38 +438,38 @@ namespace ScriptEngine
 			string str = "";
 
 			// background colour
-			if ((f.usemask & 32) != 0)
+			if ((f.usemask & (int)format_use.F_USE_BG) != 0)
 				str += ColourState.RGBToAnsi(f.bg.red, f.bg.green, f.bg.blue, false);
 
 			// bold
-			if ((f.usemask & 1) != 0)
+			if ((f.usemask & (int)format_use.F_USE_BOLD) != 0)
 			{
-				if ((f.attributes & 1) != 0)
+				if ((f.attributes & (int)attribs.BOLD) != 0)
 					str += "\x1B[1m";
 				else
 					str += "\x1B[22m";
 			}
 
 			// foreground colour
-			if ((f.usemask & 16) != 0)
+			if ((f.usemask & (int)format_use.F_USE_FG) != 0)
 				str += ColourState.RGBToAnsi(f.fg.red, f.fg.green, f.fg.blue, true);
 
-			if ((f.usemask & 64) != 0)
+			if ((f.usemask & (int)format_use.F_USE_FONT) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: font");
 
-			if ((f.usemask & 2) != 0)
+			if ((f.usemask & (int)format_use.F_USE_ITALICS) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: italics");
 
-			if ((f.usemask & 128) != 0)
+			if ((f.usemask & (int)format_use.F_USE_SIZE) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: size");
 
-			if ((f.usemask & 8) != 0)
+			if ((f.usemask & (int)format_use.F_USE_STRIKEOUT) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: strikeout");
 
 			// underline
-			if ((f.usemask & 4) != 0)
+			if ((f.usemask & (int)format_use.F_USE_UNDERLINE) != 0)
 			{
-				if ((f.attributes & 4) != 0)
+				if ((f.attributes & (int)attribs.UNDERLINE) != 0)
 					str += "\x1B[4m";
 				else
 					str += "\x1B[24m";
