@@ -37,9 +37,9 @@ public unsafe partial class CPuttyWin
     {
         this.hwnd = (HWND__*)hwnd.ToPointer();
         events = (CPuttyEvents*)Marshal.AllocHGlobal(sizeof(CPuttyEvents));
-        Module.SetEventsTarget(Module.InitEventsRoot((d*)events), ev);
+        Module.SetEventsTarget(Module.InitEventsRoot((EventsRoot*)events), ev);
         store = (CPuttyStore*)Marshal.AllocHGlobal(sizeof(CPuttyStore));
-        Module.SetStoreTarget(Module.InitStoreRoot((e*)store), st);
+        Module.SetStoreTarget(Module.InitStoreRoot((StoreRoot*)store), st);
         LoadTerminal();
         TerminalEngine.Callbacks cb = new TerminalEngine.Callbacks();
         cb.events = (IntPtr)events;
@@ -140,13 +140,13 @@ public unsafe partial class CPuttyWin
             putty.cleanup();
         if (events != null)
         {
-            Module.FreeEventsRoot((d*)events);
+            Module.FreeEventsRoot((EventsRoot*)events);
             Marshal.FreeHGlobal((IntPtr)events);
             events = null;
         }
         if (store != null)
         {
-            Module.FreeStoreRoot((e*)store);
+            Module.FreeStoreRoot((StoreRoot*)store);
             Marshal.FreeHGlobal((IntPtr)store);
             store = null;
         }

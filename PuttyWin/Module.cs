@@ -92,15 +92,15 @@ internal unsafe partial class Module
     }
     public static void RaiseRawTextBuffer(CPuttyEvents* c, sbyte* buf)
     {
-        GetEventsTarget(((d*)(c))).RawTextBuffer(new string(buf));
+        GetEventsTarget(((EventsRoot*)(c))).RawTextBuffer(new string(buf));
     }
     public static void RaiseMouseLabelEvent(CPuttyEvents* c, string t, string h, [MarshalAs(UnmanagedType.U1)] bool l)
     {
-        GetEventsTarget(((d*)(c))).MouseLabelEvent(t, h, l);
+        GetEventsTarget(((EventsRoot*)(c))).MouseLabelEvent(t, h, l);
     }
     public static void RaiseToolTipEvent(CPuttyEvents* c, string t, string h)
     {
-        GetEventsTarget(((d*)(c))).ToolTipEvent(t, h);
+        GetEventsTarget(((EventsRoot*)(c))).ToolTipEvent(t, h);
     }
     /// <summary>
     /// Replaces every occurrence of orig in the NUL-terminated buf in place and returns the new
@@ -144,7 +144,7 @@ internal unsafe partial class Module
         // trailing CR or LF cannot affect the new one.
         lastlfseen = 0;
         lastcrseen = lastlfseen;
-        GetEventsTarget(((d*)(c))).ConnectEvent();
+        GetEventsTarget(((EventsRoot*)(c))).ConnectEvent();
     }
     public static void connect_event(void* cp)
     {
@@ -152,7 +152,7 @@ internal unsafe partial class Module
     }
     public static void RaiseDisconnectEvent(CPuttyEvents* c)
     {
-        GetEventsTarget(((d*)(c))).DisconnectEvent();
+        GetEventsTarget(((EventsRoot*)(c))).DisconnectEvent();
     }
     public static void disconnect_event(void* cp)
     {
@@ -191,7 +191,7 @@ internal unsafe partial class Module
     /// holds only for a 32-bit process. The target must be set with SetEventsTarget before any
     /// Raise call, or GetEventsTarget returns null.
     /// </summary>
-    public static d* InitEventsRoot(d* c)
+    public static EventsRoot* InitEventsRoot(EventsRoot* c)
     {
         System.IntPtr mReturn;
         System.Runtime.InteropServices.GCHandle h;
@@ -204,7 +204,7 @@ internal unsafe partial class Module
     /// This must run exactly once per InitEventsRoot. The slot is zeroed afterwards, and any later
     /// Get or Set on the same object would rebuild an invalid handle from 0.
     /// </summary>
-    public static void FreeEventsRoot(d* c)
+    public static void FreeEventsRoot(EventsRoot* c)
     {
         System.Runtime.InteropServices.GCHandle h;
         nint handlePtr = new System.IntPtr();
@@ -213,7 +213,7 @@ internal unsafe partial class Module
         h.Free();
         *((int*)(c)) = 0;
     }
-    public static d* SetEventsTarget(d* c, IPuttyWinNS.IPuttyEvents t)
+    public static EventsRoot* SetEventsTarget(EventsRoot* c, IPuttyWinNS.IPuttyEvents t)
     {
         System.Runtime.InteropServices.GCHandle h;
         System.IntPtr handlePtr = new System.IntPtr();
@@ -222,10 +222,10 @@ internal unsafe partial class Module
         // Replacing the target of the existing handle keeps the native slot value unchanged, so no
         // native code has to be updated.
         h.Target = (object)t;
-        d* mReturn = c;
+        EventsRoot* mReturn = c;
         return mReturn;
     }
-    public static IPuttyWinNS.IPuttyEvents GetEventsTarget(d* c)
+    public static IPuttyWinNS.IPuttyEvents GetEventsTarget(EventsRoot* c)
     {
         System.Runtime.InteropServices.GCHandle h;
         System.IntPtr handlePtr = new System.IntPtr();
@@ -239,21 +239,21 @@ internal unsafe partial class Module
     /// </summary>
     public static void* StoreOpenSettingsW(CPuttyStore* c, sbyte* sessionname)
     {
-        GetStoreTarget(((e*)(c))).OpenSettingsW(new string(sessionname));
+        GetStoreTarget(((StoreRoot*)(c))).OpenSettingsW(new string(sessionname));
         int mReturn = 1;
         return (void*)mReturn;
     }
     public static void StoreWriteSettingS(CPuttyStore* c, sbyte* sessionname, sbyte* key, sbyte* value)
     {
-        GetStoreTarget(((e*)(c))).WriteSettingS(new string(sessionname), new string(key), new string(value));
+        GetStoreTarget(((StoreRoot*)(c))).WriteSettingS(new string(sessionname), new string(key), new string(value));
     }
     public static void StoreWriteSettingI(CPuttyStore* c, sbyte* sessionname, sbyte* key, int value)
     {
-        GetStoreTarget(((e*)(c))).WriteSettingI(new string(sessionname), new string(key), value);
+        GetStoreTarget(((StoreRoot*)(c))).WriteSettingI(new string(sessionname), new string(key), value);
     }
     public static void StoreCloseSettingsW(CPuttyStore* c, sbyte* sessionname)
     {
-        GetStoreTarget(((e*)(c))).CloseSettingsW(new string(sessionname));
+        GetStoreTarget(((StoreRoot*)(c))).CloseSettingsW(new string(sessionname));
     }
     /// <summary>
     /// The bool from OpenSettingsR becomes a null or non-null token, and case 5 of managed_store
@@ -263,7 +263,7 @@ internal unsafe partial class Module
     {
         bool h;
         int l;
-        h = GetStoreTarget(((e*)(c))).OpenSettingsR(new string(sessionname));
+        h = GetStoreTarget(((StoreRoot*)(c))).OpenSettingsR(new string(sessionname));
         if (!h)
         {
             l = 0;
@@ -276,26 +276,26 @@ internal unsafe partial class Module
     }
     public static int StoreReadSettingI(CPuttyStore* c, sbyte* sessionname, sbyte* key, int defvalue)
     {
-        int mReturn = GetStoreTarget(((e*)(c))).ReadSettingI(new string(sessionname), new string(key), defvalue);
+        int mReturn = GetStoreTarget(((StoreRoot*)(c))).ReadSettingI(new string(sessionname), new string(key), defvalue);
         return mReturn;
     }
     public static void StoreCloseSettingsR(CPuttyStore* c, sbyte* sessionname)
     {
-        GetStoreTarget(((e*)(c))).CloseSettingsR(new string(sessionname));
+        GetStoreTarget(((StoreRoot*)(c))).CloseSettingsR(new string(sessionname));
     }
     public static void StoreDelSettings(CPuttyStore* c, sbyte* sessionname)
     {
-        GetStoreTarget(((e*)(c))).DelSettings(new string(sessionname));
+        GetStoreTarget(((StoreRoot*)(c))).DelSettings(new string(sessionname));
     }
     public static void* StoreEnumSettingsStart(CPuttyStore* c)
     {
-        GetStoreTarget(((e*)(c))).EnumSettingsStart();
+        GetStoreTarget(((StoreRoot*)(c))).EnumSettingsStart();
         int mReturn = 1;
         return (void*)mReturn;
     }
     public static void StoreEnumSettingsFinish(CPuttyStore* c)
     {
-        GetStoreTarget(((e*)(c))).EnumSettingsFinish();
+        GetStoreTarget(((StoreRoot*)(c))).EnumSettingsFinish();
     }
     /// <summary>
     /// This is the single native entry point for settings storage. command selects the operation
@@ -363,7 +363,7 @@ internal unsafe partial class Module
     /// Same handle-in-first-int scheme as InitEventsRoot, and it carries the same 32-bit and
     /// set-before-use rules.
     /// </summary>
-    public static e* InitStoreRoot(e* c)
+    public static StoreRoot* InitStoreRoot(StoreRoot* c)
     {
         System.IntPtr mReturn;
         System.Runtime.InteropServices.GCHandle h;
@@ -376,7 +376,7 @@ internal unsafe partial class Module
     /// This must be paired one to one with InitStoreRoot; the slot is zeroed after the handle is
     /// freed.
     /// </summary>
-    public static void FreeStoreRoot(e* c)
+    public static void FreeStoreRoot(StoreRoot* c)
     {
         System.Runtime.InteropServices.GCHandle h;
         nint handlePtr = new System.IntPtr();
@@ -385,17 +385,17 @@ internal unsafe partial class Module
         h.Free();
         *((int*)(c)) = 0;
     }
-    public static e* SetStoreTarget(e* c, IPuttyWinNS.IPuttyStore t)
+    public static StoreRoot* SetStoreTarget(StoreRoot* c, IPuttyWinNS.IPuttyStore t)
     {
         System.Runtime.InteropServices.GCHandle h;
         System.IntPtr handlePtr = new System.IntPtr();
         handlePtr = new System.IntPtr(*((int*)(c)));
         h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
         h.Target = (object)t;
-        e* mReturn = c;
+        StoreRoot* mReturn = c;
         return mReturn;
     }
-    public static IPuttyWinNS.IPuttyStore GetStoreTarget(e* c)
+    public static IPuttyWinNS.IPuttyStore GetStoreTarget(StoreRoot* c)
     {
         System.Runtime.InteropServices.GCHandle h;
         System.IntPtr handlePtr = new System.IntPtr();

@@ -32,13 +32,13 @@ internal unsafe partial class Module
     // ReadSettingS into buf; a missing key leaves buf empty.
     public static void cg(CPuttyStore* c, sbyte* sessname, sbyte* key, sbyte* buf, int buflen)
     {
-        CopyOut(GetStoreTarget(((e*)(c))).ReadSettingS(new string(sessname), new string(key), ""), buf, buflen);
+        CopyOut(GetStoreTarget(((StoreRoot*)(c))).ReadSettingS(new string(sessname), new string(key), ""), buf, buflen);
     }
 
     // EnumSettingsNext into buf; "" after the last session.
     public static void cl(CPuttyStore* c, sbyte* buf, int buflen)
     {
-        CopyOut(GetStoreTarget(((e*)(c))).EnumSettingsNext(), buf, buflen);
+        CopyOut(GetStoreTarget(((StoreRoot*)(c))).EnumSettingsNext(), buf, buflen);
     }
 
     /// <summary>

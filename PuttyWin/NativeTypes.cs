@@ -11,14 +11,14 @@ internal struct HINSTANCE__
     public int unused;
 }
 
-// d and e hold a GCHandle to the events and store targets in their first int (see
-// Module.InitEventsRoot and InitStoreRoot).
-internal struct d
+// EventsRoot and StoreRoot hold a GCHandle to the events and store targets in their first int
+// (see Module.InitEventsRoot and InitStoreRoot).
+internal struct EventsRoot
 {
     public int root;
 }
 
-internal struct e
+internal struct StoreRoot
 {
     public int root;
 }
@@ -26,12 +26,12 @@ internal struct e
 // The per-window objects the terminal hands back to its callbacks as their context pointers.
 internal struct CPuttyEvents
 {
-    public d events;
+    public EventsRoot events;
 }
 
 internal struct CPuttyStore
 {
-    public e store;
+    public StoreRoot store;
 }
 
 // The terminal's function table, filled by CPuttyWin.LoadTerminal; the terminal instance behind
