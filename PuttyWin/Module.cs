@@ -7,15 +7,15 @@ internal unsafe partial class Module
 {
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int _DllMainCRTStartup(void* p0, uint p1, void* p2);
+    public static extern int _DllMainCRTStartup(void* hinstDLL, uint fdwReason, void* lpReserved);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void Sleep(uint p0);
+    public static extern void Sleep(uint dwMilliseconds);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int InterlockedExchange(int* p0, int p1);
+    public static extern int InterlockedExchange(int* target, int value);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -23,35 +23,35 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void* memmove(void* p0, void* p1, uint p2);
+    public static extern void* memmove(void* dest, void* src, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern sbyte* strstr(sbyte* p0, sbyte* p1);
+    public static extern sbyte* strstr(sbyte* str, sbyte* strSearch);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint strlen(sbyte* p0);
+    public static extern uint strlen(sbyte* str);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void* memchr(void* p0, int p1, uint p2);
+    public static extern void* memchr(void* buf, int c, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern sbyte* strncpy(sbyte* p0, sbyte* p1, uint p2);
+    public static extern sbyte* strncpy(sbyte* strDest, sbyte* strSource, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void* @new(uint p0);
+    public static extern void* @new(uint size);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint FormatMessageA(uint p0, void* p1, uint p2, uint p3, sbyte* p4, uint p5, sbyte** p6);
+    public static extern uint FormatMessageA(uint dwFlags, void* lpSource, uint dwMessageId, uint dwLanguageId, sbyte* lpBuffer, uint nSize, sbyte** Arguments);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void OutputDebugStringA(sbyte* p0);
+    public static extern void OutputDebugStringA(sbyte* lpOutputString);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -59,31 +59,31 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern HINSTANCE__* LoadLibraryExA(sbyte* p0, void* p1, uint p2);
+    public static extern HINSTANCE__* LoadLibraryExA(sbyte* lpLibFileName, void* hFile, uint dwFlags);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int CopyFileA(sbyte* p0, sbyte* p1, int p2);
+    public static extern int CopyFileA(sbyte* lpExistingFileName, sbyte* lpNewFileName, int bFailIfExists);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint GetTempPathA(uint p0, sbyte* p1);
+    public static extern uint GetTempPathA(uint nBufferLength, sbyte* lpBuffer);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern sbyte* strcpy(sbyte* p0, sbyte* p1);
+    public static extern sbyte* strcpy(sbyte* strDestination, sbyte* strSource);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern sbyte* strcat(sbyte* p0, sbyte* p1);
+    public static extern sbyte* strcat(sbyte* strDestination, sbyte* strSource);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern uint GetModuleFileNameA(HINSTANCE__* p0, sbyte* p1, uint p2);
+    public static extern uint GetModuleFileNameA(HINSTANCE__* hModule, sbyte* lpFilename, uint nSize);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void delete(void* p0);
+    public static extern void delete(void* ptr);
     public static int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
     {
         Console.WriteLine("DllMain is called...");
