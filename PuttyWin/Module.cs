@@ -87,20 +87,19 @@ internal unsafe partial class Module
     public static int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
     {
         Console.WriteLine("DllMain is called...");
-        int mReturn = 1;
-        return mReturn;
+        return 1;
     }
-    public static void RaiseRawTextBuffer(CPuttyEvents* c, sbyte* buf)
+    public static void RaiseRawTextBuffer(CPuttyEvents* events, sbyte* buf)
     {
-        GetEventsTarget(((EventsRoot*)(c))).RawTextBuffer(new string(buf));
+        GetEventsTarget((EventsRoot*)events).RawTextBuffer(new string(buf));
     }
-    public static void RaiseMouseLabelEvent(CPuttyEvents* c, string t, string h, [MarshalAs(UnmanagedType.U1)] bool l)
+    public static void RaiseMouseLabelEvent(CPuttyEvents* events, string text, string hint, [MarshalAs(UnmanagedType.U1)] bool left)
     {
-        GetEventsTarget(((EventsRoot*)(c))).MouseLabelEvent(t, h, l);
+        GetEventsTarget((EventsRoot*)events).MouseLabelEvent(text, hint, left);
     }
-    public static void RaiseToolTipEvent(CPuttyEvents* c, string t, string h)
+    public static void RaiseToolTipEvent(CPuttyEvents* events, string text, string hint)
     {
-        GetEventsTarget(((EventsRoot*)(c))).ToolTipEvent(t, h);
+        GetEventsTarget((EventsRoot*)events).ToolTipEvent(text, hint);
     }
     /// <summary>
     /// Replaces every occurrence of orig in the NUL-terminated buf in place and returns the new
@@ -135,55 +134,36 @@ internal unsafe partial class Module
             }
             *(buf + len) = 0;
         }
-        int mReturn = len;
-        return mReturn;
+        return len;
     }
-    public static void RaiseConnectEvent(CPuttyEvents* c)
+    public static void RaiseConnectEvent(CPuttyEvents* events)
     {
         // The line-ending tracking state is reset on each new connection so a previous session's
         // trailing CR or LF cannot affect the new one.
         lastlfseen = 0;
         lastcrseen = lastlfseen;
-        GetEventsTarget(((EventsRoot*)(c))).ConnectEvent();
+        GetEventsTarget((EventsRoot*)events).ConnectEvent();
     }
-    public static void connect_event(void* cp)
+    public static void connect_event(void* events)
     {
-        RaiseConnectEvent(((CPuttyEvents*)(cp)));
+        RaiseConnectEvent((CPuttyEvents*)events);
     }
-    public static void RaiseDisconnectEvent(CPuttyEvents* c)
+    public static void RaiseDisconnectEvent(CPuttyEvents* events)
     {
-        GetEventsTarget(((EventsRoot*)(c))).DisconnectEvent();
+        GetEventsTarget((EventsRoot*)events).DisconnectEvent();
     }
-    public static void disconnect_event(void* cp)
+    public static void disconnect_event(void* events)
     {
-        RaiseDisconnectEvent(((CPuttyEvents*)(cp)));
+        RaiseDisconnectEvent((CPuttyEvents*)events);
     }
-    public static void mouse_label_event(void* cp, sbyte* text, sbyte* hint, int left)
+    public static void mouse_label_event(void* events, sbyte* text, sbyte* hint, int left)
     {
-        CPuttyEvents* c;
-        string t;
-        string h;
-        int l;
-        bool m;
-        c = ((CPuttyEvents*)(cp));
-        t = new string(text);
-        h = new string(hint);
-        // The native int flag is normalised to 0 or 1 before it becomes the bool passed on as U1,
-        // so any nonzero value means left.
-        if (left == 0)
-        {
-            l = 0;
-        }
-        else
-        {
-            l = 1;
-        }
-        m = l != 0;
-        RaiseMouseLabelEvent(c, t, h, m);
+        // Any nonzero native int flag means left; it is passed on as a U1 bool.
+        RaiseMouseLabelEvent((CPuttyEvents*)events, new string(text), new string(hint), left != 0);
     }
-    public static void tooltip_event(void* cp, sbyte* text, sbyte* hint)
+    public static void tooltip_event(void* events, sbyte* text, sbyte* hint)
     {
-        RaiseToolTipEvent(((CPuttyEvents*)(cp)), new string(text), new string(hint));
+        RaiseToolTipEvent((CPuttyEvents*)events, new string(text), new string(hint));
     }
     /// <summary>
     /// The first int of the native object holds a GCHandle, allocated empty, so the native side can
@@ -191,111 +171,92 @@ internal unsafe partial class Module
     /// holds only for a 32-bit process. The target must be set with SetEventsTarget before any
     /// Raise call, or GetEventsTarget returns null.
     /// </summary>
-    public static EventsRoot* InitEventsRoot(EventsRoot* c)
+    public static EventsRoot* InitEventsRoot(EventsRoot* root)
     {
-        System.IntPtr mReturn;
-        System.Runtime.InteropServices.GCHandle h;
-        h = System.Runtime.InteropServices.GCHandle.Alloc(null);
-        mReturn = System.Runtime.InteropServices.GCHandle.ToIntPtr(h);
-        *((int*)(c)) = mReturn.ToInt32();
-        return c;
+        GCHandle h = GCHandle.Alloc(null);
+        *((int*)root) = GCHandle.ToIntPtr(h).ToInt32();
+        return root;
     }
     /// <summary>
     /// This must run exactly once per InitEventsRoot. The slot is zeroed afterwards, and any later
     /// Get or Set on the same object would rebuild an invalid handle from 0.
     /// </summary>
-    public static void FreeEventsRoot(EventsRoot* c)
+    public static void FreeEventsRoot(EventsRoot* root)
     {
-        System.Runtime.InteropServices.GCHandle h;
-        nint handlePtr = new System.IntPtr();
-        handlePtr = new System.IntPtr(*((int*)(c)));
-        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        GCHandle h = GCHandle.FromIntPtr(new IntPtr(*((int*)root)));
         h.Free();
-        *((int*)(c)) = 0;
+        *((int*)root) = 0;
     }
-    public static EventsRoot* SetEventsTarget(EventsRoot* c, IPuttyWinNS.IPuttyEvents t)
+    public static EventsRoot* SetEventsTarget(EventsRoot* root, IPuttyWinNS.IPuttyEvents target)
     {
-        System.Runtime.InteropServices.GCHandle h;
-        System.IntPtr handlePtr = new System.IntPtr();
-        handlePtr = new System.IntPtr(*((int*)(c)));
-        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        GCHandle h = GCHandle.FromIntPtr(new IntPtr(*((int*)root)));
         // Replacing the target of the existing handle keeps the native slot value unchanged, so no
         // native code has to be updated.
-        h.Target = (object)t;
-        EventsRoot* mReturn = c;
-        return mReturn;
+        h.Target = target;
+        return root;
     }
-    public static IPuttyWinNS.IPuttyEvents GetEventsTarget(EventsRoot* c)
+    public static IPuttyWinNS.IPuttyEvents GetEventsTarget(EventsRoot* root)
     {
-        System.Runtime.InteropServices.GCHandle h;
-        System.IntPtr handlePtr = new System.IntPtr();
-        handlePtr = new System.IntPtr(*((int*)(c)));
-        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        GCHandle h = GCHandle.FromIntPtr(new IntPtr(*((int*)root)));
         return (IPuttyWinNS.IPuttyEvents)h.Target;
     }
     /// <summary>
     /// The native caller treats the returned pointer as an open-handle token. It is always 1, since
     /// the managed store keeps its own state keyed by the session name.
     /// </summary>
-    public static void* StoreOpenSettingsW(CPuttyStore* c, sbyte* sessionname)
+    public static void* StoreOpenSettingsW(CPuttyStore* store, sbyte* sessionname)
     {
-        GetStoreTarget(((StoreRoot*)(c))).OpenSettingsW(new string(sessionname));
-        int mReturn = 1;
-        return (void*)mReturn;
+        GetStoreTarget((StoreRoot*)store).OpenSettingsW(new string(sessionname));
+        return (void*)1;
     }
-    public static void StoreWriteSettingS(CPuttyStore* c, sbyte* sessionname, sbyte* key, sbyte* value)
+    public static void StoreWriteSettingS(CPuttyStore* store, sbyte* sessionname, sbyte* key, sbyte* value)
     {
-        GetStoreTarget(((StoreRoot*)(c))).WriteSettingS(new string(sessionname), new string(key), new string(value));
+        GetStoreTarget((StoreRoot*)store).WriteSettingS(new string(sessionname), new string(key), new string(value));
     }
-    public static void StoreWriteSettingI(CPuttyStore* c, sbyte* sessionname, sbyte* key, int value)
+    public static void StoreWriteSettingI(CPuttyStore* store, sbyte* sessionname, sbyte* key, int value)
     {
-        GetStoreTarget(((StoreRoot*)(c))).WriteSettingI(new string(sessionname), new string(key), value);
+        GetStoreTarget((StoreRoot*)store).WriteSettingI(new string(sessionname), new string(key), value);
     }
-    public static void StoreCloseSettingsW(CPuttyStore* c, sbyte* sessionname)
+    public static void StoreCloseSettingsW(CPuttyStore* store, sbyte* sessionname)
     {
-        GetStoreTarget(((StoreRoot*)(c))).CloseSettingsW(new string(sessionname));
+        GetStoreTarget((StoreRoot*)store).CloseSettingsW(new string(sessionname));
     }
     /// <summary>
     /// The bool from OpenSettingsR becomes a null or non-null token, and case 5 of managed_store
     /// tests exactly that.
     /// </summary>
-    public static void* StoreOpenSettingsR(CPuttyStore* c, sbyte* sessionname)
+    public static void* StoreOpenSettingsR(CPuttyStore* store, sbyte* sessionname)
     {
-        bool h;
-        int l;
-        h = GetStoreTarget(((StoreRoot*)(c))).OpenSettingsR(new string(sessionname));
-        if (!h)
+        bool opened = GetStoreTarget((StoreRoot*)store).OpenSettingsR(new string(sessionname));
+        if (!opened)
         {
-            l = 0;
+            return null;
         }
         else
         {
-            l = 1;
+            return (void*)1;
         }
-        return (void*)l;
     }
-    public static int StoreReadSettingI(CPuttyStore* c, sbyte* sessionname, sbyte* key, int defvalue)
+    public static int StoreReadSettingI(CPuttyStore* store, sbyte* sessionname, sbyte* key, int defvalue)
     {
-        int mReturn = GetStoreTarget(((StoreRoot*)(c))).ReadSettingI(new string(sessionname), new string(key), defvalue);
-        return mReturn;
+        return GetStoreTarget((StoreRoot*)store).ReadSettingI(new string(sessionname), new string(key), defvalue);
     }
-    public static void StoreCloseSettingsR(CPuttyStore* c, sbyte* sessionname)
+    public static void StoreCloseSettingsR(CPuttyStore* store, sbyte* sessionname)
     {
-        GetStoreTarget(((StoreRoot*)(c))).CloseSettingsR(new string(sessionname));
+        GetStoreTarget((StoreRoot*)store).CloseSettingsR(new string(sessionname));
     }
-    public static void StoreDelSettings(CPuttyStore* c, sbyte* sessionname)
+    public static void StoreDelSettings(CPuttyStore* store, sbyte* sessionname)
     {
-        GetStoreTarget(((StoreRoot*)(c))).DelSettings(new string(sessionname));
+        GetStoreTarget((StoreRoot*)store).DelSettings(new string(sessionname));
     }
-    public static void* StoreEnumSettingsStart(CPuttyStore* c)
+    public static void* StoreEnumSettingsStart(CPuttyStore* store)
     {
-        GetStoreTarget(((StoreRoot*)(c))).EnumSettingsStart();
-        int mReturn = 1;
-        return (void*)mReturn;
+        GetStoreTarget((StoreRoot*)store).EnumSettingsStart();
+        return (void*)1;
     }
-    public static void StoreEnumSettingsFinish(CPuttyStore* c)
+    public static void StoreEnumSettingsFinish(CPuttyStore* store)
     {
-        GetStoreTarget(((StoreRoot*)(c))).EnumSettingsFinish();
+        GetStoreTarget((StoreRoot*)store).EnumSettingsFinish();
     }
     /// <summary>
     /// This is the single native entry point for settings storage. command selects the operation
@@ -305,24 +266,23 @@ internal unsafe partial class Module
     /// </summary>
     public static int managed_store(sbyte* sessname, int command, sbyte* key, sbyte* buf, int buflen, int value, void* puttystore)
     {
-        CPuttyStore* c;
-        c = ((CPuttyStore*)(puttystore));
+        CPuttyStore* store = (CPuttyStore*)puttystore;
         switch (command)
         {
             case 1:
-                StoreOpenSettingsW(c, sessname);
+                StoreOpenSettingsW(store, sessname);
                 return 1;
             case 2:
-                StoreWriteSettingS(c, sessname, key, buf);
+                StoreWriteSettingS(store, sessname, key, buf);
                 return 1;
             case 3:
-                StoreWriteSettingI(c, sessname, key, value);
+                StoreWriteSettingI(store, sessname, key, value);
                 return 1;
             case 4:
-                StoreCloseSettingsW(c, sessname);
+                StoreCloseSettingsW(store, sessname);
                 return 1;
             case 5:
-                if (StoreOpenSettingsR(c, sessname) != null)
+                if (StoreOpenSettingsR(store, sessname) != null)
                 {
                     return 1;
                 }
@@ -332,28 +292,28 @@ internal unsafe partial class Module
                 }
             case 6:
                 // For string reads, the result is written into buf, limited by buflen.
-                cg(c, sessname, key, buf, buflen);
+                StoreReadSettingS(store, sessname, key, buf, buflen);
                 return 1;
             case 7:
             {
-                return StoreReadSettingI(c, sessname, key, value);
+                return StoreReadSettingI(store, sessname, key, value);
             }
             case 8:
-                StoreCloseSettingsR(c, sessname);
+                StoreCloseSettingsR(store, sessname);
                 return 1;
             case 9:
-                StoreDelSettings(c, sessname);
+                StoreDelSettings(store, sessname);
                 return 1;
             case 10:
-                StoreEnumSettingsStart(c);
+                StoreEnumSettingsStart(store);
                 return 1;
             case 11:
                 // For enumeration, each step fills buf with the next session name, limited by
                 // buflen.
-                cl(c, buf, buflen);
+                StoreEnumSettingsNext(store, buf, buflen);
                 return 1;
             case 12:
-                StoreEnumSettingsFinish(c);
+                StoreEnumSettingsFinish(store);
                 return 1;
             default:
                 return 0;
@@ -363,44 +323,31 @@ internal unsafe partial class Module
     /// Same handle-in-first-int scheme as InitEventsRoot, and it carries the same 32-bit and
     /// set-before-use rules.
     /// </summary>
-    public static StoreRoot* InitStoreRoot(StoreRoot* c)
+    public static StoreRoot* InitStoreRoot(StoreRoot* root)
     {
-        System.IntPtr mReturn;
-        System.Runtime.InteropServices.GCHandle h;
-        h = System.Runtime.InteropServices.GCHandle.Alloc(null);
-        mReturn = System.Runtime.InteropServices.GCHandle.ToIntPtr(h);
-        *((int*)(c)) = mReturn.ToInt32();
-        return c;
+        GCHandle h = GCHandle.Alloc(null);
+        *((int*)root) = GCHandle.ToIntPtr(h).ToInt32();
+        return root;
     }
     /// <summary>
     /// This must be paired one to one with InitStoreRoot; the slot is zeroed after the handle is
     /// freed.
     /// </summary>
-    public static void FreeStoreRoot(StoreRoot* c)
+    public static void FreeStoreRoot(StoreRoot* root)
     {
-        System.Runtime.InteropServices.GCHandle h;
-        nint handlePtr = new System.IntPtr();
-        handlePtr = new System.IntPtr(*((int*)(c)));
-        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        GCHandle h = GCHandle.FromIntPtr(new IntPtr(*((int*)root)));
         h.Free();
-        *((int*)(c)) = 0;
+        *((int*)root) = 0;
     }
-    public static StoreRoot* SetStoreTarget(StoreRoot* c, IPuttyWinNS.IPuttyStore t)
+    public static StoreRoot* SetStoreTarget(StoreRoot* root, IPuttyWinNS.IPuttyStore target)
     {
-        System.Runtime.InteropServices.GCHandle h;
-        System.IntPtr handlePtr = new System.IntPtr();
-        handlePtr = new System.IntPtr(*((int*)(c)));
-        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
-        h.Target = (object)t;
-        StoreRoot* mReturn = c;
-        return mReturn;
+        GCHandle h = GCHandle.FromIntPtr(new IntPtr(*((int*)root)));
+        h.Target = target;
+        return root;
     }
-    public static IPuttyWinNS.IPuttyStore GetStoreTarget(StoreRoot* c)
+    public static IPuttyWinNS.IPuttyStore GetStoreTarget(StoreRoot* root)
     {
-        System.Runtime.InteropServices.GCHandle h;
-        System.IntPtr handlePtr = new System.IntPtr();
-        handlePtr = new System.IntPtr(*((int*)(c)));
-        h = System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
+        GCHandle h = GCHandle.FromIntPtr(new IntPtr(*((int*)root)));
         return (IPuttyWinNS.IPuttyStore)h.Target;
     }
 }

@@ -1,10 +1,10 @@
 using System;
 using System.Text;
 
-// The Module members the terminal glue still needs: the C runtime start-up hooks, the
-// line-ending state of the raw-text callback, the raw-text callback itself, and cg/cl, which copy
-// store strings into the terminal's buffers. All in managed code: the C runtime externs do not
-// run under Mono.
+// The Module members written in managed code: the C runtime start-up hooks, the line-ending
+// state of the raw-text callback, the raw-text callback itself, and StoreReadSettingS and
+// StoreEnumSettingsNext, which copy store strings into the terminal's buffers. None of them calls
+// the C runtime externs, which do not run under Mono.
 internal unsafe partial class Module
 {
     // Whether the last byte of the previous packet was a CR, or an LF that got a CR added.
@@ -30,15 +30,15 @@ internal unsafe partial class Module
     }
 
     // ReadSettingS into buf; a missing key leaves buf empty.
-    public static void cg(CPuttyStore* c, sbyte* sessname, sbyte* key, sbyte* buf, int buflen)
+    public static void StoreReadSettingS(CPuttyStore* store, sbyte* sessname, sbyte* key, sbyte* buf, int buflen)
     {
-        CopyOut(GetStoreTarget(((StoreRoot*)(c))).ReadSettingS(new string(sessname), new string(key), ""), buf, buflen);
+        CopyOut(GetStoreTarget((StoreRoot*)store).ReadSettingS(new string(sessname), new string(key), ""), buf, buflen);
     }
 
     // EnumSettingsNext into buf; "" after the last session.
-    public static void cl(CPuttyStore* c, sbyte* buf, int buflen)
+    public static void StoreEnumSettingsNext(CPuttyStore* store, sbyte* buf, int buflen)
     {
-        CopyOut(GetStoreTarget(((StoreRoot*)(c))).EnumSettingsNext(), buf, buflen);
+        CopyOut(GetStoreTarget((StoreRoot*)store).EnumSettingsNext(), buf, buflen);
     }
 
     /// <summary>
@@ -46,7 +46,7 @@ internal unsafe partial class Module
     /// CR LF: a lone LF gets its CR, the CR of an LF CR pair is dropped, also when the pair is split
     /// across packets; NUL (as in telnet's CR NUL) is dropped.
     /// </summary>
-    public static void raw_text_buffer(void* cp, sbyte* buf, int len)
+    public static void raw_text_buffer(void* events, sbyte* buf, int len)
     {
         StringBuilder s = new StringBuilder(len + 16);
         for (int i = 0; i < len; i++)
@@ -79,6 +79,6 @@ internal unsafe partial class Module
             return;
         s.Append('\0');
         fixed (byte* p = Encoding.UTF8.GetBytes(s.ToString()))
-            RaiseRawTextBuffer(((CPuttyEvents*)(cp)), (sbyte*)p);
+            RaiseRawTextBuffer((CPuttyEvents*)events, (sbyte*)p);
     }
 }
