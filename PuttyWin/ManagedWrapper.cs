@@ -10,41 +10,33 @@ public unsafe class ManagedWrapper
     /// </summary>
     public static int minitialize()
     {
-        int mReturn;
-        Exception e;
-        mReturn = 0;
-        e = null;
+        int result = 0;
         try
         {
             Module.__crt_dll_initialize();
         }
         catch (Exception ex)
         {
-            e = ex;
-            Console.WriteLine(e);
-            mReturn = 1;
+            Console.WriteLine(ex);
+            result = 1;
         }
-        return mReturn;
+        return result;
     }
     /// <summary>
     /// Same 0/1 convention as minitialize, here for native runtime teardown.
     /// </summary>
     public static int mterminate()
     {
-        int mReturn;
-        Exception e;
-        mReturn = 0;
-        e = null;
+        int result = 0;
         try
         {
             Module.__crt_dll_terminate();
         }
         catch (Exception ex)
         {
-            e = ex;
-            Console.WriteLine(e);
-            mReturn = 1;
+            Console.WriteLine(ex);
+            result = 1;
         }
-        return mReturn;
+        return result;
     }
 }
