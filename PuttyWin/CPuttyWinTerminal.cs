@@ -9,48 +9,48 @@ public unsafe partial class CPuttyWin
     private CPuttyEvents* events;
     private CPuttyStore* store;
 
-    // Fills the function table from a new terminal instance, as loading a private copy of the DLL did.
+    // Fills the function table from a new terminal instance, one for each window.
     private void LoadTerminal()
     {
-        TerminalEngine.Terminal t = new TerminalEngine.Terminal();
-        putty.init = t.Init;
-        putty.wndproc = t.WndProc;
-        putty.connect = t.Connect;
-        putty.checkconfig = t.CheckConfig;
-        putty.start = t.Start;
-        putty.disconnect = t.Disconnect;
-        putty.send = t.Send;
-        putty.inject = t.Inject;
-        putty.is_echo = t.IsEcho;
-        putty.is_edit = t.IsEdit;
-        putty.set_echo = t.SetEcho;
-        putty.get_colour = t.GetColour;
-        putty.get_screen_line = t.GetScreenLine;
-        putty.get_scrollback_line = t.GetScrollbackLine;
-        putty.do_config = t.DoConfig;
-        putty.save_config = t.SaveConfig;
-        putty.load_config = t.LoadConfig;
-        putty.cleanup = t.Cleanup;
+        TerminalEngine.Terminal terminal = new TerminalEngine.Terminal();
+        putty.init = terminal.Init;
+        putty.wndproc = terminal.WndProc;
+        putty.connect = terminal.Connect;
+        putty.checkconfig = terminal.CheckConfig;
+        putty.start = terminal.Start;
+        putty.disconnect = terminal.Disconnect;
+        putty.send = terminal.Send;
+        putty.inject = terminal.Inject;
+        putty.is_echo = terminal.IsEcho;
+        putty.is_edit = terminal.IsEdit;
+        putty.set_echo = terminal.SetEcho;
+        putty.get_colour = terminal.GetColour;
+        putty.get_screen_line = terminal.GetScreenLine;
+        putty.get_scrollback_line = terminal.GetScrollbackLine;
+        putty.do_config = terminal.DoConfig;
+        putty.save_config = terminal.SaveConfig;
+        putty.load_config = terminal.LoadConfig;
+        putty.cleanup = terminal.Cleanup;
     }
 
-    public void Main(IntPtr hwnd, string cmdLine, int show, IPuttyWinNS.IPuttyEvents ev, IPuttyWinNS.IPuttyStore st)
+    public void Main(IntPtr hwnd, string cmdLine, int show, IPuttyWinNS.IPuttyEvents eventsTarget, IPuttyWinNS.IPuttyStore storeTarget)
     {
         this.hwnd = (HWND__*)hwnd.ToPointer();
         events = (CPuttyEvents*)Marshal.AllocHGlobal(sizeof(CPuttyEvents));
-        Module.SetEventsTarget(Module.InitEventsRoot((EventsRoot*)events), ev);
+        Module.SetEventsTarget(Module.InitEventsRoot((EventsRoot*)events), eventsTarget);
         store = (CPuttyStore*)Marshal.AllocHGlobal(sizeof(CPuttyStore));
-        Module.SetStoreTarget(Module.InitStoreRoot((StoreRoot*)store), st);
+        Module.SetStoreTarget(Module.InitStoreRoot((StoreRoot*)store), storeTarget);
         LoadTerminal();
-        TerminalEngine.Callbacks cb = new TerminalEngine.Callbacks();
-        cb.events = (IntPtr)events;
-        cb.store = (IntPtr)store;
-        cb.raw_text = Module.raw_text_buffer;
-        cb.connect = Module.connect_event;
-        cb.disconnect = Module.disconnect_event;
-        cb.mouse_label = Module.mouse_label_event;
-        cb.tooltip = Module.tooltip_event;
-        cb.managed_store = Module.managed_store;
-        putty.init(hwnd, cmdLine, show, cb);
+        TerminalEngine.Callbacks callbacks = new TerminalEngine.Callbacks();
+        callbacks.events = (IntPtr)events;
+        callbacks.store = (IntPtr)store;
+        callbacks.raw_text = Module.raw_text_buffer;
+        callbacks.connect = Module.connect_event;
+        callbacks.disconnect = Module.disconnect_event;
+        callbacks.mouse_label = Module.mouse_label_event;
+        callbacks.tooltip = Module.tooltip_event;
+        callbacks.managed_store = Module.managed_store;
+        putty.init(hwnd, cmdLine, show, callbacks);
     }
 
     public bool Connect(string host, int port, string termType, bool enableMxp)

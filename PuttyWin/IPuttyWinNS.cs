@@ -7,7 +7,7 @@ namespace IPuttyWinNS
     /// </summary>
     public interface IPuttyWin
     {
-        void Main(IntPtr hwnd, string cmdLine, int show, IPuttyEvents ev, IPuttyStore st);
+        void Main(IntPtr hwnd, string cmdLine, int show, IPuttyEvents eventsTarget, IPuttyStore storeTarget);
         bool Connect(string host, int port, string termType, bool enableMxp);
         bool CheckConfig();
         void StartTelnet();

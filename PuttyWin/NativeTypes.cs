@@ -34,8 +34,8 @@ internal struct CPuttyStore
     public StoreRoot store;
 }
 
-// The terminal's function table, filled by CPuttyWin.LoadTerminal; the terminal instance behind
-// it stands for the DLL copy each window loaded.
+// The terminal's function table, filled by CPuttyWin.LoadTerminal from the terminal instance
+// each window has of its own.
 internal struct fncalls
 {
     public Action<IntPtr, string, int, TerminalEngine.Callbacks> init;
