@@ -10,13 +10,13 @@ namespace PuttyControl
 	/// </summary>
 	public class PuttyControl : System.Windows.Forms.UserControl, IPuttyWinNS.IPuttyEvents
 	{
-		private CPuttyWin cp;
+		private CPuttyWin terminal;
 		private IntPtr    myHWnd;
 		private bool      initialised = false;
 		private bool	  connected = false;
 		private bool      echoReceivedToScreen = false;
 
-		private MessageParser mp;
+		private MessageParser messageParser;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -29,8 +29,8 @@ namespace PuttyControl
 			InitializeComponent();
 			// This code is needed to ensure that the dll is loaded
 			ManagedWrapper.minitialize();
-			mp = new MessageParser();
-			cp = new CPuttyWin();
+			messageParser = new MessageParser();
+			terminal = new CPuttyWin();
 		}
 
 		/// <summary>
@@ -85,11 +85,11 @@ namespace PuttyControl
 		{
 			get
 			{
-				return cp.IsEditOn();
+				return terminal.IsEditOn();
 			}
 			set
 			{
-				cp.SetEcho(cp.IsEchoOn(), value);
+				terminal.SetEcho(terminal.IsEchoOn(), value);
 			}
 		}
 
@@ -97,11 +97,11 @@ namespace PuttyControl
 		{
 			get
 			{
-				return cp.IsEchoOn();
+				return terminal.IsEchoOn();
 			}
 			set
 			{
-				cp.SetEcho(value, cp.IsEditOn());
+				terminal.SetEcho(value, terminal.IsEditOn());
 			}
 		}
 
@@ -112,25 +112,25 @@ namespace PuttyControl
 		{
 			if (initialised)
 			{
-				if ((m.Msg != WMKS.WM_KEYUP) && (m.Msg != WMKS.WM_CHAR) && !((m.Msg == WMKS.WM_KEYDOWN) && cp.IsEditOn()))
-					cp.PWndProc(m);
+				if ((m.Msg != KeyMessages.WM_KEYUP) && (m.Msg != KeyMessages.WM_CHAR) && !((m.Msg == KeyMessages.WM_KEYDOWN) && terminal.IsEditOn()))
+					terminal.PWndProc(m);
 				// We have an exception here, .Net forms don't handle these properly
-				if ((m.Msg != WMKS.WM_CHAR) && (m.Msg != WMKS.WM_KEYDOWN) && (m.Msg != WMKS.WM_KEYUP))
+				if ((m.Msg != KeyMessages.WM_CHAR) && (m.Msg != KeyMessages.WM_KEYDOWN) && (m.Msg != KeyMessages.WM_KEYUP))
 					// Standard message handler, this is required.
 					base.WndProc(ref m);
 				// Edit handler, we need to send characters to the main window to update the editbox
-				if ((m.Msg == WMKS.WM_CHAR) || (m.Msg == WMKS.WM_KEYDOWN))
-					if (cp.IsEditOn())
-						if (m.Msg == WMKS.WM_CHAR)
+				if ((m.Msg == KeyMessages.WM_CHAR) || (m.Msg == KeyMessages.WM_KEYDOWN))
+					if (terminal.IsEditOn())
+						if (m.Msg == KeyMessages.WM_CHAR)
 						{
 							// Grab the char
-							char c = (char) ((IntPtr) m.WParam).ToInt32();
+							char c = (char) m.WParam.ToInt32();
 							// Dont send special chars, if its ENTER for example, we need to let the editbox handle it.
 							if (c >= 0x10)
 								OnKeyPressed(new KeyPressedEventArgs(c, false));
 						}
-						else if (m.Msg == WMKS.WM_KEYDOWN)
-							OnKeyPressed(new KeyPressedEventArgs((char) ((IntPtr) m.WParam).ToInt32(), true));
+						else if (m.Msg == KeyMessages.WM_KEYDOWN)
+							OnKeyPressed(new KeyPressedEventArgs((char) m.WParam.ToInt32(), true));
 			}
 			else
 				base.WndProc(ref m);
@@ -143,7 +143,7 @@ namespace PuttyControl
 
 		public override bool PreProcessMessage(ref Message m)
 		{
-			if ((m.Msg == WMKS.WM_SYSKEYUP) || (m.Msg == WMKS.WM_SYSKEYDOWN))
+			if ((m.Msg == KeyMessages.WM_SYSKEYUP) || (m.Msg == KeyMessages.WM_SYSKEYDOWN))
 				HandleMessage(ref m);
 			return false;
 		}
@@ -154,33 +154,33 @@ namespace PuttyControl
 		public bool Config()
 		{
 			if (initialised)
-				return cp.DoConfig();
+				return terminal.DoConfig();
 			else
 				return false;
 		}
 
 		public bool SaveConfig(string session)
 		{
-			return cp.SaveConfig(session);
+			return terminal.SaveConfig(session);
 		}
 
 		public bool LoadConfig(string session)
 		{
-			return cp.LoadConfig(session);
+			return terminal.LoadConfig(session);
 		}
 
-		public bool NullSession(IPuttyWinNS.IPuttyStore ps)
+		public bool NullSession(IPuttyWinNS.IPuttyStore store)
 		{
 			Debug.WriteLine("Nullsession called");
 			if (initialised)
 				return false;
 			// Standard init
-			cp.Main(Handle, "-null localhost", 1, this, ps);
+			terminal.Main(Handle, "-null localhost", 1, this, store);
 			myHWnd = Handle;
 			initialised = true;
-			if (cp.CheckConfig())
+			if (terminal.CheckConfig())
 			{
-				cp.StartTelnet();
+				terminal.StartTelnet();
 				OutString("\x1B[H\x1B[99B");
 				return true;
 			}
@@ -188,21 +188,21 @@ namespace PuttyControl
 				return false;
 		}
 
-		public bool Connect(string host, int port, IPuttyWinNS.IPuttyStore ps, string termType, bool enableMxp)
+		public bool Connect(string host, int port, IPuttyWinNS.IPuttyStore store, string termType, bool enableMxp)
 		{
 			// Only call main once
 			if (!initialised)
 			{
-				cp.Main(Handle, "", 1, this, ps);
+				terminal.Main(Handle, "", 1, this, store);
 				myHWnd = Handle;
 				initialised = true;
 			}
 			// Start the connection attempt
-			bool ok = cp.Connect(host, port, termType, enableMxp);
+			bool ok = terminal.Connect(host, port, termType, enableMxp);
 			// Did the user get prompted for a config?
-			if (cp.CheckConfig())
+			if (terminal.CheckConfig())
 			{
-				cp.StartTelnet();
+				terminal.StartTelnet();
 				return true;
 			}
 			else
@@ -212,7 +212,7 @@ namespace PuttyControl
 
 		public void Disconnect()
 		{
-			cp.Disconnect();
+			terminal.Disconnect();
 		}
 
 		//===============================================================================================
@@ -220,32 +220,32 @@ namespace PuttyControl
 
 		public void PostMessage(ref Message m)
 		{
-			cp.PWndProc(m);
+			terminal.PWndProc(m);
 		}
 
 		public void InString(string s)
 		{
-			cp.InString(s);
+			terminal.InString(s);
 		}
 
 		public void OutString(string s)
 		{
-			cp.Inject(s);
+			terminal.Inject(s);
 		}
 
 		public void OnReceivedText(Object sender, string s)
 		{
-			cp.Inject(s);
+			terminal.Inject(s);
 		}
 
 		public string GetScrollbackLine(int linenum)
 		{
-			return cp.GetScrollbackLine(linenum);
+			return terminal.GetScrollbackLine(linenum);
 		}
 
 		public string GetScreenLine(int linenum)
 		{
-			return cp.GetScreenLine(linenum);
+			return terminal.GetScreenLine(linenum);
 		}
 
 		//===============================================================================================
@@ -254,7 +254,7 @@ namespace PuttyControl
 		{
 			long[] colours = new long[256];
 			for (int i = 0; i < 256; i++)
-				colours[i] = cp.GetColour(i);
+				colours[i] = terminal.GetColour(i);
 			return colours;
 		}
 
@@ -273,7 +273,7 @@ namespace PuttyControl
 		{
 			OnReceivedText(s);
 			if (echoReceivedToScreen)
-				cp.Inject(s);
+				terminal.Inject(s);
 		}
 
 
@@ -374,17 +374,17 @@ namespace PuttyControl
 				}
 			}
 
-			public LabelEventArgs(string t, string h, bool l)
+			public LabelEventArgs(string text, string hint, bool leftbutton)
 			{
-				text = t;
-				hint = h;
-				leftbutton = l;
+				this.text = text;
+				this.hint = hint;
+				this.leftbutton = leftbutton;
 			}
 
-			public LabelEventArgs(string t, string h)
+			public LabelEventArgs(string text, string hint)
 			{
-				text = t;
-				hint = h;
+				this.text = text;
+				this.hint = hint;
 				leftbutton = true;
 			}
 		}

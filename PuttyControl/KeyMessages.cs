@@ -3,7 +3,7 @@ namespace PuttyControl
 	/// <summary>
 	/// The Win32 keyboard messages PuttyControl sorts between the terminal and the input line.
 	/// </summary>
-	public class WMKS
+	public class KeyMessages
 	{
 		public const int WM_KEYDOWN = 0x100;
 		public const int WM_KEYUP = 0x101;
