@@ -94,12 +94,12 @@ namespace WintinInput
 
 		private class MyNativeWindow : System.Windows.Forms.NativeWindow
 		{
-            InputControl ic;
+            InputControl inputControl;
             bool suppress_char;
 
-            public MyNativeWindow(InputControl _ic)
+            public MyNativeWindow(InputControl inputControl)
 			{
-				this.ic = _ic;
+				this.inputControl = inputControl;
                 suppress_char = false;
 			}
 
@@ -118,14 +118,14 @@ namespace WintinInput
                     case WM_SYSKEYDOWN:
                         // suppress_char stays set until the matching key-up, so the WM_CHAR
                         // produced by a key this control handled never reaches the text box.
-                        suppress_char = ic.TrackKey((int)m.WParam, (int)m.LParam);
+                        suppress_char = inputControl.TrackKey((int)m.WParam, (int)m.LParam);
 
                         if (!suppress_char)
                             base.WndProc(ref m);
                         break;
 
                     case WM_KEYDOWN:
-                        suppress_char = ic.TrackKey((int)m.WParam, (int)m.LParam);
+                        suppress_char = inputControl.TrackKey((int)m.WParam, (int)m.LParam);
 
                         if (!suppress_char)
                             base.WndProc(ref m);
@@ -133,7 +133,7 @@ namespace WintinInput
 
                     case WM_KEYUP:
                     case WM_SYSKEYUP:
-                        (ic).TrackKey((int)m.WParam, (int)m.LParam.ToInt64());
+                        inputControl.TrackKey((int)m.WParam, (int)m.LParam.ToInt64());
                         suppress_char = false;
                         break;
 
@@ -505,9 +505,6 @@ namespace WintinInput
 				suppressWMChar=false;
 				return;
 			}
-			const int WM_KEYDOWN = 0x100;
-			const int WM_KEYUP = 0x0101;
-
 			for (int i=0;i<s.Length;i++)
 			{
 				// A carriage return is sent as a key press so that it runs through the Enter
