@@ -18,12 +18,11 @@ namespace Wintin
         [STAThread]
         private static void Main()
         {
-            System.Collections.ArrayList autoStartItems = null;
             try
             {
                 //create subsystem, execute autostart add-ins and create commands	
                 ICSharpCode.Core.Services.ServiceManager.Services.InitializeServicesSubsystem("/Workspace/Services");
-                autoStartItems = ICSharpCode.Core.AddIns.AddInTreeSingleton.AddInTree.GetTreeNode(@"/Workspace/Autostart").BuildChildItems(null);
+                System.Collections.ArrayList autoStartItems = ICSharpCode.Core.AddIns.AddInTreeSingleton.AddInTree.GetTreeNode(@"/Workspace/Autostart").BuildChildItems(null);
                 // Add-ins run in tree order; any exception stops the rest and ends the program
                 // through the handlers below.
                 for (int i = 0; i < autoStartItems.Count; ++i)
