@@ -140,8 +140,7 @@ internal unsafe partial class Module
     {
         // The line-ending tracking state is reset on each new connection so a previous session's
         // trailing CR or LF cannot affect the new one.
-        lastlfseen = 0;
-        lastcrseen = lastlfseen;
+        lastcrseen = lastlfseen = 0;
         GetEventsTarget((EventsRoot*)events).ConnectEvent();
     }
     public static void connect_event(void* events)
