@@ -156,8 +156,8 @@ namespace WintinInput
 		{
             // Bit 31 of the key message lParam is the transition state, set on key-up; bit 29 is
             // the context code, set while Alt is held.
-            bool up = !((flags & KF_UP) == 0);
-            bool alt = !((flags & KF_ALTDOWN) == 0);
+            bool up = (flags & KF_UP) != 0;
+            bool alt = (flags & KF_ALTDOWN) != 0;
 
             // Ctrl and Shift state is tracked from the raw down and up messages, so a modifier
             // released while focus was elsewhere stays set until its next key-up arrives here.
