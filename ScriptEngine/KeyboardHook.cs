@@ -76,7 +76,7 @@ namespace ScriptEngine
 		public bool PreFilterMessage(ref System.Windows.Forms.Message m)
 		{
 			System.Windows.Forms.Control target = System.Windows.Forms.Control.FromHandle(m.HWnd);
-			if (m.Msg == PuttyControl.WMKS.WM_KEYDOWN || m.Msg == PuttyControl.WMKS.WM_KEYUP || m.Msg == PuttyControl.WMKS.WM_SYSKEYDOWN || m.Msg == PuttyControl.WMKS.WM_SYSKEYUP)
+			if (m.Msg == PuttyControl.KeyMessages.WM_KEYDOWN || m.Msg == PuttyControl.KeyMessages.WM_KEYUP || m.Msg == PuttyControl.KeyMessages.WM_SYSKEYDOWN || m.Msg == PuttyControl.KeyMessages.WM_SYSKEYUP)
 			{
 				bool focused = target != null && target.Focused;
 				proc(0, m.WParam, m.LParam);
@@ -84,7 +84,7 @@ namespace ScriptEngine
 			}
 			// A Windows hook ran before its key was given to the focused window, so the key went where
 			// the handler moved the focus; here the key was given already, so its character is handed on.
-			else if (m.Msg == PuttyControl.WMKS.WM_CHAR && m.HWnd == movedFrom)
+			else if (m.Msg == PuttyControl.KeyMessages.WM_CHAR && m.HWnd == movedFrom)
 			{
 				System.Windows.Forms.Control focus = target.FindForm();
 				while (focus is System.Windows.Forms.ContainerControl && ((System.Windows.Forms.ContainerControl)focus).ActiveControl != null)
