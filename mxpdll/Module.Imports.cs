@@ -21,208 +21,208 @@ internal unsafe partial class Module
     public static extern void bod(cElementManager* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* boe(std.d* p1);
+    public static extern std.@string* boe(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* boe(std.d* p1, std.d* p2);
+    public static extern std.@string* boe(std.@string* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* boe(std.d* p1, std.d* p2, uint p3, uint p4);
+    public static extern std.@string* boe(std.@string* p1, std.@string* p2, uint p3, uint p4);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d.const_iterator* bom(std.d.const_iterator* p1, sbyte* p2);
+    public static extern std.@string.const_iterator* bom(std.@string.const_iterator* p1, sbyte* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bpf(std.aq* p1, std.aq* p2);
+    public static extern void bpf(std.third_name_tree* p1, std.third_name_tree* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bph(std.aq* p1, std.aq* p2);
+    public static extern void bph(std.third_name_tree* p1, std.third_name_tree* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bpm(std.aq* p1, std.d* p2);
+    public static extern uint bpm(std.third_name_tree* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bpt(std.bk* p1, std.d* p2);
+    public static extern uint bpt(std.first_name_tree* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bqa(std.j* p1, std.d* p2);
+    public static extern uint bqa(std.second_name_tree* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.j.iterator* bqg(std.j.iterator* p1, int p2);
+    public static extern std.second_name_tree.iterator* bqg(std.second_name_tree.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.al.iterator* bqt(std.al.iterator* p1, int p2);
+    public static extern std.param_list.iterator* bqt(std.param_list.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.al.const_iterator* bqw(std.al.const_iterator* p1, int p2);
+    public static extern std.param_list.const_iterator* bqw(std.param_list.const_iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.aq.const_iterator* bra(std.aq.const_iterator* p1, int p2);
+    public static extern std.third_name_tree.const_iterator* bra(std.third_name_tree.const_iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.ap.const_iterator* bre(std.ap.const_iterator* p1, int p2);
+    public static extern std.string_list.const_iterator* bre(std.string_list.const_iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.ap.iterator* brj(std.ap.iterator* p1, int p2);
+    public static extern std.string_list.iterator* brj(std.string_list.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.az.iterator* brm(std.az.iterator* p1, int p2);
+    public static extern std.element_part_list.iterator* brm(std.element_part_list.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bk.iterator* brq(std.bk.iterator* p1, int p2);
+    public static extern std.first_name_tree.iterator* brq(std.first_name_tree.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* bry(std.d* p1, uint p2, sbyte p3);
+    public static extern std.@string* bry(std.@string* p1, uint p2, sbyte p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* brz(std.d* p1, std.d* p2);
+    public static extern std.@string* brz(std.@string* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d.iterator* bsb(std.d.iterator* p1, sbyte* p2);
+    public static extern std.@string.iterator* bsb(std.@string.iterator* p1, sbyte* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bsc(std.d.const_iterator* p1, std.d.const_iterator* p2);
+    public static extern bool bsc(std.@string.const_iterator* p1, std.@string.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bn._Node** bsd(std.bn._Node* p1);
+    public static extern std.element_part_list_val._Node** bsd(std.element_part_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bn._Node** bse(std.bn._Node* p1);
+    public static extern std.element_part_list_val._Node** bse(std.element_part_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsh(std.az* p1);
+    public static extern void bsh(std.element_part_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsk(std.cl* p1, std.bn._Node* p2, uint p3);
+    public static extern void bsk(std.element_part_list_node_allocator* p1, std.element_part_list_val._Node* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsl(std.cl* p1, std.bn._Node* p2);
+    public static extern void bsl(std.element_part_list_node_allocator* p1, std.element_part_list_val._Node* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bp._Node** bsm(std.bp._Node* p1);
+    public static extern std.string_list_val._Node** bsm(std.string_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bp._Node** bsn(std.bp._Node* p1);
+    public static extern std.string_list_val._Node** bsn(std.string_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* bso(int p1);
+    public static extern std.@string* bso(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsr(std.ap* p1);
+    public static extern void bsr(std.string_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsu(std.cn* p1, std.bp._Node* p2, uint p3);
+    public static extern void bsu(std.string_list_node_allocator* p1, std.string_list_val._Node* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsv(std.cn* p1, std.bp._Node* p2);
+    public static extern void bsv(std.string_list_node_allocator* p1, std.string_list_val._Node* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bte(std.aq* p1, int p2);
+    public static extern void bte(std.third_name_tree* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** btg(std.aq* p1);
+    public static extern void** btg(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bth(std.aq* p1);
+    public static extern void** bth(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bti(std.aq* p1);
+    public static extern void** bti(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void btj(std.aq* p1);
+    public static extern void btj(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool btm(std.br* p1, std.d* p2, std.d* p3);
+    public static extern bool btm(std.string_less* p1, std.@string* p2, std.@string* p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bts(std.bk* p1);
+    public static extern void** bts(std.first_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void btt(std.bk* p1);
+    public static extern void btt(std.first_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bua(std.j* p1, int p2);
+    public static extern void bua(std.second_name_tree* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bub(std.j* p1);
+    public static extern void** bub(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** buc(std.j* p1);
+    public static extern void** buc(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bud(std.j* p1);
+    public static extern void** bud(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bue(std.j* p1);
+    public static extern void bue(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bum(std.ce* p1);
+    public static extern void bum(std.other_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.ca* bup(std.j.const_iterator* p1);
+    public static extern std.second_name_pair* bup(std.second_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void buq(std.j.const_iterator* p1);
+    public static extern void buq(std.second_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bur(std.j.const_iterator* p1);
+    public static extern void bur(std.second_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bus(std.j.const_iterator* p1, std.j.const_iterator* p2);
+    public static extern bool bus(std.second_name_tree.const_iterator* p1, std.second_name_tree.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.cj._Node** buv(std.cj._Node* p1);
+    public static extern std.param_list_val._Node** buv(std.param_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.cj._Node** buw(std.cj._Node* p1);
+    public static extern std.param_list_val._Node** buw(std.param_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern sParam* bux(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bva(std.al* p1);
+    public static extern void bva(std.param_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvd(std.cy* p1, std.cj._Node* p2, uint p3);
+    public static extern void bvd(std.param_list_node_allocator* p1, std.param_list_val._Node* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bve(std.cy* p1, std.cj._Node* p2);
+    public static extern void bve(std.param_list_node_allocator* p1, std.param_list_val._Node* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvf(std.al.const_iterator* p1, std.al.const_iterator* p2);
+    public static extern bool bvf(std.param_list.const_iterator* p1, std.param_list.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bs* bvh(std.aq.const_iterator* p1);
+    public static extern std.third_name_pair* bvh(std.third_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvi(std.aq.const_iterator* p1, std.aq.const_iterator* p2);
+    public static extern bool bvi(std.third_name_tree.const_iterator* p1, std.third_name_tree.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvj(std.aq.const_iterator* p1);
+    public static extern void bvj(std.third_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvm(std.az.const_iterator* p1);
+    public static extern void bvm(std.element_part_list.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sElementPart** bvn(std.az.const_iterator* p1);
+    public static extern sElementPart** bvn(std.element_part_list.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvo(std.az.const_iterator* p1);
+    public static extern void bvo(std.element_part_list.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvp(std.az.const_iterator* p1, std.az.const_iterator* p2);
+    public static extern bool bvp(std.element_part_list.const_iterator* p1, std.element_part_list.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bv* bvt(std.bk.iterator* p1);
+    public static extern std.first_name_pair* bvt(std.first_name_tree.iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvu(std.bk.const_iterator* p1);
+    public static extern void bvu(std.first_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvv(std.bk.const_iterator* p1);
+    public static extern void bvv(std.first_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvw(std.bk.const_iterator* p1, std.bk.const_iterator* p2);
+    public static extern bool bvw(std.first_name_tree.const_iterator* p1, std.first_name_tree.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void chg(sbyte* p1, sbyte* p2, uint p3);
@@ -234,19 +234,19 @@ internal unsafe partial class Module
     public static extern uint chi(sbyte* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint chj(std.d* p1);
+    public static extern uint chj(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void chr(std.d* p1, uint p2);
+    public static extern void chr(std.@string* p1, uint p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void chs(sbyte* p1, uint p2, sbyte p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool cht(std.d* p1, uint p2, bool p3);
+    public static extern bool cht(std.@string* p1, uint p2, bool p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* chz(std.d* p1);
+    public static extern sbyte* chz(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void cia(sbyte* p1, sbyte* p2, uint p3);
@@ -255,28 +255,28 @@ internal unsafe partial class Module
     public static extern void cid(std.bl* p1, std.bl* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* cif(std.d* p1);
+    public static extern sbyte* cif(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cig(std.d* p1);
+    public static extern void cig(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void cij(cEntityManager* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint cjd(std.d* p1);
+    public static extern uint cjd(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cjk(std.eq* p1);
+    public static extern void cjk(std.string_tree_pair* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* cjl(std.et._Node* p1);
+    public static extern std.@string* cjl(std.string_tree_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.et._Node** cjs(std.ep* p1);
+    public static extern std.string_tree_val._Node** cjs(std.string_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.et._Node* clf(std.ep* p1);
+    public static extern std.string_tree_val._Node* clf(std.string_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void cmi(cMXPParser* p1);
@@ -294,64 +294,64 @@ internal unsafe partial class Module
     public static extern void cqb(cMXPState* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void ctu(std.gi* p1);
+    public static extern void ctu(std.string_map_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern sbyte* cuv(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node** cuw(int p1);
+    public static extern std.string_map_tree_val._Node** cuw(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node** cux(int p1);
+    public static extern std.string_map_tree_val._Node** cux(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node** cuy(int p1);
+    public static extern std.string_map_tree_val._Node** cuy(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node* cwm(int p1);
+    public static extern std.string_map_tree_val._Node* cwm(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node* cwn(int p1);
+    public static extern std.string_map_tree_val._Node* cwn(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node* cwr(std.gi* p1);
+    public static extern std.string_map_tree_val._Node* cwr(std.string_map_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gg._Node* cxr(uint p1, int p2);
+    public static extern std.closing_tag_list_val._Node* cxr(uint p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gr._Node* cxw(uint p1, int p2);
+    public static extern std.result_list_val._Node* cxw(uint p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void cyq(cResultHandler* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern mxpResult* czr(cResultHandler* p1, std.d* p2, std.d* p3, std.d* p4, RGB p5);
+    public static extern mxpResult* czr(cResultHandler* p1, std.@string* p2, std.@string* p3, std.@string* p4, RGB p5);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void czv(cResultHandler* p1, mxpResult* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern mxpResult** czy(std.fo* p1);
+    public static extern mxpResult** czy(std.result_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void czz(std.fo* p1);
+    public static extern void czz(std.result_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void dag(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dai(std.hm* p1, std.hm* p2);
+    public static extern void dai(std.debug_heap_basic_string* p1, std.debug_heap_basic_string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dam(std.hm* p1, bool p2, int p3);
+    public static extern void dam(std.debug_heap_basic_string* p1, bool p2, int p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** dbl(std.aq* p1);
+    public static extern void** dbl(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* dbq(std.d* p1);
+    public static extern sbyte* dbq(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void* @new(uint p1, void* p2);

@@ -1,94 +1,94 @@
 internal partial class Module {
     // Functions
-    public static unsafe std.et._Node** TreeRightmost(std.ep* map) {
+    public static unsafe std.string_tree_val._Node** TreeRightmost(std.string_tree* map) {
         // The head's right link caches the rightmost (largest) node. For an empty map this is the
         // head itself.
-        std.et._Node** result = NodeRight(*(std.et._Node**)((nint)map + 4));
+        std.string_tree_val._Node** result = NodeRight(*(std.string_tree_val._Node**)((nint)map + 4));
         return result;
     }
 
-    public static unsafe std.et._Node** MapRoot(std.ep* map) {
-        std.et._Node** result = NodeParent(*(std.et._Node**)((nint)map + 4));
+    public static unsafe std.string_tree_val._Node** MapRoot(std.string_tree* map) {
+        std.string_tree_val._Node** result = NodeParent(*(std.string_tree_val._Node**)((nint)map + 4));
         return result;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.eo* AllocatorConstruct(std.eo* allocator) {
+    public static unsafe std.string_tree_pair_allocator* AllocatorConstruct(std.string_tree_pair_allocator* allocator) {
         return allocator;
     }
 
-    public static unsafe std.eq* IteratorValue(std.ep.iterator* iterator) {
-        std.eq* result = ConstIteratorValue((std.ep.const_iterator*)iterator);
+    public static unsafe std.string_tree_pair* IteratorValue(std.string_tree.iterator* iterator) {
+        std.string_tree_pair* result = ConstIteratorValue((std.string_tree.const_iterator*)iterator);
         return result;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool ConstIteratorEquals(std.ep.const_iterator* iterator, std.ep.const_iterator* _Right) {
+    public static unsafe bool ConstIteratorEquals(std.string_tree.const_iterator* iterator, std.string_tree.const_iterator* _Right) {
         // Iterators are equal only when they point at the same node, so iterators from different
         // maps never compare equal.
-        byte equal = (byte)(*(std.et._Node**)iterator == *(std.et._Node**)_Right ? 1 : 0);
+        byte equal = (byte)(*(std.string_tree_val._Node**)iterator == *(std.string_tree_val._Node**)_Right ? 1 : 0);
         return equal != 0;
     }
 
-    public static unsafe std.et._Node* ConstIteratorNode(std.ep.const_iterator* iterator) {
-        std.et._Node* node = *(std.et._Node**)iterator;
+    public static unsafe std.string_tree_val._Node* ConstIteratorNode(std.string_tree.const_iterator* iterator) {
+        std.string_tree_val._Node* node = *(std.string_tree_val._Node**)iterator;
         return node;
     }
 
-    public static unsafe sbyte* NodeIsNil(std.et._Node* _Pnode) {
+    public static unsafe sbyte* NodeIsNil(std.string_tree_val._Node* _Pnode) {
         nint address = (nint)_Pnode + 45;
         return (sbyte*)address;
     }
 
-    public static unsafe std.et._Node** NodeLeft(std.et._Node* _Pnode) {
-        std.et._Node* address = _Pnode;
-        return (std.et._Node**)address;
+    public static unsafe std.string_tree_val._Node** NodeLeft(std.string_tree_val._Node* _Pnode) {
+        std.string_tree_val._Node* address = _Pnode;
+        return (std.string_tree_val._Node**)address;
     }
 
-    public static unsafe std.et._Node** NodeParent(std.et._Node* _Pnode) {
+    public static unsafe std.string_tree_val._Node** NodeParent(std.string_tree_val._Node* _Pnode) {
         nint address = (nint)_Pnode + 4;
-        return (std.et._Node**)address;
+        return (std.string_tree_val._Node**)address;
     }
 
-    public static unsafe std.et._Node** NodeRight(std.et._Node* _Pnode) {
+    public static unsafe std.string_tree_val._Node** NodeRight(std.string_tree_val._Node* _Pnode) {
         nint address = (nint)_Pnode + 8;
-        return (std.et._Node**)address;
+        return (std.string_tree_val._Node**)address;
     }
 
-    public static unsafe std.eq* NodeValue(std.et._Node* _Pnode) {
+    public static unsafe std.string_tree_pair* NodeValue(std.string_tree_val._Node* _Pnode) {
         nint address = (nint)_Pnode + 12;
-        return (std.eq*)address;
+        return (std.string_tree_pair*)address;
     }
 
-    public static unsafe std.ep.iterator* MapBegin(std.ep* map, std.ep.iterator* result) {
+    public static unsafe std.string_tree.iterator* MapBegin(std.string_tree* map, std.string_tree.iterator* result) {
         IteratorConstruct(result, *cjs(map));
-        std.ep.iterator* begin = result;
+        std.string_tree.iterator* begin = result;
         return begin;
     }
 
     /// <summary>
     /// The element count is kept at offset 8 and not recomputed. MapInit sets it to zero.
     /// </summary>
-    public static unsafe uint MapSize(std.ep* map) {
+    public static unsafe uint MapSize(std.string_tree* map) {
         int size = *(int*)((nint)map + 8);
         return (uint)size;
     }
 
-    public static unsafe std.ep.const_iterator* MapLowerBound(std.ep* map, std.ep.const_iterator* result, std.d* _Keyval) {
+    public static unsafe std.string_tree.const_iterator* MapLowerBound(std.string_tree* map, std.string_tree.const_iterator* result, std.@string* _Keyval) {
         ConstIteratorConstruct(result, LowerBoundNode(map, _Keyval));
-        std.ep.const_iterator* bound = result;
+        std.string_tree.const_iterator* bound = result;
         return bound;
     }
 
-    public static unsafe std.ep.iterator* MapUpperBound(std.ep* map, std.ep.iterator* result, std.d* _Keyval) {
+    public static unsafe std.string_tree.iterator* MapUpperBound(std.string_tree* map, std.string_tree.iterator* result, std.@string* _Keyval) {
         IteratorConstruct(result, UpperBoundNode(map, _Keyval));
-        std.ep.iterator* bound = result;
+        std.string_tree.iterator* bound = result;
         return bound;
     }
 
-    public static unsafe std.ep.const_iterator* MapUpperBound(std.ep* map, std.ep.const_iterator* result, std.d* _Keyval) {
+    public static unsafe std.string_tree.const_iterator* MapUpperBound(std.string_tree* map, std.string_tree.const_iterator* result, std.@string* _Keyval) {
         ConstIteratorConstruct(result, UpperBoundNode(map, _Keyval));
-        std.ep.const_iterator* bound = result;
+        std.string_tree.const_iterator* bound = result;
         return bound;
     }
 
@@ -98,12 +98,12 @@ internal partial class Module {
     /// the head, and the size at offset 8 is zero. Lookups and iterator steps treat the head as end
     /// and stop at any node flagged nil.
     /// </summary>
-    public static unsafe void MapInit(std.ep* map) {
-        *(std.et._Node**)((nint)map + 4) = clf(map);
-        *NodeIsNil(*(std.et._Node**)((nint)map + 4)) = 1;
-        *MapRoot(map) = *(std.et._Node**)((nint)map + 4);
-        *cjs(map) = *(std.et._Node**)((nint)map + 4);
-        *TreeRightmost(map) = *(std.et._Node**)((nint)map + 4);
+    public static unsafe void MapInit(std.string_tree* map) {
+        *(std.string_tree_val._Node**)((nint)map + 4) = clf(map);
+        *NodeIsNil(*(std.string_tree_val._Node**)((nint)map + 4)) = 1;
+        *MapRoot(map) = *(std.string_tree_val._Node**)((nint)map + 4);
+        *cjs(map) = *(std.string_tree_val._Node**)((nint)map + 4);
+        *TreeRightmost(map) = *(std.string_tree_val._Node**)((nint)map + 4);
         *(int*)((nint)map + 8) = 0;
     }
 
@@ -113,88 +113,88 @@ internal partial class Module {
     /// btm is called as (node key, search key), so a node is skipped only when it is strictly
     /// smaller.
     /// </summary>
-    public static unsafe std.et._Node* LowerBoundNode(std.ep* map, std.d* _Keyval) {
-        std.et._Node* node = *MapRootNode(map);
-        std.et._Node* candidate = *(std.et._Node**)((nint)map + 4);
+    public static unsafe std.string_tree_val._Node* LowerBoundNode(std.string_tree* map, std.@string* _Keyval) {
+        std.string_tree_val._Node* node = *MapRootNode(map);
+        std.string_tree_val._Node* candidate = *(std.string_tree_val._Node**)((nint)map + 4);
         while (*NodeIsNil(node) == 0) {
-            if (btm((std.br*)map, cjl(node), _Keyval)) {
+            if (btm((std.string_less*)map, cjl(node), _Keyval)) {
                 node = *NodeRight(node);
             } else {
                 candidate = node;
                 node = *NodeLeft(node);
             }
         }
-        std.et._Node* result = candidate;
+        std.string_tree_val._Node* result = candidate;
         return result;
     }
 
     /// <summary>
     /// The key sits at the start of the pair, so the pair address is also the key address.
     /// </summary>
-    public static unsafe std.d* PairKey(std.eq* _Val) {
-        std.eq* pair = _Val;
-        return (std.d*)pair;
+    public static unsafe std.@string* PairKey(std.string_tree_pair* _Val) {
+        std.string_tree_pair* pair = _Val;
+        return (std.@string*)pair;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.eo* AllocatorConstruct(std.eo* allocator, std.eo* other) {
+    public static unsafe std.string_tree_pair_allocator* AllocatorConstruct(std.string_tree_pair_allocator* allocator, std.string_tree_pair_allocator* other) {
         return allocator;
     }
 
-    public static unsafe void NodeAllocDeallocate(std.ew* allocator, std.et._Node* _Ptr, uint count) {
+    public static unsafe void NodeAllocDeallocate(std.string_tree_node_allocator* allocator, std.string_tree_val._Node* _Ptr, uint count) {
         delete((void*)_Ptr);
     }
 
-    public static unsafe void NodeAllocDestroy(std.ew* allocator, std.et._Node* _Ptr) {
+    public static unsafe void NodeAllocDestroy(std.string_tree_node_allocator* allocator, std.string_tree_val._Node* _Ptr) {
         DestroyNode(_Ptr);
     }
 
-    public static unsafe void NodePtrAllocDestroy(std.ex* allocator, std.et._Node** _Ptr) {
+    public static unsafe void NodePtrAllocDestroy(std.string_tree_nodeptr_allocator* allocator, std.string_tree_val._Node** _Ptr) {
         DestroyNodePtr(_Ptr);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ep.iterator* IteratorConstruct(std.ep.iterator* iterator) {
-        ConstIteratorConstruct((std.ep.const_iterator*)iterator);
+    public static unsafe std.string_tree.iterator* IteratorConstruct(std.string_tree.iterator* iterator) {
+        ConstIteratorConstruct((std.string_tree.const_iterator*)iterator);
         return iterator;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ep.iterator* IteratorConstruct(std.ep.iterator* iterator, std.et._Node* _Pnode) {
-        ConstIteratorConstruct((std.ep.const_iterator*)iterator, _Pnode);
+    public static unsafe std.string_tree.iterator* IteratorConstruct(std.string_tree.iterator* iterator, std.string_tree_val._Node* _Pnode) {
+        ConstIteratorConstruct((std.string_tree.const_iterator*)iterator, _Pnode);
         return iterator;
     }
 
-    public static unsafe std.ep.iterator* IteratorIncrement(std.ep.iterator* iterator) {
-        ConstIteratorIncrement((std.ep.const_iterator*)iterator);
-        std.ep.iterator* result = iterator;
+    public static unsafe std.string_tree.iterator* IteratorIncrement(std.string_tree.iterator* iterator) {
+        ConstIteratorIncrement((std.string_tree.const_iterator*)iterator);
+        std.string_tree.iterator* result = iterator;
         return result;
     }
 
-    public static unsafe std.ep.iterator* IteratorDecrement(std.ep.iterator* iterator) {
-        ConstIteratorDecrement((std.ep.const_iterator*)iterator);
-        std.ep.iterator* result = iterator;
+    public static unsafe std.string_tree.iterator* IteratorDecrement(std.string_tree.iterator* iterator) {
+        ConstIteratorDecrement((std.string_tree.const_iterator*)iterator);
+        std.string_tree.iterator* result = iterator;
         return result;
     }
 
-    public static unsafe std.eq* ConstIteratorValue(std.ep.const_iterator* iterator) {
-        std.eq* result = NodeValue(*(std.et._Node**)iterator);
+    public static unsafe std.string_tree_pair* ConstIteratorValue(std.string_tree.const_iterator* iterator) {
+        std.string_tree_pair* result = NodeValue(*(std.string_tree_val._Node**)iterator);
         return result;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool ConstIteratorNotEquals(std.ep.const_iterator* iterator, std.ep.const_iterator* _Right) {
+    public static unsafe bool ConstIteratorNotEquals(std.string_tree.const_iterator* iterator, std.string_tree.const_iterator* _Right) {
         byte different = (byte)(!ConstIteratorEquals(iterator, _Right) ? 1 : 0);
         return different != 0;
     }
 
-    public static unsafe sbyte* NodeColor(std.et._Node* _Pnode) {
+    public static unsafe sbyte* NodeColor(std.string_tree_val._Node* _Pnode) {
         nint address = (nint)_Pnode + 44;
         return (sbyte*)address;
     }
 
-    public static unsafe uint MapMaxSize(std.ep* map) {
-        uint maxSize = AllocatorMaxSize((std.eo*)((nint)map + 3));
+    public static unsafe uint MapMaxSize(std.string_tree* map) {
+        uint maxSize = AllocatorMaxSize((std.string_tree_pair_allocator*)((nint)map + 3));
         return maxSize;
     }
 
@@ -204,8 +204,8 @@ internal partial class Module {
     /// these steps cannot be reordered. A nil inner child is not reparented, because that write
     /// would land in the shared sentinel.
     /// </summary>
-    public static unsafe void RotateLeft(std.ep* map, std.et._Node* _Wherenode) {
-        std.et._Node* pivot = *NodeRight(_Wherenode);
+    public static unsafe void RotateLeft(std.string_tree* map, std.string_tree_val._Node* _Wherenode) {
+        std.string_tree_val._Node* pivot = *NodeRight(_Wherenode);
         *NodeRight(_Wherenode) = *NodeLeft(pivot);
         if (*NodeIsNil(*NodeLeft(pivot)) == 0) {
             *NodeParent(*NodeLeft(pivot)) = _Wherenode;
@@ -224,19 +224,19 @@ internal partial class Module {
         *NodeParent(_Wherenode) = pivot;
     }
 
-    public static unsafe std.et._Node* SubtreeMax(std.et._Node* _Pnode) {
+    public static unsafe std.string_tree_val._Node* SubtreeMax(std.string_tree_val._Node* _Pnode) {
         while (*NodeIsNil(*NodeRight(_Pnode)) == 0) {
             _Pnode = *NodeRight(_Pnode);
         }
-        std.et._Node* result = _Pnode;
+        std.string_tree_val._Node* result = _Pnode;
         return result;
     }
 
-    public static unsafe std.et._Node* SubtreeMin(std.et._Node* _Pnode) {
+    public static unsafe std.string_tree_val._Node* SubtreeMin(std.string_tree_val._Node* _Pnode) {
         while (*NodeIsNil(*NodeLeft(_Pnode)) == 0) {
             _Pnode = *NodeLeft(_Pnode);
         }
-        std.et._Node* result = _Pnode;
+        std.string_tree_val._Node* result = _Pnode;
         return result;
     }
 
@@ -244,8 +244,8 @@ internal partial class Module {
     /// Same slot as MapRoot: the head's parent is the root, or the head itself when the map is
     /// empty.
     /// </summary>
-    public static unsafe std.et._Node** MapRootNode(std.ep* map) {
-        std.et._Node** result = NodeParent(*(std.et._Node**)((nint)map + 4));
+    public static unsafe std.string_tree_val._Node** MapRootNode(std.string_tree* map) {
+        std.string_tree_val._Node** result = NodeParent(*(std.string_tree_val._Node**)((nint)map + 4));
         return result;
     }
 
@@ -253,8 +253,8 @@ internal partial class Module {
     /// Mirror of RotateLeft: the left child rises and _Wherenode becomes its right child, with the
     /// same ordering and nil-child rules.
     /// </summary>
-    public static unsafe void RotateRight(std.ep* map, std.et._Node* _Wherenode) {
-        std.et._Node* pivot = *NodeLeft(_Wherenode);
+    public static unsafe void RotateRight(std.string_tree* map, std.string_tree_val._Node* _Wherenode) {
+        std.string_tree_val._Node* pivot = *NodeLeft(_Wherenode);
         *NodeLeft(_Wherenode) = *NodeRight(pivot);
         if (*NodeIsNil(*NodeRight(pivot)) == 0) {
             *NodeParent(*NodeRight(pivot)) = _Wherenode;
@@ -276,18 +276,18 @@ internal partial class Module {
     /// With keys 2, 5 and 8, key 5 gives 8 and key 8 gives end. The argument order of btm is
     /// reversed from LowerBoundNode, and this is what turns "not less" into "greater".
     /// </summary>
-    public static unsafe std.et._Node* UpperBoundNode(std.ep* map, std.d* _Keyval) {
-        std.et._Node* node = *MapRootNode(map);
-        std.et._Node* candidate = *(std.et._Node**)((nint)map + 4);
+    public static unsafe std.string_tree_val._Node* UpperBoundNode(std.string_tree* map, std.@string* _Keyval) {
+        std.string_tree_val._Node* node = *MapRootNode(map);
+        std.string_tree_val._Node* candidate = *(std.string_tree_val._Node**)((nint)map + 4);
         while (*NodeIsNil(node) == 0) {
-            if (btm((std.br*)map, _Keyval, cjl(node))) {
+            if (btm((std.string_less*)map, _Keyval, cjl(node))) {
                 candidate = node;
                 node = *NodeLeft(node);
             } else {
                 node = *NodeRight(node);
             }
         }
-        std.et._Node* result = candidate;
+        std.string_tree_val._Node* result = candidate;
         return result;
     }
 
@@ -296,33 +296,33 @@ internal partial class Module {
     /// it is dereferenced or stepped.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ep.const_iterator* ConstIteratorConstruct(std.ep.const_iterator* iterator) {
-        *(std.et._Node**)iterator = null;
+    public static unsafe std.string_tree.const_iterator* ConstIteratorConstruct(std.string_tree.const_iterator* iterator) {
+        *(std.string_tree_val._Node**)iterator = null;
         return iterator;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ep.const_iterator* ConstIteratorConstruct(std.ep.const_iterator* iterator, std.et._Node* _Pnode) {
-        *(std.et._Node**)iterator = _Pnode;
+    public static unsafe std.string_tree.const_iterator* ConstIteratorConstruct(std.string_tree.const_iterator* iterator, std.string_tree_val._Node* _Pnode) {
+        *(std.string_tree_val._Node**)iterator = _Pnode;
         return iterator;
     }
 
-    public static unsafe std.ep.const_iterator* ConstIteratorIncrement(std.ep.const_iterator* iterator) {
+    public static unsafe std.string_tree.const_iterator* ConstIteratorIncrement(std.string_tree.const_iterator* iterator) {
         StepForward(iterator);
-        std.ep.const_iterator* result = iterator;
+        std.string_tree.const_iterator* result = iterator;
         return result;
     }
 
-    public static unsafe std.ep.const_iterator* ConstIteratorDecrement(std.ep.const_iterator* iterator) {
+    public static unsafe std.string_tree.const_iterator* ConstIteratorDecrement(std.string_tree.const_iterator* iterator) {
         StepBackward(iterator);
-        std.ep.const_iterator* result = iterator;
+        std.string_tree.const_iterator* result = iterator;
         return result;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.et* TreeValConstruct(std.et* tree, std.br* _Parg, std.eo* _Al) {
-        TreeNodConstruct((std.ez*)tree, *_Parg);
-        NodeAllocInit((std.ew*)((nint)tree + 1), _Al);
+    public static unsafe std.string_tree_val* TreeValConstruct(std.string_tree_val* tree, std.string_less* _Parg, std.string_tree_pair_allocator* _Al) {
+        TreeNodConstruct((std.string_tree_nod*)tree, *_Parg);
+        NodeAllocInit((std.string_tree_node_allocator*)((nint)tree + 1), _Al);
         return tree;
     }
 
@@ -330,7 +330,7 @@ internal partial class Module {
     /// The fallback of 1 applies only to a zero count, which this constant never is, so the result
     /// is always 134217727.
     /// </summary>
-    public static unsafe uint AllocatorMaxSize(std.eo* allocator) {
+    public static unsafe uint AllocatorMaxSize(std.string_tree_pair_allocator* allocator) {
         uint count = 134217727u;
         uint result;
         if (0u < count) {
@@ -341,12 +341,12 @@ internal partial class Module {
         return result;
     }
 
-    public static unsafe std.et._Node* NodeAllocAllocate(std.ew* allocator, uint _Count) {
-        std.et._Node* result = AllocateNodes(_Count, null);
+    public static unsafe std.string_tree_val._Node* NodeAllocAllocate(std.string_tree_node_allocator* allocator, uint _Count) {
+        std.string_tree_val._Node* result = AllocateNodes(_Count, null);
         return result;
     }
 
-    public static unsafe void NodePtrAllocConstruct(std.ex* allocator, std.et._Node** _Ptr, std.et._Node** _Val) {
+    public static unsafe void NodePtrAllocConstruct(std.string_tree_nodeptr_allocator* allocator, std.string_tree_val._Node** _Ptr, std.string_tree_val._Node** _Val) {
         ConstructNodePtr(_Ptr, _Val);
     }
 
@@ -355,25 +355,25 @@ internal partial class Module {
     /// element, so decrementing end yields the largest key. With a left subtree, the previous node
     /// is that subtree's maximum. Otherwise it climbs while the current node is a left child.
     /// </summary>
-    public static unsafe void StepBackward(std.ep.const_iterator* iterator) {
-        if (*NodeIsNil(*(std.et._Node**)iterator) != 0) {
-            *(std.et._Node**)iterator = *NodeRight(*(std.et._Node**)iterator);
-        } else if (*NodeIsNil(*NodeLeft(*(std.et._Node**)iterator)) == 0) {
-            *(std.et._Node**)iterator = SubtreeMax(*NodeLeft(*(std.et._Node**)iterator));
+    public static unsafe void StepBackward(std.string_tree.const_iterator* iterator) {
+        if (*NodeIsNil(*(std.string_tree_val._Node**)iterator) != 0) {
+            *(std.string_tree_val._Node**)iterator = *NodeRight(*(std.string_tree_val._Node**)iterator);
+        } else if (*NodeIsNil(*NodeLeft(*(std.string_tree_val._Node**)iterator)) == 0) {
+            *(std.string_tree_val._Node**)iterator = SubtreeMax(*NodeLeft(*(std.string_tree_val._Node**)iterator));
         } else {
-            std.et._Node* parent;
+            std.string_tree_val._Node* parent;
             while (true) {
-                parent = *NodeParent(*(std.et._Node**)iterator);
-                if (*NodeIsNil(parent) != 0 || *(std.et._Node**)iterator != *NodeLeft(parent)) {
+                parent = *NodeParent(*(std.string_tree_val._Node**)iterator);
+                if (*NodeIsNil(parent) != 0 || *(std.string_tree_val._Node**)iterator != *NodeLeft(parent)) {
                     break;
                 }
 
-                *(std.et._Node**)iterator = parent;
+                *(std.string_tree_val._Node**)iterator = parent;
             }
             // The climb only moves onto a real parent. If it reaches the head, no earlier element
             // exists and the iterator stays on the last node it visited instead of moving to end.
             if (*NodeIsNil(parent) == 0) {
-                *(std.et._Node**)iterator = parent;
+                *(std.string_tree_val._Node**)iterator = parent;
             }
         }
     }
@@ -383,43 +383,43 @@ internal partial class Module {
     /// minimum. Otherwise it climbs while the current node is a right child, and the parent it
     /// stops at is the successor.
     /// </summary>
-    public static unsafe void StepForward(std.ep.const_iterator* iterator) {
-        if (*NodeIsNil(*(std.et._Node**)iterator) != 0) {
-        } else if (*NodeIsNil(*NodeRight(*(std.et._Node**)iterator)) == 0) {
-            *(std.et._Node**)iterator = SubtreeMin(*NodeRight(*(std.et._Node**)iterator));
+    public static unsafe void StepForward(std.string_tree.const_iterator* iterator) {
+        if (*NodeIsNil(*(std.string_tree_val._Node**)iterator) != 0) {
+        } else if (*NodeIsNil(*NodeRight(*(std.string_tree_val._Node**)iterator)) == 0) {
+            *(std.string_tree_val._Node**)iterator = SubtreeMin(*NodeRight(*(std.string_tree_val._Node**)iterator));
         } else {
-            std.et._Node* parent;
+            std.string_tree_val._Node* parent;
             while (true) {
-                parent = *NodeParent(*(std.et._Node**)iterator);
-                if (*NodeIsNil(parent) != 0 || *(std.et._Node**)iterator != *NodeRight(parent)) {
+                parent = *NodeParent(*(std.string_tree_val._Node**)iterator);
+                if (*NodeIsNil(parent) != 0 || *(std.string_tree_val._Node**)iterator != *NodeRight(parent)) {
                     break;
                 }
 
-                *(std.et._Node**)iterator = parent;
+                *(std.string_tree_val._Node**)iterator = parent;
             }
-            *(std.et._Node**)iterator = parent;
+            *(std.string_tree_val._Node**)iterator = parent;
         }
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ez* TreeNodConstruct(std.ez* tree, std.br _Parg) {
+    public static unsafe std.string_tree_nod* TreeNodConstruct(std.string_tree_nod* tree, std.string_less _Parg) {
         return tree;
     }
 
-    public static unsafe void DestroyNode(std.et._Node* _Ptr) {
+    public static unsafe void DestroyNode(std.string_tree_val._Node* _Ptr) {
         DeleteNode(_Ptr, 0u);
     }
 
-    public static unsafe void DestroyNodePtr(std.et._Node** _Ptr) {
+    public static unsafe void DestroyNodePtr(std.string_tree_val._Node** _Ptr) {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ex* NodePtrAllocInit(std.ex* allocator, std.eo* other) {
+    public static unsafe std.string_tree_nodeptr_allocator* NodePtrAllocInit(std.string_tree_nodeptr_allocator* allocator, std.string_tree_pair_allocator* other) {
         return allocator;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ew* NodeAllocInit(std.ew* allocator, std.eo* other) {
+    public static unsafe std.string_tree_node_allocator* NodeAllocInit(std.string_tree_node_allocator* allocator, std.string_tree_pair_allocator* other) {
         return allocator;
     }
 
@@ -427,18 +427,18 @@ internal partial class Module {
     /// Node size is 48 bytes: left link at 0, parent at 4, right at 8, the key/value pair from 12,
     /// colour at 44 and the nil flag at 45. Two nodes need 96 bytes.
     /// </summary>
-    public static unsafe std.et._Node* AllocateNodes(uint _Count, std.et._Node* hint) {
+    public static unsafe std.string_tree_val._Node* AllocateNodes(uint _Count, std.string_tree_val._Node* hint) {
         void* memory = @new(_Count * 48u);
-        return (std.et._Node*)memory;
+        return (std.string_tree_val._Node*)memory;
     }
 
     /// <summary>
     /// Placement-constructs a single 4-byte link slot at _Ptr and copies the pointer stored in _Val
     /// into it.
     /// </summary>
-    public static unsafe void ConstructNodePtr(std.et._Node** _Ptr, std.et._Node** _Val) {
-        std.et._Node** slot = (std.et._Node**)@new(4u, (void*)_Ptr);
-        std.et._Node** constructed;
+    public static unsafe void ConstructNodePtr(std.string_tree_val._Node** _Ptr, std.string_tree_val._Node** _Val) {
+        std.string_tree_val._Node** slot = (std.string_tree_val._Node**)@new(4u, (void*)_Ptr);
+        std.string_tree_val._Node** constructed;
         if (slot != null) {
             *slot = *_Val;
             constructed = slot;
@@ -452,32 +452,32 @@ internal partial class Module {
     /// passes 0, so the node's memory stays and must be freed separately through
     /// NodeAllocDeallocate.
     /// </summary>
-    public static unsafe void* DeleteNode(std.et._Node* node, uint flags) {
+    public static unsafe void* DeleteNode(std.string_tree_val._Node* node, uint flags) {
         NodeDestruct(node);
         if ((flags & 1u) != 0u) {
             delete((void*)node);
         }
-        std.et._Node* result = node;
+        std.string_tree_val._Node* result = node;
         return (void*)result;
     }
 
-    public static unsafe void NodeDestruct(std.et._Node* node) {
-        cjk((std.eq*)((nint)node + 12));
+    public static unsafe void NodeDestruct(std.string_tree_val._Node* node) {
+        cjk((std.string_tree_pair*)((nint)node + 12));
     }
 
-    public static unsafe std.bidirectional_iterator_tag* IteratorCategory(std.bidirectional_iterator_tag* tag, std.ep.iterator* iterator) {
+    public static unsafe std.bidirectional_iterator_tag* IteratorCategory(std.bidirectional_iterator_tag* tag, std.string_tree.iterator* iterator) {
         std.bidirectional_iterator_tag* result = tag;
         return result;
     }
 
-    public static unsafe std.bidirectional_iterator_tag* IteratorCategory(std.bidirectional_iterator_tag* tag, std.ep.const_iterator* iterator) {
+    public static unsafe std.bidirectional_iterator_tag* IteratorCategory(std.bidirectional_iterator_tag* tag, std.string_tree.const_iterator* iterator) {
         std.bidirectional_iterator_tag* result = tag;
         return result;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe chunk* ChunkConstruct(chunk* piece) {
-        boe((std.d*)((nint)piece + 4));
+        boe((std.@string*)((nint)piece + 4));
         return piece;
     }
 
@@ -487,7 +487,7 @@ internal partial class Module {
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ParserHasChunks(cMXPParser* parser) {
         int hasChunks;
-        if (!ChunkListEmpty((std.ff*)((nint)parser + 44))) {
+        if (!ChunkListEmpty((std.chunk_list*)((nint)parser + 44))) {
             hasChunks = 1;
         } else {
             hasChunks = 0;
@@ -502,16 +502,16 @@ internal partial class Module {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe chunk* ChunkConstruct(chunk* piece, chunk* source) {
         *(int*)piece = *(int*)source;
-        boe((std.d*)((nint)piece + 4), (std.d*)((nint)source + 4));
+        boe((std.@string*)((nint)piece + 4), (std.@string*)((nint)source + 4));
         return piece;
     }
 
-    public static unsafe void ChunkListDestruct(std.ff* list) {
+    public static unsafe void ChunkListDestruct(std.chunk_list* list) {
         ChunkListTidy(list);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool ChunkListEmpty(std.ff* list) {
+    public static unsafe bool ChunkListEmpty(std.chunk_list* list) {
         // Empty means the element count at offset 8 is zero. The head node is not inspected.
         byte empty = (byte)(*(int*)((nint)list + 8) == 0 ? 1 : 0);
         return empty != 0;
@@ -523,42 +523,42 @@ internal partial class Module {
     /// freed. The next pointer is read before each node is destroyed and freed. On an empty list
     /// the first node is the head, so the loop does not run.
     /// </summary>
-    public static unsafe void ChunkListClear(std.ff* list) {
-        std.fh._Node* node = *ListNodeNext(*(std.fh._Node**)((nint)list + 4));
-        *ListNodeNext(*(std.fh._Node**)((nint)list + 4)) = *(std.fh._Node**)((nint)list + 4);
-        *ListNodePrev(*(std.fh._Node**)((nint)list + 4)) = *(std.fh._Node**)((nint)list + 4);
+    public static unsafe void ChunkListClear(std.chunk_list* list) {
+        std.chunk_list_val._Node* node = *ListNodeNext(*(std.chunk_list_val._Node**)((nint)list + 4));
+        *ListNodeNext(*(std.chunk_list_val._Node**)((nint)list + 4)) = *(std.chunk_list_val._Node**)((nint)list + 4);
+        *ListNodePrev(*(std.chunk_list_val._Node**)((nint)list + 4)) = *(std.chunk_list_val._Node**)((nint)list + 4);
         *(int*)((nint)list + 8) = 0;
-        while (node != *(std.fh._Node**)((nint)list + 4)) {
-            std.fh._Node* next = *ListNodeNext(node);
-            ListNodeAllocDestroy((std.fj*)list, node);
-            ListNodeAllocDeallocate((std.fj*)list, node, 1u);
+        while (node != *(std.chunk_list_val._Node**)((nint)list + 4)) {
+            std.chunk_list_val._Node* next = *ListNodeNext(node);
+            ListNodeAllocDestroy((std.chunk_list_node_allocator*)list, node);
+            ListNodeAllocDeallocate((std.chunk_list_node_allocator*)list, node, 1u);
             node = next;
         }
     }
 
-    public static unsafe std.fh._Node** ListNodeNext(std.fh._Node* _Pnode) {
-        std.fh._Node* address = _Pnode;
-        return (std.fh._Node**)address;
+    public static unsafe std.chunk_list_val._Node** ListNodeNext(std.chunk_list_val._Node* _Pnode) {
+        std.chunk_list_val._Node* address = _Pnode;
+        return (std.chunk_list_val._Node**)address;
     }
 
-    public static unsafe std.fh._Node** ListNodePrev(std.fh._Node* _Pnode) {
+    public static unsafe std.chunk_list_val._Node** ListNodePrev(std.chunk_list_val._Node* _Pnode) {
         nint address = (nint)_Pnode + 4;
-        return (std.fh._Node**)address;
+        return (std.chunk_list_val._Node**)address;
     }
 
     /// <summary>
     /// begin is the head's next node, and end is the head itself, so an empty list gives begin
     /// equal to end.
     /// </summary>
-    public static unsafe std.ff.iterator* ChunkListBegin(std.ff* list, std.ff.iterator* result) {
-        ChunkListIteratorConstruct(result, *ListNodeNext(*(std.fh._Node**)((nint)list + 4)));
-        std.ff.iterator* begin = result;
+    public static unsafe std.chunk_list.iterator* ChunkListBegin(std.chunk_list* list, std.chunk_list.iterator* result) {
+        ChunkListIteratorConstruct(result, *ListNodeNext(*(std.chunk_list_val._Node**)((nint)list + 4)));
+        std.chunk_list.iterator* begin = result;
         return begin;
     }
 
-    public static unsafe std.ff.iterator* ChunkListEnd(std.ff* list, std.ff.iterator* result) {
-        ChunkListIteratorConstruct(result, *(std.fh._Node**)((nint)list + 4));
-        std.ff.iterator* end = result;
+    public static unsafe std.chunk_list.iterator* ChunkListEnd(std.chunk_list* list, std.chunk_list.iterator* result) {
+        ChunkListIteratorConstruct(result, *(std.chunk_list_val._Node**)((nint)list + 4));
+        std.chunk_list.iterator* end = result;
         return end;
     }
 
@@ -567,91 +567,91 @@ internal partial class Module {
     /// The list holds no sentinel afterwards, so begin, end and clear must not be used on it again
     /// until it is initialised anew.
     /// </summary>
-    public static unsafe void ChunkListTidy(std.ff* list) {
+    public static unsafe void ChunkListTidy(std.chunk_list* list) {
         ChunkListClear(list);
-        ListNodePtrAllocDestroy((std.fl*)((nint)list + 1), ListNodeNext(*(std.fh._Node**)((nint)list + 4)));
-        ListNodePtrAllocDestroy((std.fl*)((nint)list + 1), ListNodePrev(*(std.fh._Node**)((nint)list + 4)));
-        ListNodeAllocDeallocate((std.fj*)list, *(std.fh._Node**)((nint)list + 4), 1u);
+        ListNodePtrAllocDestroy((std.chunk_list_nodeptr_allocator*)((nint)list + 1), ListNodeNext(*(std.chunk_list_val._Node**)((nint)list + 4)));
+        ListNodePtrAllocDestroy((std.chunk_list_nodeptr_allocator*)((nint)list + 1), ListNodePrev(*(std.chunk_list_val._Node**)((nint)list + 4)));
+        ListNodeAllocDeallocate((std.chunk_list_node_allocator*)list, *(std.chunk_list_val._Node**)((nint)list + 4), 1u);
         *(int*)((nint)list + 4) = 0;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fe* ChunkAllocInit(std.fe* allocator) {
+    public static unsafe std.chunk_allocator* ChunkAllocInit(std.chunk_allocator* allocator) {
         return allocator;
     }
 
-    public static unsafe void ListNodeAllocDeallocate(std.fj* allocator, std.fh._Node* _Ptr, uint count) {
+    public static unsafe void ListNodeAllocDeallocate(std.chunk_list_node_allocator* allocator, std.chunk_list_val._Node* _Ptr, uint count) {
         delete((void*)_Ptr);
     }
 
-    public static unsafe void ListNodeAllocDestroy(std.fj* allocator, std.fh._Node* _Ptr) {
+    public static unsafe void ListNodeAllocDestroy(std.chunk_list_node_allocator* allocator, std.chunk_list_val._Node* _Ptr) {
         DestroyListNode(_Ptr);
     }
 
-    public static unsafe chunk* ChunkListIteratorValue(std.ff.iterator* iterator) {
-        chunk* result = ChunkListConstIteratorValue((std.ff.const_iterator*)iterator);
+    public static unsafe chunk* ChunkListIteratorValue(std.chunk_list.iterator* iterator) {
+        chunk* result = ChunkListConstIteratorValue((std.chunk_list.const_iterator*)iterator);
         return result;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fe* ChunkAllocInit(std.fe* allocator, std.fe* other) {
+    public static unsafe std.chunk_allocator* ChunkAllocInit(std.chunk_allocator* allocator, std.chunk_allocator* other) {
         return allocator;
     }
 
-    public static unsafe std.fh._Node* ListNodeAllocAllocate(std.fj* allocator, uint _Count) {
-        std.fh._Node* result = AllocateListNodes(_Count, null);
+    public static unsafe std.chunk_list_val._Node* ListNodeAllocAllocate(std.chunk_list_node_allocator* allocator, uint _Count) {
+        std.chunk_list_val._Node* result = AllocateListNodes(_Count, null);
         return result;
     }
 
-    public static unsafe void ListNodePtrAllocConstruct(std.fl* allocator, std.fh._Node** _Ptr, std.fh._Node** _Val) {
+    public static unsafe void ListNodePtrAllocConstruct(std.chunk_list_nodeptr_allocator* allocator, std.chunk_list_val._Node** _Ptr, std.chunk_list_val._Node** _Val) {
         ConstructListNodePtr(_Ptr, _Val);
     }
 
-    public static unsafe void ListNodePtrAllocDestroy(std.fl* allocator, std.fh._Node** _Ptr) {
+    public static unsafe void ListNodePtrAllocDestroy(std.chunk_list_nodeptr_allocator* allocator, std.chunk_list_val._Node** _Ptr) {
         DestroyListNodePtr(_Ptr);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ff.iterator* ChunkListIteratorConstruct(std.ff.iterator* iterator, std.fh._Node* _Pnode) {
-        ChunkListConstIteratorConstruct((std.ff.const_iterator*)iterator, _Pnode);
+    public static unsafe std.chunk_list.iterator* ChunkListIteratorConstruct(std.chunk_list.iterator* iterator, std.chunk_list_val._Node* _Pnode) {
+        ChunkListConstIteratorConstruct((std.chunk_list.const_iterator*)iterator, _Pnode);
         return iterator;
     }
 
-    public static unsafe chunk* ChunkListConstIteratorValue(std.ff.const_iterator* iterator) {
-        chunk* result = ListNodeValue(*(std.fh._Node**)iterator);
+    public static unsafe chunk* ChunkListConstIteratorValue(std.chunk_list.const_iterator* iterator) {
+        chunk* result = ListNodeValue(*(std.chunk_list_val._Node**)iterator);
         return result;
     }
 
-    public static unsafe std.fh._Node* ChunkListConstIteratorNode(std.ff.const_iterator* iterator) {
-        std.fh._Node* node = *(std.fh._Node**)iterator;
+    public static unsafe std.chunk_list_val._Node* ChunkListConstIteratorNode(std.chunk_list.const_iterator* iterator) {
+        std.chunk_list_val._Node* node = *(std.chunk_list_val._Node**)iterator;
         return node;
     }
 
-    public static unsafe chunk* ListNodeValue(std.fh._Node* _Pnode) {
+    public static unsafe chunk* ListNodeValue(std.chunk_list_val._Node* _Pnode) {
         nint address = (nint)_Pnode + 8;
         return (chunk*)address;
     }
 
-    public static unsafe uint ChunkListMaxSize(std.ff* list) {
-        uint maxSize = ChunkAllocMaxSize((std.fe*)((nint)list + 2));
+    public static unsafe uint ChunkListMaxSize(std.chunk_list* list) {
+        uint maxSize = ChunkAllocMaxSize((std.chunk_allocator*)((nint)list + 2));
         return maxSize;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fh* ListValConstruct(std.fh* list, std.fe* _Al) {
-        ListNodeAllocInit((std.fj*)list, _Al);
+    public static unsafe std.chunk_list_val* ListValConstruct(std.chunk_list_val* list, std.chunk_allocator* _Al) {
+        ListNodeAllocInit((std.chunk_list_node_allocator*)list, _Al);
         return list;
     }
 
-    public static unsafe std.ff.iterator* ChunkListIteratorIncrement(std.ff.iterator* iterator) {
-        ChunkListConstIteratorIncrement((std.ff.const_iterator*)iterator);
-        std.ff.iterator* result = iterator;
+    public static unsafe std.chunk_list.iterator* ChunkListIteratorIncrement(std.chunk_list.iterator* iterator) {
+        ChunkListConstIteratorIncrement((std.chunk_list.const_iterator*)iterator);
+        std.chunk_list.iterator* result = iterator;
         return result;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.ff.const_iterator* ChunkListConstIteratorConstruct(std.ff.const_iterator* iterator, std.fh._Node* _Pnode) {
-        *(std.fh._Node**)iterator = _Pnode;
+    public static unsafe std.chunk_list.const_iterator* ChunkListConstIteratorConstruct(std.chunk_list.const_iterator* iterator, std.chunk_list_val._Node* _Pnode) {
+        *(std.chunk_list_val._Node**)iterator = _Pnode;
         return iterator;
     }
 
@@ -660,9 +660,9 @@ internal partial class Module {
     /// are set.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fh._Node* ListNodeConstruct(std.fh._Node* node, std.fh._Node* _Nextarg, std.fh._Node* _Prevarg, chunk* _Myvalarg) {
-        *(std.fh._Node**)node = _Nextarg;
-        *(std.fh._Node**)((nint)node + 4) = _Prevarg;
+    public static unsafe std.chunk_list_val._Node* ListNodeConstruct(std.chunk_list_val._Node* node, std.chunk_list_val._Node* _Nextarg, std.chunk_list_val._Node* _Prevarg, chunk* _Myvalarg) {
+        *(std.chunk_list_val._Node**)node = _Nextarg;
+        *(std.chunk_list_val._Node**)((nint)node + 4) = _Prevarg;
         ChunkConstruct((chunk*)((nint)node + 8), _Myvalarg);
         return node;
     }
@@ -670,7 +670,7 @@ internal partial class Module {
     /// <summary>
     /// Same rule as AllocatorMaxSize: always 134217727.
     /// </summary>
-    public static unsafe uint ChunkAllocMaxSize(std.fe* allocator) {
+    public static unsafe uint ChunkAllocMaxSize(std.chunk_allocator* allocator) {
         uint count = 134217727u;
         uint result;
         if (0u < count) {
@@ -685,18 +685,18 @@ internal partial class Module {
     /// Following next from the last element reaches the head, which is end. Incrementing end moves
     /// to the first element.
     /// </summary>
-    public static unsafe std.ff.const_iterator* ChunkListConstIteratorIncrement(std.ff.const_iterator* iterator) {
-        *(std.fh._Node**)iterator = *ListNodeNext(*(std.fh._Node**)iterator);
-        std.ff.const_iterator* result = iterator;
+    public static unsafe std.chunk_list.const_iterator* ChunkListConstIteratorIncrement(std.chunk_list.const_iterator* iterator) {
+        *(std.chunk_list_val._Node**)iterator = *ListNodeNext(*(std.chunk_list_val._Node**)iterator);
+        std.chunk_list.const_iterator* result = iterator;
         return result;
     }
 
-    public static unsafe void DestroyListNode(std.fh._Node* _Ptr) {
+    public static unsafe void DestroyListNode(std.chunk_list_val._Node* _Ptr) {
         DeleteListNode(_Ptr, 0u);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fl* ListNodePtrAllocInit(std.fl* allocator, std.fe* other) {
+    public static unsafe std.chunk_list_nodeptr_allocator* ListNodePtrAllocInit(std.chunk_list_nodeptr_allocator* allocator, std.chunk_allocator* other) {
         return allocator;
     }
 
@@ -704,14 +704,14 @@ internal partial class Module {
     /// List nodes are 40 bytes: next at 0, prev at 4 and the chunk from 8, which leaves 32 bytes
     /// for the chunk. Three nodes need 120 bytes.
     /// </summary>
-    public static unsafe std.fh._Node* AllocateListNodes(uint _Count, std.fh._Node* hint) {
+    public static unsafe std.chunk_list_val._Node* AllocateListNodes(uint _Count, std.chunk_list_val._Node* hint) {
         void* memory = @new(_Count * 40u);
-        return (std.fh._Node*)memory;
+        return (std.chunk_list_val._Node*)memory;
     }
 
-    public static unsafe void ConstructListNodePtr(std.fh._Node** _Ptr, std.fh._Node** _Val) {
-        std.fh._Node** slot = (std.fh._Node**)@new(4u, (void*)_Ptr);
-        std.fh._Node** constructed;
+    public static unsafe void ConstructListNodePtr(std.chunk_list_val._Node** _Ptr, std.chunk_list_val._Node** _Val) {
+        std.chunk_list_val._Node** slot = (std.chunk_list_val._Node**)@new(4u, (void*)_Ptr);
+        std.chunk_list_val._Node** constructed;
         if (slot != null) {
             *slot = *_Val;
             constructed = slot;
@@ -720,11 +720,11 @@ internal partial class Module {
         }
     }
 
-    public static unsafe void DestroyListNodePtr(std.fh._Node** _Ptr) {
+    public static unsafe void DestroyListNodePtr(std.chunk_list_val._Node** _Ptr) {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fj* ListNodeAllocInit(std.fj* allocator, std.fe* other) {
+    public static unsafe std.chunk_list_node_allocator* ListNodeAllocInit(std.chunk_list_node_allocator* allocator, std.chunk_allocator* other) {
 
         return allocator;
     }
@@ -733,16 +733,16 @@ internal partial class Module {
     /// Same flag rule as DeleteNode. DestroyListNode passes 0, so ChunkListClear frees each node
     /// itself afterwards.
     /// </summary>
-    public static unsafe void* DeleteListNode(std.fh._Node* node, uint flags) {
+    public static unsafe void* DeleteListNode(std.chunk_list_val._Node* node, uint flags) {
         ListNodeDestruct(node);
         if ((flags & 1u) != 0u) {
             delete((void*)node);
         }
-        std.fh._Node* result = node;
+        std.chunk_list_val._Node* result = node;
         return (void*)result;
     }
 
-    public static unsafe void ListNodeDestruct(std.fh._Node* node) {
+    public static unsafe void ListNodeDestruct(std.chunk_list_val._Node* node) {
         bno((chunk*)((nint)node + 8));
     }
 
@@ -750,7 +750,7 @@ internal partial class Module {
     /// A count of uint.MaxValue reaches dbd on the string base before anything else. The buffer is
     /// filled with _Count copies of _Ch and the length is set only when cht returns true.
     /// </summary>
-    public static unsafe std.d* StringAssign(std.d* text, uint _Count, sbyte _Ch) {
+    public static unsafe std.@string* StringAssign(std.@string* text, uint _Count, sbyte _Ch) {
         if (_Count == uint.MaxValue) {
             dbd((std._String_base*)text);
         }
@@ -759,7 +759,7 @@ internal partial class Module {
             chr(text, _Count);
         }
 
-        std.d* result = text;
+        std.@string* result = text;
         return result;
     }
 
@@ -911,17 +911,17 @@ internal partial class Module {
         StateSetSupportFlag6(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ReleaseContainer(std.fm* container) {
-        csm((std.gi*)container);
+    public static unsafe void ReleaseContainer(std.string_map* container) {
+        csm((std.string_map_tree*)container);
     }
 
-    public static unsafe void* DeleteContainerObject(std.fo* container, uint flags) {
+    public static unsafe void* DeleteContainerObject(std.result_list* container, uint flags) {
         csq(container);
         if ((flags & 1u) != 0u) {
             delete((void*)container);
         }
 
-        std.fo* result = container;
+        std.result_list* result = container;
         return (void*)result;
     }
 
@@ -1002,7 +1002,7 @@ internal partial class Module {
     /// on the state's result handler, then a temporary mode is restored. Restoring last means the
     /// result is produced under the mode that was active when it was requested.
     /// </summary>
-    public static unsafe void StateSetVariable(cMXPState* state, std.d* name, std.d* value, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
+    public static unsafe void StateSetVariable(cMXPState* state, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
         cqb(state);
         czv(*(cResultHandler**)state, cyz(*(cResultHandler**)state, name, value, erase));
         StateRestoreTempMode(state);
@@ -1018,7 +1018,7 @@ internal partial class Module {
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StateSendNamedResult(cMXPState* state, std.d* name) {
+    public static unsafe void StateSendNamedResult(cMXPState* state, std.@string* name) {
         cqb(state);
         czv(*(cResultHandler**)state, czd(*(cResultHandler**)state, name));
         StateRestoreTempMode(state);
@@ -1034,31 +1034,31 @@ internal partial class Module {
     /// Sound and music share czg. Sound passes true with its priority and false for the continue
     /// flag. StatePlayMusic passes false, a priority of 0 and the caller's contifrereq.
     /// </summary>
-    public static unsafe void StatePlaySound(cMXPState* state, std.d* fname, int vol, int count, int priority, std.d* type, std.d* url) {
+    public static unsafe void StatePlaySound(cMXPState* state, std.@string* fname, int vol, int count, int priority, std.@string* type, std.@string* url) {
         cqb(state);
         czv(*(cResultHandler**)state, czg(*(cResultHandler**)state, true, fname, vol, count, priority, false, type, url));
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StatePlayMusic(cMXPState* state, std.d* fname, int vol, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.d* type, std.d* url) {
+    public static unsafe void StatePlayMusic(cMXPState* state, std.@string* fname, int vol, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
         cqb(state);
         czv(*(cResultHandler**)state, czg(*(cResultHandler**)state, false, fname, vol, count, 0, contifrereq, type, url));
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StateGauge(cMXPState* state, std.d* entity, std.d* maxentity, std.d* caption, RGB color) {
+    public static unsafe void StateGauge(cMXPState* state, std.@string* entity, std.@string* maxentity, std.@string* caption, RGB color) {
         cqb(state);
         czv(*(cResultHandler**)state, czr(*(cResultHandler**)state, entity, maxentity, caption, color));
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StateStatus(cMXPState* state, std.d* entity, std.d* maxentity, std.d* caption) {
+    public static unsafe void StateStatus(cMXPState* state, std.@string* entity, std.@string* maxentity, std.@string* caption) {
         cqb(state);
         czv(*(cResultHandler**)state, czs(*(cResultHandler**)state, entity, maxentity, caption));
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StateRelocate(cMXPState* state, std.d* hostname, int port) {
+    public static unsafe void StateRelocate(cMXPState* state, std.@string* hostname, int port) {
         cqb(state);
         czv(*(cResultHandler**)state, czn(*(cResultHandler**)state, hostname, port));
         StateRestoreTempMode(state);
@@ -1091,12 +1091,12 @@ internal partial class Module {
     }
 
     public static unsafe void ClosingTagDestruct(closingTag* tag) {
-        cig((std.d*)tag);
+        cig((std.@string*)tag);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe closingTag* ClosingTagConstruct(closingTag* tag) {
-        boe((std.d*)tag);
+        boe((std.@string*)tag);
         return tag;
     }
 }

@@ -4,7 +4,7 @@ unsafe partial class Module {
   /// size used by cxr.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.gg._Node* cxa(std.gg._Node* a, std.gg._Node* _Nextarg, std.gg._Node* _Prevarg, closingTag** _Myvalarg) {
+  public static std.closing_tag_list_val._Node* cxa(std.closing_tag_list_val._Node* a, std.closing_tag_list_val._Node* _Nextarg, std.closing_tag_list_val._Node* _Prevarg, closingTag** _Myvalarg) {
     *(int*)a = (int)_Nextarg;
     *(int*)((uint)a + 4) = (int)_Prevarg;
     *(int*)((uint)a + 8) = *(int*)_Myvalarg;
@@ -15,7 +15,7 @@ unsafe partial class Module {
   /// Same 12-byte node layout as cxa, sized to match cxw.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.gr._Node* cxc(std.gr._Node* a, std.gr._Node* _Nextarg, std.gr._Node* _Prevarg, mxpResult** _Myvalarg) {
+  public static std.result_list_val._Node* cxc(std.result_list_val._Node* a, std.result_list_val._Node* _Nextarg, std.result_list_val._Node* _Prevarg, mxpResult** _Myvalarg) {
     *(int*)a = (int)_Nextarg;
     *(int*)((uint)a + 4) = (int)_Prevarg;
     *(int*)((uint)a + 8) = *(int*)_Myvalarg;
@@ -25,7 +25,7 @@ unsafe partial class Module {
   /// <summary>
   /// 1073741823 is 4294967295 / 4, the largest number of 4-byte elements a 32-bit size can hold.
   /// </summary>
-  public static uint cxd(std.gf* a) {
+  public static uint cxd(std.closing_tag_allocator* a) {
     uint maxSize = 1073741823;
     uint size;
     // The fallback of 1 only guards against a zero limit. With this constant the first branch is
@@ -41,16 +41,16 @@ unsafe partial class Module {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.gp* cxe(std.gp* a, std.br* _Parg, std.gh* _Al) {
-    cxm((std.hc*)a, *_Parg);
-    cye((std.gw*)((uint)a + 1), _Al);
+  public static std.string_map_tree_val* cxe(std.string_map_tree_val* a, std.string_less* _Parg, std.string_map_pair_allocator* _Al) {
+    cxm((std.string_map_tree_nod*)a, *_Parg);
+    cye((std.string_map_node_allocator*)((uint)a + 1), _Al);
     return a;
   }
 
   /// <summary>
   /// 134217727 is 4294967295 / 32, the largest number of 32-byte elements.
   /// </summary>
-  public static uint cxf(std.gh* a) {
+  public static uint cxf(std.string_map_pair_allocator* a) {
     uint maxSize = 134217727;
     uint size;
     if (0 < maxSize) {
@@ -63,19 +63,19 @@ unsafe partial class Module {
     return size;
   }
 
-  public static std.gp._Node* cxg(std.gw* a, uint _Count) {
-    std.gp._Node* node = cyf(_Count, null);
+  public static std.string_map_tree_val._Node* cxg(std.string_map_node_allocator* a, uint _Count) {
+    std.string_map_tree_val._Node* node = cyf(_Count, null);
     return node;
   }
 
-  public static void cxh(std.gx* a, std.gp._Node** _Ptr, std.gp._Node** _Val) {
+  public static void cxh(std.string_map_nodeptr_allocator* a, std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
     cyg(_Ptr, _Val);
   }
 
   /// <summary>
   /// Same 4-byte-element limit as cxd.
   /// </summary>
-  public static uint cxi(std.gm* a) {
+  public static uint cxi(std.result_allocator* a) {
     uint maxSize = 1073741823;
     uint size;
     if (0 < maxSize) {
@@ -93,7 +93,7 @@ unsafe partial class Module {
   /// while the node is its parent's cuw child, then moves to that parent unless its cuv flag is
   /// set.
   /// </summary>
-  public static void cxj(std.gi.const_iterator* a) {
+  public static void cxj(std.string_map_tree.const_iterator* a) {
     if (*cuv(*(int*)a) != 0) {
       *(int*)a = *(int*)cuy(*(int*)a);
     }
@@ -102,7 +102,7 @@ unsafe partial class Module {
     }
     else {
       while (true) {
-        std.gp._Node* node = (std.gp._Node*)*(int*)cux(*(int*)a);
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)cux(*(int*)a);
         if (*cuv(node) != 0 || *(int*)a != *(int*)cuw(node)) {
           break;
         }
@@ -111,7 +111,7 @@ unsafe partial class Module {
       }
 
       {
-        std.gp._Node* node = (std.gp._Node*)*(int*)cux(*(int*)a);
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)cux(*(int*)a);
         if (*cuv(node) == 0) {
           *(int*)a = (int)node;
         }
@@ -122,7 +122,7 @@ unsafe partial class Module {
   /// <summary>
   /// Steps the iterator one node back. When the start node's cuv flag is set it is left as is.
   /// </summary>
-  public static void cxk(std.gi.const_iterator* a) {
+  public static void cxk(std.string_map_tree.const_iterator* a) {
     if (*cuv(*(int*)a) != 0) {
     }
     else if (*cuv(*(int*)cuy(*(int*)a)) == 0) {
@@ -130,7 +130,7 @@ unsafe partial class Module {
     }
     else {
       while (true) {
-        std.gp._Node* node = (std.gp._Node*)*(int*)cux(*(int*)a);
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)cux(*(int*)a);
         if (*cuv(node) != 0 || *(int*)a != *(int*)cuy(node)) {
           break;
         }
@@ -143,97 +143,97 @@ unsafe partial class Module {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.hc* cxm(std.hc* a, std.br _Parg) {
+  public static std.string_map_tree_nod* cxm(std.string_map_tree_nod* a, std.string_less _Parg) {
     return a;
   }
 
-  public static void cxp(std.gg._Node* _Ptr) {
+  public static void cxp(std.closing_tag_list_val._Node* _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.gu* cxq(std.gu* a, std.gf* __unnamed000) {
+  public static std.closing_tag_list_nodeptr_allocator* cxq(std.closing_tag_list_nodeptr_allocator* a, std.closing_tag_allocator* __unnamed000) {
     return a;
   }
 
-  public static std.gg._Node* cxr(uint _Count, std.gg._Node* __unnamed001) {
+  public static std.closing_tag_list_val._Node* cxr(uint _Count, std.closing_tag_list_val._Node* __unnamed001) {
     // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in cxd.
     void* memory = @new(_Count * 12);
-    return (std.gg._Node*)memory;
+    return (std.closing_tag_list_val._Node*)memory;
   }
 
   /// <summary>
   /// Constructs the pointer in place at _Ptr. The write is skipped if placement new yields null.
   /// </summary>
-  public static void cxs(std.gg._Node** _Ptr, std.gg._Node** _Val) {
-    std.gg._Node** slot = (std.gg._Node**)@new(4, _Ptr);
+  public static void cxs(std.closing_tag_list_val._Node** _Ptr, std.closing_tag_list_val._Node** _Val) {
+    std.closing_tag_list_val._Node** slot = (std.closing_tag_list_val._Node**)@new(4, _Ptr);
     if (slot != null) {
       *(int*)slot = *(int*)_Val;
     }
   }
 
-  public static void cxt(std.gg._Node** _Ptr) {
+  public static void cxt(std.closing_tag_list_val._Node** _Ptr) {
   }
 
-  public static void cxu(std.gp._Node** _Ptr) {
+  public static void cxu(std.string_map_tree_val._Node** _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.ha* cxv(std.ha* a, std.gm* __unnamed000) {
+  public static std.result_list_nodeptr_allocator* cxv(std.result_list_nodeptr_allocator* a, std.result_allocator* __unnamed000) {
     return a;
   }
 
-  public static std.gr._Node* cxw(uint _Count, std.gr._Node* __unnamed001) {
+  public static std.result_list_val._Node* cxw(uint _Count, std.result_list_val._Node* __unnamed001) {
     void* memory = @new(_Count * 12);
-    return (std.gr._Node*)memory;
+    return (std.result_list_val._Node*)memory;
   }
 
-  public static void cxx(std.gr._Node** _Ptr, std.gr._Node** _Val) {
-    std.gr._Node** slot = (std.gr._Node**)@new(4, _Ptr);
+  public static void cxx(std.result_list_val._Node** _Ptr, std.result_list_val._Node** _Val) {
+    std.result_list_val._Node** slot = (std.result_list_val._Node**)@new(4, _Ptr);
     if (slot != null) {
       *(int*)slot = *(int*)_Val;
     }
   }
 
-  public static void cxy(std.gr._Node** _Ptr) {
+  public static void cxy(std.result_list_val._Node** _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.go* cxz(std.go* a, std.gf* __unnamed000) {
+  public static std.closing_tag_list_node_allocator* cxz(std.closing_tag_list_node_allocator* a, std.closing_tag_allocator* __unnamed000) {
     return a;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.gx* cya(std.gx* a, std.gh* __unnamed000) {
+  public static std.string_map_nodeptr_allocator* cya(std.string_map_nodeptr_allocator* a, std.string_map_pair_allocator* __unnamed000) {
     return a;
   }
 
-  public static void cyb(std.gp._Node* _Ptr) {
+  public static void cyb(std.string_map_tree_val._Node* _Ptr) {
     cyh(_Ptr, 0);
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.gz* cyc(std.gz* a, std.gm* __unnamed000) {
+  public static std.result_list_node_allocator* cyc(std.result_list_node_allocator* a, std.result_allocator* __unnamed000) {
     return a;
   }
 
-  public static void cyd(std.gr._Node* _Ptr) {
+  public static void cyd(std.result_list_val._Node* _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.gw* cye(std.gw* a, std.gh* __unnamed000) {
+  public static std.string_map_node_allocator* cye(std.string_map_node_allocator* a, std.string_map_pair_allocator* __unnamed000) {
     return a;
   }
 
   /// <summary>
   /// Nodes here are 48 bytes each; cyi treats offset 12 as the stored value.
   /// </summary>
-  public static std.gp._Node* cyf(uint _Count, std.gp._Node* __unnamed001) {
+  public static std.string_map_tree_val._Node* cyf(uint _Count, std.string_map_tree_val._Node* __unnamed001) {
     void* memory = @new(_Count * 48);
-    return (std.gp._Node*)memory;
+    return (std.string_map_tree_val._Node*)memory;
   }
 
-  public static void cyg(std.gp._Node** _Ptr, std.gp._Node** _Val) {
-    std.gp._Node** slot = (std.gp._Node**)@new(4, _Ptr);
+  public static void cyg(std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
+    std.string_map_tree_val._Node** slot = (std.string_map_tree_val._Node**)@new(4, _Ptr);
     if (slot != null) {
       *(int*)slot = *(int*)_Val;
     }
@@ -243,26 +243,26 @@ unsafe partial class Module {
   /// Same pattern as dab: destroy the member at offset 12, then free only when bit 0 of flags is
   /// set.
   /// </summary>
-  public static void* cyh(std.gp._Node* a, uint flags) {
+  public static void* cyh(std.string_map_tree_val._Node* a, uint flags) {
     cyi(a);
     if ((flags & 1) != 0) {
       delete(a);
     }
 
-    std.gp._Node* node = a;
+    std.string_map_tree_val._Node* node = a;
     return node;
   }
 
-  public static void cyi(std.gp._Node* a) {
-    ctd((std.gj*)((uint)a + 12));
+  public static void cyi(std.string_map_tree_val._Node* a) {
+    ctd((std.string_map_pair*)((uint)a + 12));
   }
 
-  public static std.bidirectional_iterator_tag* cyj(std.bidirectional_iterator_tag* a, std.gi.iterator* __unnamed000) {
+  public static std.bidirectional_iterator_tag* cyj(std.bidirectional_iterator_tag* a, std.string_map_tree.iterator* __unnamed000) {
     std.bidirectional_iterator_tag* tag = a;
     return tag;
   }
 
-  public static std.bidirectional_iterator_tag* cyl(std.bidirectional_iterator_tag* a, std.gi.const_iterator* __unnamed000) {
+  public static std.bidirectional_iterator_tag* cyl(std.bidirectional_iterator_tag* a, std.string_map_tree.const_iterator* __unnamed000) {
     std.bidirectional_iterator_tag* tag = a;
     return tag;
   }
@@ -293,9 +293,9 @@ unsafe partial class Module {
       cyu(a);
     }
 
-    *(int*)a = *(int*)czy((std.fo*)((uint)a + 4));
+    *(int*)a = *(int*)czy((std.result_list*)((uint)a + 4));
     // Removes the entry only after its value was copied into slot 0, so the result is never lost.
-    czz((std.fo*)((uint)a + 4));
+    czz((std.result_list*)((uint)a + 4));
     mxpResult* current = (mxpResult*)*(int*)a;
     return current;
   }
@@ -306,7 +306,7 @@ unsafe partial class Module {
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
   public static bool cyt(cResultHandler* a) {
     int haveResults;
-    if (!czx((std.fo*)((uint)a + 4))) {
+    if (!czx((std.result_list*)((uint)a + 4))) {
       haveResults = 1;
     }
     else {
@@ -343,7 +343,7 @@ unsafe partial class Module {
   /// Code 1 text result. The payload is a private copy of the text, so the caller's string may
   /// change afterwards.
   /// </summary>
-  public static mxpResult* cyw(cResultHandler* a, std.d* text) {
+  public static mxpResult* cyw(cResultHandler* a, std.@string* text) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 1;
@@ -378,7 +378,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 3. flagStruct layout: begin as a byte at 0, the copied flag name at 4, null if absent.
   /// </summary>
-  public static mxpResult* cyy(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.d* flag) {
+  public static mxpResult* cyy(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.@string* flag) {
     flagStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 3;
@@ -400,7 +400,7 @@ unsafe partial class Module {
   /// Code 4. varStruct layout: name at 0, value at 4, erase byte at 8. Both pointers are zeroed
   /// before the copies, so a skipped copy leaves null for the free path.
   /// </summary>
-  public static mxpResult* cyz(cResultHandler* a, std.d* name, std.d* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
+  public static mxpResult* cyz(cResultHandler* a, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
     varStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 4;
@@ -429,7 +429,7 @@ unsafe partial class Module {
   /// Code 6. linkStruct layout: name 0, url 4, text 8, hint 12. All four slots are zeroed first
   /// because any of them may be skipped.
   /// </summary>
-  public static mxpResult* czb(cResultHandler* a, std.d* name, std.d* url, std.d* text, std.d* hint) {
+  public static mxpResult* czb(cResultHandler* a, std.@string* name, std.@string* url, std.@string* text, std.@string* hint) {
     linkStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 6;
@@ -471,7 +471,7 @@ unsafe partial class Module {
   /// Code 7. sendStruct layout: name 0, command 4, text 8, hint 12, prompt byte 16, ismenu byte 17.
   /// 20 bytes in all.
   /// </summary>
-  public static mxpResult* czc(cResultHandler* a, std.d* name, std.d* command, std.d* text, std.d* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
+  public static mxpResult* czc(cResultHandler* a, std.@string* name, std.@string* command, std.@string* text, std.@string* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
     sendStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 7;
@@ -511,7 +511,7 @@ unsafe partial class Module {
     return ret;
   }
 
-  public static mxpResult* czd(cResultHandler* a, std.d* name) {
+  public static mxpResult* czd(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 8;
@@ -526,7 +526,7 @@ unsafe partial class Module {
     return ret;
   }
 
-  public static mxpResult* cze(cResultHandler* a, std.d* command) {
+  public static mxpResult* cze(cResultHandler* a, std.@string* command) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 9;
@@ -554,7 +554,7 @@ unsafe partial class Module {
   /// contifrereq byte 24, type 28. Only the three string slots are zeroed first, because the other
   /// fields are always written below.
   /// </summary>
-  public static mxpResult* czg(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.d* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.d* type, std.d* url) {
+  public static mxpResult* czg(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
     soundStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 11;
@@ -594,7 +594,7 @@ unsafe partial class Module {
   /// Code 12. windowStruct layout: name 0, title 4, left 8, top 12, width 16, height 20, scrolling
   /// byte 24, floating byte 25.
   /// </summary>
-  public static mxpResult* czh(cResultHandler* a, std.d* name, std.d* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
+  public static mxpResult* czh(cResultHandler* a, std.@string* name, std.@string* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
     windowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 12;
@@ -627,7 +627,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 13. internalWindowStruct layout: name 0, title 4, align 8, scrolling byte 12.
   /// </summary>
-  public static mxpResult* czi(cResultHandler* a, std.d* name, std.d* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
+  public static mxpResult* czi(cResultHandler* a, std.@string* name, std.@string* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
     internalWindowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 13;
@@ -653,7 +653,7 @@ unsafe partial class Module {
     return ret;
   }
 
-  public static mxpResult* czj(cResultHandler* a, std.d* name) {
+  public static mxpResult* czj(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 14;
@@ -668,7 +668,7 @@ unsafe partial class Module {
     return ret;
   }
 
-  public static mxpResult* czk(cResultHandler* a, std.d* name) {
+  public static mxpResult* czk(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 15;
@@ -726,7 +726,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 18. relocateStruct holds the copied server at 0 and the port at 4.
   /// </summary>
-  public static mxpResult* czn(cResultHandler* a, std.d* server, int port) {
+  public static mxpResult* czn(cResultHandler* a, std.@string* server, int port) {
     relocateStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 18;
@@ -771,7 +771,7 @@ unsafe partial class Module {
   /// Code 20. imageStruct layout: fname 0, url 4, type 8, then height, width, hspace, vspace and
   /// align at 12 to 28.
   /// </summary>
-  public static mxpResult* czp(cResultHandler* a, std.d* fname, std.d* url, std.d* type, int height, int width, int hspace, int vspace, int align) {
+  public static mxpResult* czp(cResultHandler* a, std.@string* fname, std.@string* url, std.@string* type, int height, int width, int hspace, int vspace, int align) {
     imageStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 20;
@@ -807,7 +807,7 @@ unsafe partial class Module {
     return ret;
   }
 
-  public static mxpResult* czq(cResultHandler* a, std.d* name) {
+  public static mxpResult* czq(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 21;
@@ -825,7 +825,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 23. statStruct layout: variable 0, maxvariable 4, caption 8.
   /// </summary>
-  public static mxpResult* czs(cResultHandler* a, std.d* variable, std.d* maxvariable, std.d* caption) {
+  public static mxpResult* czs(cResultHandler* a, std.@string* variable, std.@string* maxvariable, std.@string* caption) {
     statStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 23;
@@ -860,7 +860,7 @@ unsafe partial class Module {
   /// Error results use the negative code -1 and warnings use -2, which keeps them apart from all
   /// content codes.
   /// </summary>
-  public static mxpResult* czt(cResultHandler* a, std.d* error) {
+  public static mxpResult* czt(cResultHandler* a, std.@string* error) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -1;
@@ -875,7 +875,7 @@ unsafe partial class Module {
     return ret;
   }
 
-  public static mxpResult* czu(cResultHandler* a, std.d* warning) {
+  public static mxpResult* czu(cResultHandler* a, std.@string* warning) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -2;
@@ -1064,7 +1064,7 @@ unsafe partial class Module {
   }
 
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-  public static bool czx(std.fo* a) {
+  public static bool czx(std.result_list* a) {
     bool empty = *(int*)((uint)a + 8) == 0;
     return empty;
   }
@@ -1099,7 +1099,7 @@ unsafe partial class Module {
 
   [System.Runtime.CompilerServices.SpecialName()]
   public static std._DebugHeapString* dad(std._DebugHeapString* a, std._DebugHeapString* _Right) {
-    dai((std.hm*)a, (std.hm*)_Right);
+    dai((std.debug_heap_basic_string*)a, (std.debug_heap_basic_string*)_Right);
     return a;
   }
 
@@ -1129,7 +1129,7 @@ unsafe partial class Module {
     return a;
   }
 
-  public static void daj(std.hm* a) {
+  public static void daj(std.debug_heap_basic_string* a) {
     dam(a, true, 0);
   }
 

@@ -18,7 +18,7 @@ internal partial class Module
     /// by the window size when inWindow is set, otherwise by the screen size. A trailing 99
     /// multiplies by the font size on that axis. Any other ending returns the number unchanged.
     /// </summary>
-    public static unsafe int crw(cMXPState* a, std.d* coord, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isX, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool inWindow)
+    public static unsafe int crw(cMXPState* a, std.@string* coord, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isX, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool inWindow)
     {
         // atoi reads the leading digits and stops at the unit character, so "50%" yields 50.
         int value = atoi(cif(coord));
@@ -77,12 +77,12 @@ internal partial class Module
     /// Replaces with all of _Right. The longer overload clamps uint.MaxValue to the characters
     /// _Right actually has.
     /// </summary>
-    public static unsafe std.d* crx(std.d* a, uint _Off, uint _N0, std.d* _Right)
+    public static unsafe std.@string* crx(std.@string* a, uint _Off, uint _N0, std.@string* _Right)
     {
         var result = crx(a, _Off, _N0, _Right, 0u, uint.MaxValue);
         return result;
     }
-    public static unsafe sbyte* dbk(std.d* a, uint _Off)
+    public static unsafe sbyte* dbk(std.@string* a, uint _Off)
     {
         nint address;
         address = (nint)chz(a) + (int)_Off;
@@ -91,18 +91,18 @@ internal partial class Module
     /// <summary>
     /// The needle length comes from chi(_Ptr).
     /// </summary>
-    public static unsafe uint cry(std.d* a, sbyte* _Ptr, uint _Off)
+    public static unsafe uint cry(std.@string* a, sbyte* _Ptr, uint _Off)
     {
         var result = cry(a, _Ptr, _Off, chi(_Ptr));
         return result;
     }
-    public static unsafe std.d* csa(std.d* a, std.d* b, uint _Off, uint _Count)
+    public static unsafe std.@string* csa(std.@string* a, std.@string* b, uint _Off, uint _Count)
     {
         boe(b, a, _Off, _Count);
-        std.d* result = b;
+        std.@string* result = b;
         return result;
     }
-    public static unsafe void csc(std.fn* a)
+    public static unsafe void csc(std.closing_tag_list* a)
     {
         ctj(a);
     }
@@ -110,20 +110,20 @@ internal partial class Module
     /// The first element is the header's next node, and cse returns the header itself as the end.
     /// For an empty list the two are the same.
     /// </summary>
-    public static unsafe std.fn.iterator* csd(std.fn* a, std.fn.iterator* b)
+    public static unsafe std.closing_tag_list.iterator* csd(std.closing_tag_list* a, std.closing_tag_list.iterator* b)
     {
-        csu(b, *cte(*(std.gg._Node**)((nint)a + 4)));
-        std.fn.iterator* result = b;
+        csu(b, *cte(*(std.closing_tag_list_val._Node**)((nint)a + 4)));
+        std.closing_tag_list.iterator* result = b;
         return result;
     }
-    public static unsafe std.fn.iterator* cse(std.fn* a, std.fn.iterator* b)
+    public static unsafe std.closing_tag_list.iterator* cse(std.closing_tag_list* a, std.closing_tag_list.iterator* b)
     {
-        csu(b, *(std.gg._Node**)((nint)a + 4));
-        std.fn.iterator* result = b;
+        csu(b, *(std.closing_tag_list_val._Node**)((nint)a + 4));
+        std.closing_tag_list.iterator* result = b;
         return result;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool csf(std.fn* a)
+    public static unsafe bool csf(std.closing_tag_list* a)
     {
         // The element count is kept at offset 8.
         var isEmpty = (byte)(*(int*)((nint)a + 8) == 0 ? 1 : 0);
@@ -133,103 +133,103 @@ internal partial class Module
     /// Empties the list. The header at offset 4 is relinked to itself and the count is zeroed
     /// before any node is freed. Each node's next link is read before that node is released.
     /// </summary>
-    public static unsafe void csj(std.fn* a)
+    public static unsafe void csj(std.closing_tag_list* a)
     {
-        std.gg._Node* head = *(std.gg._Node**)((nint)a + 4);
-        std.gg._Node* node = *cte(head);
+        std.closing_tag_list_val._Node* head = *(std.closing_tag_list_val._Node**)((nint)a + 4);
+        std.closing_tag_list_val._Node* node = *cte(head);
         *cte(head) = head;
         *ctf(head) = head;
         *(int*)((nint)a + 8) = 0;
         while (node != head)
         {
-            std.gg._Node* next = *cte(node);
-            ctn((std.go*)a, node);
-            ctm((std.go*)a, node, 1u);
+            std.closing_tag_list_val._Node* next = *cte(node);
+            ctn((std.closing_tag_list_node_allocator*)a, node);
+            ctm((std.closing_tag_list_node_allocator*)a, node, 1u);
             node = next;
         }
     }
-    public static unsafe void csm(std.gi* a)
+    public static unsafe void csm(std.string_map_tree* a)
     {
         ctu(a);
     }
-    public static unsafe void csq(std.fo* a)
+    public static unsafe void csq(std.result_list* a)
     {
         ctz(a);
     }
-    public static unsafe std.fo.iterator* csr(std.fo* a, std.fo.iterator* b)
+    public static unsafe std.result_list.iterator* csr(std.result_list* a, std.result_list.iterator* b)
     {
-        csy(b, *ctw(*(std.gr._Node**)((nint)a + 4)));
-        std.fo.iterator* result = b;
+        csy(b, *ctw(*(std.result_list_val._Node**)((nint)a + 4)));
+        std.result_list.iterator* result = b;
         return result;
     }
-    public static unsafe std.fo.iterator* css(std.fo* a, std.fo.iterator* b)
+    public static unsafe std.result_list.iterator* css(std.result_list* a, std.result_list.iterator* b)
     {
-        csy(b, *(std.gr._Node**)((nint)a + 4));
-        std.fo.iterator* result = b;
+        csy(b, *(std.result_list_val._Node**)((nint)a + 4));
+        std.result_list.iterator* result = b;
         return result;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fn.iterator* csu(std.fn.iterator* a)
+    public static unsafe std.closing_tag_list.iterator* csu(std.closing_tag_list.iterator* a)
     {
-        cud((std.fn.const_iterator*)a);
+        cud((std.closing_tag_list.const_iterator*)a);
         return a;
     }
-    public static unsafe closingTag** csv(std.fn.iterator* a)
+    public static unsafe closingTag** csv(std.closing_tag_list.iterator* a)
     {
-        closingTag** result = cue((std.fn.const_iterator*)a);
+        closingTag** result = cue((std.closing_tag_list.const_iterator*)a);
         return result;
     }
-    public static unsafe std.fn.iterator* csw(std.fn.iterator* a)
+    public static unsafe std.closing_tag_list.iterator* csw(std.closing_tag_list.iterator* a)
     {
-        cuf((std.fn.const_iterator*)a);
-        std.fn.iterator* result = a;
+        cuf((std.closing_tag_list.const_iterator*)a);
+        std.closing_tag_list.iterator* result = a;
         return result;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool csx(std.fn.const_iterator* a, std.fn.const_iterator* _Right)
+    public static unsafe bool csx(std.closing_tag_list.const_iterator* a, std.closing_tag_list.const_iterator* _Right)
     {
         var notEqual = (byte)(!cug(a, _Right) ? 1 : 0);
         return notEqual != 0;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fo.iterator* csy(std.fo.iterator* a)
+    public static unsafe std.result_list.iterator* csy(std.result_list.iterator* a)
     {
-        cuh((std.fo.const_iterator*)a);
+        cuh((std.result_list.const_iterator*)a);
         return a;
     }
-    public static unsafe mxpResult** csz(std.fo.iterator* a)
+    public static unsafe mxpResult** csz(std.result_list.iterator* a)
     {
-        mxpResult** result = cui((std.fo.const_iterator*)a);
+        mxpResult** result = cui((std.result_list.const_iterator*)a);
         return result;
     }
-    public static unsafe std.fo.iterator* cta(std.fo.iterator* a)
+    public static unsafe std.result_list.iterator* cta(std.result_list.iterator* a)
     {
-        cuj((std.fo.const_iterator*)a);
-        std.fo.iterator* result = a;
+        cuj((std.result_list.const_iterator*)a);
+        std.result_list.iterator* result = a;
         return result;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool ctb(std.fo.const_iterator* a, std.fo.const_iterator* _Right)
+    public static unsafe bool ctb(std.result_list.const_iterator* a, std.result_list.const_iterator* _Right)
     {
         var notEqual = (byte)(!cuk(a, _Right) ? 1 : 0);
         return notEqual != 0;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool ctc(std.ap* a)
+    public static unsafe bool ctc(std.string_list* a)
     {
         var isEmpty = (byte)(*(int*)((nint)a + 8) == 0 ? 1 : 0);
         return isEmpty != 0;
     }
-    public static unsafe void ctd(std.gj* a)
+    public static unsafe void ctd(std.string_map_pair* a)
     {
-        cig((std.d*)a);
+        cig((std.@string*)a);
     }
     /// <summary>
     /// Replaces _N0 characters of a at _Off with up to _Count characters of _Right starting at
     /// _Roff, then returns a. _Right may be a itself, so the order of the moves below depends on
     /// where the source lies relative to the replaced span.
     /// </summary>
-    public static unsafe std.d* crx(std.d* a, uint _Off, uint _N0, std.d* _Right, uint _Roff, uint _Count)
+    public static unsafe std.@string* crx(std.@string* a, uint _Off, uint _N0, std.@string* _Right, uint _Roff, uint _Count)
     {
         // The int at offset 20 is the current length. An offset equal to the length is allowed on
         // both sides and means appending, or taking nothing from _Right.
@@ -306,14 +306,14 @@ internal partial class Module
             cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), (sbyte*)((nint)dbq(a) + (int)_Roff + (int)_Count), _Count - _N0);
         }
         chr(a, newLength);
-        std.d* result = a;
+        std.@string* result = a;
         return result;
     }
     /// <summary>
     /// Forward search for the _Count characters at _Ptr, starting at _Off. Returns the offset of
     /// the first match, or 0xFFFFFFFF when there is none.
     /// </summary>
-    public static unsafe uint cry(std.d* a, sbyte* _Ptr, uint _Off, uint _Count)
+    public static unsafe uint cry(std.@string* a, sbyte* _Ptr, uint _Off, uint _Count)
     {
         nint position;
         // An empty needle matches at _Off whenever _Off is not past the end, including when _Off
@@ -356,7 +356,7 @@ internal partial class Module
     /// Backward search for the last match starting at or before _Off. An empty needle gives _Off,
     /// or the length when _Off is at or past the end. No match gives 0xFFFFFFFF.
     /// </summary>
-    public static unsafe uint crz(std.d* a, sbyte* _Ptr, uint _Off, uint _Count)
+    public static unsafe uint crz(std.@string* a, sbyte* _Ptr, uint _Off, uint _Count)
     {
         nint position;
         if ((_Count == 0u))
@@ -404,198 +404,198 @@ internal partial class Module
         }
         return (uint)(int)position;
     }
-    public static unsafe std.gg._Node** cte(std.gg._Node* _Pnode)
+    public static unsafe std.closing_tag_list_val._Node** cte(std.closing_tag_list_val._Node* _Pnode)
     {
-        std.gg._Node* node = _Pnode;
-        return (std.gg._Node**)node;
+        std.closing_tag_list_val._Node* node = _Pnode;
+        return (std.closing_tag_list_val._Node**)node;
     }
     /// <summary>
     /// A node's prev link is at offset 4; cte gives the next link at 0 and cup the value at 8.
     /// </summary>
-    public static unsafe std.gg._Node** ctf(std.gg._Node* _Pnode)
+    public static unsafe std.closing_tag_list_val._Node** ctf(std.closing_tag_list_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 4;
-        return (std.gg._Node**)address;
+        return (std.closing_tag_list_val._Node**)address;
     }
     /// <summary>
     /// Clears the list, then destroys and frees the header and zeroes its pointer. After this, csd
     /// and cse have no header to read.
     /// </summary>
-    public static unsafe void ctj(std.fn* a)
+    public static unsafe void ctj(std.closing_tag_list* a)
     {
         csj(a);
-        cuu((std.gu*)((nint)a + 1), cte(*(std.gg._Node**)((nint)a + 4)));
-        cuu((std.gu*)((nint)a + 1), ctf(*(std.gg._Node**)((nint)a + 4)));
-        ctm((std.go*)a, *(std.gg._Node**)((nint)a + 4), 1u);
+        cuu((std.closing_tag_list_nodeptr_allocator*)((nint)a + 1), cte(*(std.closing_tag_list_val._Node**)((nint)a + 4)));
+        cuu((std.closing_tag_list_nodeptr_allocator*)((nint)a + 1), ctf(*(std.closing_tag_list_val._Node**)((nint)a + 4)));
+        ctm((std.closing_tag_list_node_allocator*)a, *(std.closing_tag_list_val._Node**)((nint)a + 4), 1u);
         *(int*)((nint)a + 4) = 0;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gf* ctl(std.gf* a)
+    public static unsafe std.closing_tag_allocator* ctl(std.closing_tag_allocator* a)
     {
         return a;
     }
-    public static unsafe void ctm(std.go* a, std.gg._Node* _Ptr, uint __unnamed001)
+    public static unsafe void ctm(std.closing_tag_list_node_allocator* a, std.closing_tag_list_val._Node* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
-    public static unsafe void ctn(std.go* a, std.gg._Node* _Ptr)
+    public static unsafe void ctn(std.closing_tag_list_node_allocator* a, std.closing_tag_list_val._Node* _Ptr)
     {
         cxp(_Ptr);
     }
-    public static unsafe std.d* cto(std.gp._Node* _Pnode)
+    public static unsafe std.@string* cto(std.string_map_tree_val._Node* _Pnode)
     {
-        std.d* key = cvj(cuz(_Pnode));
+        std.@string* key = cvj(cuz(_Pnode));
         return key;
     }
-    public static unsafe std.gi.iterator* ctq(std.gi* a, std.gi.iterator* b)
+    public static unsafe std.string_map_tree.iterator* ctq(std.string_map_tree* a, std.string_map_tree.iterator* b)
     {
-        cvy(b, *(std.gp._Node**)((nint)a + 4));
-        std.gi.iterator* result = b;
+        cvy(b, *(std.string_map_tree_val._Node**)((nint)a + 4));
+        std.string_map_tree.iterator* result = b;
         return result;
     }
-    public static unsafe std.gi.iterator* cts(std.gi* a, std.gi.iterator* b, std.d* _Keyval)
+    public static unsafe std.string_map_tree.iterator* cts(std.string_map_tree* a, std.string_map_tree.iterator* b, std.@string* _Keyval)
     {
         cvy(b, cvg(a, _Keyval));
-        std.gi.iterator* result = b;
+        std.string_map_tree.iterator* result = b;
         return result;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gh* ctv(std.gh* a)
+    public static unsafe std.string_map_pair_allocator* ctv(std.string_map_pair_allocator* a)
     {
         return a;
     }
-    public static unsafe std.gr._Node** ctw(std.gr._Node* _Pnode)
+    public static unsafe std.result_list_val._Node** ctw(std.result_list_val._Node* _Pnode)
     {
-        std.gr._Node* node = _Pnode;
-        return (std.gr._Node**)node;
+        std.result_list_val._Node* node = _Pnode;
+        return (std.result_list_val._Node**)node;
     }
     /// <summary>
     /// Same as ctj, applied to the mxpResult list.
     /// </summary>
-    public static unsafe void ctz(std.fo* a)
+    public static unsafe void ctz(std.result_list* a)
     {
         cvo(a);
-        cvu((std.ha*)((nint)a + 1), ctw(*(std.gr._Node**)((nint)a + 4)));
-        cvu((std.ha*)((nint)a + 1), cvm(*(std.gr._Node**)((nint)a + 4)));
-        cvr((std.gz*)a, *(std.gr._Node**)((nint)a + 4), 1u);
+        cvu((std.result_list_nodeptr_allocator*)((nint)a + 1), ctw(*(std.result_list_val._Node**)((nint)a + 4)));
+        cvu((std.result_list_nodeptr_allocator*)((nint)a + 1), cvm(*(std.result_list_val._Node**)((nint)a + 4)));
+        cvr((std.result_list_node_allocator*)a, *(std.result_list_val._Node**)((nint)a + 4), 1u);
         *(int*)((nint)a + 4) = 0;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gm* cub(std.gm* a)
+    public static unsafe std.result_allocator* cub(std.result_allocator* a)
     {
         return a;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fn.iterator* csu(std.fn.iterator* a, std.gg._Node* _Pnode)
+    public static unsafe std.closing_tag_list.iterator* csu(std.closing_tag_list.iterator* a, std.closing_tag_list_val._Node* _Pnode)
     {
-        cud((std.fn.const_iterator*)a, _Pnode);
+        cud((std.closing_tag_list.const_iterator*)a, _Pnode);
         return a;
     }
-    public static unsafe std.fn.iterator* cuc(std.fn.iterator* a)
+    public static unsafe std.closing_tag_list.iterator* cuc(std.closing_tag_list.iterator* a)
     {
-        cvv((std.fn.const_iterator*)a);
-        std.fn.iterator* result = a;
+        cvv((std.closing_tag_list.const_iterator*)a);
+        std.closing_tag_list.iterator* result = a;
         return result;
     }
     /// <summary>
     /// A default iterator holds a null node and compares equal only to another null iterator.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fn.const_iterator* cud(std.fn.const_iterator* a)
+    public static unsafe std.closing_tag_list.const_iterator* cud(std.closing_tag_list.const_iterator* a)
     {
         *(int*)a = 0;
         return a;
     }
-    public static unsafe closingTag** cue(std.fn.const_iterator* a)
+    public static unsafe closingTag** cue(std.closing_tag_list.const_iterator* a)
     {
-        closingTag** result = cup(*(std.gg._Node**)a);
+        closingTag** result = cup(*(std.closing_tag_list_val._Node**)a);
         return result;
     }
     /// <summary>
     /// Advancing follows the next link; on the last element it reaches the header.
     /// </summary>
-    public static unsafe std.fn.const_iterator* cuf(std.fn.const_iterator* a)
+    public static unsafe std.closing_tag_list.const_iterator* cuf(std.closing_tag_list.const_iterator* a)
     {
-        *(std.gg._Node**)a = *cte(*(std.gg._Node**)a);
-        std.fn.const_iterator* result = a;
+        *(std.closing_tag_list_val._Node**)a = *cte(*(std.closing_tag_list_val._Node**)a);
+        std.closing_tag_list.const_iterator* result = a;
         return result;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool cug(std.fn.const_iterator* a, std.fn.const_iterator* _Right)
+    public static unsafe bool cug(std.closing_tag_list.const_iterator* a, std.closing_tag_list.const_iterator* _Right)
     {
         // Iterators are equal exactly when they hold the same node pointer.
         var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
         return isEqual != 0;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fo.iterator* csy(std.fo.iterator* a, std.gr._Node* _Pnode)
+    public static unsafe std.result_list.iterator* csy(std.result_list.iterator* a, std.result_list_val._Node* _Pnode)
     {
-        cuh((std.fo.const_iterator*)a, _Pnode);
+        cuh((std.result_list.const_iterator*)a, _Pnode);
         return a;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fo.const_iterator* cuh(std.fo.const_iterator* a)
+    public static unsafe std.result_list.const_iterator* cuh(std.result_list.const_iterator* a)
     {
         *(int*)a = 0;
         return a;
     }
-    public static unsafe mxpResult** cui(std.fo.const_iterator* a)
+    public static unsafe mxpResult** cui(std.result_list.const_iterator* a)
     {
-        mxpResult** result = cvn(*(std.gr._Node**)a);
+        mxpResult** result = cvn(*(std.result_list_val._Node**)a);
         return result;
     }
-    public static unsafe std.fo.const_iterator* cuj(std.fo.const_iterator* a)
+    public static unsafe std.result_list.const_iterator* cuj(std.result_list.const_iterator* a)
     {
-        *(std.gr._Node**)a = *ctw(*(std.gr._Node**)a);
-        std.fo.const_iterator* result = a;
+        *(std.result_list_val._Node**)a = *ctw(*(std.result_list_val._Node**)a);
+        std.result_list.const_iterator* result = a;
         return result;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool cuk(std.fo.const_iterator* a, std.fo.const_iterator* _Right)
+    public static unsafe bool cuk(std.result_list.const_iterator* a, std.result_list.const_iterator* _Right)
     {
         var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
         return isEqual != 0;
     }
-    public static unsafe std.gj* cul(std.gi.iterator* a)
+    public static unsafe std.string_map_pair* cul(std.string_map_tree.iterator* a)
     {
-        std.gj* result = cwb((std.gi.const_iterator*)a);
+        std.string_map_pair* result = cwb((std.string_map_tree.const_iterator*)a);
         return result;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool cum(std.gi.const_iterator* a, std.gi.const_iterator* _Right)
+    public static unsafe bool cum(std.string_map_tree.const_iterator* a, std.string_map_tree.const_iterator* _Right)
     {
         var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
         return isEqual != 0;
     }
-    public static unsafe std.gp._Node* cun(std.gi.const_iterator* a)
+    public static unsafe std.string_map_tree_val._Node* cun(std.string_map_tree.const_iterator* a)
     {
-        std.gp._Node* node = *(std.gp._Node**)a;
+        std.string_map_tree_val._Node* node = *(std.string_map_tree_val._Node**)a;
         return node;
     }
-    public static unsafe closingTag** cup(std.gg._Node* _Pnode)
+    public static unsafe closingTag** cup(std.closing_tag_list_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 8;
         return (closingTag**)address;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gf* ctl(std.gf* a, std.gf* __unnamed000)
+    public static unsafe std.closing_tag_allocator* ctl(std.closing_tag_allocator* a, std.closing_tag_allocator* __unnamed000)
     {
         return a;
     }
-    public static unsafe std.gg._Node* cus(std.go* a, uint _Count)
+    public static unsafe std.closing_tag_list_val._Node* cus(std.closing_tag_list_node_allocator* a, uint _Count)
     {
-        std.gg._Node* node = cxr(_Count, 0);
+        std.closing_tag_list_val._Node* node = cxr(_Count, 0);
         return node;
     }
-    public static unsafe void cut(std.gu* a, std.gg._Node** _Ptr, std.gg._Node** _Val)
+    public static unsafe void cut(std.closing_tag_list_nodeptr_allocator* a, std.closing_tag_list_val._Node** _Ptr, std.closing_tag_list_val._Node** _Val)
     {
         cxs(_Ptr, _Val);
     }
-    public static unsafe void cuu(std.gu* a, std.gg._Node** _Ptr)
+    public static unsafe void cuu(std.closing_tag_list_nodeptr_allocator* a, std.closing_tag_list_val._Node** _Ptr)
     {
         cxt(_Ptr);
     }
-    public static unsafe sbyte* cuv(std.gp._Node* _Pnode)
+    public static unsafe sbyte* cuv(std.string_map_tree_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 45;
         return (sbyte*)address;
@@ -604,33 +604,33 @@ internal partial class Module
     /// Node layout: left link at 0, parent at 4, right at 8, value at 12 with the key first, a byte
     /// at 44, and the leaf flag at 45.
     /// </summary>
-    public static unsafe std.gp._Node** cuw(std.gp._Node* _Pnode)
+    public static unsafe std.string_map_tree_val._Node** cuw(std.string_map_tree_val._Node* _Pnode)
     {
-        std.gp._Node* node = _Pnode;
-        return (std.gp._Node**)node;
+        std.string_map_tree_val._Node* node = _Pnode;
+        return (std.string_map_tree_val._Node**)node;
     }
-    public static unsafe std.gp._Node** cux(std.gp._Node* _Pnode)
+    public static unsafe std.string_map_tree_val._Node** cux(std.string_map_tree_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 4;
-        return (std.gp._Node**)address;
+        return (std.string_map_tree_val._Node**)address;
     }
-    public static unsafe std.gp._Node** cuy(std.gp._Node* _Pnode)
+    public static unsafe std.string_map_tree_val._Node** cuy(std.string_map_tree_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 8;
-        return (std.gp._Node**)address;
+        return (std.string_map_tree_val._Node**)address;
     }
-    public static unsafe std.gj* cuz(std.gp._Node* _Pnode)
+    public static unsafe std.string_map_pair* cuz(std.string_map_tree_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 12;
-        return (std.gj*)address;
+        return (std.string_map_pair*)address;
     }
-    public static unsafe std.gi.iterator* cva(std.gi* a, std.gi.iterator* b)
+    public static unsafe std.string_map_tree.iterator* cva(std.string_map_tree* a, std.string_map_tree.iterator* b)
     {
         cvy(b, *cwk(a));
-        std.gi.iterator* result = b;
+        std.string_map_tree.iterator* result = b;
         return result;
     }
-    public static unsafe uint cvb(std.gi* a)
+    public static unsafe uint cvb(std.string_map_tree* a)
     {
         int count = *(int*)((nint)a + 8);
         return (uint)count;
@@ -639,57 +639,57 @@ internal partial class Module
     /// Frees every node, then points root, leftmost and rightmost back at the header and zeroes the
     /// count at offset 8.
     /// </summary>
-    public static unsafe void cvc(std.gi* a)
+    public static unsafe void cvc(std.string_map_tree* a)
     {
         cwj(a, *cwo(a));
-        *cwo(a) = *(std.gp._Node**)((nint)a + 4);
+        *cwo(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
         *(int*)((nint)a + 8) = 0;
-        *cwk(a) = *(std.gp._Node**)((nint)a + 4);
-        *cvh(a) = *(std.gp._Node**)((nint)a + 4);
+        *cwk(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
+        *cvh(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
     }
-    public static unsafe std.gi.const_iterator* cts(std.gi* a, std.gi.const_iterator* b, std.d* _Keyval)
+    public static unsafe std.string_map_tree.const_iterator* cts(std.string_map_tree* a, std.string_map_tree.const_iterator* b, std.@string* _Keyval)
     {
         cwx(b, cvg(a, _Keyval));
-        std.gi.const_iterator* result = b;
+        std.string_map_tree.const_iterator* result = b;
         return result;
     }
-    public static unsafe std.gi.iterator* cvd(std.gi* a, std.gi.iterator* b, std.d* _Keyval)
+    public static unsafe std.string_map_tree.iterator* cvd(std.string_map_tree* a, std.string_map_tree.iterator* b, std.@string* _Keyval)
     {
         cvy(b, cwq(a, _Keyval));
-        std.gi.iterator* result = b;
+        std.string_map_tree.iterator* result = b;
         return result;
     }
-    public static unsafe std.gi.const_iterator* cvd(std.gi* a, std.gi.const_iterator* b, std.d* _Keyval)
+    public static unsafe std.string_map_tree.const_iterator* cvd(std.string_map_tree* a, std.string_map_tree.const_iterator* b, std.@string* _Keyval)
     {
         cwx(b, cwq(a, _Keyval));
-        std.gi.const_iterator* result = b;
+        std.string_map_tree.const_iterator* result = b;
         return result;
     }
     /// <summary>
     /// Sets up an empty tree: a header from cwr, flagged at offset 45, whose parent, leftmost and
     /// rightmost links all point to itself, with a count of 0.
     /// </summary>
-    public static unsafe void cve(std.gi* a)
+    public static unsafe void cve(std.string_map_tree* a)
     {
-        *(std.gp._Node**)((nint)a + 4) = cwr(a);
-        *cuv(*(std.gp._Node**)((nint)a + 4)) = (sbyte)1;
-        *cwo(a) = *(std.gp._Node**)((nint)a + 4);
-        *cwk(a) = *(std.gp._Node**)((nint)a + 4);
-        *cvh(a) = *(std.gp._Node**)((nint)a + 4);
+        *(std.string_map_tree_val._Node**)((nint)a + 4) = cwr(a);
+        *cuv(*(std.string_map_tree_val._Node**)((nint)a + 4)) = (sbyte)1;
+        *cwo(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
+        *cwk(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
+        *cvh(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
         *(int*)((nint)a + 8) = 0;
     }
     /// <summary>
     /// Returns the first node whose key is not less than _Keyval, with btm called as (node key,
     /// _Keyval). Returns the header at offset 4 when every key is less.
     /// </summary>
-    public static unsafe std.gp._Node* cvg(std.gi* a, std.d* _Keyval)
+    public static unsafe std.string_map_tree_val._Node* cvg(std.string_map_tree* a, std.@string* _Keyval)
     {
-        std.gp._Node* node = *dbs(a);
-        std.gp._Node* bound = *(std.gp._Node**)((nint)a + 4);
+        std.string_map_tree_val._Node* node = *dbs(a);
+        std.string_map_tree_val._Node* bound = *(std.string_map_tree_val._Node**)((nint)a + 4);
         // The byte at offset 45 flags the header and the empty leaves, so descent stops there.
         while ((*cuv(node) == (sbyte)0))
         {
-            if (btm((std.br*)a, cto(node), _Keyval))
+            if (btm((std.string_less*)a, cto(node), _Keyval))
             {
                 node = *cuy(node);
             }
@@ -704,35 +704,35 @@ internal partial class Module
     /// <summary>
     /// The header's right link holds the rightmost node.
     /// </summary>
-    public static unsafe std.gp._Node** cvh(std.gi* a)
+    public static unsafe std.string_map_tree_val._Node** cvh(std.string_map_tree* a)
     {
-        std.gp._Node** result = cuy(*(std.gp._Node**)((nint)a + 4));
+        std.string_map_tree_val._Node** result = cuy(*(std.string_map_tree_val._Node**)((nint)a + 4));
         return result;
     }
-    public static unsafe std.d* cvj(std.gj* _Val)
+    public static unsafe std.@string* cvj(std.string_map_pair* _Val)
     {
-        std.gj* value = _Val;
-        return (std.d*)value;
+        std.string_map_pair* value = _Val;
+        return (std.@string*)value;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gh* ctv(std.gh* a, std.gh* __unnamed000)
+    public static unsafe std.string_map_pair_allocator* ctv(std.string_map_pair_allocator* a, std.string_map_pair_allocator* __unnamed000)
     {
         return a;
     }
-    public static unsafe void cvk(std.gw* a, std.gp._Node* _Ptr, uint __unnamed001)
+    public static unsafe void cvk(std.string_map_node_allocator* a, std.string_map_tree_val._Node* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
-    public static unsafe void cvl(std.gx* a, std.gp._Node** _Ptr)
+    public static unsafe void cvl(std.string_map_nodeptr_allocator* a, std.string_map_tree_val._Node** _Ptr)
     {
         cxu(_Ptr);
     }
-    public static unsafe std.gr._Node** cvm(std.gr._Node* _Pnode)
+    public static unsafe std.result_list_val._Node** cvm(std.result_list_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 4;
-        return (std.gr._Node**)address;
+        return (std.result_list_val._Node**)address;
     }
-    public static unsafe mxpResult** cvn(std.gr._Node* _Pnode)
+    public static unsafe mxpResult** cvn(std.result_list_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 8;
         return (mxpResult**)address;
@@ -740,161 +740,161 @@ internal partial class Module
     /// <summary>
     /// Same teardown as csj, applied to the mxpResult list.
     /// </summary>
-    public static unsafe void cvo(std.fo* a)
+    public static unsafe void cvo(std.result_list* a)
     {
-        std.gr._Node* head = *(std.gr._Node**)((nint)a + 4);
-        std.gr._Node* node = *ctw(head);
+        std.result_list_val._Node* head = *(std.result_list_val._Node**)((nint)a + 4);
+        std.result_list_val._Node* node = *ctw(head);
         *ctw(head) = head;
         *cvm(head) = head;
         *(int*)((nint)a + 8) = 0;
         while (node != head)
         {
-            std.gr._Node* next = *ctw(node);
-            cww((std.gz*)a, node);
-            cvr((std.gz*)a, node, 1u);
+            std.result_list_val._Node* next = *ctw(node);
+            cww((std.result_list_node_allocator*)a, node);
+            cvr((std.result_list_node_allocator*)a, node, 1u);
             node = next;
         }
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gm* cub(std.gm* a, std.gm* __unnamed000)
+    public static unsafe std.result_allocator* cub(std.result_allocator* a, std.result_allocator* __unnamed000)
     {
         return a;
     }
-    public static unsafe void cvr(std.gz* a, std.gr._Node* _Ptr, uint __unnamed001)
+    public static unsafe void cvr(std.result_list_node_allocator* a, std.result_list_val._Node* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
-    public static unsafe std.gr._Node* cvs(std.gz* a, uint _Count)
+    public static unsafe std.result_list_val._Node* cvs(std.result_list_node_allocator* a, uint _Count)
     {
-        std.gr._Node* node = cxw(_Count, 0);
+        std.result_list_val._Node* node = cxw(_Count, 0);
         return node;
     }
-    public static unsafe void cvt(std.ha* a, std.gr._Node** _Ptr, std.gr._Node** _Val)
+    public static unsafe void cvt(std.result_list_nodeptr_allocator* a, std.result_list_val._Node** _Ptr, std.result_list_val._Node** _Val)
     {
         cxx(_Ptr, _Val);
     }
-    public static unsafe void cvu(std.ha* a, std.gr._Node** _Ptr)
+    public static unsafe void cvu(std.result_list_nodeptr_allocator* a, std.result_list_val._Node** _Ptr)
     {
         cxy(_Ptr);
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fn.const_iterator* cud(std.fn.const_iterator* a, std.gg._Node* _Pnode)
+    public static unsafe std.closing_tag_list.const_iterator* cud(std.closing_tag_list.const_iterator* a, std.closing_tag_list_val._Node* _Pnode)
     {
-        *(std.gg._Node**)a = _Pnode;
+        *(std.closing_tag_list_val._Node**)a = _Pnode;
         return a;
     }
     /// <summary>
     /// Stepping back follows the prev link.
     /// </summary>
-    public static unsafe std.fn.const_iterator* cvv(std.fn.const_iterator* a)
+    public static unsafe std.closing_tag_list.const_iterator* cvv(std.closing_tag_list.const_iterator* a)
     {
-        *(std.gg._Node**)a = *ctf(*(std.gg._Node**)a);
-        std.fn.const_iterator* result = a;
+        *(std.closing_tag_list_val._Node**)a = *ctf(*(std.closing_tag_list_val._Node**)a);
+        std.closing_tag_list.const_iterator* result = a;
         return result;
     }
-    public static unsafe std.gg._Node* cvw(std.fn.const_iterator* a)
+    public static unsafe std.closing_tag_list_val._Node* cvw(std.closing_tag_list.const_iterator* a)
     {
-        std.gg._Node* node = *(std.gg._Node**)a;
+        std.closing_tag_list_val._Node* node = *(std.closing_tag_list_val._Node**)a;
         return node;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.fo.const_iterator* cuh(std.fo.const_iterator* a, std.gr._Node* _Pnode)
+    public static unsafe std.result_list.const_iterator* cuh(std.result_list.const_iterator* a, std.result_list_val._Node* _Pnode)
     {
-        *(std.gr._Node**)a = _Pnode;
+        *(std.result_list_val._Node**)a = _Pnode;
         return a;
     }
-    public static unsafe std.gr._Node* cvx(std.fo.const_iterator* a)
+    public static unsafe std.result_list_val._Node* cvx(std.result_list.const_iterator* a)
     {
-        std.gr._Node* node = *(std.gr._Node**)a;
+        std.result_list_val._Node* node = *(std.result_list_val._Node**)a;
         return node;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gi.iterator* cvy(std.gi.iterator* a)
+    public static unsafe std.string_map_tree.iterator* cvy(std.string_map_tree.iterator* a)
     {
-        cwx((std.gi.const_iterator*)a);
+        cwx((std.string_map_tree.const_iterator*)a);
         return a;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gi.iterator* cvy(std.gi.iterator* a, std.gp._Node* _Pnode)
+    public static unsafe std.string_map_tree.iterator* cvy(std.string_map_tree.iterator* a, std.string_map_tree_val._Node* _Pnode)
     {
-        cwx((std.gi.const_iterator*)a, _Pnode);
+        cwx((std.string_map_tree.const_iterator*)a, _Pnode);
         return a;
     }
-    public static unsafe std.gi.iterator* cvz(std.gi.iterator* a)
+    public static unsafe std.string_map_tree.iterator* cvz(std.string_map_tree.iterator* a)
     {
-        cwy((std.gi.const_iterator*)a);
-        std.gi.iterator* result = a;
+        cwy((std.string_map_tree.const_iterator*)a);
+        std.string_map_tree.iterator* result = a;
         return result;
     }
-    public static unsafe std.gi.iterator* cwa(std.gi.iterator* a)
+    public static unsafe std.string_map_tree.iterator* cwa(std.string_map_tree.iterator* a)
     {
-        cwz((std.gi.const_iterator*)a);
-        std.gi.iterator* result = a;
+        cwz((std.string_map_tree.const_iterator*)a);
+        std.string_map_tree.iterator* result = a;
         return result;
     }
-    public static unsafe std.gj* cwb(std.gi.const_iterator* a)
+    public static unsafe std.string_map_pair* cwb(std.string_map_tree.const_iterator* a)
     {
-        std.gj* value = cuz(*(std.gp._Node**)a);
+        std.string_map_pair* value = cuz(*(std.string_map_tree_val._Node**)a);
         return value;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static unsafe bool cwc(std.gi.const_iterator* a, std.gi.const_iterator* _Right)
+    public static unsafe bool cwc(std.string_map_tree.const_iterator* a, std.string_map_tree.const_iterator* _Right)
     {
         var notEqual = (byte)(!cum(a, _Right) ? 1 : 0);
         return notEqual != 0;
     }
-    public static unsafe uint cwf(std.fn* a)
+    public static unsafe uint cwf(std.closing_tag_list* a)
     {
-        uint result = cxd((std.gf*)((nint)a + 2));
+        uint result = cxd((std.closing_tag_allocator*)((nint)a + 2));
         return result;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gg* cwg(std.gg* a, std.gf* _Al)
+    public static unsafe std.closing_tag_list_val* cwg(std.closing_tag_list_val* a, std.closing_tag_allocator* _Al)
     {
-        cxz((std.go*)a, _Al);
+        cxz((std.closing_tag_list_node_allocator*)a, _Al);
         return a;
     }
-    public static unsafe sbyte* cwh(std.gp._Node* _Pnode)
+    public static unsafe sbyte* cwh(std.string_map_tree_val._Node* _Pnode)
     {
         nint address = (nint)_Pnode + 44;
         return (sbyte*)address;
     }
-    public static unsafe uint cwi(std.gi* a)
+    public static unsafe uint cwi(std.string_map_tree* a)
     {
-        uint result = cxf((std.gh*)((nint)a + 3));
+        uint result = cxf((std.string_map_pair_allocator*)((nint)a + 3));
         return result;
     }
     /// <summary>
     /// Frees the subtree under _Rootnode. Recursion goes only into right children; left children
     /// are followed by the loop. The left link is read before the node is freed.
     /// </summary>
-    public static unsafe void cwj(std.gi* a, std.gp._Node* _Rootnode)
+    public static unsafe void cwj(std.string_map_tree* a, std.string_map_tree_val._Node* _Rootnode)
     {
-        std.gp._Node* node = _Rootnode;
+        std.string_map_tree_val._Node* node = _Rootnode;
         while ((*cuv(node) == (sbyte)0))
         {
             cwj(a, *cuy(node));
             node = *cuw(node);
-            cwt((std.gw*)((nint)a + 1), _Rootnode);
-            cvk((std.gw*)((nint)a + 1), _Rootnode, 1u);
+            cwt((std.string_map_node_allocator*)((nint)a + 1), _Rootnode);
+            cvk((std.string_map_node_allocator*)((nint)a + 1), _Rootnode, 1u);
             _Rootnode = node;
         }
     }
     /// <summary>
     /// The header's left link holds the leftmost node, which cva uses as the first element.
     /// </summary>
-    public static unsafe std.gp._Node** cwk(std.gi* a)
+    public static unsafe std.string_map_tree_val._Node** cwk(std.string_map_tree* a)
     {
-        std.gp._Node** result = cuw(*(std.gp._Node**)((nint)a + 4));
+        std.string_map_tree_val._Node** result = cuw(*(std.string_map_tree_val._Node**)((nint)a + 4));
         return result;
     }
     /// <summary>
     /// Left rotation about _Wherenode: its right child takes its place. When _Wherenode was the
     /// root, the header's parent link moves to that child.
     /// </summary>
-    public static unsafe void cwl(std.gi* a, std.gp._Node* _Wherenode)
+    public static unsafe void cwl(std.string_map_tree* a, std.string_map_tree_val._Node* _Wherenode)
     {
-        std.gp._Node* pivot = *cuy(_Wherenode);
+        std.string_map_tree_val._Node* pivot = *cuy(_Wherenode);
         *cuy(_Wherenode) = *cuw(pivot);
         if ((*cuv(*cuw(pivot)) == (sbyte)0))
         {
@@ -922,46 +922,46 @@ internal partial class Module
     /// <summary>
     /// Follows right links to the rightmost node of the subtree.
     /// </summary>
-    public static unsafe std.gp._Node* cwm(std.gp._Node* _Pnode)
+    public static unsafe std.string_map_tree_val._Node* cwm(std.string_map_tree_val._Node* _Pnode)
     {
         while ((*cuv(*cuy(_Pnode)) == (sbyte)0))
         {
             _Pnode = *cuy(_Pnode);
         }
-        std.gp._Node* node = _Pnode;
+        std.string_map_tree_val._Node* node = _Pnode;
         return node;
     }
     /// <summary>
     /// Follows left links to the leftmost node of the subtree.
     /// </summary>
-    public static unsafe std.gp._Node* cwn(std.gp._Node* _Pnode)
+    public static unsafe std.string_map_tree_val._Node* cwn(std.string_map_tree_val._Node* _Pnode)
     {
         while ((*cuv(*cuw(_Pnode)) == (sbyte)0))
         {
             _Pnode = *cuw(_Pnode);
         }
-        std.gp._Node* node = _Pnode;
+        std.string_map_tree_val._Node* node = _Pnode;
         return node;
     }
     /// <summary>
     /// The header's parent link holds the root.
     /// </summary>
-    public static unsafe std.gp._Node** cwo(std.gi* a)
+    public static unsafe std.string_map_tree_val._Node** cwo(std.string_map_tree* a)
     {
-        std.gp._Node** result = cux(*(std.gp._Node**)((nint)a + 4));
+        std.string_map_tree_val._Node** result = cux(*(std.string_map_tree_val._Node**)((nint)a + 4));
         return result;
     }
-    public static unsafe std.gp._Node** dbs(std.gi* a)
+    public static unsafe std.string_map_tree_val._Node** dbs(std.string_map_tree* a)
     {
-        std.gp._Node** result = cux(*(std.gp._Node**)((nint)a + 4));
+        std.string_map_tree_val._Node** result = cux(*(std.string_map_tree_val._Node**)((nint)a + 4));
         return result;
     }
     /// <summary>
     /// Right rotation, the mirror of cwl.
     /// </summary>
-    public static unsafe void cwp(std.gi* a, std.gp._Node* _Wherenode)
+    public static unsafe void cwp(std.string_map_tree* a, std.string_map_tree_val._Node* _Wherenode)
     {
-        std.gp._Node* pivot = *cuw(_Wherenode);
+        std.string_map_tree_val._Node* pivot = *cuw(_Wherenode);
         *cuw(_Wherenode) = *cuy(pivot);
         if ((*cuv(*cuy(pivot)) == (sbyte)0))
         {
@@ -990,13 +990,13 @@ internal partial class Module
     /// Returns the first node whose key is greater than _Keyval, with btm called as (_Keyval, node
     /// key). Returns the header when there is none.
     /// </summary>
-    public static unsafe std.gp._Node* cwq(std.gi* a, std.d* _Keyval)
+    public static unsafe std.string_map_tree_val._Node* cwq(std.string_map_tree* a, std.@string* _Keyval)
     {
-        std.gp._Node* node = *dbs(a);
-        std.gp._Node* bound = *(std.gp._Node**)((nint)a + 4);
+        std.string_map_tree_val._Node* node = *dbs(a);
+        std.string_map_tree_val._Node* bound = *(std.string_map_tree_val._Node**)((nint)a + 4);
         while ((*cuv(node) == (sbyte)0))
         {
-            if (btm((std.br*)a, _Keyval, cto(node)))
+            if (btm((std.string_less*)a, _Keyval, cto(node)))
             {
                 bound = node;
                 node = *cuw(node);
@@ -1008,47 +1008,47 @@ internal partial class Module
         }
         return bound;
     }
-    public static unsafe void cwt(std.gw* a, std.gp._Node* _Ptr)
+    public static unsafe void cwt(std.string_map_node_allocator* a, std.string_map_tree_val._Node* _Ptr)
     {
         cyb(_Ptr);
     }
-    public static unsafe uint cwu(std.fo* a)
+    public static unsafe uint cwu(std.result_list* a)
     {
-        uint result = cxi((std.gm*)((nint)a + 2));
+        uint result = cxi((std.result_allocator*)((nint)a + 2));
         return result;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gr* cwv(std.gr* a, std.gm* _Al)
+    public static unsafe std.result_list_val* cwv(std.result_list_val* a, std.result_allocator* _Al)
     {
-        cyc((std.gz*)a, _Al);
+        cyc((std.result_list_node_allocator*)a, _Al);
         return a;
     }
-    public static unsafe void cww(std.gz* a, std.gr._Node* _Ptr)
+    public static unsafe void cww(std.result_list_node_allocator* a, std.result_list_val._Node* _Ptr)
     {
         cyd(_Ptr);
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gi.const_iterator* cwx(std.gi.const_iterator* a)
+    public static unsafe std.string_map_tree.const_iterator* cwx(std.string_map_tree.const_iterator* a)
     {
         *(int*)a = 0;
         return a;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    public static unsafe std.gi.const_iterator* cwx(std.gi.const_iterator* a, std.gp._Node* _Pnode)
+    public static unsafe std.string_map_tree.const_iterator* cwx(std.string_map_tree.const_iterator* a, std.string_map_tree_val._Node* _Pnode)
     {
-        *(std.gp._Node**)a = _Pnode;
+        *(std.string_map_tree_val._Node**)a = _Pnode;
         return a;
     }
-    public static unsafe std.gi.const_iterator* cwy(std.gi.const_iterator* a)
+    public static unsafe std.string_map_tree.const_iterator* cwy(std.string_map_tree.const_iterator* a)
     {
         cxk(a);
-        std.gi.const_iterator* result = a;
+        std.string_map_tree.const_iterator* result = a;
         return result;
     }
-    public static unsafe std.gi.const_iterator* cwz(std.gi.const_iterator* a)
+    public static unsafe std.string_map_tree.const_iterator* cwz(std.string_map_tree.const_iterator* a)
     {
         cxj(a);
-        std.gi.const_iterator* result = a;
+        std.string_map_tree.const_iterator* result = a;
         return result;
     }
 }

@@ -1,6 +1,6 @@
-// The native MXP library's types that the decompiled Module*.cs code names. The code only uses
-// them as pointer targets (fields are reached by raw byte offsets), so each is an opaque empty
-// struct; std holds the C++ standard library's template instantiations under their decompiled names.
+// The native MXP library's types that the Module*.cs code names. The code only uses them as
+// pointer targets (fields are reached by raw byte offsets), so each is an opaque empty struct;
+// std holds the C++ standard library's template instantiations, named by what each holds.
 internal struct _s__ThrowInfo { }
 internal struct cElementManager { }
 internal struct cEntityManager { }
@@ -33,140 +33,149 @@ internal struct windowStruct { }
 
 namespace std
 {
-    internal struct exception { }
-    internal struct _DebugHeapString { }
-    internal struct _DebugHeapTag_t { }
-    internal struct _Lockit { }
+    // Std::string and the library pieces it uses
+    internal struct @string
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
     internal struct _String_base { }
+    internal struct exception { }
+    internal struct _Lockit { }
+    internal struct _DebugHeapTag_t { }
+    internal struct _DebugHeapString { }
+    internal struct debug_heap_basic_string { }
     internal struct _Timevec { }
-    internal struct al
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct ap
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct aq
-    {
-        internal struct const_iterator { }
-    }
-    internal struct az
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
+    internal struct locale { }
     internal struct bidirectional_iterator_tag { }
-    internal struct bk
+    internal struct string_less { }
+    // Map<string, ...> with its tree, value pair, node and allocators
+    internal struct string_tree
     {
         internal struct const_iterator { }
         internal struct iterator { }
     }
+    internal struct string_tree_val
+    {
+        internal struct _Node { }
+    }
+    internal struct string_tree_nod { }
+    internal struct string_tree_pair { }
+    internal struct string_tree_pair_allocator { }
+    internal struct string_tree_node_allocator { }
+    internal struct string_tree_nodeptr_allocator { }
+    // A second map<string, ...>, the one the map wrapper string_map holds
+    internal struct string_map { }
+    internal struct string_map_tree
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct string_map_tree_val
+    {
+        internal struct _Node { }
+    }
+    internal struct string_map_tree_nod { }
+    internal struct string_map_pair { }
+    internal struct string_map_pair_allocator { }
+    internal struct string_map_node_allocator { }
+    internal struct string_map_nodeptr_allocator { }
+    // The element manager's maps, at offsets 0, 12, 24 and 36, and the pairs their iterators give
+    internal struct first_name_map { }
+    internal struct first_name_tree
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct first_name_pair { }
+    internal struct second_name_map { }
+    internal struct second_name_tree
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct second_name_pair { }
+    internal struct other_map { }
+    internal struct other_tree { }
+    internal struct third_name_map { }
+    internal struct third_name_tree
+    {
+        internal struct const_iterator { }
+    }
+    internal struct third_name_pair { }
+    internal struct int_string_pair { }
+    // List<chunk>, the parser's queue
+    internal struct chunk_list
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct chunk_list_val
+    {
+        internal struct _Node { }
+    }
+    internal struct chunk_allocator { }
+    internal struct chunk_list_node_allocator { }
+    internal struct chunk_list_nodeptr_allocator { }
+    // List<closingTag*>
+    internal struct closing_tag_list
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct closing_tag_list_val
+    {
+        internal struct _Node { }
+    }
+    internal struct closing_tag_allocator { }
+    internal struct closing_tag_list_node_allocator { }
+    internal struct closing_tag_list_nodeptr_allocator { }
+    // List<mxpResult*>, the result handler's queue
+    internal struct result_list
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct result_list_val
+    {
+        internal struct _Node { }
+    }
+    internal struct result_allocator { }
+    internal struct result_list_node_allocator { }
+    internal struct result_list_nodeptr_allocator { }
+    // List<sParam>, list<string> and list<sElementPart*>
+    internal struct param_list
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct param_list_val
+    {
+        internal struct _Node { }
+    }
+    internal struct param_list_node_allocator { }
+    internal struct string_list
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct string_list_val
+    {
+        internal struct _Node { }
+    }
+    internal struct string_list_node_allocator { }
+    internal struct element_part_list
+    {
+        internal struct const_iterator { }
+        internal struct iterator { }
+    }
+    internal struct element_part_list_val
+    {
+        internal struct _Node { }
+    }
+    internal struct element_part_list_node_allocator { }
+    // Only copied, with no use that shows more
     internal struct bl { }
-    internal struct bn
-    {
-        internal struct _Node { }
-    }
-    internal struct bp
-    {
-        internal struct _Node { }
-    }
-    internal struct br { }
-    internal struct bs { }
-    internal struct bv { }
-    internal struct ca { }
-    internal struct ce { }
-    internal struct cf { }
-    internal struct cj
-    {
-        internal struct _Node { }
-    }
-    internal struct cl { }
-    internal struct cn { }
-    internal struct cy { }
-    internal struct d
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct e { }
-    internal struct eo { }
-    internal struct ep
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct eq { }
-    internal struct et
-    {
-        internal struct _Node { }
-    }
-    internal struct ew { }
-    internal struct ex { }
-    internal struct ez { }
-    internal struct f { }
-    internal struct fe { }
-    internal struct ff
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct fh
-    {
-        internal struct _Node { }
-    }
-    internal struct fj { }
-    internal struct fl { }
-    internal struct fm { }
-    internal struct fn
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct fo
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct g { }
-    internal struct gf { }
-    internal struct gg
-    {
-        internal struct _Node { }
-    }
-    internal struct gh { }
-    internal struct gi
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct gj { }
-    internal struct gm { }
-    internal struct go { }
-    internal struct gp
-    {
-        internal struct _Node { }
-    }
-    internal struct gr
-    {
-        internal struct _Node { }
-    }
-    internal struct gu { }
-    internal struct gw { }
-    internal struct gx { }
-    internal struct gz { }
-    internal struct ha { }
-    internal struct hc { }
     internal struct hd { }
     internal struct hl { }
-    internal struct hm { }
-    internal struct i { }
-    internal struct j
-    {
-        internal struct const_iterator { }
-        internal struct iterator { }
-    }
-    internal struct locale { }
 }

@@ -116,12 +116,12 @@ internal unsafe partial class Module
     /// Passes the state's field at offset 56 with b to boe, then returns b so the caller can use
     /// the result in place.
     /// </summary>
-    public static std.d* bmk(cMXPState* a, std.d* b)
+    public static std.@string* bmk(cMXPState* a, std.@string* b)
     {
         // Addresses are computed through int, so every offset in this file holds only in a 32-bit
         // process.
-        boe(b, (std.d*)((int)(void*)(int)a + 56));
-        std.d* result = b;
+        boe(b, (std.@string*)((int)(void*)(int)a + 56));
+        std.@string* result = b;
         return result;
     }
 
@@ -134,24 +134,24 @@ internal unsafe partial class Module
         return value;
     }
 
-    public static void bmn(std.e* a)
+    public static void bmn(std.first_name_map* a)
     {
-        bpp((std.bk*)a);
+        bpp((std.first_name_tree*)a);
     }
 
-    public static void bmo(std.f* a)
+    public static void bmo(std.second_name_map* a)
     {
-        bpw((std.j*)a);
+        bpw((std.second_name_tree*)a);
     }
 
-    public static void bmp(std.g* a)
+    public static void bmp(std.other_map* a)
     {
-        bqd((std.ce*)a);
+        bqd((std.other_tree*)a);
     }
 
-    public static void bmq(std.i* a)
+    public static void bmq(std.third_name_map* a)
     {
-        bpg((std.aq*)a);
+        bpg((std.third_name_tree*)a);
     }
 
     /// <summary>
@@ -222,12 +222,12 @@ internal unsafe partial class Module
     /// True when name is found by any of the three lookups, at offsets 0, 12 and 36.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bna(cElementManager* a, std.d* name)
+    public static bool bna(cElementManager* a, std.@string* name)
     {
         int found;
         // The && chain stops at the first nonzero lookup, so later tables are not searched once
         // one matches.
-        if (bpt((std.bk*)a, name) == 0 && bqa((std.j*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.aq*)((int)(void*)(int)a + 36), name) == 0)
+        if (bpt((std.first_name_tree*)a, name) == 0 && bqa((std.second_name_tree*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.third_name_tree*)((int)(void*)(int)a + 36), name) == 0)
         {
             found = 0;
         }
@@ -243,10 +243,10 @@ internal unsafe partial class Module
     /// Same as bna but leaves out the table at offset 0, so a name found only there gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bnb(cElementManager* a, std.d* name)
+    public static bool bnb(cElementManager* a, std.@string* name)
     {
         int found;
-        if (bqa((std.j*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.aq*)((int)(void*)(int)a + 36), name) == 0)
+        if (bqa((std.second_name_tree*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.third_name_tree*)((int)(void*)(int)a + 36), name) == 0)
         {
             found = 0;
         }
@@ -262,10 +262,10 @@ internal unsafe partial class Module
     /// Checks only the table at offset 0.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bnc(cElementManager* a, std.d* name)
+    public static bool bnc(cElementManager* a, std.@string* name)
     {
         int found;
-        if (bpt((std.bk*)a, name) == 0)
+        if (bpt((std.first_name_tree*)a, name) == 0)
         {
             found = 0;
         }
@@ -279,20 +279,20 @@ internal unsafe partial class Module
 
     public static void bno(chunk* a)
     {
-        cig((std.d*)((int)(void*)(int)a + 4));
+        cig((std.@string*)((int)(void*)(int)a + 4));
     }
 
     [SpecialName]
     public static sElementPart* bnp(sElementPart* a)
     {
-        boe((std.d*)((int)(void*)(int)a + 4));
+        boe((std.@string*)((int)(void*)(int)a + 4));
         return a;
     }
 
     [SpecialName]
-    public static std.i* bnq(std.i* a, std.i* b)
+    public static std.third_name_map* bnq(std.third_name_map* a, std.third_name_map* b)
     {
-        bpf((std.aq*)a, (std.aq*)b);
+        bpf((std.third_name_tree*)a, (std.third_name_tree*)b);
         return a;
     }
 
@@ -309,13 +309,13 @@ internal unsafe partial class Module
 
     public static void bnx(sElementPart* a)
     {
-        cig((std.d*)((int)(void*)(int)a + 4));
+        cig((std.@string*)((int)(void*)(int)a + 4));
     }
 
-    public static std.i* bnz(std.i* a, std.i* b)
+    public static std.third_name_map* bnz(std.third_name_map* a, std.third_name_map* b)
     {
-        bph((std.aq*)a, (std.aq*)b);
-        std.i* result = a;
+        bph((std.third_name_tree*)a, (std.third_name_tree*)b);
+        std.third_name_map* result = a;
         return result;
     }
 
@@ -330,32 +330,32 @@ internal unsafe partial class Module
         return result;
     }
 
-    public static std.d* bof(std.d* a, std.d* _Right)
+    public static std.@string* bof(std.@string* a, std.@string* _Right)
     {
-        std.d* _Result = brz(a, _Right);
+        std.@string* _Result = brz(a, _Right);
         return _Result;
     }
 
     /// <summary>
     /// Calls bry with a count of 1, so exactly one _Ch is passed.
     /// </summary>
-    public static std.d* bog(std.d* a, sbyte _Ch)
+    public static std.@string* bog(std.@string* a, sbyte _Ch)
     {
-        std.d* _Result = bry(a, (uint)1, _Ch);
+        std.@string* _Result = bry(a, (uint)1, _Ch);
         return _Result;
     }
 
-    public static std.d.iterator* boi(std.d* a, std.d.iterator* it)
+    public static std.@string.iterator* boi(std.@string* a, std.@string.iterator* it)
     {
         bsb(it, dbq(a));
-        std.d.iterator* result = it;
+        std.@string.iterator* result = it;
         return result;
     }
 
-    public static std.d.const_iterator* boi(std.d* a, std.d.const_iterator* it)
+    public static std.@string.const_iterator* boi(std.@string* a, std.@string.const_iterator* it)
     {
         bom(it, chz(a));
-        std.d.const_iterator* result = it;
+        std.@string.const_iterator* result = it;
         return result;
     }
 
@@ -363,17 +363,17 @@ internal unsafe partial class Module
     /// The end iterator is the start pointer plus the length at offset 20. For example, a start of
     /// 1000 and a length of 5 give 1005.
     /// </summary>
-    public static std.d.const_iterator* boj(std.d* a, std.d.const_iterator* it)
+    public static std.@string.const_iterator* boj(std.@string* a, std.@string.const_iterator* it)
     {
         bom(it, (sbyte*)((int)(void*)chz(a) + *(int*)((int)(void*)(int)a + 20)));
-        std.d.const_iterator* result = it;
+        std.@string.const_iterator* result = it;
         return result;
     }
 
     /// <summary>
     /// _Off is added without any check against the length, so the caller must keep it in range.
     /// </summary>
-    public static sbyte* bok(std.d* a, uint _Off)
+    public static sbyte* bok(std.@string* a, uint _Off)
     {
         void* data = dbq(a);
         int offset = (int)_Off;
@@ -385,7 +385,7 @@ internal unsafe partial class Module
     /// Empty means the length at offset 20 is zero; the buffer itself is not examined.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bol(std.d* a)
+    public static bool bol(std.@string* a)
     {
         int length = *(int*)((int)(void*)(int)a + 20);
         return length == 0;
@@ -395,13 +395,13 @@ internal unsafe partial class Module
     /// A new iterator starts as a null pointer and must be assigned before use.
     /// </summary>
     [SpecialName]
-    public static std.d.const_iterator* bom(std.d.const_iterator* a)
+    public static std.@string.const_iterator* bom(std.@string.const_iterator* a)
     {
         *(int*)a = 0;
         return a;
     }
 
-    public static sbyte* bon(std.d.const_iterator* a)
+    public static sbyte* bon(std.@string.const_iterator* a)
     {
         sbyte* current = (sbyte*)*(int*)a;
         return current;
@@ -410,20 +410,20 @@ internal unsafe partial class Module
     /// <summary>
     /// Steps forward one byte, with no check against the end.
     /// </summary>
-    public static std.d.const_iterator* boo(std.d.const_iterator* a)
+    public static std.@string.const_iterator* boo(std.@string.const_iterator* a)
     {
         *(int*)a = *(int*)a + 1;
-        std.d.const_iterator* result = a;
+        std.@string.const_iterator* result = a;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bop(std.d.const_iterator* a, std.d.const_iterator* _Right)
+    public static bool bop(std.@string.const_iterator* a, std.@string.const_iterator* _Right)
     {
         return !bsc(a, _Right);
     }
 
-    public static void bor(std.az* a)
+    public static void bor(std.element_part_list* a)
     {
         bsh(a);
     }
@@ -431,32 +431,32 @@ internal unsafe partial class Module
     /// <summary>
     /// begin is the node that the head's first link points to. The head acts as a sentinel.
     /// </summary>
-    public static std.az.iterator* bos(std.az* a, std.az.iterator* it)
+    public static std.element_part_list.iterator* bos(std.element_part_list* a, std.element_part_list.iterator* it)
     {
-        brm(it, *(int*)bsd((std.bn._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.az.iterator* result = it;
+        brm(it, *(int*)bsd((std.element_part_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
+        std.element_part_list.iterator* result = it;
         return result;
     }
 
     /// <summary>
     /// end is the head sentinel itself, so an empty list gives begin == end.
     /// </summary>
-    public static std.az.iterator* bot(std.az* a, std.az.iterator* it)
+    public static std.element_part_list.iterator* bot(std.element_part_list* a, std.element_part_list.iterator* it)
     {
         brm(it, *(int*)((int)(void*)(int)a + 4));
-        std.az.iterator* result = it;
+        std.element_part_list.iterator* result = it;
         return result;
     }
 
     /// <summary>
     /// Clears the list and frees every node except the head.
     /// </summary>
-    public static void bov(std.az* a)
+    public static void bov(std.element_part_list* a)
     {
-        std.bn._Node* head = (std.bn._Node*)*(int*)((int)(void*)(int)a + 4);
+        std.element_part_list_val._Node* head = (std.element_part_list_val._Node*)*(int*)((int)(void*)(int)a + 4);
         // The first real node is saved before the head is linked back to itself, because after
         // that the chain is no longer reachable from the head.
-        std.bn._Node* node = (std.bn._Node*)*(int*)bsd(head);
+        std.element_part_list_val._Node* node = (std.element_part_list_val._Node*)*(int*)bsd(head);
         *(int*)bsd(head) = (int)head;
         *(int*)bse(head) = (int)head;
         *(int*)((int)(void*)(int)a + 8) = 0;
@@ -466,43 +466,43 @@ internal unsafe partial class Module
         {
             // next is read first so the walk never touches the node after bsl and bsk have been
             // given it.
-            std.bn._Node* next = (std.bn._Node*)*(int*)bsd(node);
-            bsl((std.cl*)a, node);
-            bsk((std.cl*)a, node, 1u);
+            std.element_part_list_val._Node* next = (std.element_part_list_val._Node*)*(int*)bsd(node);
+            bsl((std.element_part_list_node_allocator*)a, node);
+            bsk((std.element_part_list_node_allocator*)a, node, 1u);
             node = next;
         }
     }
 
-    public static void box(std.ap* a)
+    public static void box(std.string_list* a)
     {
         bsr(a);
     }
 
-    public static std.ap.iterator* boz(std.ap* a, std.ap.iterator* it)
+    public static std.string_list.iterator* boz(std.string_list* a, std.string_list.iterator* it)
     {
-        brj(it, *(int*)bsm((std.bp._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.ap.iterator* result = it;
+        brj(it, *(int*)bsm((std.string_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
+        std.string_list.iterator* result = it;
         return result;
     }
 
-    public static std.ap.const_iterator* boz(std.ap* a, std.ap.const_iterator* it)
+    public static std.string_list.const_iterator* boz(std.string_list* a, std.string_list.const_iterator* it)
     {
-        bre(it, *(int*)bsm((std.bp._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.ap.const_iterator* result = it;
+        bre(it, *(int*)bsm((std.string_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
+        std.string_list.const_iterator* result = it;
         return result;
     }
 
-    public static std.ap.iterator* bpa(std.ap* a, std.ap.iterator* it)
+    public static std.string_list.iterator* bpa(std.string_list* a, std.string_list.iterator* it)
     {
         brj(it, *(int*)((int)(void*)(int)a + 4));
-        std.ap.iterator* result = it;
+        std.string_list.iterator* result = it;
         return result;
     }
 
-    public static std.ap.const_iterator* bpa(std.ap* a, std.ap.const_iterator* it)
+    public static std.string_list.const_iterator* bpa(std.string_list* a, std.string_list.const_iterator* it)
     {
         bre(it, *(int*)((int)(void*)(int)a + 4));
-        std.ap.const_iterator* result = it;
+        std.string_list.const_iterator* result = it;
         return result;
     }
 
@@ -510,38 +510,38 @@ internal unsafe partial class Module
     /// Same clear as bov for this list type: head relinked to itself, count set to 0, then old
     /// nodes walked and handed off.
     /// </summary>
-    public static void bpd(std.ap* a)
+    public static void bpd(std.string_list* a)
     {
-        std.bp._Node* head = (std.bp._Node*)*(int*)((int)(void*)(int)a + 4);
-        std.bp._Node* node = (std.bp._Node*)*(int*)bsm(head);
+        std.string_list_val._Node* head = (std.string_list_val._Node*)*(int*)((int)(void*)(int)a + 4);
+        std.string_list_val._Node* node = (std.string_list_val._Node*)*(int*)bsm(head);
         *(int*)bsm(head) = (int)head;
         *(int*)bsn(head) = (int)head;
         *(int*)((int)(void*)(int)a + 8) = 0;
         while (node != head)
         {
-            std.bp._Node* next = (std.bp._Node*)*(int*)bsm(node);
-            bsv((std.cn*)a, node);
-            bsu((std.cn*)a, node, 1u);
+            std.string_list_val._Node* next = (std.string_list_val._Node*)*(int*)bsm(node);
+            bsv((std.string_list_node_allocator*)a, node);
+            bsu((std.string_list_node_allocator*)a, node, 1u);
             node = next;
         }
     }
 
-    public static void bpg(std.aq* a)
+    public static void bpg(std.third_name_tree* a)
     {
         btj(a);
     }
 
-    public static std.aq.const_iterator* bpi(std.aq* a, std.aq.const_iterator* it)
+    public static std.third_name_tree.const_iterator* bpi(std.third_name_tree* a, std.third_name_tree.const_iterator* it)
     {
         bra(it, *(int*)dbl(a));
-        std.aq.const_iterator* result = it;
+        std.third_name_tree.const_iterator* result = it;
         return result;
     }
 
-    public static std.aq.const_iterator* bpj(std.aq* a, std.aq.const_iterator* it)
+    public static std.third_name_tree.const_iterator* bpj(std.third_name_tree* a, std.third_name_tree.const_iterator* it)
     {
         bra(it, *(int*)((int)(void*)(int)a + 4));
-        std.aq.const_iterator* result = it;
+        std.third_name_tree.const_iterator* result = it;
         return result;
     }
 
@@ -549,7 +549,7 @@ internal unsafe partial class Module
     /// The old value behind bti is passed to bte before being overwritten. All three pointers are
     /// then reset to the base at offset 4, and the count at offset 8 is set to 0.
     /// </summary>
-    public static void bpk(std.aq* a)
+    public static void bpk(std.third_name_tree* a)
     {
         bte(a, *(int*)bti(a));
         *(int*)bti(a) = *(int*)((int)(void*)(int)a + 4);
@@ -558,41 +558,41 @@ internal unsafe partial class Module
         *(int*)bth(a) = *(int*)((int)(void*)(int)a + 4);
     }
 
-    public static void bpp(std.bk* a)
+    public static void bpp(std.first_name_tree* a)
     {
         btt(a);
     }
 
-    public static std.bk.iterator* bpq(std.bk* a, std.bk.iterator* it)
+    public static std.first_name_tree.iterator* bpq(std.first_name_tree* a, std.first_name_tree.iterator* it)
     {
         brq(it, *(int*)bts(a));
-        std.bk.iterator* result = it;
+        std.first_name_tree.iterator* result = it;
         return result;
     }
 
-    public static std.bk.iterator* bpr(std.bk* a, std.bk.iterator* it)
+    public static std.first_name_tree.iterator* bpr(std.first_name_tree* a, std.first_name_tree.iterator* it)
     {
         brq(it, *(int*)((int)(void*)(int)a + 4));
-        std.bk.iterator* result = it;
+        std.first_name_tree.iterator* result = it;
         return result;
     }
 
-    public static void bpw(std.j* a)
+    public static void bpw(std.second_name_tree* a)
     {
         bue(a);
     }
 
-    public static std.j.iterator* bpx(std.j* a, std.j.iterator* it)
+    public static std.second_name_tree.iterator* bpx(std.second_name_tree* a, std.second_name_tree.iterator* it)
     {
         bqg(it, *(int*)bub(a));
-        std.j.iterator* result = it;
+        std.second_name_tree.iterator* result = it;
         return result;
     }
 
-    public static std.j.iterator* bpy(std.j* a, std.j.iterator* it)
+    public static std.second_name_tree.iterator* bpy(std.second_name_tree* a, std.second_name_tree.iterator* it)
     {
         bqg(it, *(int*)((int)(void*)(int)a + 4));
-        std.j.iterator* result = it;
+        std.second_name_tree.iterator* result = it;
         return result;
     }
 
@@ -600,7 +600,7 @@ internal unsafe partial class Module
     /// Same order as bpk: bua first gets the old value behind bud, then the pointers are reset to
     /// the base at offset 4 and the count is zeroed.
     /// </summary>
-    public static void bpz(std.j* a)
+    public static void bpz(std.second_name_tree* a)
     {
         bua(a, *(int*)bud(a));
         *(int*)bud(a) = *(int*)((int)(void*)(int)a + 4);
@@ -609,67 +609,67 @@ internal unsafe partial class Module
         *(int*)buc(a) = *(int*)((int)(void*)(int)a + 4);
     }
 
-    public static void bqd(std.ce* a)
+    public static void bqd(std.other_tree* a)
     {
         bum(a);
     }
 
     [SpecialName]
-    public static std.j.iterator* bqg(std.j.iterator* a)
+    public static std.second_name_tree.iterator* bqg(std.second_name_tree.iterator* a)
     {
-        buq((std.j.const_iterator*)a);
+        buq((std.second_name_tree.const_iterator*)a);
         return a;
     }
 
-    public static std.ca* bqh(std.j.iterator* a)
+    public static std.second_name_pair* bqh(std.second_name_tree.iterator* a)
     {
-        std.ca* result = bup((std.j.const_iterator*)a);
+        std.second_name_pair* result = bup((std.second_name_tree.const_iterator*)a);
         return result;
     }
 
-    public static std.j.iterator* bqi(std.j.iterator* a)
+    public static std.second_name_tree.iterator* bqi(std.second_name_tree.iterator* a)
     {
-        bur((std.j.const_iterator*)a);
-        std.j.iterator* result = a;
+        bur((std.second_name_tree.const_iterator*)a);
+        std.second_name_tree.iterator* result = a;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bqj(std.j.const_iterator* a, std.j.const_iterator* _Right)
+    public static bool bqj(std.second_name_tree.const_iterator* a, std.second_name_tree.const_iterator* _Right)
     {
         return !bus(a, _Right);
     }
 
-    public static void bql(std.al* a)
+    public static void bql(std.param_list* a)
     {
         bva(a);
     }
 
-    public static std.al.iterator* bqm(std.al* a, std.al.iterator* it)
+    public static std.param_list.iterator* bqm(std.param_list* a, std.param_list.iterator* it)
     {
-        bqt(it, *(int*)buv((std.cj._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.al.iterator* result = it;
+        bqt(it, *(int*)buv((std.param_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
+        std.param_list.iterator* result = it;
         return result;
     }
 
-    public static std.al.const_iterator* bqm(std.al* a, std.al.const_iterator* it)
+    public static std.param_list.const_iterator* bqm(std.param_list* a, std.param_list.const_iterator* it)
     {
-        bqw(it, *(int*)buv((std.cj._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.al.const_iterator* result = it;
+        bqw(it, *(int*)buv((std.param_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
+        std.param_list.const_iterator* result = it;
         return result;
     }
 
-    public static std.al.iterator* bqn(std.al* a, std.al.iterator* it)
+    public static std.param_list.iterator* bqn(std.param_list* a, std.param_list.iterator* it)
     {
         bqt(it, *(int*)((int)(void*)(int)a + 4));
-        std.al.iterator* result = it;
+        std.param_list.iterator* result = it;
         return result;
     }
 
-    public static std.al.const_iterator* bqn(std.al* a, std.al.const_iterator* it)
+    public static std.param_list.const_iterator* bqn(std.param_list* a, std.param_list.const_iterator* it)
     {
         bqw(it, *(int*)((int)(void*)(int)a + 4));
-        std.al.const_iterator* result = it;
+        std.param_list.const_iterator* result = it;
         return result;
     }
 
@@ -677,7 +677,7 @@ internal unsafe partial class Module
     /// Empty is decided by the count at offset 8 alone.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bqo(std.al* a)
+    public static bool bqo(std.param_list* a)
     {
         int count = *(int*)((int)(void*)(int)a + 8);
         return count == 0;
@@ -687,39 +687,39 @@ internal unsafe partial class Module
     /// Same clear as bov: the head is relinked and the count zeroed before the old chain is walked,
     /// with next saved before each node is handed off.
     /// </summary>
-    public static void bqs(std.al* a)
+    public static void bqs(std.param_list* a)
     {
-        std.cj._Node* head = (std.cj._Node*)*(int*)((int)(void*)(int)a + 4);
-        std.cj._Node* node = (std.cj._Node*)*(int*)buv(head);
+        std.param_list_val._Node* head = (std.param_list_val._Node*)*(int*)((int)(void*)(int)a + 4);
+        std.param_list_val._Node* node = (std.param_list_val._Node*)*(int*)buv(head);
         *(int*)buv(head) = (int)head;
         *(int*)buw(head) = (int)head;
         *(int*)((int)(void*)(int)a + 8) = 0;
         while (node != head)
         {
-            std.cj._Node* next = (std.cj._Node*)*(int*)buv(node);
-            bve((std.cy*)a, node);
-            bvd((std.cy*)a, node, 1u);
+            std.param_list_val._Node* next = (std.param_list_val._Node*)*(int*)buv(node);
+            bve((std.param_list_node_allocator*)a, node);
+            bvd((std.param_list_node_allocator*)a, node, 1u);
             node = next;
         }
     }
 
     [SpecialName]
-    public static std.al.iterator* bqt(std.al.iterator* a)
+    public static std.param_list.iterator* bqt(std.param_list.iterator* a)
     {
-        bqw((std.al.const_iterator*)a);
+        bqw((std.param_list.const_iterator*)a);
         return a;
     }
 
-    public static sParam* bqu(std.al.iterator* a)
+    public static sParam* bqu(std.param_list.iterator* a)
     {
-        sParam* result = bqx((std.al.const_iterator*)a);
+        sParam* result = bqx((std.param_list.const_iterator*)a);
         return result;
     }
 
-    public static std.al.iterator* bqv(std.al.iterator* a)
+    public static std.param_list.iterator* bqv(std.param_list.iterator* a)
     {
-        bqy((std.al.const_iterator*)a);
-        std.al.iterator* result = a;
+        bqy((std.param_list.const_iterator*)a);
+        std.param_list.iterator* result = a;
         return result;
     }
 
@@ -727,13 +727,13 @@ internal unsafe partial class Module
     /// Starts as a null node pointer.
     /// </summary>
     [SpecialName]
-    public static std.al.const_iterator* bqw(std.al.const_iterator* a)
+    public static std.param_list.const_iterator* bqw(std.param_list.const_iterator* a)
     {
         *(int*)a = 0;
         return a;
     }
 
-    public static sParam* bqx(std.al.const_iterator* a)
+    public static sParam* bqx(std.param_list.const_iterator* a)
     {
         sParam* result = bux(*(int*)a);
         return result;
@@ -743,65 +743,65 @@ internal unsafe partial class Module
     /// Advances by following the node's next link. Past the last element it lands on the head,
     /// which is end.
     /// </summary>
-    public static std.al.const_iterator* bqy(std.al.const_iterator* a)
+    public static std.param_list.const_iterator* bqy(std.param_list.const_iterator* a)
     {
-        *(int*)a = *(int*)buv((std.cj._Node*)*(int*)a);
-        std.al.const_iterator* result = a;
+        *(int*)a = *(int*)buv((std.param_list_val._Node*)*(int*)a);
+        std.param_list.const_iterator* result = a;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bqz(std.al.const_iterator* a, std.al.const_iterator* _Right)
+    public static bool bqz(std.param_list.const_iterator* a, std.param_list.const_iterator* _Right)
     {
         return !bvf(a, _Right);
     }
 
     [SpecialName]
-    public static std.aq.const_iterator* bra(std.aq.const_iterator* a)
+    public static std.third_name_tree.const_iterator* bra(std.third_name_tree.const_iterator* a)
     {
         *(int*)a = 0;
         return a;
     }
 
-    public static std.bs* brb(std.aq.const_iterator* a)
+    public static std.third_name_pair* brb(std.third_name_tree.const_iterator* a)
     {
-        std.bs* result = bvh(a);
+        std.third_name_pair* result = bvh(a);
         return result;
     }
 
-    public static std.aq.const_iterator* brc(std.aq.const_iterator* a)
+    public static std.third_name_tree.const_iterator* brc(std.third_name_tree.const_iterator* a)
     {
         bvj(a);
-        std.aq.const_iterator* result = a;
+        std.third_name_tree.const_iterator* result = a;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brd(std.aq.const_iterator* a, std.aq.const_iterator* _Right)
+    public static bool brd(std.third_name_tree.const_iterator* a, std.third_name_tree.const_iterator* _Right)
     {
         return !bvi(a, _Right);
     }
 
     [SpecialName]
-    public static std.ap.const_iterator* bre(std.ap.const_iterator* a)
+    public static std.string_list.const_iterator* bre(std.string_list.const_iterator* a)
     {
         *(int*)a = 0;
         return a;
     }
 
-    public static std.d* brf(std.ap.const_iterator* a)
+    public static std.@string* brf(std.string_list.const_iterator* a)
     {
-        std.d* result = bso(*(int*)a);
+        std.@string* result = bso(*(int*)a);
         return result;
     }
 
     /// <summary>
     /// Advances by following the node's next link, reaching the head after the last element.
     /// </summary>
-    public static std.ap.const_iterator* brg(std.ap.const_iterator* a)
+    public static std.string_list.const_iterator* brg(std.string_list.const_iterator* a)
     {
-        *(int*)a = *(int*)bsm((std.bp._Node*)*(int*)a);
-        std.ap.const_iterator* result = a;
+        *(int*)a = *(int*)bsm((std.string_list_val._Node*)*(int*)a);
+        std.string_list.const_iterator* result = a;
         return result;
     }
 
@@ -810,102 +810,102 @@ internal unsafe partial class Module
     /// still compare unequal.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brh(std.ap.const_iterator* a, std.ap.const_iterator* _Right)
+    public static bool brh(std.string_list.const_iterator* a, std.string_list.const_iterator* _Right)
     {
         return *(int*)a == *(int*)_Right;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bri(std.ap.const_iterator* a, std.ap.const_iterator* _Right)
+    public static bool bri(std.string_list.const_iterator* a, std.string_list.const_iterator* _Right)
     {
         return !brh(a, _Right);
     }
 
     [SpecialName]
-    public static std.ap.iterator* brj(std.ap.iterator* a)
+    public static std.string_list.iterator* brj(std.string_list.iterator* a)
     {
-        bre((std.ap.const_iterator*)a);
+        bre((std.string_list.const_iterator*)a);
         return a;
     }
 
-    public static std.d* brk(std.ap.iterator* a)
+    public static std.@string* brk(std.string_list.iterator* a)
     {
-        std.d* result = brf((std.ap.const_iterator*)a);
+        std.@string* result = brf((std.string_list.const_iterator*)a);
         return result;
     }
 
-    public static std.ap.iterator* brl(std.ap.iterator* a)
+    public static std.string_list.iterator* brl(std.string_list.iterator* a)
     {
-        brg((std.ap.const_iterator*)a);
-        std.ap.iterator* result = a;
+        brg((std.string_list.const_iterator*)a);
+        std.string_list.iterator* result = a;
         return result;
     }
 
     [SpecialName]
-    public static std.az.iterator* brm(std.az.iterator* a)
+    public static std.element_part_list.iterator* brm(std.element_part_list.iterator* a)
     {
-        bvm((std.az.const_iterator*)a);
+        bvm((std.element_part_list.const_iterator*)a);
         return a;
     }
 
-    public static sElementPart** brn(std.az.iterator* a)
+    public static sElementPart** brn(std.element_part_list.iterator* a)
     {
-        sElementPart** result = bvn((std.az.const_iterator*)a);
+        sElementPart** result = bvn((std.element_part_list.const_iterator*)a);
         return result;
     }
 
-    public static std.az.iterator* bro(std.az.iterator* a)
+    public static std.element_part_list.iterator* bro(std.element_part_list.iterator* a)
     {
-        bvo((std.az.const_iterator*)a);
-        std.az.iterator* result = a;
+        bvo((std.element_part_list.const_iterator*)a);
+        std.element_part_list.iterator* result = a;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brp(std.az.const_iterator* a, std.az.const_iterator* _Right)
+    public static bool brp(std.element_part_list.const_iterator* a, std.element_part_list.const_iterator* _Right)
     {
         return !bvp(a, _Right);
     }
 
     [SpecialName]
-    public static std.bk.iterator* brq(std.bk.iterator* a)
+    public static std.first_name_tree.iterator* brq(std.first_name_tree.iterator* a)
     {
-        bvu((std.bk.const_iterator*)a);
+        bvu((std.first_name_tree.const_iterator*)a);
         return a;
     }
 
-    public static std.bv* brr(std.bk.iterator* a)
+    public static std.first_name_pair* brr(std.first_name_tree.iterator* a)
     {
-        std.bv* result = bvt(a);
+        std.first_name_pair* result = bvt(a);
         return result;
     }
 
-    public static std.bk.iterator* brs(std.bk.iterator* a)
+    public static std.first_name_tree.iterator* brs(std.first_name_tree.iterator* a)
     {
-        bvv((std.bk.const_iterator*)a);
-        std.bk.iterator* result = a;
+        bvv((std.first_name_tree.const_iterator*)a);
+        std.first_name_tree.iterator* result = a;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brt(std.bk.const_iterator* a, std.bk.const_iterator* _Right)
+    public static bool brt(std.first_name_tree.const_iterator* a, std.first_name_tree.const_iterator* _Right)
     {
         return !bvw(a, _Right);
     }
 
-    public static void brv(std.bv* a)
+    public static void brv(std.first_name_pair* a)
     {
-        cig((std.d*)a);
+        cig((std.@string*)a);
     }
 
-    public static void brw(std.ca* a)
+    public static void brw(std.second_name_pair* a)
     {
-        cig((std.d*)a);
+        cig((std.@string*)a);
     }
 
-    public static void brx(std.cf* a)
+    public static void brx(std.int_string_pair* a)
     {
-        cig((std.d*)((int)(void*)(int)a + 4));
+        cig((std.@string*)((int)(void*)(int)a + 4));
     }
 
 }
