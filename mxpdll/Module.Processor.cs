@@ -3,13 +3,11 @@ internal partial class Module {
     public static unsafe std.string_tree_val._Node** TreeRightmost(std.string_tree* map) {
         // The head's right link caches the rightmost (largest) node. For an empty map this is the
         // head itself.
-        std.string_tree_val._Node** result = NodeRight(*(std.string_tree_val._Node**)((nint)map + 4));
-        return result;
+        return NodeRight(*(std.string_tree_val._Node**)((nint)map + 4));
     }
 
     public static unsafe std.string_tree_val._Node** MapRoot(std.string_tree* map) {
-        std.string_tree_val._Node** result = NodeParent(*(std.string_tree_val._Node**)((nint)map + 4));
-        return result;
+        return NodeParent(*(std.string_tree_val._Node**)((nint)map + 4));
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -18,78 +16,65 @@ internal partial class Module {
     }
 
     public static unsafe std.string_tree_pair* IteratorValue(std.string_tree.iterator* iterator) {
-        std.string_tree_pair* result = ConstIteratorValue((std.string_tree.const_iterator*)iterator);
-        return result;
+        return ConstIteratorValue((std.string_tree.const_iterator*)iterator);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ConstIteratorEquals(std.string_tree.const_iterator* iterator, std.string_tree.const_iterator* _Right) {
         // Iterators are equal only when they point at the same node, so iterators from different
         // maps never compare equal.
-        byte equal = (byte)(*(std.string_tree_val._Node**)iterator == *(std.string_tree_val._Node**)_Right ? 1 : 0);
-        return equal != 0;
+        return *(std.string_tree_val._Node**)iterator == *(std.string_tree_val._Node**)_Right;
     }
 
     public static unsafe std.string_tree_val._Node* ConstIteratorNode(std.string_tree.const_iterator* iterator) {
-        std.string_tree_val._Node* node = *(std.string_tree_val._Node**)iterator;
-        return node;
+        return *(std.string_tree_val._Node**)iterator;
     }
 
     public static unsafe sbyte* NodeIsNil(std.string_tree_val._Node* _Pnode) {
-        nint address = (nint)_Pnode + 45;
-        return (sbyte*)address;
+        return (sbyte*)((nint)_Pnode + 45);
     }
 
     public static unsafe std.string_tree_val._Node** NodeLeft(std.string_tree_val._Node* _Pnode) {
-        std.string_tree_val._Node* address = _Pnode;
-        return (std.string_tree_val._Node**)address;
+        return (std.string_tree_val._Node**)_Pnode;
     }
 
     public static unsafe std.string_tree_val._Node** NodeParent(std.string_tree_val._Node* _Pnode) {
-        nint address = (nint)_Pnode + 4;
-        return (std.string_tree_val._Node**)address;
+        return (std.string_tree_val._Node**)((nint)_Pnode + 4);
     }
 
     public static unsafe std.string_tree_val._Node** NodeRight(std.string_tree_val._Node* _Pnode) {
-        nint address = (nint)_Pnode + 8;
-        return (std.string_tree_val._Node**)address;
+        return (std.string_tree_val._Node**)((nint)_Pnode + 8);
     }
 
     public static unsafe std.string_tree_pair* NodeValue(std.string_tree_val._Node* _Pnode) {
-        nint address = (nint)_Pnode + 12;
-        return (std.string_tree_pair*)address;
+        return (std.string_tree_pair*)((nint)_Pnode + 12);
     }
 
     public static unsafe std.string_tree.iterator* MapBegin(std.string_tree* map, std.string_tree.iterator* result) {
         IteratorConstruct(result, *cjs(map));
-        std.string_tree.iterator* begin = result;
-        return begin;
+        return result;
     }
 
     /// <summary>
     /// The element count is kept at offset 8 and not recomputed. MapInit sets it to zero.
     /// </summary>
     public static unsafe uint MapSize(std.string_tree* map) {
-        int size = *(int*)((nint)map + 8);
-        return (uint)size;
+        return (uint)*(int*)((nint)map + 8);
     }
 
     public static unsafe std.string_tree.const_iterator* MapLowerBound(std.string_tree* map, std.string_tree.const_iterator* result, std.@string* _Keyval) {
         ConstIteratorConstruct(result, LowerBoundNode(map, _Keyval));
-        std.string_tree.const_iterator* bound = result;
-        return bound;
+        return result;
     }
 
     public static unsafe std.string_tree.iterator* MapUpperBound(std.string_tree* map, std.string_tree.iterator* result, std.@string* _Keyval) {
         IteratorConstruct(result, UpperBoundNode(map, _Keyval));
-        std.string_tree.iterator* bound = result;
-        return bound;
+        return result;
     }
 
     public static unsafe std.string_tree.const_iterator* MapUpperBound(std.string_tree* map, std.string_tree.const_iterator* result, std.@string* _Keyval) {
         ConstIteratorConstruct(result, UpperBoundNode(map, _Keyval));
-        std.string_tree.const_iterator* bound = result;
-        return bound;
+        return result;
     }
 
     /// <summary>
@@ -124,16 +109,14 @@ internal partial class Module {
                 node = *NodeLeft(node);
             }
         }
-        std.string_tree_val._Node* result = candidate;
-        return result;
+        return candidate;
     }
 
     /// <summary>
     /// The key sits at the start of the pair, so the pair address is also the key address.
     /// </summary>
     public static unsafe std.@string* PairKey(std.string_tree_pair* _Val) {
-        std.string_tree_pair* pair = _Val;
-        return (std.@string*)pair;
+        return (std.@string*)_Val;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -142,7 +125,7 @@ internal partial class Module {
     }
 
     public static unsafe void NodeAllocDeallocate(std.string_tree_node_allocator* allocator, std.string_tree_val._Node* _Ptr, uint count) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     public static unsafe void NodeAllocDestroy(std.string_tree_node_allocator* allocator, std.string_tree_val._Node* _Ptr) {
@@ -167,35 +150,29 @@ internal partial class Module {
 
     public static unsafe std.string_tree.iterator* IteratorIncrement(std.string_tree.iterator* iterator) {
         ConstIteratorIncrement((std.string_tree.const_iterator*)iterator);
-        std.string_tree.iterator* result = iterator;
-        return result;
+        return iterator;
     }
 
     public static unsafe std.string_tree.iterator* IteratorDecrement(std.string_tree.iterator* iterator) {
         ConstIteratorDecrement((std.string_tree.const_iterator*)iterator);
-        std.string_tree.iterator* result = iterator;
-        return result;
+        return iterator;
     }
 
     public static unsafe std.string_tree_pair* ConstIteratorValue(std.string_tree.const_iterator* iterator) {
-        std.string_tree_pair* result = NodeValue(*(std.string_tree_val._Node**)iterator);
-        return result;
+        return NodeValue(*(std.string_tree_val._Node**)iterator);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ConstIteratorNotEquals(std.string_tree.const_iterator* iterator, std.string_tree.const_iterator* _Right) {
-        byte different = (byte)(!ConstIteratorEquals(iterator, _Right) ? 1 : 0);
-        return different != 0;
+        return !ConstIteratorEquals(iterator, _Right);
     }
 
     public static unsafe sbyte* NodeColor(std.string_tree_val._Node* _Pnode) {
-        nint address = (nint)_Pnode + 44;
-        return (sbyte*)address;
+        return (sbyte*)((nint)_Pnode + 44);
     }
 
     public static unsafe uint MapMaxSize(std.string_tree* map) {
-        uint maxSize = AllocatorMaxSize((std.string_tree_pair_allocator*)((nint)map + 3));
-        return maxSize;
+        return AllocatorMaxSize((std.string_tree_pair_allocator*)((nint)map + 3));
     }
 
     /// <summary>
@@ -228,16 +205,14 @@ internal partial class Module {
         while (*NodeIsNil(*NodeRight(_Pnode)) == 0) {
             _Pnode = *NodeRight(_Pnode);
         }
-        std.string_tree_val._Node* result = _Pnode;
-        return result;
+        return _Pnode;
     }
 
     public static unsafe std.string_tree_val._Node* SubtreeMin(std.string_tree_val._Node* _Pnode) {
         while (*NodeIsNil(*NodeLeft(_Pnode)) == 0) {
             _Pnode = *NodeLeft(_Pnode);
         }
-        std.string_tree_val._Node* result = _Pnode;
-        return result;
+        return _Pnode;
     }
 
     /// <summary>
@@ -245,8 +220,7 @@ internal partial class Module {
     /// empty.
     /// </summary>
     public static unsafe std.string_tree_val._Node** MapRootNode(std.string_tree* map) {
-        std.string_tree_val._Node** result = NodeParent(*(std.string_tree_val._Node**)((nint)map + 4));
-        return result;
+        return NodeParent(*(std.string_tree_val._Node**)((nint)map + 4));
     }
 
     /// <summary>
@@ -287,8 +261,7 @@ internal partial class Module {
                 node = *NodeRight(node);
             }
         }
-        std.string_tree_val._Node* result = candidate;
-        return result;
+        return candidate;
     }
 
     /// <summary>
@@ -309,14 +282,12 @@ internal partial class Module {
 
     public static unsafe std.string_tree.const_iterator* ConstIteratorIncrement(std.string_tree.const_iterator* iterator) {
         StepForward(iterator);
-        std.string_tree.const_iterator* result = iterator;
-        return result;
+        return iterator;
     }
 
     public static unsafe std.string_tree.const_iterator* ConstIteratorDecrement(std.string_tree.const_iterator* iterator) {
         StepBackward(iterator);
-        std.string_tree.const_iterator* result = iterator;
-        return result;
+        return iterator;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -327,23 +298,14 @@ internal partial class Module {
     }
 
     /// <summary>
-    /// The fallback of 1 applies only to a zero count, which this constant never is, so the result
-    /// is always 134217727.
+    /// 134217727 is 4294967295 / 32, the largest number of 32-byte pairs a 32-bit size can hold.
     /// </summary>
     public static unsafe uint AllocatorMaxSize(std.string_tree_pair_allocator* allocator) {
-        uint count = 134217727u;
-        uint result;
-        if (0u < count) {
-            result = count;
-        } else {
-            result = 1u;
-        }
-        return result;
+        return 134217727u;
     }
 
     public static unsafe std.string_tree_val._Node* NodeAllocAllocate(std.string_tree_node_allocator* allocator, uint _Count) {
-        std.string_tree_val._Node* result = AllocateNodes(_Count, null);
-        return result;
+        return AllocateNodes(_Count, null);
     }
 
     public static unsafe void NodePtrAllocConstruct(std.string_tree_nodeptr_allocator* allocator, std.string_tree_val._Node** _Ptr, std.string_tree_val._Node** _Val) {
@@ -428,8 +390,7 @@ internal partial class Module {
     /// colour at 44 and the nil flag at 45. Two nodes need 96 bytes.
     /// </summary>
     public static unsafe std.string_tree_val._Node* AllocateNodes(uint _Count, std.string_tree_val._Node* hint) {
-        void* memory = @new(_Count * 48u);
-        return (std.string_tree_val._Node*)memory;
+        return (std.string_tree_val._Node*)@new(_Count * 48u);
     }
 
     /// <summary>
@@ -437,13 +398,9 @@ internal partial class Module {
     /// into it.
     /// </summary>
     public static unsafe void ConstructNodePtr(std.string_tree_val._Node** _Ptr, std.string_tree_val._Node** _Val) {
-        std.string_tree_val._Node** slot = (std.string_tree_val._Node**)@new(4u, (void*)_Ptr);
-        std.string_tree_val._Node** constructed;
+        std.string_tree_val._Node** slot = (std.string_tree_val._Node**)@new(4u, _Ptr);
         if (slot != null) {
             *slot = *_Val;
-            constructed = slot;
-        } else {
-            constructed = null;
         }
     }
 
@@ -455,10 +412,9 @@ internal partial class Module {
     public static unsafe void* DeleteNode(std.string_tree_val._Node* node, uint flags) {
         NodeDestruct(node);
         if ((flags & 1u) != 0u) {
-            delete((void*)node);
+            delete(node);
         }
-        std.string_tree_val._Node* result = node;
-        return (void*)result;
+        return node;
     }
 
     public static unsafe void NodeDestruct(std.string_tree_val._Node* node) {
@@ -466,13 +422,11 @@ internal partial class Module {
     }
 
     public static unsafe std.bidirectional_iterator_tag* IteratorCategory(std.bidirectional_iterator_tag* tag, std.string_tree.iterator* iterator) {
-        std.bidirectional_iterator_tag* result = tag;
-        return result;
+        return tag;
     }
 
     public static unsafe std.bidirectional_iterator_tag* IteratorCategory(std.bidirectional_iterator_tag* tag, std.string_tree.const_iterator* iterator) {
-        std.bidirectional_iterator_tag* result = tag;
-        return result;
+        return tag;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -486,14 +440,7 @@ internal partial class Module {
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ParserHasChunks(cMXPParser* parser) {
-        int hasChunks;
-        if (!ChunkListEmpty((std.chunk_list*)((nint)parser + 44))) {
-            hasChunks = 1;
-        } else {
-            hasChunks = 0;
-        }
-
-        return hasChunks != 0;
+        return !ChunkListEmpty((std.chunk_list*)((nint)parser + 44));
     }
 
     /// <summary>
@@ -513,8 +460,7 @@ internal partial class Module {
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ChunkListEmpty(std.chunk_list* list) {
         // Empty means the element count at offset 8 is zero. The head node is not inspected.
-        byte empty = (byte)(*(int*)((nint)list + 8) == 0 ? 1 : 0);
-        return empty != 0;
+        return *(int*)((nint)list + 8) == 0;
     }
 
     /// <summary>
@@ -537,13 +483,11 @@ internal partial class Module {
     }
 
     public static unsafe std.chunk_list_val._Node** ListNodeNext(std.chunk_list_val._Node* _Pnode) {
-        std.chunk_list_val._Node* address = _Pnode;
-        return (std.chunk_list_val._Node**)address;
+        return (std.chunk_list_val._Node**)_Pnode;
     }
 
     public static unsafe std.chunk_list_val._Node** ListNodePrev(std.chunk_list_val._Node* _Pnode) {
-        nint address = (nint)_Pnode + 4;
-        return (std.chunk_list_val._Node**)address;
+        return (std.chunk_list_val._Node**)((nint)_Pnode + 4);
     }
 
     /// <summary>
@@ -552,14 +496,12 @@ internal partial class Module {
     /// </summary>
     public static unsafe std.chunk_list.iterator* ChunkListBegin(std.chunk_list* list, std.chunk_list.iterator* result) {
         ChunkListIteratorConstruct(result, *ListNodeNext(*(std.chunk_list_val._Node**)((nint)list + 4)));
-        std.chunk_list.iterator* begin = result;
-        return begin;
+        return result;
     }
 
     public static unsafe std.chunk_list.iterator* ChunkListEnd(std.chunk_list* list, std.chunk_list.iterator* result) {
         ChunkListIteratorConstruct(result, *(std.chunk_list_val._Node**)((nint)list + 4));
-        std.chunk_list.iterator* end = result;
-        return end;
+        return result;
     }
 
     /// <summary>
@@ -581,7 +523,7 @@ internal partial class Module {
     }
 
     public static unsafe void ListNodeAllocDeallocate(std.chunk_list_node_allocator* allocator, std.chunk_list_val._Node* _Ptr, uint count) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     public static unsafe void ListNodeAllocDestroy(std.chunk_list_node_allocator* allocator, std.chunk_list_val._Node* _Ptr) {
@@ -589,8 +531,7 @@ internal partial class Module {
     }
 
     public static unsafe chunk* ChunkListIteratorValue(std.chunk_list.iterator* iterator) {
-        chunk* result = ChunkListConstIteratorValue((std.chunk_list.const_iterator*)iterator);
-        return result;
+        return ChunkListConstIteratorValue((std.chunk_list.const_iterator*)iterator);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -599,8 +540,7 @@ internal partial class Module {
     }
 
     public static unsafe std.chunk_list_val._Node* ListNodeAllocAllocate(std.chunk_list_node_allocator* allocator, uint _Count) {
-        std.chunk_list_val._Node* result = AllocateListNodes(_Count, null);
-        return result;
+        return AllocateListNodes(_Count, null);
     }
 
     public static unsafe void ListNodePtrAllocConstruct(std.chunk_list_nodeptr_allocator* allocator, std.chunk_list_val._Node** _Ptr, std.chunk_list_val._Node** _Val) {
@@ -618,23 +558,19 @@ internal partial class Module {
     }
 
     public static unsafe chunk* ChunkListConstIteratorValue(std.chunk_list.const_iterator* iterator) {
-        chunk* result = ListNodeValue(*(std.chunk_list_val._Node**)iterator);
-        return result;
+        return ListNodeValue(*(std.chunk_list_val._Node**)iterator);
     }
 
     public static unsafe std.chunk_list_val._Node* ChunkListConstIteratorNode(std.chunk_list.const_iterator* iterator) {
-        std.chunk_list_val._Node* node = *(std.chunk_list_val._Node**)iterator;
-        return node;
+        return *(std.chunk_list_val._Node**)iterator;
     }
 
     public static unsafe chunk* ListNodeValue(std.chunk_list_val._Node* _Pnode) {
-        nint address = (nint)_Pnode + 8;
-        return (chunk*)address;
+        return (chunk*)((nint)_Pnode + 8);
     }
 
     public static unsafe uint ChunkListMaxSize(std.chunk_list* list) {
-        uint maxSize = ChunkAllocMaxSize((std.chunk_allocator*)((nint)list + 2));
-        return maxSize;
+        return ChunkAllocMaxSize((std.chunk_allocator*)((nint)list + 2));
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -645,8 +581,7 @@ internal partial class Module {
 
     public static unsafe std.chunk_list.iterator* ChunkListIteratorIncrement(std.chunk_list.iterator* iterator) {
         ChunkListConstIteratorIncrement((std.chunk_list.const_iterator*)iterator);
-        std.chunk_list.iterator* result = iterator;
-        return result;
+        return iterator;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -671,14 +606,7 @@ internal partial class Module {
     /// Same rule as AllocatorMaxSize: always 134217727.
     /// </summary>
     public static unsafe uint ChunkAllocMaxSize(std.chunk_allocator* allocator) {
-        uint count = 134217727u;
-        uint result;
-        if (0u < count) {
-            result = count;
-        } else {
-            result = 1u;
-        }
-        return result;
+        return 134217727u;
     }
 
     /// <summary>
@@ -687,8 +615,7 @@ internal partial class Module {
     /// </summary>
     public static unsafe std.chunk_list.const_iterator* ChunkListConstIteratorIncrement(std.chunk_list.const_iterator* iterator) {
         *(std.chunk_list_val._Node**)iterator = *ListNodeNext(*(std.chunk_list_val._Node**)iterator);
-        std.chunk_list.const_iterator* result = iterator;
-        return result;
+        return iterator;
     }
 
     public static unsafe void DestroyListNode(std.chunk_list_val._Node* _Ptr) {
@@ -705,18 +632,13 @@ internal partial class Module {
     /// for the chunk. Three nodes need 120 bytes.
     /// </summary>
     public static unsafe std.chunk_list_val._Node* AllocateListNodes(uint _Count, std.chunk_list_val._Node* hint) {
-        void* memory = @new(_Count * 40u);
-        return (std.chunk_list_val._Node*)memory;
+        return (std.chunk_list_val._Node*)@new(_Count * 40u);
     }
 
     public static unsafe void ConstructListNodePtr(std.chunk_list_val._Node** _Ptr, std.chunk_list_val._Node** _Val) {
-        std.chunk_list_val._Node** slot = (std.chunk_list_val._Node**)@new(4u, (void*)_Ptr);
-        std.chunk_list_val._Node** constructed;
+        std.chunk_list_val._Node** slot = (std.chunk_list_val._Node**)@new(4u, _Ptr);
         if (slot != null) {
             *slot = *_Val;
-            constructed = slot;
-        } else {
-            constructed = null;
         }
     }
 
@@ -736,10 +658,9 @@ internal partial class Module {
     public static unsafe void* DeleteListNode(std.chunk_list_val._Node* node, uint flags) {
         ListNodeDestruct(node);
         if ((flags & 1u) != 0u) {
-            delete((void*)node);
+            delete(node);
         }
-        std.chunk_list_val._Node* result = node;
-        return (void*)result;
+        return node;
     }
 
     public static unsafe void ListNodeDestruct(std.chunk_list_val._Node* node) {
@@ -759,8 +680,7 @@ internal partial class Module {
             chr(text, _Count);
         }
 
-        std.@string* result = text;
-        return result;
+        return text;
     }
 
     /// <summary>
@@ -776,47 +696,32 @@ internal partial class Module {
         cElementManager* elements;
         cMXPState* state;
         cMXPParser* parser = *(cMXPParser**)((nint)processor + 8);
-        void* deletedResults;
-        void* deletedEntities;
-        void* deletedElements;
-        void* deletedState;
-        void* deletedParser;
         if (parser != null) {
-            deletedParser = bmt(parser, 1u);
-        } else {
-            deletedParser = null;
+            bmt(parser, 1u);
         }
 
         *(int*)((nint)processor + 8) = 0;
         state = *(cMXPState**)((nint)processor + 4);
         if (state != null) {
-            deletedState = DeleteState(state, 1u);
-        } else {
-            deletedState = null;
+            DeleteState(state, 1u);
         }
 
         *(int*)((nint)processor + 4) = 0;
         elements = *(cElementManager**)((nint)processor + 16);
         if (elements != null) {
-            deletedElements = DeleteElementManager(elements, 1u);
-        } else {
-            deletedElements = null;
+            DeleteElementManager(elements, 1u);
         }
 
         *(int*)((nint)processor + 16) = 0;
         entities = *(cEntityManager**)((nint)processor + 12);
         if (entities != null) {
-            deletedEntities = bms(entities, 1u);
-        } else {
-            deletedEntities = null;
+            bms(entities, 1u);
         }
 
         *(int*)((nint)processor + 12) = 0;
         results = *(cResultHandler**)processor;
         if (results != null) {
-            deletedResults = DeleteResultHandler(results, 1u);
-        } else {
-            deletedResults = null;
+            DeleteResultHandler(results, 1u);
         }
 
         *(int*)processor = 0;
@@ -829,43 +734,38 @@ internal partial class Module {
     public static unsafe void* DeleteState(cMXPState* state, uint flags) {
         cph(state);
         if ((flags & 1u) != 0u) {
-            delete((void*)state);
+            delete(state);
         }
 
-        cMXPState* result = state;
-        return (void*)result;
+        return state;
     }
 
     public static unsafe void* DeleteElementManager(cElementManager* elements, uint flags) {
         bmr(elements);
         if ((flags & 1u) != 0u) {
-            delete((void*)elements);
+            delete(elements);
         }
 
-        cElementManager* result = elements;
-        return (void*)result;
+        return elements;
     }
 
     public static unsafe void* DeleteResultHandler(cResultHandler* results, uint flags) {
         cyq(results);
         if ((flags & 1u) != 0u) {
-            delete((void*)results);
+            delete(results);
         }
 
-        cResultHandler* result = results;
-        return (void*)result;
+        return results;
     }
 
     ////////// cMXPProcessor
     public static unsafe mxpResult* ProcessorNextResult(cMXPProcessor* processor) {
-        mxpResult* result = cys(*(cResultHandler**)processor);
-        return result;
+        return cys(*(cResultHandler**)processor);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ProcessorHasResults(cMXPProcessor* processor) {
-        bool hasResults = cyt(*(cResultHandler**)processor);
-        return hasResults;
+        return cyt(*(cResultHandler**)processor);
     }
 
     /// <summary>
@@ -918,11 +818,10 @@ internal partial class Module {
     public static unsafe void* DeleteContainerObject(std.result_list* container, uint flags) {
         csq(container);
         if ((flags & 1u) != 0u) {
-            delete((void*)container);
+            delete(container);
         }
 
-        std.result_list* result = container;
-        return (void*)result;
+        return container;
     }
 
     ////////// cMXPState
@@ -968,8 +867,7 @@ internal partial class Module {
     }
 
     public static unsafe int StateGetMode(cMXPState* state) {
-        int mode = *(int*)((nint)state + 36);
-        return mode;
+        return *(int*)((nint)state + 36);
     }
 
     /// <summary>
@@ -1083,11 +981,10 @@ internal partial class Module {
     public static unsafe void* DeleteClosingTag(closingTag* tag, uint flags) {
         ClosingTagDestruct(tag);
         if ((flags & 1u) != 0u) {
-            delete((void*)tag);
+            delete(tag);
         }
 
-        closingTag* result = tag;
-        return (void*)result;
+        return tag;
     }
 
     public static unsafe void ClosingTagDestruct(closingTag* tag) {

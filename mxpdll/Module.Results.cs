@@ -26,18 +26,7 @@ unsafe partial class Module {
   /// 1073741823 is 4294967295 / 4, the largest number of 4-byte elements a 32-bit size can hold.
   /// </summary>
   public static uint cxd(std.closing_tag_allocator* a) {
-    uint maxSize = 1073741823;
-    uint size;
-    // The fallback of 1 only guards against a zero limit. With this constant the first branch is
-    // always taken.
-    if (0 < maxSize) {
-      size = maxSize;
-    }
-    else {
-      size = 1;
-    }
-
-    return size;
+    return 1073741823;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
@@ -51,21 +40,11 @@ unsafe partial class Module {
   /// 134217727 is 4294967295 / 32, the largest number of 32-byte elements.
   /// </summary>
   public static uint cxf(std.string_map_pair_allocator* a) {
-    uint maxSize = 134217727;
-    uint size;
-    if (0 < maxSize) {
-      size = maxSize;
-    }
-    else {
-      size = 1;
-    }
-
-    return size;
+    return 134217727;
   }
 
   public static std.string_map_tree_val._Node* cxg(std.string_map_node_allocator* a, uint _Count) {
-    std.string_map_tree_val._Node* node = cyf(_Count, null);
-    return node;
+    return cyf(_Count, null);
   }
 
   public static void cxh(std.string_map_nodeptr_allocator* a, std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
@@ -76,16 +55,7 @@ unsafe partial class Module {
   /// Same 4-byte-element limit as cxd.
   /// </summary>
   public static uint cxi(std.result_allocator* a) {
-    uint maxSize = 1073741823;
-    uint size;
-    if (0 < maxSize) {
-      size = maxSize;
-    }
-    else {
-      size = 1;
-    }
-
-    return size;
+    return 1073741823;
   }
 
   /// <summary>
@@ -157,8 +127,7 @@ unsafe partial class Module {
 
   public static std.closing_tag_list_val._Node* cxr(uint _Count, std.closing_tag_list_val._Node* __unnamed001) {
     // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in cxd.
-    void* memory = @new(_Count * 12);
-    return (std.closing_tag_list_val._Node*)memory;
+    return (std.closing_tag_list_val._Node*)@new(_Count * 12);
   }
 
   /// <summary>
@@ -183,8 +152,7 @@ unsafe partial class Module {
   }
 
   public static std.result_list_val._Node* cxw(uint _Count, std.result_list_val._Node* __unnamed001) {
-    void* memory = @new(_Count * 12);
-    return (std.result_list_val._Node*)memory;
+    return (std.result_list_val._Node*)@new(_Count * 12);
   }
 
   public static void cxx(std.result_list_val._Node** _Ptr, std.result_list_val._Node** _Val) {
@@ -228,8 +196,7 @@ unsafe partial class Module {
   /// Nodes here are 48 bytes each; cyi treats offset 12 as the stored value.
   /// </summary>
   public static std.string_map_tree_val._Node* cyf(uint _Count, std.string_map_tree_val._Node* __unnamed001) {
-    void* memory = @new(_Count * 48);
-    return (std.string_map_tree_val._Node*)memory;
+    return (std.string_map_tree_val._Node*)@new(_Count * 48);
   }
 
   public static void cyg(std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
@@ -249,8 +216,7 @@ unsafe partial class Module {
       delete(a);
     }
 
-    std.string_map_tree_val._Node* node = a;
-    return node;
+    return a;
   }
 
   public static void cyi(std.string_map_tree_val._Node* a) {
@@ -258,27 +224,23 @@ unsafe partial class Module {
   }
 
   public static std.bidirectional_iterator_tag* cyj(std.bidirectional_iterator_tag* a, std.string_map_tree.iterator* __unnamed000) {
-    std.bidirectional_iterator_tag* tag = a;
-    return tag;
+    return a;
   }
 
   public static std.bidirectional_iterator_tag* cyl(std.bidirectional_iterator_tag* a, std.string_map_tree.const_iterator* __unnamed000) {
-    std.bidirectional_iterator_tag* tag = a;
-    return tag;
+    return a;
   }
 
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
   public static bool cyn(sbyte* _Left, sbyte* _Right) {
-    bool equal = *_Left == *_Right;
-    return equal;
+    return *_Left == *_Right;
   }
 
   /// <summary>
   /// Searches exactly _Count bytes and returns null when the character is absent or _Count is 0.
   /// </summary>
   public static sbyte* cyo(sbyte* _First, uint _Count, sbyte* _Ch) {
-    void* found = memchr(_First, *_Ch, _Count);
-    return (sbyte*)found;
+    return (sbyte*)memchr(_First, *_Ch, _Count);
   }
 
   /// <summary>
@@ -296,8 +258,7 @@ unsafe partial class Module {
     *(int*)a = *(int*)czy((std.result_list*)((uint)a + 4));
     // Removes the entry only after its value was copied into slot 0, so the result is never lost.
     czz((std.result_list*)((uint)a + 4));
-    mxpResult* current = (mxpResult*)*(int*)a;
-    return current;
+    return (mxpResult*)*(int*)a;
   }
 
   /// <summary>
@@ -305,15 +266,7 @@ unsafe partial class Module {
   /// </summary>
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
   public static bool cyt(cResultHandler* a) {
-    int haveResults;
-    if (!czx((std.result_list*)((uint)a + 4))) {
-      haveResults = 1;
-    }
-    else {
-      haveResults = 0;
-    }
-
-    return haveResults != 0;
+    return !czx((std.result_list*)((uint)a + 4));
   }
 
   /// <summary>
@@ -335,8 +288,7 @@ unsafe partial class Module {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 0;
     *(int*)((uint)res + 4) = 0;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -357,8 +309,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -371,8 +322,7 @@ unsafe partial class Module {
     int* tagValue = (int*)@new(4);
     *tagValue = tag;
     *(int*)((uint)res + 4) = (int)tagValue;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -392,8 +342,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -421,8 +370,7 @@ unsafe partial class Module {
 
     *(sbyte*)((uint)data + 8) = (sbyte)(erase ? 1 : 0);
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -463,8 +411,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -507,8 +454,7 @@ unsafe partial class Module {
     *(sbyte*)((uint)data + 16) = (sbyte)(prompt ? 1 : 0);
     *(sbyte*)((uint)data + 17) = (sbyte)(ismenu ? 1 : 0);
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   public static mxpResult* czd(cResultHandler* a, std.@string* name) {
@@ -522,8 +468,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   public static mxpResult* cze(cResultHandler* a, std.@string* command) {
@@ -537,16 +482,14 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   public static mxpResult* czf(cResultHandler* a) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 10;
     *(int*)((uint)res + 4) = 0;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -586,8 +529,7 @@ unsafe partial class Module {
     *(int*)((uint)data + 20) = priority;
     *(sbyte*)((uint)data + 24) = (sbyte)(contifrereq ? 1 : 0);
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -620,8 +562,7 @@ unsafe partial class Module {
     *(sbyte*)((uint)data + 24) = (sbyte)(scrolling ? 1 : 0);
     *(sbyte*)((uint)data + 25) = (sbyte)(floating ? 1 : 0);
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -649,8 +590,7 @@ unsafe partial class Module {
     *(int*)((uint)data + 8) = align;
     *(sbyte*)((uint)data + 12) = (sbyte)(scrolling ? 1 : 0);
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   public static mxpResult* czj(cResultHandler* a, std.@string* name) {
@@ -664,8 +604,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   public static mxpResult* czk(cResultHandler* a, std.@string* name) {
@@ -679,8 +618,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -695,8 +633,7 @@ unsafe partial class Module {
     *(int*)data = x;
     *(int*)((uint)data + 4) = y;
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -706,21 +643,9 @@ unsafe partial class Module {
   public static mxpResult* czm(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool restofframe) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 17;
-    {
-      uint field = (uint)res + 4;
-      int value;
-      if (!restofframe) {
-        value = 0;
-      }
-      else {
-        value = 1;
-      }
+    *(int*)((uint)res + 4) = restofframe ? 1 : 0;
 
-      *(int*)field = value;
-    }
-
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -740,8 +665,7 @@ unsafe partial class Module {
 
     *(int*)((uint)data + 4) = port;
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -750,21 +674,9 @@ unsafe partial class Module {
   public static mxpResult* czo(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool username) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 19;
-    {
-      uint field = (uint)res + 4;
-      int value;
-      if (!username) {
-        value = 0;
-      }
-      else {
-        value = 1;
-      }
+    *(int*)((uint)res + 4) = username ? 1 : 0;
 
-      *(int*)field = value;
-    }
-
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -803,8 +715,7 @@ unsafe partial class Module {
     *(int*)((uint)data + 24) = vspace;
     *(int*)((uint)data + 28) = align;
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   public static mxpResult* czq(cResultHandler* a, std.@string* name) {
@@ -818,8 +729,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -852,8 +762,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)data;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -871,8 +780,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   public static mxpResult* czu(cResultHandler* a, std.@string* warning) {
@@ -886,8 +794,7 @@ unsafe partial class Module {
     }
 
     *(int*)((uint)res + 4) = (int)buf;
-    mxpResult* ret = res;
-    return ret;
+    return res;
   }
 
   /// <summary>
@@ -1065,8 +972,7 @@ unsafe partial class Module {
 
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
   public static bool czx(std.result_list* a) {
-    bool empty = *(int*)((uint)a + 8) == 0;
-    return empty;
+    return *(int*)((uint)a + 8) == 0;
   }
 
   /// <summary>
@@ -1074,8 +980,7 @@ unsafe partial class Module {
   /// </summary>
   public static int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved) {
     System.Console.WriteLine("DllMain is called...");
-    int success = 1;
-    return success;
+    return 1;
   }
 
   /// <summary>
@@ -1088,8 +993,7 @@ unsafe partial class Module {
       delete(a);
     }
 
-    cMXPProcessor* processor = a;
-    return processor;
+    return a;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
@@ -1115,8 +1019,7 @@ unsafe partial class Module {
   public static std._Timevec* daf(std._Timevec* a, std._Timevec* _Right) {
     *(int*)a = *(int*)_Right;
     *(int*)_Right = 0;
-    std._Timevec* ret = a;
-    return ret;
+    return a;
   }
 
   /// <summary>

@@ -6,16 +6,16 @@ internal partial class Module
     /// </summary>
     public static unsafe void crv(cMXPState* a, int sx, int sy, int wx, int wy, int fx, int fy)
     {
-        *(int*)((nint)a + 680) = (sx);
-        *(int*)((nint)a + 684) = (sy);
-        *(int*)((nint)a + 688) = (wx);
-        *(int*)((nint)a + 692) = (wy);
-        *(int*)((nint)a + 696) = (fx);
-        *(int*)((nint)a + 700) = (fy);
+        *(int*)((nint)a + 680) = sx;
+        *(int*)((nint)a + 684) = sy;
+        *(int*)((nint)a + 688) = wx;
+        *(int*)((nint)a + 692) = wy;
+        *(int*)((nint)a + 696) = fx;
+        *(int*)((nint)a + 700) = fy;
     }
     /// <summary>
-    /// Converts a coordinate string to pixels on the axis chosen by isX. A trailing '%' (37) scales
-    /// by the window size when inWindow is set, otherwise by the screen size. A trailing 99
+    /// Converts a coordinate string to pixels on the axis chosen by isX. A trailing '%' scales
+    /// by the window size when inWindow is set, otherwise by the screen size. A trailing 'c'
     /// multiplies by the font size on that axis. Any other ending returns the number unchanged.
     /// </summary>
     public static unsafe int crw(cMXPState* a, std.@string* coord, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isX, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool inWindow)
@@ -25,8 +25,8 @@ internal partial class Module
         int total, fontSize;
         sbyte unit;
         int length = (int)cjd(coord);
-        unit = *dbk(coord, (uint)((length - 1)));
-        if (unit == (sbyte)99)
+        unit = *dbk(coord, (uint)(length - 1));
+        if (unit == 'c')
         {
             if (isX)
             {
@@ -39,7 +39,7 @@ internal partial class Module
             // A value of 10 with a font size of 8 gives 80.
             value = value * fontSize;
         }
-        if (unit == (sbyte)37)
+        if (unit == '%')
         {
             if (inWindow)
             {
@@ -79,8 +79,7 @@ internal partial class Module
     /// </summary>
     public static unsafe std.@string* crx(std.@string* a, uint _Off, uint _N0, std.@string* _Right)
     {
-        var result = crx(a, _Off, _N0, _Right, 0u, uint.MaxValue);
-        return result;
+        return crx(a, _Off, _N0, _Right, 0u, uint.MaxValue);
     }
     public static unsafe sbyte* dbk(std.@string* a, uint _Off)
     {
@@ -93,14 +92,12 @@ internal partial class Module
     /// </summary>
     public static unsafe uint cry(std.@string* a, sbyte* _Ptr, uint _Off)
     {
-        var result = cry(a, _Ptr, _Off, chi(_Ptr));
-        return result;
+        return cry(a, _Ptr, _Off, chi(_Ptr));
     }
     public static unsafe std.@string* csa(std.@string* a, std.@string* b, uint _Off, uint _Count)
     {
         boe(b, a, _Off, _Count);
-        std.@string* result = b;
-        return result;
+        return b;
     }
     public static unsafe void csc(std.closing_tag_list* a)
     {
@@ -113,21 +110,18 @@ internal partial class Module
     public static unsafe std.closing_tag_list.iterator* csd(std.closing_tag_list* a, std.closing_tag_list.iterator* b)
     {
         csu(b, *cte(*(std.closing_tag_list_val._Node**)((nint)a + 4)));
-        std.closing_tag_list.iterator* result = b;
-        return result;
+        return b;
     }
     public static unsafe std.closing_tag_list.iterator* cse(std.closing_tag_list* a, std.closing_tag_list.iterator* b)
     {
         csu(b, *(std.closing_tag_list_val._Node**)((nint)a + 4));
-        std.closing_tag_list.iterator* result = b;
-        return result;
+        return b;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool csf(std.closing_tag_list* a)
     {
         // The element count is kept at offset 8.
-        var isEmpty = (byte)(*(int*)((nint)a + 8) == 0 ? 1 : 0);
-        return isEmpty != 0;
+        return *(int*)((nint)a + 8) == 0;
     }
     /// <summary>
     /// Empties the list. The header at offset 4 is relinked to itself and the count is zeroed
@@ -159,14 +153,12 @@ internal partial class Module
     public static unsafe std.result_list.iterator* csr(std.result_list* a, std.result_list.iterator* b)
     {
         csy(b, *ctw(*(std.result_list_val._Node**)((nint)a + 4)));
-        std.result_list.iterator* result = b;
-        return result;
+        return b;
     }
     public static unsafe std.result_list.iterator* css(std.result_list* a, std.result_list.iterator* b)
     {
         csy(b, *(std.result_list_val._Node**)((nint)a + 4));
-        std.result_list.iterator* result = b;
-        return result;
+        return b;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.closing_tag_list.iterator* csu(std.closing_tag_list.iterator* a)
@@ -176,20 +168,17 @@ internal partial class Module
     }
     public static unsafe closingTag** csv(std.closing_tag_list.iterator* a)
     {
-        closingTag** result = cue((std.closing_tag_list.const_iterator*)a);
-        return result;
+        return cue((std.closing_tag_list.const_iterator*)a);
     }
     public static unsafe std.closing_tag_list.iterator* csw(std.closing_tag_list.iterator* a)
     {
         cuf((std.closing_tag_list.const_iterator*)a);
-        std.closing_tag_list.iterator* result = a;
-        return result;
+        return a;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool csx(std.closing_tag_list.const_iterator* a, std.closing_tag_list.const_iterator* _Right)
     {
-        var notEqual = (byte)(!cug(a, _Right) ? 1 : 0);
-        return notEqual != 0;
+        return !cug(a, _Right);
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.result_list.iterator* csy(std.result_list.iterator* a)
@@ -199,26 +188,22 @@ internal partial class Module
     }
     public static unsafe mxpResult** csz(std.result_list.iterator* a)
     {
-        mxpResult** result = cui((std.result_list.const_iterator*)a);
-        return result;
+        return cui((std.result_list.const_iterator*)a);
     }
     public static unsafe std.result_list.iterator* cta(std.result_list.iterator* a)
     {
         cuj((std.result_list.const_iterator*)a);
-        std.result_list.iterator* result = a;
-        return result;
+        return a;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ctb(std.result_list.const_iterator* a, std.result_list.const_iterator* _Right)
     {
-        var notEqual = (byte)(!cuk(a, _Right) ? 1 : 0);
-        return notEqual != 0;
+        return !cuk(a, _Right);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ctc(std.string_list* a)
     {
-        var isEmpty = (byte)(*(int*)((nint)a + 8) == 0 ? 1 : 0);
-        return isEmpty != 0;
+        return *(int*)((nint)a + 8) == 0;
     }
     public static unsafe void ctd(std.string_map_pair* a)
     {
@@ -294,7 +279,7 @@ internal partial class Module
             // _N0. For "abcXYZ", replacing one character at 0 with "YZ" from offset 4 moves the
             // tail by 1, so "YZ" is then read at 5.
             cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_Count), (sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), tailLength);
-            cia((sbyte*)((nint)dbq(a) + (int)_Off), (sbyte*)((nint)dbq(a) + (int)((_Roff + _Count - _N0))), _Count);
+            cia((sbyte*)((nint)dbq(a) + (int)_Off), (sbyte*)((nint)dbq(a) + (int)(_Roff + _Count - _N0)), _Count);
         }
         else
         {
@@ -306,8 +291,7 @@ internal partial class Module
             cia((sbyte*)((nint)dbq(a) + (int)_Off + (int)_N0), (sbyte*)((nint)dbq(a) + (int)_Roff + (int)_Count), _Count - _N0);
         }
         chr(a, newLength);
-        std.@string* result = a;
-        return result;
+        return a;
     }
     /// <summary>
     /// Forward search for the _Count characters at _Ptr, starting at _Off. Returns the offset of
@@ -318,21 +302,21 @@ internal partial class Module
         nint position;
         // An empty needle matches at _Off whenever _Off is not past the end, including when _Off
         // equals the length.
-        if (((_Count == 0u) && (_Off <= (uint)(*(int*)((nint)a + 20)))))
+        if ((_Count == 0u) && (_Off <= (uint)(*(int*)((nint)a + 20))))
         {
             position = (int)_Off;
         }
         else
         {
             position = -1;
-            if ((_Off < (uint)(*(int*)((nint)a + 20))))
+            if (_Off < (uint)(*(int*)((nint)a + 20)))
             {
                 uint remaining = (uint)(*(int*)((nint)a + 20)) - _Off;
-                if ((_Count <= remaining))
+                if (_Count <= remaining)
                 {
                     // Only positions with _Count characters left can start a match. Length 10,
                     // _Off 2 and _Count 3 leave 6 candidate starts, 2 through 7.
-                    remaining = remaining - ((_Count - 1u));
+                    remaining = remaining - (_Count - 1u);
                     sbyte* start = (sbyte*)((nint)chz(a) + (int)_Off);
                     sbyte* match;
                     // Each candidate from cyo is checked by chh over all _Count characters. On a
@@ -359,9 +343,9 @@ internal partial class Module
     public static unsafe uint crz(std.@string* a, sbyte* _Ptr, uint _Off, uint _Count)
     {
         nint position;
-        if ((_Count == 0u))
+        if (_Count == 0u)
         {
-            if ((_Off < (uint)(*(int*)((nint)a + 20))))
+            if (_Off < (uint)(*(int*)((nint)a + 20)))
             {
                 position = (int)_Off;
             }
@@ -373,12 +357,12 @@ internal partial class Module
         else
         {
             position = -1;
-            if ((_Count <= (uint)(*(int*)((nint)a + 20))))
+            if (_Count <= (uint)(*(int*)((nint)a + 20)))
             {
                 uint start;
                 // The scan starts no later than length - _Count. With length 10, _Count 3 and a
                 // large _Off, it begins at 7.
-                if ((_Off < (uint)(*(int*)((nint)a + 20)) - _Count))
+                if (_Off < (uint)(*(int*)((nint)a + 20)) - _Count)
                 {
                     start = _Off;
                 }
@@ -388,14 +372,14 @@ internal partial class Module
                 }
                 for (sbyte* candidate = (sbyte*)((nint)chz(a) + (int)start); ; candidate = (sbyte*)((nint)candidate - 1))
                 {
-                    if ((cyn(candidate, _Ptr) && (chh(candidate, _Ptr, _Count) == 0)))
+                    if (cyn(candidate, _Ptr) && (chh(candidate, _Ptr, _Count) == 0))
                     {
                         position = (nint)candidate - (nint)chz(a);
                         break;
                     }
                     // Stops after testing offset 0 rather than stepping below the start of the
                     // buffer.
-                    if (((nint)candidate == (nint)chz(a)))
+                    if ((nint)candidate == (nint)chz(a))
                     {
                         break;
                     }
@@ -406,16 +390,14 @@ internal partial class Module
     }
     public static unsafe std.closing_tag_list_val._Node** cte(std.closing_tag_list_val._Node* _Pnode)
     {
-        std.closing_tag_list_val._Node* node = _Pnode;
-        return (std.closing_tag_list_val._Node**)node;
+        return (std.closing_tag_list_val._Node**)_Pnode;
     }
     /// <summary>
     /// A node's prev link is at offset 4; cte gives the next link at 0 and cup the value at 8.
     /// </summary>
     public static unsafe std.closing_tag_list_val._Node** ctf(std.closing_tag_list_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 4;
-        return (std.closing_tag_list_val._Node**)address;
+        return (std.closing_tag_list_val._Node**)((nint)_Pnode + 4);
     }
     /// <summary>
     /// Clears the list, then destroys and frees the header and zeroes its pointer. After this, csd
@@ -436,7 +418,7 @@ internal partial class Module
     }
     public static unsafe void ctm(std.closing_tag_list_node_allocator* a, std.closing_tag_list_val._Node* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
     public static unsafe void ctn(std.closing_tag_list_node_allocator* a, std.closing_tag_list_val._Node* _Ptr)
     {
@@ -444,20 +426,17 @@ internal partial class Module
     }
     public static unsafe std.@string* cto(std.string_map_tree_val._Node* _Pnode)
     {
-        std.@string* key = cvj(cuz(_Pnode));
-        return key;
+        return cvj(cuz(_Pnode));
     }
     public static unsafe std.string_map_tree.iterator* ctq(std.string_map_tree* a, std.string_map_tree.iterator* b)
     {
         cvy(b, *(std.string_map_tree_val._Node**)((nint)a + 4));
-        std.string_map_tree.iterator* result = b;
-        return result;
+        return b;
     }
     public static unsafe std.string_map_tree.iterator* cts(std.string_map_tree* a, std.string_map_tree.iterator* b, std.@string* _Keyval)
     {
         cvy(b, cvg(a, _Keyval));
-        std.string_map_tree.iterator* result = b;
-        return result;
+        return b;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.string_map_pair_allocator* ctv(std.string_map_pair_allocator* a)
@@ -466,8 +445,7 @@ internal partial class Module
     }
     public static unsafe std.result_list_val._Node** ctw(std.result_list_val._Node* _Pnode)
     {
-        std.result_list_val._Node* node = _Pnode;
-        return (std.result_list_val._Node**)node;
+        return (std.result_list_val._Node**)_Pnode;
     }
     /// <summary>
     /// Same as ctj, applied to the mxpResult list.
@@ -494,8 +472,7 @@ internal partial class Module
     public static unsafe std.closing_tag_list.iterator* cuc(std.closing_tag_list.iterator* a)
     {
         cvv((std.closing_tag_list.const_iterator*)a);
-        std.closing_tag_list.iterator* result = a;
-        return result;
+        return a;
     }
     /// <summary>
     /// A default iterator holds a null node and compares equal only to another null iterator.
@@ -508,8 +485,7 @@ internal partial class Module
     }
     public static unsafe closingTag** cue(std.closing_tag_list.const_iterator* a)
     {
-        closingTag** result = cup(*(std.closing_tag_list_val._Node**)a);
-        return result;
+        return cup(*(std.closing_tag_list_val._Node**)a);
     }
     /// <summary>
     /// Advancing follows the next link; on the last element it reaches the header.
@@ -517,15 +493,13 @@ internal partial class Module
     public static unsafe std.closing_tag_list.const_iterator* cuf(std.closing_tag_list.const_iterator* a)
     {
         *(std.closing_tag_list_val._Node**)a = *cte(*(std.closing_tag_list_val._Node**)a);
-        std.closing_tag_list.const_iterator* result = a;
-        return result;
+        return a;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool cug(std.closing_tag_list.const_iterator* a, std.closing_tag_list.const_iterator* _Right)
     {
         // Iterators are equal exactly when they hold the same node pointer.
-        var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
-        return isEqual != 0;
+        return *(int*)a == *(int*)_Right;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.result_list.iterator* csy(std.result_list.iterator* a, std.result_list_val._Node* _Pnode)
@@ -541,41 +515,34 @@ internal partial class Module
     }
     public static unsafe mxpResult** cui(std.result_list.const_iterator* a)
     {
-        mxpResult** result = cvn(*(std.result_list_val._Node**)a);
-        return result;
+        return cvn(*(std.result_list_val._Node**)a);
     }
     public static unsafe std.result_list.const_iterator* cuj(std.result_list.const_iterator* a)
     {
         *(std.result_list_val._Node**)a = *ctw(*(std.result_list_val._Node**)a);
-        std.result_list.const_iterator* result = a;
-        return result;
+        return a;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool cuk(std.result_list.const_iterator* a, std.result_list.const_iterator* _Right)
     {
-        var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
-        return isEqual != 0;
+        return *(int*)a == *(int*)_Right;
     }
     public static unsafe std.string_map_pair* cul(std.string_map_tree.iterator* a)
     {
-        std.string_map_pair* result = cwb((std.string_map_tree.const_iterator*)a);
-        return result;
+        return cwb((std.string_map_tree.const_iterator*)a);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool cum(std.string_map_tree.const_iterator* a, std.string_map_tree.const_iterator* _Right)
     {
-        var isEqual = (byte)(*(int*)a == *(int*)_Right ? 1 : 0);
-        return isEqual != 0;
+        return *(int*)a == *(int*)_Right;
     }
     public static unsafe std.string_map_tree_val._Node* cun(std.string_map_tree.const_iterator* a)
     {
-        std.string_map_tree_val._Node* node = *(std.string_map_tree_val._Node**)a;
-        return node;
+        return *(std.string_map_tree_val._Node**)a;
     }
     public static unsafe closingTag** cup(std.closing_tag_list_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 8;
-        return (closingTag**)address;
+        return (closingTag**)((nint)_Pnode + 8);
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.closing_tag_allocator* ctl(std.closing_tag_allocator* a, std.closing_tag_allocator* __unnamed000)
@@ -584,8 +551,7 @@ internal partial class Module
     }
     public static unsafe std.closing_tag_list_val._Node* cus(std.closing_tag_list_node_allocator* a, uint _Count)
     {
-        std.closing_tag_list_val._Node* node = cxr(_Count, 0);
-        return node;
+        return cxr(_Count, 0);
     }
     public static unsafe void cut(std.closing_tag_list_nodeptr_allocator* a, std.closing_tag_list_val._Node** _Ptr, std.closing_tag_list_val._Node** _Val)
     {
@@ -597,8 +563,7 @@ internal partial class Module
     }
     public static unsafe sbyte* cuv(std.string_map_tree_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 45;
-        return (sbyte*)address;
+        return (sbyte*)((nint)_Pnode + 45);
     }
     /// <summary>
     /// Node layout: left link at 0, parent at 4, right at 8, value at 12 with the key first, a byte
@@ -606,34 +571,28 @@ internal partial class Module
     /// </summary>
     public static unsafe std.string_map_tree_val._Node** cuw(std.string_map_tree_val._Node* _Pnode)
     {
-        std.string_map_tree_val._Node* node = _Pnode;
-        return (std.string_map_tree_val._Node**)node;
+        return (std.string_map_tree_val._Node**)_Pnode;
     }
     public static unsafe std.string_map_tree_val._Node** cux(std.string_map_tree_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 4;
-        return (std.string_map_tree_val._Node**)address;
+        return (std.string_map_tree_val._Node**)((nint)_Pnode + 4);
     }
     public static unsafe std.string_map_tree_val._Node** cuy(std.string_map_tree_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 8;
-        return (std.string_map_tree_val._Node**)address;
+        return (std.string_map_tree_val._Node**)((nint)_Pnode + 8);
     }
     public static unsafe std.string_map_pair* cuz(std.string_map_tree_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 12;
-        return (std.string_map_pair*)address;
+        return (std.string_map_pair*)((nint)_Pnode + 12);
     }
     public static unsafe std.string_map_tree.iterator* cva(std.string_map_tree* a, std.string_map_tree.iterator* b)
     {
         cvy(b, *cwk(a));
-        std.string_map_tree.iterator* result = b;
-        return result;
+        return b;
     }
     public static unsafe uint cvb(std.string_map_tree* a)
     {
-        int count = *(int*)((nint)a + 8);
-        return (uint)count;
+        return (uint)*(int*)((nint)a + 8);
     }
     /// <summary>
     /// Frees every node, then points root, leftmost and rightmost back at the header and zeroes the
@@ -650,20 +609,17 @@ internal partial class Module
     public static unsafe std.string_map_tree.const_iterator* cts(std.string_map_tree* a, std.string_map_tree.const_iterator* b, std.@string* _Keyval)
     {
         cwx(b, cvg(a, _Keyval));
-        std.string_map_tree.const_iterator* result = b;
-        return result;
+        return b;
     }
     public static unsafe std.string_map_tree.iterator* cvd(std.string_map_tree* a, std.string_map_tree.iterator* b, std.@string* _Keyval)
     {
         cvy(b, cwq(a, _Keyval));
-        std.string_map_tree.iterator* result = b;
-        return result;
+        return b;
     }
     public static unsafe std.string_map_tree.const_iterator* cvd(std.string_map_tree* a, std.string_map_tree.const_iterator* b, std.@string* _Keyval)
     {
         cwx(b, cwq(a, _Keyval));
-        std.string_map_tree.const_iterator* result = b;
-        return result;
+        return b;
     }
     /// <summary>
     /// Sets up an empty tree: a header from cwr, flagged at offset 45, whose parent, leftmost and
@@ -672,7 +628,7 @@ internal partial class Module
     public static unsafe void cve(std.string_map_tree* a)
     {
         *(std.string_map_tree_val._Node**)((nint)a + 4) = cwr(a);
-        *cuv(*(std.string_map_tree_val._Node**)((nint)a + 4)) = (sbyte)1;
+        *cuv(*(std.string_map_tree_val._Node**)((nint)a + 4)) = 1;
         *cwo(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
         *cwk(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
         *cvh(a) = *(std.string_map_tree_val._Node**)((nint)a + 4);
@@ -687,7 +643,7 @@ internal partial class Module
         std.string_map_tree_val._Node* node = *dbs(a);
         std.string_map_tree_val._Node* bound = *(std.string_map_tree_val._Node**)((nint)a + 4);
         // The byte at offset 45 flags the header and the empty leaves, so descent stops there.
-        while ((*cuv(node) == (sbyte)0))
+        while (*cuv(node) == 0)
         {
             if (btm((std.string_less*)a, cto(node), _Keyval))
             {
@@ -706,13 +662,11 @@ internal partial class Module
     /// </summary>
     public static unsafe std.string_map_tree_val._Node** cvh(std.string_map_tree* a)
     {
-        std.string_map_tree_val._Node** result = cuy(*(std.string_map_tree_val._Node**)((nint)a + 4));
-        return result;
+        return cuy(*(std.string_map_tree_val._Node**)((nint)a + 4));
     }
     public static unsafe std.@string* cvj(std.string_map_pair* _Val)
     {
-        std.string_map_pair* value = _Val;
-        return (std.@string*)value;
+        return (std.@string*)_Val;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.string_map_pair_allocator* ctv(std.string_map_pair_allocator* a, std.string_map_pair_allocator* __unnamed000)
@@ -721,7 +675,7 @@ internal partial class Module
     }
     public static unsafe void cvk(std.string_map_node_allocator* a, std.string_map_tree_val._Node* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
     public static unsafe void cvl(std.string_map_nodeptr_allocator* a, std.string_map_tree_val._Node** _Ptr)
     {
@@ -729,13 +683,11 @@ internal partial class Module
     }
     public static unsafe std.result_list_val._Node** cvm(std.result_list_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 4;
-        return (std.result_list_val._Node**)address;
+        return (std.result_list_val._Node**)((nint)_Pnode + 4);
     }
     public static unsafe mxpResult** cvn(std.result_list_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 8;
-        return (mxpResult**)address;
+        return (mxpResult**)((nint)_Pnode + 8);
     }
     /// <summary>
     /// Same teardown as csj, applied to the mxpResult list.
@@ -762,12 +714,11 @@ internal partial class Module
     }
     public static unsafe void cvr(std.result_list_node_allocator* a, std.result_list_val._Node* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
     public static unsafe std.result_list_val._Node* cvs(std.result_list_node_allocator* a, uint _Count)
     {
-        std.result_list_val._Node* node = cxw(_Count, 0);
-        return node;
+        return cxw(_Count, 0);
     }
     public static unsafe void cvt(std.result_list_nodeptr_allocator* a, std.result_list_val._Node** _Ptr, std.result_list_val._Node** _Val)
     {
@@ -789,13 +740,11 @@ internal partial class Module
     public static unsafe std.closing_tag_list.const_iterator* cvv(std.closing_tag_list.const_iterator* a)
     {
         *(std.closing_tag_list_val._Node**)a = *ctf(*(std.closing_tag_list_val._Node**)a);
-        std.closing_tag_list.const_iterator* result = a;
-        return result;
+        return a;
     }
     public static unsafe std.closing_tag_list_val._Node* cvw(std.closing_tag_list.const_iterator* a)
     {
-        std.closing_tag_list_val._Node* node = *(std.closing_tag_list_val._Node**)a;
-        return node;
+        return *(std.closing_tag_list_val._Node**)a;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.result_list.const_iterator* cuh(std.result_list.const_iterator* a, std.result_list_val._Node* _Pnode)
@@ -805,8 +754,7 @@ internal partial class Module
     }
     public static unsafe std.result_list_val._Node* cvx(std.result_list.const_iterator* a)
     {
-        std.result_list_val._Node* node = *(std.result_list_val._Node**)a;
-        return node;
+        return *(std.result_list_val._Node**)a;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.string_map_tree.iterator* cvy(std.string_map_tree.iterator* a)
@@ -823,30 +771,25 @@ internal partial class Module
     public static unsafe std.string_map_tree.iterator* cvz(std.string_map_tree.iterator* a)
     {
         cwy((std.string_map_tree.const_iterator*)a);
-        std.string_map_tree.iterator* result = a;
-        return result;
+        return a;
     }
     public static unsafe std.string_map_tree.iterator* cwa(std.string_map_tree.iterator* a)
     {
         cwz((std.string_map_tree.const_iterator*)a);
-        std.string_map_tree.iterator* result = a;
-        return result;
+        return a;
     }
     public static unsafe std.string_map_pair* cwb(std.string_map_tree.const_iterator* a)
     {
-        std.string_map_pair* value = cuz(*(std.string_map_tree_val._Node**)a);
-        return value;
+        return cuz(*(std.string_map_tree_val._Node**)a);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool cwc(std.string_map_tree.const_iterator* a, std.string_map_tree.const_iterator* _Right)
     {
-        var notEqual = (byte)(!cum(a, _Right) ? 1 : 0);
-        return notEqual != 0;
+        return !cum(a, _Right);
     }
     public static unsafe uint cwf(std.closing_tag_list* a)
     {
-        uint result = cxd((std.closing_tag_allocator*)((nint)a + 2));
-        return result;
+        return cxd((std.closing_tag_allocator*)((nint)a + 2));
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.closing_tag_list_val* cwg(std.closing_tag_list_val* a, std.closing_tag_allocator* _Al)
@@ -856,13 +799,11 @@ internal partial class Module
     }
     public static unsafe sbyte* cwh(std.string_map_tree_val._Node* _Pnode)
     {
-        nint address = (nint)_Pnode + 44;
-        return (sbyte*)address;
+        return (sbyte*)((nint)_Pnode + 44);
     }
     public static unsafe uint cwi(std.string_map_tree* a)
     {
-        uint result = cxf((std.string_map_pair_allocator*)((nint)a + 3));
-        return result;
+        return cxf((std.string_map_pair_allocator*)((nint)a + 3));
     }
     /// <summary>
     /// Frees the subtree under _Rootnode. Recursion goes only into right children; left children
@@ -871,7 +812,7 @@ internal partial class Module
     public static unsafe void cwj(std.string_map_tree* a, std.string_map_tree_val._Node* _Rootnode)
     {
         std.string_map_tree_val._Node* node = _Rootnode;
-        while ((*cuv(node) == (sbyte)0))
+        while (*cuv(node) == 0)
         {
             cwj(a, *cuy(node));
             node = *cuw(node);
@@ -885,8 +826,7 @@ internal partial class Module
     /// </summary>
     public static unsafe std.string_map_tree_val._Node** cwk(std.string_map_tree* a)
     {
-        std.string_map_tree_val._Node** result = cuw(*(std.string_map_tree_val._Node**)((nint)a + 4));
-        return result;
+        return cuw(*(std.string_map_tree_val._Node**)((nint)a + 4));
     }
     /// <summary>
     /// Left rotation about _Wherenode: its right child takes its place. When _Wherenode was the
@@ -896,14 +836,14 @@ internal partial class Module
     {
         std.string_map_tree_val._Node* pivot = *cuy(_Wherenode);
         *cuy(_Wherenode) = *cuw(pivot);
-        if ((*cuv(*cuw(pivot)) == (sbyte)0))
+        if (*cuv(*cuw(pivot)) == 0)
         {
             *cux(*cuw(pivot)) = _Wherenode;
         }
         *cux(pivot) = *cux(_Wherenode);
-        if ((_Wherenode != *cwo(a)))
+        if (_Wherenode != *cwo(a))
         {
-            if ((_Wherenode != *cuw(*cux(_Wherenode))))
+            if (_Wherenode != *cuw(*cux(_Wherenode)))
             {
                 *cuy(*cux(_Wherenode)) = pivot;
             }
@@ -924,37 +864,33 @@ internal partial class Module
     /// </summary>
     public static unsafe std.string_map_tree_val._Node* cwm(std.string_map_tree_val._Node* _Pnode)
     {
-        while ((*cuv(*cuy(_Pnode)) == (sbyte)0))
+        while (*cuv(*cuy(_Pnode)) == 0)
         {
             _Pnode = *cuy(_Pnode);
         }
-        std.string_map_tree_val._Node* node = _Pnode;
-        return node;
+        return _Pnode;
     }
     /// <summary>
     /// Follows left links to the leftmost node of the subtree.
     /// </summary>
     public static unsafe std.string_map_tree_val._Node* cwn(std.string_map_tree_val._Node* _Pnode)
     {
-        while ((*cuv(*cuw(_Pnode)) == (sbyte)0))
+        while (*cuv(*cuw(_Pnode)) == 0)
         {
             _Pnode = *cuw(_Pnode);
         }
-        std.string_map_tree_val._Node* node = _Pnode;
-        return node;
+        return _Pnode;
     }
     /// <summary>
     /// The header's parent link holds the root.
     /// </summary>
     public static unsafe std.string_map_tree_val._Node** cwo(std.string_map_tree* a)
     {
-        std.string_map_tree_val._Node** result = cux(*(std.string_map_tree_val._Node**)((nint)a + 4));
-        return result;
+        return cux(*(std.string_map_tree_val._Node**)((nint)a + 4));
     }
     public static unsafe std.string_map_tree_val._Node** dbs(std.string_map_tree* a)
     {
-        std.string_map_tree_val._Node** result = cux(*(std.string_map_tree_val._Node**)((nint)a + 4));
-        return result;
+        return cux(*(std.string_map_tree_val._Node**)((nint)a + 4));
     }
     /// <summary>
     /// Right rotation, the mirror of cwl.
@@ -963,14 +899,14 @@ internal partial class Module
     {
         std.string_map_tree_val._Node* pivot = *cuw(_Wherenode);
         *cuw(_Wherenode) = *cuy(pivot);
-        if ((*cuv(*cuy(pivot)) == (sbyte)0))
+        if (*cuv(*cuy(pivot)) == 0)
         {
             *cux(*cuy(pivot)) = _Wherenode;
         }
         *cux(pivot) = *cux(_Wherenode);
-        if ((_Wherenode != *cwo(a)))
+        if (_Wherenode != *cwo(a))
         {
-            if ((_Wherenode != *cuy(*cux(_Wherenode))))
+            if (_Wherenode != *cuy(*cux(_Wherenode)))
             {
                 *cuw(*cux(_Wherenode)) = pivot;
             }
@@ -994,7 +930,7 @@ internal partial class Module
     {
         std.string_map_tree_val._Node* node = *dbs(a);
         std.string_map_tree_val._Node* bound = *(std.string_map_tree_val._Node**)((nint)a + 4);
-        while ((*cuv(node) == (sbyte)0))
+        while (*cuv(node) == 0)
         {
             if (btm((std.string_less*)a, _Keyval, cto(node)))
             {
@@ -1014,8 +950,7 @@ internal partial class Module
     }
     public static unsafe uint cwu(std.result_list* a)
     {
-        uint result = cxi((std.result_allocator*)((nint)a + 2));
-        return result;
+        return cxi((std.result_allocator*)((nint)a + 2));
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe std.result_list_val* cwv(std.result_list_val* a, std.result_allocator* _Al)
@@ -1042,13 +977,11 @@ internal partial class Module
     public static unsafe std.string_map_tree.const_iterator* cwy(std.string_map_tree.const_iterator* a)
     {
         cxk(a);
-        std.string_map_tree.const_iterator* result = a;
-        return result;
+        return a;
     }
     public static unsafe std.string_map_tree.const_iterator* cwz(std.string_map_tree.const_iterator* a)
     {
         cxj(a);
-        std.string_map_tree.const_iterator* result = a;
-        return result;
+        return a;
     }
 }

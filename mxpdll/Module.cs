@@ -120,9 +120,8 @@ internal unsafe partial class Module
     {
         // Addresses are computed through int, so every offset in this file holds only in a 32-bit
         // process.
-        boe(b, (std.@string*)((int)(void*)(int)a + 56));
-        std.@string* result = b;
-        return result;
+        boe(b, (std.@string*)((int)a + 56));
+        return b;
     }
 
     /// <summary>
@@ -130,8 +129,7 @@ internal unsafe partial class Module
     /// </summary>
     public static int bml(cMXPState* a)
     {
-        int value = *(int*)((int)(void*)(int)a + 84);
-        return value;
+        return *(int*)((int)a + 84);
     }
 
     public static void bmn(std.first_name_map* a)
@@ -164,12 +162,11 @@ internal unsafe partial class Module
         // Only the low bit is tested. For example, b = 3 frees and b = 2 does not.
         if ((b & 1) != 0)
         {
-            delete((void*)a);
+            delete(a);
         }
         // The pointer is returned even after delete, so callers must not use the result when they
         // passed an odd b.
-        cEntityManager* result = a;
-        return result;
+        return a;
     }
 
     /// <summary>
@@ -180,10 +177,9 @@ internal unsafe partial class Module
         cmi(a);
         if ((b & 1) != 0)
         {
-            delete((void*)a);
+            delete(a);
         }
-        cMXPParser* result = a;
-        return result;
+        return a;
     }
 
     /// <summary>
@@ -194,10 +190,9 @@ internal unsafe partial class Module
         bmv(a);
         if ((b & 1) != 0)
         {
-            delete((void*)a);
+            delete(a);
         }
-        sInternalElement* result = a;
-        return result;
+        return a;
     }
 
     /// <summary>
@@ -205,7 +200,7 @@ internal unsafe partial class Module
     /// </summary>
     public static void bmw(cElementManager* a)
     {
-        *(int*)((int)(void*)(int)a + 48) = 0;
+        *(int*)((int)a + 48) = 0;
         bod(a);
     }
 
@@ -215,7 +210,7 @@ internal unsafe partial class Module
     /// </summary>
     public static void bmx(cElementManager* a, cMXPState* st)
     {
-        *(int*)((int)(void*)(int)a + 52) = (int)st;
+        *(int*)((int)a + 52) = (int)st;
     }
 
     /// <summary>
@@ -224,19 +219,9 @@ internal unsafe partial class Module
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool bna(cElementManager* a, std.@string* name)
     {
-        int found;
-        // The && chain stops at the first nonzero lookup, so later tables are not searched once
+        // The || chain stops at the first nonzero lookup, so later tables are not searched once
         // one matches.
-        if (bpt((std.first_name_tree*)a, name) == 0 && bqa((std.second_name_tree*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.third_name_tree*)((int)(void*)(int)a + 36), name) == 0)
-        {
-            found = 0;
-        }
-        else
-        {
-            found = 1;
-        }
-        sbyte result = (sbyte)found;
-        return result != 0;
+        return bpt((std.first_name_tree*)a, name) != 0 || bqa((std.second_name_tree*)((int)a + 12), name) != 0 || bpm((std.third_name_tree*)((int)a + 36), name) != 0;
     }
 
     /// <summary>
@@ -245,17 +230,7 @@ internal unsafe partial class Module
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool bnb(cElementManager* a, std.@string* name)
     {
-        int found;
-        if (bqa((std.second_name_tree*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.third_name_tree*)((int)(void*)(int)a + 36), name) == 0)
-        {
-            found = 0;
-        }
-        else
-        {
-            found = 1;
-        }
-        sbyte result = (sbyte)found;
-        return result != 0;
+        return bqa((std.second_name_tree*)((int)a + 12), name) != 0 || bpm((std.third_name_tree*)((int)a + 36), name) != 0;
     }
 
     /// <summary>
@@ -264,28 +239,18 @@ internal unsafe partial class Module
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool bnc(cElementManager* a, std.@string* name)
     {
-        int found;
-        if (bpt((std.first_name_tree*)a, name) == 0)
-        {
-            found = 0;
-        }
-        else
-        {
-            found = 1;
-        }
-        sbyte result = (sbyte)found;
-        return result != 0;
+        return bpt((std.first_name_tree*)a, name) != 0;
     }
 
     public static void bno(chunk* a)
     {
-        cig((std.@string*)((int)(void*)(int)a + 4));
+        cig((std.@string*)((int)a + 4));
     }
 
     [SpecialName]
     public static sElementPart* bnp(sElementPart* a)
     {
-        boe((std.@string*)((int)(void*)(int)a + 4));
+        boe((std.@string*)((int)a + 4));
         return a;
     }
 
@@ -301,22 +266,20 @@ internal unsafe partial class Module
         bnx(a);
         if ((b & 1) != 0)
         {
-            delete((void*)a);
+            delete(a);
         }
-        sElementPart* result = a;
-        return result;
+        return a;
     }
 
     public static void bnx(sElementPart* a)
     {
-        cig((std.@string*)((int)(void*)(int)a + 4));
+        cig((std.@string*)((int)a + 4));
     }
 
     public static std.third_name_map* bnz(std.third_name_map* a, std.third_name_map* b)
     {
         bph((std.third_name_tree*)a, (std.third_name_tree*)b);
-        std.third_name_map* result = a;
-        return result;
+        return a;
     }
 
     public static void* bob(sElement* a, uint b)
@@ -324,16 +287,14 @@ internal unsafe partial class Module
         boc(a);
         if ((b & 1) != 0)
         {
-            delete((void*)a);
+            delete(a);
         }
-        sElement* result = a;
-        return result;
+        return a;
     }
 
     public static std.@string* bof(std.@string* a, std.@string* _Right)
     {
-        std.@string* _Result = brz(a, _Right);
-        return _Result;
+        return brz(a, _Right);
     }
 
     /// <summary>
@@ -341,22 +302,19 @@ internal unsafe partial class Module
     /// </summary>
     public static std.@string* bog(std.@string* a, sbyte _Ch)
     {
-        std.@string* _Result = bry(a, (uint)1, _Ch);
-        return _Result;
+        return bry(a, 1u, _Ch);
     }
 
     public static std.@string.iterator* boi(std.@string* a, std.@string.iterator* it)
     {
         bsb(it, dbq(a));
-        std.@string.iterator* result = it;
-        return result;
+        return it;
     }
 
     public static std.@string.const_iterator* boi(std.@string* a, std.@string.const_iterator* it)
     {
         bom(it, chz(a));
-        std.@string.const_iterator* result = it;
-        return result;
+        return it;
     }
 
     /// <summary>
@@ -365,9 +323,8 @@ internal unsafe partial class Module
     /// </summary>
     public static std.@string.const_iterator* boj(std.@string* a, std.@string.const_iterator* it)
     {
-        bom(it, (sbyte*)((int)(void*)chz(a) + *(int*)((int)(void*)(int)a + 20)));
-        std.@string.const_iterator* result = it;
-        return result;
+        bom(it, (sbyte*)((int)chz(a) + *(int*)((int)a + 20)));
+        return it;
     }
 
     /// <summary>
@@ -375,10 +332,7 @@ internal unsafe partial class Module
     /// </summary>
     public static sbyte* bok(std.@string* a, uint _Off)
     {
-        void* data = dbq(a);
-        int offset = (int)_Off;
-        void* position = (void*)((int)data + offset);
-        return (sbyte*)position;
+        return (sbyte*)((int)dbq(a) + (int)_Off);
     }
 
     /// <summary>
@@ -387,7 +341,7 @@ internal unsafe partial class Module
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool bol(std.@string* a)
     {
-        int length = *(int*)((int)(void*)(int)a + 20);
+        int length = *(int*)((int)a + 20);
         return length == 0;
     }
 
@@ -403,8 +357,7 @@ internal unsafe partial class Module
 
     public static sbyte* bon(std.@string.const_iterator* a)
     {
-        sbyte* current = (sbyte*)*(int*)a;
-        return current;
+        return (sbyte*)*(int*)a;
     }
 
     /// <summary>
@@ -413,8 +366,7 @@ internal unsafe partial class Module
     public static std.@string.const_iterator* boo(std.@string.const_iterator* a)
     {
         *(int*)a = *(int*)a + 1;
-        std.@string.const_iterator* result = a;
-        return result;
+        return a;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -433,9 +385,8 @@ internal unsafe partial class Module
     /// </summary>
     public static std.element_part_list.iterator* bos(std.element_part_list* a, std.element_part_list.iterator* it)
     {
-        brm(it, *(int*)bsd((std.element_part_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.element_part_list.iterator* result = it;
-        return result;
+        brm(it, *(int*)bsd((std.element_part_list_val._Node*)*(int*)((int)a + 4)));
+        return it;
     }
 
     /// <summary>
@@ -443,9 +394,8 @@ internal unsafe partial class Module
     /// </summary>
     public static std.element_part_list.iterator* bot(std.element_part_list* a, std.element_part_list.iterator* it)
     {
-        brm(it, *(int*)((int)(void*)(int)a + 4));
-        std.element_part_list.iterator* result = it;
-        return result;
+        brm(it, *(int*)((int)a + 4));
+        return it;
     }
 
     /// <summary>
@@ -453,13 +403,13 @@ internal unsafe partial class Module
     /// </summary>
     public static void bov(std.element_part_list* a)
     {
-        std.element_part_list_val._Node* head = (std.element_part_list_val._Node*)*(int*)((int)(void*)(int)a + 4);
+        std.element_part_list_val._Node* head = (std.element_part_list_val._Node*)*(int*)((int)a + 4);
         // The first real node is saved before the head is linked back to itself, because after
         // that the chain is no longer reachable from the head.
         std.element_part_list_val._Node* node = (std.element_part_list_val._Node*)*(int*)bsd(head);
         *(int*)bsd(head) = (int)head;
         *(int*)bse(head) = (int)head;
-        *(int*)((int)(void*)(int)a + 8) = 0;
+        *(int*)((int)a + 8) = 0;
         // The old chain ends at the head, so the walk stops there. On an empty list, node is
         // already the head and the body never runs.
         while (node != head)
@@ -480,30 +430,26 @@ internal unsafe partial class Module
 
     public static std.string_list.iterator* boz(std.string_list* a, std.string_list.iterator* it)
     {
-        brj(it, *(int*)bsm((std.string_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.string_list.iterator* result = it;
-        return result;
+        brj(it, *(int*)bsm((std.string_list_val._Node*)*(int*)((int)a + 4)));
+        return it;
     }
 
     public static std.string_list.const_iterator* boz(std.string_list* a, std.string_list.const_iterator* it)
     {
-        bre(it, *(int*)bsm((std.string_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.string_list.const_iterator* result = it;
-        return result;
+        bre(it, *(int*)bsm((std.string_list_val._Node*)*(int*)((int)a + 4)));
+        return it;
     }
 
     public static std.string_list.iterator* bpa(std.string_list* a, std.string_list.iterator* it)
     {
-        brj(it, *(int*)((int)(void*)(int)a + 4));
-        std.string_list.iterator* result = it;
-        return result;
+        brj(it, *(int*)((int)a + 4));
+        return it;
     }
 
     public static std.string_list.const_iterator* bpa(std.string_list* a, std.string_list.const_iterator* it)
     {
-        bre(it, *(int*)((int)(void*)(int)a + 4));
-        std.string_list.const_iterator* result = it;
-        return result;
+        bre(it, *(int*)((int)a + 4));
+        return it;
     }
 
     /// <summary>
@@ -512,11 +458,11 @@ internal unsafe partial class Module
     /// </summary>
     public static void bpd(std.string_list* a)
     {
-        std.string_list_val._Node* head = (std.string_list_val._Node*)*(int*)((int)(void*)(int)a + 4);
+        std.string_list_val._Node* head = (std.string_list_val._Node*)*(int*)((int)a + 4);
         std.string_list_val._Node* node = (std.string_list_val._Node*)*(int*)bsm(head);
         *(int*)bsm(head) = (int)head;
         *(int*)bsn(head) = (int)head;
-        *(int*)((int)(void*)(int)a + 8) = 0;
+        *(int*)((int)a + 8) = 0;
         while (node != head)
         {
             std.string_list_val._Node* next = (std.string_list_val._Node*)*(int*)bsm(node);
@@ -534,15 +480,13 @@ internal unsafe partial class Module
     public static std.third_name_tree.const_iterator* bpi(std.third_name_tree* a, std.third_name_tree.const_iterator* it)
     {
         bra(it, *(int*)dbl(a));
-        std.third_name_tree.const_iterator* result = it;
-        return result;
+        return it;
     }
 
     public static std.third_name_tree.const_iterator* bpj(std.third_name_tree* a, std.third_name_tree.const_iterator* it)
     {
-        bra(it, *(int*)((int)(void*)(int)a + 4));
-        std.third_name_tree.const_iterator* result = it;
-        return result;
+        bra(it, *(int*)((int)a + 4));
+        return it;
     }
 
     /// <summary>
@@ -552,10 +496,10 @@ internal unsafe partial class Module
     public static void bpk(std.third_name_tree* a)
     {
         bte(a, *(int*)bti(a));
-        *(int*)bti(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)((int)(void*)(int)a + 8) = 0;
-        *(int*)btg(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)bth(a) = *(int*)((int)(void*)(int)a + 4);
+        *(int*)bti(a) = *(int*)((int)a + 4);
+        *(int*)((int)a + 8) = 0;
+        *(int*)btg(a) = *(int*)((int)a + 4);
+        *(int*)bth(a) = *(int*)((int)a + 4);
     }
 
     public static void bpp(std.first_name_tree* a)
@@ -566,15 +510,13 @@ internal unsafe partial class Module
     public static std.first_name_tree.iterator* bpq(std.first_name_tree* a, std.first_name_tree.iterator* it)
     {
         brq(it, *(int*)bts(a));
-        std.first_name_tree.iterator* result = it;
-        return result;
+        return it;
     }
 
     public static std.first_name_tree.iterator* bpr(std.first_name_tree* a, std.first_name_tree.iterator* it)
     {
-        brq(it, *(int*)((int)(void*)(int)a + 4));
-        std.first_name_tree.iterator* result = it;
-        return result;
+        brq(it, *(int*)((int)a + 4));
+        return it;
     }
 
     public static void bpw(std.second_name_tree* a)
@@ -585,15 +527,13 @@ internal unsafe partial class Module
     public static std.second_name_tree.iterator* bpx(std.second_name_tree* a, std.second_name_tree.iterator* it)
     {
         bqg(it, *(int*)bub(a));
-        std.second_name_tree.iterator* result = it;
-        return result;
+        return it;
     }
 
     public static std.second_name_tree.iterator* bpy(std.second_name_tree* a, std.second_name_tree.iterator* it)
     {
-        bqg(it, *(int*)((int)(void*)(int)a + 4));
-        std.second_name_tree.iterator* result = it;
-        return result;
+        bqg(it, *(int*)((int)a + 4));
+        return it;
     }
 
     /// <summary>
@@ -603,10 +543,10 @@ internal unsafe partial class Module
     public static void bpz(std.second_name_tree* a)
     {
         bua(a, *(int*)bud(a));
-        *(int*)bud(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)((int)(void*)(int)a + 8) = 0;
-        *(int*)bub(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)buc(a) = *(int*)((int)(void*)(int)a + 4);
+        *(int*)bud(a) = *(int*)((int)a + 4);
+        *(int*)((int)a + 8) = 0;
+        *(int*)bub(a) = *(int*)((int)a + 4);
+        *(int*)buc(a) = *(int*)((int)a + 4);
     }
 
     public static void bqd(std.other_tree* a)
@@ -623,15 +563,13 @@ internal unsafe partial class Module
 
     public static std.second_name_pair* bqh(std.second_name_tree.iterator* a)
     {
-        std.second_name_pair* result = bup((std.second_name_tree.const_iterator*)a);
-        return result;
+        return bup((std.second_name_tree.const_iterator*)a);
     }
 
     public static std.second_name_tree.iterator* bqi(std.second_name_tree.iterator* a)
     {
         bur((std.second_name_tree.const_iterator*)a);
-        std.second_name_tree.iterator* result = a;
-        return result;
+        return a;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -647,30 +585,26 @@ internal unsafe partial class Module
 
     public static std.param_list.iterator* bqm(std.param_list* a, std.param_list.iterator* it)
     {
-        bqt(it, *(int*)buv((std.param_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.param_list.iterator* result = it;
-        return result;
+        bqt(it, *(int*)buv((std.param_list_val._Node*)*(int*)((int)a + 4)));
+        return it;
     }
 
     public static std.param_list.const_iterator* bqm(std.param_list* a, std.param_list.const_iterator* it)
     {
-        bqw(it, *(int*)buv((std.param_list_val._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.param_list.const_iterator* result = it;
-        return result;
+        bqw(it, *(int*)buv((std.param_list_val._Node*)*(int*)((int)a + 4)));
+        return it;
     }
 
     public static std.param_list.iterator* bqn(std.param_list* a, std.param_list.iterator* it)
     {
-        bqt(it, *(int*)((int)(void*)(int)a + 4));
-        std.param_list.iterator* result = it;
-        return result;
+        bqt(it, *(int*)((int)a + 4));
+        return it;
     }
 
     public static std.param_list.const_iterator* bqn(std.param_list* a, std.param_list.const_iterator* it)
     {
-        bqw(it, *(int*)((int)(void*)(int)a + 4));
-        std.param_list.const_iterator* result = it;
-        return result;
+        bqw(it, *(int*)((int)a + 4));
+        return it;
     }
 
     /// <summary>
@@ -679,7 +613,7 @@ internal unsafe partial class Module
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool bqo(std.param_list* a)
     {
-        int count = *(int*)((int)(void*)(int)a + 8);
+        int count = *(int*)((int)a + 8);
         return count == 0;
     }
 
@@ -689,11 +623,11 @@ internal unsafe partial class Module
     /// </summary>
     public static void bqs(std.param_list* a)
     {
-        std.param_list_val._Node* head = (std.param_list_val._Node*)*(int*)((int)(void*)(int)a + 4);
+        std.param_list_val._Node* head = (std.param_list_val._Node*)*(int*)((int)a + 4);
         std.param_list_val._Node* node = (std.param_list_val._Node*)*(int*)buv(head);
         *(int*)buv(head) = (int)head;
         *(int*)buw(head) = (int)head;
-        *(int*)((int)(void*)(int)a + 8) = 0;
+        *(int*)((int)a + 8) = 0;
         while (node != head)
         {
             std.param_list_val._Node* next = (std.param_list_val._Node*)*(int*)buv(node);
@@ -712,15 +646,13 @@ internal unsafe partial class Module
 
     public static sParam* bqu(std.param_list.iterator* a)
     {
-        sParam* result = bqx((std.param_list.const_iterator*)a);
-        return result;
+        return bqx((std.param_list.const_iterator*)a);
     }
 
     public static std.param_list.iterator* bqv(std.param_list.iterator* a)
     {
         bqy((std.param_list.const_iterator*)a);
-        std.param_list.iterator* result = a;
-        return result;
+        return a;
     }
 
     /// <summary>
@@ -735,8 +667,7 @@ internal unsafe partial class Module
 
     public static sParam* bqx(std.param_list.const_iterator* a)
     {
-        sParam* result = bux(*(int*)a);
-        return result;
+        return bux(*(int*)a);
     }
 
     /// <summary>
@@ -746,8 +677,7 @@ internal unsafe partial class Module
     public static std.param_list.const_iterator* bqy(std.param_list.const_iterator* a)
     {
         *(int*)a = *(int*)buv((std.param_list_val._Node*)*(int*)a);
-        std.param_list.const_iterator* result = a;
-        return result;
+        return a;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -765,15 +695,13 @@ internal unsafe partial class Module
 
     public static std.third_name_pair* brb(std.third_name_tree.const_iterator* a)
     {
-        std.third_name_pair* result = bvh(a);
-        return result;
+        return bvh(a);
     }
 
     public static std.third_name_tree.const_iterator* brc(std.third_name_tree.const_iterator* a)
     {
         bvj(a);
-        std.third_name_tree.const_iterator* result = a;
-        return result;
+        return a;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -791,8 +719,7 @@ internal unsafe partial class Module
 
     public static std.@string* brf(std.string_list.const_iterator* a)
     {
-        std.@string* result = bso(*(int*)a);
-        return result;
+        return bso(*(int*)a);
     }
 
     /// <summary>
@@ -801,8 +728,7 @@ internal unsafe partial class Module
     public static std.string_list.const_iterator* brg(std.string_list.const_iterator* a)
     {
         *(int*)a = *(int*)bsm((std.string_list_val._Node*)*(int*)a);
-        std.string_list.const_iterator* result = a;
-        return result;
+        return a;
     }
 
     /// <summary>
@@ -830,15 +756,13 @@ internal unsafe partial class Module
 
     public static std.@string* brk(std.string_list.iterator* a)
     {
-        std.@string* result = brf((std.string_list.const_iterator*)a);
-        return result;
+        return brf((std.string_list.const_iterator*)a);
     }
 
     public static std.string_list.iterator* brl(std.string_list.iterator* a)
     {
         brg((std.string_list.const_iterator*)a);
-        std.string_list.iterator* result = a;
-        return result;
+        return a;
     }
 
     [SpecialName]
@@ -850,15 +774,13 @@ internal unsafe partial class Module
 
     public static sElementPart** brn(std.element_part_list.iterator* a)
     {
-        sElementPart** result = bvn((std.element_part_list.const_iterator*)a);
-        return result;
+        return bvn((std.element_part_list.const_iterator*)a);
     }
 
     public static std.element_part_list.iterator* bro(std.element_part_list.iterator* a)
     {
         bvo((std.element_part_list.const_iterator*)a);
-        std.element_part_list.iterator* result = a;
-        return result;
+        return a;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -876,15 +798,13 @@ internal unsafe partial class Module
 
     public static std.first_name_pair* brr(std.first_name_tree.iterator* a)
     {
-        std.first_name_pair* result = bvt(a);
-        return result;
+        return bvt(a);
     }
 
     public static std.first_name_tree.iterator* brs(std.first_name_tree.iterator* a)
     {
         bvv((std.first_name_tree.const_iterator*)a);
-        std.first_name_tree.iterator* result = a;
-        return result;
+        return a;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -905,7 +825,7 @@ internal unsafe partial class Module
 
     public static void brx(std.int_string_pair* a)
     {
-        cig((std.@string*)((int)(void*)(int)a + 4));
+        cig((std.@string*)((int)a + 4));
     }
 
 }
