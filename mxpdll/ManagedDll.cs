@@ -18,7 +18,6 @@ namespace mxpdll
 		static public int minitialize()
 		{
 			int retState=0;
-			Exception ex = null;
 			try
 			{
 				// Runs the native runtime's startup, including global constructors; call this once
@@ -27,8 +26,7 @@ namespace mxpdll
 			}
 			catch (Exception e)
 			{
-				ex = e;
-				Console.WriteLine(ex);
+				Console.WriteLine(e);
 				retState=1;
 			}
 			// Returns 0 on success and 1 if startup threw.
@@ -39,7 +37,6 @@ namespace mxpdll
 		static public int mterminate()
 		{
 			int retState=0;
-			Exception ex = null;
 			try
 			{
 				// Runs the native global destructors; call it only after the last use of any Mxp
@@ -48,8 +45,7 @@ namespace mxpdll
 			}
 			catch (Exception e)
 			{
-				ex = e;
-				Console.WriteLine(ex);
+				Console.WriteLine(e);
 				retState=1;
 			}
 			// Returns 0 on success and 1 if shutdown threw.
@@ -80,8 +76,7 @@ namespace mxpdll
 		public override string ToString()
 		{
 			// Example: new Rgb(255, 0, 16) formats as "red: 255 green: 0 blue: 16".
-			String msg=String.Format("red: {0} green: {1} blue: {2}", red.ToString(), green.ToString(), blue.ToString());
-			return msg;
+			return String.Format("red: {0} green: {1} blue: {2}", red.ToString(), green.ToString(), blue.ToString());
 		}
 	}
 	#endregion
@@ -117,17 +112,13 @@ namespace mxpdll
 
 		unsafe public void processText(String text)
 		{
-			sbyte* sa;
 			// The ANSI copy lives in unmanaged memory for the length of the native call only; it
 			// is freed right after, so the native side must not keep the pointer. Characters with
 			// no ANSI equivalent are replaced during conversion.
 			IntPtr ip = Marshal.StringToHGlobalAnsi(text);
-			sa = (sbyte*) ip.ToPointer();
-			Module.com(proc, sa);
-			// Rebuilding the IntPtr from the same pointer frees exactly the block allocated above;
-			// if the native call throws, this line is skipped and the block is never freed.
-			IntPtr retCheck = new IntPtr(sa);
-			Marshal.FreeHGlobal(retCheck);
+			Module.com(proc, (sbyte*) ip.ToPointer());
+			// If the native call throws, this line is skipped and the block is never freed.
+			Marshal.FreeHGlobal(ip);
 		}
 
 		/// <summary>
@@ -136,11 +127,7 @@ namespace mxpdll
 		/// </summary>
 		[return: MarshalAsAttribute(UnmanagedType.U1)] unsafe public bool hasResults()
 		{
-			unsafe
-			{
-				// Any nonzero value from the native query counts as true.
-				return Convert.ToBoolean(Module.coo(proc));
-			}		
+			return Module.coo(proc);
 		}
 
 		unsafe public void switchToOpen()
@@ -150,29 +137,20 @@ namespace mxpdll
 
 		unsafe public void setNonProportFont(String font)
 		{
-			sbyte* sa;
 			IntPtr ip = Marshal.StringToHGlobalAnsi(font);
-			sa = (sbyte*) ip.ToPointer();
-			Module.cot(proc, sa);
-			IntPtr retCheck = new IntPtr(sa);
-			Marshal.FreeHGlobal(retCheck);
+			Module.cot(proc, (sbyte*) ip.ToPointer());
+			Marshal.FreeHGlobal(ip);
 		}
 
 		unsafe public void setClient(String name, String version)
 		{
-			sbyte* nA;
-			sbyte* vA;
 			// Both strings are converted before the single native call and freed only after it
 			// returns, so each pointer stays valid while the call runs.
-			IntPtr nIP = Marshal.StringToHGlobalAnsi(name);
-			nA = (sbyte*) nIP.ToPointer();
-			IntPtr vIP = Marshal.StringToHGlobalAnsi(version);
-			vA = (sbyte*) vIP.ToPointer();
-			Module.cou(proc, nA, vA);
-			IntPtr nRet = new IntPtr(nA);
-			Marshal.FreeHGlobal(nRet);	
-			IntPtr vRet = new IntPtr(vA);
-			Marshal.FreeHGlobal(vRet);
+			IntPtr nameIP = Marshal.StringToHGlobalAnsi(name);
+			IntPtr versionIP = Marshal.StringToHGlobalAnsi(version);
+			Module.cou(proc, (sbyte*) nameIP.ToPointer(), (sbyte*) versionIP.ToPointer());
+			Marshal.FreeHGlobal(nameIP);
+			Marshal.FreeHGlobal(versionIP);
 		}
 	
 		/// <summary>
@@ -185,53 +163,44 @@ namespace mxpdll
 
 		unsafe public void supportsLink([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			// A true bool becomes 1 and false becomes 0, then back to a bool, so the native call
-			// always receives a plain true or false.
-			byte sup = Convert.ToByte(supports);
-			Module.cow(proc, Convert.ToBoolean(sup));
+			Module.cow(proc, supports);
 		}
 
 		unsafe public void supportsGauge([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			byte sup = Convert.ToByte(supports);
-			Module.cox(proc, Convert.ToBoolean(sup));
+			Module.cox(proc, supports);
 		}
 		
 		unsafe public void supportsStatus([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			byte sup = Convert.ToByte(supports);
-			Module.coz(proc, Convert.ToBoolean(sup));
+			Module.coz(proc, supports);
 		}
 		
 		unsafe public void supportsSound([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			byte sup = Convert.ToByte(supports);
-			Module.coy(proc, Convert.ToBoolean(sup));
+			Module.coy(proc, supports);
 		}
 
 		unsafe public void supportsFrame([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			byte sup = Convert.ToByte(supports);
-			Module.cpa(proc, Convert.ToBoolean(sup));
+			Module.cpa(proc, supports);
 		}
 	    
 		unsafe public void supportsImage([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			byte sup = Convert.ToByte(supports);
-			Module.cpb(proc, Convert.ToBoolean(sup));
+			Module.cpb(proc, supports);
 		}
 
 		unsafe public void supportsRelocate([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			byte sup = Convert.ToByte(supports);
-			Module.cpc(proc, Convert.ToBoolean(sup));
+			Module.cpc(proc, supports);
 		}
 	}
 	#endregion
 
 	
 	 ///<summary> beginning of event classes </summary>
-	#region insertion0 (manual)
+	#region warning
 	public class warning 
 	{
 		public string text;
@@ -242,13 +211,12 @@ namespace mxpdll
 
 		public override string ToString()
 		{
-			string msg = string.Format("Warning : {0}", text);
-			return msg;
+			return string.Format("Warning : {0}", text);
 		}
 	}
 	#endregion
 
-	#region insertion1 (manual)
+	#region error
 	public class error
 	{
 		public string text;
@@ -259,13 +227,12 @@ namespace mxpdll
 		
 		public override string ToString()
 		{
-			string msg = string.Format("Error : {0}", text);
-			return msg;
+			return string.Format("Error : {0}", text);
 		}
 	}
 	#endregion
 
-	#region insertion2 (manual)
+	#region disptext
 	public class disptext
 	{
 		public string text;
@@ -276,13 +243,12 @@ namespace mxpdll
 		
 		public override string ToString()
 		{
-			string msg= string.Format("Disptext : {0}", text);
-			return msg;
+			return string.Format("Disptext : {0}", text);
 		}
 	}
 	#endregion
 
-	#region insertion3 (manual)
+	#region line
 	public class line
 	{
 		public int tag;
@@ -293,13 +259,12 @@ namespace mxpdll
 
 		public override string ToString()
 		{
-			String msg = String.Format("Line - Tag : {0}", tag.ToString());
-			return msg;
+			return String.Format("Line - Tag : {0}", tag.ToString());
 		}
 	}
 	#endregion
 
-	#region insertion4 (manual)
+	#region flag
 	public class flag
 	{
 		public bool begin;
@@ -312,7 +277,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion5 (manual)
+	#region var
 	public class var
 	{
 		public string name;
@@ -327,7 +292,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion6 (manual)
+	#region format
 	public class format
 	{
 		/// <summary>
@@ -363,7 +328,7 @@ namespace mxpdll
 	public enum attribs {STRIKEOUT=8,UNDERLINE=4,ITALIC=2,BOLD=1};
 	#endregion
 
-	#region insertion7 (manual)
+	#region link
 	public class link
 	{
 		public string name;
@@ -381,8 +346,7 @@ namespace mxpdll
 
 		public override string ToString()
 		{
-			StringBuilder sb=null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Link - name : {0}", name));
 			sb.Append(String.Format(" url : {0}",url));
 			sb.Append(String.Format(" text : {0}",text));
@@ -392,7 +356,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion8 (manual)
+	#region send
 	public class send
 	{
 		public string name;
@@ -419,7 +383,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion9 (manual)
+	#region expire
 	public class expire
 	{
 		public string text;
@@ -432,8 +396,7 @@ namespace mxpdll
 
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Expire - text : {0}",text));
 			return sb.ToString();
 		}
@@ -441,7 +404,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion10 (manual)
+	#region sendtomud
 	public class sendtomud
 	{
 		public string text;
@@ -453,15 +416,14 @@ namespace mxpdll
 
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Sendtomud - text : {0}",text));
 			return sb.ToString();
 		}
 	}
 	#endregion
 
-	#region insertion11 (manual)
+	#region horizontal
 	public class horizontal
 	{
 		public horizontal()
@@ -470,7 +432,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion12 (manual)
+	#region sound
 	public class sound
 	{
 		/// <summary>
@@ -490,7 +452,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion13 (manual)
+	#region window
 	public class window
 	{
 		public string name;
@@ -507,7 +469,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion14 (manual)
+	#region internalWindow
 	public class internalWindow
 	{
 		public string name;
@@ -520,7 +482,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion15 (manual)
+	#region closewindow
 	public class closewindow
 	{
 		public string text;
@@ -531,15 +493,14 @@ namespace mxpdll
 
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("CloseWindow - text : {0}",text));
 			return sb.ToString();
 		}
 	}
 	#endregion
 
-	#region insertion16 (manual)
+	#region activewindow
 	public class activewindow
 	{
 		public string text;
@@ -550,15 +511,14 @@ namespace mxpdll
 		
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("ActiveWindow - text : {0}",text));
 			return sb.ToString();
 		}
 	}
 	#endregion
 
-	#region insertion17 (manual)
+	#region move
 	public class move
 	{
 		public int x;
@@ -571,8 +531,7 @@ namespace mxpdll
 		
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Move - X : {0}", x.ToString()));
 			sb.Append(String.Format(" Y : {0}", y.ToString()));
 			return sb.ToString();
@@ -580,7 +539,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion18 (manual)
+	#region erasetext
 	public class erasetext
 	{
 		public bool eraseframe;
@@ -591,7 +550,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion19 (manual)
+	#region relocate
 	public class relocate
 	{
 		public string server;
@@ -607,8 +566,7 @@ namespace mxpdll
 		
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Relocate - server : {0}",server));
 			sb.Append(String.Format(" port : {0}",port.ToString()));
 			return sb.ToString();
@@ -616,7 +574,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion20 (manual)
+	#region sendcred
 	public class sendcred
 	{
 		/// <summary>
@@ -631,7 +589,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion21 (manual)
+	#region image
 	public class image
 	{
 		public string fname;
@@ -652,8 +610,7 @@ namespace mxpdll
 		
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Image - fname : {0}",fname));
 			sb.Append(String.Format(" url : {0}",url));
 			sb.Append(String.Format(" type : {0}",type));
@@ -668,7 +625,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion22 (manual)
+	#region gauge
 	public class gauge
 	{
 		public string variable;
@@ -682,8 +639,7 @@ namespace mxpdll
 
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Gaufe - variable : {0}",variable));
 			sb.Append(String.Format(" maxvariable : {0}",maxvariable));
 			sb.Append(String.Format(" caption : {0}",caption));
@@ -693,7 +649,7 @@ namespace mxpdll
 	}
 	#endregion
 
-	#region insertion23 (manual)
+	#region statbar
 	public class statbar
 	{
 		public string variable;
@@ -709,8 +665,7 @@ namespace mxpdll
 		
 		public override string ToString()
 		{
-			StringBuilder sb = null;
-			sb = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 			sb.Append(String.Format("Statbar - variable : {0}",variable));
 			sb.Append(String.Format(" maxvariable : {0}",maxvariable));
 			sb.Append(String.Format(" caption : {0}",caption));
