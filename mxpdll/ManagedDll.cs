@@ -116,7 +116,7 @@ namespace mxpdll
 			// is freed right after, so the native side must not keep the pointer. Characters with
 			// no ANSI equivalent are replaced during conversion.
 			IntPtr ip = Marshal.StringToHGlobalAnsi(text);
-			Module.com(proc, (sbyte*) ip.ToPointer());
+			Module.ProcessText(proc, (sbyte*) ip.ToPointer());
 			// If the native call throws, this line is skipped and the block is never freed.
 			Marshal.FreeHGlobal(ip);
 		}
@@ -127,18 +127,18 @@ namespace mxpdll
 		/// </summary>
 		[return: MarshalAsAttribute(UnmanagedType.U1)] unsafe public bool hasResults()
 		{
-			return Module.coo(proc);
+			return Module.HasResults(proc);
 		}
 
 		unsafe public void switchToOpen()
 		{
-			Module.cop(proc);
+			Module.SwitchToOpen(proc);
 		}
 
 		unsafe public void setNonProportFont(String font)
 		{
 			IntPtr ip = Marshal.StringToHGlobalAnsi(font);
-			Module.cot(proc, (sbyte*) ip.ToPointer());
+			Module.SetNonProportFont(proc, (sbyte*) ip.ToPointer());
 			Marshal.FreeHGlobal(ip);
 		}
 
@@ -148,7 +148,7 @@ namespace mxpdll
 			// returns, so each pointer stays valid while the call runs.
 			IntPtr nameIP = Marshal.StringToHGlobalAnsi(name);
 			IntPtr versionIP = Marshal.StringToHGlobalAnsi(version);
-			Module.cou(proc, (sbyte*) nameIP.ToPointer(), (sbyte*) versionIP.ToPointer());
+			Module.SetClient(proc, (sbyte*) nameIP.ToPointer(), (sbyte*) versionIP.ToPointer());
 			Marshal.FreeHGlobal(nameIP);
 			Marshal.FreeHGlobal(versionIP);
 		}
@@ -158,42 +158,42 @@ namespace mxpdll
 		/// </summary>
 		unsafe public void setScreenProps(int sx, int sy, int wx, int wy, int fx, int fy)
 		{
-			Module.cov(proc, sx, sy, wx, wy, fx, fy);
+			Module.SetScreenProps(proc, sx, sy, wx, wy, fx, fy);
 		}
 
 		unsafe public void supportsLink([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			Module.cow(proc, supports);
+			Module.SupportsLink(proc, supports);
 		}
 
 		unsafe public void supportsGauge([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			Module.cox(proc, supports);
+			Module.SupportsGauge(proc, supports);
 		}
 		
 		unsafe public void supportsStatus([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			Module.coz(proc, supports);
+			Module.SupportsStatus(proc, supports);
 		}
 		
 		unsafe public void supportsSound([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			Module.coy(proc, supports);
+			Module.SupportsSound(proc, supports);
 		}
 
 		unsafe public void supportsFrame([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			Module.cpa(proc, supports);
+			Module.SupportsFrame(proc, supports);
 		}
 	    
 		unsafe public void supportsImage([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			Module.cpb(proc, supports);
+			Module.SupportsImage(proc, supports);
 		}
 
 		unsafe public void supportsRelocate([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
 		{
-			Module.cpc(proc, supports);
+			Module.SupportsRelocate(proc, supports);
 		}
 	}
 	#endregion

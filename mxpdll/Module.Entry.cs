@@ -42,27 +42,27 @@ internal unsafe partial class Module
         }
     }
 
-    public static void com(cMXPProcessor* proc, sbyte* text)
+    public static void ProcessText(cMXPProcessor* proc, sbyte* text)
     {
         Processor(proc).ProcessText(Marshal.PtrToStringAnsi((IntPtr)text));
     }
 
-    public static bool coo(cMXPProcessor* proc)
+    public static bool HasResults(cMXPProcessor* proc)
     {
         return Processor(proc).HasResults;
     }
 
-    public static void cop(cMXPProcessor* proc)
+    public static void SwitchToOpen(cMXPProcessor* proc)
     {
         Processor(proc).SwitchToOpen();
     }
 
-    public static void cot(cMXPProcessor* proc, sbyte* font)
+    public static void SetNonProportFont(cMXPProcessor* proc, sbyte* font)
     {
         Processor(proc).SetNonProportFont(Marshal.PtrToStringAnsi((IntPtr)font));
     }
 
-    public static void cou(cMXPProcessor* proc, sbyte* name, sbyte* version)
+    public static void SetClient(cMXPProcessor* proc, sbyte* name, sbyte* version)
     {
         Processor(proc).SetClient(Marshal.PtrToStringAnsi((IntPtr)name), Marshal.PtrToStringAnsi((IntPtr)version));
     }
@@ -71,41 +71,41 @@ internal unsafe partial class Module
     /// Screen, window and font sizes only place frames and images, which the stand-in does not
     /// produce, so they are not kept.
     /// </summary>
-    public static void cov(cMXPProcessor* proc, int sx, int sy, int wx, int wy, int fx, int fy)
+    public static void SetScreenProps(cMXPProcessor* proc, int sx, int sy, int wx, int wy, int fx, int fy)
     {
     }
 
-    public static void cow(cMXPProcessor* proc, bool supports)
+    public static void SupportsLink(cMXPProcessor* proc, bool supports)
     {
         Processor(proc).SupportsLink = supports;
     }
 
-    public static void cox(cMXPProcessor* proc, bool supports)
+    public static void SupportsGauge(cMXPProcessor* proc, bool supports)
     {
         Processor(proc).SupportsGauge = supports;
     }
 
-    public static void coy(cMXPProcessor* proc, bool supports)
+    public static void SupportsSound(cMXPProcessor* proc, bool supports)
     {
         Processor(proc).SupportsSound = supports;
     }
 
-    public static void coz(cMXPProcessor* proc, bool supports)
+    public static void SupportsStatus(cMXPProcessor* proc, bool supports)
     {
         Processor(proc).SupportsStatus = supports;
     }
 
-    public static void cpa(cMXPProcessor* proc, bool supports)
+    public static void SupportsFrame(cMXPProcessor* proc, bool supports)
     {
         Processor(proc).SupportsFrame = supports;
     }
 
-    public static void cpb(cMXPProcessor* proc, bool supports)
+    public static void SupportsImage(cMXPProcessor* proc, bool supports)
     {
         Processor(proc).SupportsImage = supports;
     }
 
-    public static void cpc(cMXPProcessor* proc, bool supports)
+    public static void SupportsRelocate(cMXPProcessor* proc, bool supports)
     {
         Processor(proc).SupportsRelocate = supports;
     }

@@ -1,7 +1,7 @@
-// The native functions and overloads the decompiled Module*.cs code calls but that are not in
-// those files. They are declared as Module.cs declares the C runtime's (extern, no body). None of
-// them is reached by a job on this platform: Mxp's entry points (Module.Entry.cs) run the managed
-// stand-in engine, and no code path from them calls into the decompiled internals.
+// The native functions and overloads the Module*.cs code calls but that are not in those files.
+// They are declared as Module.cs declares the C runtime's (extern, no body). None of them is
+// reached on this platform: Mxp's entry points (Module.Entry.cs) run the managed stand-in engine,
+// and no code path from them calls into the library's internals.
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
