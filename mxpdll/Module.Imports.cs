@@ -9,349 +9,349 @@ using System.Security;
 internal unsafe partial class Module
 {
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bmr(cElementManager* p1);
+    public static extern void ElementManagerDestruct(cElementManager* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bmv(sInternalElement* p1);
+    public static extern void InternalElementDestruct(sInternalElement* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void boc(sElement* p1);
+    public static extern void ElementDestruct(sElement* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void bod(cElementManager* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string* boe(std.@string* p1);
+    public static extern std.@string* StringConstruct(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string* boe(std.@string* p1, std.@string* p2);
+    public static extern std.@string* StringConstruct(std.@string* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string* boe(std.@string* p1, std.@string* p2, uint p3, uint p4);
+    public static extern std.@string* StringConstruct(std.@string* p1, std.@string* p2, uint p3, uint p4);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string.const_iterator* bom(std.@string.const_iterator* p1, sbyte* p2);
+    public static extern std.@string.const_iterator* StringConstIteratorConstruct(std.@string.const_iterator* p1, sbyte* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bpf(std.third_name_tree* p1, std.third_name_tree* p2);
+    public static extern void ThirdNameTreeCopyConstruct(std.third_name_tree* p1, std.third_name_tree* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bph(std.third_name_tree* p1, std.third_name_tree* p2);
+    public static extern void ThirdNameTreeAssign(std.third_name_tree* p1, std.third_name_tree* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bpm(std.third_name_tree* p1, std.@string* p2);
+    public static extern uint ThirdNameTreeCount(std.third_name_tree* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bpt(std.first_name_tree* p1, std.@string* p2);
+    public static extern uint FirstNameTreeCount(std.first_name_tree* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bqa(std.second_name_tree* p1, std.@string* p2);
+    public static extern uint SecondNameTreeCount(std.second_name_tree* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.second_name_tree.iterator* bqg(std.second_name_tree.iterator* p1, int p2);
+    public static extern std.second_name_tree.iterator* SecondNameTreeIteratorConstruct(std.second_name_tree.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.param_list.iterator* bqt(std.param_list.iterator* p1, int p2);
+    public static extern std.param_list.iterator* ParamListIteratorConstruct(std.param_list.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.param_list.const_iterator* bqw(std.param_list.const_iterator* p1, int p2);
+    public static extern std.param_list.const_iterator* ParamListConstIteratorConstruct(std.param_list.const_iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.third_name_tree.const_iterator* bra(std.third_name_tree.const_iterator* p1, int p2);
+    public static extern std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorConstruct(std.third_name_tree.const_iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_list.const_iterator* bre(std.string_list.const_iterator* p1, int p2);
+    public static extern std.string_list.const_iterator* StringListConstIteratorConstruct(std.string_list.const_iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_list.iterator* brj(std.string_list.iterator* p1, int p2);
+    public static extern std.string_list.iterator* StringListIteratorConstruct(std.string_list.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.element_part_list.iterator* brm(std.element_part_list.iterator* p1, int p2);
+    public static extern std.element_part_list.iterator* ElementPartListIteratorConstruct(std.element_part_list.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.first_name_tree.iterator* brq(std.first_name_tree.iterator* p1, int p2);
+    public static extern std.first_name_tree.iterator* FirstNameTreeIteratorConstruct(std.first_name_tree.iterator* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string* bry(std.@string* p1, uint p2, sbyte p3);
+    public static extern std.@string* StringAppend(std.@string* p1, uint p2, sbyte p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string* brz(std.@string* p1, std.@string* p2);
+    public static extern std.@string* StringAssign(std.@string* p1, std.@string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string.iterator* bsb(std.@string.iterator* p1, sbyte* p2);
+    public static extern std.@string.iterator* StringIteratorConstruct(std.@string.iterator* p1, sbyte* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bsc(std.@string.const_iterator* p1, std.@string.const_iterator* p2);
+    public static extern bool StringConstIteratorEquals(std.@string.const_iterator* p1, std.@string.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.element_part_list_val._Node** bsd(std.element_part_list_val._Node* p1);
+    public static extern std.element_part_list_val._Node** ElementPartListNodeNext(std.element_part_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.element_part_list_val._Node** bse(std.element_part_list_val._Node* p1);
+    public static extern std.element_part_list_val._Node** ElementPartListNodePrev(std.element_part_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsh(std.element_part_list* p1);
+    public static extern void ElementPartListTidy(std.element_part_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsk(std.element_part_list_node_allocator* p1, std.element_part_list_val._Node* p2, uint p3);
+    public static extern void ElementPartListNodeAllocDeallocate(std.element_part_list_node_allocator* p1, std.element_part_list_val._Node* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsl(std.element_part_list_node_allocator* p1, std.element_part_list_val._Node* p2);
+    public static extern void ElementPartListNodeAllocDestroy(std.element_part_list_node_allocator* p1, std.element_part_list_val._Node* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_list_val._Node** bsm(std.string_list_val._Node* p1);
+    public static extern std.string_list_val._Node** StringListNodeNext(std.string_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_list_val._Node** bsn(std.string_list_val._Node* p1);
+    public static extern std.string_list_val._Node** StringListNodePrev(std.string_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string* bso(int p1);
+    public static extern std.@string* StringListNodeValue(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsr(std.string_list* p1);
+    public static extern void StringListTidy(std.string_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsu(std.string_list_node_allocator* p1, std.string_list_val._Node* p2, uint p3);
+    public static extern void StringListNodeAllocDeallocate(std.string_list_node_allocator* p1, std.string_list_val._Node* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsv(std.string_list_node_allocator* p1, std.string_list_val._Node* p2);
+    public static extern void StringListNodeAllocDestroy(std.string_list_node_allocator* p1, std.string_list_val._Node* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bte(std.third_name_tree* p1, int p2);
+    public static extern void ThirdNameTreeErase(std.third_name_tree* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** btg(std.third_name_tree* p1);
+    public static extern void** ThirdNameTreeLeftmost(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bth(std.third_name_tree* p1);
+    public static extern void** ThirdNameTreeRightmost(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bti(std.third_name_tree* p1);
+    public static extern void** ThirdNameTreeRoot(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void btj(std.third_name_tree* p1);
+    public static extern void ThirdNameTreeTidy(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool btm(std.string_less* p1, std.@string* p2, std.@string* p3);
+    public static extern bool StringLess(std.string_less* p1, std.@string* p2, std.@string* p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bts(std.first_name_tree* p1);
+    public static extern void** FirstNameTreeLeftmost(std.first_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void btt(std.first_name_tree* p1);
+    public static extern void FirstNameTreeTidy(std.first_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bua(std.second_name_tree* p1, int p2);
+    public static extern void SecondNameTreeErase(std.second_name_tree* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bub(std.second_name_tree* p1);
+    public static extern void** SecondNameTreeLeftmost(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** buc(std.second_name_tree* p1);
+    public static extern void** SecondNameTreeRightmost(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bud(std.second_name_tree* p1);
+    public static extern void** SecondNameTreeRoot(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bue(std.second_name_tree* p1);
+    public static extern void SecondNameTreeTidy(std.second_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bum(std.other_tree* p1);
+    public static extern void OtherTreeTidy(std.other_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.second_name_pair* bup(std.second_name_tree.const_iterator* p1);
+    public static extern std.second_name_pair* SecondNameTreeConstIteratorValue(std.second_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void buq(std.second_name_tree.const_iterator* p1);
+    public static extern void SecondNameTreeConstIteratorConstruct(std.second_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bur(std.second_name_tree.const_iterator* p1);
+    public static extern void SecondNameTreeConstIteratorIncrement(std.second_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bus(std.second_name_tree.const_iterator* p1, std.second_name_tree.const_iterator* p2);
+    public static extern bool SecondNameTreeConstIteratorEquals(std.second_name_tree.const_iterator* p1, std.second_name_tree.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.param_list_val._Node** buv(std.param_list_val._Node* p1);
+    public static extern std.param_list_val._Node** ParamListNodeNext(std.param_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.param_list_val._Node** buw(std.param_list_val._Node* p1);
+    public static extern std.param_list_val._Node** ParamListNodePrev(std.param_list_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sParam* bux(int p1);
+    public static extern sParam* ParamListNodeValue(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bva(std.param_list* p1);
+    public static extern void ParamListTidy(std.param_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvd(std.param_list_node_allocator* p1, std.param_list_val._Node* p2, uint p3);
+    public static extern void ParamListNodeAllocDeallocate(std.param_list_node_allocator* p1, std.param_list_val._Node* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bve(std.param_list_node_allocator* p1, std.param_list_val._Node* p2);
+    public static extern void ParamListNodeAllocDestroy(std.param_list_node_allocator* p1, std.param_list_val._Node* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvf(std.param_list.const_iterator* p1, std.param_list.const_iterator* p2);
+    public static extern bool ParamListConstIteratorEquals(std.param_list.const_iterator* p1, std.param_list.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.third_name_pair* bvh(std.third_name_tree.const_iterator* p1);
+    public static extern std.third_name_pair* ThirdNameTreeConstIteratorDeref(std.third_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvi(std.third_name_tree.const_iterator* p1, std.third_name_tree.const_iterator* p2);
+    public static extern bool ThirdNameTreeConstIteratorEquals(std.third_name_tree.const_iterator* p1, std.third_name_tree.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvj(std.third_name_tree.const_iterator* p1);
+    public static extern void ThirdNameTreeConstIteratorStep(std.third_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvm(std.element_part_list.const_iterator* p1);
+    public static extern void ElementPartListConstIteratorConstruct(std.element_part_list.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sElementPart** bvn(std.element_part_list.const_iterator* p1);
+    public static extern sElementPart** ElementPartListConstIteratorValue(std.element_part_list.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvo(std.element_part_list.const_iterator* p1);
+    public static extern void ElementPartListConstIteratorIncrement(std.element_part_list.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvp(std.element_part_list.const_iterator* p1, std.element_part_list.const_iterator* p2);
+    public static extern bool ElementPartListConstIteratorEquals(std.element_part_list.const_iterator* p1, std.element_part_list.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.first_name_pair* bvt(std.first_name_tree.iterator* p1);
+    public static extern std.first_name_pair* FirstNameTreeIteratorDeref(std.first_name_tree.iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvu(std.first_name_tree.const_iterator* p1);
+    public static extern void FirstNameTreeConstIteratorConstruct(std.first_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvv(std.first_name_tree.const_iterator* p1);
+    public static extern void FirstNameTreeConstIteratorIncrement(std.first_name_tree.const_iterator* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvw(std.first_name_tree.const_iterator* p1, std.first_name_tree.const_iterator* p2);
+    public static extern bool FirstNameTreeConstIteratorEquals(std.first_name_tree.const_iterator* p1, std.first_name_tree.const_iterator* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void chg(sbyte* p1, sbyte* p2, uint p3);
+    public static extern void CharTraitsCopy(sbyte* p1, sbyte* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int chh(sbyte* p1, sbyte* p2, uint p3);
+    public static extern int CharTraitsCompare(sbyte* p1, sbyte* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint chi(sbyte* p1);
+    public static extern uint CharTraitsLength(sbyte* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint chj(std.@string* p1);
+    public static extern uint StringSize(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void chr(std.@string* p1, uint p2);
+    public static extern void StringSetLength(std.@string* p1, uint p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void chs(sbyte* p1, uint p2, sbyte p3);
+    public static extern void CharTraitsAssign(sbyte* p1, uint p2, sbyte p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool cht(std.@string* p1, uint p2, bool p3);
+    public static extern bool StringGrow(std.@string* p1, uint p2, bool p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* chz(std.@string* p1);
+    public static extern sbyte* StringConstPtr(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cia(sbyte* p1, sbyte* p2, uint p3);
+    public static extern void CharTraitsMove(sbyte* p1, sbyte* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void cid(std.bl* p1, std.bl* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* cif(std.@string* p1);
+    public static extern sbyte* StringCStr(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cig(std.@string* p1);
+    public static extern void StringDestruct(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cij(cEntityManager* p1);
+    public static extern void EntityManagerDestruct(cEntityManager* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint cjd(std.@string* p1);
+    public static extern uint StringLength(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cjk(std.string_tree_pair* p1);
+    public static extern void PairDestruct(std.string_tree_pair* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.@string* cjl(std.string_tree_val._Node* p1);
+    public static extern std.@string* NodeKey(std.string_tree_val._Node* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_tree_val._Node** cjs(std.string_tree* p1);
+    public static extern std.string_tree_val._Node** TreeLeftmost(std.string_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_tree_val._Node* clf(std.string_tree* p1);
+    public static extern std.string_tree_val._Node* MapNewHead(std.string_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cmi(cMXPParser* p1);
+    public static extern void ParserDestruct(cMXPParser* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void coi(cMXPProcessor* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cph(cMXPState* p1);
+    public static extern void StateDestruct(cMXPState* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cpl(cMXPState* p1, RGB p2);
+    public static extern void StateSetColor(cMXPState* p1, RGB p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void cqb(cMXPState* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void ctu(std.string_map_tree* p1);
+    public static extern void StringMapTreeTidy(std.string_map_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* cuv(int p1);
+    public static extern sbyte* StringMapNodeIsNil(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_map_tree_val._Node** cuw(int p1);
+    public static extern std.string_map_tree_val._Node** StringMapNodeLeft(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_map_tree_val._Node** cux(int p1);
+    public static extern std.string_map_tree_val._Node** StringMapNodeParent(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_map_tree_val._Node** cuy(int p1);
+    public static extern std.string_map_tree_val._Node** StringMapNodeRight(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_map_tree_val._Node* cwm(int p1);
+    public static extern std.string_map_tree_val._Node* StringMapSubtreeMax(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_map_tree_val._Node* cwn(int p1);
+    public static extern std.string_map_tree_val._Node* StringMapSubtreeMin(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.string_map_tree_val._Node* cwr(std.string_map_tree* p1);
+    public static extern std.string_map_tree_val._Node* StringMapTreeNewHead(std.string_map_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.closing_tag_list_val._Node* cxr(uint p1, int p2);
+    public static extern std.closing_tag_list_val._Node* AllocateClosingTagListNodes(uint p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.result_list_val._Node* cxw(uint p1, int p2);
+    public static extern std.result_list_val._Node* AllocateResultListNodes(uint p1, int p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cyq(cResultHandler* p1);
+    public static extern void ResultHandlerDestruct(cResultHandler* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern mxpResult* czr(cResultHandler* p1, std.@string* p2, std.@string* p3, std.@string* p4, RGB p5);
+    public static extern mxpResult* CreateGaugeResult(cResultHandler* p1, std.@string* p2, std.@string* p3, std.@string* p4, RGB p5);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void czv(cResultHandler* p1, mxpResult* p2);
+    public static extern void ResultHandlerAddToList(cResultHandler* p1, mxpResult* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern mxpResult** czy(std.result_list* p1);
+    public static extern mxpResult** ResultListFront(std.result_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void czz(std.result_list* p1);
+    public static extern void ResultListPopFront(std.result_list* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dag(int p1);
+    public static extern void LocaleFacetIncref(int p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dai(std.debug_heap_basic_string* p1, std.debug_heap_basic_string* p2);
+    public static extern void DebugHeapBasicStringCopyConstruct(std.debug_heap_basic_string* p1, std.debug_heap_basic_string* p2);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dam(std.debug_heap_basic_string* p1, bool p2, int p3);
+    public static extern void DebugHeapBasicStringTidy(std.debug_heap_basic_string* p1, bool p2, int p3);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** dbl(std.third_name_tree* p1);
+    public static extern void** ThirdNameTreeLeftmostConst(std.third_name_tree* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* dbq(std.@string* p1);
+    public static extern sbyte* StringPtr(std.@string* p1);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void* @new(uint p1, void* p2);

@@ -51,7 +51,7 @@ internal partial class Module {
     }
 
     public static unsafe std.string_tree.iterator* MapBegin(std.string_tree* map, std.string_tree.iterator* result) {
-        IteratorConstruct(result, *cjs(map));
+        IteratorConstruct(result, *TreeLeftmost(map));
         return result;
     }
 
@@ -79,15 +79,15 @@ internal partial class Module {
 
     /// <summary>
     /// An empty map is a single head node that is flagged nil and linked to itself. Its parent slot
-    /// (the root), the slot set through cjs and its right slot (the rightmost) all point back at
-    /// the head, and the size at offset 8 is zero. Lookups and iterator steps treat the head as end
-    /// and stop at any node flagged nil.
+    /// (the root), the slot set through TreeLeftmost and its right slot (the rightmost) all point
+    /// back at the head, and the size at offset 8 is zero. Lookups and iterator steps treat the
+    /// head as end and stop at any node flagged nil.
     /// </summary>
     public static unsafe void MapInit(std.string_tree* map) {
-        *(std.string_tree_val._Node**)((nint)map + 4) = clf(map);
+        *(std.string_tree_val._Node**)((nint)map + 4) = MapNewHead(map);
         *NodeIsNil(*(std.string_tree_val._Node**)((nint)map + 4)) = 1;
         *MapRoot(map) = *(std.string_tree_val._Node**)((nint)map + 4);
-        *cjs(map) = *(std.string_tree_val._Node**)((nint)map + 4);
+        *TreeLeftmost(map) = *(std.string_tree_val._Node**)((nint)map + 4);
         *TreeRightmost(map) = *(std.string_tree_val._Node**)((nint)map + 4);
         *(int*)((nint)map + 8) = 0;
     }
@@ -95,14 +95,14 @@ internal partial class Module {
     /// <summary>
     /// Gives the first node whose key is not less than _Keyval, or the head (end) when every key is
     /// smaller. With keys 2, 5 and 8, key 5 gives the node 5, key 6 gives 8, and key 9 gives end.
-    /// btm is called as (node key, search key), so a node is skipped only when it is strictly
-    /// smaller.
+    /// StringLess is called as (node key, search key), so a node is skipped only when it is
+    /// strictly smaller.
     /// </summary>
     public static unsafe std.string_tree_val._Node* LowerBoundNode(std.string_tree* map, std.@string* _Keyval) {
         std.string_tree_val._Node* node = *MapRootNode(map);
         std.string_tree_val._Node* candidate = *(std.string_tree_val._Node**)((nint)map + 4);
         while (*NodeIsNil(node) == 0) {
-            if (btm((std.string_less*)map, cjl(node), _Keyval)) {
+            if (StringLess((std.string_less*)map, NodeKey(node), _Keyval)) {
                 node = *NodeRight(node);
             } else {
                 candidate = node;
@@ -247,14 +247,14 @@ internal partial class Module {
 
     /// <summary>
     /// Gives the first node whose key is strictly greater than _Keyval, or the head when none is.
-    /// With keys 2, 5 and 8, key 5 gives 8 and key 8 gives end. The argument order of btm is
+    /// With keys 2, 5 and 8, key 5 gives 8 and key 8 gives end. The argument order of StringLess is
     /// reversed from LowerBoundNode, and this is what turns "not less" into "greater".
     /// </summary>
     public static unsafe std.string_tree_val._Node* UpperBoundNode(std.string_tree* map, std.@string* _Keyval) {
         std.string_tree_val._Node* node = *MapRootNode(map);
         std.string_tree_val._Node* candidate = *(std.string_tree_val._Node**)((nint)map + 4);
         while (*NodeIsNil(node) == 0) {
-            if (btm((std.string_less*)map, _Keyval, cjl(node))) {
+            if (StringLess((std.string_less*)map, _Keyval, NodeKey(node))) {
                 candidate = node;
                 node = *NodeLeft(node);
             } else {
@@ -418,7 +418,7 @@ internal partial class Module {
     }
 
     public static unsafe void NodeDestruct(std.string_tree_val._Node* node) {
-        cjk((std.string_tree_pair*)((nint)node + 12));
+        PairDestruct((std.string_tree_pair*)((nint)node + 12));
     }
 
     public static unsafe std.bidirectional_iterator_tag* IteratorCategory(std.bidirectional_iterator_tag* tag, std.string_tree.iterator* iterator) {
@@ -431,7 +431,7 @@ internal partial class Module {
 
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe chunk* ChunkConstruct(chunk* piece) {
-        boe((std.@string*)((nint)piece + 4));
+        StringConstruct((std.@string*)((nint)piece + 4));
         return piece;
     }
 
@@ -449,7 +449,7 @@ internal partial class Module {
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe chunk* ChunkConstruct(chunk* piece, chunk* source) {
         *(int*)piece = *(int*)source;
-        boe((std.@string*)((nint)piece + 4), (std.@string*)((nint)source + 4));
+        StringConstruct((std.@string*)((nint)piece + 4), (std.@string*)((nint)source + 4));
         return piece;
     }
 
@@ -664,20 +664,21 @@ internal partial class Module {
     }
 
     public static unsafe void ListNodeDestruct(std.chunk_list_val._Node* node) {
-        bno((chunk*)((nint)node + 8));
+        ChunkDestruct((chunk*)((nint)node + 8));
     }
 
     /// <summary>
-    /// A count of uint.MaxValue reaches dbd on the string base before anything else. The buffer is
-    /// filled with _Count copies of _Ch and the length is set only when cht returns true.
+    /// A count of uint.MaxValue reaches StringThrowLengthError on the string base before anything
+    /// else. The buffer is filled with _Count copies of _Ch and the length is set only when
+    /// StringGrow returns true.
     /// </summary>
     public static unsafe std.@string* StringAssign(std.@string* text, uint _Count, sbyte _Ch) {
         if (_Count == uint.MaxValue) {
-            dbd((std._String_base*)text);
+            StringThrowLengthError((std._String_base*)text);
         }
-        if (cht(text, _Count, false)) {
-            chs(dbq(text), _Count, _Ch);
-            chr(text, _Count);
+        if (StringGrow(text, _Count, false)) {
+            CharTraitsAssign(StringPtr(text), _Count, _Ch);
+            StringSetLength(text, _Count);
         }
 
         return text;
@@ -697,7 +698,7 @@ internal partial class Module {
         cMXPState* state;
         cMXPParser* parser = *(cMXPParser**)((nint)processor + 8);
         if (parser != null) {
-            bmt(parser, 1u);
+            DeleteParser(parser, 1u);
         }
 
         *(int*)((nint)processor + 8) = 0;
@@ -715,7 +716,7 @@ internal partial class Module {
         *(int*)((nint)processor + 16) = 0;
         entities = *(cEntityManager**)((nint)processor + 12);
         if (entities != null) {
-            bms(entities, 1u);
+            DeleteEntityManager(entities, 1u);
         }
 
         *(int*)((nint)processor + 12) = 0;
@@ -732,7 +733,7 @@ internal partial class Module {
     /// ProcessorDestruct always passes 1.
     /// </summary>
     public static unsafe void* DeleteState(cMXPState* state, uint flags) {
-        cph(state);
+        StateDestruct(state);
         if ((flags & 1u) != 0u) {
             delete(state);
         }
@@ -741,7 +742,7 @@ internal partial class Module {
     }
 
     public static unsafe void* DeleteElementManager(cElementManager* elements, uint flags) {
-        bmr(elements);
+        ElementManagerDestruct(elements);
         if ((flags & 1u) != 0u) {
             delete(elements);
         }
@@ -750,7 +751,7 @@ internal partial class Module {
     }
 
     public static unsafe void* DeleteResultHandler(cResultHandler* results, uint flags) {
-        cyq(results);
+        ResultHandlerDestruct(results);
         if ((flags & 1u) != 0u) {
             delete(results);
         }
@@ -760,12 +761,12 @@ internal partial class Module {
 
     ////////// cMXPProcessor
     public static unsafe mxpResult* ProcessorNextResult(cMXPProcessor* processor) {
-        return cys(*(cResultHandler**)processor);
+        return ResultHandlerNextResult(*(cResultHandler**)processor);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool ProcessorHasResults(cMXPProcessor* processor) {
-        return cyt(*(cResultHandler**)processor);
+        return ResultHandlerHaveResults(*(cResultHandler**)processor);
     }
 
     /// <summary>
@@ -776,7 +777,7 @@ internal partial class Module {
     }
 
     public static unsafe void ProcessorSetColor(cMXPProcessor* processor, RGB color) {
-        cpl(*(cMXPState**)((nint)processor + 4), color);
+        StateSetColor(*(cMXPState**)((nint)processor + 4), color);
     }
 
     public static unsafe void ProcessorSetScreenProps(cMXPProcessor* processor, int sx, int sy, int wx, int wy, int fx, int fy) {
@@ -811,12 +812,12 @@ internal partial class Module {
         StateSetSupportFlag6(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ReleaseContainer(std.string_map* container) {
-        csm((std.string_map_tree*)container);
+    public static unsafe void StringMapDestruct(std.string_map* container) {
+        StringMapTreeDestruct((std.string_map_tree*)container);
     }
 
-    public static unsafe void* DeleteContainerObject(std.result_list* container, uint flags) {
-        csq(container);
+    public static unsafe void* DeleteResultList(std.result_list* container, uint flags) {
+        ResultListDestruct(container);
         if ((flags & 1u) != 0u) {
             delete(container);
         }
@@ -896,13 +897,14 @@ internal partial class Module {
     }
 
     /// <summary>
-    /// Every State sender follows the same order: cqb first, then the built result is passed to czv
-    /// on the state's result handler, then a temporary mode is restored. Restoring last means the
-    /// result is produced under the mode that was active when it was requested.
+    /// Every State sender follows the same order: cqb first, then the built result is passed to
+    /// ResultHandlerAddToList on the state's result handler, then a temporary mode is restored.
+    /// Restoring last means the result is produced under the mode that was active when it was
+    /// requested.
     /// </summary>
     public static unsafe void StateSetVariable(cMXPState* state, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
         cqb(state);
-        czv(*(cResultHandler**)state, cyz(*(cResultHandler**)state, name, value, erase));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateVariableResult(*(cResultHandler**)state, name, value, erase));
         StateRestoreTempMode(state);
     }
 
@@ -916,64 +918,65 @@ internal partial class Module {
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StateSendNamedResult(cMXPState* state, std.@string* name) {
+    public static unsafe void StateExpire(cMXPState* state, std.@string* name) {
         cqb(state);
-        czv(*(cResultHandler**)state, czd(*(cResultHandler**)state, name));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateExpireResult(*(cResultHandler**)state, name));
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StateSendResult(cMXPState* state) {
+    public static unsafe void StateHorizontalLine(cMXPState* state) {
         cqb(state);
-        czv(*(cResultHandler**)state, czf(*(cResultHandler**)state));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateHorizontalLineResult(*(cResultHandler**)state));
         StateRestoreTempMode(state);
     }
 
     /// <summary>
-    /// Sound and music share czg. Sound passes true with its priority and false for the continue
-    /// flag. StatePlayMusic passes false, a priority of 0 and the caller's contifrereq.
+    /// Sound and music share CreateSoundResult. Sound passes true with its priority and false for
+    /// the continue flag. StatePlayMusic passes false, a priority of 0 and the caller's
+    /// contifrereq.
     /// </summary>
     public static unsafe void StatePlaySound(cMXPState* state, std.@string* fname, int vol, int count, int priority, std.@string* type, std.@string* url) {
         cqb(state);
-        czv(*(cResultHandler**)state, czg(*(cResultHandler**)state, true, fname, vol, count, priority, false, type, url));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateSoundResult(*(cResultHandler**)state, true, fname, vol, count, priority, false, type, url));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StatePlayMusic(cMXPState* state, std.@string* fname, int vol, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
         cqb(state);
-        czv(*(cResultHandler**)state, czg(*(cResultHandler**)state, false, fname, vol, count, 0, contifrereq, type, url));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateSoundResult(*(cResultHandler**)state, false, fname, vol, count, 0, contifrereq, type, url));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateGauge(cMXPState* state, std.@string* entity, std.@string* maxentity, std.@string* caption, RGB color) {
         cqb(state);
-        czv(*(cResultHandler**)state, czr(*(cResultHandler**)state, entity, maxentity, caption, color));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateGaugeResult(*(cResultHandler**)state, entity, maxentity, caption, color));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateStatus(cMXPState* state, std.@string* entity, std.@string* maxentity, std.@string* caption) {
         cqb(state);
-        czv(*(cResultHandler**)state, czs(*(cResultHandler**)state, entity, maxentity, caption));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateStatBarResult(*(cResultHandler**)state, entity, maxentity, caption));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateRelocate(cMXPState* state, std.@string* hostname, int port) {
         cqb(state);
-        czv(*(cResultHandler**)state, czn(*(cResultHandler**)state, hostname, port));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateRelocateResult(*(cResultHandler**)state, hostname, port));
         StateRestoreTempMode(state);
     }
 
     /// <summary>
-    /// On and off differ only in the flag given to czo.
+    /// The user name and password requests differ only in the flag given to CreateSendCredResult.
     /// </summary>
-    public static unsafe void StateSendSwitchOn(cMXPState* state) {
+    public static unsafe void StateRequestUsername(cMXPState* state) {
         cqb(state);
-        czv(*(cResultHandler**)state, czo(*(cResultHandler**)state, true));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateSendCredResult(*(cResultHandler**)state, true));
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StateSendSwitchOff(cMXPState* state) {
+    public static unsafe void StateRequestPassword(cMXPState* state) {
         cqb(state);
-        czv(*(cResultHandler**)state, czo(*(cResultHandler**)state, false));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateSendCredResult(*(cResultHandler**)state, false));
         StateRestoreTempMode(state);
     }
 
@@ -988,12 +991,12 @@ internal partial class Module {
     }
 
     public static unsafe void ClosingTagDestruct(closingTag* tag) {
-        cig((std.@string*)tag);
+        StringDestruct((std.@string*)tag);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     public static unsafe closingTag* ClosingTagConstruct(closingTag* tag) {
-        boe((std.@string*)tag);
+        StringConstruct((std.@string*)tag);
         return tag;
     }
 }

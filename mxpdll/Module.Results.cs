@@ -1,10 +1,10 @@
 unsafe partial class Module {
   /// <summary>
   /// Builds a 12-byte list node: next at 0, prev at 4, value at 8. This matches the _Count * 12
-  /// size used by cxr.
+  /// size used by AllocateClosingTagListNodes.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.closing_tag_list_val._Node* cxa(std.closing_tag_list_val._Node* a, std.closing_tag_list_val._Node* _Nextarg, std.closing_tag_list_val._Node* _Prevarg, closingTag** _Myvalarg) {
+  public static std.closing_tag_list_val._Node* ClosingTagListNodeConstruct(std.closing_tag_list_val._Node* a, std.closing_tag_list_val._Node* _Nextarg, std.closing_tag_list_val._Node* _Prevarg, closingTag** _Myvalarg) {
     *(int*)a = (int)_Nextarg;
     *(int*)((uint)a + 4) = (int)_Prevarg;
     *(int*)((uint)a + 8) = *(int*)_Myvalarg;
@@ -12,10 +12,11 @@ unsafe partial class Module {
   }
 
   /// <summary>
-  /// Same 12-byte node layout as cxa, sized to match cxw.
+  /// Same 12-byte node layout as ClosingTagListNodeConstruct, sized to match
+  /// AllocateResultListNodes.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.result_list_val._Node* cxc(std.result_list_val._Node* a, std.result_list_val._Node* _Nextarg, std.result_list_val._Node* _Prevarg, mxpResult** _Myvalarg) {
+  public static std.result_list_val._Node* ResultListNodeConstruct(std.result_list_val._Node* a, std.result_list_val._Node* _Nextarg, std.result_list_val._Node* _Prevarg, mxpResult** _Myvalarg) {
     *(int*)a = (int)_Nextarg;
     *(int*)((uint)a + 4) = (int)_Prevarg;
     *(int*)((uint)a + 8) = *(int*)_Myvalarg;
@@ -25,55 +26,55 @@ unsafe partial class Module {
   /// <summary>
   /// 1073741823 is 4294967295 / 4, the largest number of 4-byte elements a 32-bit size can hold.
   /// </summary>
-  public static uint cxd(std.closing_tag_allocator* a) {
+  public static uint ClosingTagAllocatorMaxSize(std.closing_tag_allocator* a) {
     return 1073741823;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_tree_val* cxe(std.string_map_tree_val* a, std.string_less* _Parg, std.string_map_pair_allocator* _Al) {
-    cxm((std.string_map_tree_nod*)a, *_Parg);
-    cye((std.string_map_node_allocator*)((uint)a + 1), _Al);
+  public static std.string_map_tree_val* StringMapTreeValConstruct(std.string_map_tree_val* a, std.string_less* _Parg, std.string_map_pair_allocator* _Al) {
+    StringMapTreeNodConstruct((std.string_map_tree_nod*)a, *_Parg);
+    StringMapNodeAllocInit((std.string_map_node_allocator*)((uint)a + 1), _Al);
     return a;
   }
 
   /// <summary>
   /// 134217727 is 4294967295 / 32, the largest number of 32-byte elements.
   /// </summary>
-  public static uint cxf(std.string_map_pair_allocator* a) {
+  public static uint StringMapPairAllocatorMaxSize(std.string_map_pair_allocator* a) {
     return 134217727;
   }
 
-  public static std.string_map_tree_val._Node* cxg(std.string_map_node_allocator* a, uint _Count) {
-    return cyf(_Count, null);
+  public static std.string_map_tree_val._Node* StringMapNodeAllocAllocate(std.string_map_node_allocator* a, uint _Count) {
+    return AllocateStringMapNodes(_Count, null);
   }
 
-  public static void cxh(std.string_map_nodeptr_allocator* a, std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
-    cyg(_Ptr, _Val);
+  public static void StringMapNodePtrAllocConstruct(std.string_map_nodeptr_allocator* a, std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
+    ConstructStringMapNodePtr(_Ptr, _Val);
   }
 
   /// <summary>
-  /// Same 4-byte-element limit as cxd.
+  /// Same 4-byte-element limit as ClosingTagAllocatorMaxSize.
   /// </summary>
-  public static uint cxi(std.result_allocator* a) {
+  public static uint ResultAllocatorMaxSize(std.result_allocator* a) {
     return 1073741823;
   }
 
   /// <summary>
-  /// Steps the iterator one node on through the tree links. The else branch climbs through cux
-  /// while the node is its parent's cuw child, then moves to that parent unless its cuv flag is
-  /// set.
+  /// Steps the iterator one node back. From the head (end) it moves to the rightmost node; with a
+  /// left subtree it moves to that subtree's maximum. Otherwise it climbs through the parent links
+  /// while the node is its parent's left child, then moves to that parent unless it is nil.
   /// </summary>
-  public static void cxj(std.string_map_tree.const_iterator* a) {
-    if (*cuv(*(int*)a) != 0) {
-      *(int*)a = *(int*)cuy(*(int*)a);
+  public static void StringMapStepBackward(std.string_map_tree.const_iterator* a) {
+    if (*StringMapNodeIsNil(*(int*)a) != 0) {
+      *(int*)a = *(int*)StringMapNodeRight(*(int*)a);
     }
-    else if (*cuv(*(int*)cuw(*(int*)a)) == 0) {
-      *(int*)a = (int)cwm(*(int*)cuw(*(int*)a));
+    else if (*StringMapNodeIsNil(*(int*)StringMapNodeLeft(*(int*)a)) == 0) {
+      *(int*)a = (int)StringMapSubtreeMax(*(int*)StringMapNodeLeft(*(int*)a));
     }
     else {
       while (true) {
-        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)cux(*(int*)a);
-        if (*cuv(node) != 0 || *(int*)a != *(int*)cuw(node)) {
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)a);
+        if (*StringMapNodeIsNil(node) != 0 || *(int*)a != *(int*)StringMapNodeLeft(node)) {
           break;
         }
 
@@ -81,8 +82,8 @@ unsafe partial class Module {
       }
 
       {
-        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)cux(*(int*)a);
-        if (*cuv(node) == 0) {
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)a);
+        if (*StringMapNodeIsNil(node) == 0) {
           *(int*)a = (int)node;
         }
       }
@@ -90,116 +91,118 @@ unsafe partial class Module {
   }
 
   /// <summary>
-  /// Steps the iterator one node back. When the start node's cuv flag is set it is left as is.
+  /// Steps the iterator one node on. On the head (end) it is left as is; with a right subtree it
+  /// moves to that subtree's minimum, otherwise it climbs while the node is a right child.
   /// </summary>
-  public static void cxk(std.string_map_tree.const_iterator* a) {
-    if (*cuv(*(int*)a) != 0) {
+  public static void StringMapStepForward(std.string_map_tree.const_iterator* a) {
+    if (*StringMapNodeIsNil(*(int*)a) != 0) {
     }
-    else if (*cuv(*(int*)cuy(*(int*)a)) == 0) {
-      *(int*)a = (int)cwn(*(int*)cuy(*(int*)a));
+    else if (*StringMapNodeIsNil(*(int*)StringMapNodeRight(*(int*)a)) == 0) {
+      *(int*)a = (int)StringMapSubtreeMin(*(int*)StringMapNodeRight(*(int*)a));
     }
     else {
       while (true) {
-        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)cux(*(int*)a);
-        if (*cuv(node) != 0 || *(int*)a != *(int*)cuy(node)) {
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)a);
+        if (*StringMapNodeIsNil(node) != 0 || *(int*)a != *(int*)StringMapNodeRight(node)) {
           break;
         }
 
         *(int*)a = (int)node;
       }
 
-      *(int*)a = *(int*)cux(*(int*)a);
+      *(int*)a = *(int*)StringMapNodeParent(*(int*)a);
     }
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_tree_nod* cxm(std.string_map_tree_nod* a, std.string_less _Parg) {
+  public static std.string_map_tree_nod* StringMapTreeNodConstruct(std.string_map_tree_nod* a, std.string_less _Parg) {
     return a;
   }
 
-  public static void cxp(std.closing_tag_list_val._Node* _Ptr) {
+  public static void DestroyClosingTagListNode(std.closing_tag_list_val._Node* _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.closing_tag_list_nodeptr_allocator* cxq(std.closing_tag_list_nodeptr_allocator* a, std.closing_tag_allocator* __unnamed000) {
+  public static std.closing_tag_list_nodeptr_allocator* ClosingTagListNodePtrAllocInit(std.closing_tag_list_nodeptr_allocator* a, std.closing_tag_allocator* __unnamed000) {
     return a;
   }
 
-  public static std.closing_tag_list_val._Node* cxr(uint _Count, std.closing_tag_list_val._Node* __unnamed001) {
-    // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in cxd.
+  public static std.closing_tag_list_val._Node* AllocateClosingTagListNodes(uint _Count, std.closing_tag_list_val._Node* __unnamed001) {
+    // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in
+    // ClosingTagAllocatorMaxSize.
     return (std.closing_tag_list_val._Node*)@new(_Count * 12);
   }
 
   /// <summary>
   /// Constructs the pointer in place at _Ptr. The write is skipped if placement new yields null.
   /// </summary>
-  public static void cxs(std.closing_tag_list_val._Node** _Ptr, std.closing_tag_list_val._Node** _Val) {
+  public static void ConstructClosingTagListNodePtr(std.closing_tag_list_val._Node** _Ptr, std.closing_tag_list_val._Node** _Val) {
     std.closing_tag_list_val._Node** slot = (std.closing_tag_list_val._Node**)@new(4, _Ptr);
     if (slot != null) {
       *(int*)slot = *(int*)_Val;
     }
   }
 
-  public static void cxt(std.closing_tag_list_val._Node** _Ptr) {
+  public static void DestroyClosingTagListNodePtr(std.closing_tag_list_val._Node** _Ptr) {
   }
 
-  public static void cxu(std.string_map_tree_val._Node** _Ptr) {
+  public static void DestroyStringMapNodePtr(std.string_map_tree_val._Node** _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.result_list_nodeptr_allocator* cxv(std.result_list_nodeptr_allocator* a, std.result_allocator* __unnamed000) {
+  public static std.result_list_nodeptr_allocator* ResultListNodePtrAllocInit(std.result_list_nodeptr_allocator* a, std.result_allocator* __unnamed000) {
     return a;
   }
 
-  public static std.result_list_val._Node* cxw(uint _Count, std.result_list_val._Node* __unnamed001) {
+  public static std.result_list_val._Node* AllocateResultListNodes(uint _Count, std.result_list_val._Node* __unnamed001) {
     return (std.result_list_val._Node*)@new(_Count * 12);
   }
 
-  public static void cxx(std.result_list_val._Node** _Ptr, std.result_list_val._Node** _Val) {
+  public static void ConstructResultListNodePtr(std.result_list_val._Node** _Ptr, std.result_list_val._Node** _Val) {
     std.result_list_val._Node** slot = (std.result_list_val._Node**)@new(4, _Ptr);
     if (slot != null) {
       *(int*)slot = *(int*)_Val;
     }
   }
 
-  public static void cxy(std.result_list_val._Node** _Ptr) {
+  public static void DestroyResultListNodePtr(std.result_list_val._Node** _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.closing_tag_list_node_allocator* cxz(std.closing_tag_list_node_allocator* a, std.closing_tag_allocator* __unnamed000) {
+  public static std.closing_tag_list_node_allocator* ClosingTagListNodeAllocInit(std.closing_tag_list_node_allocator* a, std.closing_tag_allocator* __unnamed000) {
     return a;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_nodeptr_allocator* cya(std.string_map_nodeptr_allocator* a, std.string_map_pair_allocator* __unnamed000) {
+  public static std.string_map_nodeptr_allocator* StringMapNodePtrAllocInit(std.string_map_nodeptr_allocator* a, std.string_map_pair_allocator* __unnamed000) {
     return a;
   }
 
-  public static void cyb(std.string_map_tree_val._Node* _Ptr) {
-    cyh(_Ptr, 0);
+  public static void DestroyStringMapNode(std.string_map_tree_val._Node* _Ptr) {
+    DeleteStringMapNode(_Ptr, 0);
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.result_list_node_allocator* cyc(std.result_list_node_allocator* a, std.result_allocator* __unnamed000) {
+  public static std.result_list_node_allocator* ResultListNodeAllocInit(std.result_list_node_allocator* a, std.result_allocator* __unnamed000) {
     return a;
   }
 
-  public static void cyd(std.result_list_val._Node* _Ptr) {
+  public static void DestroyResultListNode(std.result_list_val._Node* _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_node_allocator* cye(std.string_map_node_allocator* a, std.string_map_pair_allocator* __unnamed000) {
+  public static std.string_map_node_allocator* StringMapNodeAllocInit(std.string_map_node_allocator* a, std.string_map_pair_allocator* __unnamed000) {
     return a;
   }
 
   /// <summary>
-  /// Nodes here are 48 bytes each; cyi treats offset 12 as the stored value.
+  /// Nodes here are 48 bytes each; StringMapNodeDestruct treats offset 12 as the stored value.
   /// </summary>
-  public static std.string_map_tree_val._Node* cyf(uint _Count, std.string_map_tree_val._Node* __unnamed001) {
+  public static std.string_map_tree_val._Node* AllocateStringMapNodes(uint _Count, std.string_map_tree_val._Node* __unnamed001) {
     return (std.string_map_tree_val._Node*)@new(_Count * 48);
   }
 
-  public static void cyg(std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
+  public static void ConstructStringMapNodePtr(std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
     std.string_map_tree_val._Node** slot = (std.string_map_tree_val._Node**)@new(4, _Ptr);
     if (slot != null) {
       *(int*)slot = *(int*)_Val;
@@ -207,11 +210,11 @@ unsafe partial class Module {
   }
 
   /// <summary>
-  /// Same pattern as dab: destroy the member at offset 12, then free only when bit 0 of flags is
-  /// set.
+  /// Same pattern as DeleteProcessor: destroy the member at offset 12, then free only when bit 0 of
+  /// flags is set.
   /// </summary>
-  public static void* cyh(std.string_map_tree_val._Node* a, uint flags) {
-    cyi(a);
+  public static void* DeleteStringMapNode(std.string_map_tree_val._Node* a, uint flags) {
+    StringMapNodeDestruct(a);
     if ((flags & 1) != 0) {
       delete(a);
     }
@@ -219,62 +222,62 @@ unsafe partial class Module {
     return a;
   }
 
-  public static void cyi(std.string_map_tree_val._Node* a) {
-    ctd((std.string_map_pair*)((uint)a + 12));
+  public static void StringMapNodeDestruct(std.string_map_tree_val._Node* a) {
+    StringMapPairDestruct((std.string_map_pair*)((uint)a + 12));
   }
 
-  public static std.bidirectional_iterator_tag* cyj(std.bidirectional_iterator_tag* a, std.string_map_tree.iterator* __unnamed000) {
+  public static std.bidirectional_iterator_tag* StringMapIteratorCategory(std.bidirectional_iterator_tag* a, std.string_map_tree.iterator* __unnamed000) {
     return a;
   }
 
-  public static std.bidirectional_iterator_tag* cyl(std.bidirectional_iterator_tag* a, std.string_map_tree.const_iterator* __unnamed000) {
+  public static std.bidirectional_iterator_tag* StringMapIteratorCategory(std.bidirectional_iterator_tag* a, std.string_map_tree.const_iterator* __unnamed000) {
     return a;
   }
 
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-  public static bool cyn(sbyte* _Left, sbyte* _Right) {
+  public static bool CharTraitsEq(sbyte* _Left, sbyte* _Right) {
     return *_Left == *_Right;
   }
 
   /// <summary>
   /// Searches exactly _Count bytes and returns null when the character is absent or _Count is 0.
   /// </summary>
-  public static sbyte* cyo(sbyte* _First, uint _Count, sbyte* _Ch) {
+  public static sbyte* CharTraitsFind(sbyte* _First, uint _Count, sbyte* _Ch) {
     return (sbyte*)memchr(_First, *_Ch, _Count);
   }
 
   /// <summary>
   /// Frees the result this handler last returned, then takes the front entry of the queue at offset
   /// 4 and removes it. The returned pointer stays owned by the handler and is valid only until the
-  /// next call here or to cyu. Callers should check cyt first, because the front of an empty queue
-  /// is read without a check.
+  /// next call here or to ResultHandlerDeleteLastResult. Callers should check
+  /// ResultHandlerHaveResults first, because the front of an empty queue is read without a check.
   /// </summary>
-  public static mxpResult* cys(cResultHandler* a) {
+  public static mxpResult* ResultHandlerNextResult(cResultHandler* a) {
     // Slot 0 holds the result handed out last time, or 0 if there is none.
     if (*(int*)a != 0) {
-      cyu(a);
+      ResultHandlerDeleteLastResult(a);
     }
 
-    *(int*)a = *(int*)czy((std.result_list*)((uint)a + 4));
+    *(int*)a = *(int*)ResultListFront((std.result_list*)((uint)a + 4));
     // Removes the entry only after its value was copied into slot 0, so the result is never lost.
-    czz((std.result_list*)((uint)a + 4));
+    ResultListPopFront((std.result_list*)((uint)a + 4));
     return (mxpResult*)*(int*)a;
   }
 
   /// <summary>
-  /// True while the queue still holds results, the inverse of czx.
+  /// True while the queue still holds results, the inverse of ResultListEmpty.
   /// </summary>
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-  public static bool cyt(cResultHandler* a) {
-    return !czx((std.result_list*)((uint)a + 4));
+  public static bool ResultHandlerHaveResults(cResultHandler* a) {
+    return !ResultListEmpty((std.result_list*)((uint)a + 4));
   }
 
   /// <summary>
   /// Frees the result handed out last and clears slot 0, so a second call frees nothing twice.
   /// </summary>
-  public static void cyu(cResultHandler* a) {
+  public static void ResultHandlerDeleteLastResult(cResultHandler* a) {
     if (*(int*)a != 0) {
-      czw(a, (mxpResult*)*(int*)a);
+      ResultHandlerDeleteResult(a, (mxpResult*)*(int*)a);
     }
 
     *(int*)a = 0;
@@ -284,7 +287,7 @@ unsafe partial class Module {
   /// Code 0 result with a null payload. Every result is 8 bytes: an int type code at offset 0 and a
   /// payload word at offset 4.
   /// </summary>
-  public static mxpResult* cyv(cResultHandler* a) {
+  public static mxpResult* CreateNothingResult(cResultHandler* a) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 0;
     *(int*)((uint)res + 4) = 0;
@@ -295,17 +298,17 @@ unsafe partial class Module {
   /// Code 1 text result. The payload is a private copy of the text, so the caller's string may
   /// change afterwards.
   /// </summary>
-  public static mxpResult* cyw(cResultHandler* a, std.@string* text) {
+  public static mxpResult* CreateTextResult(cResultHandler* a, std.@string* text) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 1;
     buf = null;
-    // When bol reports true nothing is copied and the payload stays null, so consumers must accept
-    // null strings here and in every string field below.
-    if (!bol(text)) {
+    // When StringEmpty reports true nothing is copied and the payload stays null, so consumers must
+    // accept null strings here and in every string field below.
+    if (!StringEmpty(text)) {
       // The extra byte holds strcpy's terminating zero; a 5-character string takes 6 bytes.
-      buf = (sbyte*)dbh(cjd(text) + 1);
-      strcpy(buf, cif(text));
+      buf = (sbyte*)DebugHeapAlloc(StringLength(text) + 1);
+      strcpy(buf, StringCStr(text));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
@@ -316,7 +319,7 @@ unsafe partial class Module {
   /// Code 2. The int is boxed in its own 4-byte block because the payload slot is freed as a
   /// pointer.
   /// </summary>
-  public static mxpResult* cyx(cResultHandler* a, int tag) {
+  public static mxpResult* CreateLineTagResult(cResultHandler* a, int tag) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 2;
     int* tagValue = (int*)@new(4);
@@ -328,17 +331,17 @@ unsafe partial class Module {
   /// <summary>
   /// Code 3. flagStruct layout: begin as a byte at 0, the copied flag name at 4, null if absent.
   /// </summary>
-  public static mxpResult* cyy(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.@string* flag) {
+  public static mxpResult* CreateFlagResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.@string* flag) {
     flagStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 3;
     data = (flagStruct*)@new(8);
     *(sbyte*)data = (sbyte)(begin ? 1 : 0);
     *(int*)((uint)data + 4) = 0;
-    if (!bol(flag)) {
-      int buf = (int)dbh(cjd(flag) + 1);
+    if (!StringEmpty(flag)) {
+      int buf = (int)DebugHeapAlloc(StringLength(flag) + 1);
       *(int*)((uint)data + 4) = buf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(flag));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(flag));
     }
 
     *(int*)((uint)res + 4) = (int)data;
@@ -349,23 +352,23 @@ unsafe partial class Module {
   /// Code 4. varStruct layout: name at 0, value at 4, erase byte at 8. Both pointers are zeroed
   /// before the copies, so a skipped copy leaves null for the free path.
   /// </summary>
-  public static mxpResult* cyz(cResultHandler* a, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
+  public static mxpResult* CreateVariableResult(cResultHandler* a, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
     varStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 4;
     data = (varStruct*)@new(12);
     *(int*)data = 0;
-    if (!bol(name)) {
-      int nameBuf = (int)dbh(cjd(name) + 1);
+    if (!StringEmpty(name)) {
+      int nameBuf = (int)DebugHeapAlloc(StringLength(name) + 1);
       *(int*)data = nameBuf;
-      strcpy((sbyte*)*(int*)data, cif(name));
+      strcpy((sbyte*)*(int*)data, StringCStr(name));
     }
 
     *(int*)((uint)data + 4) = 0;
-    if (!bol(value)) {
-      int valueBuf = (int)dbh(cjd(value) + 1);
+    if (!StringEmpty(value)) {
+      int valueBuf = (int)DebugHeapAlloc(StringLength(value) + 1);
       *(int*)((uint)data + 4) = valueBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(value));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(value));
     }
 
     *(sbyte*)((uint)data + 8) = (sbyte)(erase ? 1 : 0);
@@ -377,7 +380,7 @@ unsafe partial class Module {
   /// Code 6. linkStruct layout: name 0, url 4, text 8, hint 12. All four slots are zeroed first
   /// because any of them may be skipped.
   /// </summary>
-  public static mxpResult* czb(cResultHandler* a, std.@string* name, std.@string* url, std.@string* text, std.@string* hint) {
+  public static mxpResult* CreateLinkResult(cResultHandler* a, std.@string* name, std.@string* url, std.@string* text, std.@string* hint) {
     linkStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 6;
@@ -386,28 +389,28 @@ unsafe partial class Module {
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 12) = 0;
     *(int*)data = 0;
-    if (!bol(name)) {
-      int nameBuf = (int)dbh(cjd(name) + 1);
+    if (!StringEmpty(name)) {
+      int nameBuf = (int)DebugHeapAlloc(StringLength(name) + 1);
       *(int*)data = nameBuf;
-      strcpy((sbyte*)*(int*)data, cif(name));
+      strcpy((sbyte*)*(int*)data, StringCStr(name));
     }
 
-    if (!bol(hint)) {
-      int hintBuf = (int)dbh(cjd(hint) + 1);
+    if (!StringEmpty(hint)) {
+      int hintBuf = (int)DebugHeapAlloc(StringLength(hint) + 1);
       *(int*)((uint)data + 12) = hintBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 12), cif(hint));
+      strcpy((sbyte*)*(int*)((uint)data + 12), StringCStr(hint));
     }
 
-    if (!bol(text)) {
-      int textBuf = (int)dbh(cjd(text) + 1);
+    if (!StringEmpty(text)) {
+      int textBuf = (int)DebugHeapAlloc(StringLength(text) + 1);
       *(int*)((uint)data + 8) = textBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 8), cif(text));
+      strcpy((sbyte*)*(int*)((uint)data + 8), StringCStr(text));
     }
 
-    if (!bol(url)) {
-      int urlBuf = (int)dbh(cjd(url) + 1);
+    if (!StringEmpty(url)) {
+      int urlBuf = (int)DebugHeapAlloc(StringLength(url) + 1);
       *(int*)((uint)data + 4) = urlBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(url));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(url));
     }
 
     *(int*)((uint)res + 4) = (int)data;
@@ -418,7 +421,7 @@ unsafe partial class Module {
   /// Code 7. sendStruct layout: name 0, command 4, text 8, hint 12, prompt byte 16, ismenu byte 17.
   /// 20 bytes in all.
   /// </summary>
-  public static mxpResult* czc(cResultHandler* a, std.@string* name, std.@string* command, std.@string* text, std.@string* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
+  public static mxpResult* CreateSendLinkResult(cResultHandler* a, std.@string* name, std.@string* command, std.@string* text, std.@string* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
     sendStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 7;
@@ -427,28 +430,28 @@ unsafe partial class Module {
     *(int*)((uint)data + 12) = 0;
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
-    if (!bol(name)) {
-      int nameBuf = (int)dbh(cjd(name) + 1);
+    if (!StringEmpty(name)) {
+      int nameBuf = (int)DebugHeapAlloc(StringLength(name) + 1);
       *(int*)data = nameBuf;
-      strcpy((sbyte*)*(int*)data, cif(name));
+      strcpy((sbyte*)*(int*)data, StringCStr(name));
     }
 
-    if (!bol(command)) {
-      int commandBuf = (int)dbh(cjd(command) + 1);
+    if (!StringEmpty(command)) {
+      int commandBuf = (int)DebugHeapAlloc(StringLength(command) + 1);
       *(int*)((uint)data + 4) = commandBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(command));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(command));
     }
 
-    if (!bol(hint)) {
-      int hintBuf = (int)dbh(cjd(hint) + 1);
+    if (!StringEmpty(hint)) {
+      int hintBuf = (int)DebugHeapAlloc(StringLength(hint) + 1);
       *(int*)((uint)data + 12) = hintBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 12), cif(hint));
+      strcpy((sbyte*)*(int*)((uint)data + 12), StringCStr(hint));
     }
 
-    if (!bol(text)) {
-      int textBuf = (int)dbh(cjd(text) + 1);
+    if (!StringEmpty(text)) {
+      int textBuf = (int)DebugHeapAlloc(StringLength(text) + 1);
       *(int*)((uint)data + 8) = textBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 8), cif(text));
+      strcpy((sbyte*)*(int*)((uint)data + 8), StringCStr(text));
     }
 
     *(sbyte*)((uint)data + 16) = (sbyte)(prompt ? 1 : 0);
@@ -457,35 +460,35 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* czd(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateExpireResult(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 8;
     buf = null;
-    if (!bol(name)) {
-      buf = (sbyte*)dbh(cjd(name) + 1);
-      strcpy(buf, cif(name));
+    if (!StringEmpty(name)) {
+      buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
+      strcpy(buf, StringCStr(name));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
     return res;
   }
 
-  public static mxpResult* cze(cResultHandler* a, std.@string* command) {
+  public static mxpResult* CreateSendThisResult(cResultHandler* a, std.@string* command) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 9;
     buf = null;
-    if (!bol(command)) {
-      buf = (sbyte*)dbh(cjd(command) + 1);
-      strcpy(buf, cif(command));
+    if (!StringEmpty(command)) {
+      buf = (sbyte*)DebugHeapAlloc(StringLength(command) + 1);
+      strcpy(buf, StringCStr(command));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
     return res;
   }
 
-  public static mxpResult* czf(cResultHandler* a) {
+  public static mxpResult* CreateHorizontalLineResult(cResultHandler* a) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 10;
     *(int*)((uint)res + 4) = 0;
@@ -497,7 +500,7 @@ unsafe partial class Module {
   /// contifrereq byte 24, type 28. Only the three string slots are zeroed first, because the other
   /// fields are always written below.
   /// </summary>
-  public static mxpResult* czg(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
+  public static mxpResult* CreateSoundResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
     soundStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 11;
@@ -505,22 +508,22 @@ unsafe partial class Module {
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 28) = 0;
     *(int*)((uint)data + 4) = 0;
-    if (!bol(fname)) {
-      int fnameBuf = (int)dbh(cjd(fname) + 1);
+    if (!StringEmpty(fname)) {
+      int fnameBuf = (int)DebugHeapAlloc(StringLength(fname) + 1);
       *(int*)((uint)data + 4) = fnameBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(fname));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(fname));
     }
 
-    if (!bol(type)) {
-      int typeBuf = (int)dbh(cjd(type) + 1);
+    if (!StringEmpty(type)) {
+      int typeBuf = (int)DebugHeapAlloc(StringLength(type) + 1);
       *(int*)((uint)data + 28) = typeBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 28), cif(type));
+      strcpy((sbyte*)*(int*)((uint)data + 28), StringCStr(type));
     }
 
-    if (!bol(url)) {
-      int urlBuf = (int)dbh(cjd(url) + 1);
+    if (!StringEmpty(url)) {
+      int urlBuf = (int)DebugHeapAlloc(StringLength(url) + 1);
       *(int*)((uint)data + 8) = urlBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 8), cif(url));
+      strcpy((sbyte*)*(int*)((uint)data + 8), StringCStr(url));
     }
 
     *(sbyte*)data = (sbyte)(isSOUND ? 1 : 0);
@@ -536,23 +539,23 @@ unsafe partial class Module {
   /// Code 12. windowStruct layout: name 0, title 4, left 8, top 12, width 16, height 20, scrolling
   /// byte 24, floating byte 25.
   /// </summary>
-  public static mxpResult* czh(cResultHandler* a, std.@string* name, std.@string* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
+  public static mxpResult* CreateWindowResult(cResultHandler* a, std.@string* name, std.@string* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
     windowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 12;
     data = (windowStruct*)@new(28);
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
-    if (!bol(name)) {
-      int nameBuf = (int)dbh(cjd(name) + 1);
+    if (!StringEmpty(name)) {
+      int nameBuf = (int)DebugHeapAlloc(StringLength(name) + 1);
       *(int*)data = nameBuf;
-      strcpy((sbyte*)*(int*)data, cif(name));
+      strcpy((sbyte*)*(int*)data, StringCStr(name));
     }
 
-    if (!bol(title)) {
-      int titleBuf = (int)dbh(cjd(title) + 1);
+    if (!StringEmpty(title)) {
+      int titleBuf = (int)DebugHeapAlloc(StringLength(title) + 1);
       *(int*)((uint)data + 4) = titleBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(title));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(title));
     }
 
     *(int*)((uint)data + 8) = left;
@@ -568,23 +571,23 @@ unsafe partial class Module {
   /// <summary>
   /// Code 13. internalWindowStruct layout: name 0, title 4, align 8, scrolling byte 12.
   /// </summary>
-  public static mxpResult* czi(cResultHandler* a, std.@string* name, std.@string* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
+  public static mxpResult* CreateInternalWindowResult(cResultHandler* a, std.@string* name, std.@string* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
     internalWindowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 13;
     data = (internalWindowStruct*)@new(16);
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
-    if (!bol(name)) {
-      int nameBuf = (int)dbh(cjd(name) + 1);
+    if (!StringEmpty(name)) {
+      int nameBuf = (int)DebugHeapAlloc(StringLength(name) + 1);
       *(int*)data = nameBuf;
-      strcpy((sbyte*)*(int*)data, cif(name));
+      strcpy((sbyte*)*(int*)data, StringCStr(name));
     }
 
-    if (!bol(title)) {
-      int titleBuf = (int)dbh(cjd(title) + 1);
+    if (!StringEmpty(title)) {
+      int titleBuf = (int)DebugHeapAlloc(StringLength(title) + 1);
       *(int*)((uint)data + 4) = titleBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(title));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(title));
     }
 
     *(int*)((uint)data + 8) = align;
@@ -593,28 +596,28 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* czj(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateCloseWindowResult(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 14;
     buf = null;
-    if (!bol(name)) {
-      buf = (sbyte*)dbh(cjd(name) + 1);
-      strcpy(buf, cif(name));
+    if (!StringEmpty(name)) {
+      buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
+      strcpy(buf, StringCStr(name));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
     return res;
   }
 
-  public static mxpResult* czk(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateActiveWindowResult(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 15;
     buf = null;
-    if (!bol(name)) {
-      buf = (sbyte*)dbh(cjd(name) + 1);
-      strcpy(buf, cif(name));
+    if (!StringEmpty(name)) {
+      buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
+      strcpy(buf, StringCStr(name));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
@@ -625,7 +628,7 @@ unsafe partial class Module {
   /// Code 16. moveStruct holds x at 0 and y at 4 and owns no strings, so freeing it is a single
   /// delete.
   /// </summary>
-  public static mxpResult* czl(cResultHandler* a, int x, int y) {
+  public static mxpResult* CreateMoveCursorResult(cResultHandler* a, int x, int y) {
     moveStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 16;
@@ -640,7 +643,7 @@ unsafe partial class Module {
   /// Code 17. The bool is stored directly in the payload slot as 0 or 1, and the free path skips
   /// it.
   /// </summary>
-  public static mxpResult* czm(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool restofframe) {
+  public static mxpResult* CreateEraseTextResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool restofframe) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 17;
     *(int*)((uint)res + 4) = restofframe ? 1 : 0;
@@ -651,16 +654,16 @@ unsafe partial class Module {
   /// <summary>
   /// Code 18. relocateStruct holds the copied server at 0 and the port at 4.
   /// </summary>
-  public static mxpResult* czn(cResultHandler* a, std.@string* server, int port) {
+  public static mxpResult* CreateRelocateResult(cResultHandler* a, std.@string* server, int port) {
     relocateStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 18;
     data = (relocateStruct*)@new(8);
     *(int*)data = 0;
-    if (!bol(server)) {
-      int serverBuf = (int)dbh(cjd(server) + 1);
+    if (!StringEmpty(server)) {
+      int serverBuf = (int)DebugHeapAlloc(StringLength(server) + 1);
       *(int*)data = serverBuf;
-      strcpy((sbyte*)*(int*)data, cif(server));
+      strcpy((sbyte*)*(int*)data, StringCStr(server));
     }
 
     *(int*)((uint)data + 4) = port;
@@ -671,7 +674,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 19. The bool is stored inline like code 17.
   /// </summary>
-  public static mxpResult* czo(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool username) {
+  public static mxpResult* CreateSendCredResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool username) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 19;
     *(int*)((uint)res + 4) = username ? 1 : 0;
@@ -683,7 +686,7 @@ unsafe partial class Module {
   /// Code 20. imageStruct layout: fname 0, url 4, type 8, then height, width, hspace, vspace and
   /// align at 12 to 28.
   /// </summary>
-  public static mxpResult* czp(cResultHandler* a, std.@string* fname, std.@string* url, std.@string* type, int height, int width, int hspace, int vspace, int align) {
+  public static mxpResult* CreateImageResult(cResultHandler* a, std.@string* fname, std.@string* url, std.@string* type, int height, int width, int hspace, int vspace, int align) {
     imageStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 20;
@@ -691,22 +694,22 @@ unsafe partial class Module {
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
-    if (!bol(fname)) {
-      int fnameBuf = (int)dbh(cjd(fname) + 1);
+    if (!StringEmpty(fname)) {
+      int fnameBuf = (int)DebugHeapAlloc(StringLength(fname) + 1);
       *(int*)data = fnameBuf;
-      strcpy((sbyte*)*(int*)data, cif(fname));
+      strcpy((sbyte*)*(int*)data, StringCStr(fname));
     }
 
-    if (!bol(url)) {
-      int urlBuf = (int)dbh(cjd(url) + 1);
+    if (!StringEmpty(url)) {
+      int urlBuf = (int)DebugHeapAlloc(StringLength(url) + 1);
       *(int*)((uint)data + 4) = urlBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(url));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(url));
     }
 
-    if (!bol(type)) {
-      int typeBuf = (int)dbh(cjd(type) + 1);
+    if (!StringEmpty(type)) {
+      int typeBuf = (int)DebugHeapAlloc(StringLength(type) + 1);
       *(int*)((uint)data + 8) = typeBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 8), cif(type));
+      strcpy((sbyte*)*(int*)((uint)data + 8), StringCStr(type));
     }
 
     *(int*)((uint)data + 12) = height;
@@ -718,14 +721,14 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* czq(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateImageMapResult(cResultHandler* a, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 21;
     buf = null;
-    if (!bol(name)) {
-      buf = (sbyte*)dbh(cjd(name) + 1);
-      strcpy(buf, cif(name));
+    if (!StringEmpty(name)) {
+      buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
+      strcpy(buf, StringCStr(name));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
@@ -735,7 +738,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 23. statStruct layout: variable 0, maxvariable 4, caption 8.
   /// </summary>
-  public static mxpResult* czs(cResultHandler* a, std.@string* variable, std.@string* maxvariable, std.@string* caption) {
+  public static mxpResult* CreateStatBarResult(cResultHandler* a, std.@string* variable, std.@string* maxvariable, std.@string* caption) {
     statStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 23;
@@ -743,22 +746,22 @@ unsafe partial class Module {
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
-    if (!bol(variable)) {
-      int variableBuf = (int)dbh(cjd(variable) + 1);
+    if (!StringEmpty(variable)) {
+      int variableBuf = (int)DebugHeapAlloc(StringLength(variable) + 1);
       *(int*)data = variableBuf;
-      strcpy((sbyte*)*(int*)data, cif(variable));
+      strcpy((sbyte*)*(int*)data, StringCStr(variable));
     }
 
-    if (!bol(maxvariable)) {
-      int maxBuf = (int)dbh(cjd(maxvariable) + 1);
+    if (!StringEmpty(maxvariable)) {
+      int maxBuf = (int)DebugHeapAlloc(StringLength(maxvariable) + 1);
       *(int*)((uint)data + 4) = maxBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 4), cif(maxvariable));
+      strcpy((sbyte*)*(int*)((uint)data + 4), StringCStr(maxvariable));
     }
 
-    if (!bol(caption)) {
-      int captionBuf = (int)dbh(cjd(caption) + 1);
+    if (!StringEmpty(caption)) {
+      int captionBuf = (int)DebugHeapAlloc(StringLength(caption) + 1);
       *(int*)((uint)data + 8) = captionBuf;
-      strcpy((sbyte*)*(int*)((uint)data + 8), cif(caption));
+      strcpy((sbyte*)*(int*)((uint)data + 8), StringCStr(caption));
     }
 
     *(int*)((uint)res + 4) = (int)data;
@@ -769,28 +772,28 @@ unsafe partial class Module {
   /// Error results use the negative code -1 and warnings use -2, which keeps them apart from all
   /// content codes.
   /// </summary>
-  public static mxpResult* czt(cResultHandler* a, std.@string* error) {
+  public static mxpResult* CreateErrorResult(cResultHandler* a, std.@string* error) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -1;
     buf = null;
-    if (!bol(error)) {
-      buf = (sbyte*)dbh(cjd(error) + 1);
-      strcpy(buf, cif(error));
+    if (!StringEmpty(error)) {
+      buf = (sbyte*)DebugHeapAlloc(StringLength(error) + 1);
+      strcpy(buf, StringCStr(error));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
     return res;
   }
 
-  public static mxpResult* czu(cResultHandler* a, std.@string* warning) {
+  public static mxpResult* CreateWarningResult(cResultHandler* a, std.@string* warning) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -2;
     buf = null;
-    if (!bol(warning)) {
-      buf = (sbyte*)dbh(cjd(warning) + 1);
-      strcpy(buf, cif(warning));
+    if (!StringEmpty(warning)) {
+      buf = (sbyte*)DebugHeapAlloc(StringLength(warning) + 1);
+      strcpy(buf, StringCStr(warning));
     }
 
     *(int*)((uint)res + 4) = (int)buf;
@@ -801,7 +804,7 @@ unsafe partial class Module {
   /// Frees a result and everything it owns. Each case label is the result's type code plus 2: code
   /// -2 is case 0, code 1 is case 3, code 23 is case 25. A null result is ignored.
   /// </summary>
-  public static void czw(cResultHandler* a, mxpResult* res) {
+  public static void ResultHandlerDeleteResult(cResultHandler* a, mxpResult* res) {
     if (res == null) {
     }
     else {
@@ -817,23 +820,23 @@ unsafe partial class Module {
         case 16:
         case 17:
         case 23:
-          dbg((void*)*(int*)((uint)res + 4));
+          DebugHeapFree((void*)*(int*)((uint)res + 4));
           break;
 
         // Code 0 has a null payload and nothing to free.
         case 2:
           break;
 
-        // Code 2's payload is the 4-byte int block made by cyx.
+        // Code 2's payload is the 4-byte int block made by CreateLineTagResult.
         case 4:
-          dbg((void*)*(int*)((uint)res + 4));
+          DebugHeapFree((void*)*(int*)((uint)res + 4));
           break;
 
         // Code 3: the flag name at offset 4 is freed before the flagStruct that holds it.
         case 5:
           {
             flagStruct* flag = (flagStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)((uint)flag + 4));
+            DebugHeapFree((void*)*(int*)((uint)flag + 4));
             delete(flag);
           }
           break;
@@ -841,8 +844,8 @@ unsafe partial class Module {
         case 6:
           {
             varStruct* variable = (varStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)variable);
-            dbg((void*)*(int*)((uint)variable + 4));
+            DebugHeapFree((void*)*(int*)variable);
+            DebugHeapFree((void*)*(int*)((uint)variable + 4));
             delete(variable);
           }
           break;
@@ -850,7 +853,7 @@ unsafe partial class Module {
         case 7:
           {
             formatStruct* format = (formatStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)((uint)format + 8));
+            DebugHeapFree((void*)*(int*)((uint)format + 8));
             delete(format);
           }
           break;
@@ -858,10 +861,10 @@ unsafe partial class Module {
         case 8:
           {
             linkStruct* link = (linkStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)link);
-            dbg((void*)*(int*)((uint)link + 12));
-            dbg((void*)*(int*)((uint)link + 8));
-            dbg((void*)*(int*)((uint)link + 4));
+            DebugHeapFree((void*)*(int*)link);
+            DebugHeapFree((void*)*(int*)((uint)link + 12));
+            DebugHeapFree((void*)*(int*)((uint)link + 8));
+            DebugHeapFree((void*)*(int*)((uint)link + 4));
             delete(link);
           }
           break;
@@ -869,10 +872,10 @@ unsafe partial class Module {
         case 9:
           {
             sendStruct* send = (sendStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)send);
-            dbg((void*)*(int*)((uint)send + 4));
-            dbg((void*)*(int*)((uint)send + 12));
-            dbg((void*)*(int*)((uint)send + 8));
+            DebugHeapFree((void*)*(int*)send);
+            DebugHeapFree((void*)*(int*)((uint)send + 4));
+            DebugHeapFree((void*)*(int*)((uint)send + 12));
+            DebugHeapFree((void*)*(int*)((uint)send + 8));
             delete(send);
           }
           break;
@@ -884,9 +887,9 @@ unsafe partial class Module {
         case 13:
           {
             soundStruct* sound = (soundStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)((uint)sound + 4));
-            dbg((void*)*(int*)((uint)sound + 28));
-            dbg((void*)*(int*)((uint)sound + 8));
+            DebugHeapFree((void*)*(int*)((uint)sound + 4));
+            DebugHeapFree((void*)*(int*)((uint)sound + 28));
+            DebugHeapFree((void*)*(int*)((uint)sound + 8));
             delete(sound);
           }
           break;
@@ -894,8 +897,8 @@ unsafe partial class Module {
         case 14:
           {
             windowStruct* window = (windowStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)window);
-            dbg((void*)*(int*)((uint)window + 4));
+            DebugHeapFree((void*)*(int*)window);
+            DebugHeapFree((void*)*(int*)((uint)window + 4));
             delete(window);
           }
           break;
@@ -903,8 +906,8 @@ unsafe partial class Module {
         case 15:
           {
             internalWindowStruct* internalWindow = (internalWindowStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)internalWindow);
-            dbg((void*)*(int*)((uint)internalWindow + 4));
+            DebugHeapFree((void*)*(int*)internalWindow);
+            DebugHeapFree((void*)*(int*)((uint)internalWindow + 4));
             delete(internalWindow);
           }
           break;
@@ -924,7 +927,7 @@ unsafe partial class Module {
         case 20:
           {
             relocateStruct* relocate = (relocateStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)relocate);
+            DebugHeapFree((void*)*(int*)relocate);
             delete(relocate);
           }
           break;
@@ -936,9 +939,9 @@ unsafe partial class Module {
         case 22:
           {
             imageStruct* image = (imageStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)image);
-            dbg((void*)*(int*)((uint)image + 4));
-            dbg((void*)*(int*)((uint)image + 8));
+            DebugHeapFree((void*)*(int*)image);
+            DebugHeapFree((void*)*(int*)((uint)image + 4));
+            DebugHeapFree((void*)*(int*)((uint)image + 8));
             delete(image);
           }
           break;
@@ -946,9 +949,9 @@ unsafe partial class Module {
         case 24:
           {
             gaugeStruct* gauge = (gaugeStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)gauge);
-            dbg((void*)*(int*)((uint)gauge + 4));
-            dbg((void*)*(int*)((uint)gauge + 8));
+            DebugHeapFree((void*)*(int*)gauge);
+            DebugHeapFree((void*)*(int*)((uint)gauge + 4));
+            DebugHeapFree((void*)*(int*)((uint)gauge + 8));
             delete(gauge);
           }
           break;
@@ -956,9 +959,9 @@ unsafe partial class Module {
         case 25:
           {
             statStruct* stat = (statStruct*)*(int*)((uint)res + 4);
-            dbg((void*)*(int*)stat);
-            dbg((void*)*(int*)((uint)stat + 4));
-            dbg((void*)*(int*)((uint)stat + 8));
+            DebugHeapFree((void*)*(int*)stat);
+            DebugHeapFree((void*)*(int*)((uint)stat + 4));
+            DebugHeapFree((void*)*(int*)((uint)stat + 8));
             delete(stat);
           }
           break;
@@ -971,7 +974,7 @@ unsafe partial class Module {
   }
 
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-  public static bool czx(std.result_list* a) {
+  public static bool ResultListEmpty(std.result_list* a) {
     return *(int*)((uint)a + 8) == 0;
   }
 
@@ -987,7 +990,7 @@ unsafe partial class Module {
   /// Runs the destructor and frees the memory only when bit 0 of flags is set. The returned pointer
   /// is the same address either way, so it must not be used after a freeing call.
   /// </summary>
-  public static void* dab(cMXPProcessor* a, uint flags) {
+  public static void* DeleteProcessor(cMXPProcessor* a, uint flags) {
     coi(a);
     if ((flags & 1) != 0) {
       delete(a);
@@ -1002,38 +1005,38 @@ unsafe partial class Module {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std._DebugHeapString* dad(std._DebugHeapString* a, std._DebugHeapString* _Right) {
-    dai((std.debug_heap_basic_string*)a, (std.debug_heap_basic_string*)_Right);
+  public static std._DebugHeapString* DebugHeapStringCopyConstruct(std._DebugHeapString* a, std._DebugHeapString* _Right) {
+    DebugHeapBasicStringCopyConstruct((std.debug_heap_basic_string*)a, (std.debug_heap_basic_string*)_Right);
     return a;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std._Timevec* dae(std._Timevec* a, std._Timevec* _Right) {
-    daf(a, _Right);
+  public static std._Timevec* TimevecCopyConstruct(std._Timevec* a, std._Timevec* _Right) {
+    TimevecAssign(a, _Right);
     return a;
   }
 
   /// <summary>
   /// Moves the pointer word and zeroes the source, so only the destination still refers to it.
   /// </summary>
-  public static std._Timevec* daf(std._Timevec* a, std._Timevec* _Right) {
+  public static std._Timevec* TimevecAssign(std._Timevec* a, std._Timevec* _Right) {
     *(int*)a = *(int*)_Right;
     *(int*)_Right = 0;
     return a;
   }
 
   /// <summary>
-  /// Copies the pointer word and then passes the copy to dag.
+  /// Copies the pointer word and then passes the copy to LocaleFacetIncref.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.locale* dah(std.locale* a, std.locale* _Right) {
+  public static std.locale* LocaleCopyConstruct(std.locale* a, std.locale* _Right) {
     *(int*)a = *(int*)_Right;
-    dag(*(int*)a);
+    LocaleFacetIncref(*(int*)a);
     return a;
   }
 
-  public static void daj(std.debug_heap_basic_string* a) {
-    dam(a, true, 0);
+  public static void DebugHeapBasicStringDestruct(std.debug_heap_basic_string* a) {
+    DebugHeapBasicStringTidy(a, true, 0);
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
