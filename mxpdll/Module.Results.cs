@@ -4,11 +4,11 @@ unsafe partial class Module {
   /// size used by AllocateClosingTagListNodes.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.closing_tag_list_val._Node* ClosingTagListNodeConstruct(std.closing_tag_list_val._Node* a, std.closing_tag_list_val._Node* _Nextarg, std.closing_tag_list_val._Node* _Prevarg, closingTag** _Myvalarg) {
-    *(int*)a = (int)_Nextarg;
-    *(int*)((uint)a + 4) = (int)_Prevarg;
-    *(int*)((uint)a + 8) = *(int*)_Myvalarg;
-    return a;
+  public static std.closing_tag_list_val._Node* ClosingTagListNodeConstruct(std.closing_tag_list_val._Node* node, std.closing_tag_list_val._Node* _Nextarg, std.closing_tag_list_val._Node* _Prevarg, closingTag** _Myvalarg) {
+    *(int*)node = (int)_Nextarg;
+    *(int*)((uint)node + 4) = (int)_Prevarg;
+    *(int*)((uint)node + 8) = *(int*)_Myvalarg;
+    return node;
   }
 
   /// <summary>
@@ -16,46 +16,46 @@ unsafe partial class Module {
   /// AllocateResultListNodes.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.result_list_val._Node* ResultListNodeConstruct(std.result_list_val._Node* a, std.result_list_val._Node* _Nextarg, std.result_list_val._Node* _Prevarg, mxpResult** _Myvalarg) {
-    *(int*)a = (int)_Nextarg;
-    *(int*)((uint)a + 4) = (int)_Prevarg;
-    *(int*)((uint)a + 8) = *(int*)_Myvalarg;
-    return a;
+  public static std.result_list_val._Node* ResultListNodeConstruct(std.result_list_val._Node* node, std.result_list_val._Node* _Nextarg, std.result_list_val._Node* _Prevarg, mxpResult** _Myvalarg) {
+    *(int*)node = (int)_Nextarg;
+    *(int*)((uint)node + 4) = (int)_Prevarg;
+    *(int*)((uint)node + 8) = *(int*)_Myvalarg;
+    return node;
   }
 
   /// <summary>
   /// 1073741823 is 4294967295 / 4, the largest number of 4-byte elements a 32-bit size can hold.
   /// </summary>
-  public static uint ClosingTagAllocatorMaxSize(std.closing_tag_allocator* a) {
+  public static uint ClosingTagAllocatorMaxSize(std.closing_tag_allocator* allocator) {
     return 1073741823;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_tree_val* StringMapTreeValConstruct(std.string_map_tree_val* a, std.string_less* _Parg, std.string_map_pair_allocator* _Al) {
-    StringMapTreeNodConstruct((std.string_map_tree_nod*)a, *_Parg);
-    StringMapNodeAllocInit((std.string_map_node_allocator*)((uint)a + 1), _Al);
-    return a;
+  public static std.string_map_tree_val* StringMapTreeValConstruct(std.string_map_tree_val* tree, std.string_less* _Parg, std.string_map_pair_allocator* _Al) {
+    StringMapTreeNodConstruct((std.string_map_tree_nod*)tree, *_Parg);
+    StringMapNodeAllocInit((std.string_map_node_allocator*)((uint)tree + 1), _Al);
+    return tree;
   }
 
   /// <summary>
   /// 134217727 is 4294967295 / 32, the largest number of 32-byte elements.
   /// </summary>
-  public static uint StringMapPairAllocatorMaxSize(std.string_map_pair_allocator* a) {
+  public static uint StringMapPairAllocatorMaxSize(std.string_map_pair_allocator* allocator) {
     return 134217727;
   }
 
-  public static std.string_map_tree_val._Node* StringMapNodeAllocAllocate(std.string_map_node_allocator* a, uint _Count) {
+  public static std.string_map_tree_val._Node* StringMapNodeAllocAllocate(std.string_map_node_allocator* allocator, uint _Count) {
     return AllocateStringMapNodes(_Count, null);
   }
 
-  public static void StringMapNodePtrAllocConstruct(std.string_map_nodeptr_allocator* a, std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
+  public static void StringMapNodePtrAllocConstruct(std.string_map_nodeptr_allocator* allocator, std.string_map_tree_val._Node** _Ptr, std.string_map_tree_val._Node** _Val) {
     ConstructStringMapNodePtr(_Ptr, _Val);
   }
 
   /// <summary>
   /// Same 4-byte-element limit as ClosingTagAllocatorMaxSize.
   /// </summary>
-  public static uint ResultAllocatorMaxSize(std.result_allocator* a) {
+  public static uint ResultAllocatorMaxSize(std.result_allocator* allocator) {
     return 1073741823;
   }
 
@@ -64,27 +64,27 @@ unsafe partial class Module {
   /// left subtree it moves to that subtree's maximum. Otherwise it climbs through the parent links
   /// while the node is its parent's left child, then moves to that parent unless it is nil.
   /// </summary>
-  public static void StringMapStepBackward(std.string_map_tree.const_iterator* a) {
-    if (*StringMapNodeIsNil(*(int*)a) != 0) {
-      *(int*)a = *(int*)StringMapNodeRight(*(int*)a);
+  public static void StringMapStepBackward(std.string_map_tree.const_iterator* iterator) {
+    if (*StringMapNodeIsNil(*(int*)iterator) != 0) {
+      *(int*)iterator = *(int*)StringMapNodeRight(*(int*)iterator);
     }
-    else if (*StringMapNodeIsNil(*(int*)StringMapNodeLeft(*(int*)a)) == 0) {
-      *(int*)a = (int)StringMapSubtreeMax(*(int*)StringMapNodeLeft(*(int*)a));
+    else if (*StringMapNodeIsNil(*(int*)StringMapNodeLeft(*(int*)iterator)) == 0) {
+      *(int*)iterator = (int)StringMapSubtreeMax(*(int*)StringMapNodeLeft(*(int*)iterator));
     }
     else {
       while (true) {
-        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)a);
-        if (*StringMapNodeIsNil(node) != 0 || *(int*)a != *(int*)StringMapNodeLeft(node)) {
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)iterator);
+        if (*StringMapNodeIsNil(node) != 0 || *(int*)iterator != *(int*)StringMapNodeLeft(node)) {
           break;
         }
 
-        *(int*)a = (int)node;
+        *(int*)iterator = (int)node;
       }
 
       {
-        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)a);
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)iterator);
         if (*StringMapNodeIsNil(node) == 0) {
-          *(int*)a = (int)node;
+          *(int*)iterator = (int)node;
         }
       }
     }
@@ -94,40 +94,40 @@ unsafe partial class Module {
   /// Steps the iterator one node on. On the head (end) it is left as is; with a right subtree it
   /// moves to that subtree's minimum, otherwise it climbs while the node is a right child.
   /// </summary>
-  public static void StringMapStepForward(std.string_map_tree.const_iterator* a) {
-    if (*StringMapNodeIsNil(*(int*)a) != 0) {
+  public static void StringMapStepForward(std.string_map_tree.const_iterator* iterator) {
+    if (*StringMapNodeIsNil(*(int*)iterator) != 0) {
     }
-    else if (*StringMapNodeIsNil(*(int*)StringMapNodeRight(*(int*)a)) == 0) {
-      *(int*)a = (int)StringMapSubtreeMin(*(int*)StringMapNodeRight(*(int*)a));
+    else if (*StringMapNodeIsNil(*(int*)StringMapNodeRight(*(int*)iterator)) == 0) {
+      *(int*)iterator = (int)StringMapSubtreeMin(*(int*)StringMapNodeRight(*(int*)iterator));
     }
     else {
       while (true) {
-        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)a);
-        if (*StringMapNodeIsNil(node) != 0 || *(int*)a != *(int*)StringMapNodeRight(node)) {
+        std.string_map_tree_val._Node* node = (std.string_map_tree_val._Node*)*(int*)StringMapNodeParent(*(int*)iterator);
+        if (*StringMapNodeIsNil(node) != 0 || *(int*)iterator != *(int*)StringMapNodeRight(node)) {
           break;
         }
 
-        *(int*)a = (int)node;
+        *(int*)iterator = (int)node;
       }
 
-      *(int*)a = *(int*)StringMapNodeParent(*(int*)a);
+      *(int*)iterator = *(int*)StringMapNodeParent(*(int*)iterator);
     }
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_tree_nod* StringMapTreeNodConstruct(std.string_map_tree_nod* a, std.string_less _Parg) {
-    return a;
+  public static std.string_map_tree_nod* StringMapTreeNodConstruct(std.string_map_tree_nod* tree, std.string_less _Parg) {
+    return tree;
   }
 
   public static void DestroyClosingTagListNode(std.closing_tag_list_val._Node* _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.closing_tag_list_nodeptr_allocator* ClosingTagListNodePtrAllocInit(std.closing_tag_list_nodeptr_allocator* a, std.closing_tag_allocator* __unnamed000) {
-    return a;
+  public static std.closing_tag_list_nodeptr_allocator* ClosingTagListNodePtrAllocInit(std.closing_tag_list_nodeptr_allocator* allocator, std.closing_tag_allocator* other) {
+    return allocator;
   }
 
-  public static std.closing_tag_list_val._Node* AllocateClosingTagListNodes(uint _Count, std.closing_tag_list_val._Node* __unnamed001) {
+  public static std.closing_tag_list_val._Node* AllocateClosingTagListNodes(uint _Count, std.closing_tag_list_val._Node* hint) {
     // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in
     // ClosingTagAllocatorMaxSize.
     return (std.closing_tag_list_val._Node*)@new(_Count * 12);
@@ -150,11 +150,11 @@ unsafe partial class Module {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.result_list_nodeptr_allocator* ResultListNodePtrAllocInit(std.result_list_nodeptr_allocator* a, std.result_allocator* __unnamed000) {
-    return a;
+  public static std.result_list_nodeptr_allocator* ResultListNodePtrAllocInit(std.result_list_nodeptr_allocator* allocator, std.result_allocator* other) {
+    return allocator;
   }
 
-  public static std.result_list_val._Node* AllocateResultListNodes(uint _Count, std.result_list_val._Node* __unnamed001) {
+  public static std.result_list_val._Node* AllocateResultListNodes(uint _Count, std.result_list_val._Node* hint) {
     return (std.result_list_val._Node*)@new(_Count * 12);
   }
 
@@ -169,13 +169,13 @@ unsafe partial class Module {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.closing_tag_list_node_allocator* ClosingTagListNodeAllocInit(std.closing_tag_list_node_allocator* a, std.closing_tag_allocator* __unnamed000) {
-    return a;
+  public static std.closing_tag_list_node_allocator* ClosingTagListNodeAllocInit(std.closing_tag_list_node_allocator* allocator, std.closing_tag_allocator* other) {
+    return allocator;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_nodeptr_allocator* StringMapNodePtrAllocInit(std.string_map_nodeptr_allocator* a, std.string_map_pair_allocator* __unnamed000) {
-    return a;
+  public static std.string_map_nodeptr_allocator* StringMapNodePtrAllocInit(std.string_map_nodeptr_allocator* allocator, std.string_map_pair_allocator* other) {
+    return allocator;
   }
 
   public static void DestroyStringMapNode(std.string_map_tree_val._Node* _Ptr) {
@@ -183,22 +183,22 @@ unsafe partial class Module {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.result_list_node_allocator* ResultListNodeAllocInit(std.result_list_node_allocator* a, std.result_allocator* __unnamed000) {
-    return a;
+  public static std.result_list_node_allocator* ResultListNodeAllocInit(std.result_list_node_allocator* allocator, std.result_allocator* other) {
+    return allocator;
   }
 
   public static void DestroyResultListNode(std.result_list_val._Node* _Ptr) {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.string_map_node_allocator* StringMapNodeAllocInit(std.string_map_node_allocator* a, std.string_map_pair_allocator* __unnamed000) {
-    return a;
+  public static std.string_map_node_allocator* StringMapNodeAllocInit(std.string_map_node_allocator* allocator, std.string_map_pair_allocator* other) {
+    return allocator;
   }
 
   /// <summary>
   /// Nodes here are 48 bytes each; StringMapNodeDestruct treats offset 12 as the stored value.
   /// </summary>
-  public static std.string_map_tree_val._Node* AllocateStringMapNodes(uint _Count, std.string_map_tree_val._Node* __unnamed001) {
+  public static std.string_map_tree_val._Node* AllocateStringMapNodes(uint _Count, std.string_map_tree_val._Node* hint) {
     return (std.string_map_tree_val._Node*)@new(_Count * 48);
   }
 
@@ -213,25 +213,25 @@ unsafe partial class Module {
   /// Same pattern as DeleteProcessor: destroy the member at offset 12, then free only when bit 0 of
   /// flags is set.
   /// </summary>
-  public static void* DeleteStringMapNode(std.string_map_tree_val._Node* a, uint flags) {
-    StringMapNodeDestruct(a);
+  public static void* DeleteStringMapNode(std.string_map_tree_val._Node* node, uint flags) {
+    StringMapNodeDestruct(node);
     if ((flags & 1) != 0) {
-      delete(a);
+      delete(node);
     }
 
-    return a;
+    return node;
   }
 
-  public static void StringMapNodeDestruct(std.string_map_tree_val._Node* a) {
-    StringMapPairDestruct((std.string_map_pair*)((uint)a + 12));
+  public static void StringMapNodeDestruct(std.string_map_tree_val._Node* node) {
+    StringMapPairDestruct((std.string_map_pair*)((uint)node + 12));
   }
 
-  public static std.bidirectional_iterator_tag* StringMapIteratorCategory(std.bidirectional_iterator_tag* a, std.string_map_tree.iterator* __unnamed000) {
-    return a;
+  public static std.bidirectional_iterator_tag* StringMapIteratorCategory(std.bidirectional_iterator_tag* tag, std.string_map_tree.iterator* iterator) {
+    return tag;
   }
 
-  public static std.bidirectional_iterator_tag* StringMapIteratorCategory(std.bidirectional_iterator_tag* a, std.string_map_tree.const_iterator* __unnamed000) {
-    return a;
+  public static std.bidirectional_iterator_tag* StringMapIteratorCategory(std.bidirectional_iterator_tag* tag, std.string_map_tree.const_iterator* iterator) {
+    return tag;
   }
 
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -252,42 +252,42 @@ unsafe partial class Module {
   /// next call here or to ResultHandlerDeleteLastResult. Callers should check
   /// ResultHandlerHaveResults first, because the front of an empty queue is read without a check.
   /// </summary>
-  public static mxpResult* ResultHandlerNextResult(cResultHandler* a) {
+  public static mxpResult* ResultHandlerNextResult(cResultHandler* handler) {
     // Slot 0 holds the result handed out last time, or 0 if there is none.
-    if (*(int*)a != 0) {
-      ResultHandlerDeleteLastResult(a);
+    if (*(int*)handler != 0) {
+      ResultHandlerDeleteLastResult(handler);
     }
 
-    *(int*)a = *(int*)ResultListFront((std.result_list*)((uint)a + 4));
+    *(int*)handler = *(int*)ResultListFront((std.result_list*)((uint)handler + 4));
     // Removes the entry only after its value was copied into slot 0, so the result is never lost.
-    ResultListPopFront((std.result_list*)((uint)a + 4));
-    return (mxpResult*)*(int*)a;
+    ResultListPopFront((std.result_list*)((uint)handler + 4));
+    return (mxpResult*)*(int*)handler;
   }
 
   /// <summary>
   /// True while the queue still holds results, the inverse of ResultListEmpty.
   /// </summary>
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-  public static bool ResultHandlerHaveResults(cResultHandler* a) {
-    return !ResultListEmpty((std.result_list*)((uint)a + 4));
+  public static bool ResultHandlerHaveResults(cResultHandler* handler) {
+    return !ResultListEmpty((std.result_list*)((uint)handler + 4));
   }
 
   /// <summary>
   /// Frees the result handed out last and clears slot 0, so a second call frees nothing twice.
   /// </summary>
-  public static void ResultHandlerDeleteLastResult(cResultHandler* a) {
-    if (*(int*)a != 0) {
-      ResultHandlerDeleteResult(a, (mxpResult*)*(int*)a);
+  public static void ResultHandlerDeleteLastResult(cResultHandler* handler) {
+    if (*(int*)handler != 0) {
+      ResultHandlerDeleteResult(handler, (mxpResult*)*(int*)handler);
     }
 
-    *(int*)a = 0;
+    *(int*)handler = 0;
   }
 
   /// <summary>
   /// Code 0 result with a null payload. Every result is 8 bytes: an int type code at offset 0 and a
   /// payload word at offset 4.
   /// </summary>
-  public static mxpResult* CreateNothingResult(cResultHandler* a) {
+  public static mxpResult* CreateNothingResult(cResultHandler* handler) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 0;
     *(int*)((uint)res + 4) = 0;
@@ -298,7 +298,7 @@ unsafe partial class Module {
   /// Code 1 text result. The payload is a private copy of the text, so the caller's string may
   /// change afterwards.
   /// </summary>
-  public static mxpResult* CreateTextResult(cResultHandler* a, std.@string* text) {
+  public static mxpResult* CreateTextResult(cResultHandler* handler, std.@string* text) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 1;
@@ -319,7 +319,7 @@ unsafe partial class Module {
   /// Code 2. The int is boxed in its own 4-byte block because the payload slot is freed as a
   /// pointer.
   /// </summary>
-  public static mxpResult* CreateLineTagResult(cResultHandler* a, int tag) {
+  public static mxpResult* CreateLineTagResult(cResultHandler* handler, int tag) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 2;
     int* tagValue = (int*)@new(4);
@@ -331,7 +331,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 3. flagStruct layout: begin as a byte at 0, the copied flag name at 4, null if absent.
   /// </summary>
-  public static mxpResult* CreateFlagResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.@string* flag) {
+  public static mxpResult* CreateFlagResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.@string* flag) {
     flagStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 3;
@@ -352,7 +352,7 @@ unsafe partial class Module {
   /// Code 4. varStruct layout: name at 0, value at 4, erase byte at 8. Both pointers are zeroed
   /// before the copies, so a skipped copy leaves null for the free path.
   /// </summary>
-  public static mxpResult* CreateVariableResult(cResultHandler* a, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
+  public static mxpResult* CreateVariableResult(cResultHandler* handler, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
     varStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 4;
@@ -380,7 +380,7 @@ unsafe partial class Module {
   /// Code 6. linkStruct layout: name 0, url 4, text 8, hint 12. All four slots are zeroed first
   /// because any of them may be skipped.
   /// </summary>
-  public static mxpResult* CreateLinkResult(cResultHandler* a, std.@string* name, std.@string* url, std.@string* text, std.@string* hint) {
+  public static mxpResult* CreateLinkResult(cResultHandler* handler, std.@string* name, std.@string* url, std.@string* text, std.@string* hint) {
     linkStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 6;
@@ -421,7 +421,7 @@ unsafe partial class Module {
   /// Code 7. sendStruct layout: name 0, command 4, text 8, hint 12, prompt byte 16, ismenu byte 17.
   /// 20 bytes in all.
   /// </summary>
-  public static mxpResult* CreateSendLinkResult(cResultHandler* a, std.@string* name, std.@string* command, std.@string* text, std.@string* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
+  public static mxpResult* CreateSendLinkResult(cResultHandler* handler, std.@string* name, std.@string* command, std.@string* text, std.@string* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
     sendStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 7;
@@ -460,7 +460,7 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* CreateExpireResult(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateExpireResult(cResultHandler* handler, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 8;
@@ -474,7 +474,7 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* CreateSendThisResult(cResultHandler* a, std.@string* command) {
+  public static mxpResult* CreateSendThisResult(cResultHandler* handler, std.@string* command) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 9;
@@ -488,7 +488,7 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* CreateHorizontalLineResult(cResultHandler* a) {
+  public static mxpResult* CreateHorizontalLineResult(cResultHandler* handler) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 10;
     *(int*)((uint)res + 4) = 0;
@@ -500,7 +500,7 @@ unsafe partial class Module {
   /// contifrereq byte 24, type 28. Only the three string slots are zeroed first, because the other
   /// fields are always written below.
   /// </summary>
-  public static mxpResult* CreateSoundResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
+  public static mxpResult* CreateSoundResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
     soundStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 11;
@@ -539,7 +539,7 @@ unsafe partial class Module {
   /// Code 12. windowStruct layout: name 0, title 4, left 8, top 12, width 16, height 20, scrolling
   /// byte 24, floating byte 25.
   /// </summary>
-  public static mxpResult* CreateWindowResult(cResultHandler* a, std.@string* name, std.@string* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
+  public static mxpResult* CreateWindowResult(cResultHandler* handler, std.@string* name, std.@string* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
     windowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 12;
@@ -571,7 +571,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 13. internalWindowStruct layout: name 0, title 4, align 8, scrolling byte 12.
   /// </summary>
-  public static mxpResult* CreateInternalWindowResult(cResultHandler* a, std.@string* name, std.@string* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
+  public static mxpResult* CreateInternalWindowResult(cResultHandler* handler, std.@string* name, std.@string* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
     internalWindowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 13;
@@ -596,7 +596,7 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* CreateCloseWindowResult(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateCloseWindowResult(cResultHandler* handler, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 14;
@@ -610,7 +610,7 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* CreateActiveWindowResult(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateActiveWindowResult(cResultHandler* handler, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 15;
@@ -628,7 +628,7 @@ unsafe partial class Module {
   /// Code 16. moveStruct holds x at 0 and y at 4 and owns no strings, so freeing it is a single
   /// delete.
   /// </summary>
-  public static mxpResult* CreateMoveCursorResult(cResultHandler* a, int x, int y) {
+  public static mxpResult* CreateMoveCursorResult(cResultHandler* handler, int x, int y) {
     moveStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 16;
@@ -643,7 +643,7 @@ unsafe partial class Module {
   /// Code 17. The bool is stored directly in the payload slot as 0 or 1, and the free path skips
   /// it.
   /// </summary>
-  public static mxpResult* CreateEraseTextResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool restofframe) {
+  public static mxpResult* CreateEraseTextResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool restofframe) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 17;
     *(int*)((uint)res + 4) = restofframe ? 1 : 0;
@@ -654,7 +654,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 18. relocateStruct holds the copied server at 0 and the port at 4.
   /// </summary>
-  public static mxpResult* CreateRelocateResult(cResultHandler* a, std.@string* server, int port) {
+  public static mxpResult* CreateRelocateResult(cResultHandler* handler, std.@string* server, int port) {
     relocateStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 18;
@@ -674,7 +674,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 19. The bool is stored inline like code 17.
   /// </summary>
-  public static mxpResult* CreateSendCredResult(cResultHandler* a, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool username) {
+  public static mxpResult* CreateSendCredResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool username) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 19;
     *(int*)((uint)res + 4) = username ? 1 : 0;
@@ -686,7 +686,7 @@ unsafe partial class Module {
   /// Code 20. imageStruct layout: fname 0, url 4, type 8, then height, width, hspace, vspace and
   /// align at 12 to 28.
   /// </summary>
-  public static mxpResult* CreateImageResult(cResultHandler* a, std.@string* fname, std.@string* url, std.@string* type, int height, int width, int hspace, int vspace, int align) {
+  public static mxpResult* CreateImageResult(cResultHandler* handler, std.@string* fname, std.@string* url, std.@string* type, int height, int width, int hspace, int vspace, int align) {
     imageStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 20;
@@ -721,7 +721,7 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* CreateImageMapResult(cResultHandler* a, std.@string* name) {
+  public static mxpResult* CreateImageMapResult(cResultHandler* handler, std.@string* name) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 21;
@@ -738,7 +738,7 @@ unsafe partial class Module {
   /// <summary>
   /// Code 23. statStruct layout: variable 0, maxvariable 4, caption 8.
   /// </summary>
-  public static mxpResult* CreateStatBarResult(cResultHandler* a, std.@string* variable, std.@string* maxvariable, std.@string* caption) {
+  public static mxpResult* CreateStatBarResult(cResultHandler* handler, std.@string* variable, std.@string* maxvariable, std.@string* caption) {
     statStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 23;
@@ -772,7 +772,7 @@ unsafe partial class Module {
   /// Error results use the negative code -1 and warnings use -2, which keeps them apart from all
   /// content codes.
   /// </summary>
-  public static mxpResult* CreateErrorResult(cResultHandler* a, std.@string* error) {
+  public static mxpResult* CreateErrorResult(cResultHandler* handler, std.@string* error) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -1;
@@ -786,7 +786,7 @@ unsafe partial class Module {
     return res;
   }
 
-  public static mxpResult* CreateWarningResult(cResultHandler* a, std.@string* warning) {
+  public static mxpResult* CreateWarningResult(cResultHandler* handler, std.@string* warning) {
     sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -2;
@@ -804,7 +804,7 @@ unsafe partial class Module {
   /// Frees a result and everything it owns. Each case label is the result's type code plus 2: code
   /// -2 is case 0, code 1 is case 3, code 23 is case 25. A null result is ignored.
   /// </summary>
-  public static void ResultHandlerDeleteResult(cResultHandler* a, mxpResult* res) {
+  public static void ResultHandlerDeleteResult(cResultHandler* handler, mxpResult* res) {
     if (res == null) {
     }
     else {
@@ -974,8 +974,8 @@ unsafe partial class Module {
   }
 
   [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-  public static bool ResultListEmpty(std.result_list* a) {
-    return *(int*)((uint)a + 8) == 0;
+  public static bool ResultListEmpty(std.result_list* list) {
+    return *(int*)((uint)list + 8) == 0;
   }
 
   /// <summary>
@@ -990,58 +990,58 @@ unsafe partial class Module {
   /// Runs the destructor and frees the memory only when bit 0 of flags is set. The returned pointer
   /// is the same address either way, so it must not be used after a freeing call.
   /// </summary>
-  public static void* DeleteProcessor(cMXPProcessor* a, uint flags) {
-    coi(a);
+  public static void* DeleteProcessor(cMXPProcessor* processor, uint flags) {
+    coi(processor);
     if ((flags & 1) != 0) {
-      delete(a);
+      delete(processor);
     }
 
-    return a;
+    return processor;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.hd* dac(std.hd* a, std.hd* __unnamed000) {
-    return a;
+  public static std.hd* dac(std.hd* target, std.hd* other) {
+    return target;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std._DebugHeapString* DebugHeapStringCopyConstruct(std._DebugHeapString* a, std._DebugHeapString* _Right) {
-    DebugHeapBasicStringCopyConstruct((std.debug_heap_basic_string*)a, (std.debug_heap_basic_string*)_Right);
-    return a;
+  public static std._DebugHeapString* DebugHeapStringCopyConstruct(std._DebugHeapString* text, std._DebugHeapString* _Right) {
+    DebugHeapBasicStringCopyConstruct((std.debug_heap_basic_string*)text, (std.debug_heap_basic_string*)_Right);
+    return text;
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std._Timevec* TimevecCopyConstruct(std._Timevec* a, std._Timevec* _Right) {
-    TimevecAssign(a, _Right);
-    return a;
+  public static std._Timevec* TimevecCopyConstruct(std._Timevec* timevec, std._Timevec* _Right) {
+    TimevecAssign(timevec, _Right);
+    return timevec;
   }
 
   /// <summary>
   /// Moves the pointer word and zeroes the source, so only the destination still refers to it.
   /// </summary>
-  public static std._Timevec* TimevecAssign(std._Timevec* a, std._Timevec* _Right) {
-    *(int*)a = *(int*)_Right;
+  public static std._Timevec* TimevecAssign(std._Timevec* timevec, std._Timevec* _Right) {
+    *(int*)timevec = *(int*)_Right;
     *(int*)_Right = 0;
-    return a;
+    return timevec;
   }
 
   /// <summary>
   /// Copies the pointer word and then passes the copy to LocaleFacetIncref.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.locale* LocaleCopyConstruct(std.locale* a, std.locale* _Right) {
-    *(int*)a = *(int*)_Right;
-    LocaleFacetIncref(*(int*)a);
-    return a;
+  public static std.locale* LocaleCopyConstruct(std.locale* locale, std.locale* _Right) {
+    *(int*)locale = *(int*)_Right;
+    LocaleFacetIncref(*(int*)locale);
+    return locale;
   }
 
-  public static void DebugHeapBasicStringDestruct(std.debug_heap_basic_string* a) {
-    DebugHeapBasicStringTidy(a, true, 0);
+  public static void DebugHeapBasicStringDestruct(std.debug_heap_basic_string* text) {
+    DebugHeapBasicStringTidy(text, true, 0);
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.hl* dak(std.hl* a, std.hl* other) {
-    cid((std.bl*)a, (std.bl*)other);
-    return a;
+  public static std.hl* dak(std.hl* target, std.hl* other) {
+    cid((std.bl*)target, (std.bl*)other);
+    return target;
   }
 }

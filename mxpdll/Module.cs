@@ -11,218 +11,218 @@ internal unsafe partial class Module
     /// as is.
     /// </summary>
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* @new(uint p1);
+    public static extern void* @new(uint size);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void delete(void* p1);
+    public static extern void delete(void* memory);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int atoi(sbyte* p1);
+    public static extern int atoi(sbyte* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void StringThrowOutOfRange(std._String_base* p1);
+    public static extern void StringThrowOutOfRange(std._String_base* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memcpy(void* p1, void* p2, uint p3);
+    public static extern void* memcpy(void* dest, void* source, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint strlen(sbyte* p1);
+    public static extern uint strlen(sbyte* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void __CxxUnregisterExceptionObject(void* p1, int p2);
+    public static extern void __CxxUnregisterExceptionObject(void* frameInfo, int rethrow);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void _CxxThrowException(void* p1, _s__ThrowInfo* p2);
+    public static extern void _CxxThrowException(void* exceptionObject, _s__ThrowInfo* throwInfo);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int __CxxRegisterExceptionObject(void* p1, void* p2);
+    public static extern int __CxxRegisterExceptionObject(void* exceptionPointers, void* frameInfo);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern int __CxxQueryExceptionSize();
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int __CxxDetectRethrow(void* p1);
+    public static extern int __CxxDetectRethrow(void* exceptionPointers);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int __CxxExceptionFilter(void* p1, void* p2, int p3, void* p4);
+    public static extern int __CxxExceptionFilter(void* exceptionPointers, void* type, int adjectives, void* buildCopy);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memmove(void* p1, void* p2, uint p3);
+    public static extern void* memmove(void* dest, void* source, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void StringThrowLengthError(std._String_base* p1);
+    public static extern void StringThrowLengthError(std._String_base* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memset(void* p1, int p2, uint p3);
+    public static extern void* memset(void* dest, int value, uint count);
 
     [SuppressUnmanagedCodeSecurity, SpecialName, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern exception* ExceptionConstruct(exception* p1);
+    public static extern exception* ExceptionConstruct(exception* ex);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void ExceptionDestruct(exception* p1);
+    public static extern void ExceptionDestruct(exception* ex);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void DebugHeapFree(void* p1);
+    public static extern void DebugHeapFree(void* memory);
 
     [SuppressUnmanagedCodeSecurity, SpecialName, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern exception* ExceptionConstruct(exception* p1, exception* p2);
+    public static extern exception* ExceptionConstruct(exception* ex, exception* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int memcmp(void* p1, void* p2, uint p3);
+    public static extern int memcmp(void* left, void* right, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int isxdigit(int p1);
+    public static extern int isxdigit(int ch);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int tolower(int p1);
+    public static extern int tolower(int ch);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* strcpy(sbyte* p1, sbyte* p2);
+    public static extern sbyte* strcpy(sbyte* dest, sbyte* source);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* DebugHeapAlloc(uint p1);
+    public static extern void* DebugHeapAlloc(uint size);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memchr(void* p1, int p2, uint p3);
+    public static extern void* memchr(void* memory, int value, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int _DllMainCRTStartup(void* p1, uint p2, void* p3);
+    public static extern int _DllMainCRTStartup(void* hModule, uint dwReason, void* lpvReserved);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void Sleep(uint p1);
+    public static extern void Sleep(uint milliseconds);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int InterlockedExchange(int* p1, int p2);
+    public static extern int InterlockedExchange(int* target, int value);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern uint GetCurrentThreadId();
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void LockitDestruct(std._Lockit* p1);
+    public static extern void LockitDestruct(std._Lockit* lockit);
 
     [SuppressUnmanagedCodeSecurity, SpecialName, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std._Lockit* LockitConstruct(std._Lockit* p1, int p2);
+    public static extern std._Lockit* LockitConstruct(std._Lockit* lockit, int kind);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* DebugHeapAlloc(uint p1, std._DebugHeapTag_t* p2, sbyte* p3, int p4);
+    public static extern void* DebugHeapAlloc(uint size, std._DebugHeapTag_t* tag, sbyte* file, int line);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void free(void* p1);
+    public static extern void free(void* memory);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int toupper(int p1);
+    public static extern int toupper(int ch);
 
     /// <summary>
-    /// Passes the state's field at offset 56 with b to StringConstruct, then returns b so the
-    /// caller can use the result in place.
+    /// Copy-constructs result from the state's string at offset 56, then returns result so the
+    /// caller can use it in place.
     /// </summary>
-    public static std.@string* bmk(cMXPState* a, std.@string* b)
+    public static std.@string* bmk(cMXPState* state, std.@string* result)
     {
         // Addresses are computed through int, so every offset in this file holds only in a 32-bit
         // process.
-        StringConstruct(b, (std.@string*)((int)a + 56));
-        return b;
+        StringConstruct(result, (std.@string*)((int)state + 56));
+        return result;
     }
 
     /// <summary>
     /// Reads the int at offset 84 of the state as is; nothing here checks its range.
     /// </summary>
-    public static int bml(cMXPState* a)
+    public static int bml(cMXPState* state)
     {
-        return *(int*)((int)a + 84);
+        return *(int*)((int)state + 84);
     }
 
-    public static void FirstNameMapDestruct(std.first_name_map* a)
+    public static void FirstNameMapDestruct(std.first_name_map* map)
     {
-        FirstNameTreeDestruct((std.first_name_tree*)a);
+        FirstNameTreeDestruct((std.first_name_tree*)map);
     }
 
-    public static void SecondNameMapDestruct(std.second_name_map* a)
+    public static void SecondNameMapDestruct(std.second_name_map* map)
     {
-        SecondNameTreeDestruct((std.second_name_tree*)a);
+        SecondNameTreeDestruct((std.second_name_tree*)map);
     }
 
-    public static void OtherMapDestruct(std.other_map* a)
+    public static void OtherMapDestruct(std.other_map* map)
     {
-        OtherTreeDestruct((std.other_tree*)a);
+        OtherTreeDestruct((std.other_tree*)map);
     }
 
-    public static void ThirdNameMapDestruct(std.third_name_map* a)
+    public static void ThirdNameMapDestruct(std.third_name_map* map)
     {
-        ThirdNameTreeDestruct((std.third_name_tree*)a);
+        ThirdNameTreeDestruct((std.third_name_tree*)map);
     }
 
     /// <summary>
     /// Deleting-destructor pattern. The object is always destroyed, but its memory is freed only
-    /// when bit 0 of b is set. Passing 0 suits storage the caller owns.
+    /// when bit 0 of flags is set. Passing 0 suits storage the caller owns.
     /// </summary>
-    public static void* DeleteEntityManager(cEntityManager* a, uint b)
+    public static void* DeleteEntityManager(cEntityManager* entities, uint flags)
     {
-        EntityManagerDestruct(a);
-        // Only the low bit is tested. For example, b = 3 frees and b = 2 does not.
-        if ((b & 1) != 0)
+        EntityManagerDestruct(entities);
+        // Only the low bit is tested. For example, flags = 3 frees and flags = 2 does not.
+        if ((flags & 1) != 0)
         {
-            delete(a);
+            delete(entities);
         }
         // The pointer is returned even after delete, so callers must not use the result when they
-        // passed an odd b.
-        return a;
+        // passed an odd flags value.
+        return entities;
     }
 
     /// <summary>
-    /// Same flag rule as above: always destroyed, freed only when bit 0 of b is set.
+    /// Same flag rule as above: always destroyed, freed only when bit 0 of flags is set.
     /// </summary>
-    public static void* DeleteParser(cMXPParser* a, uint b)
+    public static void* DeleteParser(cMXPParser* parser, uint flags)
     {
-        ParserDestruct(a);
-        if ((b & 1) != 0)
+        ParserDestruct(parser);
+        if ((flags & 1) != 0)
         {
-            delete(a);
+            delete(parser);
         }
-        return a;
+        return parser;
     }
 
     /// <summary>
     /// Same flag rule: InternalElementDestruct always runs, and memory is freed only when bit 0 of
-    /// b is set.
+    /// flags is set.
     /// </summary>
-    public static void* DeleteInternalElement(sInternalElement* a, uint b)
+    public static void* DeleteInternalElement(sInternalElement* element, uint flags)
     {
-        InternalElementDestruct(a);
-        if ((b & 1) != 0)
+        InternalElementDestruct(element);
+        if ((flags & 1) != 0)
         {
-            delete(a);
+            delete(element);
         }
-        return a;
+        return element;
     }
 
     /// <summary>
     /// The field at offset 48 is zeroed before bod runs, so bod already sees it cleared.
     /// </summary>
-    public static void bmw(cElementManager* a)
+    public static void bmw(cElementManager* manager)
     {
-        *(int*)((int)a + 48) = 0;
-        bod(a);
+        *(int*)((int)manager + 48) = 0;
+        bod(manager);
     }
 
     /// <summary>
-    /// Only the pointer is stored and nothing is copied, so st must stay alive as long as this
+    /// Only the pointer is stored and nothing is copied, so state must stay alive as long as this
     /// manager may use it.
     /// </summary>
-    public static void ElementManagerSetState(cElementManager* a, cMXPState* st)
+    public static void ElementManagerSetState(cElementManager* manager, cMXPState* state)
     {
-        *(int*)((int)a + 52) = (int)st;
+        *(int*)((int)manager + 52) = (int)state;
     }
 
     /// <summary>
     /// True when name is found by any of the three lookups, at offsets 0, 12 and 36.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool ElementManagerHasName(cElementManager* a, std.@string* name)
+    public static bool ElementManagerHasName(cElementManager* manager, std.@string* name)
     {
         // The || chain stops at the first nonzero lookup, so later tables are not searched once
         // one matches.
-        return FirstNameTreeCount((std.first_name_tree*)a, name) != 0 || SecondNameTreeCount((std.second_name_tree*)((int)a + 12), name) != 0 || ThirdNameTreeCount((std.third_name_tree*)((int)a + 36), name) != 0;
+        return FirstNameTreeCount((std.first_name_tree*)manager, name) != 0 || SecondNameTreeCount((std.second_name_tree*)((int)manager + 12), name) != 0 || ThirdNameTreeCount((std.third_name_tree*)((int)manager + 36), name) != 0;
     }
 
     /// <summary>
@@ -230,92 +230,92 @@ internal unsafe partial class Module
     /// there gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool ElementManagerHasNameAfterFirst(cElementManager* a, std.@string* name)
+    public static bool ElementManagerHasNameAfterFirst(cElementManager* manager, std.@string* name)
     {
-        return SecondNameTreeCount((std.second_name_tree*)((int)a + 12), name) != 0 || ThirdNameTreeCount((std.third_name_tree*)((int)a + 36), name) != 0;
+        return SecondNameTreeCount((std.second_name_tree*)((int)manager + 12), name) != 0 || ThirdNameTreeCount((std.third_name_tree*)((int)manager + 36), name) != 0;
     }
 
     /// <summary>
     /// Checks only the table at offset 0.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool ElementManagerHasNameInFirst(cElementManager* a, std.@string* name)
+    public static bool ElementManagerHasNameInFirst(cElementManager* manager, std.@string* name)
     {
-        return FirstNameTreeCount((std.first_name_tree*)a, name) != 0;
+        return FirstNameTreeCount((std.first_name_tree*)manager, name) != 0;
     }
 
-    public static void ChunkDestruct(chunk* a)
+    public static void ChunkDestruct(chunk* piece)
     {
-        StringDestruct((std.@string*)((int)a + 4));
-    }
-
-    [SpecialName]
-    public static sElementPart* ElementPartConstruct(sElementPart* a)
-    {
-        StringConstruct((std.@string*)((int)a + 4));
-        return a;
+        StringDestruct((std.@string*)((int)piece + 4));
     }
 
     [SpecialName]
-    public static std.third_name_map* ThirdNameMapCopyConstruct(std.third_name_map* a, std.third_name_map* b)
+    public static sElementPart* ElementPartConstruct(sElementPart* part)
     {
-        ThirdNameTreeCopyConstruct((std.third_name_tree*)a, (std.third_name_tree*)b);
-        return a;
+        StringConstruct((std.@string*)((int)part + 4));
+        return part;
     }
 
-    public static void* DeleteElementPart(sElementPart* a, uint b)
+    [SpecialName]
+    public static std.third_name_map* ThirdNameMapCopyConstruct(std.third_name_map* map, std.third_name_map* other)
     {
-        ElementPartDestruct(a);
-        if ((b & 1) != 0)
+        ThirdNameTreeCopyConstruct((std.third_name_tree*)map, (std.third_name_tree*)other);
+        return map;
+    }
+
+    public static void* DeleteElementPart(sElementPart* part, uint flags)
+    {
+        ElementPartDestruct(part);
+        if ((flags & 1) != 0)
         {
-            delete(a);
+            delete(part);
         }
-        return a;
+        return part;
     }
 
-    public static void ElementPartDestruct(sElementPart* a)
+    public static void ElementPartDestruct(sElementPart* part)
     {
-        StringDestruct((std.@string*)((int)a + 4));
+        StringDestruct((std.@string*)((int)part + 4));
     }
 
-    public static std.third_name_map* ThirdNameMapAssign(std.third_name_map* a, std.third_name_map* b)
+    public static std.third_name_map* ThirdNameMapAssign(std.third_name_map* map, std.third_name_map* other)
     {
-        ThirdNameTreeAssign((std.third_name_tree*)a, (std.third_name_tree*)b);
-        return a;
+        ThirdNameTreeAssign((std.third_name_tree*)map, (std.third_name_tree*)other);
+        return map;
     }
 
-    public static void* DeleteElement(sElement* a, uint b)
+    public static void* DeleteElement(sElement* element, uint flags)
     {
-        ElementDestruct(a);
-        if ((b & 1) != 0)
+        ElementDestruct(element);
+        if ((flags & 1) != 0)
         {
-            delete(a);
+            delete(element);
         }
-        return a;
+        return element;
     }
 
-    public static std.@string* StringCopyAssign(std.@string* a, std.@string* _Right)
+    public static std.@string* StringCopyAssign(std.@string* text, std.@string* _Right)
     {
-        return StringAssign(a, _Right);
+        return StringAssign(text, _Right);
     }
 
     /// <summary>
     /// Calls StringAppend with a count of 1, so exactly one _Ch is passed.
     /// </summary>
-    public static std.@string* StringAppendChar(std.@string* a, sbyte _Ch)
+    public static std.@string* StringAppendChar(std.@string* text, sbyte _Ch)
     {
-        return StringAppend(a, 1u, _Ch);
+        return StringAppend(text, 1u, _Ch);
     }
 
-    public static std.@string.iterator* StringBegin(std.@string* a, std.@string.iterator* it)
+    public static std.@string.iterator* StringBegin(std.@string* text, std.@string.iterator* it)
     {
-        StringIteratorConstruct(it, StringPtr(a));
+        StringIteratorConstruct(it, StringPtr(text));
         return it;
     }
 
-    public static std.@string.const_iterator* StringBegin(std.@string* a, std.@string.const_iterator* it)
+    public static std.@string.const_iterator* StringBegin(std.@string* text, std.@string.const_iterator* it)
     {
-        StringConstIteratorConstruct(it, StringConstPtr(a));
+        StringConstIteratorConstruct(it, StringConstPtr(text));
         return it;
     }
 
@@ -323,27 +323,27 @@ internal unsafe partial class Module
     /// The end iterator is the start pointer plus the length at offset 20. For example, a start of
     /// 1000 and a length of 5 give 1005.
     /// </summary>
-    public static std.@string.const_iterator* StringEnd(std.@string* a, std.@string.const_iterator* it)
+    public static std.@string.const_iterator* StringEnd(std.@string* text, std.@string.const_iterator* it)
     {
-        StringConstIteratorConstruct(it, (sbyte*)((int)StringConstPtr(a) + *(int*)((int)a + 20)));
+        StringConstIteratorConstruct(it, (sbyte*)((int)StringConstPtr(text) + *(int*)((int)text + 20)));
         return it;
     }
 
     /// <summary>
     /// _Off is added without any check against the length, so the caller must keep it in range.
     /// </summary>
-    public static sbyte* StringAt(std.@string* a, uint _Off)
+    public static sbyte* StringAt(std.@string* text, uint _Off)
     {
-        return (sbyte*)((int)StringPtr(a) + (int)_Off);
+        return (sbyte*)((int)StringPtr(text) + (int)_Off);
     }
 
     /// <summary>
     /// Empty means the length at offset 20 is zero; the buffer itself is not examined.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool StringEmpty(std.@string* a)
+    public static bool StringEmpty(std.@string* text)
     {
-        int length = *(int*)((int)a + 20);
+        int length = *(int*)((int)text + 20);
         return length == 0;
     }
 
@@ -351,67 +351,67 @@ internal unsafe partial class Module
     /// A new iterator starts as a null pointer and must be assigned before use.
     /// </summary>
     [SpecialName]
-    public static std.@string.const_iterator* StringConstIteratorConstruct(std.@string.const_iterator* a)
+    public static std.@string.const_iterator* StringConstIteratorConstruct(std.@string.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static sbyte* StringConstIteratorValue(std.@string.const_iterator* a)
+    public static sbyte* StringConstIteratorValue(std.@string.const_iterator* iterator)
     {
-        return (sbyte*)*(int*)a;
+        return (sbyte*)*(int*)iterator;
     }
 
     /// <summary>
     /// Steps forward one byte, with no check against the end.
     /// </summary>
-    public static std.@string.const_iterator* StringConstIteratorIncrement(std.@string.const_iterator* a)
+    public static std.@string.const_iterator* StringConstIteratorIncrement(std.@string.const_iterator* iterator)
     {
-        *(int*)a = *(int*)a + 1;
-        return a;
+        *(int*)iterator = *(int*)iterator + 1;
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool StringConstIteratorNotEquals(std.@string.const_iterator* a, std.@string.const_iterator* _Right)
+    public static bool StringConstIteratorNotEquals(std.@string.const_iterator* iterator, std.@string.const_iterator* _Right)
     {
-        return !StringConstIteratorEquals(a, _Right);
+        return !StringConstIteratorEquals(iterator, _Right);
     }
 
-    public static void ElementPartListDestruct(std.element_part_list* a)
+    public static void ElementPartListDestruct(std.element_part_list* list)
     {
-        ElementPartListTidy(a);
+        ElementPartListTidy(list);
     }
 
     /// <summary>
     /// begin is the node that the head's first link points to. The head acts as a sentinel.
     /// </summary>
-    public static std.element_part_list.iterator* ElementPartListBegin(std.element_part_list* a, std.element_part_list.iterator* it)
+    public static std.element_part_list.iterator* ElementPartListBegin(std.element_part_list* list, std.element_part_list.iterator* it)
     {
-        ElementPartListIteratorConstruct(it, *(int*)ElementPartListNodeNext((std.element_part_list_val._Node*)*(int*)((int)a + 4)));
+        ElementPartListIteratorConstruct(it, *(int*)ElementPartListNodeNext((std.element_part_list_val._Node*)*(int*)((int)list + 4)));
         return it;
     }
 
     /// <summary>
     /// end is the head sentinel itself, so an empty list gives begin == end.
     /// </summary>
-    public static std.element_part_list.iterator* ElementPartListEnd(std.element_part_list* a, std.element_part_list.iterator* it)
+    public static std.element_part_list.iterator* ElementPartListEnd(std.element_part_list* list, std.element_part_list.iterator* it)
     {
-        ElementPartListIteratorConstruct(it, *(int*)((int)a + 4));
+        ElementPartListIteratorConstruct(it, *(int*)((int)list + 4));
         return it;
     }
 
     /// <summary>
     /// Clears the list and frees every node except the head.
     /// </summary>
-    public static void ElementPartListClear(std.element_part_list* a)
+    public static void ElementPartListClear(std.element_part_list* list)
     {
-        std.element_part_list_val._Node* head = (std.element_part_list_val._Node*)*(int*)((int)a + 4);
+        std.element_part_list_val._Node* head = (std.element_part_list_val._Node*)*(int*)((int)list + 4);
         // The first real node is saved before the head is linked back to itself, because after
         // that the chain is no longer reachable from the head.
         std.element_part_list_val._Node* node = (std.element_part_list_val._Node*)*(int*)ElementPartListNodeNext(head);
         *(int*)ElementPartListNodeNext(head) = (int)head;
         *(int*)ElementPartListNodePrev(head) = (int)head;
-        *(int*)((int)a + 8) = 0;
+        *(int*)((int)list + 8) = 0;
         // The old chain ends at the head, so the walk stops there. On an empty list, node is
         // already the head and the body never runs.
         while (node != head)
@@ -420,38 +420,38 @@ internal unsafe partial class Module
             // ElementPartListNodeAllocDestroy and ElementPartListNodeAllocDeallocate have been
             // given it.
             std.element_part_list_val._Node* next = (std.element_part_list_val._Node*)*(int*)ElementPartListNodeNext(node);
-            ElementPartListNodeAllocDestroy((std.element_part_list_node_allocator*)a, node);
-            ElementPartListNodeAllocDeallocate((std.element_part_list_node_allocator*)a, node, 1u);
+            ElementPartListNodeAllocDestroy((std.element_part_list_node_allocator*)list, node);
+            ElementPartListNodeAllocDeallocate((std.element_part_list_node_allocator*)list, node, 1u);
             node = next;
         }
     }
 
-    public static void StringListDestruct(std.string_list* a)
+    public static void StringListDestruct(std.string_list* list)
     {
-        StringListTidy(a);
+        StringListTidy(list);
     }
 
-    public static std.string_list.iterator* StringListBegin(std.string_list* a, std.string_list.iterator* it)
+    public static std.string_list.iterator* StringListBegin(std.string_list* list, std.string_list.iterator* it)
     {
-        StringListIteratorConstruct(it, *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)((int)a + 4)));
+        StringListIteratorConstruct(it, *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)((int)list + 4)));
         return it;
     }
 
-    public static std.string_list.const_iterator* StringListBegin(std.string_list* a, std.string_list.const_iterator* it)
+    public static std.string_list.const_iterator* StringListBegin(std.string_list* list, std.string_list.const_iterator* it)
     {
-        StringListConstIteratorConstruct(it, *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)((int)a + 4)));
+        StringListConstIteratorConstruct(it, *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)((int)list + 4)));
         return it;
     }
 
-    public static std.string_list.iterator* StringListEnd(std.string_list* a, std.string_list.iterator* it)
+    public static std.string_list.iterator* StringListEnd(std.string_list* list, std.string_list.iterator* it)
     {
-        StringListIteratorConstruct(it, *(int*)((int)a + 4));
+        StringListIteratorConstruct(it, *(int*)((int)list + 4));
         return it;
     }
 
-    public static std.string_list.const_iterator* StringListEnd(std.string_list* a, std.string_list.const_iterator* it)
+    public static std.string_list.const_iterator* StringListEnd(std.string_list* list, std.string_list.const_iterator* it)
     {
-        StringListConstIteratorConstruct(it, *(int*)((int)a + 4));
+        StringListConstIteratorConstruct(it, *(int*)((int)list + 4));
         return it;
     }
 
@@ -459,36 +459,36 @@ internal unsafe partial class Module
     /// Same clear as ElementPartListClear for this list type: head relinked to itself, count set to
     /// 0, then old nodes walked and handed off.
     /// </summary>
-    public static void StringListClear(std.string_list* a)
+    public static void StringListClear(std.string_list* list)
     {
-        std.string_list_val._Node* head = (std.string_list_val._Node*)*(int*)((int)a + 4);
+        std.string_list_val._Node* head = (std.string_list_val._Node*)*(int*)((int)list + 4);
         std.string_list_val._Node* node = (std.string_list_val._Node*)*(int*)StringListNodeNext(head);
         *(int*)StringListNodeNext(head) = (int)head;
         *(int*)StringListNodePrev(head) = (int)head;
-        *(int*)((int)a + 8) = 0;
+        *(int*)((int)list + 8) = 0;
         while (node != head)
         {
             std.string_list_val._Node* next = (std.string_list_val._Node*)*(int*)StringListNodeNext(node);
-            StringListNodeAllocDestroy((std.string_list_node_allocator*)a, node);
-            StringListNodeAllocDeallocate((std.string_list_node_allocator*)a, node, 1u);
+            StringListNodeAllocDestroy((std.string_list_node_allocator*)list, node);
+            StringListNodeAllocDeallocate((std.string_list_node_allocator*)list, node, 1u);
             node = next;
         }
     }
 
-    public static void ThirdNameTreeDestruct(std.third_name_tree* a)
+    public static void ThirdNameTreeDestruct(std.third_name_tree* tree)
     {
-        ThirdNameTreeTidy(a);
+        ThirdNameTreeTidy(tree);
     }
 
-    public static std.third_name_tree.const_iterator* ThirdNameTreeBegin(std.third_name_tree* a, std.third_name_tree.const_iterator* it)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeBegin(std.third_name_tree* tree, std.third_name_tree.const_iterator* it)
     {
-        ThirdNameTreeConstIteratorConstruct(it, *(int*)ThirdNameTreeLeftmostConst(a));
+        ThirdNameTreeConstIteratorConstruct(it, *(int*)ThirdNameTreeLeftmostConst(tree));
         return it;
     }
 
-    public static std.third_name_tree.const_iterator* ThirdNameTreeEnd(std.third_name_tree* a, std.third_name_tree.const_iterator* it)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeEnd(std.third_name_tree* tree, std.third_name_tree.const_iterator* it)
     {
-        ThirdNameTreeConstIteratorConstruct(it, *(int*)((int)a + 4));
+        ThirdNameTreeConstIteratorConstruct(it, *(int*)((int)tree + 4));
         return it;
     }
 
@@ -497,46 +497,46 @@ internal unsafe partial class Module
     /// overwritten. All three pointers are then reset to the base at offset 4, and the count at
     /// offset 8 is set to 0.
     /// </summary>
-    public static void ThirdNameTreeClear(std.third_name_tree* a)
+    public static void ThirdNameTreeClear(std.third_name_tree* tree)
     {
-        ThirdNameTreeErase(a, *(int*)ThirdNameTreeRoot(a));
-        *(int*)ThirdNameTreeRoot(a) = *(int*)((int)a + 4);
-        *(int*)((int)a + 8) = 0;
-        *(int*)ThirdNameTreeLeftmost(a) = *(int*)((int)a + 4);
-        *(int*)ThirdNameTreeRightmost(a) = *(int*)((int)a + 4);
+        ThirdNameTreeErase(tree, *(int*)ThirdNameTreeRoot(tree));
+        *(int*)ThirdNameTreeRoot(tree) = *(int*)((int)tree + 4);
+        *(int*)((int)tree + 8) = 0;
+        *(int*)ThirdNameTreeLeftmost(tree) = *(int*)((int)tree + 4);
+        *(int*)ThirdNameTreeRightmost(tree) = *(int*)((int)tree + 4);
     }
 
-    public static void FirstNameTreeDestruct(std.first_name_tree* a)
+    public static void FirstNameTreeDestruct(std.first_name_tree* tree)
     {
-        FirstNameTreeTidy(a);
+        FirstNameTreeTidy(tree);
     }
 
-    public static std.first_name_tree.iterator* FirstNameTreeBegin(std.first_name_tree* a, std.first_name_tree.iterator* it)
+    public static std.first_name_tree.iterator* FirstNameTreeBegin(std.first_name_tree* tree, std.first_name_tree.iterator* it)
     {
-        FirstNameTreeIteratorConstruct(it, *(int*)FirstNameTreeLeftmost(a));
+        FirstNameTreeIteratorConstruct(it, *(int*)FirstNameTreeLeftmost(tree));
         return it;
     }
 
-    public static std.first_name_tree.iterator* FirstNameTreeEnd(std.first_name_tree* a, std.first_name_tree.iterator* it)
+    public static std.first_name_tree.iterator* FirstNameTreeEnd(std.first_name_tree* tree, std.first_name_tree.iterator* it)
     {
-        FirstNameTreeIteratorConstruct(it, *(int*)((int)a + 4));
+        FirstNameTreeIteratorConstruct(it, *(int*)((int)tree + 4));
         return it;
     }
 
-    public static void SecondNameTreeDestruct(std.second_name_tree* a)
+    public static void SecondNameTreeDestruct(std.second_name_tree* tree)
     {
-        SecondNameTreeTidy(a);
+        SecondNameTreeTidy(tree);
     }
 
-    public static std.second_name_tree.iterator* SecondNameTreeBegin(std.second_name_tree* a, std.second_name_tree.iterator* it)
+    public static std.second_name_tree.iterator* SecondNameTreeBegin(std.second_name_tree* tree, std.second_name_tree.iterator* it)
     {
-        SecondNameTreeIteratorConstruct(it, *(int*)SecondNameTreeLeftmost(a));
+        SecondNameTreeIteratorConstruct(it, *(int*)SecondNameTreeLeftmost(tree));
         return it;
     }
 
-    public static std.second_name_tree.iterator* SecondNameTreeEnd(std.second_name_tree* a, std.second_name_tree.iterator* it)
+    public static std.second_name_tree.iterator* SecondNameTreeEnd(std.second_name_tree* tree, std.second_name_tree.iterator* it)
     {
-        SecondNameTreeIteratorConstruct(it, *(int*)((int)a + 4));
+        SecondNameTreeIteratorConstruct(it, *(int*)((int)tree + 4));
         return it;
     }
 
@@ -545,70 +545,70 @@ internal unsafe partial class Module
     /// SecondNameTreeRoot, then the pointers are reset to the base at offset 4 and the count is
     /// zeroed.
     /// </summary>
-    public static void SecondNameTreeClear(std.second_name_tree* a)
+    public static void SecondNameTreeClear(std.second_name_tree* tree)
     {
-        SecondNameTreeErase(a, *(int*)SecondNameTreeRoot(a));
-        *(int*)SecondNameTreeRoot(a) = *(int*)((int)a + 4);
-        *(int*)((int)a + 8) = 0;
-        *(int*)SecondNameTreeLeftmost(a) = *(int*)((int)a + 4);
-        *(int*)SecondNameTreeRightmost(a) = *(int*)((int)a + 4);
+        SecondNameTreeErase(tree, *(int*)SecondNameTreeRoot(tree));
+        *(int*)SecondNameTreeRoot(tree) = *(int*)((int)tree + 4);
+        *(int*)((int)tree + 8) = 0;
+        *(int*)SecondNameTreeLeftmost(tree) = *(int*)((int)tree + 4);
+        *(int*)SecondNameTreeRightmost(tree) = *(int*)((int)tree + 4);
     }
 
-    public static void OtherTreeDestruct(std.other_tree* a)
+    public static void OtherTreeDestruct(std.other_tree* tree)
     {
-        OtherTreeTidy(a);
+        OtherTreeTidy(tree);
     }
 
     [SpecialName]
-    public static std.second_name_tree.iterator* SecondNameTreeIteratorConstruct(std.second_name_tree.iterator* a)
+    public static std.second_name_tree.iterator* SecondNameTreeIteratorConstruct(std.second_name_tree.iterator* iterator)
     {
-        SecondNameTreeConstIteratorConstruct((std.second_name_tree.const_iterator*)a);
-        return a;
+        SecondNameTreeConstIteratorConstruct((std.second_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static std.second_name_pair* SecondNameTreeIteratorValue(std.second_name_tree.iterator* a)
+    public static std.second_name_pair* SecondNameTreeIteratorValue(std.second_name_tree.iterator* iterator)
     {
-        return SecondNameTreeConstIteratorValue((std.second_name_tree.const_iterator*)a);
+        return SecondNameTreeConstIteratorValue((std.second_name_tree.const_iterator*)iterator);
     }
 
-    public static std.second_name_tree.iterator* SecondNameTreeIteratorIncrement(std.second_name_tree.iterator* a)
+    public static std.second_name_tree.iterator* SecondNameTreeIteratorIncrement(std.second_name_tree.iterator* iterator)
     {
-        SecondNameTreeConstIteratorIncrement((std.second_name_tree.const_iterator*)a);
-        return a;
+        SecondNameTreeConstIteratorIncrement((std.second_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool SecondNameTreeConstIteratorNotEquals(std.second_name_tree.const_iterator* a, std.second_name_tree.const_iterator* _Right)
+    public static bool SecondNameTreeConstIteratorNotEquals(std.second_name_tree.const_iterator* iterator, std.second_name_tree.const_iterator* _Right)
     {
-        return !SecondNameTreeConstIteratorEquals(a, _Right);
+        return !SecondNameTreeConstIteratorEquals(iterator, _Right);
     }
 
-    public static void ParamListDestruct(std.param_list* a)
+    public static void ParamListDestruct(std.param_list* list)
     {
-        ParamListTidy(a);
+        ParamListTidy(list);
     }
 
-    public static std.param_list.iterator* ParamListBegin(std.param_list* a, std.param_list.iterator* it)
+    public static std.param_list.iterator* ParamListBegin(std.param_list* list, std.param_list.iterator* it)
     {
-        ParamListIteratorConstruct(it, *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)((int)a + 4)));
+        ParamListIteratorConstruct(it, *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)((int)list + 4)));
         return it;
     }
 
-    public static std.param_list.const_iterator* ParamListBegin(std.param_list* a, std.param_list.const_iterator* it)
+    public static std.param_list.const_iterator* ParamListBegin(std.param_list* list, std.param_list.const_iterator* it)
     {
-        ParamListConstIteratorConstruct(it, *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)((int)a + 4)));
+        ParamListConstIteratorConstruct(it, *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)((int)list + 4)));
         return it;
     }
 
-    public static std.param_list.iterator* ParamListEnd(std.param_list* a, std.param_list.iterator* it)
+    public static std.param_list.iterator* ParamListEnd(std.param_list* list, std.param_list.iterator* it)
     {
-        ParamListIteratorConstruct(it, *(int*)((int)a + 4));
+        ParamListIteratorConstruct(it, *(int*)((int)list + 4));
         return it;
     }
 
-    public static std.param_list.const_iterator* ParamListEnd(std.param_list* a, std.param_list.const_iterator* it)
+    public static std.param_list.const_iterator* ParamListEnd(std.param_list* list, std.param_list.const_iterator* it)
     {
-        ParamListConstIteratorConstruct(it, *(int*)((int)a + 4));
+        ParamListConstIteratorConstruct(it, *(int*)((int)list + 4));
         return it;
     }
 
@@ -616,9 +616,9 @@ internal unsafe partial class Module
     /// Empty is decided by the count at offset 8 alone.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool ParamListEmpty(std.param_list* a)
+    public static bool ParamListEmpty(std.param_list* list)
     {
-        int count = *(int*)((int)a + 8);
+        int count = *(int*)((int)list + 8);
         return count == 0;
     }
 
@@ -626,114 +626,114 @@ internal unsafe partial class Module
     /// Same clear as ElementPartListClear: the head is relinked and the count zeroed before the old
     /// chain is walked, with next saved before each node is handed off.
     /// </summary>
-    public static void ParamListClear(std.param_list* a)
+    public static void ParamListClear(std.param_list* list)
     {
-        std.param_list_val._Node* head = (std.param_list_val._Node*)*(int*)((int)a + 4);
+        std.param_list_val._Node* head = (std.param_list_val._Node*)*(int*)((int)list + 4);
         std.param_list_val._Node* node = (std.param_list_val._Node*)*(int*)ParamListNodeNext(head);
         *(int*)ParamListNodeNext(head) = (int)head;
         *(int*)ParamListNodePrev(head) = (int)head;
-        *(int*)((int)a + 8) = 0;
+        *(int*)((int)list + 8) = 0;
         while (node != head)
         {
             std.param_list_val._Node* next = (std.param_list_val._Node*)*(int*)ParamListNodeNext(node);
-            ParamListNodeAllocDestroy((std.param_list_node_allocator*)a, node);
-            ParamListNodeAllocDeallocate((std.param_list_node_allocator*)a, node, 1u);
+            ParamListNodeAllocDestroy((std.param_list_node_allocator*)list, node);
+            ParamListNodeAllocDeallocate((std.param_list_node_allocator*)list, node, 1u);
             node = next;
         }
     }
 
     [SpecialName]
-    public static std.param_list.iterator* ParamListIteratorConstruct(std.param_list.iterator* a)
+    public static std.param_list.iterator* ParamListIteratorConstruct(std.param_list.iterator* iterator)
     {
-        ParamListConstIteratorConstruct((std.param_list.const_iterator*)a);
-        return a;
+        ParamListConstIteratorConstruct((std.param_list.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static sParam* ParamListIteratorValue(std.param_list.iterator* a)
+    public static sParam* ParamListIteratorValue(std.param_list.iterator* iterator)
     {
-        return ParamListConstIteratorValue((std.param_list.const_iterator*)a);
+        return ParamListConstIteratorValue((std.param_list.const_iterator*)iterator);
     }
 
-    public static std.param_list.iterator* ParamListIteratorIncrement(std.param_list.iterator* a)
+    public static std.param_list.iterator* ParamListIteratorIncrement(std.param_list.iterator* iterator)
     {
-        ParamListConstIteratorIncrement((std.param_list.const_iterator*)a);
-        return a;
+        ParamListConstIteratorIncrement((std.param_list.const_iterator*)iterator);
+        return iterator;
     }
 
     /// <summary>
     /// Starts as a null node pointer.
     /// </summary>
     [SpecialName]
-    public static std.param_list.const_iterator* ParamListConstIteratorConstruct(std.param_list.const_iterator* a)
+    public static std.param_list.const_iterator* ParamListConstIteratorConstruct(std.param_list.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static sParam* ParamListConstIteratorValue(std.param_list.const_iterator* a)
+    public static sParam* ParamListConstIteratorValue(std.param_list.const_iterator* iterator)
     {
-        return ParamListNodeValue(*(int*)a);
+        return ParamListNodeValue(*(int*)iterator);
     }
 
     /// <summary>
     /// Advances by following the node's next link. Past the last element it lands on the head,
     /// which is end.
     /// </summary>
-    public static std.param_list.const_iterator* ParamListConstIteratorIncrement(std.param_list.const_iterator* a)
+    public static std.param_list.const_iterator* ParamListConstIteratorIncrement(std.param_list.const_iterator* iterator)
     {
-        *(int*)a = *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)a);
-        return a;
+        *(int*)iterator = *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool ParamListConstIteratorNotEquals(std.param_list.const_iterator* a, std.param_list.const_iterator* _Right)
+    public static bool ParamListConstIteratorNotEquals(std.param_list.const_iterator* iterator, std.param_list.const_iterator* _Right)
     {
-        return !ParamListConstIteratorEquals(a, _Right);
+        return !ParamListConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorConstruct(std.third_name_tree.const_iterator* a)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorConstruct(std.third_name_tree.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static std.third_name_pair* ThirdNameTreeConstIteratorValue(std.third_name_tree.const_iterator* a)
+    public static std.third_name_pair* ThirdNameTreeConstIteratorValue(std.third_name_tree.const_iterator* iterator)
     {
-        return ThirdNameTreeConstIteratorDeref(a);
+        return ThirdNameTreeConstIteratorDeref(iterator);
     }
 
-    public static std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorIncrement(std.third_name_tree.const_iterator* a)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorIncrement(std.third_name_tree.const_iterator* iterator)
     {
-        ThirdNameTreeConstIteratorStep(a);
-        return a;
+        ThirdNameTreeConstIteratorStep(iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool ThirdNameTreeConstIteratorNotEquals(std.third_name_tree.const_iterator* a, std.third_name_tree.const_iterator* _Right)
+    public static bool ThirdNameTreeConstIteratorNotEquals(std.third_name_tree.const_iterator* iterator, std.third_name_tree.const_iterator* _Right)
     {
-        return !ThirdNameTreeConstIteratorEquals(a, _Right);
+        return !ThirdNameTreeConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.string_list.const_iterator* StringListConstIteratorConstruct(std.string_list.const_iterator* a)
+    public static std.string_list.const_iterator* StringListConstIteratorConstruct(std.string_list.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static std.@string* StringListConstIteratorValue(std.string_list.const_iterator* a)
+    public static std.@string* StringListConstIteratorValue(std.string_list.const_iterator* iterator)
     {
-        return StringListNodeValue(*(int*)a);
+        return StringListNodeValue(*(int*)iterator);
     }
 
     /// <summary>
     /// Advances by following the node's next link, reaching the head after the last element.
     /// </summary>
-    public static std.string_list.const_iterator* StringListConstIteratorIncrement(std.string_list.const_iterator* a)
+    public static std.string_list.const_iterator* StringListConstIteratorIncrement(std.string_list.const_iterator* iterator)
     {
-        *(int*)a = *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)a);
-        return a;
+        *(int*)iterator = *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)iterator);
+        return iterator;
     }
 
     /// <summary>
@@ -741,96 +741,96 @@ internal unsafe partial class Module
     /// still compare unequal.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool StringListConstIteratorEquals(std.string_list.const_iterator* a, std.string_list.const_iterator* _Right)
+    public static bool StringListConstIteratorEquals(std.string_list.const_iterator* iterator, std.string_list.const_iterator* _Right)
     {
-        return *(int*)a == *(int*)_Right;
+        return *(int*)iterator == *(int*)_Right;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool StringListConstIteratorNotEquals(std.string_list.const_iterator* a, std.string_list.const_iterator* _Right)
+    public static bool StringListConstIteratorNotEquals(std.string_list.const_iterator* iterator, std.string_list.const_iterator* _Right)
     {
-        return !StringListConstIteratorEquals(a, _Right);
+        return !StringListConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.string_list.iterator* StringListIteratorConstruct(std.string_list.iterator* a)
+    public static std.string_list.iterator* StringListIteratorConstruct(std.string_list.iterator* iterator)
     {
-        StringListConstIteratorConstruct((std.string_list.const_iterator*)a);
-        return a;
+        StringListConstIteratorConstruct((std.string_list.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static std.@string* StringListIteratorValue(std.string_list.iterator* a)
+    public static std.@string* StringListIteratorValue(std.string_list.iterator* iterator)
     {
-        return StringListConstIteratorValue((std.string_list.const_iterator*)a);
+        return StringListConstIteratorValue((std.string_list.const_iterator*)iterator);
     }
 
-    public static std.string_list.iterator* StringListIteratorIncrement(std.string_list.iterator* a)
+    public static std.string_list.iterator* StringListIteratorIncrement(std.string_list.iterator* iterator)
     {
-        StringListConstIteratorIncrement((std.string_list.const_iterator*)a);
-        return a;
+        StringListConstIteratorIncrement((std.string_list.const_iterator*)iterator);
+        return iterator;
     }
 
     [SpecialName]
-    public static std.element_part_list.iterator* ElementPartListIteratorConstruct(std.element_part_list.iterator* a)
+    public static std.element_part_list.iterator* ElementPartListIteratorConstruct(std.element_part_list.iterator* iterator)
     {
-        ElementPartListConstIteratorConstruct((std.element_part_list.const_iterator*)a);
-        return a;
+        ElementPartListConstIteratorConstruct((std.element_part_list.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static sElementPart** ElementPartListIteratorValue(std.element_part_list.iterator* a)
+    public static sElementPart** ElementPartListIteratorValue(std.element_part_list.iterator* iterator)
     {
-        return ElementPartListConstIteratorValue((std.element_part_list.const_iterator*)a);
+        return ElementPartListConstIteratorValue((std.element_part_list.const_iterator*)iterator);
     }
 
-    public static std.element_part_list.iterator* ElementPartListIteratorIncrement(std.element_part_list.iterator* a)
+    public static std.element_part_list.iterator* ElementPartListIteratorIncrement(std.element_part_list.iterator* iterator)
     {
-        ElementPartListConstIteratorIncrement((std.element_part_list.const_iterator*)a);
-        return a;
+        ElementPartListConstIteratorIncrement((std.element_part_list.const_iterator*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool ElementPartListConstIteratorNotEquals(std.element_part_list.const_iterator* a, std.element_part_list.const_iterator* _Right)
+    public static bool ElementPartListConstIteratorNotEquals(std.element_part_list.const_iterator* iterator, std.element_part_list.const_iterator* _Right)
     {
-        return !ElementPartListConstIteratorEquals(a, _Right);
+        return !ElementPartListConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.first_name_tree.iterator* FirstNameTreeIteratorConstruct(std.first_name_tree.iterator* a)
+    public static std.first_name_tree.iterator* FirstNameTreeIteratorConstruct(std.first_name_tree.iterator* iterator)
     {
-        FirstNameTreeConstIteratorConstruct((std.first_name_tree.const_iterator*)a);
-        return a;
+        FirstNameTreeConstIteratorConstruct((std.first_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static std.first_name_pair* FirstNameTreeIteratorValue(std.first_name_tree.iterator* a)
+    public static std.first_name_pair* FirstNameTreeIteratorValue(std.first_name_tree.iterator* iterator)
     {
-        return FirstNameTreeIteratorDeref(a);
+        return FirstNameTreeIteratorDeref(iterator);
     }
 
-    public static std.first_name_tree.iterator* FirstNameTreeIteratorIncrement(std.first_name_tree.iterator* a)
+    public static std.first_name_tree.iterator* FirstNameTreeIteratorIncrement(std.first_name_tree.iterator* iterator)
     {
-        FirstNameTreeConstIteratorIncrement((std.first_name_tree.const_iterator*)a);
-        return a;
+        FirstNameTreeConstIteratorIncrement((std.first_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool FirstNameTreeConstIteratorNotEquals(std.first_name_tree.const_iterator* a, std.first_name_tree.const_iterator* _Right)
+    public static bool FirstNameTreeConstIteratorNotEquals(std.first_name_tree.const_iterator* iterator, std.first_name_tree.const_iterator* _Right)
     {
-        return !FirstNameTreeConstIteratorEquals(a, _Right);
+        return !FirstNameTreeConstIteratorEquals(iterator, _Right);
     }
 
-    public static void FirstNamePairDestruct(std.first_name_pair* a)
+    public static void FirstNamePairDestruct(std.first_name_pair* pair)
     {
-        StringDestruct((std.@string*)a);
+        StringDestruct((std.@string*)pair);
     }
 
-    public static void SecondNamePairDestruct(std.second_name_pair* a)
+    public static void SecondNamePairDestruct(std.second_name_pair* pair)
     {
-        StringDestruct((std.@string*)a);
+        StringDestruct((std.@string*)pair);
     }
 
-    public static void IntStringPairDestruct(std.int_string_pair* a)
+    public static void IntStringPairDestruct(std.int_string_pair* pair)
     {
-        StringDestruct((std.@string*)((int)a + 4));
+        StringDestruct((std.@string*)((int)pair + 4));
     }
 
 }
