@@ -79,9 +79,9 @@ internal partial class Module {
 
     /// <summary>
     /// An empty map is a single head node that is flagged nil and linked to itself. Its parent slot
-    /// (the root), the slot set through TreeLeftmost and its right slot (the rightmost) all point
-    /// back at the head, and the size at offset 8 is zero. Lookups and iterator steps treat the
-    /// head as end and stop at any node flagged nil.
+    /// (the root), the slot set through TreeLeftmost and its right slot (the rightmost) all point back at
+    /// the head, and the size at offset 8 is zero. Lookups and iterator steps treat the head as end
+    /// and stop at any node flagged nil.
     /// </summary>
     public static unsafe void MapInit(std.string_tree* map) {
         *(std.string_tree_val._Node**)((nint)map + 4) = MapNewHead(map);
@@ -95,8 +95,8 @@ internal partial class Module {
     /// <summary>
     /// Gives the first node whose key is not less than _Keyval, or the head (end) when every key is
     /// smaller. With keys 2, 5 and 8, key 5 gives the node 5, key 6 gives 8, and key 9 gives end.
-    /// StringLess is called as (node key, search key), so a node is skipped only when it is
-    /// strictly smaller.
+    /// StringLess is called as (node key, search key), so a node is skipped only when it is strictly
+    /// smaller.
     /// </summary>
     public static unsafe std.string_tree_val._Node* LowerBoundNode(std.string_tree* map, std.@string* _Keyval) {
         std.string_tree_val._Node* node = *MapRootNode(map);
@@ -668,9 +668,8 @@ internal partial class Module {
     }
 
     /// <summary>
-    /// A count of uint.MaxValue reaches StringThrowLengthError on the string base before anything
-    /// else. The buffer is filled with _Count copies of _Ch and the length is set only when
-    /// StringGrow returns true.
+    /// A count of uint.MaxValue reaches StringThrowLengthError on the string base before anything else. The buffer is
+    /// filled with _Count copies of _Ch and the length is set only when StringGrow returns true.
     /// </summary>
     public static unsafe std.@string* StringAssign(std.@string* text, uint _Count, sbyte _Ch) {
         if (_Count == uint.MaxValue) {
@@ -897,10 +896,9 @@ internal partial class Module {
     }
 
     /// <summary>
-    /// Every State sender follows the same order: cqb first, then the built result is passed to
-    /// ResultHandlerAddToList on the state's result handler, then a temporary mode is restored.
-    /// Restoring last means the result is produced under the mode that was active when it was
-    /// requested.
+    /// Every State sender follows the same order: cqb first, then the built result is passed to ResultHandlerAddToList
+    /// on the state's result handler, then a temporary mode is restored. Restoring last means the
+    /// result is produced under the mode that was active when it was requested.
     /// </summary>
     public static unsafe void StateSetVariable(cMXPState* state, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
         cqb(state);
@@ -931,9 +929,8 @@ internal partial class Module {
     }
 
     /// <summary>
-    /// Sound and music share CreateSoundResult. Sound passes true with its priority and false for
-    /// the continue flag. StatePlayMusic passes false, a priority of 0 and the caller's
-    /// contifrereq.
+    /// Sound and music share CreateSoundResult. Sound passes true with its priority and false for the continue
+    /// flag. StatePlayMusic passes false, a priority of 0 and the caller's contifrereq.
     /// </summary>
     public static unsafe void StatePlaySound(cMXPState* state, std.@string* fname, int vol, int count, int priority, std.@string* type, std.@string* url) {
         cqb(state);

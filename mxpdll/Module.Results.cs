@@ -12,8 +12,7 @@ unsafe partial class Module {
   }
 
   /// <summary>
-  /// Same 12-byte node layout as ClosingTagListNodeConstruct, sized to match
-  /// AllocateResultListNodes.
+  /// Same 12-byte node layout as ClosingTagListNodeConstruct, sized to match AllocateResultListNodes.
   /// </summary>
   [System.Runtime.CompilerServices.SpecialName()]
   public static std.result_list_val._Node* ResultListNodeConstruct(std.result_list_val._Node* node, std.result_list_val._Node* _Nextarg, std.result_list_val._Node* _Prevarg, mxpResult** _Myvalarg) {
@@ -128,8 +127,7 @@ unsafe partial class Module {
   }
 
   public static std.closing_tag_list_val._Node* AllocateClosingTagListNodes(uint _Count, std.closing_tag_list_val._Node* hint) {
-    // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in
-    // ClosingTagAllocatorMaxSize.
+    // _Count * 12 is not checked for overflow; callers keep _Count at or below the limit in ClosingTagAllocatorMaxSize.
     return (std.closing_tag_list_val._Node*)@new(_Count * 12);
   }
 
@@ -210,8 +208,8 @@ unsafe partial class Module {
   }
 
   /// <summary>
-  /// Same pattern as DeleteProcessor: destroy the member at offset 12, then free only when bit 0 of
-  /// flags is set.
+  /// Same pattern as DeleteProcessor: destroy the member at offset 12, then free only when bit 0 of flags is
+  /// set.
   /// </summary>
   public static void* DeleteStringMapNode(std.string_map_tree_val._Node* node, uint flags) {
     StringMapNodeDestruct(node);
@@ -249,8 +247,8 @@ unsafe partial class Module {
   /// <summary>
   /// Frees the result this handler last returned, then takes the front entry of the queue at offset
   /// 4 and removes it. The returned pointer stays owned by the handler and is valid only until the
-  /// next call here or to ResultHandlerDeleteLastResult. Callers should check
-  /// ResultHandlerHaveResults first, because the front of an empty queue is read without a check.
+  /// next call here or to ResultHandlerDeleteLastResult. Callers should check ResultHandlerHaveResults first, because the front of an empty queue
+  /// is read without a check.
   /// </summary>
   public static mxpResult* ResultHandlerNextResult(cResultHandler* handler) {
     // Slot 0 holds the result handed out last time, or 0 if there is none.
@@ -303,8 +301,8 @@ unsafe partial class Module {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 1;
     buf = null;
-    // When StringEmpty reports true nothing is copied and the payload stays null, so consumers must
-    // accept null strings here and in every string field below.
+    // When StringEmpty reports true nothing is copied and the payload stays null, so consumers must accept
+    // null strings here and in every string field below.
     if (!StringEmpty(text)) {
       // The extra byte holds strcpy's terminating zero; a 5-character string takes 6 bytes.
       buf = (sbyte*)DebugHeapAlloc(StringLength(text) + 1);

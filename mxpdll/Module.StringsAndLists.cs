@@ -104,8 +104,8 @@ internal partial class Module
         ClosingTagListTidy(list);
     }
     /// <summary>
-    /// The first element is the header's next node, and ClosingTagListEnd returns the header itself
-    /// as the end. For an empty list the two are the same.
+    /// The first element is the header's next node, and ClosingTagListEnd returns the header itself as the end.
+    /// For an empty list the two are the same.
     /// </summary>
     public static unsafe std.closing_tag_list.iterator* ClosingTagListBegin(std.closing_tag_list* list, std.closing_tag_list.iterator* result)
     {
@@ -245,8 +245,8 @@ internal partial class Module
         // tailLength counts the characters after the replaced span; they slide by _Count - _N0.
         tailLength = (uint)(*(int*)((nint)text + 20)) - _N0 - _Off;
         newLength = (uint)(*(int*)((nint)text + 20)) + _Count - _N0;
-        // Growth happens before StringPtr is read for the moves, so every pointer below is taken
-        // from storage of the final size.
+        // Growth happens before StringPtr is read for the moves, so every pointer below is taken from
+        // storage of the final size.
         if ((uint)(*(int*)((nint)text + 20)) < newLength)
         {
             StringGrow(text, newLength, false);
@@ -319,9 +319,8 @@ internal partial class Module
                     remaining = remaining - (_Count - 1u);
                     sbyte* start = (sbyte*)((nint)StringConstPtr(text) + (int)_Off);
                     sbyte* match;
-                    // Each candidate from CharTraitsFind is checked by CharTraitsCompare over all
-                    // _Count characters. On a mismatch, the window shrinks to what lies after that
-                    // candidate.
+                    // Each candidate from CharTraitsFind is checked by CharTraitsCompare over all _Count characters. On a
+                    // mismatch, the window shrinks to what lies after that candidate.
                     while ((match = CharTraitsFind(start, remaining, _Ptr)) != null)
                     {
                         if (CharTraitsCompare(match, _Ptr, _Count) == 0)
@@ -394,16 +393,15 @@ internal partial class Module
         return (std.closing_tag_list_val._Node**)_Pnode;
     }
     /// <summary>
-    /// A node's prev link is at offset 4; ClosingTagListNodeNext gives the next link at 0 and
-    /// ClosingTagListNodeValue the value at 8.
+    /// A node's prev link is at offset 4; ClosingTagListNodeNext gives the next link at 0 and ClosingTagListNodeValue the value at 8.
     /// </summary>
     public static unsafe std.closing_tag_list_val._Node** ClosingTagListNodePrev(std.closing_tag_list_val._Node* _Pnode)
     {
         return (std.closing_tag_list_val._Node**)((nint)_Pnode + 4);
     }
     /// <summary>
-    /// Clears the list, then destroys and frees the header and zeroes its pointer. After this,
-    /// ClosingTagListBegin and ClosingTagListEnd have no header to read.
+    /// Clears the list, then destroys and frees the header and zeroes its pointer. After this, ClosingTagListBegin
+    /// and ClosingTagListEnd have no header to read.
     /// </summary>
     public static unsafe void ClosingTagListTidy(std.closing_tag_list* list)
     {
@@ -624,8 +622,8 @@ internal partial class Module
         return result;
     }
     /// <summary>
-    /// Sets up an empty tree: a header from StringMapTreeNewHead, flagged at offset 45, whose
-    /// parent, leftmost and rightmost links all point to itself, with a count of 0.
+    /// Sets up an empty tree: a header from StringMapTreeNewHead, flagged at offset 45, whose parent, leftmost and
+    /// rightmost links all point to itself, with a count of 0.
     /// </summary>
     public static unsafe void StringMapTreeInit(std.string_map_tree* tree)
     {
@@ -637,8 +635,8 @@ internal partial class Module
         *(int*)((nint)tree + 8) = 0;
     }
     /// <summary>
-    /// Returns the first node whose key is not less than _Keyval, with StringLess called as (node
-    /// key, _Keyval). Returns the header at offset 4 when every key is less.
+    /// Returns the first node whose key is not less than _Keyval, with StringLess called as (node key,
+    /// _Keyval). Returns the header at offset 4 when every key is less.
     /// </summary>
     public static unsafe std.string_map_tree_val._Node* StringMapLowerBoundNode(std.string_map_tree* tree, std.@string* _Keyval)
     {
@@ -824,8 +822,7 @@ internal partial class Module
         }
     }
     /// <summary>
-    /// The header's left link holds the leftmost node, which StringMapTreeBegin uses as the first
-    /// element.
+    /// The header's left link holds the leftmost node, which StringMapTreeBegin uses as the first element.
     /// </summary>
     public static unsafe std.string_map_tree_val._Node** StringMapTreeLeftmost(std.string_map_tree* tree)
     {
@@ -926,8 +923,8 @@ internal partial class Module
         *StringMapNodeParent(_Wherenode) = pivot;
     }
     /// <summary>
-    /// Returns the first node whose key is greater than _Keyval, with StringLess called as
-    /// (_Keyval, node key). Returns the header when there is none.
+    /// Returns the first node whose key is greater than _Keyval, with StringLess called as (_Keyval, node
+    /// key). Returns the header when there is none.
     /// </summary>
     public static unsafe std.string_map_tree_val._Node* StringMapUpperBoundNode(std.string_map_tree* tree, std.@string* _Keyval)
     {

@@ -226,8 +226,7 @@ internal unsafe partial class Module
     }
 
     /// <summary>
-    /// Same as ElementManagerHasName but leaves out the table at offset 0, so a name found only
-    /// there gives false.
+    /// Same as ElementManagerHasName but leaves out the table at offset 0, so a name found only there gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool ElementManagerHasNameAfterFirst(cElementManager* manager, std.@string* name)
@@ -416,8 +415,7 @@ internal unsafe partial class Module
         // already the head and the body never runs.
         while (node != head)
         {
-            // next is read first so the walk never touches the node after
-            // ElementPartListNodeAllocDestroy and ElementPartListNodeAllocDeallocate have been
+            // next is read first so the walk never touches the node after ElementPartListNodeAllocDestroy and ElementPartListNodeAllocDeallocate have been
             // given it.
             std.element_part_list_val._Node* next = (std.element_part_list_val._Node*)*(int*)ElementPartListNodeNext(node);
             ElementPartListNodeAllocDestroy((std.element_part_list_node_allocator*)list, node);
@@ -456,8 +454,8 @@ internal unsafe partial class Module
     }
 
     /// <summary>
-    /// Same clear as ElementPartListClear for this list type: head relinked to itself, count set to
-    /// 0, then old nodes walked and handed off.
+    /// Same clear as ElementPartListClear for this list type: head relinked to itself, count set to 0, then old
+    /// nodes walked and handed off.
     /// </summary>
     public static void StringListClear(std.string_list* list)
     {
@@ -493,9 +491,8 @@ internal unsafe partial class Module
     }
 
     /// <summary>
-    /// The old value behind ThirdNameTreeRoot is passed to ThirdNameTreeErase before being
-    /// overwritten. All three pointers are then reset to the base at offset 4, and the count at
-    /// offset 8 is set to 0.
+    /// The old value behind ThirdNameTreeRoot is passed to ThirdNameTreeErase before being overwritten. All three pointers are
+    /// then reset to the base at offset 4, and the count at offset 8 is set to 0.
     /// </summary>
     public static void ThirdNameTreeClear(std.third_name_tree* tree)
     {
@@ -541,9 +538,8 @@ internal unsafe partial class Module
     }
 
     /// <summary>
-    /// Same order as ThirdNameTreeClear: SecondNameTreeErase first gets the old value behind
-    /// SecondNameTreeRoot, then the pointers are reset to the base at offset 4 and the count is
-    /// zeroed.
+    /// Same order as ThirdNameTreeClear: SecondNameTreeErase first gets the old value behind SecondNameTreeRoot, then the pointers are reset to
+    /// the base at offset 4 and the count is zeroed.
     /// </summary>
     public static void SecondNameTreeClear(std.second_name_tree* tree)
     {
@@ -623,8 +619,8 @@ internal unsafe partial class Module
     }
 
     /// <summary>
-    /// Same clear as ElementPartListClear: the head is relinked and the count zeroed before the old
-    /// chain is walked, with next saved before each node is handed off.
+    /// Same clear as ElementPartListClear: the head is relinked and the count zeroed before the old chain is walked,
+    /// with next saved before each node is handed off.
     /// </summary>
     public static void ParamListClear(std.param_list* list)
     {
