@@ -691,35 +691,31 @@ internal partial class Module {
     /// every other member.
     /// </summary>
     public static unsafe void ProcessorDestruct(cMXPProcessor* processor) {
-        cResultHandler* results;
-        cEntityManager* entities;
-        cElementManager* elements;
-        cMXPState* state;
         cMXPParser* parser = *(cMXPParser**)((nint)processor + 8);
         if (parser != null) {
             DeleteParser(parser, 1u);
         }
 
         *(int*)((nint)processor + 8) = 0;
-        state = *(cMXPState**)((nint)processor + 4);
+        cMXPState* state = *(cMXPState**)((nint)processor + 4);
         if (state != null) {
             DeleteState(state, 1u);
         }
 
         *(int*)((nint)processor + 4) = 0;
-        elements = *(cElementManager**)((nint)processor + 16);
+        cElementManager* elements = *(cElementManager**)((nint)processor + 16);
         if (elements != null) {
             DeleteElementManager(elements, 1u);
         }
 
         *(int*)((nint)processor + 16) = 0;
-        entities = *(cEntityManager**)((nint)processor + 12);
+        cEntityManager* entities = *(cEntityManager**)((nint)processor + 12);
         if (entities != null) {
             DeleteEntityManager(entities, 1u);
         }
 
         *(int*)((nint)processor + 12) = 0;
-        results = *(cResultHandler**)processor;
+        cResultHandler* results = *(cResultHandler**)processor;
         if (results != null) {
             DeleteResultHandler(results, 1u);
         }
@@ -780,7 +776,7 @@ internal partial class Module {
     }
 
     public static unsafe void ProcessorSetScreenProps(cMXPProcessor* processor, int sx, int sy, int wx, int wy, int fx, int fy) {
-        crv(*(cMXPState**)((nint)processor + 4), sx, sy, wx, wy, fx, fy);
+        StateSetScreenProps(*(cMXPState**)((nint)processor + 4), sx, sy, wx, wy, fx, fy);
     }
 
     public static unsafe void ProcessorSetSupportFlag0(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {

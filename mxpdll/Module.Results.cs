@@ -297,10 +297,9 @@ unsafe partial class Module {
   /// change afterwards.
   /// </summary>
   public static mxpResult* CreateTextResult(cResultHandler* handler, std.@string* text) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 1;
-    buf = null;
+    sbyte* buf = null;
     // When StringEmpty reports true nothing is copied and the payload stays null, so consumers must accept
     // null strings here and in every string field below.
     if (!StringEmpty(text)) {
@@ -330,10 +329,9 @@ unsafe partial class Module {
   /// Code 3. flagStruct layout: begin as a byte at 0, the copied flag name at 4, null if absent.
   /// </summary>
   public static mxpResult* CreateFlagResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool begin, std.@string* flag) {
-    flagStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 3;
-    data = (flagStruct*)@new(8);
+    flagStruct* data = (flagStruct*)@new(8);
     *(sbyte*)data = (sbyte)(begin ? 1 : 0);
     *(int*)((uint)data + 4) = 0;
     if (!StringEmpty(flag)) {
@@ -351,10 +349,9 @@ unsafe partial class Module {
   /// before the copies, so a skipped copy leaves null for the free path.
   /// </summary>
   public static mxpResult* CreateVariableResult(cResultHandler* handler, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
-    varStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 4;
-    data = (varStruct*)@new(12);
+    varStruct* data = (varStruct*)@new(12);
     *(int*)data = 0;
     if (!StringEmpty(name)) {
       int nameBuf = (int)DebugHeapAlloc(StringLength(name) + 1);
@@ -379,10 +376,9 @@ unsafe partial class Module {
   /// because any of them may be skipped.
   /// </summary>
   public static mxpResult* CreateLinkResult(cResultHandler* handler, std.@string* name, std.@string* url, std.@string* text, std.@string* hint) {
-    linkStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 6;
-    data = (linkStruct*)@new(16);
+    linkStruct* data = (linkStruct*)@new(16);
     *(int*)((uint)data + 4) = 0;
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 12) = 0;
@@ -420,10 +416,9 @@ unsafe partial class Module {
   /// 20 bytes in all.
   /// </summary>
   public static mxpResult* CreateSendLinkResult(cResultHandler* handler, std.@string* name, std.@string* command, std.@string* text, std.@string* hint, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool prompt, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool ismenu) {
-    sendStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 7;
-    data = (sendStruct*)@new(20);
+    sendStruct* data = (sendStruct*)@new(20);
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 12) = 0;
     *(int*)((uint)data + 4) = 0;
@@ -459,10 +454,9 @@ unsafe partial class Module {
   }
 
   public static mxpResult* CreateExpireResult(cResultHandler* handler, std.@string* name) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 8;
-    buf = null;
+    sbyte* buf = null;
     if (!StringEmpty(name)) {
       buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
       strcpy(buf, StringCStr(name));
@@ -473,10 +467,9 @@ unsafe partial class Module {
   }
 
   public static mxpResult* CreateSendThisResult(cResultHandler* handler, std.@string* command) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 9;
-    buf = null;
+    sbyte* buf = null;
     if (!StringEmpty(command)) {
       buf = (sbyte*)DebugHeapAlloc(StringLength(command) + 1);
       strcpy(buf, StringCStr(command));
@@ -499,10 +492,9 @@ unsafe partial class Module {
   /// fields are always written below.
   /// </summary>
   public static mxpResult* CreateSoundResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
-    soundStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 11;
-    data = (soundStruct*)@new(32);
+    soundStruct* data = (soundStruct*)@new(32);
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 28) = 0;
     *(int*)((uint)data + 4) = 0;
@@ -538,10 +530,9 @@ unsafe partial class Module {
   /// byte 24, floating byte 25.
   /// </summary>
   public static mxpResult* CreateWindowResult(cResultHandler* handler, std.@string* name, std.@string* title, int left, int top, int width, int height, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool floating) {
-    windowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 12;
-    data = (windowStruct*)@new(28);
+    windowStruct* data = (windowStruct*)@new(28);
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
     if (!StringEmpty(name)) {
@@ -570,10 +561,9 @@ unsafe partial class Module {
   /// Code 13. internalWindowStruct layout: name 0, title 4, align 8, scrolling byte 12.
   /// </summary>
   public static mxpResult* CreateInternalWindowResult(cResultHandler* handler, std.@string* name, std.@string* title, int align, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool scrolling) {
-    internalWindowStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 13;
-    data = (internalWindowStruct*)@new(16);
+    internalWindowStruct* data = (internalWindowStruct*)@new(16);
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
     if (!StringEmpty(name)) {
@@ -595,10 +585,9 @@ unsafe partial class Module {
   }
 
   public static mxpResult* CreateCloseWindowResult(cResultHandler* handler, std.@string* name) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 14;
-    buf = null;
+    sbyte* buf = null;
     if (!StringEmpty(name)) {
       buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
       strcpy(buf, StringCStr(name));
@@ -609,10 +598,9 @@ unsafe partial class Module {
   }
 
   public static mxpResult* CreateActiveWindowResult(cResultHandler* handler, std.@string* name) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 15;
-    buf = null;
+    sbyte* buf = null;
     if (!StringEmpty(name)) {
       buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
       strcpy(buf, StringCStr(name));
@@ -627,10 +615,9 @@ unsafe partial class Module {
   /// delete.
   /// </summary>
   public static mxpResult* CreateMoveCursorResult(cResultHandler* handler, int x, int y) {
-    moveStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 16;
-    data = (moveStruct*)@new(8);
+    moveStruct* data = (moveStruct*)@new(8);
     *(int*)data = x;
     *(int*)((uint)data + 4) = y;
     *(int*)((uint)res + 4) = (int)data;
@@ -653,10 +640,9 @@ unsafe partial class Module {
   /// Code 18. relocateStruct holds the copied server at 0 and the port at 4.
   /// </summary>
   public static mxpResult* CreateRelocateResult(cResultHandler* handler, std.@string* server, int port) {
-    relocateStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 18;
-    data = (relocateStruct*)@new(8);
+    relocateStruct* data = (relocateStruct*)@new(8);
     *(int*)data = 0;
     if (!StringEmpty(server)) {
       int serverBuf = (int)DebugHeapAlloc(StringLength(server) + 1);
@@ -685,10 +671,9 @@ unsafe partial class Module {
   /// align at 12 to 28.
   /// </summary>
   public static mxpResult* CreateImageResult(cResultHandler* handler, std.@string* fname, std.@string* url, std.@string* type, int height, int width, int hspace, int vspace, int align) {
-    imageStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 20;
-    data = (imageStruct*)@new(32);
+    imageStruct* data = (imageStruct*)@new(32);
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
@@ -720,10 +705,9 @@ unsafe partial class Module {
   }
 
   public static mxpResult* CreateImageMapResult(cResultHandler* handler, std.@string* name) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 21;
-    buf = null;
+    sbyte* buf = null;
     if (!StringEmpty(name)) {
       buf = (sbyte*)DebugHeapAlloc(StringLength(name) + 1);
       strcpy(buf, StringCStr(name));
@@ -737,10 +721,9 @@ unsafe partial class Module {
   /// Code 23. statStruct layout: variable 0, maxvariable 4, caption 8.
   /// </summary>
   public static mxpResult* CreateStatBarResult(cResultHandler* handler, std.@string* variable, std.@string* maxvariable, std.@string* caption) {
-    statStruct* data;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 23;
-    data = (statStruct*)@new(12);
+    statStruct* data = (statStruct*)@new(12);
     *(int*)((uint)data + 8) = 0;
     *(int*)((uint)data + 4) = 0;
     *(int*)data = 0;
@@ -771,10 +754,9 @@ unsafe partial class Module {
   /// content codes.
   /// </summary>
   public static mxpResult* CreateErrorResult(cResultHandler* handler, std.@string* error) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -1;
-    buf = null;
+    sbyte* buf = null;
     if (!StringEmpty(error)) {
       buf = (sbyte*)DebugHeapAlloc(StringLength(error) + 1);
       strcpy(buf, StringCStr(error));
@@ -785,10 +767,9 @@ unsafe partial class Module {
   }
 
   public static mxpResult* CreateWarningResult(cResultHandler* handler, std.@string* warning) {
-    sbyte* buf;
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = -2;
-    buf = null;
+    sbyte* buf = null;
     if (!StringEmpty(warning)) {
       buf = (sbyte*)DebugHeapAlloc(StringLength(warning) + 1);
       strcpy(buf, StringCStr(warning));

@@ -1,10 +1,10 @@
 internal partial class Module
 {
     /// <summary>
-    /// Stores sizes at the offsets crw reads: screen at 680/684, window at 688/692, font at
-    /// 696/700, x before y. Until this runs, crw scales by whatever those fields hold.
+    /// Stores sizes at the offsets StateCoordinateToPixels reads: screen at 680/684, window at 688/692, font at
+    /// 696/700, x before y. Until this runs, StateCoordinateToPixels scales by whatever those fields hold.
     /// </summary>
-    public static unsafe void crv(cMXPState* state, int sx, int sy, int wx, int wy, int fx, int fy)
+    public static unsafe void StateSetScreenProps(cMXPState* state, int sx, int sy, int wx, int wy, int fx, int fy)
     {
         *(int*)((nint)state + 680) = sx;
         *(int*)((nint)state + 684) = sy;
@@ -18,14 +18,13 @@ internal partial class Module
     /// by the window size when inWindow is set, otherwise by the screen size. A trailing 'c'
     /// multiplies by the font size on that axis. Any other ending returns the number unchanged.
     /// </summary>
-    public static unsafe int crw(cMXPState* state, std.@string* coord, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isX, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool inWindow)
+    public static unsafe int StateCoordinateToPixels(cMXPState* state, std.@string* coord, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isX, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool inWindow)
     {
         // atoi reads the leading digits and stops at the unit character, so "50%" yields 50.
         int value = atoi(StringCStr(coord));
         int total, fontSize;
-        sbyte unit;
         int length = (int)StringLength(coord);
-        unit = *StringAtConst(coord, (uint)(length - 1));
+        sbyte unit = *StringAtConst(coord, (uint)(length - 1));
         if (unit == 'c')
         {
             if (isX)
@@ -83,9 +82,7 @@ internal partial class Module
     }
     public static unsafe sbyte* StringAtConst(std.@string* text, uint _Off)
     {
-        nint address;
-        address = (nint)StringConstPtr(text) + (int)_Off;
-        return (sbyte*)address;
+        return (sbyte*)((nint)StringConstPtr(text) + (int)_Off);
     }
     /// <summary>
     /// The needle length comes from CharTraitsLength(_Ptr).

@@ -33,7 +33,7 @@ internal struct windowStruct { }
 
 namespace std
 {
-    // Std::string and the library pieces it uses
+    // std::string and the library pieces it uses
     internal struct @string
     {
         internal struct const_iterator { }
@@ -49,7 +49,7 @@ namespace std
     internal struct locale { }
     internal struct bidirectional_iterator_tag { }
     internal struct string_less { }
-    // Map<string, ...> with its tree, value pair, node and allocators
+    // map<string, ...> with its tree, value pair, node and allocators
     internal struct string_tree
     {
         internal struct const_iterator { }
@@ -104,7 +104,7 @@ namespace std
     }
     internal struct third_name_pair { }
     internal struct int_string_pair { }
-    // List<chunk>, the parser's queue
+    // list<chunk>, the parser's queue
     internal struct chunk_list
     {
         internal struct const_iterator { }
@@ -117,7 +117,7 @@ namespace std
     internal struct chunk_allocator { }
     internal struct chunk_list_node_allocator { }
     internal struct chunk_list_nodeptr_allocator { }
-    // List<closingTag*>
+    // list<closingTag*>
     internal struct closing_tag_list
     {
         internal struct const_iterator { }
@@ -130,7 +130,7 @@ namespace std
     internal struct closing_tag_allocator { }
     internal struct closing_tag_list_node_allocator { }
     internal struct closing_tag_list_nodeptr_allocator { }
-    // List<mxpResult*>, the result handler's queue
+    // list<mxpResult*>, the result handler's queue
     internal struct result_list
     {
         internal struct const_iterator { }
@@ -143,7 +143,7 @@ namespace std
     internal struct result_allocator { }
     internal struct result_list_node_allocator { }
     internal struct result_list_nodeptr_allocator { }
-    // List<sParam>, list<string> and list<sElementPart*>
+    // list<sParam>, list<string> and list<sElementPart*>
     internal struct param_list
     {
         internal struct const_iterator { }
