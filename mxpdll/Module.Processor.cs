@@ -779,32 +779,32 @@ internal partial class Module {
         StateSetScreenProps(*(cMXPState**)((nint)processor + 4), sx, sy, wx, wy, fx, fy);
     }
 
-    public static unsafe void ProcessorSetSupportFlag0(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
-        StateSetSupportFlag0(*(cMXPState**)((nint)processor + 4), supports);
+    public static unsafe void ProcessorSupportsLink(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+        StateSupportsLink(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ProcessorSetSupportFlag1(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
-        StateSetSupportFlag1(*(cMXPState**)((nint)processor + 4), supports);
+    public static unsafe void ProcessorSupportsGauge(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+        StateSupportsGauge(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ProcessorSetSupportFlag3(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
-        StateSetSupportFlag3(*(cMXPState**)((nint)processor + 4), supports);
+    public static unsafe void ProcessorSupportsSound(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+        StateSupportsSound(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ProcessorSetSupportFlag2(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
-        StateSetSupportFlag2(*(cMXPState**)((nint)processor + 4), supports);
+    public static unsafe void ProcessorSupportsStatus(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+        StateSupportsStatus(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ProcessorSetSupportFlag4(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
-        StateSetSupportFlag4(*(cMXPState**)((nint)processor + 4), supports);
+    public static unsafe void ProcessorSupportsFrame(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+        StateSupportsFrame(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ProcessorSetSupportFlag5(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
-        StateSetSupportFlag5(*(cMXPState**)((nint)processor + 4), supports);
+    public static unsafe void ProcessorSupportsImage(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+        StateSupportsImage(*(cMXPState**)((nint)processor + 4), supports);
     }
 
-    public static unsafe void ProcessorSetSupportFlag6(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
-        StateSetSupportFlag6(*(cMXPState**)((nint)processor + 4), supports);
+    public static unsafe void ProcessorSupportsRelocate(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+        StateSupportsRelocate(*(cMXPState**)((nint)processor + 4), supports);
     }
 
     public static unsafe void StringMapDestruct(std.string_map* container) {
@@ -821,34 +821,35 @@ internal partial class Module {
     }
 
     ////////// cMXPState
-    public static unsafe void StateSetSupportFlag0(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+    public static unsafe void StateSupportsLink(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
         *(bool*)((nint)state + 672) = supports;
     }
 
     /// <summary>
-    /// Support flags occupy consecutive bytes: flag N is stored at offset 672 + N, for 672 to 678.
+    /// Support flags occupy consecutive bytes from 672 to 678: link, gauge, status, sound, frame,
+    /// image and relocate.
     /// </summary>
-    public static unsafe void StateSetSupportFlag1(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+    public static unsafe void StateSupportsGauge(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
         *(bool*)((nint)state + 673) = supports;
     }
 
-    public static unsafe void StateSetSupportFlag2(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+    public static unsafe void StateSupportsStatus(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
         *(bool*)((nint)state + 674) = supports;
     }
 
-    public static unsafe void StateSetSupportFlag3(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+    public static unsafe void StateSupportsSound(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
         *(bool*)((nint)state + 675) = supports;
     }
 
-    public static unsafe void StateSetSupportFlag4(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+    public static unsafe void StateSupportsFrame(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
         *(bool*)((nint)state + 676) = supports;
     }
 
-    public static unsafe void StateSetSupportFlag5(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+    public static unsafe void StateSupportsImage(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
         *(bool*)((nint)state + 677) = supports;
     }
 
-    public static unsafe void StateSetSupportFlag6(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
+    public static unsafe void StateSupportsRelocate(cMXPState* state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {
         *(bool*)((nint)state + 678) = supports;
     }
 
