@@ -11,383 +11,338 @@ internal unsafe partial class Module
     /// as is.
     /// </summary>
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* @new(uint p1);
+    public static extern void* @new(uint size);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void delete(void* p1);
+    public static extern void delete(void* memory);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int atoi(sbyte* p1);
+    public static extern int atoi(sbyte* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dbc(std._String_base* p1);
+    public static extern void StringThrowOutOfRange(std._String_base* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memcpy(void* p1, void* p2, uint p3);
+    public static extern void* memcpy(void* dest, void* source, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint strlen(sbyte* p1);
+    public static extern uint strlen(sbyte* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void __CxxUnregisterExceptionObject(void* p1, int p2);
+    public static extern void __CxxUnregisterExceptionObject(void* frameInfo, int rethrow);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void _CxxThrowException(void* p1, _s__ThrowInfo* p2);
+    public static extern void _CxxThrowException(void* exceptionObject, _s__ThrowInfo* throwInfo);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int __CxxRegisterExceptionObject(void* p1, void* p2);
+    public static extern int __CxxRegisterExceptionObject(void* exceptionPointers, void* frameInfo);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern int __CxxQueryExceptionSize();
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int __CxxDetectRethrow(void* p1);
+    public static extern int __CxxDetectRethrow(void* exceptionPointers);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int __CxxExceptionFilter(void* p1, void* p2, int p3, void* p4);
+    public static extern int __CxxExceptionFilter(void* exceptionPointers, void* type, int adjectives, void* buildCopy);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memmove(void* p1, void* p2, uint p3);
+    public static extern void* memmove(void* dest, void* source, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dbd(std._String_base* p1);
+    public static extern void StringThrowLengthError(std._String_base* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memset(void* p1, int p2, uint p3);
+    public static extern void* memset(void* dest, int value, uint count);
 
     [SuppressUnmanagedCodeSecurity, SpecialName, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern exception* dbe(exception* p1);
+    public static extern exception* ExceptionConstruct(exception* ex);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dbf(exception* p1);
+    public static extern void ExceptionDestruct(exception* ex);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dbg(void* p1);
+    public static extern void DebugHeapFree(void* memory);
 
     [SuppressUnmanagedCodeSecurity, SpecialName, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern exception* dbe(exception* p1, exception* p2);
+    public static extern exception* ExceptionConstruct(exception* ex, exception* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int memcmp(void* p1, void* p2, uint p3);
+    public static extern int memcmp(void* left, void* right, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int isxdigit(int p1);
+    public static extern int isxdigit(int ch);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int tolower(int p1);
+    public static extern int tolower(int ch);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* strcpy(sbyte* p1, sbyte* p2);
+    public static extern sbyte* strcpy(sbyte* dest, sbyte* source);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* dbh(uint p1);
+    public static extern void* DebugHeapAlloc(uint size);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* memchr(void* p1, int p2, uint p3);
+    public static extern void* memchr(void* memory, int value, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int _DllMainCRTStartup(void* p1, uint p2, void* p3);
+    public static extern int _DllMainCRTStartup(void* hModule, uint dwReason, void* lpvReserved);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void Sleep(uint p1);
+    public static extern void Sleep(uint milliseconds);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int InterlockedExchange(int* p1, int p2);
+    public static extern int InterlockedExchange(int* target, int value);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern uint GetCurrentThreadId();
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dbi(std._Lockit* p1);
+    public static extern void LockitDestruct(std._Lockit* lockit);
 
     [SuppressUnmanagedCodeSecurity, SpecialName, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std._Lockit* dbj(std._Lockit* p1, int p2);
+    public static extern std._Lockit* LockitConstruct(std._Lockit* lockit, int kind);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* dbh(uint p1, std._DebugHeapTag_t* p2, sbyte* p3, int p4);
+    public static extern void* DebugHeapAlloc(uint size, std._DebugHeapTag_t* tag, sbyte* file, int line);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void free(void* p1);
+    public static extern void free(void* memory);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int toupper(int p1);
+    public static extern int toupper(int ch);
 
     /// <summary>
-    /// Passes the state's field at offset 56 with b to boe, then returns b so the caller can use
-    /// the result in place.
+    /// Copy-constructs result from the state's string at offset 56, then returns result so the
+    /// caller can use it in place.
     /// </summary>
-    public static std.d* bmk(cMXPState* a, std.d* b)
+    public static std.@string* bmk(cMXPState* state, std.@string* result)
     {
         // Addresses are computed through int, so every offset in this file holds only in a 32-bit
         // process.
-        boe(b, (std.d*)((int)(void*)(int)a + 56));
-        std.d* result = b;
+        StringConstruct(result, (std.@string*)((int)state + 56));
         return result;
     }
 
     /// <summary>
     /// Reads the int at offset 84 of the state as is; nothing here checks its range.
     /// </summary>
-    public static int bml(cMXPState* a)
+    public static int bml(cMXPState* state)
     {
-        int value = *(int*)((int)(void*)(int)a + 84);
-        return value;
+        return *(int*)((int)state + 84);
     }
 
-    public static void bmn(std.e* a)
+    public static void FirstNameMapDestruct(std.first_name_map* map)
     {
-        bpp((std.bk*)a);
+        FirstNameTreeDestruct((std.first_name_tree*)map);
     }
 
-    public static void bmo(std.f* a)
+    public static void SecondNameMapDestruct(std.second_name_map* map)
     {
-        bpw((std.j*)a);
+        SecondNameTreeDestruct((std.second_name_tree*)map);
     }
 
-    public static void bmp(std.g* a)
+    public static void OtherMapDestruct(std.other_map* map)
     {
-        bqd((std.ce*)a);
+        OtherTreeDestruct((std.other_tree*)map);
     }
 
-    public static void bmq(std.i* a)
+    public static void ThirdNameMapDestruct(std.third_name_map* map)
     {
-        bpg((std.aq*)a);
+        ThirdNameTreeDestruct((std.third_name_tree*)map);
     }
 
     /// <summary>
     /// Deleting-destructor pattern. The object is always destroyed, but its memory is freed only
-    /// when bit 0 of b is set. Passing 0 suits storage the caller owns.
+    /// when bit 0 of flags is set. Passing 0 suits storage the caller owns.
     /// </summary>
-    public static void* bms(cEntityManager* a, uint b)
+    public static void* DeleteEntityManager(cEntityManager* entities, uint flags)
     {
-        cij(a);
-        // Only the low bit is tested. For example, b = 3 frees and b = 2 does not.
-        if ((b & 1) != 0)
+        EntityManagerDestruct(entities);
+        // Only the low bit is tested. For example, flags = 3 frees and flags = 2 does not.
+        if ((flags & 1) != 0)
         {
-            delete((void*)a);
+            delete(entities);
         }
         // The pointer is returned even after delete, so callers must not use the result when they
-        // passed an odd b.
-        cEntityManager* result = a;
-        return result;
+        // passed an odd flags value.
+        return entities;
     }
 
     /// <summary>
-    /// Same flag rule as above: always destroyed, freed only when bit 0 of b is set.
+    /// Same flag rule as above: always destroyed, freed only when bit 0 of flags is set.
     /// </summary>
-    public static void* bmt(cMXPParser* a, uint b)
+    public static void* DeleteParser(cMXPParser* parser, uint flags)
     {
-        cmi(a);
-        if ((b & 1) != 0)
+        ParserDestruct(parser);
+        if ((flags & 1) != 0)
         {
-            delete((void*)a);
+            delete(parser);
         }
-        cMXPParser* result = a;
-        return result;
+        return parser;
     }
 
     /// <summary>
-    /// Same flag rule: bmv always runs, and memory is freed only when bit 0 of b is set.
+    /// Same flag rule: InternalElementDestruct always runs, and memory is freed only when bit 0 of
+    /// flags is set.
     /// </summary>
-    public static void* bmu(sInternalElement* a, uint b)
+    public static void* DeleteInternalElement(sInternalElement* element, uint flags)
     {
-        bmv(a);
-        if ((b & 1) != 0)
+        InternalElementDestruct(element);
+        if ((flags & 1) != 0)
         {
-            delete((void*)a);
+            delete(element);
         }
-        sInternalElement* result = a;
-        return result;
+        return element;
     }
 
     /// <summary>
     /// The field at offset 48 is zeroed before bod runs, so bod already sees it cleared.
     /// </summary>
-    public static void bmw(cElementManager* a)
+    public static void bmw(cElementManager* manager)
     {
-        *(int*)((int)(void*)(int)a + 48) = 0;
-        bod(a);
+        *(int*)((int)manager + 48) = 0;
+        bod(manager);
     }
 
     /// <summary>
-    /// Only the pointer is stored and nothing is copied, so st must stay alive as long as this
+    /// Only the pointer is stored and nothing is copied, so state must stay alive as long as this
     /// manager may use it.
     /// </summary>
-    public static void bmx(cElementManager* a, cMXPState* st)
+    public static void ElementManagerSetState(cElementManager* manager, cMXPState* state)
     {
-        *(int*)((int)(void*)(int)a + 52) = (int)st;
+        *(int*)((int)manager + 52) = (int)state;
     }
 
     /// <summary>
     /// True when name is found by any of the three lookups, at offsets 0, 12 and 36.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bna(cElementManager* a, std.d* name)
+    public static bool ElementManagerHasName(cElementManager* manager, std.@string* name)
     {
-        int found;
-        // The && chain stops at the first nonzero lookup, so later tables are not searched once
+        // The || chain stops at the first nonzero lookup, so later tables are not searched once
         // one matches.
-        if (bpt((std.bk*)a, name) == 0 && bqa((std.j*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.aq*)((int)(void*)(int)a + 36), name) == 0)
-        {
-            found = 0;
-        }
-        else
-        {
-            found = 1;
-        }
-        sbyte result = (sbyte)found;
-        return result != 0;
+        return FirstNameTreeCount((std.first_name_tree*)manager, name) != 0 || SecondNameTreeCount((std.second_name_tree*)((int)manager + 12), name) != 0 || ThirdNameTreeCount((std.third_name_tree*)((int)manager + 36), name) != 0;
     }
 
     /// <summary>
-    /// Same as bna but leaves out the table at offset 0, so a name found only there gives false.
+    /// Same as ElementManagerHasName but leaves out the table at offset 0, so a name found only there gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bnb(cElementManager* a, std.d* name)
+    public static bool ElementManagerHasNameAfterFirst(cElementManager* manager, std.@string* name)
     {
-        int found;
-        if (bqa((std.j*)((int)(void*)(int)a + 12), name) == 0 && bpm((std.aq*)((int)(void*)(int)a + 36), name) == 0)
-        {
-            found = 0;
-        }
-        else
-        {
-            found = 1;
-        }
-        sbyte result = (sbyte)found;
-        return result != 0;
+        return SecondNameTreeCount((std.second_name_tree*)((int)manager + 12), name) != 0 || ThirdNameTreeCount((std.third_name_tree*)((int)manager + 36), name) != 0;
     }
 
     /// <summary>
     /// Checks only the table at offset 0.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bnc(cElementManager* a, std.d* name)
+    public static bool ElementManagerHasNameInFirst(cElementManager* manager, std.@string* name)
     {
-        int found;
-        if (bpt((std.bk*)a, name) == 0)
-        {
-            found = 0;
-        }
-        else
-        {
-            found = 1;
-        }
-        sbyte result = (sbyte)found;
-        return result != 0;
+        return FirstNameTreeCount((std.first_name_tree*)manager, name) != 0;
     }
 
-    public static void bno(chunk* a)
+    public static void ChunkDestruct(chunk* piece)
     {
-        cig((std.d*)((int)(void*)(int)a + 4));
+        StringDestruct((std.@string*)((int)piece + 4));
     }
 
     [SpecialName]
-    public static sElementPart* bnp(sElementPart* a)
+    public static sElementPart* ElementPartConstruct(sElementPart* part)
     {
-        boe((std.d*)((int)(void*)(int)a + 4));
-        return a;
+        StringConstruct((std.@string*)((int)part + 4));
+        return part;
     }
 
     [SpecialName]
-    public static std.i* bnq(std.i* a, std.i* b)
+    public static std.third_name_map* ThirdNameMapCopyConstruct(std.third_name_map* map, std.third_name_map* other)
     {
-        bpf((std.aq*)a, (std.aq*)b);
-        return a;
+        ThirdNameTreeCopyConstruct((std.third_name_tree*)map, (std.third_name_tree*)other);
+        return map;
     }
 
-    public static void* bnw(sElementPart* a, uint b)
+    public static void* DeleteElementPart(sElementPart* part, uint flags)
     {
-        bnx(a);
-        if ((b & 1) != 0)
+        ElementPartDestruct(part);
+        if ((flags & 1) != 0)
         {
-            delete((void*)a);
+            delete(part);
         }
-        sElementPart* result = a;
-        return result;
+        return part;
     }
 
-    public static void bnx(sElementPart* a)
+    public static void ElementPartDestruct(sElementPart* part)
     {
-        cig((std.d*)((int)(void*)(int)a + 4));
+        StringDestruct((std.@string*)((int)part + 4));
     }
 
-    public static std.i* bnz(std.i* a, std.i* b)
+    public static std.third_name_map* ThirdNameMapAssign(std.third_name_map* map, std.third_name_map* other)
     {
-        bph((std.aq*)a, (std.aq*)b);
-        std.i* result = a;
-        return result;
+        ThirdNameTreeAssign((std.third_name_tree*)map, (std.third_name_tree*)other);
+        return map;
     }
 
-    public static void* bob(sElement* a, uint b)
+    public static void* DeleteElement(sElement* element, uint flags)
     {
-        boc(a);
-        if ((b & 1) != 0)
+        ElementDestruct(element);
+        if ((flags & 1) != 0)
         {
-            delete((void*)a);
+            delete(element);
         }
-        sElement* result = a;
-        return result;
+        return element;
     }
 
-    public static std.d* bof(std.d* a, std.d* _Right)
+    public static std.@string* StringCopyAssign(std.@string* text, std.@string* _Right)
     {
-        std.d* _Result = brz(a, _Right);
-        return _Result;
+        return StringAssign(text, _Right);
     }
 
     /// <summary>
-    /// Calls bry with a count of 1, so exactly one _Ch is passed.
+    /// Calls StringAppend with a count of 1, so exactly one _Ch is passed.
     /// </summary>
-    public static std.d* bog(std.d* a, sbyte _Ch)
+    public static std.@string* StringAppendChar(std.@string* text, sbyte _Ch)
     {
-        std.d* _Result = bry(a, (uint)1, _Ch);
-        return _Result;
+        return StringAppend(text, 1u, _Ch);
     }
 
-    public static std.d.iterator* boi(std.d* a, std.d.iterator* it)
+    public static std.@string.iterator* StringBegin(std.@string* text, std.@string.iterator* it)
     {
-        bsb(it, dbq(a));
-        std.d.iterator* result = it;
-        return result;
+        StringIteratorConstruct(it, StringPtr(text));
+        return it;
     }
 
-    public static std.d.const_iterator* boi(std.d* a, std.d.const_iterator* it)
+    public static std.@string.const_iterator* StringBegin(std.@string* text, std.@string.const_iterator* it)
     {
-        bom(it, chz(a));
-        std.d.const_iterator* result = it;
-        return result;
+        StringConstIteratorConstruct(it, StringConstPtr(text));
+        return it;
     }
 
     /// <summary>
     /// The end iterator is the start pointer plus the length at offset 20. For example, a start of
     /// 1000 and a length of 5 give 1005.
     /// </summary>
-    public static std.d.const_iterator* boj(std.d* a, std.d.const_iterator* it)
+    public static std.@string.const_iterator* StringEnd(std.@string* text, std.@string.const_iterator* it)
     {
-        bom(it, (sbyte*)((int)(void*)chz(a) + *(int*)((int)(void*)(int)a + 20)));
-        std.d.const_iterator* result = it;
-        return result;
+        StringConstIteratorConstruct(it, (sbyte*)((int)StringConstPtr(text) + *(int*)((int)text + 20)));
+        return it;
     }
 
     /// <summary>
     /// _Off is added without any check against the length, so the caller must keep it in range.
     /// </summary>
-    public static sbyte* bok(std.d* a, uint _Off)
+    public static sbyte* StringAt(std.@string* text, uint _Off)
     {
-        void* data = dbq(a);
-        int offset = (int)_Off;
-        void* position = (void*)((int)data + offset);
-        return (sbyte*)position;
+        return (sbyte*)((int)StringPtr(text) + (int)_Off);
     }
 
     /// <summary>
     /// Empty means the length at offset 20 is zero; the buffer itself is not examined.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bol(std.d* a)
+    public static bool StringEmpty(std.@string* text)
     {
-        int length = *(int*)((int)(void*)(int)a + 20);
+        int length = *(int*)((int)text + 20);
         return length == 0;
     }
 
@@ -395,414 +350,386 @@ internal unsafe partial class Module
     /// A new iterator starts as a null pointer and must be assigned before use.
     /// </summary>
     [SpecialName]
-    public static std.d.const_iterator* bom(std.d.const_iterator* a)
+    public static std.@string.const_iterator* StringConstIteratorConstruct(std.@string.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static sbyte* bon(std.d.const_iterator* a)
+    public static sbyte* StringConstIteratorValue(std.@string.const_iterator* iterator)
     {
-        sbyte* current = (sbyte*)*(int*)a;
-        return current;
+        return (sbyte*)*(int*)iterator;
     }
 
     /// <summary>
     /// Steps forward one byte, with no check against the end.
     /// </summary>
-    public static std.d.const_iterator* boo(std.d.const_iterator* a)
+    public static std.@string.const_iterator* StringConstIteratorIncrement(std.@string.const_iterator* iterator)
     {
-        *(int*)a = *(int*)a + 1;
-        std.d.const_iterator* result = a;
-        return result;
+        *(int*)iterator = *(int*)iterator + 1;
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bop(std.d.const_iterator* a, std.d.const_iterator* _Right)
+    public static bool StringConstIteratorNotEquals(std.@string.const_iterator* iterator, std.@string.const_iterator* _Right)
     {
-        return !bsc(a, _Right);
+        return !StringConstIteratorEquals(iterator, _Right);
     }
 
-    public static void bor(std.az* a)
+    public static void ElementPartListDestruct(std.element_part_list* list)
     {
-        bsh(a);
+        ElementPartListTidy(list);
     }
 
     /// <summary>
     /// begin is the node that the head's first link points to. The head acts as a sentinel.
     /// </summary>
-    public static std.az.iterator* bos(std.az* a, std.az.iterator* it)
+    public static std.element_part_list.iterator* ElementPartListBegin(std.element_part_list* list, std.element_part_list.iterator* it)
     {
-        brm(it, *(int*)bsd((std.bn._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.az.iterator* result = it;
-        return result;
+        ElementPartListIteratorConstruct(it, *(int*)ElementPartListNodeNext((std.element_part_list_val._Node*)*(int*)((int)list + 4)));
+        return it;
     }
 
     /// <summary>
     /// end is the head sentinel itself, so an empty list gives begin == end.
     /// </summary>
-    public static std.az.iterator* bot(std.az* a, std.az.iterator* it)
+    public static std.element_part_list.iterator* ElementPartListEnd(std.element_part_list* list, std.element_part_list.iterator* it)
     {
-        brm(it, *(int*)((int)(void*)(int)a + 4));
-        std.az.iterator* result = it;
-        return result;
+        ElementPartListIteratorConstruct(it, *(int*)((int)list + 4));
+        return it;
     }
 
     /// <summary>
     /// Clears the list and frees every node except the head.
     /// </summary>
-    public static void bov(std.az* a)
+    public static void ElementPartListClear(std.element_part_list* list)
     {
-        std.bn._Node* head = (std.bn._Node*)*(int*)((int)(void*)(int)a + 4);
+        std.element_part_list_val._Node* head = (std.element_part_list_val._Node*)*(int*)((int)list + 4);
         // The first real node is saved before the head is linked back to itself, because after
         // that the chain is no longer reachable from the head.
-        std.bn._Node* node = (std.bn._Node*)*(int*)bsd(head);
-        *(int*)bsd(head) = (int)head;
-        *(int*)bse(head) = (int)head;
-        *(int*)((int)(void*)(int)a + 8) = 0;
+        std.element_part_list_val._Node* node = (std.element_part_list_val._Node*)*(int*)ElementPartListNodeNext(head);
+        *(int*)ElementPartListNodeNext(head) = (int)head;
+        *(int*)ElementPartListNodePrev(head) = (int)head;
+        *(int*)((int)list + 8) = 0;
         // The old chain ends at the head, so the walk stops there. On an empty list, node is
         // already the head and the body never runs.
         while (node != head)
         {
-            // next is read first so the walk never touches the node after bsl and bsk have been
+            // next is read first so the walk never touches the node after ElementPartListNodeAllocDestroy and ElementPartListNodeAllocDeallocate have been
             // given it.
-            std.bn._Node* next = (std.bn._Node*)*(int*)bsd(node);
-            bsl((std.cl*)a, node);
-            bsk((std.cl*)a, node, 1u);
+            std.element_part_list_val._Node* next = (std.element_part_list_val._Node*)*(int*)ElementPartListNodeNext(node);
+            ElementPartListNodeAllocDestroy((std.element_part_list_node_allocator*)list, node);
+            ElementPartListNodeAllocDeallocate((std.element_part_list_node_allocator*)list, node, 1u);
             node = next;
         }
     }
 
-    public static void box(std.ap* a)
+    public static void StringListDestruct(std.string_list* list)
     {
-        bsr(a);
+        StringListTidy(list);
     }
 
-    public static std.ap.iterator* boz(std.ap* a, std.ap.iterator* it)
+    public static std.string_list.iterator* StringListBegin(std.string_list* list, std.string_list.iterator* it)
     {
-        brj(it, *(int*)bsm((std.bp._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.ap.iterator* result = it;
-        return result;
+        StringListIteratorConstruct(it, *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)((int)list + 4)));
+        return it;
     }
 
-    public static std.ap.const_iterator* boz(std.ap* a, std.ap.const_iterator* it)
+    public static std.string_list.const_iterator* StringListBegin(std.string_list* list, std.string_list.const_iterator* it)
     {
-        bre(it, *(int*)bsm((std.bp._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.ap.const_iterator* result = it;
-        return result;
+        StringListConstIteratorConstruct(it, *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)((int)list + 4)));
+        return it;
     }
 
-    public static std.ap.iterator* bpa(std.ap* a, std.ap.iterator* it)
+    public static std.string_list.iterator* StringListEnd(std.string_list* list, std.string_list.iterator* it)
     {
-        brj(it, *(int*)((int)(void*)(int)a + 4));
-        std.ap.iterator* result = it;
-        return result;
+        StringListIteratorConstruct(it, *(int*)((int)list + 4));
+        return it;
     }
 
-    public static std.ap.const_iterator* bpa(std.ap* a, std.ap.const_iterator* it)
+    public static std.string_list.const_iterator* StringListEnd(std.string_list* list, std.string_list.const_iterator* it)
     {
-        bre(it, *(int*)((int)(void*)(int)a + 4));
-        std.ap.const_iterator* result = it;
-        return result;
+        StringListConstIteratorConstruct(it, *(int*)((int)list + 4));
+        return it;
     }
 
     /// <summary>
-    /// Same clear as bov for this list type: head relinked to itself, count set to 0, then old
+    /// Same clear as ElementPartListClear for this list type: head relinked to itself, count set to 0, then old
     /// nodes walked and handed off.
     /// </summary>
-    public static void bpd(std.ap* a)
+    public static void StringListClear(std.string_list* list)
     {
-        std.bp._Node* head = (std.bp._Node*)*(int*)((int)(void*)(int)a + 4);
-        std.bp._Node* node = (std.bp._Node*)*(int*)bsm(head);
-        *(int*)bsm(head) = (int)head;
-        *(int*)bsn(head) = (int)head;
-        *(int*)((int)(void*)(int)a + 8) = 0;
+        std.string_list_val._Node* head = (std.string_list_val._Node*)*(int*)((int)list + 4);
+        std.string_list_val._Node* node = (std.string_list_val._Node*)*(int*)StringListNodeNext(head);
+        *(int*)StringListNodeNext(head) = (int)head;
+        *(int*)StringListNodePrev(head) = (int)head;
+        *(int*)((int)list + 8) = 0;
         while (node != head)
         {
-            std.bp._Node* next = (std.bp._Node*)*(int*)bsm(node);
-            bsv((std.cn*)a, node);
-            bsu((std.cn*)a, node, 1u);
+            std.string_list_val._Node* next = (std.string_list_val._Node*)*(int*)StringListNodeNext(node);
+            StringListNodeAllocDestroy((std.string_list_node_allocator*)list, node);
+            StringListNodeAllocDeallocate((std.string_list_node_allocator*)list, node, 1u);
             node = next;
         }
     }
 
-    public static void bpg(std.aq* a)
+    public static void ThirdNameTreeDestruct(std.third_name_tree* tree)
     {
-        btj(a);
+        ThirdNameTreeTidy(tree);
     }
 
-    public static std.aq.const_iterator* bpi(std.aq* a, std.aq.const_iterator* it)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeBegin(std.third_name_tree* tree, std.third_name_tree.const_iterator* it)
     {
-        bra(it, *(int*)dbl(a));
-        std.aq.const_iterator* result = it;
-        return result;
+        ThirdNameTreeConstIteratorConstruct(it, *(int*)ThirdNameTreeLeftmostConst(tree));
+        return it;
     }
 
-    public static std.aq.const_iterator* bpj(std.aq* a, std.aq.const_iterator* it)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeEnd(std.third_name_tree* tree, std.third_name_tree.const_iterator* it)
     {
-        bra(it, *(int*)((int)(void*)(int)a + 4));
-        std.aq.const_iterator* result = it;
-        return result;
+        ThirdNameTreeConstIteratorConstruct(it, *(int*)((int)tree + 4));
+        return it;
     }
 
     /// <summary>
-    /// The old value behind bti is passed to bte before being overwritten. All three pointers are
+    /// The old value behind ThirdNameTreeRoot is passed to ThirdNameTreeErase before being overwritten. All three pointers are
     /// then reset to the base at offset 4, and the count at offset 8 is set to 0.
     /// </summary>
-    public static void bpk(std.aq* a)
+    public static void ThirdNameTreeClear(std.third_name_tree* tree)
     {
-        bte(a, *(int*)bti(a));
-        *(int*)bti(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)((int)(void*)(int)a + 8) = 0;
-        *(int*)btg(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)bth(a) = *(int*)((int)(void*)(int)a + 4);
+        ThirdNameTreeErase(tree, *(int*)ThirdNameTreeRoot(tree));
+        *(int*)ThirdNameTreeRoot(tree) = *(int*)((int)tree + 4);
+        *(int*)((int)tree + 8) = 0;
+        *(int*)ThirdNameTreeLeftmost(tree) = *(int*)((int)tree + 4);
+        *(int*)ThirdNameTreeRightmost(tree) = *(int*)((int)tree + 4);
     }
 
-    public static void bpp(std.bk* a)
+    public static void FirstNameTreeDestruct(std.first_name_tree* tree)
     {
-        btt(a);
+        FirstNameTreeTidy(tree);
     }
 
-    public static std.bk.iterator* bpq(std.bk* a, std.bk.iterator* it)
+    public static std.first_name_tree.iterator* FirstNameTreeBegin(std.first_name_tree* tree, std.first_name_tree.iterator* it)
     {
-        brq(it, *(int*)bts(a));
-        std.bk.iterator* result = it;
-        return result;
+        FirstNameTreeIteratorConstruct(it, *(int*)FirstNameTreeLeftmost(tree));
+        return it;
     }
 
-    public static std.bk.iterator* bpr(std.bk* a, std.bk.iterator* it)
+    public static std.first_name_tree.iterator* FirstNameTreeEnd(std.first_name_tree* tree, std.first_name_tree.iterator* it)
     {
-        brq(it, *(int*)((int)(void*)(int)a + 4));
-        std.bk.iterator* result = it;
-        return result;
+        FirstNameTreeIteratorConstruct(it, *(int*)((int)tree + 4));
+        return it;
     }
 
-    public static void bpw(std.j* a)
+    public static void SecondNameTreeDestruct(std.second_name_tree* tree)
     {
-        bue(a);
+        SecondNameTreeTidy(tree);
     }
 
-    public static std.j.iterator* bpx(std.j* a, std.j.iterator* it)
+    public static std.second_name_tree.iterator* SecondNameTreeBegin(std.second_name_tree* tree, std.second_name_tree.iterator* it)
     {
-        bqg(it, *(int*)bub(a));
-        std.j.iterator* result = it;
-        return result;
+        SecondNameTreeIteratorConstruct(it, *(int*)SecondNameTreeLeftmost(tree));
+        return it;
     }
 
-    public static std.j.iterator* bpy(std.j* a, std.j.iterator* it)
+    public static std.second_name_tree.iterator* SecondNameTreeEnd(std.second_name_tree* tree, std.second_name_tree.iterator* it)
     {
-        bqg(it, *(int*)((int)(void*)(int)a + 4));
-        std.j.iterator* result = it;
-        return result;
+        SecondNameTreeIteratorConstruct(it, *(int*)((int)tree + 4));
+        return it;
     }
 
     /// <summary>
-    /// Same order as bpk: bua first gets the old value behind bud, then the pointers are reset to
+    /// Same order as ThirdNameTreeClear: SecondNameTreeErase first gets the old value behind SecondNameTreeRoot, then the pointers are reset to
     /// the base at offset 4 and the count is zeroed.
     /// </summary>
-    public static void bpz(std.j* a)
+    public static void SecondNameTreeClear(std.second_name_tree* tree)
     {
-        bua(a, *(int*)bud(a));
-        *(int*)bud(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)((int)(void*)(int)a + 8) = 0;
-        *(int*)bub(a) = *(int*)((int)(void*)(int)a + 4);
-        *(int*)buc(a) = *(int*)((int)(void*)(int)a + 4);
+        SecondNameTreeErase(tree, *(int*)SecondNameTreeRoot(tree));
+        *(int*)SecondNameTreeRoot(tree) = *(int*)((int)tree + 4);
+        *(int*)((int)tree + 8) = 0;
+        *(int*)SecondNameTreeLeftmost(tree) = *(int*)((int)tree + 4);
+        *(int*)SecondNameTreeRightmost(tree) = *(int*)((int)tree + 4);
     }
 
-    public static void bqd(std.ce* a)
+    public static void OtherTreeDestruct(std.other_tree* tree)
     {
-        bum(a);
+        OtherTreeTidy(tree);
     }
 
     [SpecialName]
-    public static std.j.iterator* bqg(std.j.iterator* a)
+    public static std.second_name_tree.iterator* SecondNameTreeIteratorConstruct(std.second_name_tree.iterator* iterator)
     {
-        buq((std.j.const_iterator*)a);
-        return a;
+        SecondNameTreeConstIteratorConstruct((std.second_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static std.ca* bqh(std.j.iterator* a)
+    public static std.second_name_pair* SecondNameTreeIteratorValue(std.second_name_tree.iterator* iterator)
     {
-        std.ca* result = bup((std.j.const_iterator*)a);
-        return result;
+        return SecondNameTreeConstIteratorValue((std.second_name_tree.const_iterator*)iterator);
     }
 
-    public static std.j.iterator* bqi(std.j.iterator* a)
+    public static std.second_name_tree.iterator* SecondNameTreeIteratorIncrement(std.second_name_tree.iterator* iterator)
     {
-        bur((std.j.const_iterator*)a);
-        std.j.iterator* result = a;
-        return result;
+        SecondNameTreeConstIteratorIncrement((std.second_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bqj(std.j.const_iterator* a, std.j.const_iterator* _Right)
+    public static bool SecondNameTreeConstIteratorNotEquals(std.second_name_tree.const_iterator* iterator, std.second_name_tree.const_iterator* _Right)
     {
-        return !bus(a, _Right);
+        return !SecondNameTreeConstIteratorEquals(iterator, _Right);
     }
 
-    public static void bql(std.al* a)
+    public static void ParamListDestruct(std.param_list* list)
     {
-        bva(a);
+        ParamListTidy(list);
     }
 
-    public static std.al.iterator* bqm(std.al* a, std.al.iterator* it)
+    public static std.param_list.iterator* ParamListBegin(std.param_list* list, std.param_list.iterator* it)
     {
-        bqt(it, *(int*)buv((std.cj._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.al.iterator* result = it;
-        return result;
+        ParamListIteratorConstruct(it, *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)((int)list + 4)));
+        return it;
     }
 
-    public static std.al.const_iterator* bqm(std.al* a, std.al.const_iterator* it)
+    public static std.param_list.const_iterator* ParamListBegin(std.param_list* list, std.param_list.const_iterator* it)
     {
-        bqw(it, *(int*)buv((std.cj._Node*)*(int*)((int)(void*)(int)a + 4)));
-        std.al.const_iterator* result = it;
-        return result;
+        ParamListConstIteratorConstruct(it, *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)((int)list + 4)));
+        return it;
     }
 
-    public static std.al.iterator* bqn(std.al* a, std.al.iterator* it)
+    public static std.param_list.iterator* ParamListEnd(std.param_list* list, std.param_list.iterator* it)
     {
-        bqt(it, *(int*)((int)(void*)(int)a + 4));
-        std.al.iterator* result = it;
-        return result;
+        ParamListIteratorConstruct(it, *(int*)((int)list + 4));
+        return it;
     }
 
-    public static std.al.const_iterator* bqn(std.al* a, std.al.const_iterator* it)
+    public static std.param_list.const_iterator* ParamListEnd(std.param_list* list, std.param_list.const_iterator* it)
     {
-        bqw(it, *(int*)((int)(void*)(int)a + 4));
-        std.al.const_iterator* result = it;
-        return result;
+        ParamListConstIteratorConstruct(it, *(int*)((int)list + 4));
+        return it;
     }
 
     /// <summary>
     /// Empty is decided by the count at offset 8 alone.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bqo(std.al* a)
+    public static bool ParamListEmpty(std.param_list* list)
     {
-        int count = *(int*)((int)(void*)(int)a + 8);
+        int count = *(int*)((int)list + 8);
         return count == 0;
     }
 
     /// <summary>
-    /// Same clear as bov: the head is relinked and the count zeroed before the old chain is walked,
+    /// Same clear as ElementPartListClear: the head is relinked and the count zeroed before the old chain is walked,
     /// with next saved before each node is handed off.
     /// </summary>
-    public static void bqs(std.al* a)
+    public static void ParamListClear(std.param_list* list)
     {
-        std.cj._Node* head = (std.cj._Node*)*(int*)((int)(void*)(int)a + 4);
-        std.cj._Node* node = (std.cj._Node*)*(int*)buv(head);
-        *(int*)buv(head) = (int)head;
-        *(int*)buw(head) = (int)head;
-        *(int*)((int)(void*)(int)a + 8) = 0;
+        std.param_list_val._Node* head = (std.param_list_val._Node*)*(int*)((int)list + 4);
+        std.param_list_val._Node* node = (std.param_list_val._Node*)*(int*)ParamListNodeNext(head);
+        *(int*)ParamListNodeNext(head) = (int)head;
+        *(int*)ParamListNodePrev(head) = (int)head;
+        *(int*)((int)list + 8) = 0;
         while (node != head)
         {
-            std.cj._Node* next = (std.cj._Node*)*(int*)buv(node);
-            bve((std.cy*)a, node);
-            bvd((std.cy*)a, node, 1u);
+            std.param_list_val._Node* next = (std.param_list_val._Node*)*(int*)ParamListNodeNext(node);
+            ParamListNodeAllocDestroy((std.param_list_node_allocator*)list, node);
+            ParamListNodeAllocDeallocate((std.param_list_node_allocator*)list, node, 1u);
             node = next;
         }
     }
 
     [SpecialName]
-    public static std.al.iterator* bqt(std.al.iterator* a)
+    public static std.param_list.iterator* ParamListIteratorConstruct(std.param_list.iterator* iterator)
     {
-        bqw((std.al.const_iterator*)a);
-        return a;
+        ParamListConstIteratorConstruct((std.param_list.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static sParam* bqu(std.al.iterator* a)
+    public static sParam* ParamListIteratorValue(std.param_list.iterator* iterator)
     {
-        sParam* result = bqx((std.al.const_iterator*)a);
-        return result;
+        return ParamListConstIteratorValue((std.param_list.const_iterator*)iterator);
     }
 
-    public static std.al.iterator* bqv(std.al.iterator* a)
+    public static std.param_list.iterator* ParamListIteratorIncrement(std.param_list.iterator* iterator)
     {
-        bqy((std.al.const_iterator*)a);
-        std.al.iterator* result = a;
-        return result;
+        ParamListConstIteratorIncrement((std.param_list.const_iterator*)iterator);
+        return iterator;
     }
 
     /// <summary>
     /// Starts as a null node pointer.
     /// </summary>
     [SpecialName]
-    public static std.al.const_iterator* bqw(std.al.const_iterator* a)
+    public static std.param_list.const_iterator* ParamListConstIteratorConstruct(std.param_list.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static sParam* bqx(std.al.const_iterator* a)
+    public static sParam* ParamListConstIteratorValue(std.param_list.const_iterator* iterator)
     {
-        sParam* result = bux(*(int*)a);
-        return result;
+        return ParamListNodeValue(*(int*)iterator);
     }
 
     /// <summary>
     /// Advances by following the node's next link. Past the last element it lands on the head,
     /// which is end.
     /// </summary>
-    public static std.al.const_iterator* bqy(std.al.const_iterator* a)
+    public static std.param_list.const_iterator* ParamListConstIteratorIncrement(std.param_list.const_iterator* iterator)
     {
-        *(int*)a = *(int*)buv((std.cj._Node*)*(int*)a);
-        std.al.const_iterator* result = a;
-        return result;
+        *(int*)iterator = *(int*)ParamListNodeNext((std.param_list_val._Node*)*(int*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bqz(std.al.const_iterator* a, std.al.const_iterator* _Right)
+    public static bool ParamListConstIteratorNotEquals(std.param_list.const_iterator* iterator, std.param_list.const_iterator* _Right)
     {
-        return !bvf(a, _Right);
+        return !ParamListConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.aq.const_iterator* bra(std.aq.const_iterator* a)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorConstruct(std.third_name_tree.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static std.bs* brb(std.aq.const_iterator* a)
+    public static std.third_name_pair* ThirdNameTreeConstIteratorValue(std.third_name_tree.const_iterator* iterator)
     {
-        std.bs* result = bvh(a);
-        return result;
+        return ThirdNameTreeConstIteratorDeref(iterator);
     }
 
-    public static std.aq.const_iterator* brc(std.aq.const_iterator* a)
+    public static std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorIncrement(std.third_name_tree.const_iterator* iterator)
     {
-        bvj(a);
-        std.aq.const_iterator* result = a;
-        return result;
+        ThirdNameTreeConstIteratorStep(iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brd(std.aq.const_iterator* a, std.aq.const_iterator* _Right)
+    public static bool ThirdNameTreeConstIteratorNotEquals(std.third_name_tree.const_iterator* iterator, std.third_name_tree.const_iterator* _Right)
     {
-        return !bvi(a, _Right);
+        return !ThirdNameTreeConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.ap.const_iterator* bre(std.ap.const_iterator* a)
+    public static std.string_list.const_iterator* StringListConstIteratorConstruct(std.string_list.const_iterator* iterator)
     {
-        *(int*)a = 0;
-        return a;
+        *(int*)iterator = 0;
+        return iterator;
     }
 
-    public static std.d* brf(std.ap.const_iterator* a)
+    public static std.@string* StringListConstIteratorValue(std.string_list.const_iterator* iterator)
     {
-        std.d* result = bso(*(int*)a);
-        return result;
+        return StringListNodeValue(*(int*)iterator);
     }
 
     /// <summary>
     /// Advances by following the node's next link, reaching the head after the last element.
     /// </summary>
-    public static std.ap.const_iterator* brg(std.ap.const_iterator* a)
+    public static std.string_list.const_iterator* StringListConstIteratorIncrement(std.string_list.const_iterator* iterator)
     {
-        *(int*)a = *(int*)bsm((std.bp._Node*)*(int*)a);
-        std.ap.const_iterator* result = a;
-        return result;
+        *(int*)iterator = *(int*)StringListNodeNext((std.string_list_val._Node*)*(int*)iterator);
+        return iterator;
     }
 
     /// <summary>
@@ -810,102 +737,96 @@ internal unsafe partial class Module
     /// still compare unequal.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brh(std.ap.const_iterator* a, std.ap.const_iterator* _Right)
+    public static bool StringListConstIteratorEquals(std.string_list.const_iterator* iterator, std.string_list.const_iterator* _Right)
     {
-        return *(int*)a == *(int*)_Right;
+        return *(int*)iterator == *(int*)_Right;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bri(std.ap.const_iterator* a, std.ap.const_iterator* _Right)
+    public static bool StringListConstIteratorNotEquals(std.string_list.const_iterator* iterator, std.string_list.const_iterator* _Right)
     {
-        return !brh(a, _Right);
+        return !StringListConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.ap.iterator* brj(std.ap.iterator* a)
+    public static std.string_list.iterator* StringListIteratorConstruct(std.string_list.iterator* iterator)
     {
-        bre((std.ap.const_iterator*)a);
-        return a;
+        StringListConstIteratorConstruct((std.string_list.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static std.d* brk(std.ap.iterator* a)
+    public static std.@string* StringListIteratorValue(std.string_list.iterator* iterator)
     {
-        std.d* result = brf((std.ap.const_iterator*)a);
-        return result;
+        return StringListConstIteratorValue((std.string_list.const_iterator*)iterator);
     }
 
-    public static std.ap.iterator* brl(std.ap.iterator* a)
+    public static std.string_list.iterator* StringListIteratorIncrement(std.string_list.iterator* iterator)
     {
-        brg((std.ap.const_iterator*)a);
-        std.ap.iterator* result = a;
-        return result;
+        StringListConstIteratorIncrement((std.string_list.const_iterator*)iterator);
+        return iterator;
     }
 
     [SpecialName]
-    public static std.az.iterator* brm(std.az.iterator* a)
+    public static std.element_part_list.iterator* ElementPartListIteratorConstruct(std.element_part_list.iterator* iterator)
     {
-        bvm((std.az.const_iterator*)a);
-        return a;
+        ElementPartListConstIteratorConstruct((std.element_part_list.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static sElementPart** brn(std.az.iterator* a)
+    public static sElementPart** ElementPartListIteratorValue(std.element_part_list.iterator* iterator)
     {
-        sElementPart** result = bvn((std.az.const_iterator*)a);
-        return result;
+        return ElementPartListConstIteratorValue((std.element_part_list.const_iterator*)iterator);
     }
 
-    public static std.az.iterator* bro(std.az.iterator* a)
+    public static std.element_part_list.iterator* ElementPartListIteratorIncrement(std.element_part_list.iterator* iterator)
     {
-        bvo((std.az.const_iterator*)a);
-        std.az.iterator* result = a;
-        return result;
+        ElementPartListConstIteratorIncrement((std.element_part_list.const_iterator*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brp(std.az.const_iterator* a, std.az.const_iterator* _Right)
+    public static bool ElementPartListConstIteratorNotEquals(std.element_part_list.const_iterator* iterator, std.element_part_list.const_iterator* _Right)
     {
-        return !bvp(a, _Right);
+        return !ElementPartListConstIteratorEquals(iterator, _Right);
     }
 
     [SpecialName]
-    public static std.bk.iterator* brq(std.bk.iterator* a)
+    public static std.first_name_tree.iterator* FirstNameTreeIteratorConstruct(std.first_name_tree.iterator* iterator)
     {
-        bvu((std.bk.const_iterator*)a);
-        return a;
+        FirstNameTreeConstIteratorConstruct((std.first_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
-    public static std.bv* brr(std.bk.iterator* a)
+    public static std.first_name_pair* FirstNameTreeIteratorValue(std.first_name_tree.iterator* iterator)
     {
-        std.bv* result = bvt(a);
-        return result;
+        return FirstNameTreeIteratorDeref(iterator);
     }
 
-    public static std.bk.iterator* brs(std.bk.iterator* a)
+    public static std.first_name_tree.iterator* FirstNameTreeIteratorIncrement(std.first_name_tree.iterator* iterator)
     {
-        bvv((std.bk.const_iterator*)a);
-        std.bk.iterator* result = a;
-        return result;
+        FirstNameTreeConstIteratorIncrement((std.first_name_tree.const_iterator*)iterator);
+        return iterator;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool brt(std.bk.const_iterator* a, std.bk.const_iterator* _Right)
+    public static bool FirstNameTreeConstIteratorNotEquals(std.first_name_tree.const_iterator* iterator, std.first_name_tree.const_iterator* _Right)
     {
-        return !bvw(a, _Right);
+        return !FirstNameTreeConstIteratorEquals(iterator, _Right);
     }
 
-    public static void brv(std.bv* a)
+    public static void FirstNamePairDestruct(std.first_name_pair* pair)
     {
-        cig((std.d*)a);
+        StringDestruct((std.@string*)pair);
     }
 
-    public static void brw(std.ca* a)
+    public static void SecondNamePairDestruct(std.second_name_pair* pair)
     {
-        cig((std.d*)a);
+        StringDestruct((std.@string*)pair);
     }
 
-    public static void brx(std.cf* a)
+    public static void IntStringPairDestruct(std.int_string_pair* pair)
     {
-        cig((std.d*)((int)(void*)(int)a + 4));
+        StringDestruct((std.@string*)((int)pair + 4));
     }
 
 }

@@ -1,7 +1,7 @@
-// The native functions and overloads the decompiled Module*.cs code calls but that are not in
-// those files. They are declared as Module.cs declares the C runtime's (extern, no body). None of
-// them is reached by a job on this platform: Mxp's entry points (Module.Entry.cs) run the managed
-// stand-in engine, and no code path from them calls into the decompiled internals.
+// The native functions and overloads the Module*.cs code calls but that are not in those files.
+// They are declared as Module.cs declares the C runtime's (extern, no body). None of them is
+// reached on this platform: Mxp's entry points (Module.Entry.cs) run the managed stand-in engine,
+// and no code path from them calls into the library's internals.
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
@@ -9,351 +9,351 @@ using System.Security;
 internal unsafe partial class Module
 {
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bmr(cElementManager* p1);
+    public static extern void ElementManagerDestruct(cElementManager* manager);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bmv(sInternalElement* p1);
+    public static extern void InternalElementDestruct(sInternalElement* element);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void boc(sElement* p1);
+    public static extern void ElementDestruct(sElement* element);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bod(cElementManager* p1);
+    public static extern void bod(cElementManager* manager);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* boe(std.d* p1);
+    public static extern std.@string* StringConstruct(std.@string* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* boe(std.d* p1, std.d* p2);
+    public static extern std.@string* StringConstruct(std.@string* text, std.@string* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* boe(std.d* p1, std.d* p2, uint p3, uint p4);
+    public static extern std.@string* StringConstruct(std.@string* text, std.@string* other, uint offset, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d.const_iterator* bom(std.d.const_iterator* p1, sbyte* p2);
+    public static extern std.@string.const_iterator* StringConstIteratorConstruct(std.@string.const_iterator* iterator, sbyte* ptr);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bpf(std.aq* p1, std.aq* p2);
+    public static extern void ThirdNameTreeCopyConstruct(std.third_name_tree* tree, std.third_name_tree* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bph(std.aq* p1, std.aq* p2);
+    public static extern void ThirdNameTreeAssign(std.third_name_tree* tree, std.third_name_tree* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bpm(std.aq* p1, std.d* p2);
+    public static extern uint ThirdNameTreeCount(std.third_name_tree* tree, std.@string* key);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bpt(std.bk* p1, std.d* p2);
+    public static extern uint FirstNameTreeCount(std.first_name_tree* tree, std.@string* key);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint bqa(std.j* p1, std.d* p2);
+    public static extern uint SecondNameTreeCount(std.second_name_tree* tree, std.@string* key);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.j.iterator* bqg(std.j.iterator* p1, int p2);
+    public static extern std.second_name_tree.iterator* SecondNameTreeIteratorConstruct(std.second_name_tree.iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.al.iterator* bqt(std.al.iterator* p1, int p2);
+    public static extern std.param_list.iterator* ParamListIteratorConstruct(std.param_list.iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.al.const_iterator* bqw(std.al.const_iterator* p1, int p2);
+    public static extern std.param_list.const_iterator* ParamListConstIteratorConstruct(std.param_list.const_iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.aq.const_iterator* bra(std.aq.const_iterator* p1, int p2);
+    public static extern std.third_name_tree.const_iterator* ThirdNameTreeConstIteratorConstruct(std.third_name_tree.const_iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.ap.const_iterator* bre(std.ap.const_iterator* p1, int p2);
+    public static extern std.string_list.const_iterator* StringListConstIteratorConstruct(std.string_list.const_iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.ap.iterator* brj(std.ap.iterator* p1, int p2);
+    public static extern std.string_list.iterator* StringListIteratorConstruct(std.string_list.iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.az.iterator* brm(std.az.iterator* p1, int p2);
+    public static extern std.element_part_list.iterator* ElementPartListIteratorConstruct(std.element_part_list.iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bk.iterator* brq(std.bk.iterator* p1, int p2);
+    public static extern std.first_name_tree.iterator* FirstNameTreeIteratorConstruct(std.first_name_tree.iterator* iterator, int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* bry(std.d* p1, uint p2, sbyte p3);
+    public static extern std.@string* StringAppend(std.@string* text, uint count, sbyte ch);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* brz(std.d* p1, std.d* p2);
+    public static extern std.@string* StringAssign(std.@string* text, std.@string* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d.iterator* bsb(std.d.iterator* p1, sbyte* p2);
+    public static extern std.@string.iterator* StringIteratorConstruct(std.@string.iterator* iterator, sbyte* ptr);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bsc(std.d.const_iterator* p1, std.d.const_iterator* p2);
+    public static extern bool StringConstIteratorEquals(std.@string.const_iterator* iterator, std.@string.const_iterator* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bn._Node** bsd(std.bn._Node* p1);
+    public static extern std.element_part_list_val._Node** ElementPartListNodeNext(std.element_part_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bn._Node** bse(std.bn._Node* p1);
+    public static extern std.element_part_list_val._Node** ElementPartListNodePrev(std.element_part_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsh(std.az* p1);
+    public static extern void ElementPartListTidy(std.element_part_list* list);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsk(std.cl* p1, std.bn._Node* p2, uint p3);
+    public static extern void ElementPartListNodeAllocDeallocate(std.element_part_list_node_allocator* allocator, std.element_part_list_val._Node* node, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsl(std.cl* p1, std.bn._Node* p2);
+    public static extern void ElementPartListNodeAllocDestroy(std.element_part_list_node_allocator* allocator, std.element_part_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bp._Node** bsm(std.bp._Node* p1);
+    public static extern std.string_list_val._Node** StringListNodeNext(std.string_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bp._Node** bsn(std.bp._Node* p1);
+    public static extern std.string_list_val._Node** StringListNodePrev(std.string_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* bso(int p1);
+    public static extern std.@string* StringListNodeValue(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsr(std.ap* p1);
+    public static extern void StringListTidy(std.string_list* list);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsu(std.cn* p1, std.bp._Node* p2, uint p3);
+    public static extern void StringListNodeAllocDeallocate(std.string_list_node_allocator* allocator, std.string_list_val._Node* node, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bsv(std.cn* p1, std.bp._Node* p2);
+    public static extern void StringListNodeAllocDestroy(std.string_list_node_allocator* allocator, std.string_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bte(std.aq* p1, int p2);
+    public static extern void ThirdNameTreeErase(std.third_name_tree* tree, int root);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** btg(std.aq* p1);
+    public static extern void** ThirdNameTreeLeftmost(std.third_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bth(std.aq* p1);
+    public static extern void** ThirdNameTreeRightmost(std.third_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bti(std.aq* p1);
+    public static extern void** ThirdNameTreeRoot(std.third_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void btj(std.aq* p1);
+    public static extern void ThirdNameTreeTidy(std.third_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool btm(std.br* p1, std.d* p2, std.d* p3);
+    public static extern bool StringLess(std.string_less* less, std.@string* left, std.@string* right);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bts(std.bk* p1);
+    public static extern void** FirstNameTreeLeftmost(std.first_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void btt(std.bk* p1);
+    public static extern void FirstNameTreeTidy(std.first_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bua(std.j* p1, int p2);
+    public static extern void SecondNameTreeErase(std.second_name_tree* tree, int root);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bub(std.j* p1);
+    public static extern void** SecondNameTreeLeftmost(std.second_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** buc(std.j* p1);
+    public static extern void** SecondNameTreeRightmost(std.second_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** bud(std.j* p1);
+    public static extern void** SecondNameTreeRoot(std.second_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bue(std.j* p1);
+    public static extern void SecondNameTreeTidy(std.second_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bum(std.ce* p1);
+    public static extern void OtherTreeTidy(std.other_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.ca* bup(std.j.const_iterator* p1);
+    public static extern std.second_name_pair* SecondNameTreeConstIteratorValue(std.second_name_tree.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void buq(std.j.const_iterator* p1);
+    public static extern void SecondNameTreeConstIteratorConstruct(std.second_name_tree.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bur(std.j.const_iterator* p1);
+    public static extern void SecondNameTreeConstIteratorIncrement(std.second_name_tree.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bus(std.j.const_iterator* p1, std.j.const_iterator* p2);
+    public static extern bool SecondNameTreeConstIteratorEquals(std.second_name_tree.const_iterator* iterator, std.second_name_tree.const_iterator* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.cj._Node** buv(std.cj._Node* p1);
+    public static extern std.param_list_val._Node** ParamListNodeNext(std.param_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.cj._Node** buw(std.cj._Node* p1);
+    public static extern std.param_list_val._Node** ParamListNodePrev(std.param_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sParam* bux(int p1);
+    public static extern sParam* ParamListNodeValue(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bva(std.al* p1);
+    public static extern void ParamListTidy(std.param_list* list);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvd(std.cy* p1, std.cj._Node* p2, uint p3);
+    public static extern void ParamListNodeAllocDeallocate(std.param_list_node_allocator* allocator, std.param_list_val._Node* node, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bve(std.cy* p1, std.cj._Node* p2);
+    public static extern void ParamListNodeAllocDestroy(std.param_list_node_allocator* allocator, std.param_list_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvf(std.al.const_iterator* p1, std.al.const_iterator* p2);
+    public static extern bool ParamListConstIteratorEquals(std.param_list.const_iterator* iterator, std.param_list.const_iterator* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bs* bvh(std.aq.const_iterator* p1);
+    public static extern std.third_name_pair* ThirdNameTreeConstIteratorDeref(std.third_name_tree.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvi(std.aq.const_iterator* p1, std.aq.const_iterator* p2);
+    public static extern bool ThirdNameTreeConstIteratorEquals(std.third_name_tree.const_iterator* iterator, std.third_name_tree.const_iterator* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvj(std.aq.const_iterator* p1);
+    public static extern void ThirdNameTreeConstIteratorStep(std.third_name_tree.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvm(std.az.const_iterator* p1);
+    public static extern void ElementPartListConstIteratorConstruct(std.element_part_list.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sElementPart** bvn(std.az.const_iterator* p1);
+    public static extern sElementPart** ElementPartListConstIteratorValue(std.element_part_list.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvo(std.az.const_iterator* p1);
+    public static extern void ElementPartListConstIteratorIncrement(std.element_part_list.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvp(std.az.const_iterator* p1, std.az.const_iterator* p2);
+    public static extern bool ElementPartListConstIteratorEquals(std.element_part_list.const_iterator* iterator, std.element_part_list.const_iterator* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.bv* bvt(std.bk.iterator* p1);
+    public static extern std.first_name_pair* FirstNameTreeIteratorDeref(std.first_name_tree.iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvu(std.bk.const_iterator* p1);
+    public static extern void FirstNameTreeConstIteratorConstruct(std.first_name_tree.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void bvv(std.bk.const_iterator* p1);
+    public static extern void FirstNameTreeConstIteratorIncrement(std.first_name_tree.const_iterator* iterator);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool bvw(std.bk.const_iterator* p1, std.bk.const_iterator* p2);
+    public static extern bool FirstNameTreeConstIteratorEquals(std.first_name_tree.const_iterator* iterator, std.first_name_tree.const_iterator* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void chg(sbyte* p1, sbyte* p2, uint p3);
+    public static extern void CharTraitsCopy(sbyte* dest, sbyte* source, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern int chh(sbyte* p1, sbyte* p2, uint p3);
+    public static extern int CharTraitsCompare(sbyte* left, sbyte* right, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint chi(sbyte* p1);
+    public static extern uint CharTraitsLength(sbyte* chars);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint chj(std.d* p1);
+    public static extern uint StringSize(std.@string* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void chr(std.d* p1, uint p2);
+    public static extern void StringSetLength(std.@string* text, uint length);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void chs(sbyte* p1, uint p2, sbyte p3);
+    public static extern void CharTraitsAssign(sbyte* dest, uint count, sbyte ch);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern bool cht(std.d* p1, uint p2, bool p3);
+    public static extern bool StringGrow(std.@string* text, uint newSize, bool trim);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* chz(std.d* p1);
+    public static extern sbyte* StringConstPtr(std.@string* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cia(sbyte* p1, sbyte* p2, uint p3);
+    public static extern void CharTraitsMove(sbyte* dest, sbyte* source, uint count);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cid(std.bl* p1, std.bl* p2);
+    public static extern void cid(std.bl* target, std.bl* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* cif(std.d* p1);
+    public static extern sbyte* StringCStr(std.@string* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cig(std.d* p1);
+    public static extern void StringDestruct(std.@string* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cij(cEntityManager* p1);
+    public static extern void EntityManagerDestruct(cEntityManager* entities);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern uint cjd(std.d* p1);
+    public static extern uint StringLength(std.@string* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cjk(std.eq* p1);
+    public static extern void PairDestruct(std.string_tree_pair* pair);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.d* cjl(std.et._Node* p1);
+    public static extern std.@string* NodeKey(std.string_tree_val._Node* node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.et._Node** cjs(std.ep* p1);
+    public static extern std.string_tree_val._Node** TreeLeftmost(std.string_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.et._Node* clf(std.ep* p1);
+    public static extern std.string_tree_val._Node* MapNewHead(std.string_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cmi(cMXPParser* p1);
+    public static extern void ParserDestruct(cMXPParser* parser);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void coi(cMXPProcessor* p1);
+    public static extern void coi(cMXPProcessor* processor);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cph(cMXPState* p1);
+    public static extern void StateDestruct(cMXPState* state);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cpl(cMXPState* p1, RGB p2);
+    public static extern void StateSetColor(cMXPState* state, RGB color);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cqb(cMXPState* p1);
+    public static extern void cqb(cMXPState* state);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void ctu(std.gi* p1);
+    public static extern void StringMapTreeTidy(std.string_map_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* cuv(int p1);
+    public static extern sbyte* StringMapNodeIsNil(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node** cuw(int p1);
+    public static extern std.string_map_tree_val._Node** StringMapNodeLeft(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node** cux(int p1);
+    public static extern std.string_map_tree_val._Node** StringMapNodeParent(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node** cuy(int p1);
+    public static extern std.string_map_tree_val._Node** StringMapNodeRight(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node* cwm(int p1);
+    public static extern std.string_map_tree_val._Node* StringMapSubtreeMax(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node* cwn(int p1);
+    public static extern std.string_map_tree_val._Node* StringMapSubtreeMin(int node);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gp._Node* cwr(std.gi* p1);
+    public static extern std.string_map_tree_val._Node* StringMapTreeNewHead(std.string_map_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gg._Node* cxr(uint p1, int p2);
+    public static extern std.closing_tag_list_val._Node* AllocateClosingTagListNodes(uint count, int hint);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern std.gr._Node* cxw(uint p1, int p2);
+    public static extern std.result_list_val._Node* AllocateResultListNodes(uint count, int hint);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cyq(cResultHandler* p1);
+    public static extern void ResultHandlerDestruct(cResultHandler* handler);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern mxpResult* czr(cResultHandler* p1, std.d* p2, std.d* p3, std.d* p4, RGB p5);
+    public static extern mxpResult* CreateGaugeResult(cResultHandler* handler, std.@string* variable, std.@string* maxvariable, std.@string* caption, RGB color);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void czv(cResultHandler* p1, mxpResult* p2);
+    public static extern void ResultHandlerAddToList(cResultHandler* handler, mxpResult* result);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern mxpResult** czy(std.fo* p1);
+    public static extern mxpResult** ResultListFront(std.result_list* list);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void czz(std.fo* p1);
+    public static extern void ResultListPopFront(std.result_list* list);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dag(int p1);
+    public static extern void LocaleFacetIncref(int facet);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dai(std.hm* p1, std.hm* p2);
+    public static extern void DebugHeapBasicStringCopyConstruct(std.debug_heap_basic_string* text, std.debug_heap_basic_string* other);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void dam(std.hm* p1, bool p2, int p3);
+    public static extern void DebugHeapBasicStringTidy(std.debug_heap_basic_string* text, bool built, int newSize);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void** dbl(std.aq* p1);
+    public static extern void** ThirdNameTreeLeftmostConst(std.third_name_tree* tree);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern sbyte* dbq(std.d* p1);
+    public static extern sbyte* StringPtr(std.@string* text);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void* @new(uint p1, void* p2);
+    public static extern void* @new(uint size, void* place);
 
 }
