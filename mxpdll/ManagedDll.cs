@@ -640,7 +640,7 @@ namespace mxpdll
 		public override string ToString()
 		{
 			StringBuilder sb = new StringBuilder();
-			sb.Append(String.Format("Gaufe - variable : {0}",variable));
+			sb.Append(String.Format("Gauge - variable : {0}",variable));
 			sb.Append(String.Format(" maxvariable : {0}",maxvariable));
 			sb.Append(String.Format(" caption : {0}",caption));
 			sb.Append(String.Format(" color : {0}",color));
