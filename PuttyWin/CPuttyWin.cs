@@ -6,16 +6,16 @@ public unsafe partial class CPuttyWin : IPuttyWinNS.IPuttyWin
 {
     private HWND__* hwnd;
     private HINSTANCE__* hmod;
-    private fncalls putty;
+    private TerminalFunctions putty;
     public CPuttyWin()
     {
         hmod = null;
     }
     /// <summary>
-    /// Runs the finalizer explicitly and suppresses the GC's later call, so native cleanup happens
-    /// once and deterministically.
+    /// Runs Finalize, the native cleanup, explicitly and suppresses the GC's later call, so native
+    /// cleanup happens once and deterministically.
     /// </summary>
-    public void __dtor()
+    public void Dispose()
     {
         GC.SuppressFinalize(this);
         Finalize();

@@ -263,25 +263,25 @@ internal unsafe partial class Module
     /// store does. Only command 5 (open for reading) can report failure, and command 7 returns the
     /// stored integer, with value used as its default.
     /// </summary>
-    public static int managed_store(sbyte* sessname, int command, sbyte* key, sbyte* buf, int buflen, int value, void* puttystore)
+    public static int managed_store(sbyte* sessionname, int command, sbyte* key, sbyte* buf, int buflen, int value, void* puttystore)
     {
         CPuttyStore* store = (CPuttyStore*)puttystore;
         switch (command)
         {
             case 1:
-                StoreOpenSettingsW(store, sessname);
+                StoreOpenSettingsW(store, sessionname);
                 return 1;
             case 2:
-                StoreWriteSettingS(store, sessname, key, buf);
+                StoreWriteSettingS(store, sessionname, key, buf);
                 return 1;
             case 3:
-                StoreWriteSettingI(store, sessname, key, value);
+                StoreWriteSettingI(store, sessionname, key, value);
                 return 1;
             case 4:
-                StoreCloseSettingsW(store, sessname);
+                StoreCloseSettingsW(store, sessionname);
                 return 1;
             case 5:
-                if (StoreOpenSettingsR(store, sessname) != null)
+                if (StoreOpenSettingsR(store, sessionname) != null)
                 {
                     return 1;
                 }
@@ -291,17 +291,17 @@ internal unsafe partial class Module
                 }
             case 6:
                 // For string reads, the result is written into buf, limited by buflen.
-                StoreReadSettingS(store, sessname, key, buf, buflen);
+                StoreReadSettingS(store, sessionname, key, buf, buflen);
                 return 1;
             case 7:
             {
-                return StoreReadSettingI(store, sessname, key, value);
+                return StoreReadSettingI(store, sessionname, key, value);
             }
             case 8:
-                StoreCloseSettingsR(store, sessname);
+                StoreCloseSettingsR(store, sessionname);
                 return 1;
             case 9:
-                StoreDelSettings(store, sessname);
+                StoreDelSettings(store, sessionname);
                 return 1;
             case 10:
                 StoreEnumSettingsStart(store);

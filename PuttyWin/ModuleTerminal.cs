@@ -22,17 +22,17 @@ internal unsafe partial class Module
     // Strings cross to the managed side through new string(sbyte*), which decodes UTF-8 under Mono.
     private static void CopyOut(string s, sbyte* buf, int buflen)
     {
-        byte[] b = Encoding.UTF8.GetBytes(s == null ? "" : s);
-        int n = Math.Min(b.Length, buflen - 1);
-        for (int i = 0; i < n; i++)
-            buf[i] = (sbyte)b[i];
-        buf[n] = 0;
+        byte[] bytes = Encoding.UTF8.GetBytes(s == null ? "" : s);
+        int length = Math.Min(bytes.Length, buflen - 1);
+        for (int i = 0; i < length; i++)
+            buf[i] = (sbyte)bytes[i];
+        buf[length] = 0;
     }
 
     // ReadSettingS into buf; a missing key leaves buf empty.
-    public static void StoreReadSettingS(CPuttyStore* store, sbyte* sessname, sbyte* key, sbyte* buf, int buflen)
+    public static void StoreReadSettingS(CPuttyStore* store, sbyte* sessionname, sbyte* key, sbyte* buf, int buflen)
     {
-        CopyOut(GetStoreTarget((StoreRoot*)store).ReadSettingS(new string(sessname), new string(key), ""), buf, buflen);
+        CopyOut(GetStoreTarget((StoreRoot*)store).ReadSettingS(new string(sessionname), new string(key), ""), buf, buflen);
     }
 
     // EnumSettingsNext into buf; "" after the last session.

@@ -36,7 +36,7 @@ internal struct CPuttyStore
 
 // The terminal's function table, filled by CPuttyWin.LoadTerminal from the terminal instance
 // each window has of its own.
-internal struct fncalls
+internal struct TerminalFunctions
 {
     public Action<IntPtr, string, int, TerminalEngine.Callbacks> init;
     public Func<IntPtr, int, IntPtr, IntPtr, IntPtr> wndproc;
