@@ -389,15 +389,16 @@ namespace PuttyControl
 			}
 		}
 
+		// keyCode is the typed character, or the virtual-key code when virtualKey is set
 		public class KeyPressedEventArgs: EventArgs
 		{
-			public readonly char c;
-			public readonly bool vk;
+			public readonly char keyCode;
+			public readonly bool virtualKey;
 
-			public KeyPressedEventArgs(char c, bool vk)
+			public KeyPressedEventArgs(char keyCode, bool virtualKey)
 			{
-				this.c = c;
-				this.vk = vk;
+				this.keyCode = keyCode;
+				this.virtualKey = virtualKey;
 			}
 		}
 
