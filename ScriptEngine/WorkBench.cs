@@ -945,7 +945,7 @@ namespace ScriptEngine
 			if(args.special)
 				{
 				// A soft key bound by a script takes priority over the built-in scroll keys.
-				if(inter.InterpretSoftkey(args.str)) return;
+				if(inter.InterpretSoftkey(args.text)) return;
 
 				switch(args.control)
 					{
@@ -977,7 +977,7 @@ namespace ScriptEngine
 				return;
 				}
 
-			inter.Interpret(args.str, true);
+			inter.Interpret(args.text, true);
 			}
 
 		/// <summary>

@@ -6,6 +6,6 @@ namespace TabCompleteNS
 	/// </summary>
 	public interface ITabComplete
 	{
-		string Complete(string abb);
+		string Complete(string prefix);
 	}
 }

@@ -17,19 +17,19 @@ namespace WintinInput
 		public delegate void InputControlEventHandler (object sender, InputControlEventArgs args);
 		public class InputControlEventArgs: System.EventArgs
 		{
-			public readonly string str;
+			public readonly string text;
 			public readonly bool special;
 			public readonly int control;
 
-			public InputControlEventArgs(string str)
+			public InputControlEventArgs(string text)
 			{
-				this.str=str;
+				this.text=text;
 				special=false;
 			}
 			public InputControlEventArgs (int control, string desc)
 			{
 				special=true;
-				str=desc;
+				text=desc;
 				this.control=control;
 			}
 		}
@@ -55,7 +55,7 @@ namespace WintinInput
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 		private ArrayList history;
-		private MyNativeWindow nativeWindow;
+		private TextBoxWindow textBoxWindow;
 
 		private int backindex=0;
 		private bool suppressWMChar=false;
@@ -78,11 +78,11 @@ namespace WintinInput
 			history=new ArrayList();
 			registeredSoftkeys=new SortedList();
 
-            nativeWindow = new MyNativeWindow(this);
-            nativeWindow.AssignHandle(this.textBox.Handle);
+            textBoxWindow = new TextBoxWindow(this);
+            textBoxWindow.AssignHandle(this.textBox.Handle);
             // Mono keeps the subclass registered for the destroyed window, and a key message
             // still queued for it (the key-up of the Return that closed the program) then fails.
-            textBox.HandleDestroyed += (s, e) => nativeWindow.ReleaseHandle();
+            textBox.HandleDestroyed += (s, e) => textBoxWindow.ReleaseHandle();
             // Mono's text box inserts Return and Tab from its key-press event, before the window
             // procedure below can drop their WM_CHAR.
             textBox.KeyPress += (s, e) => e.Handled = e.KeyChar == '\r' || e.KeyChar == '\t';
@@ -92,15 +92,15 @@ namespace WintinInput
             SetupSoftkeys();
         }
 
-		private class MyNativeWindow : System.Windows.Forms.NativeWindow
+		private class TextBoxWindow : System.Windows.Forms.NativeWindow
 		{
             InputControl inputControl;
-            bool suppress_char;
+            bool suppressChar;
 
-            public MyNativeWindow(InputControl inputControl)
+            public TextBoxWindow(InputControl inputControl)
 			{
 				this.inputControl = inputControl;
-                suppress_char = false;
+                suppressChar = false;
 			}
 
             protected override void WndProc(ref Message m)
@@ -116,32 +116,32 @@ namespace WintinInput
                 switch (m.Msg)
                 {
                     case WM_SYSKEYDOWN:
-                        // suppress_char stays set until the matching key-up, so the WM_CHAR
+                        // suppressChar stays set until the matching key-up, so the WM_CHAR
                         // produced by a key this control handled never reaches the text box.
-                        suppress_char = inputControl.TrackKey((int)m.WParam, (int)m.LParam);
+                        suppressChar = inputControl.TrackKey((int)m.WParam, (int)m.LParam);
 
-                        if (!suppress_char)
+                        if (!suppressChar)
                             base.WndProc(ref m);
                         break;
 
                     case WM_KEYDOWN:
-                        suppress_char = inputControl.TrackKey((int)m.WParam, (int)m.LParam);
+                        suppressChar = inputControl.TrackKey((int)m.WParam, (int)m.LParam);
 
-                        if (!suppress_char)
+                        if (!suppressChar)
                             base.WndProc(ref m);
                         break;
 
                     case WM_KEYUP:
                     case WM_SYSKEYUP:
                         inputControl.TrackKey((int)m.WParam, (int)m.LParam.ToInt64());
-                        suppress_char = false;
+                        suppressChar = false;
                         break;
 
                     case WM_CHAR:
                         // Return and Tab characters are always dropped, because OverrideControl
                         // already acted on their key-down and the multiline box would otherwise
                         // insert a newline or tab.
-                        if ((int)m.WParam != VK_RETURN && (int)m.WParam != VK_TAB && !suppress_char)
+                        if ((int)m.WParam != VK_RETURN && (int)m.WParam != VK_TAB && !suppressChar)
                             base.WndProc(ref m);
                         break;
 
@@ -341,9 +341,9 @@ namespace WintinInput
 			else textBox.SelectAll();
 		}
 
-		public void OnControlPressed(int vk)
+		public void OnControlPressed(int key)
 		{
-			InputControlEventArgs e=new InputControlEventArgs(vk, (string)softkeys[vk]);
+			InputControlEventArgs e=new InputControlEventArgs(key, (string)softkeys[key]);
 
 			OnInput(e);
 		}
@@ -383,10 +383,10 @@ namespace WintinInput
 				return;
 			// Searches backwards from the character before the caret for the space that starts the
 			// current word.
-			int sp = textBox.Text.LastIndexOf(" ", textBox.SelectionStart - 1, textBox.SelectionStart - 1);
+			int space = textBox.Text.LastIndexOf(" ", textBox.SelectionStart - 1, textBox.SelectionStart - 1);
 
 
-			if (sp == textBox.SelectionStart)
+			if (space == textBox.SelectionStart)
 				// -- all selected --
 				return;
 
@@ -394,14 +394,14 @@ namespace WintinInput
 			string search;
 			// A space at index 0, or none at all, makes the search take everything from the start
 			// of the text up to the caret.
-			if (sp < 1)
+			if (space < 1)
 				search = textBox.Text.Substring(0, textBox.SelectionStart);
 			else
-				search = textBox.Text.Substring(sp + 1, textBox.SelectionStart - (sp + 1));
+				search = textBox.Text.Substring(space + 1, textBox.SelectionStart - (space + 1));
 
-			string rep = tabComplete.Complete(search);
-			if (rep != null && rep != "")
-				textBox.SelectedText = rep.Substring(search.Length);
+			string completion = tabComplete.Complete(search);
+			if (completion != null && completion != "")
+				textBox.SelectedText = completion.Substring(search.Length);
 		}
 		public void OnHomePressed()
 		{

@@ -20,7 +20,7 @@ public class InputControlTests
     {
         var input = new InputControl { Dock = DockStyle.Fill };
         form.Controls.Add(input);
-        input.Input += (s, e) => { if (!e.special) entered.Add(e.str); };
+        input.Input += (s, e) => { if (!e.special) entered.Add(e.text); };
         form.Show();
         input.Focus();
         Application.DoEvents();
