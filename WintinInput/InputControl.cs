@@ -161,10 +161,10 @@ namespace WintinInput
 
             // Ctrl and Shift state is tracked from the raw down and up messages, so a modifier
             // released while focus was elsewhere stays set until its next key-up arrives here.
-            if (keycode == 17)
+            if (keycode == (int)Keys.ControlKey)
                 ctrl = !up;
 
-            if (keycode == 16)
+            if (keycode == (int)Keys.ShiftKey)
                 shift = !up;
 
             if (!up)
@@ -408,7 +408,7 @@ namespace WintinInput
 			// Ctrl, as tracked from the key messages, is down now; Ctrl+Home and Ctrl+End go
 			// to the host instead of moving the caret.
 			if (ctrl)
-				OnControlPressed(0x24);
+				OnControlPressed((int)Keys.Home);
 			else
 			{
 				textBox.SelectionStart=0;
@@ -418,7 +418,7 @@ namespace WintinInput
 		public void OnEndPressed()
 		{
 			if (ctrl)
-				OnControlPressed(0x23);
+				OnControlPressed((int)Keys.End);
 			else
 			{
 				textBox.SelectionStart=textBox.Text.Length+1;
@@ -467,26 +467,26 @@ namespace WintinInput
 
 			switch(key)
 			{
-				case 40:	// down
+				case (int)Keys.Down:
 					OnDownarrowPressed();
 					break;
-				case 38:	// up
+				case (int)Keys.Up:
 					OnUparrowPressed();
 					break;
-				case 13:	// enter
+				case (int)Keys.Enter:
 					OnEnterPressed();
 					break;
-				case 9:		// tab
+				case (int)Keys.Tab:
 					OnTabPressed();
 					break;
-				case 36:	// home
+				case (int)Keys.Home:
 					OnHomePressed();
 					break;
-				case 35:	// end
+				case (int)Keys.End:
 					OnEndPressed();
 					break;
-				case 33:	// page up
-				case 34:	// page down
+				case (int)Keys.PageUp:
+				case (int)Keys.PageDown:
 					OnControlPressed(key);
 					break;
 				default:
