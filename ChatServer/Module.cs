@@ -34,6 +34,28 @@ namespace ChatServer
 
     internal unsafe partial class Module
     {
+        #region other entrypoints
+        /// <summary>
+        /// The C runtime start-up that ManagedWrapper runs when the library is loaded; this
+        /// assembly has nothing to start, so it reports success.
+        /// </summary>
+        public static int __crt_dll_initialize()
+        {
+            return 1;
+        }
+
+        public static unsafe int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
+        {
+            Console.WriteLine("DllMain is called...");
+            // Returning nonzero reports a successful load; zero would make the loader fail the
+            // attach.
+            return 1;
+        }
+        #endregion
+    }
+
+    internal unsafe partial class Module
+    {
         #region class ChatServer::Wrapper
         /// <returns>Type: <c>ChatServer::Wrapper*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -44,7 +66,7 @@ namespace ChatServer
         /// <returns>Type: <c>void*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern void* OperatorNew(uint size);
+        public static extern void* @new(uint size);
         
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]

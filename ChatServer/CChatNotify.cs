@@ -18,28 +18,6 @@ namespace ChatServer
 
     internal unsafe partial class Module
     {
-        #region other entrypoints
-        /// <summary>
-        /// The C runtime start-up that ManagedWrapper runs when the library is loaded; this
-        /// assembly has nothing to start, so it reports success.
-        /// </summary>
-        public static int __crt_dll_initialize()
-        {
-            return 1;
-        }
-
-        public static unsafe int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
-        {
-            Console.WriteLine("DllMain is called...");
-            // Returning nonzero reports a successful load; zero would make the loader fail the
-            // attach.
-            return 1;
-        }
-        #endregion
-    }
-
-    internal unsafe partial class Module
-    {
         /// <summary>
         /// The events slot sits one pointer past the start of the notifier, after its vtable
         /// pointer. The native text is copied into a managed string before dispatch.
