@@ -3,8 +3,8 @@ using System;
 namespace ChatServer
 {
     /// <summary>
-    /// Native code sees this as two pointer-sized fields, the vtable pointer and then the events
-    /// slot, so the managed layout must keep exactly that size.
+    /// Commands allocates this by its size and reaches it through pointers as two pointer-sized
+    /// fields, the vtable pointer and then the events slot, so the layout must keep exactly that size.
     /// </summary>
     public struct CChatNotify {
         // Reached through the notifier's address, not by name. The vtable pointer's slot keeps the
@@ -20,13 +20,13 @@ namespace ChatServer
     {
         /// <summary>
         /// The events slot sits one pointer past the start of the notifier, after its vtable
-        /// pointer. The native text is copied into a managed string before dispatch.
+        /// pointer. The C string is copied into a managed string before dispatch.
         /// </summary>
         public static unsafe int OnPrintChatText(CChatNotify* notify, sbyte* szMsg)
         {
             Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr))).PrintChatText(new string(szMsg));
             // Every handler returns 1 after dispatching. An exception from the event handler is
-            // not caught here and would cross into native code.
+            // not caught here and goes on to the caller.
             return 1;
         }
         public static unsafe int OnPrintSnoop(CChatNotify* notify, sbyte* szMsg)

@@ -14,7 +14,7 @@ namespace ChatServer
 
 		public Commands(IChatEvents events)
 		{
-			// Native memory is taken with malloc and built in place by calling the constructor
+			// Unmanaged memory is taken with malloc and built in place by calling the constructor
 			// directly; the garbage collector never frees or moves it.
 			pNotify = (CChatNotify*) malloc(sizeof(CChatNotify));
 			// The constructor's returned pointer replaces the raw block, so later calls use
@@ -43,7 +43,7 @@ namespace ChatServer
 		}
 
 		/// <summary>
-		/// Marshalled as a one-byte value to match the native bool parameter.
+		/// Marshalled as a one-byte value, the size of a C++ bool.
 		/// </summary>
 		public int AutoAccept([MarshalAs(UnmanagedType.U1)]bool acc)
 		{
@@ -64,7 +64,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_Call(pWrapper, szAddress, szPort);
 
-			// Both buffers are freed only after the native call returns, so the engine must not
+			// Both buffers are freed only after the engine call returns, so the engine must not
 			// keep these pointers; if it throws, the buffers are not freed.
 			Marshal.FreeHGlobal(iptrAddress);
 			Marshal.FreeHGlobal(iptrPort);
@@ -359,7 +359,7 @@ namespace ChatServer
 			sbyte* szName = (sbyte*) iptrName.ToPointer();
 
 			sbyte* szStatus = Wrapper_FileStatus(pWrapper, szName);
-			// Copied before either buffer is released, so the string does not depend on native
+			// Copied before either buffer is released, so the string does not depend on unmanaged
 			// memory.
 			string status = new string(szStatus);
 			Marshal.FreeHGlobal(iptrName);

@@ -57,6 +57,9 @@ namespace ChatServer
     internal unsafe partial class Module
     {
         #region class ChatServer::Wrapper
+        // The C++ Wrapper class's constructor, operator new and methods. No library is bound to
+        // them and nothing calls them: Commands calls its own managed Wrapper_ methods of the same
+        // names (Wrapper.cs).
         /// <returns>Type: <c>ChatServer::Wrapper*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SpecialName]
