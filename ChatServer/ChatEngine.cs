@@ -109,19 +109,19 @@ namespace ChatServer
 			return 0;
 		}
 
-		public int AutoAccept(bool acc)
+		public int AutoAccept(bool on)
 		{
-			autoAccept = acc;
-			Text("Auto-accept is " + (acc ? "on." : "off."));
+			autoAccept = on;
+			Text("Auto-accept is " + (on ? "on." : "off."));
 			return 0;
 		}
 
-		public int DND(bool flg)
+		public int DND(bool on)
 		{
-			dnd = flg;
+			dnd = on;
 			foreach(ChatPeer peer in Peers())
-				Send(peer, DoNotDisturb, "\n" + name + (flg ? " is now" : " is no longer") + " in do not disturb mode.\n");
-			Text("Do not disturb is " + (flg ? "on." : "off."));
+				Send(peer, DoNotDisturb, "\n" + name + (on ? " is now" : " is no longer") + " in do not disturb mode.\n");
+			Text("Do not disturb is " + (on ? "on." : "off."));
 			return 0;
 		}
 
@@ -235,8 +235,8 @@ namespace ChatServer
 				client.Connect(address, callPort);
 				client.ReceiveTimeout = HandshakeTimeout;
 				peer = new ChatPeer(client) { Address = address, Port = callPort };
-				string me = ip.Length > 0 ? ip : ((IPEndPoint) client.Client.LocalEndPoint).Address.ToString();
-				peer.Write("CHAT:" + name + "\n" + me + port.ToString().PadRight(5));
+				string ownAddress = ip.Length > 0 ? ip : ((IPEndPoint) client.Client.LocalEndPoint).Address.ToString();
+				peer.Write("CHAT:" + name + "\n" + ownAddress + port.ToString().PadRight(5));
 				string answer = peer.ReadLine();
 				if(!answer.StartsWith("YES:"))
 				{
@@ -414,9 +414,9 @@ namespace ChatServer
 					break;
 				case SnoopData:
 					// Two digits of foreground colour, two of background, then the line.
-					int f, bk;
-					if(text.Length >= 4 && int.TryParse(text.Substring(0, 2), out f) && int.TryParse(text.Substring(2, 2), out bk))
-						events.PrintSnoop(Colour(text.Substring(4), f, bk));
+					int foreground, background;
+					if(text.Length >= 4 && int.TryParse(text.Substring(0, 2), out foreground) && int.TryParse(text.Substring(2, 2), out background))
+						events.PrintSnoop(Colour(text.Substring(4), foreground, background));
 					break;
 			}
 		}

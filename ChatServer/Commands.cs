@@ -45,9 +45,9 @@ namespace ChatServer
 		/// <summary>
 		/// Marshalled as a one-byte value, the size of a C++ bool.
 		/// </summary>
-		public int AutoAccept([MarshalAs(UnmanagedType.U1)]bool acc)
+		public int AutoAccept([MarshalAs(UnmanagedType.U1)]bool on)
 		{
-			return Wrapper_AutoAccept(pWrapper, acc);
+			return Wrapper_AutoAccept(pWrapper, on);
 		}
 
 		/// <summary>
@@ -125,17 +125,17 @@ namespace ChatServer
 			return Wrapper_ChatFore(pWrapper, nFore);
 		}
 
-		public int ChatGroup(string name, string line)
+		public int ChatGroup(string group, string line)
 		{
-			IntPtr iptrName = Marshal.StringToHGlobalAnsi(name);
-			sbyte* szName = (sbyte*) iptrName.ToPointer();
+			IntPtr iptrGroup = Marshal.StringToHGlobalAnsi(group);
+			sbyte* szGroup = (sbyte*) iptrGroup.ToPointer();
 
 			IntPtr iptrLine = Marshal.StringToHGlobalAnsi(line);
 			sbyte* szLine = (sbyte*) iptrLine.ToPointer();
 
-			int nResult = Wrapper_ChatGroup(pWrapper, szName, szLine);
+			int nResult = Wrapper_ChatGroup(pWrapper, szGroup, szLine);
 
-			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrGroup);
 			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
@@ -276,9 +276,9 @@ namespace ChatServer
 		/// <summary>
 		/// One-byte marshalling as in AutoAccept.
 		/// </summary>
-		public int DND([MarshalAs(UnmanagedType.U1)]bool flg)
+		public int DND([MarshalAs(UnmanagedType.U1)]bool on)
 		{
-			return Wrapper_DND(pWrapper, flg);
+			return Wrapper_DND(pWrapper, on);
 		}
 
 		public int DownloadPath(string path)
@@ -321,17 +321,17 @@ namespace ChatServer
 			return nResult;
 		}
 
-		public int EmoteGroup(string name, string line)
+		public int EmoteGroup(string group, string line)
 		{
-			IntPtr iptrName = Marshal.StringToHGlobalAnsi(name);
-			sbyte* szName = (sbyte*) iptrName.ToPointer();
+			IntPtr iptrGroup = Marshal.StringToHGlobalAnsi(group);
+			sbyte* szGroup = (sbyte*) iptrGroup.ToPointer();
 
 			IntPtr iptrLine = Marshal.StringToHGlobalAnsi(line);
 			sbyte* szLine = (sbyte*) iptrLine.ToPointer();
 
-			int nResult = Wrapper_EmoteGroup(pWrapper, szName, szLine);
+			int nResult = Wrapper_EmoteGroup(pWrapper, szGroup, szLine);
 
-			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrGroup);
 			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;

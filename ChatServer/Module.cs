@@ -81,11 +81,11 @@ namespace ChatServer
         [SuppressUnmanagedCodeSecurity]
         public static extern int Wrapper_StopChatServer(Wrapper* wrapper);
         
-        /// <param name="acc">Type: <c>bool</c></param>
+        /// <param name="on">Type: <c>bool</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int Wrapper_AutoAccept(Wrapper* wrapper, bool acc);
+        public static extern int Wrapper_AutoAccept(Wrapper* wrapper, bool on);
         
         /// <param name="address">Type: <c>const char*</c></param>
         /// <param name="port">Type: <c>const char*</c></param>
@@ -202,11 +202,11 @@ namespace ChatServer
         [SuppressUnmanagedCodeSecurity]
         public static extern sbyte* Wrapper_ChatVersions(Wrapper* wrapper);
         
-        /// <param name="flg">Type: <c>const bool</c></param>
+        /// <param name="on">Type: <c>const bool</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int Wrapper_DND(Wrapper* wrapper, bool flg);
+        public static extern int Wrapper_DND(Wrapper* wrapper, bool on);
         
         /// <param name="path">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>

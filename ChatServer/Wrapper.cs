@@ -92,7 +92,7 @@ namespace ChatServer
 
 		private static int Wrapper_StartChatServer(Wrapper* wrapper) { return Engine(wrapper).StartChatServer(); }
 		private static int Wrapper_StopChatServer(Wrapper* wrapper) { return Engine(wrapper).StopChatServer(); }
-		private static int Wrapper_AutoAccept(Wrapper* wrapper, bool acc) { return Engine(wrapper).AutoAccept(acc); }
+		private static int Wrapper_AutoAccept(Wrapper* wrapper, bool on) { return Engine(wrapper).AutoAccept(on); }
 		private static int Wrapper_Call(Wrapper* wrapper, sbyte* address, sbyte* port) { return Engine(wrapper).Call(new string(address), new string(port)); }
 		private static int Wrapper_Chat(Wrapper* wrapper, sbyte* name, sbyte* line) { return Engine(wrapper).Chat(new string(name), new string(line)); }
 		private static int Wrapper_ChatAll(Wrapper* wrapper, sbyte* line) { return Engine(wrapper).ChatAll(new string(line)); }
@@ -112,7 +112,7 @@ namespace ChatServer
 		private static void Wrapper_DeleteData(Wrapper* wrapper, sbyte* data) { Marshal.FreeHGlobal((IntPtr) data); }
 		private static sbyte* Wrapper_ChatList(Wrapper* wrapper) { return Buffer(Engine(wrapper).ChatList()); }
 		private static sbyte* Wrapper_ChatVersions(Wrapper* wrapper) { return Buffer(Engine(wrapper).ChatVersions()); }
-		private static int Wrapper_DND(Wrapper* wrapper, bool flg) { return Engine(wrapper).DND(flg); }
+		private static int Wrapper_DND(Wrapper* wrapper, bool on) { return Engine(wrapper).DND(on); }
 		private static int Wrapper_DownloadPath(Wrapper* wrapper, sbyte* path) { return Engine(wrapper).DownloadPath(new string(path)); }
 		private static int Wrapper_Emote(Wrapper* wrapper, sbyte* name, sbyte* line) { return Engine(wrapper).Emote(new string(name), new string(line)); }
 		private static int Wrapper_EmoteAll(Wrapper* wrapper, sbyte* line) { return Engine(wrapper).EmoteAll(new string(line)); }
