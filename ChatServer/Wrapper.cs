@@ -35,7 +35,7 @@ namespace ChatServer
 	/// </summary>
 	public struct Wrapper
 	{
-		internal int handle;
+		internal int engineKey;
 	}
 
 	/// <summary>
@@ -63,13 +63,13 @@ namespace ChatServer
 
 		private static ChatEngine Engine(Wrapper* wrapper)
 		{
-			return (ChatEngine) GetHandle(wrapper->handle);
+			return (ChatEngine) GetHandle(wrapper->engineKey);
 		}
 
 		// Engine text handed back as an ANSI buffer, released again by Wrapper_DeleteData.
-		private static sbyte* Buffer(string s)
+		private static sbyte* Buffer(string text)
 		{
-			return (sbyte*) Marshal.StringToHGlobalAnsi(s);
+			return (sbyte*) Marshal.StringToHGlobalAnsi(text);
 		}
 
 		private static void* malloc(int size)
@@ -86,7 +86,7 @@ namespace ChatServer
 
 		private static Wrapper* Wrapper_ctor(Wrapper* wrapper, IChatNotify* notify)
 		{
-			wrapper->handle = AddHandle(new ChatEngine((IChatEvents) GetHandle(*(int*) notify)));
+			wrapper->engineKey = AddHandle(new ChatEngine((IChatEvents) GetHandle(*(int*) notify)));
 			return wrapper;
 		}
 
