@@ -370,9 +370,9 @@ namespace ConnectionHandler {
 		/// </summary>
 		public string[] MudNames()
 		{
-			string[] ret = new string[muds.Count];
-			muds.Keys.CopyTo(ret, 0);
-			return ret;
+			string[] names = new string[muds.Count];
+			muds.Keys.CopyTo(names, 0);
+			return names;
 		}
 		
 		/// <summary>
@@ -382,15 +382,15 @@ namespace ConnectionHandler {
 		{
 			ArrayList list = new ArrayList();
 			
-			foreach (CharInfo ci in chars)
+			foreach (CharInfo charInfo in chars)
 			{
-				if (mudName == ci.mudName)
-					list.Add(ci.name);
+				if (mudName == charInfo.mudName)
+					list.Add(charInfo.name);
 			}
 			
-			string[] ret = new string[list.Count];
-			list.CopyTo(ret);
-			return ret;
+			string[] names = new string[list.Count];
+			list.CopyTo(names);
+			return names;
 		}
 				
 		/// <summary>
@@ -418,27 +418,27 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Add a mud.
 		/// </summary>
-		/// <param name="mi">
+		/// <param name="mudInfo">
 		/// Mud information.
 		/// </param>
-		public void AddMud(MudInfo mi)
+		public void AddMud(MudInfo mudInfo)
 		{
 			// Hashtable.Add throws on a duplicate name, so a new mud cannot silently replace
 			// another; use ReplaceMud for that.
-			muds.Add(mi.name,mi);
+			muds.Add(mudInfo.name,mudInfo);
 		}
 		
 		/// <summary>
 		/// Replace a mud.
 		/// </summary>
-		/// <param name="mi">
+		/// <param name="mudInfo">
 		/// Mud information.
 		/// </param>
-		public void ReplaceMud(MudInfo mi)
+		public void ReplaceMud(MudInfo mudInfo)
 		{
 			// A missing key is ignored by Remove, so this also works as a plain add.
-			RemoveMud(mi.name);
-			AddMud(mi);
+			RemoveMud(mudInfo.name);
+			AddMud(mudInfo);
 		}
 		
 		/// <summary>
@@ -452,10 +452,10 @@ namespace ConnectionHandler {
 		/// </param>
 		public CharInfo FindChar(string mudName, string charName)
 		{
-			foreach (CharInfo ci in chars)
+			foreach (CharInfo charInfo in chars)
 			{
-				if (ci.name == charName && ci.mudName == mudName)
-					return ci;
+				if (charInfo.name == charName && charInfo.mudName == mudName)
+					return charInfo;
 			}
 			
 			return null;
@@ -472,13 +472,13 @@ namespace ConnectionHandler {
 		/// </param>
 		public void RemoveChar(string mudName, string charName)
 		{
-			foreach (CharInfo ci in chars)
+			foreach (CharInfo charInfo in chars)
 			{
-				if (ci.name == charName && ci.mudName == mudName)
+				if (charInfo.name == charName && charInfo.mudName == mudName)
 				{
 					// The method returns immediately after Remove, so the enumerator is never
 					// advanced over the changed list; only the first match is removed.
-					chars.Remove(ci);
+					chars.Remove(charInfo);
 					return;
 				}
 			}
@@ -487,26 +487,26 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Add a character.
 		/// </summary>
-		/// <param name="ci">
+		/// <param name="charInfo">
 		/// Character info.
 		/// </param>
-		public void AddChar(CharInfo ci)
+		public void AddChar(CharInfo charInfo)
 		{
-			chars.Add(ci);
+			chars.Add(charInfo);
 		}
 		
 		/// <summary>
 		/// Replace a character.
 		/// </summary>
-		/// <param name="ci">
+		/// <param name="charInfo">
 		/// Character info.
 		/// </param>
-		public void ReplaceChar(CharInfo ci)
+		public void ReplaceChar(CharInfo charInfo)
 		{
 			// Characters are keyed by mud name plus character name, and a replaced character moves
 			// to the end of the list.
-			RemoveChar(ci.mudName, ci.name);
-			AddChar(ci);
+			RemoveChar(charInfo.mudName, charInfo.name);
+			AddChar(charInfo);
 		}
 		
 		/// <summary>
@@ -516,10 +516,10 @@ namespace ConnectionHandler {
 		{
 			// Call this when a mud is renamed, or its characters will no longer be found under the
 			// new name.
-			foreach (CharInfo ci in chars)
+			foreach (CharInfo charInfo in chars)
 			{
-				if (ci.mudName == oldName)
-					ci.mudName = newName;
+				if (charInfo.mudName == oldName)
+					charInfo.mudName = newName;
 			}
 		}
 		
@@ -580,31 +580,31 @@ namespace ConnectionHandler {
 					{						
 						if ( reader.Name == "Muds" )
 						{
-							MudInfo mi = new MudInfo();
+							MudInfo mudInfo = new MudInfo();
 							
 							try {
-								mi.ReadXml(reader);
+								mudInfo.ReadXml(reader);
 								// A duplicate mud name throws here and is reported like a read
 								// error, so only the first entry with that name is kept.
-								muds.Add(mi.name,mi);
+								muds.Add(mudInfo.name,mudInfo);
 							}
 							catch ( Exception exc )
 							{
-								MessageBox.Show("Error reading information for " + mi.name + ":\r\n" + exc.Message);
+								MessageBox.Show("Error reading information for " + mudInfo.name + ":\r\n" + exc.Message);
 							}
 						}
 						
 						else if ( reader.Name == "Characters" )
 						{
-							CharInfo ci = new CharInfo();
+							CharInfo charInfo = new CharInfo();
 							
 							try {
-								ci.ReadXml(reader);
-								chars.Add(ci);
+								charInfo.ReadXml(reader);
+								chars.Add(charInfo);
 							}
 							catch ( Exception exc )
 							{
-								MessageBox.Show("Error reading information for " + ci.name + ":\r\n" + exc.Message);
+								MessageBox.Show("Error reading information for " + charInfo.name + ":\r\n" + exc.Message);
 							}
 						}
 					}
@@ -636,15 +636,15 @@ namespace ConnectionHandler {
 			
 			// Hashtable order is unspecified, so muds may be written in a different order than
 			// they were read.
-			foreach (DictionaryEntry de in muds)
+			foreach (DictionaryEntry entry in muds)
 			{
-				MudInfo mi = (MudInfo)de.Value;
-				mi.WriteXml(writer);
+				MudInfo mudInfo = (MudInfo)entry.Value;
+				mudInfo.WriteXml(writer);
 			}
 					
-			foreach (CharInfo ci in chars)
+			foreach (CharInfo charInfo in chars)
 			{
-				ci.WriteXml(writer);
+				charInfo.WriteXml(writer);
 			}
 
 			writer.WriteEndElement();
@@ -659,19 +659,19 @@ namespace ConnectionHandler {
 			port = 0;
 			scriptFile = "";
 				
-			MudInfo mi = FindMud(mudName);
-			if (mi == null)
+			MudInfo mudInfo = FindMud(mudName);
+			if (mudInfo == null)
 				return false;
 			
 			// find the character
-			CharInfo ci = FindChar(mi.name,charName);
+			CharInfo charInfo = FindChar(mudInfo.name,charName);
 			// A character script takes priority; an empty one falls back to the mud's script.
-			if (ci != null)
-				scriptFile = ci.scriptFile;
+			if (charInfo != null)
+				scriptFile = charInfo.scriptFile;
 			if (scriptFile == "")
-				scriptFile = mi.scriptFile;
+				scriptFile = mudInfo.scriptFile;
 
-			address = mi.address;
+			address = mudInfo.address;
 
 			// remove any & everything after a space
 			if (address.IndexOf(" ") > 0)
@@ -681,7 +681,7 @@ namespace ConnectionHandler {
 			if (address.IndexOf("/") > 0)
 				address = address.Substring(0,address.IndexOf("/"));
 
-			port = mi.port;
+			port = mudInfo.port;
 		
 			return true;
 		}
@@ -691,17 +691,17 @@ namespace ConnectionHandler {
 		/// </summary>
 		public void AutoLogon(string mudName, string charName, string session)
 		{			
-			MudInfo mi = FindMud(mudName);
-			if (mi == null)
+			MudInfo mudInfo = FindMud(mudName);
+			if (mudInfo == null)
 				return;
 
 			// find the character
-			CharInfo ci = FindChar(mi.name,charName);
-			if (ci == null)
+			CharInfo charInfo = FindChar(mudInfo.name,charName);
+			if (charInfo == null)
 				return;
 				
 			// remove any & everything after a space
-			string address = mi.address;
+			string address = mudInfo.address;
 			if (address.IndexOf(" ") > 0)
 				address = address.Substring(0,address.IndexOf(" "));
 
@@ -714,8 +714,8 @@ namespace ConnectionHandler {
 			LogonService logonService = (LogonService)ServiceManager.Services.GetService(typeof(LogonService), session);
 			// Auto-logon is enabled only when the mud has it on and the character exists; without
 			// that, the session connects without logging in.
-			if (mi.autoLogon)
-				logonService.Enable( mi.namePrompt, ci.name, mi.passwordPrompt, ci.password, mi.reconnect, address, mi.port);
+			if (mudInfo.autoLogon)
+				logonService.Enable( mudInfo.namePrompt, charInfo.name, mudInfo.passwordPrompt, charInfo.password, mudInfo.reconnect, address, mudInfo.port);
 		}
 	}
 }
