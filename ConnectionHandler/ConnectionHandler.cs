@@ -26,12 +26,12 @@ namespace ConnectionHandler
 		private System.Windows.Forms.Button bModifyChar;
 		private System.Windows.Forms.Button bNewChar;
 		private System.Windows.Forms.ListBox listChars;
-		private System.Windows.Forms.GroupBox groupBox1;
-		private System.Windows.Forms.GroupBox groupBox3;
+		private System.Windows.Forms.GroupBox groupMuds;
+		private System.Windows.Forms.GroupBox groupChars;
 		private System.Windows.Forms.Button bCancel;
 		private MudList mudList;
 		private System.Windows.Forms.TextBox tbSession;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lSession;
 		private System.Windows.Forms.CheckBox cbAddToWindows;
 		private System.Windows.Forms.Button bRefresh;
 		private System.Windows.Forms.LinkLabel linkInfo;
@@ -75,17 +75,17 @@ namespace ConnectionHandler
 			bModifyChar = new System.Windows.Forms.Button();
 			bNewChar = new System.Windows.Forms.Button();
 			listChars = new System.Windows.Forms.ListBox();
-			groupBox1 = new System.Windows.Forms.GroupBox();
+			groupMuds = new System.Windows.Forms.GroupBox();
 			lRank = new System.Windows.Forms.Label();
 			pbMudLists = new System.Windows.Forms.PictureBox();
 			linkInfo = new System.Windows.Forms.LinkLabel();
 			bRefresh = new System.Windows.Forms.Button();
-			groupBox3 = new System.Windows.Forms.GroupBox();
+			groupChars = new System.Windows.Forms.GroupBox();
 			bCancel = new System.Windows.Forms.Button();
 			tbSession = new System.Windows.Forms.TextBox();
-			label1 = new System.Windows.Forms.Label();
+			lSession = new System.Windows.Forms.Label();
 			cbAddToWindows = new System.Windows.Forms.CheckBox();
-			groupBox1.SuspendLayout();
+			groupMuds.SuspendLayout();
 			SuspendLayout();
 			// 
 			// listMuds
@@ -193,20 +193,20 @@ namespace ConnectionHandler
 			listChars.DoubleClick += new System.EventHandler(this.listChars_DoubleClick);
 			listChars.SelectedIndexChanged += new System.EventHandler(this.listChars_SelectedIndexChanged);
 			// 
-			// groupBox1
+			// groupMuds
 			// 
-			this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			this.groupMuds.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
-			groupBox1.Controls.Add(lRank);
-			groupBox1.Controls.Add(pbMudLists);
-			groupBox1.Controls.Add(linkInfo);
-			groupBox1.Controls.Add(bRefresh);
-			groupBox1.Location = new System.Drawing.Point(8, 72);
-			groupBox1.Name = "groupBox1";
-			groupBox1.Size = new System.Drawing.Size(304, 184);
-			groupBox1.TabIndex = 12;
-			groupBox1.TabStop = false;
-			groupBox1.Text = "Muds";
+			groupMuds.Controls.Add(lRank);
+			groupMuds.Controls.Add(pbMudLists);
+			groupMuds.Controls.Add(linkInfo);
+			groupMuds.Controls.Add(bRefresh);
+			groupMuds.Location = new System.Drawing.Point(8, 72);
+			groupMuds.Name = "groupMuds";
+			groupMuds.Size = new System.Drawing.Size(304, 184);
+			groupMuds.TabIndex = 12;
+			groupMuds.TabStop = false;
+			groupMuds.Text = "Muds";
 			// 
 			// lRank
 			// 
@@ -248,16 +248,16 @@ namespace ConnectionHandler
 			this.bRefresh.Text = "Refresh Mud List";
 			this.bRefresh.Click += new System.EventHandler(this.bRefresh_Click);
 			// 
-			// groupBox3
+			// groupChars
 			// 
-			this.groupBox3.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+			this.groupChars.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
-			groupBox3.Location = new System.Drawing.Point(8, 256);
-			groupBox3.Name = "groupBox3";
-			groupBox3.Size = new System.Drawing.Size(304, 144);
-			groupBox3.TabIndex = 14;
-			groupBox3.TabStop = false;
-			groupBox3.Text = "Characters";
+			groupChars.Location = new System.Drawing.Point(8, 256);
+			groupChars.Name = "groupChars";
+			groupChars.Size = new System.Drawing.Size(304, 144);
+			groupChars.TabIndex = 14;
+			groupChars.TabStop = false;
+			groupChars.Text = "Characters";
 			// 
 			// bCancel
 			// 
@@ -277,13 +277,13 @@ namespace ConnectionHandler
 			this.tbSession.TabIndex = 16;
 			this.tbSession.Text = "";
 			// 
-			// label1
+			// lSession
 			// 
-			label1.Location = new System.Drawing.Point(8, 8);
-			label1.Name = "label1";
-			label1.Size = new System.Drawing.Size(160, 16);
-			label1.TabIndex = 17;
-			label1.Text = "Connection Name";
+			lSession.Location = new System.Drawing.Point(8, 8);
+			lSession.Name = "lSession";
+			lSession.Size = new System.Drawing.Size(160, 16);
+			lSession.TabIndex = 17;
+			lSession.Text = "Connection Name";
 			// 
 			// cbAddToWindows
 			// 
@@ -298,7 +298,7 @@ namespace ConnectionHandler
 			AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			ClientSize = new System.Drawing.Size(320, 437);
 			Controls.Add(cbAddToWindows);
-			Controls.Add(label1);
+			Controls.Add(lSession);
 			Controls.Add(tbSession);
 			Controls.Add(bCancel);
 			Controls.Add(bDeleteChar);
@@ -311,28 +311,28 @@ namespace ConnectionHandler
 			Controls.Add(bModifyMud);
 			Controls.Add(bNewMud);
 			Controls.Add(listMuds);
-			Controls.Add(groupBox1);
-			Controls.Add(groupBox3);
+			Controls.Add(groupMuds);
+			Controls.Add(groupChars);
 			Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Location = new System.Drawing.Point(0, 8);
 			Name = "ConnectionHandler";
 			Text = "New Connection";
 			Closing += new CancelEventHandler(this.ConnectionHandler_Closing);
 			Load += new EventHandler(this.ConnectionHandler_Load);
-			groupBox1.ResumeLayout(false);
+			groupMuds.ResumeLayout(false);
 			ResumeLayout(false);
 
 		}
 
 		private void EnableMudButtons()
 		{
-			bool hasSel = listMuds.SelectedIndex >= 0;
+			bool hasSelection = listMuds.SelectedIndex >= 0;
 
-			bModifyMud.Enabled = hasSel;
-			bDeleteMud.Enabled = hasSel;
-			bConnectMud.Enabled = hasSel;
+			bModifyMud.Enabled = hasSelection;
+			bDeleteMud.Enabled = hasSelection;
+			bConnectMud.Enabled = hasSelection;
 
-			if (hasSel)
+			if (hasSelection)
 			{
 				MudInfo mudInfo = mudList.FindMud( listMuds.SelectedItem.ToString() );
 
@@ -631,15 +631,15 @@ namespace ConnectionHandler
 
 		public static string ChooseFile(string existing, string filter)
 		{
-			OpenFileDialog dlg = new OpenFileDialog();
+			OpenFileDialog dialog = new OpenFileDialog();
 			if (existing != "")
-				dlg.FileName = existing;
-			dlg.InitialDirectory = PropertyService.ConfigDirectory;
-			dlg.Filter = filter;
-			dlg.FilterIndex = 1;
-			dlg.CheckFileExists = false;
-			if (dlg.ShowDialog() == DialogResult.OK)
-				return dlg.FileName;
+				dialog.FileName = existing;
+			dialog.InitialDirectory = PropertyService.ConfigDirectory;
+			dialog.Filter = filter;
+			dialog.FilterIndex = 1;
+			dialog.CheckFileExists = false;
+			if (dialog.ShowDialog() == DialogResult.OK)
+				return dialog.FileName;
 			else
 				return existing;
 		}
@@ -826,14 +826,14 @@ namespace ConnectionHandler
 
 		private void Exec( string command, string args )
 		{
-			Process proc = new Process();
-			proc.EnableRaisingEvents = false;
+			Process process = new Process();
+			process.EnableRaisingEvents = false;
 
-			proc.StartInfo.FileName = command;
-			proc.StartInfo.Arguments = args;
+			process.StartInfo.FileName = command;
+			process.StartInfo.Arguments = args;
 			try
 			{
-				proc.Start();
+				process.Start();
 			}
 			catch (Win32Exception e)
 			{

@@ -23,8 +23,8 @@ namespace ConnectionHandler
 		public override void Run(object sender, EventArgs e)
 		{
 	        // The dialog is modal, so Run returns only after it closes.
-	        using (ConnectionHandler dlg = new ConnectionHandler())
-	            dlg.ShowDialog();
+	        using (ConnectionHandler dialog = new ConnectionHandler())
+	            dialog.ShowDialog();
 		}
 	}
 }
