@@ -21,7 +21,7 @@ namespace ConnectionHandler {
 		/// </summary>
 		public override void Run(object sender, EventArgs e)
 		{
-			ScriptEngine.ISession sessionSvc = (ScriptEngine.ISession)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.ISession));
+			ScriptEngine.ISession sessionService = (ScriptEngine.ISession)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.ISession));
 			ScriptEngine.WorkBench workbench = (ScriptEngine.WorkBench)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.WorkBench));
 			
 			// if we are set up for auto-login, turn it off or we'll automatically reconnect
@@ -33,7 +33,7 @@ namespace ConnectionHandler {
 			
 	    	// disconnect the mud
 	    	
-	    	sessionSvc.Disconnect(workbench.CurrentInstance());
+	    	sessionService.Disconnect(workbench.CurrentInstance());
 		}
 	}
 }

@@ -23,19 +23,19 @@ namespace ConnectionHandler {
 		{
 			// Turn off keyboard events while we have the dialog up
 			
-			ScriptEngine.KeyboardHook hook = (ScriptEngine.KeyboardHook)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.KeyboardHook));
+			ScriptEngine.KeyboardHook keyboardHook = (ScriptEngine.KeyboardHook)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.KeyboardHook));
 			// The override must be released after Settings returns; an exception from Settings
 			// would leave keyboard events off.
-			hook.SetOverride(true);
+			keyboardHook.SetOverride(true);
 			
 			// run the dialog
 			
-	    	ScriptEngine.ISession sessionSvc = (ScriptEngine.ISession)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.ISession));
-			sessionSvc.Settings();
+	    	ScriptEngine.ISession sessionService = (ScriptEngine.ISession)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptEngine.ISession));
+			sessionService.Settings();
 
 			// turn key events back on
 			
-			hook.SetOverride(false);
+			keyboardHook.SetOverride(false);
 		}
 	}
 }
