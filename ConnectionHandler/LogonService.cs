@@ -64,7 +64,7 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Login prompt for user-name.
 		/// </summary>
-		string userPrompt;
+		string namePrompt;
 		
 		/// <summary>
 		/// User-name for login.
@@ -74,7 +74,7 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Login prompt for password.
 		/// </summary>
-		string passPrompt;
+		string passwordPrompt;
 		
 		/// <summary>
 		/// Password for login.
@@ -144,13 +144,13 @@ namespace ConnectionHandler {
 		/// <summary>
 		/// Enable the service.
 		/// </summary>
-		/// <param name="_userPrompt">
+		/// <param name="_namePrompt">
 		/// Login prompt for user-name.
 		/// </param>
 		/// <param name="_username">
 		/// User-name for login.
 		/// </param>
-		/// <param name="_passPrompt">
+		/// <param name="_passwordPrompt">
 		/// Login prompt for password.
 		/// </param>
 		/// <param name="_password">
@@ -165,15 +165,15 @@ namespace ConnectionHandler {
 		/// <param name="_port">
 		/// MUD port number.
 		/// </param>
-		public void Enable(string _userPrompt, string _username,
-			string _passPrompt, string _password, bool _reconnect, string _address, int _port)
+		public void Enable(string _namePrompt, string _username,
+			string _passwordPrompt, string _password, bool _reconnect, string _address, int _port)
 		{
 			// save the login parameters
-			userPrompt = _userPrompt;
+			namePrompt = _namePrompt;
 			// The values are replaced on every call, so a re-enable with a different character
 			// takes effect at the next prompt.
 			username = _username;
-			passPrompt = _passPrompt;
+			passwordPrompt = _passwordPrompt;
 			password = _password;
 			reconnect = _reconnect;
 			address = _address;
@@ -216,7 +216,7 @@ namespace ConnectionHandler {
 			case State.Username:	// looking for the user name prompt
 				// IndexOf on the cleared text matches the prompt anywhere in the line, so a prompt
 				// that arrives with other text on the same line still counts.
-				if (e.Text.ClearText.IndexOf(userPrompt) >= 0)
+				if (e.Text.ClearText.IndexOf(namePrompt) >= 0)
 				{
 					// The state moves to Password even when no user name is sent, so an empty name
 					// skips to waiting for the password prompt.
@@ -230,7 +230,7 @@ namespace ConnectionHandler {
 				break;
 				
 			case State.Password:	// looking for the password prompt
-				if (e.Text.ClearText.IndexOf(passPrompt) >= 0)
+				if (e.Text.ClearText.IndexOf(passwordPrompt) >= 0)
 				{
 					// send the password
 					
