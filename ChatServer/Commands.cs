@@ -256,8 +256,7 @@ namespace ChatServer
 			// The copy must happen before Wrapper_DeleteData, since the pointer is invalid once
 			// the buffer is released.
 			string manList = new string(list);
-			// Released through the wrapper rather than FreeHGlobal because the engine allocated
-			// it.
+			// Released through the wrapper, which allocated it.
 			Wrapper_DeleteData(pWrapper, list);
 
 			return manList;
