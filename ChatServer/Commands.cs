@@ -14,7 +14,7 @@ namespace ChatServer
 
 		public Commands(IChatEvents events)
 		{
-			// Native memory is taken with malloc and built in place by calling the constructor
+			// Unmanaged memory is taken with malloc and built in place by calling the constructor
 			// directly; the garbage collector never frees or moves it.
 			pNotify = (CChatNotify*) malloc(sizeof(CChatNotify));
 			// The constructor's returned pointer replaces the raw block, so later calls use
@@ -43,11 +43,11 @@ namespace ChatServer
 		}
 
 		/// <summary>
-		/// Marshalled as a one-byte value to match the native bool parameter.
+		/// Marshalled as a one-byte value, the size of a C++ bool.
 		/// </summary>
-		public int AutoAccept([MarshalAs(UnmanagedType.U1)]bool acc)
+		public int AutoAccept([MarshalAs(UnmanagedType.U1)]bool on)
 		{
-			return Wrapper_AutoAccept(pWrapper, acc);
+			return Wrapper_AutoAccept(pWrapper, on);
 		}
 
 		/// <summary>
@@ -64,7 +64,7 @@ namespace ChatServer
 
 			int nResult = Wrapper_Call(pWrapper, szAddress, szPort);
 
-			// Both buffers are freed only after the native call returns, so the engine must not
+			// Both buffers are freed only after the engine call returns, so the engine must not
 			// keep these pointers; if it throws, the buffers are not freed.
 			Marshal.FreeHGlobal(iptrAddress);
 			Marshal.FreeHGlobal(iptrPort);
@@ -125,17 +125,17 @@ namespace ChatServer
 			return Wrapper_ChatFore(pWrapper, nFore);
 		}
 
-		public int ChatGroup(string name, string line)
+		public int ChatGroup(string group, string line)
 		{
-			IntPtr iptrName = Marshal.StringToHGlobalAnsi(name);
-			sbyte* szName = (sbyte*) iptrName.ToPointer();
+			IntPtr iptrGroup = Marshal.StringToHGlobalAnsi(group);
+			sbyte* szGroup = (sbyte*) iptrGroup.ToPointer();
 
 			IntPtr iptrLine = Marshal.StringToHGlobalAnsi(line);
 			sbyte* szLine = (sbyte*) iptrLine.ToPointer();
 
-			int nResult = Wrapper_ChatGroup(pWrapper, szName, szLine);
+			int nResult = Wrapper_ChatGroup(pWrapper, szGroup, szLine);
 
-			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrGroup);
 			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
@@ -256,8 +256,7 @@ namespace ChatServer
 			// The copy must happen before Wrapper_DeleteData, since the pointer is invalid once
 			// the buffer is released.
 			string manList = new string(list);
-			// Released through the wrapper rather than FreeHGlobal because the engine allocated
-			// it.
+			// Released through the wrapper, which allocated it.
 			Wrapper_DeleteData(pWrapper, list);
 
 			return manList;
@@ -276,9 +275,9 @@ namespace ChatServer
 		/// <summary>
 		/// One-byte marshalling as in AutoAccept.
 		/// </summary>
-		public int DND([MarshalAs(UnmanagedType.U1)]bool flg)
+		public int DND([MarshalAs(UnmanagedType.U1)]bool on)
 		{
-			return Wrapper_DND(pWrapper, flg);
+			return Wrapper_DND(pWrapper, on);
 		}
 
 		public int DownloadPath(string path)
@@ -321,17 +320,17 @@ namespace ChatServer
 			return nResult;
 		}
 
-		public int EmoteGroup(string name, string line)
+		public int EmoteGroup(string group, string line)
 		{
-			IntPtr iptrName = Marshal.StringToHGlobalAnsi(name);
-			sbyte* szName = (sbyte*) iptrName.ToPointer();
+			IntPtr iptrGroup = Marshal.StringToHGlobalAnsi(group);
+			sbyte* szGroup = (sbyte*) iptrGroup.ToPointer();
 
 			IntPtr iptrLine = Marshal.StringToHGlobalAnsi(line);
 			sbyte* szLine = (sbyte*) iptrLine.ToPointer();
 
-			int nResult = Wrapper_EmoteGroup(pWrapper, szName, szLine);
+			int nResult = Wrapper_EmoteGroup(pWrapper, szGroup, szLine);
 
-			Marshal.FreeHGlobal(iptrName);
+			Marshal.FreeHGlobal(iptrGroup);
 			Marshal.FreeHGlobal(iptrLine);
 
 			return nResult;
@@ -359,7 +358,7 @@ namespace ChatServer
 			sbyte* szName = (sbyte*) iptrName.ToPointer();
 
 			sbyte* szStatus = Wrapper_FileStatus(pWrapper, szName);
-			// Copied before either buffer is released, so the string does not depend on native
+			// Copied before either buffer is released, so the string does not depend on unmanaged
 			// memory.
 			string status = new string(szStatus);
 			Marshal.FreeHGlobal(iptrName);

@@ -34,7 +34,32 @@ namespace ChatServer
 
     internal unsafe partial class Module
     {
+        #region other entrypoints
+        /// <summary>
+        /// The C runtime start-up that ManagedWrapper runs when the library is loaded; this
+        /// assembly has nothing to start, so it reports success.
+        /// </summary>
+        public static int __crt_dll_initialize()
+        {
+            return 1;
+        }
+
+        public static unsafe int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
+        {
+            Console.WriteLine("DllMain is called...");
+            // Returning nonzero reports a successful load; zero would make the loader fail the
+            // attach.
+            return 1;
+        }
+        #endregion
+    }
+
+    internal unsafe partial class Module
+    {
         #region class ChatServer::Wrapper
+        // The C++ Wrapper class's constructor, operator new and methods. No library is bound to
+        // them and nothing calls them: Commands calls its own managed Wrapper_ methods of the same
+        // names (Wrapper.cs).
         /// <returns>Type: <c>ChatServer::Wrapper*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SpecialName]
@@ -44,7 +69,7 @@ namespace ChatServer
         /// <returns>Type: <c>void*</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern void* OperatorNew(uint size);
+        public static extern void* @new(uint size);
         
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -56,11 +81,11 @@ namespace ChatServer
         [SuppressUnmanagedCodeSecurity]
         public static extern int Wrapper_StopChatServer(Wrapper* wrapper);
         
-        /// <param name="acc">Type: <c>bool</c></param>
+        /// <param name="on">Type: <c>bool</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int Wrapper_AutoAccept(Wrapper* wrapper, bool acc);
+        public static extern int Wrapper_AutoAccept(Wrapper* wrapper, bool on);
         
         /// <param name="address">Type: <c>const char*</c></param>
         /// <param name="port">Type: <c>const char*</c></param>
@@ -177,11 +202,11 @@ namespace ChatServer
         [SuppressUnmanagedCodeSecurity]
         public static extern sbyte* Wrapper_ChatVersions(Wrapper* wrapper);
         
-        /// <param name="flg">Type: <c>const bool</c></param>
+        /// <param name="on">Type: <c>const bool</c></param>
         /// <returns>Type: <c>int</c></returns>
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         [SuppressUnmanagedCodeSecurity]
-        public static extern int Wrapper_DND(Wrapper* wrapper, bool flg);
+        public static extern int Wrapper_DND(Wrapper* wrapper, bool on);
         
         /// <param name="path">Type: <c>const char*</c></param>
         /// <returns>Type: <c>int</c></returns>

@@ -3,8 +3,8 @@ using System;
 namespace ChatServer
 {
     /// <summary>
-    /// Native code sees this as two pointer-sized fields, the vtable pointer and then the events
-    /// slot, so the managed layout must keep exactly that size.
+    /// Commands allocates this by its size and reaches it through pointers as two pointer-sized
+    /// fields, the vtable pointer and then the events slot, so the layout must keep exactly that size.
     /// </summary>
     public struct CChatNotify {
         // Reached through the notifier's address, not by name. The vtable pointer's slot keeps the
@@ -18,37 +18,15 @@ namespace ChatServer
 
     internal unsafe partial class Module
     {
-        #region other entrypoints
-        /// <summary>
-        /// The C runtime start-up that ManagedWrapper runs when the library is loaded; this
-        /// assembly has nothing to start, so it reports success.
-        /// </summary>
-        public static int __crt_dll_initialize()
-        {
-            return 1;
-        }
-
-        public static unsafe int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
-        {
-            Console.WriteLine("DllMain is called...");
-            // Returning nonzero reports a successful load; zero would make the loader fail the
-            // attach.
-            return 1;
-        }
-        #endregion
-    }
-
-    internal unsafe partial class Module
-    {
         /// <summary>
         /// The events slot sits one pointer past the start of the notifier, after its vtable
-        /// pointer. The native text is copied into a managed string before dispatch.
+        /// pointer. The C string is copied into a managed string before dispatch.
         /// </summary>
         public static unsafe int OnPrintChatText(CChatNotify* notify, sbyte* szMsg)
         {
             Module.GetEvents((EventsRoot*)((nint)notify + sizeof(IntPtr))).PrintChatText(new string(szMsg));
             // Every handler returns 1 after dispatching. An exception from the event handler is
-            // not caught here and would cross into native code.
+            // not caught here and goes on to the caller.
             return 1;
         }
         public static unsafe int OnPrintSnoop(CChatNotify* notify, sbyte* szMsg)
