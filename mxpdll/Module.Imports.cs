@@ -282,7 +282,7 @@ internal unsafe partial class Module
     public static extern void ParserDestruct(cMXPParser* parser);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void coi(cMXPProcessor* processor);
+    public static extern void NativeProcessorDestruct(cMXPProcessor* processor);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void StateDestruct(cMXPState* state);
@@ -291,7 +291,7 @@ internal unsafe partial class Module
     public static extern void StateSetColor(cMXPState* state, RGB color);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    public static extern void cqb(cMXPState* state);
+    public static extern void StateFlushText(cMXPState* state);
 
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void StringMapTreeTidy(std.string_map_tree* tree);

@@ -893,34 +893,34 @@ internal partial class Module {
     }
 
     /// <summary>
-    /// Every State sender follows the same order: cqb first, then the built result is passed to ResultHandlerAddToList
+    /// Every State sender follows the same order: StateFlushText first, then the built result is passed to ResultHandlerAddToList
     /// on the state's result handler, then a temporary mode is restored. Restoring last means the
     /// result is produced under the mode that was active when it was requested.
     /// </summary>
     public static unsafe void StateSetVariable(cMXPState* state, std.@string* name, std.@string* value, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool erase) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateVariableResult(*(cResultHandler**)state, name, value, erase));
         StateRestoreTempMode(state);
     }
 
     /// <summary>
     /// Unlike the other senders, this one builds no result. It only sets the byte at 150, between
-    /// the same cqb call and mode restore.
+    /// the same StateFlushText call and mode restore.
     /// </summary>
     public static unsafe void StateSetPendingFlag(cMXPState* state) {
-        cqb(state);
+        StateFlushText(state);
         *(sbyte*)((nint)state + 150) = 1;
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateExpire(cMXPState* state, std.@string* name) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateExpireResult(*(cResultHandler**)state, name));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateHorizontalLine(cMXPState* state) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateHorizontalLineResult(*(cResultHandler**)state));
         StateRestoreTempMode(state);
     }
@@ -930,31 +930,31 @@ internal partial class Module {
     /// flag. StatePlayMusic passes false, a priority of 0 and the caller's contifrereq.
     /// </summary>
     public static unsafe void StatePlaySound(cMXPState* state, std.@string* fname, int vol, int count, int priority, std.@string* type, std.@string* url) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateSoundResult(*(cResultHandler**)state, true, fname, vol, count, priority, false, type, url));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StatePlayMusic(cMXPState* state, std.@string* fname, int vol, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateSoundResult(*(cResultHandler**)state, false, fname, vol, count, 0, contifrereq, type, url));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateGauge(cMXPState* state, std.@string* entity, std.@string* maxentity, std.@string* caption, RGB color) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateGaugeResult(*(cResultHandler**)state, entity, maxentity, caption, color));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateStatus(cMXPState* state, std.@string* entity, std.@string* maxentity, std.@string* caption) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateStatBarResult(*(cResultHandler**)state, entity, maxentity, caption));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateRelocate(cMXPState* state, std.@string* hostname, int port) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateRelocateResult(*(cResultHandler**)state, hostname, port));
         StateRestoreTempMode(state);
     }
@@ -963,13 +963,13 @@ internal partial class Module {
     /// The user name and password requests differ only in the flag given to CreateSendCredResult.
     /// </summary>
     public static unsafe void StateRequestUsername(cMXPState* state) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateSendCredResult(*(cResultHandler**)state, true));
         StateRestoreTempMode(state);
     }
 
     public static unsafe void StateRequestPassword(cMXPState* state) {
-        cqb(state);
+        StateFlushText(state);
         ResultHandlerAddToList(*(cResultHandler**)state, CreateSendCredResult(*(cResultHandler**)state, false));
         StateRestoreTempMode(state);
     }

@@ -970,7 +970,7 @@ unsafe partial class Module {
   /// is the same address either way, so it must not be used after a freeing call.
   /// </summary>
   public static void* DeleteProcessor(cMXPProcessor* processor, uint flags) {
-    coi(processor);
+    NativeProcessorDestruct(processor);
     if ((flags & 1) != 0) {
       delete(processor);
     }
@@ -979,7 +979,7 @@ unsafe partial class Module {
   }
 
   [System.Runtime.CompilerServices.SpecialName()]
-  public static std.hd* dac(std.hd* target, std.hd* other) {
+  public static std.allocator* AllocatorCopyConstruct(std.allocator* target, std.allocator* other) {
     return target;
   }
 

@@ -174,8 +174,9 @@ namespace std
         internal struct _Node { }
     }
     internal struct element_part_list_node_allocator { }
+    // An allocator, copied like the containers' allocators; which one is not shown
+    internal struct allocator { }
     // Only copied, with no use that shows more
     internal struct bl { }
-    internal struct hd { }
     internal struct hl { }
 }
