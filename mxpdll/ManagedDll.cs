@@ -62,11 +62,11 @@ namespace mxpdll
 		public int blue;
 
 		///<summary> sets the values for the red, green and blue paramters when constructing Rgb objects</summary>
-		public Rgb(int _r, int _g, int _b)
+		public Rgb(int red, int green, int blue)
 		{
-			red = _r;
-			green = _g;
-			blue = _b;
+			this.red = red;
+			this.green = green;
+			this.blue = blue;
 		}
 		///<summary> default constructor, sets all color paramters to black</summary>
 		public Rgb()
@@ -115,10 +115,10 @@ namespace mxpdll
 			// The ANSI copy lives in unmanaged memory for the length of the native call only; it
 			// is freed right after, so the native side must not keep the pointer. Characters with
 			// no ANSI equivalent are replaced during conversion.
-			IntPtr ip = Marshal.StringToHGlobalAnsi(text);
-			Module.ProcessText(proc, (sbyte*) ip.ToPointer());
+			IntPtr textIP = Marshal.StringToHGlobalAnsi(text);
+			Module.ProcessText(proc, (sbyte*) textIP.ToPointer());
 			// If the native call throws, this line is skipped and the block is never freed.
-			Marshal.FreeHGlobal(ip);
+			Marshal.FreeHGlobal(textIP);
 		}
 
 		/// <summary>
@@ -137,9 +137,9 @@ namespace mxpdll
 
 		unsafe public void setNonProportFont(String font)
 		{
-			IntPtr ip = Marshal.StringToHGlobalAnsi(font);
-			Module.SetNonProportFont(proc, (sbyte*) ip.ToPointer());
-			Marshal.FreeHGlobal(ip);
+			IntPtr fontIP = Marshal.StringToHGlobalAnsi(font);
+			Module.SetNonProportFont(proc, (sbyte*) fontIP.ToPointer());
+			Marshal.FreeHGlobal(fontIP);
 		}
 
 		unsafe public void setClient(String name, String version)
@@ -154,11 +154,11 @@ namespace mxpdll
 		}
 	
 		/// <summary>
-		/// The six sizes are passed straight through in order: s, w and f pairs, each as x then y.
+		/// The six sizes are passed straight through in order: screen, window and font, each as width then height.
 		/// </summary>
-		unsafe public void setScreenProps(int sx, int sy, int wx, int wy, int fx, int fy)
+		unsafe public void setScreenProps(int screenWidth, int screenHeight, int windowWidth, int windowHeight, int fontWidth, int fontHeight)
 		{
-			Module.SetScreenProps(proc, sx, sy, wx, wy, fx, fy);
+			Module.SetScreenProps(proc, screenWidth, screenHeight, windowWidth, windowHeight, fontWidth, fontHeight);
 		}
 
 		unsafe public void supportsLink([MarshalAsAttribute(UnmanagedType.U1)] bool supports)
@@ -204,9 +204,9 @@ namespace mxpdll
 	public class warning 
 	{
 		public string text;
-		public warning(string _t)
+		public warning(string text)
 		{
-			text=_t;
+			this.text=text;
 		}
 
 		public override string ToString()
@@ -220,9 +220,9 @@ namespace mxpdll
 	public class error
 	{
 		public string text;
-		public error(string _t)
+		public error(string text)
 		{
-			text = _t;
+			this.text = text;
 		}
 		
 		public override string ToString()
@@ -236,9 +236,9 @@ namespace mxpdll
 	public class disptext
 	{
 		public string text;
-		public disptext (string _t)
+		public disptext (string text)
 		{
-			text = _t;
+			this.text = text;
 		}
 		
 		public override string ToString()
@@ -252,9 +252,9 @@ namespace mxpdll
 	public class line
 	{
 		public int tag;
-		public line(int _l)
+		public line(int tag)
 		{
-			tag = _l;
+			this.tag = tag;
 		}
 
 		public override string ToString()
@@ -269,10 +269,10 @@ namespace mxpdll
 	{
 		public bool begin;
 		public string name;
-		public flag([MarshalAsAttribute(UnmanagedType.U1)] bool _b, string _s)
+		public flag([MarshalAsAttribute(UnmanagedType.U1)] bool begin, string name)
 		{
-			begin=_b;
-			name=_s;
+			this.begin=begin;
+			this.name=name;
 		}
 	}
 	#endregion
@@ -283,11 +283,11 @@ namespace mxpdll
 		public string name;
 		public string value;
 		public bool erase;
-		public var(string _n, string _v, [MarshalAsAttribute(UnmanagedType.U1)] bool _e)
+		public var(string name, string value, [MarshalAsAttribute(UnmanagedType.U1)] bool erase)
 		{
-			name=_n;
-			value=_v;
-			erase=_e;
+			this.name=name;
+			this.value=value;
+			this.erase=erase;
 		}
 	}
 	#endregion
@@ -336,12 +336,12 @@ namespace mxpdll
 		public string text;
 		public string hint;
 		
-		public link(string n, string u, string t, string h)
+		public link(string name, string url, string text, string hint)
 		{
-			name=n;
-			url=u;
-			text=t;
-			hint=h;
+			this.name=name;
+			this.url=url;
+			this.text=text;
+			this.hint=hint;
 		}
 
 		public override string ToString()
@@ -370,14 +370,14 @@ namespace mxpdll
 		public bool toprompt;
 		public bool ismenu;
 
-		public send(string n, string c, string t, string h, [MarshalAsAttribute(UnmanagedType.U1)] bool tp, [MarshalAsAttribute(UnmanagedType.U1)] bool im)
+		public send(string name, string command, string text, string hint, [MarshalAsAttribute(UnmanagedType.U1)] bool toprompt, [MarshalAsAttribute(UnmanagedType.U1)] bool ismenu)
 		{
-			name=n;
-			command=c;
-			text=t;
-			hint=h;
-			toprompt=tp;
-			ismenu=im;
+			this.name=name;
+			this.command=command;
+			this.text=text;
+			this.hint=hint;
+			this.toprompt=toprompt;
+			this.ismenu=ismenu;
 		}
 		
 	}
@@ -389,9 +389,9 @@ namespace mxpdll
 		public string text;
 
 		
-		public expire(string _t)
+		public expire(string text)
 		{
-			text=_t;
+			this.text=text;
 		}
 
 		public override string ToString()
@@ -409,9 +409,9 @@ namespace mxpdll
 	{
 		public string text;
 
-		public sendtomud(string _t)
+		public sendtomud(string text)
 		{
-			text=_t;
+			this.text=text;
 		}
 
 		public override string ToString()
@@ -486,9 +486,9 @@ namespace mxpdll
 	public class closewindow
 	{
 		public string text;
-		public closewindow(string _t)
+		public closewindow(string text)
 		{
-			text=_t;
+			this.text=text;
 		}
 
 		public override string ToString()
@@ -504,9 +504,9 @@ namespace mxpdll
 	public class activewindow
 	{
 		public string text;
-		public activewindow(string _t)
+		public activewindow(string text)
 		{
-			text=_t;
+			this.text=text;
 		}
 		
 		public override string ToString()
@@ -523,10 +523,10 @@ namespace mxpdll
 	{
 		public int x;
 		public int y;
-		public move(int _x, int _y)
+		public move(int x, int y)
 		{
-			x=_x;
-			y=_y;
+			this.x=x;
+			this.y=y;
 		}
 		
 		public override string ToString()
@@ -543,9 +543,9 @@ namespace mxpdll
 	public class erasetext
 	{
 		public bool eraseframe;
-		public erasetext([MarshalAsAttribute(UnmanagedType.U1)] bool _f)
+		public erasetext([MarshalAsAttribute(UnmanagedType.U1)] bool eraseframe)
 		{
-			eraseframe=_f;
+			this.eraseframe=eraseframe;
 		}
 	}
 	#endregion
@@ -558,10 +558,10 @@ namespace mxpdll
 		/// Taken as given, with no range check on the port.
 		/// </summary>
 		public int port;
-		public relocate(string s, int p)
+		public relocate(string server, int port)
 		{
-			server=s;
-			port=p;
+			this.server=server;
+			this.port=port;
 		}
 		
 		public override string ToString()
@@ -582,9 +582,9 @@ namespace mxpdll
 		/// the native bool.
 		/// </summary>
 		public bool username;
-		public sendcred([MarshalAsAttribute(UnmanagedType.U1)] bool u)
+		public sendcred([MarshalAsAttribute(UnmanagedType.U1)] bool username)
 		{
-			username=u;
+			this.username=username;
 		}
 	}
 	#endregion
@@ -656,11 +656,11 @@ namespace mxpdll
 		public string maxvariable;
 		public string caption;
 		
-		public statbar(string v, string m, string c)
+		public statbar(string variable, string maxvariable, string caption)
 		{
-			variable=v;
-			maxvariable=m;
-			caption=c;
+			this.variable=variable;
+			this.maxvariable=maxvariable;
+			this.caption=caption;
 		}
 		
 		public override string ToString()

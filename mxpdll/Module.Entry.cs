@@ -71,7 +71,7 @@ internal unsafe partial class Module
     /// Screen, window and font sizes only place frames and images, which the stand-in does not
     /// produce, so they are not kept.
     /// </summary>
-    public static void SetScreenProps(cMXPProcessor* proc, int sx, int sy, int wx, int wy, int fx, int fy)
+    public static void SetScreenProps(cMXPProcessor* proc, int screenWidth, int screenHeight, int windowWidth, int windowHeight, int fontWidth, int fontHeight)
     {
     }
 

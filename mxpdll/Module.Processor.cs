@@ -775,8 +775,8 @@ internal partial class Module {
         StateSetColor(*(cMXPState**)((nint)processor + 4), color);
     }
 
-    public static unsafe void ProcessorSetScreenProps(cMXPProcessor* processor, int sx, int sy, int wx, int wy, int fx, int fy) {
-        StateSetScreenProps(*(cMXPState**)((nint)processor + 4), sx, sy, wx, wy, fx, fy);
+    public static unsafe void ProcessorSetScreenProps(cMXPProcessor* processor, int screenWidth, int screenHeight, int windowWidth, int windowHeight, int fontWidth, int fontHeight) {
+        StateSetScreenProps(*(cMXPState**)((nint)processor + 4), screenWidth, screenHeight, windowWidth, windowHeight, fontWidth, fontHeight);
     }
 
     public static unsafe void ProcessorSupportsLink(cMXPProcessor* processor, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool supports) {

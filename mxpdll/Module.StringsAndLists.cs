@@ -2,16 +2,16 @@ internal partial class Module
 {
     /// <summary>
     /// Stores sizes at the offsets StateCoordinateToPixels reads: screen at 680/684, window at 688/692, font at
-    /// 696/700, x before y. Until this runs, StateCoordinateToPixels scales by whatever those fields hold.
+    /// 696/700, width before height. Until this runs, StateCoordinateToPixels scales by whatever those fields hold.
     /// </summary>
-    public static unsafe void StateSetScreenProps(cMXPState* state, int sx, int sy, int wx, int wy, int fx, int fy)
+    public static unsafe void StateSetScreenProps(cMXPState* state, int screenWidth, int screenHeight, int windowWidth, int windowHeight, int fontWidth, int fontHeight)
     {
-        *(int*)((nint)state + 680) = sx;
-        *(int*)((nint)state + 684) = sy;
-        *(int*)((nint)state + 688) = wx;
-        *(int*)((nint)state + 692) = wy;
-        *(int*)((nint)state + 696) = fx;
-        *(int*)((nint)state + 700) = fy;
+        *(int*)((nint)state + 680) = screenWidth;
+        *(int*)((nint)state + 684) = screenHeight;
+        *(int*)((nint)state + 688) = windowWidth;
+        *(int*)((nint)state + 692) = windowHeight;
+        *(int*)((nint)state + 696) = fontWidth;
+        *(int*)((nint)state + 700) = fontHeight;
     }
     /// <summary>
     /// Converts a coordinate string to pixels on the axis chosen by isX. A trailing '%' scales
