@@ -927,7 +927,7 @@ internal partial class Module {
 
     /// <summary>
     /// Sound and music share CreateSoundResult. Sound passes true with its priority and false for the continue
-    /// flag. StatePlayMusic passes false, a priority of 0 and the caller's contifrereq.
+    /// flag. StatePlayMusic passes false, a priority of 0 and the caller's continuemusic.
     /// </summary>
     public static unsafe void StatePlaySound(cMXPState* state, std.@string* fname, int vol, int count, int priority, std.@string* type, std.@string* url) {
         StateFlushText(state);
@@ -935,9 +935,9 @@ internal partial class Module {
         StateRestoreTempMode(state);
     }
 
-    public static unsafe void StatePlayMusic(cMXPState* state, std.@string* fname, int vol, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
+    public static unsafe void StatePlayMusic(cMXPState* state, std.@string* fname, int vol, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool continuemusic, std.@string* type, std.@string* url) {
         StateFlushText(state);
-        ResultHandlerAddToList(*(cResultHandler**)state, CreateSoundResult(*(cResultHandler**)state, false, fname, vol, count, 0, contifrereq, type, url));
+        ResultHandlerAddToList(*(cResultHandler**)state, CreateSoundResult(*(cResultHandler**)state, false, fname, vol, count, 0, continuemusic, type, url));
         StateRestoreTempMode(state);
     }
 

@@ -488,10 +488,10 @@ unsafe partial class Module {
 
   /// <summary>
   /// Code 11. soundStruct layout: isSOUND byte 0, fname 4, url 8, vol 12, count 16, priority 20,
-  /// contifrereq byte 24, type 28. Only the three string slots are zeroed first, because the other
+  /// continuemusic byte 24, type 28. Only the three string slots are zeroed first, because the other
   /// fields are always written below.
   /// </summary>
-  public static mxpResult* CreateSoundResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool contifrereq, std.@string* type, std.@string* url) {
+  public static mxpResult* CreateSoundResult(cResultHandler* handler, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool isSOUND, std.@string* fname, int vol, int count, int priority, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool continuemusic, std.@string* type, std.@string* url) {
     mxpResult* res = (mxpResult*)@new(8);
     *(int*)res = 11;
     soundStruct* data = (soundStruct*)@new(32);
@@ -520,7 +520,7 @@ unsafe partial class Module {
     *(int*)((uint)data + 12) = vol;
     *(int*)((uint)data + 16) = count;
     *(int*)((uint)data + 20) = priority;
-    *(sbyte*)((uint)data + 24) = (sbyte)(contifrereq ? 1 : 0);
+    *(sbyte*)((uint)data + 24) = (sbyte)(continuemusic ? 1 : 0);
     *(int*)((uint)res + 4) = (int)data;
     return res;
   }
@@ -784,11 +784,9 @@ unsafe partial class Module {
   /// -2 is case 0, code 1 is case 3, code 23 is case 25. A null result is ignored.
   /// </summary>
   public static void ResultHandlerDeleteResult(cResultHandler* handler, mxpResult* res) {
-    if (res == null) {
-    }
-    else {
-      // Subtracting -2 shifts the codes, which start at -2, so the labels start at 0.
-      switch (*(int*)res - (-2)) {
+    if (res != null) {
+      // Adding 2 shifts the codes, which start at -2, so the labels start at 0.
+      switch (*(int*)res + 2) {
         // These codes (-2, -1, 1, 8, 9, 14, 15, 21) carry one copied string as their payload, so
         // one buffer is freed.
         case 0:
