@@ -120,41 +120,41 @@ internal unsafe partial class Module
     /// </summary>
     public static object NextResult(cMXPProcessor* proc)
     {
-        MxpResult r = Processor(proc).NextResult();
-        if (r == null)
+        MxpResult result = Processor(proc).NextResult();
+        if (result == null)
             return null;
-        switch (r.Type)
+        switch (result.Type)
         {
-            case MxpResultType.Warning: return new warning(r.Text);
-            case MxpResultType.Error: return new error(r.Text);
-            case MxpResultType.Text: return new disptext(r.Text);
-            case MxpResultType.LineTag: return new line(r.Number);
-            case MxpResultType.Flag: return new flag(r.Begin, r.Name);
-            case MxpResultType.Variable: return new mxpdll.var(r.Name, r.Text, r.Erase);
-            case MxpResultType.Link: return new link(r.Name, r.Target, r.Text, r.Hint);
-            case MxpResultType.Send: return new send(r.Name, r.Target, r.Text, r.Hint, r.ToPrompt, r.IsMenu);
-            case MxpResultType.Expire: return new expire(r.Text);
-            case MxpResultType.SendToMud: return new sendtomud(r.Text);
+            case MxpResultType.Warning: return new warning(result.Text);
+            case MxpResultType.Error: return new error(result.Text);
+            case MxpResultType.Text: return new disptext(result.Text);
+            case MxpResultType.LineTag: return new line(result.Number);
+            case MxpResultType.Flag: return new flag(result.Begin, result.Name);
+            case MxpResultType.Variable: return new mxpdll.var(result.Name, result.Text, result.Erase);
+            case MxpResultType.Link: return new link(result.Name, result.Target, result.Text, result.Hint);
+            case MxpResultType.Send: return new send(result.Name, result.Target, result.Text, result.Hint, result.ToPrompt, result.IsMenu);
+            case MxpResultType.Expire: return new expire(result.Text);
+            case MxpResultType.SendToMud: return new sendtomud(result.Text);
             case MxpResultType.HorizontalLine: return new horizontal();
-            case MxpResultType.Format: return ToFormat(r);
+            case MxpResultType.Format: return ToFormat(result);
         }
         return null;
     }
 
-    static format ToFormat(MxpResult r)
+    static format ToFormat(MxpResult result)
     {
-        format f = new format();
-        f.usemask = r.UseMask;
-        f.attributes = r.Attributes;
-        f.fg = new Rgb(r.Fg >> 16 & 255, r.Fg >> 8 & 255, r.Fg & 255);
-        f.bg = new Rgb(r.Bg >> 16 & 255, r.Bg >> 8 & 255, r.Bg & 255);
-        f.font = r.Font;
-        f.size = r.Size;
-        return f;
+        format converted = new format();
+        converted.usemask = result.UseMask;
+        converted.attributes = result.Attributes;
+        converted.fg = new Rgb(result.Fg >> 16 & 255, result.Fg >> 8 & 255, result.Fg & 255);
+        converted.bg = new Rgb(result.Bg >> 16 & 255, result.Bg >> 8 & 255, result.Bg & 255);
+        converted.font = result.Font;
+        converted.size = result.Size;
+        return converted;
     }
 
-    static int ToColor(Rgb c)
+    static int ToColor(Rgb color)
     {
-        return c.red << 16 | c.green << 8 | c.blue;
+        return color.red << 16 | color.green << 8 | color.blue;
     }
 }
