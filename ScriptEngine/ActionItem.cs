@@ -28,7 +28,7 @@ namespace ScriptEngine
 
 			if (Parent.varlist.CheckOneAction(input.ClearText, trigger, Parent.args))
 			{
-                if (type ==(int)sType.Wintin)
+                if (type ==(int)ScriptTypes.Wintin)
                 {
                     EncodedString retval = new EncodedString(Parent.varlist.PrepareActionAlias(payload, Parent.args));
                     

@@ -69,9 +69,9 @@ namespace ScriptEngine
         /// </summary>
         protected void Add(string args, ActionItem newitem)
         {
-            string trigger, payload, argopt, group = "";
+            string trigger, payload, option, group = "";
             bool oneshot = false;
-            int type = (int)ExtendedScriptItem.sType.Wintin;
+            int type = (int)ExtendedScriptItem.ScriptTypes.Wintin;
 
             trigger = interpreter.GetArgInBraces(ref args, false);
             payload = MultiLine(interpreter.GetArgInBraces(ref args, true));
@@ -80,34 +80,34 @@ namespace ScriptEngine
                 ListCommand(trigger, "action");
             else
             {
-                while ((argopt = interpreter.GetArgInBraces(ref args, true)) != "")
+                while ((option = interpreter.GetArgInBraces(ref args, true)) != "")
                 {
-                    if (argopt.Length < 1)
+                    if (option.Length < 1)
                         continue;
-                    else if (argopt[0] == 'G' && argopt.Length > 2)
+                    else if (option[0] == 'G' && option.Length > 2)
                     {
-                        if (argopt[1] == '|')
-                            group = argopt.Substring(2);
+                        if (option[1] == '|')
+                            group = option.Substring(2);
                     }
-                    else if (argopt[0] == 'T')
+                    else if (option[0] == 'T')
                     {
-                        if (argopt.Length >= 4 && argopt[1] == '|')
+                        if (option.Length >= 4 && option[1] == '|')
                         {
-                            switch (argopt.Substring(2,2))
+                            switch (option.Substring(2,2))
                             {
                                 case "CS" :
-                                    type = (int) ExtendedScriptItem.sType.CS;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.CS;
                                     break;
                                 case "VB" :
-                                    type = (int) ExtendedScriptItem.sType.VB;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.VB;
                                     break;
                                 case "WT" :
-                                    type = (int) ExtendedScriptItem.sType.Wintin;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.Wintin;
                                     break;
                             }
                         }
                     }
-                    else if (argopt[0] == 'O')
+                    else if (option[0] == 'O')
                         oneshot = true;
                 }
 

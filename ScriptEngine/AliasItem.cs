@@ -25,7 +25,7 @@ namespace ScriptEngine
 				Args args;
 
 				Parent.varlist.ExtractArgs(line, payload, out args);
-                if (type == (int)sType.Wintin)
+                if (type == (int)ScriptTypes.Wintin)
                 {
                     retval = Parent.varlist.PrepareActionAlias(payload, args);
                     // String == compares content, so a payload whose substitution changes nothing

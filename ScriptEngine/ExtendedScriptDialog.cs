@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using ICSharpCode.Core.Services;
 using ICSharpCode.Core;
 using System.Text;
-using ScriptTypes = ScriptEngine.ExtendedScriptItem.sType;
+using ScriptTypes = ScriptEngine.ExtendedScriptItem.ScriptTypes;
 using WintinInput;
 
 namespace ScriptEngine
@@ -37,11 +37,11 @@ namespace ScriptEngine
 
 			// The parent supplies "title|trigger label|payload label"; an empty third field hides
 			// the payload box, which also drops it from validation.
-			string[] sDialogStrings = item.Parent.PropertyDialogStrings().Split('|');
-			Text					= sDialogStrings[0];
-			labelTrigger.Text		= sDialogStrings[1];
-			if ( sDialogStrings[2] != "")
-				labelPayload.Text	= sDialogStrings[2];
+			string[] titles = item.Parent.PropertyDialogStrings().Split('|');
+			Text					= titles[0];
+			labelTrigger.Text		= titles[1];
+			if ( titles[2] != "")
+				labelPayload.Text	= titles[2];
 			else
 			{
 				labelPayload.Visible	= false;
@@ -55,8 +55,8 @@ namespace ScriptEngine
 			tbPayload.Text	= FormatScript(scriptItem.Payload, scriptItem.ScriptType);
 
 			groupManager	= (GroupManager)ServiceManager.Services.GetService(typeof(GroupManager),item.Parent.ServiceInstance);
-			foreach(string g in groupManager.GroupList)
-				cbGroup.Items.Add(g);
+			foreach(string group in groupManager.GroupList)
+				cbGroup.Items.Add(group);
 
 			// FindStringExact runs against the sorted list, so the index follows the sorted order;
 			// the group text is set anyway so a name not in the list still shows.

@@ -21,7 +21,7 @@ namespace ScriptEngine
 		/// <summary>
 		/// Stored as an int in type. ToType and the option parsers map 0, 1 and 2 to WT, VB and CS.
 		/// </summary>
-		public enum sType {Wintin, VB, CS}		// values available for the type property
+		public enum ScriptTypes {Wintin, VB, CS}		// values available for the type property
 
         protected int type;
         protected Assembly compiledCode;
@@ -53,7 +53,7 @@ namespace ScriptEngine
             this.payload = payload;
             this.group = group;
             this.enabled = enabled;
-            this.type = (int) sType.Wintin;
+            this.type = (int) ScriptTypes.Wintin;
         }
 
         public virtual void Set(string trigger, string payload, string group, bool enabled, int type)
@@ -110,9 +110,9 @@ namespace ScriptEngine
         {
             switch (type)
             {
-                case (int)sType.CS:
+                case (int)ScriptTypes.CS:
                     return "CS";
-                case (int)sType.VB:
+                case (int)ScriptTypes.VB:
                     return "VB";
                 default:
                     return "WT";
@@ -142,11 +142,11 @@ namespace ScriptEngine
 
             compiledCode = null;
 
-            if (ScriptType ==(int)sType.CS || ScriptType ==(int)sType.VB)
+            if (ScriptType ==(int)ScriptTypes.CS || ScriptType ==(int)ScriptTypes.VB)
             {
                 string tempFile = Path.GetTempFileName();
                 // The extension tells CS-Script which compiler to use for the file.
-                string sourceFile = tempFile + ((ScriptType == (int)sType.CS) ? ".cs" : ".vb");
+                string sourceFile = tempFile + ((ScriptType == (int)ScriptTypes.CS) ? ".cs" : ".vb");
                 try
                 {
                     using (StreamWriter sw = new StreamWriter(sourceFile))
@@ -215,10 +215,10 @@ namespace ScriptEngine
         protected virtual void ReportCompileErrors(Exception e)
         {
             string msg = e.Message;
-            int n = msg.IndexOf("(");
-            if (n > 0)
+            int paren = msg.IndexOf("(");
+            if (paren > 0)
             {
-                string fileName = msg.Substring(0, n);
+                string fileName = msg.Substring(0, paren);
                 msg = msg.Replace(fileName, "\r\n");
             }
 

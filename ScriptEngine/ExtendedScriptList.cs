@@ -48,8 +48,8 @@ namespace ScriptEngine
         /// </summary>
         protected void AddCommand(string args, string descVerb, ExtendedScriptItem newitem)
 		{
-			string trigger, payload, argopt, group = "";
-            int type = (int)ExtendedScriptItem.sType.Wintin;
+			string trigger, payload, option, group = "";
+            int type = (int)ExtendedScriptItem.ScriptTypes.Wintin;
 
             trigger = interpreter.GetArgInBraces(ref args, false);
             // The payload is unescaped when parsed, mirroring OneLine on save.
@@ -59,34 +59,34 @@ namespace ScriptEngine
 				ListCommand(trigger, descVerb);
 			else
 			{
-                while ((argopt = interpreter.GetArgInBraces(ref args, true)) != "")
+                while ((option = interpreter.GetArgInBraces(ref args, true)) != "")
                 {
-                    if (argopt.Length < 1)
+                    if (option.Length < 1)
                     {
-                        interpreter.Display("Bad option: " + argopt + "\r\n");
+                        interpreter.Display("Bad option: " + option + "\r\n");
                         return;
                     }
 
-                    if (argopt[0] == 'G')
+                    if (option[0] == 'G')
                     {
-                        if (argopt.Length > 2 && argopt[1] == '|')
-                            group = argopt.Substring(2);
+                        if (option.Length > 2 && option[1] == '|')
+                            group = option.Substring(2);
                     }
 
-                    else if (argopt[0] == 'T')
+                    else if (option[0] == 'T')
                     {
-                        if (argopt.Length >= 4 && argopt[1] == '|')
+                        if (option.Length >= 4 && option[1] == '|')
                         {
-                            switch (argopt.Substring(2,2))
+                            switch (option.Substring(2,2))
                             {
                                 case "CS" :
-                                    type = (int) ExtendedScriptItem.sType.CS;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.CS;
                                     break;
                                 case "VB" :
-                                    type = (int) ExtendedScriptItem.sType.VB;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.VB;
                                     break;
                                 case "WT" :
-                                    type = (int) ExtendedScriptItem.sType.Wintin;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.Wintin;
                                     break;
                             }
                         }
@@ -134,11 +134,11 @@ namespace ScriptEngine
             return sb.ToString();
         }
 
-        public override bool PropertyDialog(AbstractScriptItem it)
+        public override bool PropertyDialog(AbstractScriptItem item)
         {
-            using (ExtendedScriptDialog esd = new ExtendedScriptDialog((ExtendedScriptItem) it))
+            using (ExtendedScriptDialog dialog = new ExtendedScriptDialog((ExtendedScriptItem) item))
             {
-                if (esd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     RebuildGroups();
                     interpreter.OnListChanged();
