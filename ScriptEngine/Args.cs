@@ -5,16 +5,19 @@ namespace ScriptEngine
 	public class Args
 	{
         private ArrayList vars;
-        private string remvars;
+        private string remainder;
         public ArrayList Vars
         {
             get { return vars; }
             set { vars = value; }
         }
-        public string Remvars
+        /// <summary>
+        /// What %r gives: the rest of the line past the numbered arguments.
+        /// </summary>
+        public string Remainder
         {
-            get { return remvars; }
-            set { remvars = value; }
+            get { return remainder; }
+            set { remainder = value; }
         }
 
         public Args()
@@ -24,7 +27,7 @@ namespace ScriptEngine
             // growing the list.
             for (int i = 0; i < 10; i++)
                 vars.Add("");
-            remvars = "";
+            remainder = "";
         }
 
 	}
