@@ -25,7 +25,6 @@ namespace ScriptEngine
 		public VarList varlist;
 		public Args args;
         public DebugWindow debugWindow;
-        public string propertyDialogStrings = "";
 		
 		
 		// constructor
@@ -60,8 +59,8 @@ namespace ScriptEngine
 		/// <returns>Items matching the pattern</returns>
 		protected ArrayList SearchWithRegex(string name)
 		{
-			Regex r;
-			Match m;
+			Regex regex;
+			Match match;
 			bool beginsWith = false;
 			ArrayList retval = new ArrayList();
 
@@ -86,11 +85,11 @@ namespace ScriptEngine
 			// exception.
 			try
 			{
-				r = new Regex(name);
+				regex = new Regex(name);
 				foreach (AbstractScriptItem item in scriptList)
 				{
-					m = r.Match(item.Trigger);
-					if (m.Success)
+					match = regex.Match(item.Trigger);
+					if (match.Success)
 						retval.Add(item);
 				}
 			}
@@ -167,8 +166,8 @@ namespace ScriptEngine
 		/// </summary>
 		public virtual AbstractScriptItem Search(string key)
 		{
-            FindItem it = new FindItem(key);
-            int index = scriptList.BinarySearch(it);
+            FindItem searchKey = new FindItem(key);
+            int index = scriptList.BinarySearch(searchKey);
 			if (index < 0)
 				return null;
 			return (AbstractScriptItem)scriptList[index];
@@ -286,14 +285,14 @@ namespace ScriptEngine
 			bool found = false;
 
 			string trigger = interpreter.GetArgInBraces(ref args, false);
-			ArrayList todel = SearchWithRegex(trigger);
+			ArrayList toRemove = SearchWithRegex(trigger);
 
             if (trigger.Trim() == "")
                 return;
 
 			// Loops over the separate search result, so removing from scriptList inside the loop
 			// is allowed.
-			foreach (AbstractScriptItem item in todel)
+			foreach (AbstractScriptItem item in toRemove)
 			{
 				found = true;
 				RemoveItem(item);
@@ -341,11 +340,11 @@ namespace ScriptEngine
         {
             Hashtable retval = new Hashtable();
 
-            foreach (AbstractScriptItem it in scriptList)
+            foreach (AbstractScriptItem item in scriptList)
             {
                 // Hashtable.Add throws on a duplicate key; this relies on AddToList keeping
                 // triggers unique.
-                retval.Add(it.Trigger, it);
+                retval.Add(item.Trigger, item);
             }
 
             return retval;
@@ -357,23 +356,23 @@ namespace ScriptEngine
         /// </summary>
         public void EnableGroup(string group, bool enabled)
         {
-            bool enabledSomeThing = false;
+            bool enabledSomething = false;
 
             foreach (AbstractScriptItem item in scriptList)
             {
                 if (item.Group == group)
                 {
-                    enabledSomeThing = true;
+                    enabledSomething = true;
                     item.Enabled = enabled;
                 }
-                if (enabledSomeThing)
+                if (enabledSomething)
                     interpreter.OnListChanged();
             }
         }
 
         public void DeleteGroup(string group)
         {
-            bool delSomeThing = false;
+            bool deletedSomething = false;
             
             // Items are removed from scriptList inside this loop, so the loop must not enumerate
             // the live list directly.
@@ -383,11 +382,11 @@ namespace ScriptEngine
                 if (item.Group == group || (item.Group=="" && group=="(ungrouped)"))
                 {
                     scriptList.Remove(item);
-                    delSomeThing = true;
+                    deletedSomething = true;
                 }
             }
 
-            if (delSomeThing) 
+            if (deletedSomething) 
             {
                 groupList.Remove(group);
                 interpreter.OnListChanged();
@@ -400,20 +399,20 @@ namespace ScriptEngine
         /// </summary>
         public void AddNewWithDefaults(string group)
         {
-            AbstractScriptItem it = NewItem();
-            it.Group = group;
-            it.Enabled = group == "(ungrouped)" || groupManager.IsGroupEnabled(group);
-            if (PropertyDialog(it))
+            AbstractScriptItem item = NewItem();
+            item.Group = group;
+            item.Enabled = group == "(ungrouped)" || groupManager.IsGroupEnabled(group);
+            if (PropertyDialog(item))
             {
-                AddToList(it);
+                AddToList(item);
                 interpreter.OnListChanged();
             }
         }
 
-        public virtual bool PropertyDialog(AbstractScriptItem it)
+        public virtual bool PropertyDialog(AbstractScriptItem item)
         {
-            ScriptItemDialog sid = new ScriptItemDialog(it);
-            if (sid.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            ScriptItemDialog dialog = new ScriptItemDialog(item);
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
             	RebuildGroups();
                 interpreter.OnListChanged();
@@ -434,9 +433,9 @@ namespace ScriptEngine
         /// </summary>
         public void RenameGroup(string oldName, string newName)
         {
-            foreach (AbstractScriptItem i in scriptList)
-                if (i.Group == oldName)
-                    i.Group = newName;
+            foreach (AbstractScriptItem item in scriptList)
+                if (item.Group == oldName)
+                    item.Group = newName;
             groupList.Add(newName, null);
             groupList.Remove(oldName);
         }

@@ -51,8 +51,8 @@ namespace ScriptEngine
 		/// <summary>
 		/// WriteConfig and ReadConfig should mirror each other so a saved pad can be restored.
 		/// </summary>
-		void WriteConfig(XmlTextWriter x);
-		void ReadConfig(XmlTextReader x);
+		void WriteConfig(XmlTextWriter writer);
+		void ReadConfig(XmlTextReader reader);
 		/// <summary>
 		/// Names the kind of wrapped control, for recording alongside its configuration.
 		/// </summary>
@@ -65,9 +65,9 @@ namespace ScriptEngine
 	public interface IScript
 	{
 		/// <summary>
-		/// Entry point of a compiled script; all access to the client goes through wt.
+		/// Entry point of a compiled script; all access to the client goes through wintin.
 		/// </summary>
-		void Main(Wintin wt);
+		void Main(Wintin wintin);
 	}
 
 	public interface IScriptElement
@@ -111,7 +111,7 @@ namespace ScriptEngine
 		/// <summary>
 		/// Returns whether the user accepted the edit.
 		/// </summary>
-		bool PropertyDialog(AbstractScriptItem it);
+		bool PropertyDialog(AbstractScriptItem item);
 		/// <summary>
 		/// Ends the list's activity.
 		/// </summary>
@@ -151,7 +151,7 @@ namespace ScriptEngine
 		bool PadVisible(string name);
 		void BringPadToFront(string name);
 		void MakeWindowCurrent(string name);
-		void ShowContextMenu(ContextMenu mi);
+		void ShowContextMenu(ContextMenu menu);
 		Control GetPadControl(string name);
 		void RenameWindow(string oldname, string newname);
 
@@ -167,7 +167,7 @@ namespace ScriptEngine
 		void AddPadFilter(string title, string filter, string session);
 		void DeletePadFilter(string title);
 		void DeleteWindowFilter(string title);
-		void InsertCommand(string str);
+		void InsertCommand(string command);
 		void Copy();
 		void Paste();
 	}
