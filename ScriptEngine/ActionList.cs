@@ -25,8 +25,8 @@ namespace ScriptEngine
 		/// </summary>
 		private void ActionList_Initialize(object sender, EventArgs e)
 		{
-			ReceivedText received = (ReceivedText)GetSessionService(typeof(ReceivedText));
-            received.ActionText += new ReceivedText.ActionTextEventHandler(OnReceivedLine);
+			ReceivedText receivedText = (ReceivedText)GetSessionService(typeof(ReceivedText));
+            receivedText.ActionText += new ReceivedText.ActionTextEventHandler(OnReceivedLine);
 		}
 		
 		// Command processing

@@ -14,8 +14,8 @@ namespace ScriptEngine
 
 		private void CaptureList_Initialize(object sender, EventArgs e)
 		{
-			ReceivedText rt = (ReceivedText) GetSessionService( typeof( ReceivedText ) );
-			rt.ReceivedLine += new ReceivedTextEventHandler( OnReceivedLine );
+			ReceivedText receivedText = (ReceivedText) GetSessionService( typeof( ReceivedText ) );
+			receivedText.ReceivedLine += new ReceivedTextEventHandler( OnReceivedLine );
 		}
 
 		/// <summary>

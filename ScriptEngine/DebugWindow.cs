@@ -43,10 +43,10 @@ namespace ScriptEngine
 			viewManager = (IViewManager)GetSessionService(typeof(IViewManager));
 			puttyStore = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
 			workBench = (WorkBench)GetSessionService(typeof(WorkBench));
-			Interpreter inter = (Interpreter)GetSessionService(typeof(Interpreter));
+			Interpreter interpreter = (Interpreter)GetSessionService(typeof(Interpreter));
 			// Subscribing here means every command sent to the game server reaches
 			// interpreter_TextToMud for as long as the service lives.
-			inter.TextToMud += new InterpreterEventHandler(interpreter_TextToMud);
+			interpreter.TextToMud += new InterpreterEventHandler(interpreter_TextToMud);
 		}
 		
 		#region Commands
@@ -69,8 +69,8 @@ namespace ScriptEngine
 		/// <param name="args">Command args.</param>
 		private void DebugCommand(string args)
 		{
-			Interpreter inter = (Interpreter)(GetSessionService(typeof(Interpreter)));
-			string arg = inter.GetArgInBraces(ref args, false);
+			Interpreter interpreter = (Interpreter)(GetSessionService(typeof(Interpreter)));
+			string arg = interpreter.GetArgInBraces(ref args, false);
 			// "command" also turns on tracing; "off" clears both flags; any other argument,
 			// including an empty one, toggles debug and leaves trace unchanged.
 			switch(arg)
@@ -109,8 +109,8 @@ namespace ScriptEngine
 			if(!debug)
 				return;
 
-			Interpreter inter = (Interpreter)(GetSessionService(typeof(Interpreter)));
-			string text = inter.GetVArgInBraces(ref args, false);
+			Interpreter interpreter = (Interpreter)(GetSessionService(typeof(Interpreter)));
+			string text = interpreter.GetVArgInBraces(ref args, false);
 			text = text + "\r\n";
 			DebugTrace(text);
 		}
@@ -178,7 +178,7 @@ namespace ScriptEngine
 					return;
 	
 				managedPuttyPanel.Show();
-				managedPuttyPanel.pc.OutString(text);
+				managedPuttyPanel.puttyControl.OutString(text);
 			}
 		}
 		
@@ -205,7 +205,7 @@ namespace ScriptEngine
 			lastCommandTime = DebugWindow.Counter();
 			
 			managedPuttyPanel.Show();
-			managedPuttyPanel.pc.OutString(elapsed + ": " + text);
+			managedPuttyPanel.puttyControl.OutString(elapsed + ": " + text);
 		}
 		#endregion
 		

@@ -14,7 +14,7 @@ namespace ScriptEngine
 	/// </summary>
 	public class ManagedPuttyPanel : System.Windows.Forms.UserControl, IManagedControl
 	{
-		public ManagedPuttyControl pc;
+		public ManagedPuttyControl puttyControl;
 		bool main;
 		bool connected;
 
@@ -23,23 +23,23 @@ namespace ScriptEngine
 		/// </summary>
 		public ManagedPuttyPanel()
 		{
-			pc = new ManagedPuttyControl();
-			pc.Dock = DockStyle.Fill;
-			Controls.Add(pc);
+			puttyControl = new ManagedPuttyControl();
+			puttyControl.Dock = DockStyle.Fill;
+			Controls.Add(puttyControl);
 
-			pc.Connected += new PuttyControl.PuttyControl.ConnectEventHandler(pc_Connected);
-			pc.Disconnected += new PuttyControl.PuttyControl.DisconnectEventHandler(pc_Disconnected);
+			puttyControl.Connected += new PuttyControl.PuttyControl.ConnectEventHandler(puttyControl_Connected);
+			puttyControl.Disconnected += new PuttyControl.PuttyControl.DisconnectEventHandler(puttyControl_Disconnected);
 		}
 
 		public ManagedPuttyPanel(string session, bool main) : this()
 		{
-			pc.Session = session;
+			puttyControl.Session = session;
 			Open(main);
 		}
 
 		void Open(bool main)
 		{
-			string session = pc.Session;
+			string session = puttyControl.Session;
 			this.main = main;
 
 			if (main)
@@ -47,16 +47,16 @@ namespace ScriptEngine
 
 			if (main)
 			{
-				ReceivedText rt = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
-				pc.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(rt.OnReceivedText);
-				pc.Connected += new PuttyControl.PuttyControl.ConnectEventHandler(rt.ConnectEvent);
-				pc.Disconnected += new PuttyControl.PuttyControl.DisconnectEventHandler(rt.DisconnectEvent);
-				pc.MouseLabel += new PuttyControl.PuttyControl.MouseLabelEventHandler(rt.MouseLabelEvent);
-				pc.ToolTip += new PuttyControl.PuttyControl.ToolTipEventHandler(rt.ToolTipEvent);
+				ReceivedText receivedText = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
+				puttyControl.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(receivedText.OnReceivedText);
+				puttyControl.Connected += new PuttyControl.PuttyControl.ConnectEventHandler(receivedText.ConnectEvent);
+				puttyControl.Disconnected += new PuttyControl.PuttyControl.DisconnectEventHandler(receivedText.DisconnectEvent);
+				puttyControl.MouseLabel += new PuttyControl.PuttyControl.MouseLabelEventHandler(receivedText.MouseLabelEvent);
+				puttyControl.ToolTip += new PuttyControl.PuttyControl.ToolTipEventHandler(receivedText.ToolTipEvent);
 			}
 			// Every terminal starts with no connection, so a main page shows the interpreter's
 			// output before it connects; Connect then opens the connection in the same terminal.
-			pc.NullSession((IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), session));
+			puttyControl.NullSession((IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), session));
 		}
 
 		// NullSession put the cursor on the bottom row of the terminal before the page had its
@@ -64,7 +64,7 @@ namespace ScriptEngine
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			BeginInvoke(new MethodInvoker(delegate { pc.OutString("\x1B[H\x1B[99B"); }));
+			BeginInvoke(new MethodInvoker(delegate { puttyControl.OutString("\x1B[H\x1B[99B"); }));
 		}
 
 		public bool Main
@@ -77,12 +77,12 @@ namespace ScriptEngine
 			get { return connected; }
 		}
 
-		void pc_Connected(object sender)
+		void puttyControl_Connected(object sender)
 		{
 			connected = true;
 		}
 
-		void pc_Disconnected(object sender)
+		void puttyControl_Disconnected(object sender)
 		{
 			connected = false;
 		}
@@ -104,10 +104,10 @@ namespace ScriptEngine
 				return;
 			}
 
-			IPuttyStore ps = (IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), Session);
-			pc.Connect(address, port, ps, "xterm", interpreter.enableMXP);
-			pc.mud = mud;
-			pc.player = player;
+			IPuttyStore puttyStore = (IPuttyStore)ServiceManager.Services.GetService(typeof(IPuttyStore), Session);
+			puttyControl.Connect(address, port, puttyStore, "xterm", interpreter.enableMXP);
+			puttyControl.mud = mud;
+			puttyControl.player = player;
 			handler.AutoLogon(mud, player, Session);
 		}
 
@@ -115,25 +115,25 @@ namespace ScriptEngine
 
 		public string Session
 		{
-			get { return pc.Session; }
-			set { pc.Session = value; }
+			get { return puttyControl.Session; }
+			set { puttyControl.Session = value; }
 		}
 
 		public void SetText(string text)
 		{
-			pc.SetText(text);
+			puttyControl.SetText(text);
 		}
 
-		public void WriteConfig(XmlTextWriter x)
+		public void WriteConfig(XmlTextWriter writer)
 		{
-			pc.WriteConfig(x);
-			if (main) x.WriteAttributeString("main", "True");
+			puttyControl.WriteConfig(writer);
+			if (main) writer.WriteAttributeString("main", "True");
 		}
 
-		public void ReadConfig(XmlTextReader x)
+		public void ReadConfig(XmlTextReader reader)
 		{
-			pc.ReadConfig(x);
-			Open(x.GetAttribute("main") == "True");
+			puttyControl.ReadConfig(reader);
+			Open(reader.GetAttribute("main") == "True");
 		}
 
 		public string Type()
@@ -143,7 +143,7 @@ namespace ScriptEngine
 
 		public void Clear()
 		{
-			pc.Clear();
+			puttyControl.Clear();
 		}
 	}
 }

@@ -89,7 +89,7 @@ namespace ScriptEngine
 			get
 			{
 			ManagedPuttyPanel main = FindMainPanel(CurrentInstance());
-			return main != null ? main.pc : null;
+			return main != null ? main.puttyControl : null;
 			}
 			}
 		public string PanelTickCount
@@ -460,20 +460,20 @@ namespace ScriptEngine
 		public void ReConnect(string session)
 			{
 			ManagedPuttyPanel main = FindMainPanel(session);
-			Connect(main.pc.mud, main.pc.player, session);
+			Connect(main.puttyControl.mud, main.puttyControl.player, session);
 			}
 
 		public void Disconnect(string session)
 			{
 			ManagedPuttyPanel main = FindMainPanel(session);
-			main.pc.Disconnect();
+			main.puttyControl.Disconnect();
 			}
 
 		public void Settings()
 			{
 			ManagedPuttyPanel main = FindMainPanel("");
-			main.pc.Config();
-			main.pc.SaveConfig("Default Settings");
+			main.puttyControl.Config();
+			main.puttyControl.SaveConfig("Default Settings");
 			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
 			IPuttyStore ps = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
 			while(leaf != null)
@@ -482,7 +482,7 @@ namespace ScriptEngine
 					{
 					if(page.Control is ManagedPuttyPanel)
 						{ 
-						ManagedPuttyControl pc = ((ManagedPuttyPanel)page.Control).pc;
+						ManagedPuttyControl pc = ((ManagedPuttyPanel)page.Control).puttyControl;
 						pc.LoadConfig("Default Settings");
 						}
 					}
@@ -855,7 +855,7 @@ namespace ScriptEngine
 			{
 			ManagedPuttyPanel main = FindMainPanel(e.Session);
 			if(main != null)
-				main.pc.InString(e.Text);
+				main.puttyControl.InString(e.Text);
 			}
 
 		/// <summary>
@@ -906,7 +906,7 @@ namespace ScriptEngine
 			ManagedPuttyPanel main = FindMainPanel(e.Session);
 
 			if(!e.OmitMainWindow && main != null)
-				main.pc.OutString(e.Text);
+				main.puttyControl.OutString(e.Text);
 
 			string buf = e.Text;
 
@@ -969,10 +969,10 @@ namespace ScriptEngine
 					{
 					Message m = new Message();
 					ManagedPuttyPanel main = FindMainPanel(CurrentInstance());
-					m.HWnd = main.pc.Handle;
+					m.HWnd = main.puttyControl.Handle;
 					m.Msg = PuttyInterface.WM_VSCROLL;
 					m.WParam = (IntPtr)action;
-					main.pc.PostMessage(ref m);
+					main.puttyControl.PostMessage(ref m);
 					}
 				return;
 				}
@@ -1116,7 +1116,7 @@ namespace ScriptEngine
 		/// </summary>
 		private void CloseMainPage(ManagedPuttyPanel panel)
 			{
-			panel.pc.Disconnect();
+			panel.puttyControl.Disconnect();
 
 			// save script
 			Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
@@ -1149,7 +1149,7 @@ namespace ScriptEngine
 			// After RemoveSession, this session's services can no longer be looked up, so the
 			// script is saved above, before this call.
 			ServiceManager.Services.RemoveSession(panel.Session);
-			panel.pc = null; // make sure
+			panel.puttyControl = null; // make sure
 			}
 
 		private int CountMainPages()
@@ -1203,7 +1203,7 @@ namespace ScriptEngine
 			Hashtable filters = new Hashtable ();
 			foreach(Content content in dockingManager.Contents)
 				{
-				if(content.Control is ManagedPuttyPanel) filters.Add(content.Title, ((ManagedPuttyPanel)content.Control).pc.Filters);
+				if(content.Control is ManagedPuttyPanel) filters.Add(content.Title, ((ManagedPuttyPanel)content.Control).puttyControl.Filters);
 				}
 			return filters;
 			}
@@ -1219,7 +1219,7 @@ namespace ScriptEngine
 					if(page.Control != null && page.Control is ManagedPuttyPanel) 
 						{
 						if(!((ManagedPuttyPanel)page.Control).Main) 
-							filters.Add(page.Title, ((ManagedPuttyPanel)page.Control).pc.Filters);
+							filters.Add(page.Title, ((ManagedPuttyPanel)page.Control).puttyControl.Filters);
 						}
 				}
 
@@ -1354,12 +1354,12 @@ namespace ScriptEngine
 		public void SetPadFilter(string title, string filters)
 			{
 			Content c = FindPadPanel(title);
-			if(c != null) ((ManagedPuttyPanel)c.Control).pc.Filters = filters;
+			if(c != null) ((ManagedPuttyPanel)c.Control).puttyControl.Filters = filters;
 			}
 		public string GetPadFilter(string title)
 			{
 			Content c = FindPadPanel(title);
-			if(c != null) return ((ManagedPuttyPanel)c.Control).pc.Filters;
+			if(c != null) return ((ManagedPuttyPanel)c.Control).puttyControl.Filters;
 			return "";
 			}
 		public Control GetPadControl(string title)
@@ -1381,12 +1381,12 @@ namespace ScriptEngine
 		public void SetWindowFilter(string title, string filters)
 			{
 			TabPage page = FindWindowPanel(title);
-			if(page != null) ((ManagedPuttyPanel)page.Control).pc.Filters = filters;
+			if(page != null) ((ManagedPuttyPanel)page.Control).puttyControl.Filters = filters;
 			}
 		public string GetWindowFilter(string title)
 			{
 			TabPage page = FindWindowPanel(title);
-			if(page != null) return ((ManagedPuttyPanel)page.Control).pc.Filters;
+			if(page != null) return ((ManagedPuttyPanel)page.Control).puttyControl.Filters;
 			return "";
 			}
 
@@ -1437,7 +1437,7 @@ namespace ScriptEngine
 					if(page.Control != null && page.Control is ManagedPuttyPanel)
 						{
 						ManagedPuttyPanel panel = (ManagedPuttyPanel)page.Control;
-						if(panel.Main == false && panel.Session == session) FilterTextToWindow(panel.pc, text);
+						if(panel.Main == false && panel.Session == session) FilterTextToWindow(panel.puttyControl, text);
 						}
 			leaf = tabbedGroups.NextLeaf(leaf);
 			}
@@ -1447,7 +1447,7 @@ namespace ScriptEngine
 				if(content.Control != null && content.Control is ManagedPuttyPanel && content.Title != "Debug")
 					{
 					ManagedPuttyPanel panel = (ManagedPuttyPanel)content.Control;
-					if(panel.Main == false && panel.Session == session) FilterTextToWindow(panel.pc, text);
+					if(panel.Main == false && panel.Session == session) FilterTextToWindow(panel.puttyControl, text);
 					}
 			}
 
@@ -1634,7 +1634,7 @@ namespace ScriptEngine
 							{
 							ManagedPuttyPanel panel = (ManagedPuttyPanel)page.Control;
 							Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(typeof(Interpreter), panel.Session);
-							interpreter.LoadInitialScript(panel.pc.mud, panel.pc.player);
+							interpreter.LoadInitialScript(panel.puttyControl.mud, panel.puttyControl.player);
 							}
 					}
 				leaf = tabbedGroups.NextLeaf(leaf);
@@ -1782,7 +1782,7 @@ namespace ScriptEngine
 						{
 						ManagedPuttyPanel panel = new ManagedPuttyPanel("", false);
 						NewFloatingPad(panel, title);
-						panel.pc.ReadConfig(xmlIn);
+						panel.puttyControl.ReadConfig(xmlIn);
 						}
 					else if(type == "Browser")
 						{
@@ -1954,7 +1954,7 @@ namespace ScriptEngine
 
 			if(tp.Control is ManagedPuttyPanel)
 				{
-				ManagedPuttyControl pc = ((ManagedPuttyPanel)tp.Control).pc;
+				ManagedPuttyControl pc = ((ManagedPuttyPanel)tp.Control).puttyControl;
 				// The same filter rules apply to tab windows. An empty string clears the filter.
 				if(filterstring != "")
 					pc.filter = filterstring.Split('|');
@@ -2010,7 +2010,7 @@ namespace ScriptEngine
 				ManagedPuttyPanel panel = new ManagedPuttyPanel(session, false);
 				NewFloatingPad(panel, title);
 				ReceivedText receivedText = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
-				panel.pc.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(receivedText.OnReceivedText);
+				panel.puttyControl.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(receivedText.OnReceivedText);
 				c = dockingManager.Contents[title];
 				}
 
@@ -2020,7 +2020,7 @@ namespace ScriptEngine
 				// Each call widens the control by one pixel.
 				c.Control.Size = new Size(c.Control.Size.Width + 1, c.Control.Size.Height);
 				c.Control.Invalidate();
-				ManagedPuttyControl pc = ((ManagedPuttyPanel)c.Control).pc;
+				ManagedPuttyControl pc = ((ManagedPuttyPanel)c.Control).puttyControl;
 				// The filter string is split on '|', so "tells|says" gives two patterns. An empty
 				// string means no filter, and the pad receives every line.
 				if(filterstring != "")
@@ -2167,12 +2167,12 @@ namespace ScriptEngine
 			string found = "";
 			args = args.Trim();
 
-			while((found == "" || all) && ((s = panel.pc.GetScreenLine(i++)) != null))
+			while((found == "" || all) && ((s = panel.puttyControl.GetScreenLine(i++)) != null))
 				if(s.IndexOf(args) >= 0)
 					found = s + "\r\n" + found;
 
 			i = -1;
-			while((found == "" || all) && ((s = panel.pc.GetScrollbackLine(i--)) != null))
+			while((found == "" || all) && ((s = panel.puttyControl.GetScrollbackLine(i--)) != null))
 				if(s.IndexOf(args) >= 0)
 					found = s + "\r\n" + found;
 

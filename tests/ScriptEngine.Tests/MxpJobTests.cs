@@ -22,7 +22,7 @@ public class MxpJobTests
 		foreach (Control c in parent.Controls)
 		{
 			if (c is ManagedPuttyPanel p && p.Main && p.Session == program.Session)
-				return p.pc;
+				return p.puttyControl;
 			ManagedPuttyControl found = MainTerminal(c);
 			if (found != null)
 				return found;

@@ -121,7 +121,7 @@ public class SessionJobsTests
     {
         return program.Run(() =>
         {
-            ManagedPuttyControl pc = Panel(title).pc;
+            ManagedPuttyControl pc = Panel(title).puttyControl;
             var lines = new System.Collections.Generic.List<string>();
             for (int n = 1; pc.GetScreenLine(n) != null; n++)
                 lines.Insert(0, pc.GetScreenLine(n));
@@ -150,7 +150,7 @@ public class SessionJobsTests
             try
             {
                 OpenSession("SJText", mud);
-                Assert.Equal("#CONNECTED.", program.Run(() => Panel("SJText").pc.GetScreenLine(2)));
+                Assert.Equal("#CONNECTED.", program.Run(() => Panel("SJText").puttyControl.GetScreenLine(2)));
                 var events = program.Run(() => new ScriptEngine.Wintin("SJText", "test"));
                 bool wintinSawDisconnect = false;
                 events.Disconnected += s => wintinSawDisconnect = true;

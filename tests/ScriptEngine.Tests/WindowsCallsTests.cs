@@ -37,7 +37,7 @@ public class WindowsCallsTests
 		Xdotool("search --name ^Wintin.Net windowfocus --sync");
 		try
 		{
-			Assert.True(program.Run(() => program.Find<ManagedPuttyPanel>(program.WorkBench, p => p.Main && p.Session == program.Session).pc.Focus()));
+			Assert.True(program.Run(() => program.Find<ManagedPuttyPanel>(program.WorkBench, p => p.Main && p.Session == program.Session).puttyControl.Focus()));
 			Assert.False(program.Run(() => textBox.Focused));
 
 			// A key event only peeked at, or with a negative hook code, is passed straight on.

@@ -35,7 +35,7 @@ public class WorkBenchJobsTests
 	static bool Shows(ManagedPuttyPanel panel, string text)
 	{
 		string s;
-		for (int i = 1; (s = panel.pc.GetScreenLine(i)) != null; i++)
+		for (int i = 1; (s = panel.puttyControl.GetScreenLine(i)) != null; i++)
 			if (s.Contains(text))
 				return true;
 		return false;
