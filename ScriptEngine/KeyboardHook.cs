@@ -16,36 +16,36 @@ namespace ScriptEngine
 		// hook handles
 	    public delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
 	    private HookProc proc;
-	    private IntPtr hhook;
+	    private IntPtr hookHandle;
 		
 		// a boolean to control where keypresses go
 		// and one to signal if the host window wants to alter it
 		private bool capture = true;
-		private bool overRide = false;
+		private bool captureOverridden = false;
 		
 		private bool ctrl = false;
 		private bool shift = false;
 		
 		// an event handler so external people can get notified of keypresses
 	    public class KeyPressedEventArgs : EventArgs {
-			public readonly char keyCode,asc;
+			public readonly char keyCode,character;
 			public readonly bool ctrl,alt,shift;
 	    	
-			public KeyPressedEventArgs(char keyCode, char asc, bool ctrl, bool alt, bool shift) {
+			public KeyPressedEventArgs(char keyCode, char character, bool ctrl, bool alt, bool shift) {
 				this.keyCode = keyCode;
-				this.asc = asc;
+				this.character = character;
 				this.ctrl = ctrl;
 				this.alt =alt;
 				this.shift = shift;
 			}
 	    }
-	    public delegate void KeyPressedEventHandler(object sender, KeyboardHook.KeyPressedEventArgs k);
+	    public delegate void KeyPressedEventHandler(object sender, KeyboardHook.KeyPressedEventArgs e);
 	    
 	    public event KeyPressedEventHandler KeyPressed;
 	    
-	    public void OnKeyPressed(KeyPressedEventArgs k) { 
+	    public void OnKeyPressed(KeyPressedEventArgs e) { 
 	    	if( KeyPressed != null ) {
-	    		    KeyPressed(this, k);
+	    		    KeyPressed(this, e);
 	    	}
 	    }
 	
@@ -99,15 +99,10 @@ namespace ScriptEngine
 		public IntPtr KeyboardProc(int nCode, IntPtr wParam, IntPtr lParam) {
 			if( nCode < 0 || nCode == HC_NOREMOVE ) return IntPtr.Zero;
 			lock(this) {
-				string s = "";
-				s += "key pressed: capture "+(capture ? "on" : "off");
 				bool up = ( (int)lParam & KF_UP ) != 0;
 				bool alt = ( (int)lParam & KF_ALTDOWN ) != 0;
 				
-				s += "  up: "+(up?"true":"false")+"  alt: "+(alt?"true":"false");
-		    	char asc = (char)GetAsciiCharacter( (int)wParam, (int)lParam );
-								
-		    	s += "  code : "+asc.ToString();
+		    	char character = GetAsciiCharacter( (int)wParam, (int)lParam );
 		    	
 		    	if( (char)((int)wParam) == (char)System.Windows.Forms.Keys.ControlKey ) ctrl = !up;
 		    	if( (char)((int)wParam) == (char)System.Windows.Forms.Keys.ShiftKey ) shift = !up;
@@ -116,32 +111,32 @@ namespace ScriptEngine
 		        	return IntPtr.Zero;
 				} else {
 			    	if( !up ) {
-				    	KeyPressedEventArgs k = new KeyPressedEventArgs( (char)((int)wParam), asc, ctrl, alt, shift );
-						OnKeyPressed( k );
+				    	KeyPressedEventArgs e = new KeyPressedEventArgs( (char)((int)wParam), character, ctrl, alt, shift );
+						OnKeyPressed( e );
 			    	}
 		        	return IntPtr.Zero;
 				}
 			}
 		}
 		
-	    private char GetAsciiCharacter(int iKeyCode, int iFlags)   
+	    private char GetAsciiCharacter(int keyCode, int flags)   
 	    {  
 	      // The key code of a letter or digit is its upper-case character.
-	      char c = (char)iKeyCode;
+	      char c = (char)keyCode;
 	      return char.IsLetterOrDigit(c) ? (shift ? c : char.ToLower(c)) : '\0';
 	    }
 
-		public void SetCapture( bool cap ) {
+		public void SetCapture( bool on ) {
 			lock(this) {
-				if( overRide ) return;
-				capture = cap;
+				if( captureOverridden ) return;
+				capture = on;
 			}
 		}
 		
-		public void SetOverride( bool over ) {
+		public void SetOverride( bool on ) {
 			lock(this) {
-				overRide = over;
-				if( overRide ) capture = false;
+				captureOverridden = on;
+				if( captureOverridden ) capture = false;
 				else capture = true;
 			}
 		} 

@@ -375,7 +375,7 @@ public class ScriptListJobsTests
         bool overridden = program.Run(() =>
         {
             tv.Nodes.Cast<TreeNode>().Single(n => n.Text == program.Session).BeginEdit();
-            return (bool)typeof(KeyboardHook).GetField("overRide", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(hook);
+            return (bool)typeof(KeyboardHook).GetField("captureOverridden", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(hook);
         });
         // Renamed in its dialog (opened from the Explorer), the item moves to its new place.
         program.Type("#alias {kk15} {kick %1}");
