@@ -47,7 +47,7 @@ namespace ScriptEngine
 		void LogCommand( string args ) {
 			// get the filename
 			string file = interpreter.GetVArgInBraces( ref args, false );
-			string param = interpreter.GetArgInBraces( ref args, false );
+			string mode = interpreter.GetArgInBraces( ref args, false );
 			
 			if( file == "" ) {
 				// close log
@@ -59,8 +59,8 @@ namespace ScriptEngine
 				if( logging ) interpreter.OptionalDisplay( "#now logging to file '"+logFileName+"'\r\n" );
 				else interpreter.Display( "#error: couldn't open file '"+file+"' for logging.\r\n" );
 				
-				raw = param == "raw";
-				mxp = param == "mxp";
+				raw = mode == "raw";
+				mxp = mode == "mxp";
 			}
 		}
 
@@ -88,30 +88,30 @@ namespace ScriptEngine
 		void ReplayCommand( string args ) {
 			// get the filename
 			string file = interpreter.GetVArgInBraces( ref args, false );
-			string param = interpreter.GetVArgInBraces( ref args, false );
+			string mode = interpreter.GetVArgInBraces( ref args, false );
 			
 			if( file == "" ) {
 				interpreter.OptionalDisplay( "#Please specify the log file to replay.\r\n" );
 			} else {
 				// make sure it's a valid file to open, etc etc
 				if( !Path.IsPathRooted( file ) ) file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), file);
-				StreamReader sr;
+				StreamReader reader;
 				
-				try { sr = new StreamReader( file ); }
+				try { reader = new StreamReader( file ); }
 				catch( Exception e ) { interpreter.Display( "#Can't open file: "+e.Message+"\r\n" ); return; }
 				
 				// read and output
-				string s;
-				while( (s = sr.ReadLine()) != null ) {					
-					if( param != null && param == "mxp" ) {
-						receivedText.OnReceivedText( this, s+"\r\n" );
+				string line;
+				while( (line = reader.ReadLine()) != null ) {					
+					if( mode != null && mode == "mxp" ) {
+						receivedText.OnReceivedText( this, line+"\r\n" );
 					} else {
-						interpreter.Display( s );
+						interpreter.Display( line );
 						// note: no colour tracking in this mode
 						interpreter.Display( "\r\n" );
 					}
 				}
-				sr.Close();
+				reader.Close();
 			}
 		}
 		
@@ -122,23 +122,23 @@ namespace ScriptEngine
 		}
 		
 		// track MXP text
-		void receivedText_PreMXPText(object sender, string s)
+		void receivedText_PreMXPText(object sender, string text)
 		{
-			if( mxp ) LogToFile( s );
+			if( mxp ) LogToFile( text );
 		}
 		
 		public void PromptLog() {
-			SaveFileDialog sfd = new SaveFileDialog();
+			SaveFileDialog dialog = new SaveFileDialog();
 			
-			sfd.Filter = "script files (*.txt)|*.txt|All files (*.*)|*.*"  ;
-			sfd.FilterIndex = 1 ;
-			sfd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			sfd.RestoreDirectory = true ;
-			sfd.OverwritePrompt = false;
+			dialog.Filter = "script files (*.txt)|*.txt|All files (*.*)|*.*"  ;
+			dialog.FilterIndex = 1 ;
+			dialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+			dialog.RestoreDirectory = true ;
+			dialog.OverwritePrompt = false;
 			
-			if(sfd.ShowDialog() == DialogResult.OK) 
+			if(dialog.ShowDialog() == DialogResult.OK) 
 			{
-				OpenLogFile( sfd.FileName );
+				OpenLogFile( dialog.FileName );
 				if( logging ) interpreter.Display( "#now logging to file '"+logFileName+"'\r\n" );
 			}
 		}
