@@ -19,8 +19,8 @@ namespace ScriptEngine
         
         private mshtml.IHTMLDocument2 oldDoc = null;
         
-	    UCOMIConnectionPoint m_ConnectionPoint;
-	    int m_ConnectionPointCookie = -1;
+	    UCOMIConnectionPoint connectionPoint;
+	    int connectionPointCookie = -1;
 
 		private System.ComponentModel.Container components = null;
 
@@ -40,7 +40,7 @@ namespace ScriptEngine
         protected override void Dispose( bool disposing )
         {
             if( disposing && components != null) components.Dispose();
-            if( disposing && m_ConnectionPointCookie != -1 ) m_ConnectionPoint.Unadvise( m_ConnectionPointCookie );
+            if( disposing && connectionPointCookie != -1 ) connectionPoint.Unadvise( connectionPointCookie );
             base.Dispose( disposing );
         }
         
@@ -84,11 +84,11 @@ namespace ScriptEngine
 			set { SetUrl( value ); }
 		}
 		
-		private void SetUrl( string u ) {
+		private void SetUrl( string address ) {
 			object missing = System.Reflection.Missing.Value;
-			axWebBrowser1.Navigate( u, ref missing, ref missing, ref missing, ref missing );
+			axWebBrowser1.Navigate( address, ref missing, ref missing, ref missing, ref missing );
 			SetConnectionPoint();
-			url = u;
+			url = address;
 			commandString = "";
 			commandArgs = "";
 		}
@@ -100,9 +100,9 @@ namespace ScriptEngine
 		}
 		
 		// when we get the DocumentComplete event, do any specific commands we need to get the form up
-		void Command( string cmd, string args ) {
-			if( cmd == "table" ) TableCommand( args );
-			else if( cmd == "fill" ) FillCommand( args );
+		void Command( string command, string args ) {
+			if( command == "table" ) TableCommand( args );
+			else if( command == "fill" ) FillCommand( args );
 		}
 		
 		// process #fill
@@ -114,12 +114,12 @@ namespace ScriptEngine
 			string arglist = interpreter.GetArgInBraces( ref args, false );
 			ChainedList values;
 			if( arglist[0] == '$' ) {
-				VarItem v = (VarItem)variables.Search( arglist.Substring(1) );
-				if( v == null ) {
+				VarItem variable = (VarItem)variables.Search( arglist.Substring(1) );
+				if( variable == null ) {
 					interpreter.DisplayError( "#no variable '"+arglist+"'\n" );
 					return;
 				}
-				values = new ChainedList( v.Payload );
+				values = new ChainedList( variable.Payload );
 			} else {
 				values = new ChainedList( arglist );
 			}
@@ -127,11 +127,11 @@ namespace ScriptEngine
 			// go through the doc and fill the blanks with values from the list, decoding MXP to html
 						
 			mshtml.IHTMLDocument2 htmlDoc = axWebBrowser1.Document as mshtml.IHTMLDocument2;
-		    mshtml.IHTMLElementCollection all = htmlDoc.all;
+		    mshtml.IHTMLElementCollection elements = htmlDoc.all;
 		    int i = 0;
-		    foreach( object e in all ) {
-		    	if( e is mshtml.HTMLTableCellClass && i < values.Count ) {
-		    		mshtml.HTMLTableCellClass cell = (mshtml.HTMLTableCellClass)e;
+		    foreach( object element in elements ) {
+		    	if( element is mshtml.HTMLTableCellClass && i < values.Count ) {
+		    		mshtml.HTMLTableCellClass cell = (mshtml.HTMLTableCellClass)element;
 		    		cell.innerHTML = MxpConvert.ToHtml( (string)values[i++] );
 		    	}
 		    }
@@ -192,16 +192,16 @@ namespace ScriptEngine
 			if( text.Length > 2 && text[0] == '#' ) {
 				if( text[1] == '#' ) InnerSetText( text.Substring(1) );
 				else {
-					string cmd;
+					string command;
 					string args = "";
 					int space = text.IndexOf(' ');
-					if( space > 0 ) cmd = text.Substring( 1, space-1 );			
-					else cmd = text.Substring( 1 );
+					if( space > 0 ) command = text.Substring( 1, space-1 );			
+					else command = text.Substring( 1 );
 					if( space > 0 && space < text.Length-2 ) {
 						args = text.Substring( space+1 );
 						args = args.Trim();
 					}
-					Command( cmd, args );
+					Command( command, args );
 				}
 			} else InnerSetText( text );
 		}
@@ -222,9 +222,9 @@ namespace ScriptEngine
 		private void SetConnectionPoint() {
 			mshtml.IHTMLDocument2 htmlDoc = axWebBrowser1.Document as mshtml.IHTMLDocument2;
         	if( htmlDoc != oldDoc ) {
-				if( m_ConnectionPointCookie != -1 ) {
-					m_ConnectionPoint.Unadvise( m_ConnectionPointCookie );
-					m_ConnectionPointCookie = -1;
+				if( connectionPointCookie != -1 ) {
+					connectionPoint.Unadvise( connectionPointCookie );
+					connectionPointCookie = -1;
 				}
 				
 				oldDoc = htmlDoc;
@@ -232,38 +232,38 @@ namespace ScriptEngine
 			    Guid eventsGuid = typeof(mshtml.HTMLDocumentEvents2).GUID;
 			    
 			    UCOMIConnectionPointContainer container = (UCOMIConnectionPointContainer)htmlDoc;
-			    container.FindConnectionPoint( ref eventsGuid, out m_ConnectionPoint );
-			    m_ConnectionPoint.Advise( this, out m_ConnectionPointCookie );
+			    container.FindConnectionPoint( ref eventsGuid, out connectionPoint );
+			    connectionPoint.Advise( this, out connectionPointCookie );
         	}
 		}
 	    
 		// IManaged Control methods
-		public void WriteConfig(XmlTextWriter x) {
+		public void WriteConfig(XmlTextWriter writer) {
 			// write out the url, session name, and any commands
-			x.WriteElementString( "url", url );
-			if( session != null ) x.WriteElementString( "session", session );
-			x.WriteElementString( "command", commandString );
-			x.WriteStartElement( "args" );
-			x.WriteCData( commandArgs );
-			x.WriteEndElement();
+			writer.WriteElementString( "url", url );
+			if( session != null ) writer.WriteElementString( "session", session );
+			writer.WriteElementString( "command", commandString );
+			writer.WriteStartElement( "args" );
+			writer.WriteCData( commandArgs );
+			writer.WriteEndElement();
 		}
 		
-		public void ReadConfig(XmlTextReader x) {
+		public void ReadConfig(XmlTextReader reader) {
 			try {
-			while( x.Read() ) {
-				if( x.NodeType == XmlNodeType.Element ) {
-					if( x.Name == "url" ) {
-						url = x.ReadString();
+			while( reader.Read() ) {
+				if( reader.NodeType == XmlNodeType.Element ) {
+					if( reader.Name == "url" ) {
+						url = reader.ReadString();
 						SetUrl( url );
-					} else if( x.Name == "command" ) {
-						commandString = x.ReadString();
-					} else if( x.Name == "args" ) {
-						commandArgs = x.ReadString();
-					} else if( x.Name == "session" ) {
-						session = x.ReadString();
+					} else if( reader.Name == "command" ) {
+						commandString = reader.ReadString();
+					} else if( reader.Name == "args" ) {
+						commandArgs = reader.ReadString();
+					} else if( reader.Name == "session" ) {
+						session = reader.ReadString();
 					}
-				} else if( x.NodeType == XmlNodeType.EndElement ) {
-					if( x.Name == "CustomPageData" || x.Name == "Popup" ) break;
+				} else if( reader.NodeType == XmlNodeType.EndElement ) {
+					if( reader.Name == "CustomPageData" || reader.Name == "Popup" ) break;
 				}
 			}
 			} catch( Exception ) {
@@ -289,13 +289,13 @@ namespace ScriptEngine
 		bool ClickEventHandler(mshtml.IHTMLEventObj e) {
 			
 			string command;
-			mshtml.IHTMLElement el = e.srcElement;
+			mshtml.IHTMLElement element = e.srcElement;
 			
 	    	DebugWindow debugWindow = (DebugWindow)GetSessionService( typeof(DebugWindow) );
 			
 			do {
 				try {
-					command = (string)el.getAttribute("SENDREF",0);
+					command = (string)element.getAttribute("SENDREF",0);
 					debugWindow.DebugTrace( "Browser click initiated command '"+command+"'\r\n" );
 					if( command != null ) {
 						Interpreter interpreter = (Interpreter)GetSessionService( typeof(Interpreter) );
@@ -304,8 +304,8 @@ namespace ScriptEngine
 					}					
 				} catch {}
 				
-				el = el.parentElement;
-			} while( (el != null) );
+				element = element.parentElement;
+			} while( (element != null) );
 			
 			return true;
 		}

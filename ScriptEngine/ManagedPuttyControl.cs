@@ -14,14 +14,14 @@ namespace ScriptEngine
 		
 		public string Filters {
 			get {
-				string s = "";
+				string joined = "";
 				if( filter != null ) {
-					foreach( string f in filter ) {
-						if( s != "" ) s += "|";
-						s += f;
+					foreach( string part in filter ) {
+						if( joined != "" ) joined += "|";
+						joined += part;
 					}
 				}
-				return s;
+				return joined;
 			}
 			set {
 				filter = value.Split('|');
@@ -49,25 +49,25 @@ namespace ScriptEngine
 		}
 
 		// Serialize and deserialize		
-		public void WriteConfig(XmlTextWriter x) {
-			if( Filters != "" ) x.WriteAttributeString( "filter", Filters );
-			if( session != null ) x.WriteAttributeString( "session", session );
-			if( mud != "" ) x.WriteAttributeString( "mud", mud );
-			if( player != "" ) x.WriteAttributeString( "player", player );
+		public void WriteConfig(XmlTextWriter writer) {
+			if( Filters != "" ) writer.WriteAttributeString( "filter", Filters );
+			if( session != null ) writer.WriteAttributeString( "session", session );
+			if( mud != "" ) writer.WriteAttributeString( "mud", mud );
+			if( player != "" ) writer.WriteAttributeString( "player", player );
 		}
 		
-		public void ReadConfig(XmlTextReader x) {
-			string f;
+		public void ReadConfig(XmlTextReader reader) {
+			string filters;
 			try {
-				f = x.GetAttribute( "filter" );
-				session = x.GetAttribute( "session" );
-				mud = x.GetAttribute( "mud" );
-				player = x.GetAttribute( "player" );
+				filters = reader.GetAttribute( "filter" );
+				session = reader.GetAttribute( "session" );
+				mud = reader.GetAttribute( "mud" );
+				player = reader.GetAttribute( "player" );
 			} catch {
 				return;
 			}
 			
-			if( f != null ) filter = f.Split('|');
+			if( filters != null ) filter = filters.Split('|');
 		}
 		
 		public string Type() {
