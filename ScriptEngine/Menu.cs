@@ -19,15 +19,15 @@ namespace ScriptEngine
 		/// </summary>
 		public SdMenuCommand(string label, string id) : base(label)
 		{
-			MenuManager mm = (MenuManager) ServiceManager.Services.GetService(typeof(MenuManager));
-			mm.AddItem(id, this);
+			MenuManager menuManager = (MenuManager) ServiceManager.Services.GetService(typeof(MenuManager));
+			menuManager.AddItem(id, this);
 		}
 		
 		public SdMenuCommand(string label, EventHandler handler, string id) 
 			: base(label, handler)
 		{
-			MenuManager mm = (MenuManager) ServiceManager.Services.GetService(typeof(MenuManager));
-			mm.AddItem(id, this);
+			MenuManager menuManager = (MenuManager) ServiceManager.Services.GetService(typeof(MenuManager));
+			menuManager.AddItem(id, this);
 		}
 	}
 
@@ -43,9 +43,9 @@ namespace ScriptEngine
 			menuIndex = new Hashtable();
 		}
 
-		public void	AddItem(string id, SdMenuCommand mc )
+		public void	AddItem(string id, SdMenuCommand command )
 		{
-			menuIndex.Add(id, mc);
+			menuIndex.Add(id, command);
 		}
 
 		public MenuCommand Menu(string id)
@@ -56,25 +56,25 @@ namespace ScriptEngine
 
 		public void Enable(string id, bool enabled)
 		{
-			MenuCommand c = Menu(id);
+			MenuCommand command = Menu(id);
 
-			if( c != null)
-				c.Enabled = enabled;
+			if( command != null)
+				command.Enabled = enabled;
 		}
 
 		public void Check(string id, bool check)
 		{
-			MenuCommand c = Menu(id);
+			MenuCommand command = Menu(id);
 
-			if( c != null)
-				c.Checked = check;
+			if( command != null)
+				command.Checked = check;
 		}
 
-		public string Id(SdMenuCommand m)
+		public string Id(SdMenuCommand command)
 		{
-			foreach(DictionaryEntry de in menuIndex)
-				if( (SdMenuCommand)de.Value == m)
-					return (string)de.Key;
+			foreach(DictionaryEntry entry in menuIndex)
+				if( (SdMenuCommand)entry.Value == command)
+					return (string)entry.Key;
 			// Empty string, not null, when the command was never registered.
 			return "";
 		}

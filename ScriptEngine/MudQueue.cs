@@ -13,11 +13,11 @@ public class MudQueue : AbstractService, ICommand
 	private class MudQueueItem 
 	{
 		public int delay;
-		public string cmd;
+		public string command;
 		
-		public MudQueueItem(string _cmd, int _delay)
+		public MudQueueItem(string _command, int _delay)
 		{
-			cmd = _cmd;
+			command = _command;
 			delay = _delay; 
 		}		
 	}
@@ -45,11 +45,11 @@ public class MudQueue : AbstractService, ICommand
 		delayTimer.Elapsed += new ElapsedEventHandler(this.delayTimer_Elapsed);
 	}
 
-	public void Add(string cmd, int delay)
+	public void Add(string command, int delay)
 	{
 		lock (this)
 		{
-			mudQueue.Enqueue(new MudQueueItem(cmd, delay));
+			mudQueue.Enqueue(new MudQueueItem(command, delay));
 		}
 		ProcessQueue();
 	}
@@ -59,8 +59,8 @@ public class MudQueue : AbstractService, ICommand
 	{
 		lock (this)
 		{
-		    if (currentItem != null && currentItem.cmd.Length > 0)
-				ToMud(currentItem.cmd);
+		    if (currentItem != null && currentItem.command.Length > 0)
+				ToMud(currentItem.command);
 			currentItem = null;
         }
 		ProcessQueue();
@@ -82,7 +82,7 @@ public class MudQueue : AbstractService, ICommand
 				// If the dequeued item has no delay, process it immediately
 				if (currentItem.delay == 0)
 				{
-					ToMud(currentItem.cmd);
+					ToMud(currentItem.command);
 				  	currentItem = null;
 					continue;
 				}
@@ -98,11 +98,11 @@ public class MudQueue : AbstractService, ICommand
 	}
 	
 	// check map, and send to the mud.
-	private void ToMud(string cmd)
+	private void ToMud(string command)
 	{
-		pathMap.PreCommandCheck(cmd);
-		interpreter.RawTextToMud(cmd);
-		pathMap.PostCommandCheck(cmd);
+		pathMap.PreCommandCheck(command);
+		interpreter.RawTextToMud(command);
+		pathMap.PostCommandCheck(command);
 	}
 
 
