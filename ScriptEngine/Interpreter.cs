@@ -234,9 +234,9 @@ namespace ScriptEngine
 
 		private void AddPiece(ArrayList pieces, StringBuilder piece)
 		{
-			string s = piece.ToString().Trim();
-			if (s != "")
-				pieces.Add(s);
+			string command = piece.ToString().Trim();
+			if (command != "")
+				pieces.Add(command);
 			piece.Length = 0;
 		}
 
@@ -487,8 +487,8 @@ namespace ScriptEngine
 			scriptFile = file;
 
 			bool oldVerbose = verbose;
-			GroupManager groups = (GroupManager)GetSessionService(typeof(GroupManager));
-			string oldGroup = groups.DefaultGroup;
+			GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
+			string oldGroup = groupManager.DefaultGroup;
 			verbose = false;
 			try
 			{
@@ -500,7 +500,7 @@ namespace ScriptEngine
 			finally
 			{
 				verbose = oldVerbose;
-				groups.DefaultGroup = oldGroup;
+				groupManager.DefaultGroup = oldGroup;
 			}
 
 			if (scriptChanged != null)
@@ -521,10 +521,10 @@ namespace ScriptEngine
 				using (StreamWriter sw = new StreamWriter(scriptFile))
 				{
 					sw.NewLine = "\r\n";
-					ScriptListManager slm = (ScriptListManager)GetSessionService(typeof(ScriptListManager));
-					slm.SaveScripts("", sw);
-					foreach (string group in slm.CollectGroups().Keys)
-						slm.SaveScripts(group, sw);
+					ScriptListManager scriptListManager = (ScriptListManager)GetSessionService(typeof(ScriptListManager));
+					scriptListManager.SaveScripts("", sw);
+					foreach (string group in scriptListManager.CollectGroups().Keys)
+						scriptListManager.SaveScripts(group, sw);
 					((PathMap)GetSessionService(typeof(PathMap))).SavePathDirs(sw);
 					((WorkBench)GetSessionService(typeof(WorkBench))).SavePanels(sw);
 					((DebugWindow)GetSessionService(typeof(DebugWindow))).SaveContext(sw);

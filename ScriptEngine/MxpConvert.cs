@@ -13,20 +13,20 @@ public class MxpConvert
 {
 	private MxpConvert() {}
 
-	private static string ProcessHtmlFont(Match m)
+	private static string ProcessHtmlFont(Match match)
 	{
 		string faceNode="";
 		string sizeNode="";
 		string colorNode="";
 		string backNode="";
-		if(m.Groups["face"].Success)
-			faceNode=m.Groups["face"].Value;
-		if(m.Groups["size"].Success)
-			sizeNode=m.Groups["size"].Value;
-		if(m.Groups["color"].Success)
-			colorNode=m.Groups["color"].Value;
-		if(m.Groups["back"].Success)
-			backNode=m.Groups["back"].Value;
+		if(match.Groups["face"].Success)
+			faceNode=match.Groups["face"].Value;
+		if(match.Groups["size"].Success)
+			sizeNode=match.Groups["size"].Value;
+		if(match.Groups["color"].Success)
+			colorNode=match.Groups["color"].Value;
+		if(match.Groups["back"].Success)
+			backNode=match.Groups["back"].Value;
 
 		string tag="";
 		if(faceNode!="" || sizeNode!="" || colorNode!="") 
@@ -44,14 +44,14 @@ public class MxpConvert
 		return tag;
 	}
 
-	private static string ProcessHtmlColor(Match m)
+	private static string ProcessHtmlColor(Match match)
 	{
 		string fore="";
 		string back="";
-		if(m.Groups["fore"].Success)
-			fore=m.Groups["fore"].Value;
-		if(m.Groups["back"].Success)
-			back=m.Groups["back"].Value;
+		if(match.Groups["fore"].Success)
+			fore=match.Groups["fore"].Value;
+		if(match.Groups["back"].Success)
+			back=match.Groups["back"].Value;
 
 		string tag="";
 		if(fore!="") 
@@ -60,70 +60,70 @@ public class MxpConvert
 		return tag;
 	}
 
-	public static string ToHtml(string instr)
+	public static string ToHtml(string text)
 	{
 		string pattern;
-		string outstr = instr; 
+		string result = text; 
 		try 
 		{
 			// BOLD|STRONG
 			pattern="<\\s*((?<slash>\\/?)\\s*?(BOLD|STRONG))\\s*>";
-			outstr=Regex.Replace(outstr, pattern,"<${slash}B>", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,"<${slash}B>", RegexOptions.IgnoreCase);
 
 			// ITALIC|EM
 			pattern="<\\s*((?<slash>\\/?)\\s*?(ITALIC|EM))\\s*>";
-			outstr=Regex.Replace(outstr, pattern,"<${slash}I>", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,"<${slash}I>", RegexOptions.IgnoreCase);
 
 			// UNDERLINE
 			pattern="<\\s*((?<slash>\\/?)\\s*?UNDERLINE)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,"<${slash}U>", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,"<${slash}U>", RegexOptions.IgnoreCase);
 
 			// STRIKEOUT
 			pattern="<\\s*((?<slash>\\/?)\\s*?STRIKEOUT)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,"<${slash}S>", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,"<${slash}S>", RegexOptions.IgnoreCase);
 
 			// FONT
 			pattern="<\\s*(F|FONT)(\\s+(FACE=)?(\\\"|\\')?(?'face'[\\w\\s]+)(\\\"|\\')?)?((\\s+SIZE=(\\\"|\\')?(?'size'[\\w\\s]+)(\\\"|\\')?)|(\\s+COLOR=(\\\"|\\')?(?'color'[\\w\\s]+)(\\\"|\\')?)|(\\s+BACK=(\\\"|\\')?(?'back'[\\w\\s]+)(\\\"|\\')?))+\\s*\\>";
-			outstr=Regex.Replace(outstr, pattern, new MatchEvaluator(ProcessHtmlFont), RegexOptions.IgnoreCase);		
+			result=Regex.Replace(result, pattern, new MatchEvaluator(ProcessHtmlFont), RegexOptions.IgnoreCase);		
 			pattern="<\\s*\\/\\s*(F|FONT)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,"</font>", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,"</font>", RegexOptions.IgnoreCase);
 
 			// HIGH
 			pattern="<\\s*((?<slash>\\/?)\\s*?(H|HIGH))\\s*>";
-			outstr=Regex.Replace(outstr, pattern,"<${slash}B>", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,"<${slash}B>", RegexOptions.IgnoreCase);
 
 			// Color
 			pattern="<\\s*(C|COLOR)(\\s+(FORE=)?(\\\"|\\')?(?'fore'[\\w\\s]+)(\\\"|\\')?)?(\\s+BACK=(\\\"|\\')?(?'back'[\\w\\s]+)(\\\"|\\')?)?\\s*\\>";
-			outstr=Regex.Replace(outstr, pattern, new MatchEvaluator(ProcessHtmlColor), RegexOptions.IgnoreCase);		
+			result=Regex.Replace(result, pattern, new MatchEvaluator(ProcessHtmlColor), RegexOptions.IgnoreCase);		
 			pattern="<\\s*\\/\\s*(C|COLOR)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,"</font>", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,"</font>", RegexOptions.IgnoreCase);
 
 			// SEND
 			pattern="<\\s*SEND(\\s+(HREF=)?(\\\"|\\')?(?'href'[^>]+?)(\\\"|\\')?)\\s*>(?'prompt'((?!<\\s*\\/?SEND\\s*>).)+)<\\s*\\/\\s*SEND\\s*>";
-			outstr=Regex.Replace(outstr, pattern, "<u SENDREF=\"${href}\">${prompt}</u>", RegexOptions.IgnoreCase);		
+			result=Regex.Replace(result, pattern, "<u SENDREF=\"${href}\">${prompt}</u>", RegexOptions.IgnoreCase);		
 			
 			// SEND
 			pattern="<\\s*SEND\\s*>(?'prompt'((?!<\\s*\\/?SEND\\s*>).)+)<\\s*\\/\\s*SEND\\s*>";
-			outstr=Regex.Replace(outstr, pattern, "<u SENDREF=\"${prompt}\">${prompt}</u>", RegexOptions.IgnoreCase);		
+			result=Regex.Replace(result, pattern, "<u SENDREF=\"${prompt}\">${prompt}</u>", RegexOptions.IgnoreCase);		
 
 		}
 		catch (Exception e)
 		{
 			// invalid pattern - return the error message.
-			outstr = e.Message;
+			result = e.Message;
 		}
 
-		return outstr;		
+		return result;		
 	}	
 	
-	private static string ProcessAnsiColor(Match m)
+	private static string ProcessAnsiColor(Match match)
 	{
 		string fore="";
 		string back="";
-		if(m.Groups["fore"].Success)
-			fore=m.Groups["fore"].Value;
-		if(m.Groups["back"].Success)
-			back=m.Groups["back"].Value;
+		if(match.Groups["fore"].Success)
+			fore=match.Groups["fore"].Value;
+		if(match.Groups["back"].Success)
+			back=match.Groups["back"].Value;
 
 		string tag="";
 		if(fore!="") 
@@ -136,60 +136,60 @@ public class MxpConvert
 		if(tag=="")
 			return "";
 
-		IInstance instanceSvc=(IInstance)ServiceManager.Services.GetService(typeof(IInstance));
-		HighList highlightSvc=(HighList)ServiceManager.Services.GetService(typeof(HighList),instanceSvc.CurrentInstance());  
-		return highlightSvc.ConvertHighlightCode(tag);
+		IInstance instance=(IInstance)ServiceManager.Services.GetService(typeof(IInstance));
+		HighList highList=(HighList)ServiceManager.Services.GetService(typeof(HighList),instance.CurrentInstance());  
+		return highList.ConvertHighlightCode(tag);
 	}
 
-	public static string ToAnsi(string instr)
+	public static string ToAnsi(string text)
 	{
 		string pattern;
-		string outstr = instr; 
+		string result = text; 
 
 		try 
 		{
 			// BOLD|STRONG
 			pattern="<\\s*(B|BOLD|STRONG)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,(char)0x1B + "[98m"+ (char)0x1B + "[1m", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,(char)0x1B + "[98m"+ (char)0x1B + "[1m", RegexOptions.IgnoreCase);
 
 			// ITALIC|EM
 			pattern="<\\s*(I|ITALIC|EM)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,(char)0x1B + "[98m" + (char)0x1B + "[2m", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,(char)0x1B + "[98m" + (char)0x1B + "[2m", RegexOptions.IgnoreCase);
 
 			// UNDERLINE
 			pattern="<\\s*(U|UNDERLINE)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,(char)0x1B + "[98m" + (char)0x1B + "[4m", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,(char)0x1B + "[98m" + (char)0x1B + "[4m", RegexOptions.IgnoreCase);
 
 			// STRIKEOUT
 			pattern="<\\s*(S|STRIKEOUT)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,(char)0x1B + "[98m" + (char)0x1B + "[4m", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,(char)0x1B + "[98m" + (char)0x1B + "[4m", RegexOptions.IgnoreCase);
 
 			// HIGH
 			pattern="<\\s*(H|HIGH)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,(char)0x1B + "[98m" + (char)0x1B + "[1m", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,(char)0x1B + "[98m" + (char)0x1B + "[1m", RegexOptions.IgnoreCase);
 
 			// Close tags
 			pattern="<\\s*/(B|BOLD|STRONG|I|ITALIC|EM|U|UNDERLINE|S|STRIKEOUT|H|HIGH)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,(char)0x1B + "[0m", RegexOptions.IgnoreCase);
+			result=Regex.Replace(result, pattern,(char)0x1B + "[0m", RegexOptions.IgnoreCase);
 
 			// FONT
 			pattern="<\\s*(F|FONT)(\\s+(FACE=)?(\\\"|\\')?(?'face'[\\w\\s]+)(\\\"|\\')?)?((\\s+SIZE=(\\\"|\\')?(?'size'[\\w\\s]+)(\\\"|\\')?)|(\\s+COLOR=(\\\"|\\')?(?'fore'[\\w\\s]+)(\\\"|\\')?)|(\\s+BACK=(\\\"|\\')?(?'back'[\\w\\s]+)(\\\"|\\')?))+\\s*\\>";
-			outstr=Regex.Replace(outstr, pattern, new MatchEvaluator(ProcessAnsiColor), RegexOptions.IgnoreCase);		
+			result=Regex.Replace(result, pattern, new MatchEvaluator(ProcessAnsiColor), RegexOptions.IgnoreCase);		
 
 			// Color
 			pattern="<\\s*(C|COLOR)(\\s+(FORE=)?(\\\"|\\')?(?'fore'[\\w\\s]+)(\\\"|\\')?)?(\\s+BACK=(\\\"|\\')?(?'back'[\\w\\s]+)(\\\"|\\')?)?\\s*\\>";
-			outstr=Regex.Replace(outstr, pattern, new MatchEvaluator(ProcessAnsiColor), RegexOptions.IgnoreCase);		
+			result=Regex.Replace(result, pattern, new MatchEvaluator(ProcessAnsiColor), RegexOptions.IgnoreCase);		
 		
 			pattern="<\\s*/(F|FONT|C|COLOR)\\s*>";
-			outstr=Regex.Replace(outstr, pattern,(char)0x1B + "[99m", RegexOptions.IgnoreCase);		
+			result=Regex.Replace(result, pattern,(char)0x1B + "[99m", RegexOptions.IgnoreCase);		
 		}
 		catch (Exception e)
 		{
 			// invalid pattern - return the error message.
-			outstr = e.Message;
+			result = e.Message;
 		}
 
-		return outstr;		
+		return result;		
 	}
 
 

@@ -41,9 +41,9 @@ namespace Iterators
 			protected int currentItem;
 			
 			internal IterIsolateEnumerator( IEnumerator enumerator ) {
-				IterIsolateEnumerator iie = enumerator as IterIsolateEnumerator;
-				if( iie != null ) {
-					items = iie.items;
+				IterIsolateEnumerator isolated = enumerator as IterIsolateEnumerator;
+				if( isolated != null ) {
+					items = isolated.items;
 				} else {
 					// we need to cache this
 					items = new ArrayList();

@@ -15,13 +15,13 @@ namespace ICSharpCode.Core.AddIns.Codons
 		{
 			// The instance comes from the service manager using the created object's type, so only
 			// a class registered as a service returns a usable list.
-			ScriptListManager slm = (ScriptListManager)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptListManager), "");
+			ScriptListManager scriptListManager = (ScriptListManager)ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptListManager), "");
 			
 			Debug.Assert(this.Class != null && this.Class.Length > 0);
-			object retValue = ICSharpCode.Core.Services.ServiceManager.Services.GetService(AddIn.CreateObject(this.Class).GetType(), "");
+			object scriptList = ICSharpCode.Core.Services.ServiceManager.Services.GetService(AddIn.CreateObject(this.Class).GetType(), "");
 			// The same object registered with the manager is returned as the built item.
-			slm.Register((IScriptList)retValue, this.ID);
-			return retValue;
+			scriptListManager.Register((IScriptList)scriptList, this.ID);
+			return scriptList;
 		}
 	}
 }
