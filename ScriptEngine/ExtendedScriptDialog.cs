@@ -55,8 +55,8 @@ namespace ScriptEngine
 			tbPayload.Text	= FormatScript(scriptItem.Payload, scriptItem.ScriptType);
 
 			groupManager	= (GroupManager)ServiceManager.Services.GetService(typeof(GroupManager),item.Parent.ServiceInstance);
-			foreach(string group in groupManager.GroupList)
-				cbGroup.Items.Add(group);
+			foreach(string groupName in groupManager.GroupList)
+				cbGroup.Items.Add(groupName);
 
 			// FindStringExact runs against the sorted list, so the index follows the sorted order;
 			// the group text is set anyway so a name not in the list still shows.

@@ -56,9 +56,9 @@ namespace ScriptEngine
 		{
 			Hashtable groups = Lists.CollectGroups();
 
-			foreach (string g in emptyGroups.Keys)
-				if (!groups.Contains(g))
-					groups.Add(g, null);
+			foreach (string group in emptyGroups.Keys)
+				if (!groups.Contains(group))
+					groups.Add(group, null);
 
 			ArrayList list = new ArrayList(groups.Keys);
 			list.Sort();

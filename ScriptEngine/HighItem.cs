@@ -17,9 +17,9 @@ namespace ScriptEngine
 
 		/// <summary>
 		/// Colours the first stretch of the line the trigger matches, then puts back the colours
-		/// that were in force there. cs is the colour state at the start of the line.
+		/// that were in force there. lineStart is the colour state at the start of the line.
 		/// </summary>
-		public void Apply(ref EncodedString line, ColourState cs)
+		public void Apply(ref EncodedString line, ColourState lineStart)
 		{
 			if (!Enabled)
 				return;
@@ -32,16 +32,16 @@ namespace ScriptEngine
 			if (text.Length > 0 && text[0] == '^')
 				text = text.Substring(1);
 
-			int clearpos = line.ClearText.IndexOf(text);
-			if (text == "" || clearpos < 0)
+			int clearPos = line.ClearText.IndexOf(text);
+			if (text == "" || clearPos < 0)
 				return;
 
 			string codes = ((HighList)Parent).ConvertHighlightCode(payload);
 			string encoded = line.EncodedText;
-			int start = line.EncodedPos(clearpos);
-			int end = line.EncodedPos(clearpos + text.Length - 1) + 1;
+			int start = line.EncodedPos(clearPos);
+			int end = line.EncodedPos(clearPos + text.Length - 1) + 1;
 
-			ColourState atEnd = new ColourState(cs);
+			ColourState atEnd = new ColourState(lineStart);
 			atEnd.Track(encoded.Substring(0, end));
 
 			line = new EncodedString(encoded.Substring(0, start) + codes
@@ -109,8 +109,8 @@ namespace ScriptEngine
 			cbStyle.SelectedIndex = style;
 
 			GroupManager groupManager = (GroupManager)ServiceManager.Services.GetService(typeof(GroupManager), item.Parent.ServiceInstance);
-			foreach (string g in groupManager.GroupList)
-				cbGroup.Items.Add(g);
+			foreach (string groupName in groupManager.GroupList)
+				cbGroup.Items.Add(groupName);
 			cbGroup.Text = item.Group;
 
 			ValidateEntry(null, EventArgs.Empty);

@@ -83,21 +83,21 @@ namespace ScriptEngine
             public Codes FindByIndexOrName(string text)
             {
                 text = text.Trim();
-                Codes c = FindByName(text);
-                if (c != null)
-                    return c;
+                Codes code = FindByName(text);
+                if (code != null)
+                    return code;
 
                 // Text that is not a number, or that overflows int, makes int.Parse throw. The
                 // empty catch turns that into a null result, so no exception ever leaves this
                 // method.
                 try
                 {
-                    c = FindByIndex(int.Parse(text));
+                    code = FindByIndex(int.Parse(text));
                 }
                 catch
                 {
                 }
-                return c;
+                return code;
             }
 
             /// <summary>
@@ -108,17 +108,17 @@ namespace ScriptEngine
             {
                 interpreter.DisplayError("Invalid Highlighting color or effect, valid types are numbers or names as below:\r\n");
 
-                int col = 0;
+                int count = 0;
                 string output = "";
 
                 foreach (DictionaryEntry e in highCodes)
                 {
                     Codes code = (Codes)e.Value;
                     output += (output == "" ? "" : ", ") + code.sel + ":" + (string)e.Key;
-                    col++;
+                    count++;
                     // Sends a line each time the fifth, tenth, fifteenth entry and so on has been
                     // added.
-                    if ((col != 0) && (col % 5 == 0))
+                    if ((count != 0) && (count % 5 == 0))
                     {
                         interpreter.DisplayError(output + "\r\n");
                         output = "";
@@ -136,20 +136,20 @@ namespace ScriptEngine
             /// </summary>
             public string[] Colours(int type)
             {
-                ArrayList temp = new ArrayList();
+                ArrayList names = new ArrayList();
 
-                temp.Add("<undefined>");
+                names.Add("<undefined>");
                 foreach (DictionaryEntry e in highCodes)
                 {
                     Codes code = (Codes)e.Value;
                     if (code.type == type)
-                        temp.Add((string)e.Key);
+                        names.Add((string)e.Key);
                 }
 
                 // The position of a name in this array is the combo-box index used by
                 // ColourSelections, PayloadFromSelections and XtermNumberToIndex. That position
                 // follows alphabetical order, not sel.
-                return (string[])temp.ToArray(typeof(string));
+                return (string[])names.ToArray(typeof(string));
             }
 
             #region Setup useful highlighting codes
@@ -852,9 +852,9 @@ namespace ScriptEngine
             if (codes.Length < 1 || codes.Length > 3)
                 return "";
 
-            foreach (string p in codes)
+            foreach (string part in codes)
             {
-                code = colourTable.FindByIndexOrName(p.Trim());
+                code = colourTable.FindByIndexOrName(part.Trim());
                 if (code != null)
                     output += (char)27 + "[" + code.escape + "m";
             }
@@ -870,13 +870,13 @@ namespace ScriptEngine
         /// Every item is applied in list order to the same string, which is passed by reference, so
         /// a later item can recolour text an earlier one already coloured.
         /// </summary>
-        public EncodedString Apply(EncodedString input, ColourState cs)
+        public EncodedString Apply(EncodedString input, ColourState lineStart)
         {
-            foreach (HighItem scriptItem in scriptList)
+            foreach (HighItem highlight in scriptList)
             {
                 // The cast in foreach assumes every entry in scriptList is a HighItem. NewItem and
                 // AddHighlight only ever create HighItem.
-                scriptItem.Apply(ref input, cs);
+                highlight.Apply(ref input, lineStart);
             }
             return input;
         }
@@ -887,14 +887,14 @@ namespace ScriptEngine
         /// Item fields are changed only when the dialog returns OK. Cancel leaves the item
         /// untouched and returns false.
         /// </summary>
-        public override bool PropertyDialog(AbstractScriptItem it)
+        public override bool PropertyDialog(AbstractScriptItem item)
         {
-            HighItemDialog d = new HighItemDialog((HighItem)it);
-            if (d.ShowDialog() == DialogResult.OK)
+            HighItemDialog dialog = new HighItemDialog((HighItem)item);
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                it.Trigger = d.trigger;
-                it.Payload = d.payload;
-                it.Group = d.group;
+                item.Trigger = dialog.trigger;
+                item.Payload = dialog.payload;
+                item.Group = dialog.group;
                 // Groups are rebuilt because the dialog may have changed the item's group. The
                 // list-changed notice comes after the rebuild, so listeners see the new groups.
                 RebuildGroups();
@@ -946,11 +946,11 @@ namespace ScriptEngine
             if (codes.Length < 1 || codes.Length > 3)
                 return false;
 
-            foreach (string p in codes)
+            foreach (string part in codes)
             {
                 // The part is not trimmed here because FindByIndexOrName trims it, so payloads
                 // written as "red, bold" with spaces still resolve.
-                code = colourTable.FindByIndexOrName(p);
+                code = colourTable.FindByIndexOrName(part);
 
                 if (code != null)
                     if (code.type == (int)ColourCodes.CodeType.FORE)
@@ -994,38 +994,38 @@ namespace ScriptEngine
         /// </summary>
         public int StringToXtermNumber(string colour)	// given a string returns an xterm colour number from 0 to 255
         {
-            Codes c = colourTable.FindByName(colour);
-            if (c == null)
+            Codes code = colourTable.FindByName(colour);
+            if (code == null)
                 return -1;
             // Basic foreground sel 1–16 maps to 0–15. "red" (sel 2) gives 1.
-            if (c.sel < 17)
-                return c.sel - 1; // foreground
+            if (code.sel < 17)
+                return code.sel - 1; // foreground
             // Reached only for sel 17 and above, so this covers basic backgrounds 17–24, mapped to
             // 0–7.
-            if (c.sel < 25)
-                return c.sel - 17; // background
-            if (c.sel >= 1000 && c.sel < 2000)
-                return c.sel - 1000;
-            if (c.sel >= 2000 && c.sel < 3000)
-                return c.sel - 2000;
+            if (code.sel < 25)
+                return code.sel - 17; // background
+            if (code.sel >= 1000 && code.sel < 2000)
+                return code.sel - 1000;
+            if (code.sel >= 2000 && code.sel < 3000)
+                return code.sel - 2000;
             return -1;
         }
 
         /// <summary>
         /// Maps an xterm number to a combo-box index by adding the range base and looking up that
-        /// sel. num 196 with fore true gives sel 1196, which is "xterm196", and then that name's
+        /// sel. number 196 with fore true gives sel 1196, which is "xterm196", and then that name's
         /// position in foreColours. Numbers outside 0–255 find no entry and give -1.
         /// </summary>
-        public int XtermNumberToIndex(int num, bool fore) // given an xterm number returns its combo-box index, "fore" selects foreground or background
+        public int XtermNumberToIndex(int number, bool fore) // given an xterm number returns its combo-box index, "fore" selects foreground or background
         {
             if (fore)
-                num += 1000;
+                number += 1000;
             else
-                num += 2000;
-            Codes c = colourTable.FindByIndex(num);
-            if (c == null)
+                number += 2000;
+            Codes code = colourTable.FindByIndex(number);
+            if (code == null)
                 return -1;
-            return IndexOf(c.name, (fore) ? foreColours : backColours);
+            return IndexOf(code.name, (fore) ? foreColours : backColours);
         }
     }
 
