@@ -9,8 +9,8 @@ namespace ScriptEngine
 	{
 		#region member variables
 		/// <summary>
-		/// fore and back hold either SGR codes 30 to 37 and 40 to 47 or 256-colour indexes; ftype
-		/// and btype record which.
+		/// fore and back hold either SGR codes 30 to 37 and 40 to 47 or 256-colour indexes;
+		/// foreType and backType record which.
 		/// </summary>
 		private int fore;
 		private int back;
@@ -19,8 +19,8 @@ namespace ScriptEngine
 		/// AntiCodes.
 		/// </summary>
 		private int style;
-		private int ftype;
-		private int btype;
+		private int foreType;
+		private int backType;
 		#endregion
 		
 		#region enums
@@ -63,31 +63,31 @@ namespace ScriptEngine
 			fore = 37;
 			back = 40;
 			style = 0;
-			ftype = btype = (int)ColourType.Basic;
+			foreType = backType = (int)ColourType.Basic;
 		}
 		
 		/// <summary>
 		/// Initializes a new instance as a copy of another state.
 		/// </summary>
-		/// <param name="cs">The state to copy.</param>
-		public ColourState(ColourState cs)
+		/// <param name="other">The state to copy.</param>
+		public ColourState(ColourState other)
 		{
-			fore = cs.fore;
-			back = cs.back;
-			style = cs.style;
-			ftype = cs.ftype;
-			btype = cs.btype;
+			fore = other.fore;
+			back = other.back;
+			style = other.style;
+			foreType = other.foreType;
+			backType = other.backType;
 		}
 		
 		/// <summary>
 		/// Compares this state with another.
 		/// </summary>
-		/// <param name="cs">The state to compare with.</param>
+		/// <param name="other">The state to compare with.</param>
 		/// <returns>Whether both states are the same.</returns>
-		public bool IsEqual(ColourState cs)
+		public bool IsEqual(ColourState other)
 		{
-			return fore == cs.fore && back == cs.back && style == cs.style &&
-				ftype == cs.ftype && btype == cs.btype;
+			return fore == other.fore && back == other.back && style == other.style &&
+				foreType == other.foreType && backType == other.backType;
 		}
 		
 		private void ParseEscape(string seq)
@@ -126,12 +126,12 @@ namespace ScriptEngine
 					if(code >= 30 && code <= 37)
 					{
 						fore = code;
-						ftype = (int)ColourType.Basic;
+						foreType = (int)ColourType.Basic;
 					}
 					else if(code >= 40 && code <= 47)
 					{
 						back = code;
-						btype = (int)ColourType.Basic;
+						backType = (int)ColourType.Basic;
 					}
 					else if(code > 0 && code <= 7)
 					{
@@ -176,7 +176,7 @@ namespace ScriptEngine
 						fore = 37;
 						back = 40;
 						style = 0;
-						ftype = btype = (int)ColourType.Basic;
+						foreType = backType = (int)ColourType.Basic;
 					}
 				}
 				catch
@@ -200,12 +200,12 @@ namespace ScriptEngine
 				if(target == 38)
 				{
 					fore = colour;
-					ftype = (int)ColourType.T256;
+					foreType = (int)ColourType.T256;
 				}
 				else if(target == 48)
 				{
 					back = colour;
-					btype = (int)ColourType.T256;
+					backType = (int)ColourType.T256;
 				}
 			}
 			catch
@@ -295,7 +295,7 @@ namespace ScriptEngine
 			string codes = "";
 			if(foreground)
 			{
-				if(ftype == (int)ColourType.Basic)
+				if(foreType == (int)ColourType.Basic)
 					codes = codes + "\u001B[" + fore + "m" + StyleToString();
 				else
 					codes = codes + "\u001B[38;5;" + fore + "m" + StyleToString();
@@ -304,7 +304,7 @@ namespace ScriptEngine
 			{
 				// A basic background of zero, which no code sets, is written in the 256-colour
 				// form as 48;5;0.
-				if(btype == (int)ColourType.Basic && back != 0)
+				if(backType == (int)ColourType.Basic && back != 0)
 					codes = codes + "\u001B[" + back + "m";
 				else
 					codes = codes + "\u001B[48;5;" + back + "m";

@@ -97,74 +97,74 @@ namespace ScriptEngine
 		/// <summary>
 		/// Initializes a new instance of the EncodedString class.
 		/// </summary>
-		/// <param name="instr">The encoded string.</param> <remarks>The encoded string can
+		/// <param name="encoded">The encoded string.</param> <remarks>The encoded string can
 		/// contain escape sequences used for colouring the text.)</remarks>
-		public EncodedString(string instr)
+		public EncodedString(string encoded)
 		{
-			encodedText = instr;
+			encodedText = encoded;
 			SetupClear();
 		}
 		/// <summary>
 		/// Exact match against the clear text.
 		/// </summary>
-		/// <param name="instr">The string to search for.</param> <returns>Whether the string
+		/// <param name="text">The string to search for.</param> <returns>Whether the string
 		/// was found.</returns>
-		public bool Match(string instr)
+		public bool Match(string text)
 		{
-			return (clearText.IndexOf(instr) >= 0);
+			return (clearText.IndexOf(text) >= 0);
 		}
 		/// <summary>
 		/// Search and replace.
 		/// </summary>
 		/// <param name="startIndex">The index at which to start searching.</param> <param
-		/// name="oldstr">The string to search for.</param> <param name="newstr">The string
+		/// name="oldText">The string to search for.</param> <param name="newText">The string
 		/// to replace with.</param> <returns>A new EncodedString object resulting from the replace.</returns>
 		/// <remarks>The search and replace will ignore escape sequences, meaning that it
 		/// will find any clear text, if it exists in the encoded text. If the string is
 		/// found then it will be replaced with the new string.</remarks>
-		public EncodedString Substitute(int startIndex, string oldstr, string newstr)
+		public EncodedString Substitute(int startIndex, string oldText, string newText)
 		{
-			int clearpos = clearText.IndexOf(oldstr, startIndex);
-			if(clearpos < 0)
+			int clearPos = clearText.IndexOf(oldText, startIndex);
+			if(clearPos < 0)
 				return this;
 			
-			string ans = encodedText.Substring(0, positions[clearpos]);
-			ans = ans + newstr;
+			string result = encodedText.Substring(0, positions[clearPos]);
+			result = result + newText;
 			// The rest is kept from just after the match's last character, so escape codes that
 			// follow the match stay, also when it ends the clear text.
-			if(oldstr.Length > 0)
-				ans = ans + encodedText.Substring(positions[clearpos + oldstr.Length - 1] + 1);
-			else if(clearpos < clearText.Length)
-				ans = ans + encodedText.Substring(positions[clearpos]);
-			return new EncodedString(ans);
+			if(oldText.Length > 0)
+				result = result + encodedText.Substring(positions[clearPos + oldText.Length - 1] + 1);
+			else if(clearPos < clearText.Length)
+				result = result + encodedText.Substring(positions[clearPos]);
+			return new EncodedString(result);
 		}
 		/// <summary>
 		/// Shortcut to search and replace from index 0.
 		/// </summary>
-		/// <param name="oldstr">The string to search for.</param>
-		/// <param name="newstr">The string to replace with.</param>
+		/// <param name="oldText">The string to search for.</param>
+		/// <param name="newText">The string to replace with.</param>
 		/// <returns>A new EncodedString object resulting from the replace.</returns>
 		/// <seealso cref="Substitute(int, string, string)" />
 		/// <remarks>See <see cref="Substitute(int, string, string)" /> for details.</remarks>
-		public EncodedString Substitute(string oldstr, string newstr)
+		public EncodedString Substitute(string oldText, string newText)
 		{
-			return Substitute(0, oldstr, newstr);
+			return Substitute(0, oldText, newText);
 		}
 		/// <summary>
 		/// Gets the encoded (escape sequence) index from the clear string index.
 		/// </summary>
-		/// <param name="clearpos">Position in clear string.</param>
+		/// <param name="clearPos">Position in clear string.</param>
 		/// <returns>The corresponding index in the encoded (coloured) string.</returns>
 		/// <remarks>Given a clear text index this method will find the first encoded
 		/// character which was at that index in the clear text. This allows an application
 		/// to use IndexOf() for a match, and then use this method to discover where in the
 		/// encoded string the match occurred.</remarks>
-		public int EncodedPos(int clearpos)
+		public int EncodedPos(int clearPos)
 		{
 			// Indexes at or past the clear length but below the encoded length still return the
 			// zero filler, not -1.
-			if(clearpos < positions.GetLength(0))
-				return positions[clearpos];
+			if(clearPos < positions.GetLength(0))
+				return positions[clearPos];
 			return -1;
 		}
 		
@@ -195,17 +195,17 @@ namespace ScriptEngine
 		/// <summary>
 		/// Checks to see if the current position is within an MXP escape opening/closing tag sequence.
 		/// </summary>
-		/// <param name="clearpos">Position in clear string..</param> 
+		/// <param name="clearPos">Position in clear string..</param> 
 		/// <returns>It the position is within an escape sequence.</returns>
 		/// <remarks>This method will check the encoded text, and find out if the given
 		/// clear text index is within an escape sequence designated with MXP start/end
 		/// tags.</remarks>
-		public bool IsInMxpEscape(int clearpos)
+		public bool IsInMxpEscape(int clearPos)
 		{			
-			if(clearpos < 0 || clearpos >= positions.GetLength(0))
+			if(clearPos < 0 || clearPos >= positions.GetLength(0))
 				return false;
 			
-			int encodedPos = positions[clearpos];
+			int encodedPos = positions[clearPos];
 			if(encodedPos < 5)
 				return false; // definitely can't be
 			int idx;
