@@ -36,8 +36,8 @@ namespace ScriptEngine
 
             base.AddItem(newitem, left, right, group, type);
 
-            WorkBench w = (WorkBench)GetSessionService(typeof(WorkBench));
-            w.RegisterSoftKey(left);
+            WorkBench workBench = (WorkBench)GetSessionService(typeof(WorkBench));
+            workBench.RegisterSoftKey(left);
         }
 
         /// <summary>
@@ -48,20 +48,20 @@ namespace ScriptEngine
         {
             base.RemoveItem(item);
             
-            WorkBench w = (WorkBench)GetSessionService(typeof(WorkBench));
-            w.UnRegisterSoftKey(item.Trigger);
+            WorkBench workBench = (WorkBench)GetSessionService(typeof(WorkBench));
+            workBench.UnRegisterSoftKey(item.Trigger);
         }
 
 		// @return null for no match, otherwise the new line
 		
-		public string Apply(string str)
+		public string Apply(string input)
 		{
 			string retval = null;
-            string line = str;
+            string line = input;
             string key = interpreter.GetArgInBraces(ref line, false);
             AliasItem item = (AliasItem)Search(key);
 			if (item != null)
-				retval = item.Apply(str);
+				retval = item.Apply(input);
 			return retval;
 		}
 

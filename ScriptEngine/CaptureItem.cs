@@ -10,23 +10,23 @@ namespace ScriptEngine
 
         public CaptureItem(AbstractScriptList parent) : base(parent) {}
 
-		public EncodedString Apply(EncodedString instr)
+		public EncodedString Apply(EncodedString input)
         {
             if (! Enabled) return null;
 
             // buffer contains everything that's accumulated so far.  We keep it unencoded
-            string s = instr.ClearText;
+            string line = input.ClearText;
             // We don't deal with encoded chars yet.
-            int i;
+            int commaPos;
             // Commas are stripped from each line because the buffer uses ", " as its line
             // separator.
-            while ((i = s.IndexOf(',')) >= 0)
-                s = s.Remove(i,1);
+            while ((commaPos = line.IndexOf(',')) >= 0)
+                line = line.Remove(commaPos,1);
 
             // The first captured line starts the buffer; every later line is appended after a
             // comma and a space.
             if (buffer == null)
-                buffer = s;
+                buffer = line;
             else
             {
                 // If the buffer is too long, make it shorter. Drop the first 2000 chars we've gotten.
@@ -34,15 +34,15 @@ namespace ScriptEngine
                 {
                     // Trims at a separator at or past position 2000, so the kept text begins with
                     // ", " and not partway into a line. If none is found, nothing is trimmed.
-                    i = buffer.IndexOf(',',2000);
-                    if (i > 0)
-                        buffer = buffer.Substring(i);
+                    commaPos = buffer.IndexOf(',',2000);
+                    if (commaPos > 0)
+                        buffer = buffer.Substring(commaPos);
                 }
-                buffer += ", "+s;
+                buffer += ", "+line;
             }
 
             // Matching runs on the unstripped text, so a pattern with commas can still match.
-            if (Parent.varlist.CheckOneAction (instr.ClearText, payload, Parent.args))
+            if (Parent.varlist.CheckOneAction (input.ClearText, payload, Parent.args))
             {
                 // execute our action, and toss the trigger.
                 Parent.varlist.AddVariable(trigger, buffer, "");

@@ -8,21 +8,21 @@ namespace ScriptEngine
         public ChainedList (string payload)
         {
             // An empty payload gives an empty list, not one empty entry.
-            string[] splitted = payload.Split(new char[]{','});
+            string[] parts = payload.Split(new char[]{','});
             if (payload != "")
-                foreach (string s in splitted)
-                    Add (s.Trim());
+                foreach (string part in parts)
+                    Add (part.Trim());
         }
 
         public string Render()
         {
-            string s = null;
-            foreach (string t in this)
-                if (s == null)
-                    s = t;
+            string joined = null;
+            foreach (string entry in this)
+                if (joined == null)
+                    joined = entry;
                 else
-                    s = s + "," + t;
-            return s == null ? "" : s;
+                    joined = joined + "," + entry;
+            return joined == null ? "" : joined;
         }
 
         private bool IsEven(int i)

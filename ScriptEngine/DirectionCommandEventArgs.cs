@@ -8,6 +8,6 @@ namespace ScriptEngine
 	public class DirectionCommandEventArgs : EventArgs
 	{
 		public string direction;
-		public DirectionCommandEventArgs(string dir) { direction = dir; }
+		public DirectionCommandEventArgs(string direction) { this.direction = direction; }
 	}
 }
