@@ -245,12 +245,12 @@ namespace ScriptEngine
 		/// The header is printed once before the first match, and a blank line always ends the
 		/// output.
 		/// </summary>
-		protected void ListCommand(string exp, string descVerb)
+		protected void ListCommand(string pattern, string descVerb)
 		{
             bool found = false;
             string line = "";
 
-			ArrayList defs = SearchWithRegex(exp);
+			ArrayList defs = SearchWithRegex(pattern);
 
 			foreach (AbstractScriptItem item in defs)
 			{

@@ -18,9 +18,9 @@ namespace ScriptEngine
 			if (!enabled)
 				return null;
 			string retval = null;
-            string cmd = Parent.interpreter.GetArgInBraces(ref line, false);
+            string key = Parent.interpreter.GetArgInBraces(ref line, false);
 
-            if (trigger == cmd)
+            if (trigger == key)
 			{
 				Args args;
 

@@ -280,19 +280,19 @@ namespace ScriptEngine
 		/// <summary>
 		/// Drops the escape in front of the characters that have a meaning here, so "\;" sends ";".
 		/// </summary>
-		private string Unescape(string s)
+		private string Unescape(string text)
 		{
-			if (s.IndexOf(escapeChar) < 0)
-				return s;
+			if (text.IndexOf(escapeChar) < 0)
+				return text;
 
 			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
+			for (int i = 0; i < text.Length; i++)
 			{
-				if (s[i] == escapeChar && i + 1 < s.Length
-					&& (s[i+1] == ';' || s[i+1] == '$' || s[i+1] == '%' || s[i+1] == openBrace
-						|| s[i+1] == closeBrace || s[i+1] == escapeChar))
+				if (text[i] == escapeChar && i + 1 < text.Length
+					&& (text[i+1] == ';' || text[i+1] == '$' || text[i+1] == '%' || text[i+1] == openBrace
+						|| text[i+1] == closeBrace || text[i+1] == escapeChar))
 					i++;
-				sb.Append(s[i]);
+				sb.Append(text[i]);
 			}
 			return sb.ToString();
 		}
