@@ -22,7 +22,7 @@ namespace ScriptEngine
         protected Hashtable groupList;
 		public Interpreter interpreter;
         private GroupManager groupManager;
-		public VarList varlist;
+		public VarList varList;
 		public Args args;
         public DebugWindow debugWindow;
 		
@@ -44,7 +44,7 @@ namespace ScriptEngine
             groupList = new Hashtable();
 			args = new Args();
 			interpreter = (Interpreter)GetSessionService(typeof(Interpreter));
-			varlist = (VarList)GetSessionService(typeof(VarList));
+			varList = (VarList)GetSessionService(typeof(VarList));
             groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
             debugWindow = (DebugWindow)GetSessionService(typeof(DebugWindow));
         }

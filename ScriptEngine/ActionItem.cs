@@ -13,7 +13,7 @@ namespace ScriptEngine
         /// <summary>
         /// Set by ActionList.Add. The item is removed after it first fires, and it is never saved.
         /// </summary>
-        public bool oneshot;
+        public bool oneShot;
 
 		public ActionItem(AbstractScriptList parent) : base(parent)
 		{
@@ -26,11 +26,11 @@ namespace ScriptEngine
 			if (!enabled)
 				return null;
 
-			if (Parent.varlist.CheckOneAction(input.ClearText, trigger, Parent.args))
+			if (Parent.varList.CheckOneAction(input.ClearText, trigger, Parent.args))
 			{
                 if (type ==(int)ScriptTypes.Wintin)
                 {
-                    EncodedString retval = new EncodedString(Parent.varlist.PrepareActionAlias(payload, Parent.args));
+                    EncodedString retval = new EncodedString(Parent.varList.PrepareActionAlias(payload, Parent.args));
                     
                     Parent.debugWindow.DebugTrace("Action: " + trigger + " Group: " + Group + "\r\n  -Triggered by: " + 
                                    input.EncodedText + "\r\n  -Result: " + retval.ClearText + "\r\n\r\n");
@@ -52,7 +52,7 @@ namespace ScriptEngine
         public override void SaveItem(StreamWriter sw)
         {
             // One-shot actions are not written to script files.
-            if (oneshot)
+            if (oneShot)
                 return;
             sw.Write("#action " + FormatSaveItem() + "\r\n");
         }

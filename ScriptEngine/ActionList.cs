@@ -70,7 +70,7 @@ namespace ScriptEngine
         protected void Add(string args, ActionItem newitem)
         {
             string trigger, payload, option, group = "";
-            bool oneshot = false;
+            bool oneShot = false;
             int type = (int)ExtendedScriptItem.ScriptTypes.Wintin;
 
             trigger = interpreter.GetArgInBraces(ref args, false);
@@ -108,13 +108,13 @@ namespace ScriptEngine
                         }
                     }
                     else if (option[0] == 'O')
-                        oneshot = true;
+                        oneShot = true;
                 }
 
                 AddItem(newitem, trigger, payload, group, type);
                 // Set after AddItem, which has already replaced any earlier action with the same
                 // trigger.
-                newitem.oneshot = oneshot;
+                newitem.oneShot = oneShot;
                 interpreter.OptionalDisplay("#Ok. {" + trigger + "} now actions {" + payload + "}.\r\n");
             }
         }
@@ -138,7 +138,7 @@ namespace ScriptEngine
 				{
 					interpreter.Interpret(output.ClearText, false);
 					fired = true;
-                    if (action.oneshot)
+                    if (action.oneShot)
                         RemoveFromList(action);
 				}
 			}

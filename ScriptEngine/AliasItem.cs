@@ -24,10 +24,10 @@ namespace ScriptEngine
 			{
 				Args args;
 
-				Parent.varlist.ExtractArgs(line, payload, out args);
+				Parent.varList.ExtractArgs(line, payload, out args);
                 if (type == (int)ScriptTypes.Wintin)
                 {
-                    retval = Parent.varlist.PrepareActionAlias(payload, args);
+                    retval = Parent.varList.PrepareActionAlias(payload, args);
                     // String == compares content, so a payload whose substitution changes nothing
                     // also counts as no substitution.
                     if (retval == payload) // i.e. no substitution was done.

@@ -21,7 +21,7 @@ namespace ScriptEngine
 			if (!enabled)
 				return false;
 
-			return Parent.varlist.CheckOneAction(line.ClearText, trigger, Parent.args);
+			return Parent.varList.CheckOneAction(line.ClearText, trigger, Parent.args);
 		}
 
         public override void SaveItem(StreamWriter sw)

@@ -42,10 +42,10 @@ namespace ScriptEngine
             }
 
             // Matching runs on the unstripped text, so a pattern with commas can still match.
-            if (Parent.varlist.CheckOneAction (input.ClearText, payload, Parent.args))
+            if (Parent.varList.CheckOneAction (input.ClearText, payload, Parent.args))
             {
                 // execute our action, and toss the trigger.
-                Parent.varlist.AddVariable(trigger, buffer, "");
+                Parent.varList.AddVariable(trigger, buffer, "");
                 if (actions != "")
                     Parent.interpreter.Interpret(actions, false);
                 // A non-null return tells the list that this capture fired and should be removed.

@@ -35,10 +35,10 @@ namespace ScriptEngine
 			trace = false;
 			// Session services are looked up only once Initialize fires, so the fields stay null
 			// until then.
-			Initialize += new EventHandler(Debug_Initialize);
+			Initialize += new EventHandler(DebugWindow_Initialize);
 		}
 		
-		private void Debug_Initialize(object sender, EventArgs e)
+		private void DebugWindow_Initialize(object sender, EventArgs e)
 		{
 			viewManager = (IViewManager)GetSessionService(typeof(IViewManager));
 			puttyStore = (IPuttyStore)GetSessionService(typeof(IPuttyStore));

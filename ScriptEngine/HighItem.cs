@@ -24,11 +24,11 @@ namespace ScriptEngine
 			if (!Enabled)
 				return;
 
-			if (!Parent.varlist.CheckOneAction(line.ClearText, trigger, Parent.args))
+			if (!Parent.varList.CheckOneAction(line.ClearText, trigger, Parent.args))
 				return;
 
 			// The matched text, with %n filled in, as SubstItem finds it.
-			string text = Parent.varlist.PrepareActionAlias(trigger, Parent.args);
+			string text = Parent.varList.PrepareActionAlias(trigger, Parent.args);
 			if (text.Length > 0 && text[0] == '^')
 				text = text.Substring(1);
 

@@ -18,10 +18,10 @@ namespace ScriptEngine
 
 			// Only lines the trigger matches are changed; Parent.args receives the match values
 			// used to expand payload and trigger.
-			if ( Parent.varlist.CheckOneAction(line.ClearText, trigger, Parent.args ) ) 
+			if ( Parent.varList.CheckOneAction(line.ClearText, trigger, Parent.args ) ) 
 			{
-				string actionalias = Parent.varlist.PrepareActionAlias (payload, Parent.args);
-				string prepTrigger = Parent.varlist.PrepareActionAlias (trigger, Parent.args);
+				string actionalias = Parent.varList.PrepareActionAlias (payload, Parent.args);
+				string prepTrigger = Parent.varList.PrepareActionAlias (trigger, Parent.args);
 				
 				// some users like to anchor their events with a caret...
 				

@@ -37,7 +37,7 @@ namespace ScriptEngine
 				a.Vars[2] = against.mins;
 				a.Vars[3] = against.secs;
 
-				return Parent.varlist.PrepareActionAlias (payload, a);
+				return Parent.varList.PrepareActionAlias (payload, a);
 			}
 			else
 				return null;

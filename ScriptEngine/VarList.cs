@@ -408,7 +408,7 @@ namespace ScriptEngine
                 {
                     vi = new VarItem(this);
                     vi.Payload = "";
-                    varlist.AddItem(vi, listname, "", "");
+                    varList.AddItem(vi, listname, "", "");
                 }
 
                 ChainedList list = new ChainedList(vi.Payload);
