@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 namespace ScriptEngine
 {
 	/// <summary>
-	/// Summary description for ScriptList.
 	/// Abstract base for a script list. Holds the list of scripts and operations on it,
 	/// interpretation of commands.
 	/// </summary>

@@ -51,7 +51,7 @@ namespace ScriptEngine
 		private enum ColourType : int
 		{
 			Basic = 0,
-			T256 = 1,
+			Colour256 = 1,
 		}
 		#endregion
 		
@@ -200,12 +200,12 @@ namespace ScriptEngine
 				if(target == 38)
 				{
 					fore = colour;
-					foreType = (int)ColourType.T256;
+					foreType = (int)ColourType.Colour256;
 				}
 				else if(target == 48)
 				{
 					back = colour;
-					backType = (int)ColourType.T256;
+					backType = (int)ColourType.Colour256;
 				}
 			}
 			catch

@@ -11,7 +11,7 @@ namespace ScriptEngine
 	
 	    const int        KF_UP = unchecked((int)0x80000000);
 	    const int        KF_ALTDOWN = 0x20000000;
-		private WorkBench workbench;
+		private WorkBench workBench;
 
 		// hook handles
 	    public delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
@@ -57,7 +57,7 @@ namespace ScriptEngine
 	    
 	    void KeyboardHook_Initialize(object sender, EventArgs e)
 	    {
-	    	workbench = (WorkBench)GetSessionService(typeof(WorkBench));
+	    	workBench = (WorkBench)GetSessionService(typeof(WorkBench));
 
 			proc = new HookProc(KeyboardProc);
 			System.Windows.Forms.Application.AddMessageFilter(this);

@@ -14,12 +14,12 @@ namespace ScriptEngine
 	{
 		public override void Run(object sender, System.EventArgs e)
 		{
-					WorkBench workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+					WorkBench workBench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
 
-					Log log=(Log) ServiceManager.Services.GetService(typeof(Log),workbench.CurrentInstance());
+					Log log=(Log) ServiceManager.Services.GetService(typeof(Log),workBench.CurrentInstance());
 					log.CloseLogFile();
 
-					Interpreter interpreter=(Interpreter)ServiceManager.Services.GetService(typeof(Interpreter),workbench.CurrentInstance());
+					Interpreter interpreter=(Interpreter)ServiceManager.Services.GetService(typeof(Interpreter),workBench.CurrentInstance());
 					interpreter.Display("#logging turned off.\r\n");
 		}
 	}
@@ -29,8 +29,8 @@ namespace ScriptEngine
 		{
 		public override void Run(object sender, System.EventArgs e)
 			{
-			WorkBench workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
-			workbench.ShowTabs(true);
+			WorkBench workBench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+			workBench.ShowTabs(true);
 			}
 		}
 
@@ -39,8 +39,8 @@ namespace ScriptEngine
 		{
 		public override void Run(object sender, System.EventArgs e)
 			{
-			WorkBench workbench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
-			workbench.ShowTabs(false);
+			WorkBench workBench=(WorkBench) ServiceManager.Services.GetService(typeof(WorkBench));
+			workBench.ShowTabs(false);
 			}
 		}
 
