@@ -18,8 +18,8 @@ namespace ScriptEngine
 		/// <summary>
 		/// Set only when OK changes the value, so null means unchanged.
 		/// </summary>
-		public string filtertext;
-		public string titletext;
+		public string filterText;
+		public string titleText;
 		private System.ComponentModel.Container components = null;
 
 		public FilterProperties(Filter _filter)
@@ -161,12 +161,12 @@ namespace ScriptEngine
 				// The filter is saved under the old title before any rename, since the rename
 				// moves that title.
 				filter.SetFilter(filter.title, tbFilter.Text);
-				filtertext = tbFilter.Text;
+				filterText = tbFilter.Text;
 			}
 			if ( tbTitle.Text != filter.title )
 			{
 				filter.RenameFilter(filter.title, tbTitle.Text);
-				titletext = tbTitle.Text;
+				titleText = tbTitle.Text;
 			}
 		}
 	}

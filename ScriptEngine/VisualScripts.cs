@@ -648,7 +648,7 @@ namespace ScriptEngine
 
                         if (fprop.ShowDialog() == DialogResult.OK)
                         {
-                            filt.AddFilter(fprop.titletext, fprop.filtertext, session);
+                            filt.AddFilter(fprop.titleText, fprop.filterText, session);
                             interpreter.OnListChanged();
                         }
 
