@@ -25,8 +25,8 @@ namespace ScriptEngine
 		/// </summary>
 		private void ActionList_Initialize(object sender, EventArgs e)
 		{
-			ReceivedText received = (ReceivedText)GetSessionService(typeof(ReceivedText));
-            received.ActionText += new ReceivedText.ActionTextEventHandler(OnReceivedLine);
+			ReceivedText receivedText = (ReceivedText)GetSessionService(typeof(ReceivedText));
+            receivedText.ActionText += new ReceivedText.ActionTextEventHandler(OnReceivedLine);
 		}
 		
 		// Command processing
@@ -69,9 +69,9 @@ namespace ScriptEngine
         /// </summary>
         protected void Add(string args, ActionItem newitem)
         {
-            string trigger, payload, argopt, group = "";
-            bool oneshot = false;
-            int type = (int)ExtendedScriptItem.sType.Wintin;
+            string trigger, payload, option, group = "";
+            bool oneShot = false;
+            int type = (int)ExtendedScriptItem.ScriptTypes.Wintin;
 
             trigger = interpreter.GetArgInBraces(ref args, false);
             payload = MultiLine(interpreter.GetArgInBraces(ref args, true));
@@ -80,41 +80,41 @@ namespace ScriptEngine
                 ListCommand(trigger, "action");
             else
             {
-                while ((argopt = interpreter.GetArgInBraces(ref args, true)) != "")
+                while ((option = interpreter.GetArgInBraces(ref args, true)) != "")
                 {
-                    if (argopt.Length < 1)
+                    if (option.Length < 1)
                         continue;
-                    else if (argopt[0] == 'G' && argopt.Length > 2)
+                    else if (option[0] == 'G' && option.Length > 2)
                     {
-                        if (argopt[1] == '|')
-                            group = argopt.Substring(2);
+                        if (option[1] == '|')
+                            group = option.Substring(2);
                     }
-                    else if (argopt[0] == 'T')
+                    else if (option[0] == 'T')
                     {
-                        if (argopt.Length >= 4 && argopt[1] == '|')
+                        if (option.Length >= 4 && option[1] == '|')
                         {
-                            switch (argopt.Substring(2,2))
+                            switch (option.Substring(2,2))
                             {
                                 case "CS" :
-                                    type = (int) ExtendedScriptItem.sType.CS;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.CS;
                                     break;
                                 case "VB" :
-                                    type = (int) ExtendedScriptItem.sType.VB;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.VB;
                                     break;
                                 case "WT" :
-                                    type = (int) ExtendedScriptItem.sType.Wintin;
+                                    type = (int) ExtendedScriptItem.ScriptTypes.Wintin;
                                     break;
                             }
                         }
                     }
-                    else if (argopt[0] == 'O')
-                        oneshot = true;
+                    else if (option[0] == 'O')
+                        oneShot = true;
                 }
 
                 AddItem(newitem, trigger, payload, group, type);
                 // Set after AddItem, which has already replaced any earlier action with the same
                 // trigger.
-                newitem.oneshot = oneshot;
+                newitem.oneShot = oneShot;
                 interpreter.OptionalDisplay("#Ok. {" + trigger + "} now actions {" + payload + "}.\r\n");
             }
         }
@@ -138,7 +138,7 @@ namespace ScriptEngine
 				{
 					interpreter.Interpret(output.ClearText, false);
 					fired = true;
-                    if (action.oneshot)
+                    if (action.oneShot)
                         RemoveFromList(action);
 				}
 			}

@@ -18,16 +18,16 @@ namespace ScriptEngine
 			if (!enabled)
 				return null;
 			string retval = null;
-            string cmd = Parent.interpreter.GetArgInBraces(ref line, false);
+            string key = Parent.interpreter.GetArgInBraces(ref line, false);
 
-            if (trigger == cmd)
+            if (trigger == key)
 			{
 				Args args;
 
-				Parent.varlist.ExtractArgs(line, payload, out args);
-                if (type == (int)sType.Wintin)
+				Parent.varList.ExtractArgs(line, payload, out args);
+                if (type == (int)ScriptTypes.Wintin)
                 {
-                    retval = Parent.varlist.PrepareActionAlias(payload, args);
+                    retval = Parent.varList.PrepareActionAlias(payload, args);
                     // String == compares content, so a payload whose substitution changes nothing
                     // also counts as no substitution.
                     if (retval == payload) // i.e. no substitution was done.
