@@ -1,45 +1,5 @@
-using System.IO;
-
 namespace ScriptEngine
 {
-	// SubstItem
-	// A trigger, payload and group
-
-	public class SubstItem : AbstractScriptItem
-	{
-		public SubstItem ( AbstractScriptList parent ) : base(parent)
-		{
-		}
-
-		public EncodedString Apply( EncodedString line )
-		{
-			if( !Enabled )
-				return line;
-
-			// Only lines the trigger matches are changed; Parent.args receives the match values
-			// used to expand payload and trigger.
-			if ( Parent.varlist.CheckOneAction(line.ClearText, trigger, Parent.args ) ) 
-			{
-				string actionalias = Parent.varlist.PrepareActionAlias (payload, Parent.args);
-				string prepTrigger = Parent.varlist.PrepareActionAlias (trigger, Parent.args);
-				
-				// some users like to anchor their events with a caret...
-				
-				prepTrigger = (prepTrigger[0] == '^') ? prepTrigger.Substring(1) : prepTrigger;
-
-				return line.Substitute(prepTrigger, actionalias);
-			}
-			else
-				return line;
-		}
-
-
-		public override void SaveItem(StreamWriter sw)
-		{
-			sw.Write("#substitute " + FormatSaveItem() + "\r\n");
-		}
-	}
-
 	public class SubstList : AbstractScriptList, ICommand
 	{
 		public bool ignore;
@@ -99,8 +59,8 @@ namespace ScriptEngine
 
 			// Items run in list order, each one seeing the output of the previous ones, so earlier
 			// substitutions can change what later ones match.
-			foreach(SubstItem s in scriptList)
-				output = s.Apply(output);
+			foreach(SubstItem item in scriptList)
+				output = item.Apply(output);
 				
 			return output;
 		}
