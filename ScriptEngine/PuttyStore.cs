@@ -11,9 +11,9 @@ namespace ScriptEngine
 	/// </summary>
 	public class PuttyStore : AbstractService, IPuttyStore
 	{
-		PropertyService ps;
-		string psPrefix="PuttyStore.";
-		string psSessions="PuttyStoreList";
+		PropertyService propertyService;
+		string keyPrefix="PuttyStore.";
+		string sessionListKey="PuttyStoreList";
 		int counter=-1;
 
 		public PuttyStore() : base()
@@ -23,7 +23,7 @@ namespace ScriptEngine
 
 		private void PuttyStore_Initialize(object sender, EventArgs e)
 		{
-			ps = (PropertyService)this.GetSessionService(typeof(PropertyService));
+			propertyService = (PropertyService)this.GetSessionService(typeof(PropertyService));
 		}
 
 		public void OpenSettingsW(string sessionName)
@@ -31,35 +31,35 @@ namespace ScriptEngine
 		}
 		public void WriteSettingS(string sessionName, string key, string value)
 		{
-			ps.SetProperty(psPrefix+sessionName+"."+key, value);
+			propertyService.SetProperty(keyPrefix+sessionName+"."+key, value);
 		}
 		public void WriteSettingI(string sessionName, string key, int value)
 		{
-			ps.SetProperty(psPrefix+sessionName+"."+key, value);
+			propertyService.SetProperty(keyPrefix+sessionName+"."+key, value);
 		}
 		/// <summary>
 		/// Registers the session name once. A name already in the list is not added again.
 		/// </summary>
 		public void CloseSettingsW(string sessionName)
 		{
-			string sessions = ps.GetProperty(psSessions, "");
+			string sessions = propertyService.GetProperty(sessionListKey, "");
 			if (sessions=="")
-				ps.SetProperty(psSessions, sessionName);
+				propertyService.SetProperty(sessionListKey, sessionName);
 			else
 			{
 				string[] names = sessions.Split('|');
-				foreach (string s in names)
-					if (s==sessionName)
+				foreach (string name in names)
+					if (name==sessionName)
 						return;
-				ps.SetProperty(psSessions, sessions+"|"+sessionName);
+				propertyService.SetProperty(sessionListKey, sessions+"|"+sessionName);
 			}
 		}
 		public bool OpenSettingsR(string sessionName)
 		{
-			string sessions = ps.GetProperty(psSessions, "");
+			string sessions = propertyService.GetProperty(sessionListKey, "");
 			string[] names = sessions.Split('|');
-			foreach (string s in names)
-				if (s==sessionName)
+			foreach (string name in names)
+				if (name==sessionName)
 					return true;
 			return false;
 		}
@@ -68,17 +68,17 @@ namespace ScriptEngine
 		{
 			// "<undef>" marks a missing key so it can be told apart from a stored value. The value
 			// argument is not used as a default.
-			string s = ps.GetProperty(psPrefix+sessionName+"."+key, "<undef>");
-			if (s=="<undef>")
+			string setting = propertyService.GetProperty(keyPrefix+sessionName+"."+key, "<undef>");
+			if (setting=="<undef>")
 				return null;
 			else
-				return s;
+				return setting;
 		}
 
 		public int ReadSettingI(string sessionName, string key, int value)
 		{
 			// A missing key yields the value passed as the default.
-			return ps.GetProperty(psPrefix+sessionName+"."+key, value);
+			return propertyService.GetProperty(keyPrefix+sessionName+"."+key, value);
 		}
 		public void CloseSettingsR(string sessionName)
 		{
@@ -88,13 +88,13 @@ namespace ScriptEngine
 		/// </summary>
 		public void DelSettings(string sessionName)
 		{
-			string sessions=ps.GetProperty(psSessions, "");
+			string sessions=propertyService.GetProperty(sessionListKey, "");
 			string[] names = sessions.Split('|');
 			string remaining="";
-			foreach (string s in names)
-				if (s!=sessionName)
-					remaining = (remaining=="" ? s : remaining+"|"+s);
-			ps.SetProperty(psSessions, remaining);
+			foreach (string name in names)
+				if (name!=sessionName)
+					remaining = (remaining=="" ? name : remaining+"|"+name);
+			propertyService.SetProperty(sessionListKey, remaining);
 		}
 		public int EnumSettingsStart()
 		{
@@ -106,7 +106,7 @@ namespace ScriptEngine
 		{
 			// Returns "" after the last name. An empty list also returns "" first, because Split
 			// yields one empty element.
-			string sessions=ps.GetProperty(psSessions, "");
+			string sessions=propertyService.GetProperty(sessionListKey, "");
 			string[] names = sessions.Split('|');
 			if (counter<names.Length)
 				return names[counter++];

@@ -48,7 +48,7 @@ namespace ScriptEngine
 			Initialize += new EventHandler(ScriptList_Initialize);
 		}
 	
-		// Get reference to the "instance not" singleton, and create a local instance
+		// Get reference to the shared singleton (instance ""), and create a local instance
 		// for this service instance.
 
 		void ScriptList_Initialize(object sender, EventArgs e)
@@ -58,16 +58,16 @@ namespace ScriptEngine
 			// the master names.
 			if( ServiceInstance != "" )
 			{
-				ScriptListManager slm = (ScriptListManager)ServiceManager.Services.GetService(typeof(ScriptListManager), "");
+				ScriptListManager master = (ScriptListManager)ServiceManager.Services.GetService(typeof(ScriptListManager), "");
 
 				scriptLists = new ArrayList();
 		
-				foreach(ScriptListNode sln in slm.ScriptLists )
+				foreach(ScriptListNode node in master.ScriptLists )
 				{
-					IScriptList sl = (IScriptList) ServiceManager.Services.GetService(
-						sln.list.GetType(), ServiceInstance);
+					IScriptList list = (IScriptList) ServiceManager.Services.GetService(
+						node.list.GetType(), ServiceInstance);
 
-					scriptLists.Add(new ScriptListNode(sl, sln.listName));
+					scriptLists.Add(new ScriptListNode(list, node.listName));
 				}
 			}
 		}
@@ -81,18 +81,18 @@ namespace ScriptEngine
 
 		public IScriptList ListFromName ( string name )
 		{
-			foreach ( ScriptListNode sln in scriptLists )
-				if( sln.listName == name )
-					return sln.list;
+			foreach ( ScriptListNode node in scriptLists )
+				if( node.listName == name )
+					return node.list;
 
 			return null;
 		}
 
 		public string NameFromList ( IScriptList list )
 		{
-			foreach ( ScriptListNode sln in scriptLists )
-				if( sln.list.GetType() == list.GetType() )
-					return sln.listName;
+			foreach ( ScriptListNode node in scriptLists )
+				if( node.list.GetType() == list.GetType() )
+					return node.listName;
 
 			return null;
 		}
@@ -101,8 +101,8 @@ namespace ScriptEngine
 
 		public void SaveScripts(string group, StreamWriter sw)
 		{
-			foreach ( ScriptListNode sln in scriptLists )
-				sln.list.SaveScripts(group, sw);
+			foreach ( ScriptListNode node in scriptLists )
+				node.list.SaveScripts(group, sw);
 		}
 
 		// Collect groups from all script lists, and form a union of all
@@ -112,14 +112,14 @@ namespace ScriptEngine
 		{
 			Hashtable unionGroups = new Hashtable();
 
-			foreach ( ScriptListNode sln in scriptLists )
+			foreach ( ScriptListNode node in scriptLists )
 			{
-				Hashtable groups = sln.list.CollectGroups();
+				Hashtable groups = node.list.CollectGroups();
 
 				// Only keys matter; values are null, so the table acts as a set of group names.
-				foreach (DictionaryEntry d in groups)
-					if( !unionGroups.Contains(d.Key) )
-						unionGroups.Add(d.Key, null);
+				foreach (DictionaryEntry entry in groups)
+					if( !unionGroups.Contains(entry.Key) )
+						unionGroups.Add(entry.Key, null);
 			}
 			return unionGroups;
 		}
@@ -128,27 +128,27 @@ namespace ScriptEngine
 
 		public void EnableGroup(string groupName, bool enabled)
 		{
-			foreach ( ScriptListNode sln in scriptLists )
-				sln.list.EnableGroup(groupName, enabled);
+			foreach ( ScriptListNode node in scriptLists )
+				node.list.EnableGroup(groupName, enabled);
 		}
 
 		public void DeleteGroup(string groupName, string listName)
 		{
-			foreach ( ScriptListNode sln in scriptLists )
-				if( sln.listName == listName || listName == "" )
-					sln.list.DeleteGroup(groupName);
+			foreach ( ScriptListNode node in scriptLists )
+				if( node.listName == listName || listName == "" )
+					node.list.DeleteGroup(groupName);
 		}
 
 		public void KillScripts()
 		{
-			foreach ( ScriptListNode sln in scriptLists )
-				sln.list.Kill();
+			foreach ( ScriptListNode node in scriptLists )
+				node.list.Kill();
 		}
 
 		public void RenameGroup(string oldName, string newName)
 		{
-			foreach ( ScriptListNode sln in scriptLists )
-				sln.list.RenameGroup(oldName, newName);
+			foreach ( ScriptListNode node in scriptLists )
+				node.list.RenameGroup(oldName, newName);
 		}
 	}
 }

@@ -7,23 +7,23 @@ namespace ScriptEngine
 {
 	public class ScriptRunner
 	{
-		Wintin wt;
-		Assembly asm;
+		Wintin wintin;
+		Assembly assembly;
 		AsmHelper helper;
 		IScript script;
 
-		public ScriptRunner(Wintin wt, Assembly asm)
+		public ScriptRunner(Wintin wintin, Assembly assembly)
 		{
-			this.wt=wt;
-			this.asm=asm;
+			this.wintin=wintin;
+			this.assembly=assembly;
 		}
 
 		public void RunScript()
 		{
-			helper = new AsmHelper(asm);
+			helper = new AsmHelper(assembly);
 			// The compiled assembly must define a type named "Script" that implements IScript.
 			script = (IScript)helper.CreateObject("Script");
-			script.Main(wt);
+			script.Main(wintin);
 		}
 
 		public void EndScript()
@@ -33,7 +33,7 @@ namespace ScriptEngine
 			try
 			{
 				// The script's Wintin stops relaying events, so an ended script no longer reacts.
-				wt.Dispose();
+				wintin.Dispose();
 				if (script is IDisposable)
 					((IDisposable)script).Dispose();
 			}

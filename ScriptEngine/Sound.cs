@@ -106,7 +106,7 @@ namespace ScriptEngine
 		public static int PlaySound ( string sSoundFile, bool bSynchronous, bool bIgnoreErrors, bool bNoDefault, bool bLoop, bool bNoStop ) 
 		{
 
-			PropertyService ps = (PropertyService)ServiceManager.Services.GetService(typeof(PropertyService));
+			PropertyService propertyService = (PropertyService)ServiceManager.Services.GetService(typeof(PropertyService));
 
 			string configDir = ICSharpCode.Core.Services.PropertyService.ConfigDirectory;
 

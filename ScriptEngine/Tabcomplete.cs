@@ -18,8 +18,8 @@ namespace ScriptEngine
 			Unload += new EventHandler(Tabcomplete_Unload);
 		}
 
-		// Get reference to the "instance not" singleton, and create a local instance
-		// for this service instance.
+		// Reads the completion list of this service instance from tab.txt in the config
+		// folder.
 
 		void Tabcomplete_Initialize(object sender, EventArgs e)
 		{

@@ -13,7 +13,7 @@ namespace ScriptEngine
 		private long			lastTick;				// the server "time" of the last tick
 		ReceivedText			receivedText;			// ref to received text service instance
 
-		WorkBench		workBench;
+		WorkBench		workbench;
 
 		public TickTimer()
 		{
@@ -23,7 +23,7 @@ namespace ScriptEngine
 		private void TickTimer_Initialize(object sender, EventArgs e)
 		{
 			receivedText = (ReceivedText) GetSessionService(typeof(ReceivedText));
-			workBench = (WorkBench)GetSessionService(typeof(WorkBench));
+			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
 
 			ticking = false;		// we're not ticking yet
 			interval = 60;			// try to tick every minute
@@ -69,7 +69,7 @@ namespace ScriptEngine
 			else
 			{
 				interpreter.Display("#TICKER IS NOW OFF.\r\n");
-				workBench.PanelTickCount = "";
+				workbench.PanelTickCount = "";
 			}
 		}
 
@@ -143,24 +143,24 @@ namespace ScriptEngine
 	
 		private void DecrementTick()
 		{
-				string sEvent;
+				string announcement;
 				
 				// Announces at zero (then reloads interval), at 10 s left and 10 s after the last
 				// tick; with interval 60 these are secsLeft 0, 10 and 50.
 				if( (secsLeft=secsLeft-1) == 0 ) {
-					sEvent = "#TICK!!!\r\n";
+					announcement = "#TICK!!!\r\n";
 					secsLeft = interval;
 				}
 				else if(secsLeft == 10)
-					sEvent = "#TICK-10\r\n";
+					announcement = "#TICK-10\r\n";
 				else if(interval-secsLeft == 10)
-					sEvent = "#TICK+10\r\n";
+					announcement = "#TICK+10\r\n";
 				else
-					sEvent = null;
+					announcement = null;
 
-				if(sEvent != null)
-					receivedText.OnReceivedText(null, sEvent);
-				workBench.PanelTickCount = secsLeft.ToString();
+				if(announcement != null)
+					receivedText.OnReceivedText(null, announcement);
+				workbench.PanelTickCount = secsLeft.ToString();
 		}
 	}
 }

@@ -20,24 +20,24 @@ namespace ScriptEngine
 			startedTime = DateTime.Now;
 		}
 		
-		public string Apply ( TimeStamp abs, TimeStamp since )
+		public string Apply ( TimeStamp clock, TimeStamp since )
 		{
 			if( !Enabled )
 				return null;
 
 			// An absolute timer compares against clock time, otherwise against time since start.
-			TimeStamp against = time.absolute ? abs : since;
+			TimeStamp against = time.absolute ? clock : since;
 
 			if(against.Compare(time))
 			{
-				Args a = new Args();
+				Args matches = new Args();
 
 				// The matched hours, minutes and seconds become %1..%3 for the payload.
-				a.Vars[1] = against.hours;
-				a.Vars[2] = against.mins;
-				a.Vars[3] = against.secs;
+				matches.Vars[1] = against.hours;
+				matches.Vars[2] = against.mins;
+				matches.Vars[3] = against.secs;
 
-				return Parent.varlist.PrepareActionAlias (payload, a);
+				return Parent.varlist.PrepareActionAlias (payload, matches);
 			}
 			else
 				return null;

@@ -34,8 +34,8 @@ namespace ScriptEngine
 			string[] fields = new string[] {"0", "0", "0"};
 			for (int i = 0; i < parts.Length; i++)
 			{
-				string p = parts[i].Trim();
-				fields[3 - parts.Length + i] = (p == "*") ? p : UInt32.Parse(p).ToString();
+				string part = parts[i].Trim();
+				fields[3 - parts.Length + i] = (part == "*") ? part : UInt32.Parse(part).ToString();
 			}
 			hours = fields[0];
 			mins = fields[1];
@@ -45,12 +45,12 @@ namespace ScriptEngine
 		/// <summary>
 		/// A point in time, absolute (clock) or relative (elapsed).
 		/// </summary>
-		public TimeStamp(TimeSpan t, bool absolute)
+		public TimeStamp(TimeSpan span, bool absolute)
 		{
 			this.absolute = absolute;
-			hours = ((int)t.TotalHours).ToString();
-			mins = t.Minutes.ToString();
-			secs = t.Seconds.ToString();
+			hours = ((int)span.TotalHours).ToString();
+			mins = span.Minutes.ToString();
+			secs = span.Seconds.ToString();
 		}
 
 		/// <summary>
@@ -158,7 +158,7 @@ namespace ScriptEngine
 		private void RunSecond(long second)
 		{
 			DateTime at = new DateTime(second * TimeSpan.TicksPerSecond);
-			TimeStamp abs = new TimeStamp(at.TimeOfDay, true);
+			TimeStamp clock = new TimeStamp(at.TimeOfDay, true);
 
 			// Commands may change the list, so it is walked over a copy.
 			foreach (TimerItem item in new IterIsolate(scriptList))
@@ -167,7 +167,7 @@ namespace ScriptEngine
 				if (elapsed < TimeSpan.Zero)
 					continue;
 
-				string commands = item.Apply(abs, new TimeStamp(elapsed, false));
+				string commands = item.Apply(clock, new TimeStamp(elapsed, false));
 				if (commands != null)
 					interpreter.Interpret(commands, false);
 			}
