@@ -172,7 +172,7 @@ namespace ScriptEngine
         {
             string sub, name;
             ChainedList chain;
-            VarItem var;
+            VarItem variable;
             string oldvar = null;
 
             // The name may carry a key, as in "list[key]", which sets one entry of a key/value
@@ -189,42 +189,42 @@ namespace ScriptEngine
                 return;
             }
 
-            var = (VarItem)Search(name);
+            variable = (VarItem)Search(name);
 
-            if (var == null)
+            if (variable == null)
             {
-                var = new VarItem(this);
+                variable = new VarItem(this);
                 // A new variable starts with an empty group when none is given, never with a null
                 // one.
-                AddItem(var, name, "", group == null ? "" : group);
+                AddItem(variable, name, "", group == null ? "" : group);
             }
             else
-                oldvar = var.Payload;
+                oldvar = variable.Payload;
             
             // A null trigger leaves the existing change action in place; an empty string clears
             // it.
             if (trigger != null)
-                var.changeTrigger = trigger;
+                variable.changeTrigger = trigger;
 
             if (sub == null || sub == "")
             {
-                var.Payload = value;
+                variable.Payload = value;
                 interpreter.OptionalDisplay("#Ok. {" + name + "} now equals {" + value + "}.\r\n");
             }
             else
             {
                 // Setting a key rebuilds the whole payload through ChainedList, so the stored text
                 // is the list's rendered form.
-                chain = new ChainedList(var.Payload);
+                chain = new ChainedList(variable.Payload);
                 chain.SetKeyVal(sub, value);
-                var.Payload = chain.Render();
+                variable.Payload = chain.Render();
                 interpreter.OptionalDisplay("#Ok. {" + name + "[" + sub + "]} now equals {" + value + "}.\r\n");
             }
 
             // The change action runs after the payload is stored, so the action sees the new value
             // and may change the variable again.
-            if (var.changeTrigger != "" && var.Payload != oldvar)
-                interpreter.Interpret(var.changeTrigger, false);
+            if (variable.changeTrigger != "" && variable.Payload != oldvar)
+                interpreter.Interpret(variable.changeTrigger, false);
         }
 
         /// <summary>
@@ -359,14 +359,14 @@ namespace ScriptEngine
                 interpreter.Display("#Syntax: #match <outvar> <invar> <match> <format>\r\n");
                 return;
             }
-            VarItem vi = (VarItem)Search(invar);
+            VarItem variable = (VarItem)Search(invar);
             
-            if(vi == null) 
+            if(variable == null) 
             {
                 interpreter.Display("#Bad list name in #match\r\n");
                 return;
             }
-            ChainedList invarlist = new ChainedList(vi.Payload);
+            ChainedList invarlist = new ChainedList(variable.Payload);
             ChainedList outvarlist = new ChainedList("");
 
             foreach(string item in invarlist)
@@ -402,21 +402,21 @@ namespace ScriptEngine
                 if (listname[0] == '$')
                     listname = listname.Substring(1);
 
-                VarItem vi = (VarItem)Search(listname);
+                VarItem variable = (VarItem)Search(listname);
 
-                if (vi == null)
+                if (variable == null)
                 {
-                    vi = new VarItem(this);
-                    vi.Payload = "";
-                    varlist.AddItem(vi, listname, "", "");
+                    variable = new VarItem(this);
+                    variable.Payload = "";
+                    varlist.AddItem(variable, listname, "", "");
                 }
 
-                ChainedList list = new ChainedList(vi.Payload);
+                ChainedList list = new ChainedList(variable.Payload);
                 // Add puts the item at the end of the rendered list; the $@ pop in
                 // SubstituteMyVars takes from the end, so the two form a stack.
                 list.Add(data);
-                vi.Payload = list.Render();
-                interpreter.OptionalDisplay("#Ok. {"+ listname +"} now equals {"+ vi.Payload + "}.\r\n");
+                variable.Payload = list.Render();
+                interpreter.OptionalDisplay("#Ok. {"+ listname +"} now equals {"+ variable.Payload + "}.\r\n");
             }
         }
         /// <summary>
@@ -442,13 +442,13 @@ namespace ScriptEngine
                 if (listname[0] == '$')
                     listname = listname.Substring(1);
 
-                VarItem vi = (VarItem)Search(listname);
+                VarItem variable = (VarItem)Search(listname);
 
-                if (vi == null)
+                if (variable == null)
                     interpreter.Display("#Bad list name in #remove\r\n");
                 else
                 {
-                    ChainedList list = new ChainedList(vi.Payload);
+                    ChainedList list = new ChainedList(variable.Payload);
                     // Only the first matching entry is removed.
                     int pos = list.IndexOf(data);
                     if (pos >= 0)
@@ -458,10 +458,10 @@ namespace ScriptEngine
                         // goes too, keeping key/value pairs aligned.
                         if (key && list.Count > pos)
                             list.RemoveAt(pos);
-                        vi.Payload = list.Render();
+                        variable.Payload = list.Render();
                     }
 
-                    interpreter.OptionalDisplay("#Ok. {"+ listname +"} now equals {"+ vi.Payload + "}.\r\n");
+                    interpreter.OptionalDisplay("#Ok. {"+ listname +"} now equals {"+ variable.Payload + "}.\r\n");
                 }
             }
         }
@@ -494,14 +494,14 @@ namespace ScriptEngine
             if (listname.Length > 0 && listname[0] == '$')
                 listname = listname.Substring(1);
 
-            VarItem vi = (VarItem)Search(listname);
+            VarItem variable = (VarItem)Search(listname);
 
-            if (vi == null)
+            if (variable == null)
             {
                 interpreter.Display("#Bad list name in #select\r\n");
                 return;
             }
-            ChainedList list = new ChainedList(vi.Payload);
+            ChainedList list = new ChainedList(variable.Payload);
             int pos = list.IndexOf(item);
             if (mode == "next")
             {
@@ -561,14 +561,14 @@ namespace ScriptEngine
             if (listname.Length > 0 && listname[0] == '$')
                 listname = listname.Substring(1);
 
-            VarItem vi = (VarItem)Search(listname);
+            VarItem variable = (VarItem)Search(listname);
 
-            if (vi == null)
+            if (variable == null)
             {
                 interpreter.Display("#Bad list name in #replace\r\n");
                 return;
             }
-            ChainedList list = new ChainedList(vi.Payload);
+            ChainedList list = new ChainedList(variable.Payload);
             int pos = list.IndexOf(item);
             // Every mode needs the item in the list; next and prev replace the neighbour, wrapping
             // as in #select.
@@ -614,8 +614,8 @@ namespace ScriptEngine
 
             if (varname[0] == '$')
                 varname = varname.Substring(1);
-            VarItem vi = (VarItem)Search(varname);
-            if (vi == null)
+            VarItem variable = (VarItem)Search(varname);
+            if (variable == null)
             {
                 interpreter.Display("#Bad variable name '" + varname + "' in #replacestring\r\n"); 
                 return;
@@ -623,20 +623,20 @@ namespace ScriptEngine
 
             // The name is taken from the found item, so the stored name, without '$', is reused
             // and the change trigger fires.
-            AddVariable(vi.Trigger, vi.Payload.Replace(oldstring, newstring), vi.Group);
+            AddVariable(variable.Trigger, variable.Payload.Replace(oldstring, newstring), variable.Group);
         }
 
         private void ToCommand(string args, bool lower)
         {
-            VarItem vi = new VarItem(this);
+            VarItem variable = new VarItem(this);
             // AddCommand fills the item from the command arguments before the case is changed.
-            AddCommand(args, "variable", vi);
-            if (vi.Payload != null)
+            AddCommand(args, "variable", variable);
+            if (variable.Payload != null)
             {
                 if (lower)
-                    vi.Payload = vi.Payload.ToLower();
+                    variable.Payload = variable.Payload.ToLower();
                 else
-                    vi.Payload = vi.Payload.ToUpper();
+                    variable.Payload = variable.Payload.ToUpper();
             }
         }
         public void FormatCommand(string args)
@@ -651,8 +651,8 @@ namespace ScriptEngine
             if (varname[0] == '$')
                 varname = varname.Substring(1);
             string output;
-            VarItem vi = (VarItem)Search(varname);
-            if (vi == null)
+            VarItem variable = (VarItem)Search(varname);
+            if (variable == null)
             {
                 interpreter.Display("#Bad variable name '" + varname + "' in #format\r\n"); 
                 return;
@@ -668,7 +668,7 @@ namespace ScriptEngine
                 {
                     // Int32.Parse limits the number to the int range; larger values or decimals
                     // give the message.
-                    number = Int32.Parse(vi.Payload);
+                    number = Int32.Parse(variable.Payload);
                 }
                 catch
                 {
@@ -698,7 +698,7 @@ namespace ScriptEngine
                 interpreter.Display("#Bad precision specifier in #format.\r\n");
                 return;
             }
-            output = vi.Payload;
+            output = variable.Payload;
             switch (format[0])
             {
                 case 'C':
@@ -719,21 +719,21 @@ namespace ScriptEngine
                     output = divided.ToString("N" + precision);
                     break;
                 case 'L':
-                    output = vi.Payload.Trim();
+                    output = variable.Payload.Trim();
                     while (precision > output.Length)
                     {
                         output += ' ';
                     }
                     break;
                 case 'R':
-                    output = vi.Payload.Trim();
+                    output = variable.Payload.Trim();
                     while (precision > output.Length)
                     {
                         output = ' ' + output;
                     }
                     break;
                 case 'E':
-                    output = vi.Payload.Trim();
+                    output = variable.Payload.Trim();
                     // E centres by padding both sides while two more characters fit in the width;
                     // an odd gap stays one short, so "ab" with E5 becomes " ab ", 4 characters.
                     while (precision > output.Length+1)
@@ -747,7 +747,7 @@ namespace ScriptEngine
                     break; // D is defaults
 
             }
-            AddVariable(vi.Trigger, output, vi.Group);
+            AddVariable(variable.Trigger, output, variable.Group);
         }
 
         private void SubstAndRun(string cmd, string arg)
@@ -777,12 +777,12 @@ namespace ScriptEngine
             string name, index;
             
             args = args.Trim();
-            char c;
+            char passwordChar;
 
             if (args.Length > 0)
-                c = args[0];
+                passwordChar = args[0];
             else
-                c = ' ';
+                passwordChar = ' ';
 
             if (comment == "")
                 comment = "Value for variable '" + arg + "'";
@@ -798,48 +798,48 @@ namespace ScriptEngine
             }
 
             string formerContents;
-            VarItem var = (VarItem)Search(name);
+            VarItem variable = (VarItem)Search(name);
 
-            if (var == null)
+            if (variable == null)
                 formerContents = "";
             else if (index == null || index == "")
-                formerContents = var.Payload;
+                formerContents = variable.Payload;
             else
             {
-                ChainedList chain = new ChainedList(var.Payload);
+                ChainedList chain = new ChainedList(variable.Payload);
                 formerContents = chain.GetKeyVal(index);
             }
 
-            PromptDialog pd = new PromptDialog(formerContents, comment, c);
+            PromptDialog prompt = new PromptDialog(formerContents, comment, passwordChar);
 
             // The keyboard hook is overridden while the modal dialog is open and released
             // afterwards; ShowDialog blocks, so the two calls always pair unless it throws.
-            KeyboardHook kh = (KeyboardHook)GetSessionService(typeof(KeyboardHook));
-            kh.SetOverride(true);
-            bool cancel = pd.ShowDialog() == DialogResult.Cancel;
-            kh.SetOverride(false);
-            pd.Dispose();
+            KeyboardHook keyboardHook = (KeyboardHook)GetSessionService(typeof(KeyboardHook));
+            keyboardHook.SetOverride(true);
+            bool cancel = prompt.ShowDialog() == DialogResult.Cancel;
+            keyboardHook.SetOverride(false);
+            prompt.Dispose();
 
             if (cancel)
                 return;
 
             // An unchanged or empty answer stores nothing, so a variable cannot be cleared through
             // the prompt, and a new variable is made only when a value is entered.
-            if (formerContents != pd.Result && pd.Result != "")
+            if (formerContents != prompt.Result && prompt.Result != "")
             {
-                if (var == null)
+                if (variable == null)
                 {
-                    var = new VarItem(this);
-                    AddItem(var, name, "", "");
+                    variable = new VarItem(this);
+                    AddItem(variable, name, "", "");
                 }
 
                 if (index == null || index == "")
-                    var.Payload = pd.Result;
+                    variable.Payload = prompt.Result;
                 else
                 {
-                    ChainedList chain = new ChainedList(var.Payload);
-                    chain.SetKeyVal(index, pd.Result);
-                    var.Payload = chain.Render();
+                    ChainedList chain = new ChainedList(variable.Payload);
+                    chain.SetKeyVal(index, prompt.Result);
+                    variable.Payload = chain.Render();
                 }
             }
         }
@@ -859,110 +859,110 @@ namespace ScriptEngine
             int i;
             int k;
             int pos = 0;
-            string ret = "";
-            char[] strc = str.ToCharArray();
+            string result = "";
+            char[] chars = str.ToCharArray();
 
             if (args == null) args = defaultArgs;
-            while (pos < strc.Length)
+            while (pos < chars.Length)
             {
-                if (strc[pos] == '%')
-                    if (pos == 0 || strc[pos-1] != interpreter.escapeChar)
+                if (chars[pos] == '%')
+                    if (pos == 0 || chars[pos-1] != interpreter.escapeChar)
                     {
                         i = 0;
-                        while (pos+i < strc.Length && 
-                            strc[pos+i] == '%') i++;
-                        if (pos + i < strc.Length)
+                        while (pos+i < chars.Length && 
+                            chars[pos+i] == '%') i++;
+                        if (pos + i < chars.Length)
                         {
-                            if (Char.IsDigit(strc[pos+i]) && i == bcount + 1)
+                            if (Char.IsDigit(chars[pos+i]) && i == bcount + 1)
                             {
                                 // Only one digit is read, so "%12" is %1 followed by "2"; Vars
                                 // must hold at least ten entries for digits up to 9.
-                                k = strc[pos+i]-48;
-                                ret += (string)args.Vars[k];
+                                k = chars[pos+i]-48;
+                                result += (string)args.Vars[k];
                                 pos += i+1;
                             }
-                            else if (strc[pos+i] == 'r' && i == bcount + 1)
+                            else if (chars[pos+i] == 'r' && i == bcount + 1)
                             {
                                 // %r, with the same sign count, gives the text left after the
                                 // numbered arguments.
-                                ret += args.Remvars;
+                                result += args.Remvars;
                                 pos += i+1;
                             }
                             else
                             {
-                                ret += new string(strc, pos, i+1);
+                                result += new string(chars, pos, i+1);
                                 pos += i+1;
                             }
                         }
                         else
                         {
                             // Signs at the very end of the string are copied as they are.
-                            ret += new string(strc, pos, strc.Length - pos);
-                            pos += strc.Length-pos;
+                            result += new string(chars, pos, chars.Length - pos);
+                            pos += chars.Length-pos;
                         }
                         continue;
                     }
-                if (strc[pos] == '$')
-                    if (pos == 0 || strc[pos-1] != interpreter.escapeChar)
+                if (chars[pos] == '$')
+                    if (pos == 0 || chars[pos-1] != interpreter.escapeChar)
                     {
                         i = 0;
-                        while (pos+i < strc.Length && 
-                            strc[pos+i] == '$') i++;
-                        if (pos + i < strc.Length && Char.IsDigit(strc[pos+i]) && i == bcount + 1)
+                        while (pos+i < chars.Length && 
+                            chars[pos+i] == '$') i++;
+                        if (pos + i < chars.Length && Char.IsDigit(chars[pos+i]) && i == bcount + 1)
                         {
-                            k = strc[pos+i]-48;
+                            k = chars[pos+i]-48;
                             // substitute everything between semis
-                            int m = 0;
+                            int index = 0;
                             // The $N form inserts the argument with every ';' dropped, so a list
                             // value joins into one string.
-                            string arr = (string)args.Vars[k];
-                            while (m < arr.Length)
+                            string listValue = (string)args.Vars[k];
+                            while (index < listValue.Length)
                             {
-                                if (arr[m] == ';')
-                                    m++;
+                                if (listValue[index] == ';')
+                                    index++;
                                 else
-                                    ret += arr[m++];
+                                    result += listValue[index++];
                             }
                             pos = pos+i+1;
                         }
                         else
                         {
-                            ret += new string(strc, pos, i);
+                            result += new string(chars, pos, i);
                             pos += i;
                         }
 
                         continue;
                     }
 
-                if (strc[pos] == interpreter.openBrace)
+                if (chars[pos] == interpreter.openBrace)
                 {
                     bcount++;
-                    ret += strc[pos++];
+                    result += chars[pos++];
                 }
-                else if (strc[pos] == interpreter.closeBrace)
+                else if (chars[pos] == interpreter.closeBrace)
                 {
                     bcount--;
-                    ret += strc[pos++];
+                    result += chars[pos++];
                 }
-                else if (strc[pos] == interpreter.escapeChar && bcount == 0)
+                else if (chars[pos] == interpreter.escapeChar && bcount == 0)
                 {
                     // This loop tests for a literal backslash, not for interpreter.escapeChar, so
                     // the two only agree when the escape character is a backslash.
-                    while (pos < strc.Length && strc[pos] == '\\')
-                        ret += strc[pos++];
-                    if (pos < strc.Length - 1 && strc[pos] == '%')
+                    while (pos < chars.Length && chars[pos] == '\\')
+                        result += chars[pos++];
+                    if (pos < chars.Length - 1 && chars[pos] == '%')
                     {
                         // An escape just before '%' at top level is dropped and the '%' and the
                         // next character are copied, so "\%1" becomes "%1" in the output.
-                        ret = ret.Substring(0, ret.Length - 1);
-                        ret += strc[pos++];
-                        ret += strc[pos++];
+                        result = result.Substring(0, result.Length - 1);
+                        result += chars[pos++];
+                        result += chars[pos++];
                     }
                 }
                 else
-                    ret += strc[pos++];
+                    result += chars[pos++];
             }
-            return ret;
+            return result;
         }
 
         /// <summary>
@@ -1039,7 +1039,7 @@ namespace ScriptEngine
             // look for, but don't touch escaped $s ("\$")
             int pos = 0;
             int bcount = 0;
-            VarItem it;
+            VarItem variable;
 
             // This quick test returns the same string when no marker or brace is present.
             if (str.IndexOfAny(markerChars) < 0)
@@ -1047,21 +1047,21 @@ namespace ScriptEngine
 
             StringBuilder build = new StringBuilder(50);
 
-            char[] strc = str.ToCharArray();
+            char[] chars = str.ToCharArray();
 
-            while (pos < strc.Length)
+            while (pos < chars.Length)
             {
-                if (strc[pos] == '$')
-                    if (pos == 0 || strc[pos-1] != interpreter.escapeChar)
+                if (chars[pos] == '$')
+                    if (pos == 0 || chars[pos-1] != interpreter.escapeChar)
                     {
                         int stringlen;
                         int i = 0;
-                        while (strc[pos+i] == '$' && strc.Length > pos+i+1) i++;
+                        while (chars[pos+i] == '$' && chars.Length > pos+i+1) i++;
                         // As in SubstituteVars, the '$' count must be one more than the brace
                         // depth; "$$x" at top level is left for the inner level.
-                        if (i != bcount + 1 || strc.Length < pos+1)
+                        if (i != bcount + 1 || chars.Length < pos+1)
                         {
-                            build.Append(strc[pos++]);
+                            build.Append(chars[pos++]);
                             continue;
                         }
 
@@ -1072,12 +1072,12 @@ namespace ScriptEngine
                         string name;
 
                         // pass everything else to the individual variables to model a stack-based language...
-                        if (ParseVariableSpec(new string(strc, pos, strc.Length - pos), out name, out idxcontent, out popflag, out stringlen))
+                        if (ParseVariableSpec(new string(chars, pos, chars.Length - pos), out name, out idxcontent, out popflag, out stringlen))
                         {
                             if (idxcontent != null)
                                 idxcontent = SubstituteMyVars(idxcontent);
 
-                            if ((it = (VarItem)Search(name)) != null)
+                            if ((variable = (VarItem)Search(name)) != null)
                             {
                                 if (idxcontent == null)
                                 {
@@ -1085,20 +1085,20 @@ namespace ScriptEngine
                                     // list; an empty list gives nothing but is still written back.
                                     if (popflag)
                                     {
-                                        ChainedList chain = new ChainedList(it.Payload);
+                                        ChainedList chain = new ChainedList(variable.Payload);
                                         if (chain.Count > 0)
                                         {
                                             build.Append((string)chain[chain.Count - 1]);
                                             chain.RemoveAt(chain.Count - 1);
                                         }
-                                        it.Payload = chain.Render();
+                                        variable.Payload = chain.Render();
                                     }
                                     else
-                                        build.Append(it.Payload);
+                                        build.Append(variable.Payload);
                                 }
                                 else
                                 {
-                                    ChainedList chain = new ChainedList(it.Payload);
+                                    ChainedList chain = new ChainedList(variable.Payload);
                                     build.Append(chain.GetKeyVal(idxcontent));
                                     // "$@x[key]" reads the value and then removes the key and its
                                     // value.
@@ -1111,44 +1111,44 @@ namespace ScriptEngine
                                             if (chain.Count > keypos)
                                                 chain.RemoveAt(keypos);
                                         }
-                                        it.Payload = chain.Render();
+                                        variable.Payload = chain.Render();
                                     }
                                 }
                             }
                             else if (name == "time")
                             {
-                                TimeSpan ts = DateTime.Now - startedTime;
-                                build.Append(((int)ts.TotalSeconds).ToString());
+                                TimeSpan elapsed = DateTime.Now - startedTime;
+                                build.Append(((int)elapsed.TotalSeconds).ToString());
                             }
                             else
-                                build.Append('$', i).Append(strc, pos, stringlen);
+                                build.Append('$', i).Append(chars, pos, stringlen);
 
                             pos += stringlen;
                         }
                         else
-                            build.Append('$', i).Append(strc[pos++]);
+                            build.Append('$', i).Append(chars[pos++]);
 
                         continue;
                     }
                     
-                if (strc[pos] == interpreter.openBrace)
+                if (chars[pos] == interpreter.openBrace)
                 {
                     bcount++;
-                    build.Append(strc[pos++]);
+                    build.Append(chars[pos++]);
                 }
-                else if (strc[pos] == interpreter.closeBrace)
+                else if (chars[pos] == interpreter.closeBrace)
                 {
                     bcount--;
-                    build.Append(strc[pos++]);
+                    build.Append(chars[pos++]);
                 }
-                else if (strc.Length > pos+1 
-                    && strc[pos] == interpreter.escapeChar && strc[pos+1] == '$' 
+                else if (chars.Length > pos+1 
+                    && chars[pos] == interpreter.escapeChar && chars[pos+1] == '$' 
                     && bcount == 0) //do not double-substitute escaped brackets
                 {
-                    build.Append(strc [pos++]);
+                    build.Append(chars [pos++]);
                 }
                 else
-                    build.Append(strc[pos++]);
+                    build.Append(chars[pos++]);
             }
             return build.ToString();
         }
@@ -1223,12 +1223,12 @@ namespace ScriptEngine
         private bool MatchTrigger(string str, string trigger, out System.Collections.ArrayList vars)
         {
             vars = null;
-            int mi;
+            int triggerPos;
 
             // the pos in the subject
             int pos = 0;
             // the pos in the trigger
-            mi =0;
+            triggerPos =0;
             
             if (trigger.IndexOfAny(markerChars) < 0)
             {
@@ -1245,14 +1245,14 @@ namespace ScriptEngine
                     return str.IndexOf(trigger) >= 0;
             }
 
-            int n, m, end, j;
-            bool bFlag;
+            int literalStart, captureEnd, end, matchEnd;
+            bool searching;
             char[] match;
             char[] line = str.ToCharArray();
             // Variables in the trigger are substituted before matching, so a trigger can follow a
             // variable's current value.
-            string tmptrig = SubstituteMyVars(trigger);
-            match = tmptrig.ToCharArray();
+            string expandedTrigger = SubstituteMyVars(trigger);
+            match = expandedTrigger.ToCharArray();
             // A trigger whose variables expand to nothing matches no line.
             if (match.Length == 0)
                 return false;
@@ -1263,68 +1263,68 @@ namespace ScriptEngine
 
             if (match[0] == '^')
                 {
-                mi++;
-                if ((j = MatchString(line, pos, match, mi)) == -1)
+                triggerPos++;
+                if ((matchEnd = MatchString(line, pos, match, triggerPos)) == -1)
                     return false;
-                mi += j - pos;
-                pos = j;
+                triggerPos += matchEnd - pos;
+                pos = matchEnd;
                 }
             else
                 {
-                bFlag = true;
-                j = -1;
+                searching = true;
+                matchEnd = -1;
                 // Without '^', the literal start of the trigger may begin anywhere in the line;
                 // the first place it fits is used.
-                while (pos < line.Length && bFlag != false)
+                while (pos < line.Length && searching != false)
                     {
-                    if ((j = MatchString(line, pos, match, mi)) != -1)
-                        bFlag = false;
+                    if ((matchEnd = MatchString(line, pos, match, triggerPos)) != -1)
+                        searching = false;
                     else
                         pos++;
                     }
-                if (j != -1) 
+                if (matchEnd != -1) 
                     {
-                    mi += j - pos;
-                    pos = j;
+                    triggerPos += matchEnd - pos;
+                    pos = matchEnd;
                     }
                 else
                     return false;
                 }
 
-            while (pos < line.Length && mi < match.Length)
+            while (pos < line.Length && triggerPos < match.Length)
                 {
-                n = mi + 2;
+                literalStart = triggerPos + 2;
                 // A placeholder at the end of the trigger captures the rest of the line.
-                if (n >= match.Length)
+                if (literalStart >= match.Length)
                     {
-                        vars[match[mi+1]-48] = str.Substring(pos);
+                        vars[match[triggerPos+1]-48] = str.Substring(pos);
                         return true;
                     }
-                m = pos;
-                bFlag = true;
-                j = -1;
+                captureEnd = pos;
+                searching = true;
+                matchEnd = -1;
                 // Each capture ends at the first place the following literal text fits, so
                 // captures are as short as they can be.
-                while (m < line.Length && bFlag != false)
+                while (captureEnd < line.Length && searching != false)
                     {
-                    if ((j = MatchString(line, m, match, n)) != -1)
-                        bFlag = false;
+                    if ((matchEnd = MatchString(line, captureEnd, match, literalStart)) != -1)
+                        searching = false;
                     else
-                        m++;
+                        captureEnd++;
                     }
-                if (j != -1) 
+                if (matchEnd != -1) 
                     {
-                    vars[match[mi+1]-48] = str.Substring(pos, m - pos);
-                    // mi moves past the literal text matched, to the next placeholder or the end.
-                    mi = n + j - m;
-                    pos = j;
+                    vars[match[triggerPos+1]-48] = str.Substring(pos, captureEnd - pos);
+                    // triggerPos moves past the literal text matched, to the next placeholder or the end.
+                    triggerPos = literalStart + matchEnd - captureEnd;
+                    pos = matchEnd;
                     }
                 else
                     return false;
                 }
 
             // The line ran out before the trigger did, so the match fails.
-            if (mi < match.Length)
+            if (triggerPos < match.Length)
                 return false;
 
             return true;
@@ -1332,27 +1332,27 @@ namespace ScriptEngine
 
             // returns position of next substring in line,
             // or -1 if no match.
-            private int MatchString(char[] line, int lpos, char[] mask, int mpos)
+            private int MatchString(char[] line, int linePos, char[] mask, int maskPos)
             {
-            bool eflag = false;
+            bool atPlaceholder = false;
             // Compares mask against line from the given positions and stops at an unescaped
             // "%digit", the start of the next capture.
-            while (lpos < line.Length && mpos < mask.Length)
+            while (linePos < line.Length && maskPos < mask.Length)
                 {
-                if (mpos <= mask.Length - 1 && mask[mpos] == '%') 
-                    if (mpos == 0 || mask[mpos-1] != interpreter.escapeChar)
-                        if (mpos < mask.Length-1 && Char.IsDigit(mask[mpos+1]))
+                if (maskPos <= mask.Length - 1 && mask[maskPos] == '%') 
+                    if (maskPos == 0 || mask[maskPos-1] != interpreter.escapeChar)
+                        if (maskPos < mask.Length-1 && Char.IsDigit(mask[maskPos+1]))
                         {
-                        eflag = true;
+                        atPlaceholder = true;
                         break;
                         }
-                if (mask[mpos++] != line[lpos++]) return -1;
+                if (mask[maskPos++] != line[linePos++]) return -1;
                 }
 
             // It succeeds if the mask ran out or reached a placeholder; a line that ends first
             // fails.
-            if (mpos >= mask.Length || eflag)
-                return lpos;
+            if (maskPos >= mask.Length || atPlaceholder)
+                return linePos;
             return -1;
             }
             
@@ -1395,19 +1395,19 @@ namespace ScriptEngine
             i = 0;
             while (pos <= maxvar && i < words.Length)
             {
-                int pos1;
+                int bracePos;
                 // A word holding an opening brace after its first character starts a braced group
                 // that is gathered up to the word with the closing brace.
-                if ((pos1 = words[i].IndexOf(interpreter.openBrace)) > 0 && pos1 < words[i].Length-1)
+                if ((bracePos = words[i].IndexOf(interpreter.openBrace)) > 0 && bracePos < words[i].Length-1)
                 {
-                    args.Vars[pos] = words[i++].Substring(pos1);
+                    args.Vars[pos] = words[i++].Substring(bracePos);
                     while (i < words.Length)
                     {
-                        if ((pos1 = words[i].IndexOf(interpreter.closeBrace)) >= 0)
+                        if ((bracePos = words[i].IndexOf(interpreter.closeBrace)) >= 0)
                         {
-                            if (pos1 > 0)
+                            if (bracePos > 0)
                                 args.Vars[pos] = (string)args.Vars[pos] + " " +
-                                    words[i].Substring(0, pos1);
+                                    words[i].Substring(0, bracePos);
                             i++;                                    
                             break;
                         }
@@ -1447,13 +1447,13 @@ namespace ScriptEngine
         /// <returns></returns>
         public override bool PropertyDialog(AbstractScriptItem it)
         {
-            VarItemDialog pd = new VarItemDialog((VarItem)it);
+            VarItemDialog dialog = new VarItemDialog((VarItem)it);
 
-            if (pd.ShowDialog() == DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                it.Trigger = pd.name;
-                it.Group = pd.group;
-                ((VarItem)it).changeTrigger = pd.changeAction;
+                it.Trigger = dialog.name;
+                it.Group = dialog.group;
+                ((VarItem)it).changeTrigger = dialog.changeAction;
                 // Groups are rebuilt and listeners told only when the dialog is confirmed.
                 this.RebuildGroups();
                 this.interpreter.OnListChanged();
