@@ -232,8 +232,8 @@ namespace ScriptEngine
 		}
 
 
-		// Validate trigger. The default behatiour is that it must contain at least
-		// one character, and that is must not duplicate any other trigger.
+		// Validate trigger. The default behaviour is that it must contain at least
+		// one character, and that it must not duplicate any other trigger.
 
 		protected virtual bool ValidateTrigger(string trigger)
 		{
@@ -242,9 +242,9 @@ namespace ScriptEngine
 
 			// Finding the item being edited is allowed, so saving without changing the trigger
 			// doesn't flag itself as a duplicate.
-			AbstractScriptItem s = scriptItem.Parent.Search(trigger);
+			AbstractScriptItem existing = scriptItem.Parent.Search(trigger);
 
-			return ( s == null || s == scriptItem);
+			return ( existing == null || existing == scriptItem);
 		}
 
 		/// <summary>

@@ -182,8 +182,8 @@ namespace ScriptEngine
 		/// </summary>
 		void ValidateEntry(object sender, EventArgs e)
 		{
-			AbstractScriptItem s = varItem.Parent.Search(tbName.Text);
-			buttonOK.Enabled = tbName.Text.Length > 0 && (s == null || s == varItem);
+			AbstractScriptItem existing = varItem.Parent.Search(tbName.Text);
+			buttonOK.Enabled = tbName.Text.Length > 0 && (existing == null || existing == varItem);
 		}
 
 		private void buttonOK_Click(object sender, System.EventArgs e)
