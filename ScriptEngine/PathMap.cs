@@ -144,7 +144,7 @@ namespace ScriptEngine
 					// Walks the path from its end. "n;e" becomes "w;n". An entry with no opposite
 					// concatenates null, which adds an empty element.
 					for (int i=dirs.Length-1; i>=0; )
-						reverse = reverse + (string)pathopps[dirs[i--].Trim()]+";";
+						reverse = reverse + pathopps[dirs[i--].Trim()]+";";
 					if (reverse.Length>0 && reverse[reverse.Length-1]==';')
 						reverse=reverse.Substring(0,reverse.Length-1);
 					interpreter.Interpret("#alias {"+alias+"} {"+reverse+"}", false);
@@ -166,7 +166,7 @@ namespace ScriptEngine
 		{
 			string abbrev = interpreter.GetArgInBraces(ref args, false);
 			string dir = interpreter.GetArgInBraces(ref args, false);
-			string opp = interpreter.GetArgInBraces(ref args, true);
+			string opposite = interpreter.GetArgInBraces(ref args, true);
 			if (abbrev==null || abbrev=="")
 				interpreter.Display("#Syntax: #pathdir {abbreviation} {direction} [{opposite}]\r\n");
 			else
@@ -180,16 +180,16 @@ namespace ScriptEngine
 				else
 				{
 					pathdirs.Add(abbrev, dir);
-					string s = "OK, {"+abbrev+"} is a speedwalk abbreviation for {"+dir+"}";
-					if (opp!="")
+					string message = "OK, {"+abbrev+"} is a speedwalk abbreviation for {"+dir+"}";
+					if (opposite!="")
 					{
 						// Opposites are keyed by the full direction, because ReturnCommand looks
 						// up recorded path entries, and those are direction values. A direction
 						// given again, under this or another abbreviation, takes the new opposite.
-						pathopps[dir] = opp;
-						s = s + " and {"+opp+"} is its opposite.";
+						pathopps[dir] = opposite;
+						message = message + " and {"+opposite+"} is its opposite.";
 					}
-					interpreter.OptionalDisplay(s+"\r\n");
+					interpreter.OptionalDisplay(message+"\r\n");
 				}
 			}
 		}
@@ -219,32 +219,32 @@ namespace ScriptEngine
 		/// </summary>
 		public void KillPathDirs()
 		{
-			foreach (DictionaryEntry de in new Iterators.IterIsolate(pathdirs))
+			foreach (DictionaryEntry entry in new Iterators.IterIsolate(pathdirs))
 			{
-				string s = (string)de.Key;
-				if (s.Length>1 || "nsewud".IndexOf(s)<0)
-					pathdirs.Remove(de.Key);
+				string abbrev = (string)entry.Key;
+				if (abbrev.Length>1 || "nsewud".IndexOf(abbrev)<0)
+					pathdirs.Remove(entry.Key);
 			}
-			foreach (DictionaryEntry de in new Iterators.IterIsolate(pathopps))
+			foreach (DictionaryEntry entry in new Iterators.IterIsolate(pathopps))
 			{
-				string s = (string)de.Key;
-				if (s.Length>1 || "nsewud".IndexOf(s)<0)
-					pathopps.Remove(de.Key);
+				string abbrev = (string)entry.Key;
+				if (abbrev.Length>1 || "nsewud".IndexOf(abbrev)<0)
+					pathopps.Remove(entry.Key);
 			}
 		}
 		public void SavePathDirs(StreamWriter sw)
 		{
 			// Only user-defined entries are written, as #pathdir commands that rebuild them on
 			// load. SetupPathdirs recreates the built-ins.
-			foreach (DictionaryEntry de in pathdirs)
+			foreach (DictionaryEntry entry in pathdirs)
 			{
-				string s = (string)de.Key;
-				if (s.Length>1 || "nsewud".IndexOf(s)<0)
+				string abbrev = (string)entry.Key;
+				if (abbrev.Length>1 || "nsewud".IndexOf(abbrev)<0)
 				{
-					if (pathopps[de.Value] !=null)
-						sw.WriteLine("#pathdir {"+s+"} {"+(string)de.Value+"} {"+pathopps[de.Value]+"}");
+					if (pathopps[entry.Value] !=null)
+						sw.WriteLine("#pathdir {"+abbrev+"} {"+entry.Value+"} {"+pathopps[entry.Value]+"}");
 					else
-						sw.WriteLine("#pathdir {"+s+"} {"+(string)de.Value+"}");
+						sw.WriteLine("#pathdir {"+abbrev+"} {"+entry.Value+"}");
 				}
 			}
 			sw.WriteLine("#swdelay {"+swDelay.ToString()+"}");
@@ -278,11 +278,11 @@ namespace ScriptEngine
 		private string MatchPath(string cmd)
 		{
 			string matched="";
-			foreach (DictionaryEntry de in pathdirs)
+			foreach (DictionaryEntry entry in pathdirs)
 			{
-				string s=(string)de.Key;
-				if (cmd.IndexOf(s)==0  && s.Length>matched.Length)
-					matched=s;
+				string abbrev=(string)entry.Key;
+				if (cmd.IndexOf(abbrev)==0  && abbrev.Length>matched.Length)
+					matched=abbrev;
 			}
 			return matched;
 		}
@@ -302,10 +302,10 @@ namespace ScriptEngine
 					i++;
 				else
 				{
-					string p = MatchPath(cmd.Substring(i));
-					if (p.Length==0)
+					string abbrev = MatchPath(cmd.Substring(i));
+					if (abbrev.Length==0)
 						return false;
-					i = i + p.Length;
+					i = i + abbrev.Length;
 				}
 			return true;
 		}
@@ -316,24 +316,24 @@ namespace ScriptEngine
 		private void DoNumberDir(ref string buf)
 		{
 			//&P^([0-9]*)([nsew] *)([nsew]$|([0-9].*)|.)(.*)
-			int stopn=0;
-			int num=1;
+			int digitCount=0;
+			int count=1;
 			// Stops one character short of the end so that a direction always remains after the
 			// digits.
-			while (buf.Length>stopn+1 && Char.IsNumber(buf[stopn]))
-				stopn++;
-			if (buf.Length<=stopn)
+			while (buf.Length>digitCount+1 && Char.IsNumber(buf[digitCount]))
+				digitCount++;
+			if (buf.Length<=digitCount)
 			{
 				interpreter.SendTextToMud(buf);
 				buf="";
 			}
 			else
 			{
-				if (stopn>0)
-					num = Int32.Parse(buf.Substring(0,stopn));
-				string dir = MatchPath(buf.Substring(stopn));
+				if (digitCount>0)
+					count = Int32.Parse(buf.Substring(0,digitCount));
+				string dir = MatchPath(buf.Substring(digitCount));
 				string cmd = (string)pathdirs[dir];
-				for (int i=0; i<num; i++)
+				for (int i=0; i<count; i++)
 					if (firstcmd)
 					{
 						interpreter.SendTextToMud(cmd);
@@ -341,7 +341,7 @@ namespace ScriptEngine
 					}
 					else
 						interpreter.SendTextToMud(cmd, swDelay);
-				buf=buf.Substring(stopn+dir.Length, buf.Length-(stopn+dir.Length));
+				buf=buf.Substring(digitCount+dir.Length, buf.Length-(digitCount+dir.Length));
 			}
 		}
 		/// <summary>
@@ -349,8 +349,8 @@ namespace ScriptEngine
 		/// </summary>
 		private bool IsDirectionCommand(string cmd)
 		{
-			foreach (DictionaryEntry de in pathdirs)
-				if (cmd==(string)de.Value)
+			foreach (DictionaryEntry entry in pathdirs)
+				if (cmd==(string)entry.Value)
 					return true;
 			return false;
 		}
