@@ -55,8 +55,8 @@ namespace ScriptEngine
 		// detect new line tag to trigger enabling MXP
 		Regex mxpLineTag;
 
-		// current mxp flag collected
-		string flag;
+		// text collected for the current mxp flag
+		string flagText;
 		bool collectingFlag;
 		public bool connected;
 		string[] mouseLabelCommands;
@@ -72,7 +72,7 @@ namespace ScriptEngine
 			lineTimer.Tick += new System.EventHandler(LineTimer_Tick);
 			lineTimer.Interval = 100;			// (ms)
 			HandledTextColourState = new ColourState();
-			flag = "";
+			flagText = "";
 			collectingFlag = false;
 			mxpEnabled = false;
 
@@ -238,7 +238,7 @@ namespace ScriptEngine
 
 		// Result handlers for different tags
 
-		private void HandleMxpExpire(mxpdll.expire e)
+		private void HandleMxpExpire(mxpdll.expire expire)
 		{
 			// "Tags that are available to be expired and redefined should be
 			// displayed in light-magenta." (MXP ref manual)
@@ -251,7 +251,7 @@ namespace ScriptEngine
 			// reset back to standard cyan foreground after text
 			const string expired = "\x1B[96m";
 
-			HandleReceivedText(expirable + e.text + expired);
+			HandleReceivedText(expirable + expire.text + expired);
 		}
 
 		// string substitution
@@ -356,25 +356,25 @@ namespace ScriptEngine
 			}
 		}
 
-		private void HandleMxpDispText(mxpdll.disptext d)
+		private void HandleMxpDispText(mxpdll.disptext display)
 		{
-			HandleReceivedText(d.text);
+			HandleReceivedText(display.text);
 
 			// collect text for current flag
 			if (collectingFlag)
-				flag += d.text;
+				flagText += display.text;
 		}
 
-		private void HandleMxpSend(mxpdll.send s)
+		private void HandleMxpSend(mxpdll.send send)
 		{
 			string str;
 			WorkBench			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
 			HighList			highlights = (HighList)GetSessionService(typeof(HighList));
 
-			if (s.toprompt)
+			if (send.toprompt)
 			{
 				// mark each command for insertion at the prompt
-				string[] commands = s.command.Split('|');
+				string[] commands = send.command.Split('|');
 				string promptCommands = "";
 				foreach (string command in commands)
 				{
@@ -386,26 +386,26 @@ namespace ScriptEngine
 				str = "\x1B[90m"
 					+ promptCommands
 					+ "\x1B[91m"
-					+ s.name
+					+ send.name
 					+ "\x1B[92m"
-					+ s.hint
+					+ send.hint
 					+ "\x1B[93m"
 					+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
-					+ s.text
+					+ send.text
 					+ "\x1B[94m"
 					+ HandledTextColourState.Codes();
 			}
 			else
 			{
 				str = "\x1B[90m"
-					+ s.command
+					+ send.command
 					+ "\x1B[91m"
-					+ s.name
+					+ send.name
 					+ "\x1B[92m"
-					+ s.hint
+					+ send.hint
 					+ "\x1B[93m"
 					+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
-					+ s.text
+					+ send.text
 					+ "\x1B[94m"
 					+ HandledTextColourState.Codes();
 			}
@@ -413,63 +413,63 @@ namespace ScriptEngine
 			HandleReceivedText(str);
 		}
 
-		private void HandleMxpLink(mxpdll.link l)
+		private void HandleMxpLink(mxpdll.link link)
 		{
 			WorkBench			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
 			HighList			highlights = (HighList)GetSessionService(typeof(HighList));
 
 			string str = "\x1B[90m"
-				+ l.url
+				+ link.url
 				+ "\x1B[91m"
-				+ l.name
+				+ link.name
 				+ "\x1B[92m"
-				+ l.hint
+				+ link.hint
 				+ "\x1B[93m"
 				+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
-				+ l.text
+				+ link.text
 				+ "\x1B[94m"
 				+ HandledTextColourState.Codes();
 
 			HandleReceivedText(str);
 		}
 
-		private void HandleMxpFormat(mxpdll.format f)
+		private void HandleMxpFormat(mxpdll.format format)
 		{
 			string str = "";
 
 			// background colour
-			if ((f.usemask & (int)format_use.F_USE_BG) != 0)
-				str += ColourState.RGBToAnsi(f.bg.red, f.bg.green, f.bg.blue, false);
+			if ((format.usemask & (int)format_use.F_USE_BG) != 0)
+				str += ColourState.RGBToAnsi(format.bg.red, format.bg.green, format.bg.blue, false);
 
 			// bold
-			if ((f.usemask & (int)format_use.F_USE_BOLD) != 0)
+			if ((format.usemask & (int)format_use.F_USE_BOLD) != 0)
 			{
-				if ((f.attributes & (int)attribs.BOLD) != 0)
+				if ((format.attributes & (int)attribs.BOLD) != 0)
 					str += "\x1B[1m";
 				else
 					str += "\x1B[22m";
 			}
 
 			// foreground colour
-			if ((f.usemask & (int)format_use.F_USE_FG) != 0)
-				str += ColourState.RGBToAnsi(f.fg.red, f.fg.green, f.fg.blue, true);
+			if ((format.usemask & (int)format_use.F_USE_FG) != 0)
+				str += ColourState.RGBToAnsi(format.fg.red, format.fg.green, format.fg.blue, true);
 
-			if ((f.usemask & (int)format_use.F_USE_FONT) != 0)
+			if ((format.usemask & (int)format_use.F_USE_FONT) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: font");
 
-			if ((f.usemask & (int)format_use.F_USE_ITALICS) != 0)
+			if ((format.usemask & (int)format_use.F_USE_ITALICS) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: italics");
 
-			if ((f.usemask & (int)format_use.F_USE_SIZE) != 0)
+			if ((format.usemask & (int)format_use.F_USE_SIZE) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: size");
 
-			if ((f.usemask & (int)format_use.F_USE_STRIKEOUT) != 0)
+			if ((format.usemask & (int)format_use.F_USE_STRIKEOUT) != 0)
 				System.Diagnostics.Debug.WriteLine("Unimplemented mxp format tag: strikeout");
 
 			// underline
-			if ((f.usemask & (int)format_use.F_USE_UNDERLINE) != 0)
+			if ((format.usemask & (int)format_use.F_USE_UNDERLINE) != 0)
 			{
-				if ((f.attributes & (int)attribs.UNDERLINE) != 0)
+				if ((format.attributes & (int)attribs.UNDERLINE) != 0)
 					str += "\x1B[4m";
 				else
 					str += "\x1B[24m";
@@ -478,9 +478,9 @@ namespace ScriptEngine
 			HandleReceivedText(str);
 		}
 
-		private void HandleMxpVar(mxpdll.var v)
+		private void HandleMxpVar(mxpdll.var variable)
 		{
-			string value = v.value;
+			string value = variable.value;
 
 			// drop ending newline
 			if (value.Length > 0 && value[value.Length - 1] == '\n')
@@ -488,18 +488,18 @@ namespace ScriptEngine
 
 			value = value.Replace("\n", "\\n");
 
-			if (!v.erase)
-				varList.AddVariable(v.name, value, "mxp");
+			if (!variable.erase)
+				varList.AddVariable(variable.name, value, "mxp");
 			else
-				varList.UnaddCommand(v.name, "");
+				varList.UnaddCommand(variable.name, "");
 		}
 
-		private void HandleMxpFlag(mxpdll.flag f)
+		private void HandleMxpFlag(mxpdll.flag flag)
 		{
-			if (f.begin)
+			if (flag.begin)
 			{
 				// start collecting text for flag
-				flag = "";
+				flagText = "";
 				collectingFlag = true;
 			}
 			else
@@ -507,14 +507,14 @@ namespace ScriptEngine
 				collectingFlag = false;
 
 				// drop ending newline
-				if (flag.Length >= 1)
+				if (flagText.Length >= 1)
 				{
-					if (flag[flag.Length - 1] == '\n')
-						flag = flag.Substring(0, flag.Length - 1);
-					flag = flag.Replace("\n", "\\n");
+					if (flagText[flagText.Length - 1] == '\n')
+						flagText = flagText.Substring(0, flagText.Length - 1);
+					flagText = flagText.Replace("\n", "\\n");
 				}
 
-				varList.AddVariable("mxptag" + f.name, flag, "mxp");
+				varList.AddVariable("mxptag" + flag.name, flagText, "mxp");
 			}
 		}
 
@@ -652,8 +652,8 @@ namespace ScriptEngine
 			((Control)sender).ContextMenu = null;
 
 			// handle function being invoked from PuttyWithMXP
-			WorkBench wb = (WorkBench)GetSessionService(typeof(WorkBench));
-			if (wb == null)
+			WorkBench workbench = (WorkBench)GetSessionService(typeof(WorkBench));
+			if (workbench == null)
 				return;
 
 			mouseLabelCommands = e.Text.Split('|');
@@ -665,12 +665,12 @@ namespace ScriptEngine
 				// which only define what the context menu will display
 				if (mouseLabelCommands.Length<mouseLabelHints.Length || mouseLabelHints.Length==1)
 				{
-					wb.ControlToolTip(true, mouseLabelHints[0], (Control)sender);
+					workbench.ControlToolTip(true, mouseLabelHints[0], (Control)sender);
 					return;
 				}
 			}
 			
-			wb.ControlToolTip(false, "", (Control)sender);
+			workbench.ControlToolTip(false, "", (Control)sender);
 		}
 
 		public void HandleReceivedText(string buf)
@@ -682,31 +682,31 @@ namespace ScriptEngine
 				HandledTextColourState.Track(buf);
 
 				//process received text, separating out complete lines
-				bool endsln = (buf.Length>0 && buf[buf.Length-1]=='\n');
-				string[] ss = buf.Split('\n');
+				bool endsWithNewline = (buf.Length>0 && buf[buf.Length-1]=='\n');
+				string[] pieces = buf.Split('\n');
 
-				for (int l = 0; l < ss.Length; l++)
+				for (int i = 0; i < pieces.Length; i++)
 				{
 					// for split string, omit final empty piece caused by ending '\n'
-					if (endsln && l == ss.Length - 1) break;
+					if (endsWithNewline && i == pieces.Length - 1) break;
 
 					// raise event for completed lines
-					if (l < ss.Length - 1  ||  endsln)
+					if (i < pieces.Length - 1  ||  endsWithNewline)
 					{
-						if (l == 0)
+						if (i == 0)
 						{
-							RaiseReceivedLineEvent(remainder + ss[l],
-								(l<ss.Length-1 ? true : endsln));
+							RaiseReceivedLineEvent(remainder + pieces[i],
+								(i<pieces.Length-1 ? true : endsWithNewline));
 							remainder = "";
 						}
 						else
-							RaiseReceivedLineEvent(ss[l], true);
+							RaiseReceivedLineEvent(pieces[i], true);
 					}
 
 					// add incomplete lines to remainder
 					else
 					{
-						remainder += ss[l];
+						remainder += pieces[i];
 						lineTimer.Start();
 					}
 				}
@@ -757,10 +757,10 @@ namespace ScriptEngine
 			EncodedString terminatedAndDecorated = e.Text;
 
 			// process ActionText event handlers before substituitions, if presub is off
-			long span = DebugWindow.Counter();
+			long start = DebugWindow.Counter();
 			if (!presub)
 				OnActionText(e);
-			long extra = DebugWindow.Counter() - span;
+			long extra = DebugWindow.Counter() - start;
 
 			// apply antisubs first, since ending with reversal will invalidate
 			bool antiApplied = antisubList.Apply(terminatedAndDecorated);
