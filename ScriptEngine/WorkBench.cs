@@ -232,11 +232,11 @@ namespace ScriptEngine
 					);
 
 				tabbedGroups.ActiveLeaf.TabPages.Add(page);
-				Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
+				Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(
 								typeof(Interpreter),
 								session
 								);
-				inter.OnListChanged();
+				interpreter.OnListChanged();
 				return page;
 				}
 			return null;
@@ -255,10 +255,10 @@ namespace ScriptEngine
 					);
 
 				tabbedGroups.ActiveLeaf.TabPages.Add(page);
-				Interpreter inter = (Interpreter)GetSessionService(
+				Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 						);
-				inter.OnListChanged();
+				interpreter.OnListChanged();
 				return page;
 				}
 			return null;
@@ -354,13 +354,13 @@ namespace ScriptEngine
 
 		public void NewPad(Control control, string title)
 			{
-			Content c = dockingManager.Contents.Add(
+			Content content = dockingManager.Contents.Add(
 				control,
 				title
 				);
 
 			dockingManager.AddContentWithState(
-				c, 
+				content, 
 				State.DockRight
 				);
 
@@ -375,15 +375,15 @@ namespace ScriptEngine
 			{
 			if(FindPadPanel(title) != null) return;
 
-			Content c = dockingManager.Contents.Add(
+			Content content = dockingManager.Contents.Add(
 				control,
 				title
 				);
 
-			c.CloseOnHide = false;
+			content.CloseOnHide = false;
 
 			dockingManager.AddContentWithState(
-				c, 
+				content, 
 				State.Floating // Floating, DockLeft, DockTop, DockRight, DockBottom, Document
 				);
 			}
@@ -413,12 +413,12 @@ namespace ScriptEngine
 		/// <summary>
 		/// The tooltip is deactivated and then reactivated so that the new caption takes effect.
 		/// </summary>
-		public void ControlToolTip(bool display, string caption, Control c)
+		public void ControlToolTip(bool display, string caption, Control control)
 			{
 			if(display && caption != "")
 				{
 				toolTip.Active = false;
-				toolTip.SetToolTip(c, caption);
+				toolTip.SetToolTip(control, caption);
 				toolTip.Active = true;
 				}
 			else
@@ -450,11 +450,11 @@ namespace ScriptEngine
 			ManagedPuttyPanel main = FindMainPanel(session);
 			main.Connect(mudName, charName);
 
-			Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
+			Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(
 						typeof(Interpreter),
 						session
 						);
-			inter.LoadInitialScript(mudName, charName);
+			interpreter.LoadInitialScript(mudName, charName);
 			}
 
 		public void ReConnect(string session)
@@ -475,7 +475,7 @@ namespace ScriptEngine
 			main.pc.Config();
 			main.pc.SaveConfig("Default Settings");
 			TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
-			IPuttyStore ps = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
+			IPuttyStore puttyStore = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
 			while(leaf != null)
 				{
 				foreach(TabPage page in leaf.TabPages)
@@ -660,10 +660,10 @@ namespace ScriptEngine
 				);
 			keyboardHook.KeyPressed += new KeyboardHook.KeyPressedEventHandler(keyboardhook_KeyPressed);
 
-			Interpreter inter = (Interpreter)GetSessionService(
+			Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 				);
-			inter.ScriptChanged += new Interpreter.ScriptNameEventHandler(interpreter_ScriptChanged);
+			interpreter.ScriptChanged += new Interpreter.ScriptNameEventHandler(interpreter_ScriptChanged);
 
 			PropertyService propertyService = (PropertyService)GetSessionService(
 						typeof(PropertyService)
@@ -868,35 +868,35 @@ namespace ScriptEngine
 		private string GetOneLine(ref string buf)
 			{
 			string line;
-			int len;
+			int breakPos;
 			char[] endOfLine = {'\r', '\n'};
-			len = buf.IndexOfAny(endOfLine);
-			if(len < 0)
+			breakPos = buf.IndexOfAny(endOfLine);
+			if(breakPos < 0)
 				{
 				line = buf;
 				buf = "";
 				return line;
 				}
 
-			line = buf.Substring(0,len);
-			if(buf.Length == len + 1)
+			line = buf.Substring(0,breakPos);
+			if(buf.Length == breakPos + 1)
 				buf = "";
 			else
 				{
 				// A second break character that differs from the first is consumed together with
 				// it. A repeated one is left in the buffer and becomes an empty line.
-				if(buf[len] != buf[len+1])
-					if(buf[len+1] == '\r' || buf[len+1] == '\n')
+				if(buf[breakPos] != buf[breakPos+1])
+					if(buf[breakPos+1] == '\r' || buf[breakPos+1] == '\n')
 						{
-						if(buf.Length == len+2)
+						if(buf.Length == breakPos+2)
 							buf = "";
 
 						else
-							buf = buf.Substring(len+2);
+							buf = buf.Substring(breakPos+2);
 
 						return line;
 						}
-				buf = buf.Substring(len+1);
+				buf = buf.Substring(breakPos+1);
 				}
 			return line;
 			}
@@ -915,7 +915,7 @@ namespace ScriptEngine
 			// originally.
 			do
 			{
-			string s = GetOneLine(ref buf) + "\r\n";
+			string line = GetOneLine(ref buf) + "\r\n";
 
 			//
 			//  ###This is icky code.  It 'knows' that esc+8 (see VT 102 docs)
@@ -925,13 +925,13 @@ namespace ScriptEngine
 			//
 			if(buf == "\x001b8")
 				{
-				s += buf;
+				line += buf;
 				buf = "";
 				}
 
 			// Filtering is done one line at a time, so a filter pattern is tested against a single
 			// line and never against a whole block.
-			FilterReceivedText(new EncodedString(s), e.Session);
+			FilterReceivedText(new EncodedString(line), e.Session);
 			} while(buf != "");
 			}
 
@@ -939,13 +939,13 @@ namespace ScriptEngine
 			{
 			int action = 0;
 
-			Interpreter inter = (Interpreter)GetSessionService(
+			Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 				);
 			if(args.special)
 				{
 				// A soft key bound by a script takes priority over the built-in scroll keys.
-				if(inter.InterpretSoftkey(args.str)) return;
+				if(interpreter.InterpretSoftkey(args.str)) return;
 
 				switch(args.control)
 					{
@@ -967,17 +967,17 @@ namespace ScriptEngine
 
 				if(action != 0)
 					{
-					Message m = new Message();
+					Message message = new Message();
 					ManagedPuttyPanel main = FindMainPanel(CurrentInstance());
-					m.HWnd = main.pc.Handle;
-					m.Msg = PuttyInterface.WM_VSCROLL;
-					m.WParam = (IntPtr)action;
-					main.pc.PostMessage(ref m);
+					message.HWnd = main.pc.Handle;
+					message.Msg = PuttyInterface.WM_VSCROLL;
+					message.WParam = (IntPtr)action;
+					main.pc.PostMessage(ref message);
 					}
 				return;
 				}
 
-			inter.Interpret(args.str, true);
+			interpreter.Interpret(args.str, true);
 			}
 
 		/// <summary>
@@ -1060,20 +1060,20 @@ namespace ScriptEngine
 
 		private void OnPageSaving(TabbedGroups tg, TGPageSavingEventArgs e)
 			{
-			Control c = e.TabPage.Control;
+			Control control = e.TabPage.Control;
 
-			if(c is IManagedControl)
-				((IManagedControl)c).WriteConfig(e.XmlOut);
+			if(control is IManagedControl)
+				((IManagedControl)control).WriteConfig(e.XmlOut);
 			}
 
 		private void OnPageLoading(TabbedGroups tg, TGPageLoadingEventArgs e)
 			{
-			Control c = e.TabPage.Control;
-			IPuttyStore ps = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
+			Control control = e.TabPage.Control;
+			IPuttyStore puttyStore = (IPuttyStore)GetSessionService(typeof(IPuttyStore));
 			try
 			{
-			if(c is IManagedControl)
-				((IManagedControl)c).ReadConfig(e.XmlIn);
+			if(control is IManagedControl)
+				((IManagedControl)control).ReadConfig(e.XmlIn);
 			}
 			catch(Exception exc)
 			{
@@ -1091,10 +1091,10 @@ namespace ScriptEngine
 			if(e.TabPage.Control is System.Windows.Forms.RichTextBox)
 				SaveHelpPage(e.TabPage);
 
-			Interpreter inter = (Interpreter)GetSessionService(
+			Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 				);
-			inter.OnListChanged();
+			interpreter.OnListChanged();
 
 			e.Cancel = false;
 			if(e.TabPage.Control is ManagedPuttyPanel)
@@ -1119,11 +1119,11 @@ namespace ScriptEngine
 			panel.pc.Disconnect();
 
 			// save script
-			Interpreter inter = (Interpreter)ServiceManager.Services.GetService(
+			Interpreter interpreter = (Interpreter)ServiceManager.Services.GetService(
 					typeof(Interpreter),
 					panel.Session
 					);
-			inter.SaveScripts();
+			interpreter.SaveScripts();
 
 			if(currentSession == panel.Session)
 				{
@@ -1278,17 +1278,17 @@ namespace ScriptEngine
 		/// </summary>
 		public void RenamePad(string oldname, string newname)
 			{
-			Content c = FindPadPanel(oldname);
-			if(c != null) 
+			Content content = FindPadPanel(oldname);
+			if(content != null) 
 				{
-				c.Title = newname;
-				c.FullTitle = newname;
+				content.Title = newname;
+				content.FullTitle = newname;
 				}
 			}
 		public void DeletePad(string name)
 			{
-			Content c = FindPadPanel(name);
-			if(c != null) dockingManager.Contents.Remove(c);
+			Content content = FindPadPanel(name);
+			if(content != null) dockingManager.Contents.Remove(content);
 
 			}
 		public bool PadExists(string name)
@@ -1300,31 +1300,31 @@ namespace ScriptEngine
 		/// </summary>
 		public bool PadVisible(string name)
 			{
-			Content c = FindPadPanel(name);
-			if(c == null)
+			Content content = FindPadPanel(name);
+			if(content == null)
 				return false;
 
-			else if(c.ParentWindowContent is WindowContentTabbed)
+			else if(content.ParentWindowContent is WindowContentTabbed)
 				{
-				WindowContentTabbed w = (WindowContentTabbed)c.ParentWindowContent;
-				return (w.CurrentContent == c);
+				WindowContentTabbed window = (WindowContentTabbed)content.ParentWindowContent;
+				return (window.CurrentContent == content);
 				}
 			else
-				return c.Visible;
+				return content.Visible;
 			}
 
 		public void BringPadToFront(string name)
 			{
-			Content con = FindPadPanel(name);
-			if (con == null) return;
+			Content content = FindPadPanel(name);
+			if (content == null) return;
 
-			if (con.ParentWindowContent is WindowContentTabbed) 
+			if (content.ParentWindowContent is WindowContentTabbed) 
 				{
-				WindowContentTabbed wc = (WindowContentTabbed) con.ParentWindowContent;
-				wc.BringContentToFront(con);
+				WindowContentTabbed window = (WindowContentTabbed) content.ParentWindowContent;
+				window.BringContentToFront(content);
 				}
 			else
-				dockingManager.ShowContent(con);
+				dockingManager.ShowContent(content);
 			}
 
 		/// <summary>
@@ -1353,19 +1353,19 @@ namespace ScriptEngine
 
 		public void SetPadFilter(string title, string filters)
 			{
-			Content c = FindPadPanel(title);
-			if(c != null) ((ManagedPuttyPanel)c.Control).pc.Filters = filters;
+			Content content = FindPadPanel(title);
+			if(content != null) ((ManagedPuttyPanel)content.Control).pc.Filters = filters;
 			}
 		public string GetPadFilter(string title)
 			{
-			Content c = FindPadPanel(title);
-			if(c != null) return ((ManagedPuttyPanel)c.Control).pc.Filters;
+			Content content = FindPadPanel(title);
+			if(content != null) return ((ManagedPuttyPanel)content.Control).pc.Filters;
 			return "";
 			}
 		public Control GetPadControl(string title)
 			{
-			Content c = FindPadPanel(title);
-			if(c != null) return c.Control;
+			Content content = FindPadPanel(title);
+			if(content != null) return content.Control;
 			return null;
 			}
 
@@ -1400,10 +1400,10 @@ namespace ScriptEngine
 				if(page.Title == title) 
 					{
 					leaf.TabPages.Remove(page); 
-					Interpreter inter = (Interpreter)GetSessionService(
+					Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 						);
-					inter.OnListChanged();
+					interpreter.OnListChanged();
 					return;
 					}
 		leaf = tabbedGroups.NextLeaf(leaf);
@@ -1571,16 +1571,16 @@ namespace ScriptEngine
 							leaf = tabbedGroups.FirstLeaf();
 							while(leaf != null)
 								{
-								foreach(TabPage pg in new IterIsolate(leaf.TabPages))
+								foreach(TabPage tabPage in new IterIsolate(leaf.TabPages))
 									{
 									// The old non-main "Main" page is removed from whichever leaf
 									// holds it. Panels that have no session are assigned to
 									// "Main".
 									if(leaf.TabPages.IndexOf(page) >= 0) leaf.TabPages.Remove(page);
 
-									else if(pg.Control is ManagedPuttyPanel)
-										if(((ManagedPuttyPanel)pg.Control).Session == null)
-											((ManagedPuttyPanel)pg.Control).Session = "Main";
+									else if(tabPage.Control is ManagedPuttyPanel)
+										if(((ManagedPuttyPanel)tabPage.Control).Session == null)
+											((ManagedPuttyPanel)tabPage.Control).Session = "Main";
 
 									}
 								leaf = tabbedGroups.NextLeaf(leaf);
@@ -1616,10 +1616,10 @@ namespace ScriptEngine
 				}
 			if(dirty)
 				{
-				Interpreter inter = (Interpreter)GetSessionService(
+				Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 						);
-				inter.OnListChanged();
+				interpreter.OnListChanged();
 				}
 
 
@@ -1653,11 +1653,11 @@ namespace ScriptEngine
 				foreach(TabPage page in new IterIsolate(leaf.TabPages))
 					if(page.Control is ManagedPuttyPanel)
 						{
-						foreach(TabPage p in connectedWindows)
-							if(page.Title == p.Title)
+						foreach(TabPage connected in connectedWindows)
+							if(page.Title == connected.Title)
 								{
-								page.Control = p.Control;
-								connectedWindows.Remove(p);
+								page.Control = connected.Control;
+								connectedWindows.Remove(connected);
 								break;
 								}
 						}
@@ -1666,9 +1666,9 @@ namespace ScriptEngine
 
 				// Connected pages whose title is missing from the new layout are appended to the
 				// active leaf. They are dropped if there is no active leaf.
-				foreach(TabPage p in connectedWindows)
+				foreach(TabPage connected in connectedWindows)
 					if(tabbedGroups.ActiveLeaf != null)
-						tabbedGroups.ActiveLeaf.TabPages.Add(p);
+						tabbedGroups.ActiveLeaf.TabPages.Add(connected);
 
 			leaf = tabbedGroups.FirstLeaf();
 			// A layout with no leaf gets a single "Untitled" main page, so there is always
@@ -1677,14 +1677,14 @@ namespace ScriptEngine
 				{
 				tabbedGroups.RootSequence.AddNewLeaf();
 				leaf = tabbedGroups.RootSequence[0] as TabGroupLeaf;				
-				TabPage p = new TabPage(
+				TabPage untitled = new TabPage(
 					"Untitled",
 					new ManagedPuttyPanel("Untitled", true),
 					0
 					);
-				p.ImageIndex = 0;
-				p.Selected = true;
-				leaf.TabPages.Add(p);
+				untitled.ImageIndex = 0;
+				untitled.Selected = true;
+				leaf.TabPages.Add(untitled);
 				}
 
 // remove help tabs
@@ -1715,12 +1715,12 @@ namespace ScriptEngine
 					TabGroupLeaf leaf = tabbedGroups.FirstLeaf();
 					for(; leaf != null && page == null; leaf = tabbedGroups.NextLeaf(leaf))
 						{
-						foreach(TabPage p in leaf.TabPages)
+						foreach(TabPage leafPage in leaf.TabPages)
 							{
-							if(p.Control != null && p.Control is ManagedPuttyPanel)
-								if(((ManagedPuttyPanel)p.Control).Main)
+							if(leafPage.Control != null && leafPage.Control is ManagedPuttyPanel)
+								if(((ManagedPuttyPanel)leafPage.Control).Main)
 									{
-									page = p;
+									page = leafPage;
 									break;
 									}
 							}
@@ -1770,7 +1770,7 @@ namespace ScriptEngine
 		private void LoadPopupDetails(XmlTextReader xmlIn)
 			{
 			string type, title;
-			PuttyStore ps = (PuttyStore)GetSessionService(typeof(PuttyStore));
+			PuttyStore puttyStore = (PuttyStore)GetSessionService(typeof(PuttyStore));
 
 			try {
 			while (xmlIn.Read() == true)
@@ -1787,8 +1787,8 @@ namespace ScriptEngine
 					else if(type == "Browser")
 						{
 						NewFloatingPad(new ManagedBrowser(), title);
-						Content c = dockingManager.Contents[title];
-						((ManagedBrowser)c.Control).ReadConfig(xmlIn);
+						Content content = dockingManager.Contents[title];
+						((ManagedBrowser)content.Control).ReadConfig(xmlIn);
 						}
 					else if(type == "Script Explorer")
 						{
@@ -1847,20 +1847,20 @@ namespace ScriptEngine
 			this.toolTip.ShowAlways = true;
 			}
 
-		private void dockingManager_ContentShown(Content c, EventArgs cea)
+		private void dockingManager_ContentShown(Content content, EventArgs e)
 			{
-			Interpreter inter = (Interpreter)GetSessionService(
+			Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 				);
-			inter.OnListChanged();
+			interpreter.OnListChanged();
 			}
 
-		private void dockingManager_ContentHidden(Content c, EventArgs cea)
+		private void dockingManager_ContentHidden(Content content, EventArgs e)
 			{
-			Interpreter inter = (Interpreter)GetSessionService(
+			Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
 				);
-			inter.OnListChanged();
+			interpreter.OnListChanged();
 			}
 
 		/// <summary>
@@ -1981,20 +1981,20 @@ namespace ScriptEngine
 		public void AddHtmlPopup(string title, string url)
 			{
 			if(url == "") url = "about:blank";
-			Content c;
-			if((c = dockingManager.Contents[title]) == null)
+			Content content;
+			if((content = dockingManager.Contents[title]) == null)
 				{
 				NewFloatingPad(new ManagedBrowser(), title);
-				c = dockingManager.Contents[title];
+				content = dockingManager.Contents[title];
 				}
 
-			if(c.Control is ManagedBrowser)
+			if(content.Control is ManagedBrowser)
 				{
-				c.BringToFront();
-				c.Control.Size = new Size(c.Control.Size.Width + 1, c.Control.Size.Height);
-				((ManagedBrowser)c.Control).Url = url;
-				c.Control.Invalidate();
-				((ManagedBrowser)c.Control).Session = currentSession;
+				content.BringToFront();
+				content.Control.Size = new Size(content.Control.Size.Width + 1, content.Control.Size.Height);
+				((ManagedBrowser)content.Control).Url = url;
+				content.Control.Invalidate();
+				((ManagedBrowser)content.Control).Session = currentSession;
 				}
 
 			}
@@ -2004,23 +2004,23 @@ namespace ScriptEngine
 		/// </summary>
 		public void AddPadFilter(string title, string filterstring, string session)
 			{
-			Content c;
-			if((c = dockingManager.Contents[title]) == null)
+			Content content;
+			if((content = dockingManager.Contents[title]) == null)
 				{
 				ManagedPuttyPanel panel = new ManagedPuttyPanel(session, false);
 				NewFloatingPad(panel, title);
 				ReceivedText receivedText = (ReceivedText)ServiceManager.Services.GetService(typeof(ReceivedText), session);
 				panel.pc.ReceivedText += new PuttyControl.PuttyControl.ReceivedTextEventHandler(receivedText.OnReceivedText);
-				c = dockingManager.Contents[title];
+				content = dockingManager.Contents[title];
 				}
 
-			if(c.Control is ManagedPuttyPanel)
+			if(content.Control is ManagedPuttyPanel)
 				{
-				c.BringToFront();
+				content.BringToFront();
 				// Each call widens the control by one pixel.
-				c.Control.Size = new Size(c.Control.Size.Width + 1, c.Control.Size.Height);
-				c.Control.Invalidate();
-				ManagedPuttyControl pc = ((ManagedPuttyPanel)c.Control).pc;
+				content.Control.Size = new Size(content.Control.Size.Width + 1, content.Control.Size.Height);
+				content.Control.Invalidate();
+				ManagedPuttyControl pc = ((ManagedPuttyPanel)content.Control).pc;
 				// The filter string is split on '|', so "tells|says" gives two patterns. An empty
 				// string means no filter, and the pad receives every line.
 				if(filterstring != "")
@@ -2036,10 +2036,10 @@ namespace ScriptEngine
 				if(tp.Control is IManagedControl) 
 					((IManagedControl)tp.Control).Clear();
 
-			Content c = FindPadPanel(title);
-			if(c != null)
-				if(c.Control is IManagedControl) 
-					((IManagedControl)c.Control).Clear();
+			Content content = FindPadPanel(title);
+			if(content != null)
+				if(content.Control is IManagedControl) 
+					((IManagedControl)content.Control).Clear();
 			}
 
 		/// <summary>
@@ -2051,10 +2051,10 @@ namespace ScriptEngine
 			if(tp != null)
 				((IManagedControl)tp.Control).SetText(text);
 
-			Content c = FindPadPanel(title);
-			if(c != null)
-				if(c.Control is IManagedControl) 
-					((IManagedControl)c.Control).SetText(text);
+			Content content = FindPadPanel(title);
+			if(content != null)
+				if(content.Control is IManagedControl) 
+					((IManagedControl)content.Control).SetText(text);
 			}
 
 		private void BrowseToWindow(string title, string url)
@@ -2064,10 +2064,10 @@ namespace ScriptEngine
 				if(tp.Control is ManagedBrowser)
 					((ManagedBrowser)tp.Control).Url = url;
 
-			Content c = FindPadPanel(title);
-			if(c != null)
-				if(c.Control is ManagedBrowser)
-					((ManagedBrowser)c.Control).Url = url;
+			Content content = FindPadPanel(title);
+			if(content != null)
+				if(content.Control is ManagedBrowser)
+					((ManagedBrowser)content.Control).Url = url;
 			}
 
 		private void ClearWindowCommand(string args)
