@@ -269,11 +269,11 @@ namespace ScriptEngine
 			XtermColourChooser chooser = new XtermColourChooser(fore < 0 ? 0 : fore, back < 0 ? 0 : back);
 			if (chooser.ShowDialog() == DialogResult.OK)
 			{
-				int foreIndex = highList.XtermNumberToIndex(chooser.fCol, true);
-				int backIndex = highList.XtermNumberToIndex(chooser.bCol, false);
+				int foreIndex = highList.XtermNumberToIndex(chooser.foreground, true);
+				int backIndex = highList.XtermNumberToIndex(chooser.background, false);
 				if (foreIndex >= 0)
 					cbFore.SelectedIndex = foreIndex;
-				if (backIndex >= 0 && (back >= 0 || chooser.bCol != 0))
+				if (backIndex >= 0 && (back >= 0 || chooser.background != 0))
 					cbBack.SelectedIndex = backIndex;
 			}
 		}

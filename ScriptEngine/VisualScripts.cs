@@ -9,7 +9,7 @@ namespace ScriptEngine
 {
     public class VisualScripts : ICSharpCode.Core.Services.AbstractService
     {
-        System.Windows.Forms.TreeView tv;
+        System.Windows.Forms.TreeView treeView;
         bool listChanged;
         Hashtable groupIndex;
         ToolTip toolTip;
@@ -25,14 +25,14 @@ namespace ScriptEngine
 		{
             base.Initialize += new EventHandler(VisualScripts_Initialize);
 
-            tv = new TreeView();
-            tv.Sorted = true;
+            treeView = new TreeView();
+            treeView.Sorted = true;
             listChanged = false;
             dragDrop = false;
 
-            tv.Visible = false;
-            tv.VisibleChanged += new EventHandler(tv_VisibleChanged);
-            tv.KeyPress += new System.Windows.Forms.KeyPressEventHandler(tv_KeyPress);
+            treeView.Visible = false;
+            treeView.VisibleChanged += new EventHandler(treeView_VisibleChanged);
+            treeView.KeyPress += new System.Windows.Forms.KeyPressEventHandler(treeView_KeyPress);
 		}
 
         void VisualScripts_Initialize (object sender, EventArgs e)
@@ -44,14 +44,14 @@ namespace ScriptEngine
             rebuildTimer.Start();
 
 
-            tv.MouseMove += new MouseEventHandler(tv_MouseMove);
-            tv.MouseDown += new MouseEventHandler(tv_MouseDown);
-            tv.MouseUp += new MouseEventHandler(tv_MouseUp);
-            tv.DoubleClick += new EventHandler(tv_DoubleClick);
+            treeView.MouseMove += new MouseEventHandler(treeView_MouseMove);
+            treeView.MouseDown += new MouseEventHandler(treeView_MouseDown);
+            treeView.MouseUp += new MouseEventHandler(treeView_MouseUp);
+            treeView.DoubleClick += new EventHandler(treeView_DoubleClick);
 
-            tv.LabelEdit = true;
-            tv.BeforeLabelEdit += new NodeLabelEditEventHandler(tv_BeforeLabelEdit);
-            tv.AfterLabelEdit += new NodeLabelEditEventHandler(tv_AfterLabelEdit);
+            treeView.LabelEdit = true;
+            treeView.BeforeLabelEdit += new NodeLabelEditEventHandler(treeView_BeforeLabelEdit);
+            treeView.AfterLabelEdit += new NodeLabelEditEventHandler(treeView_AfterLabelEdit);
 
             toolTip = new ToolTip();
             toolTip.AutoPopDelay = 5000;
@@ -74,17 +74,17 @@ namespace ScriptEngine
 
         private int FindItemInNodeCollection(TreeNodeCollection Nodes, string itemName)
         {
-            foreach (TreeNode tn in Nodes)
-                if (tn.Text == itemName)
-                    return tn.Index;
+            foreach (TreeNode node in Nodes)
+                if (node.Text == itemName)
+                    return node.Index;
             return -1;
         }
 
         private int FindScriptItemInNodeCollection(TreeNodeCollection Nodes, AbstractScriptItem item)
         {
-            foreach (TreeNode tn in Nodes)
-                if (tn is ScriptNode && ((ScriptNode) tn).item == item)
-                    return tn.Index;
+            foreach (TreeNode node in Nodes)
+                if (node is ScriptNode && ((ScriptNode) node).item == item)
+                    return node.Index;
             return -1;
         }
 
@@ -92,7 +92,7 @@ namespace ScriptEngine
         {
             // Throws if the session has no node, so RebuildTreeView must have added the session
             // node before lists are built.
-            TreeNode sessionNode = tv.Nodes[FindItemInNodeCollection(tv.Nodes, session)];
+            TreeNode sessionNode = treeView.Nodes[FindItemInNodeCollection(treeView.Nodes, session)];
 
             // groupIndex maps each group label under the session node to its index; it is refilled
             // in RebuildTreeView before BuildLists, so every group passed here, including
@@ -101,8 +101,8 @@ namespace ScriptEngine
             int listIndex = FindItemInNodeCollection(sessionNode.Nodes[nodeIndex].Nodes, listName);
             if (listIndex < 0)
             {
-                TreeNode tn = sessionNode.Nodes[nodeIndex].Nodes.Add(listName);
-                listIndex = tn.Index;
+                TreeNode node = sessionNode.Nodes[nodeIndex].Nodes.Add(listName);
+                listIndex = node.Index;
             }
 
             // Matching is by item reference first, so an unchanged item keeps its node; only a new
@@ -120,49 +120,49 @@ namespace ScriptEngine
             }
         }
 
-        private void BuildListItems(string listName, Hashtable ht, string session)
+        private void BuildListItems(string listName, Hashtable elements, string session)
         {
-            TreeNode sessionNode = tv.Nodes[FindItemInNodeCollection(tv.Nodes, session)];
+            TreeNode sessionNode = treeView.Nodes[FindItemInNodeCollection(treeView.Nodes, session)];
             
-            foreach (TreeNode tn in sessionNode.Nodes)
+            foreach (TreeNode node in sessionNode.Nodes)
             {
-                foreach (TreeNode listNode in tn.Nodes) 
+                foreach (TreeNode listNode in node.Nodes) 
                     if (listNode.Text == listName)
                     {
                         // IterIsolate is used because nodes are removed while walking the
                         // collection; removal goes by the child's current Index.
                         foreach (TreeNode child in new IterIsolate(listNode.Nodes))
-                            if (ht[child.Text]==null ||
-                                ((tn.Text=="(ungrouped)" && ((AbstractScriptItem) ht[child.Text]).Group!="") || 
-                                  (tn.Text!="(ungrouped)" && ((AbstractScriptItem) ht[child.Text]).Group!=tn.Text)))
+                            if (elements[child.Text]==null ||
+                                ((node.Text=="(ungrouped)" && ((AbstractScriptItem) elements[child.Text]).Group!="") || 
+                                  (node.Text!="(ungrouped)" && ((AbstractScriptItem) elements[child.Text]).Group!=node.Text)))
                                 listNode.Nodes.RemoveAt(child.Index);
                     }
             }
             // Re-adding every element is cheap because AddListItem skips items whose node already
             // holds the same object.
-            foreach (DictionaryEntry de in ht)
+            foreach (DictionaryEntry entry in elements)
             {
-                AbstractScriptItem item = (AbstractScriptItem) de.Value;
-                AddListItem(listName, item.Group=="" ? "(ungrouped)" : item.Group, (string) de.Key, item, session);
+                AbstractScriptItem item = (AbstractScriptItem) entry.Value;
+                AddListItem(listName, item.Group=="" ? "(ungrouped)" : item.Group, (string) entry.Key, item, session);
             }
         }
 
         private void BuildLists(string session)
         {
-            Hashtable ht;
+            Hashtable elements;
 
             ScriptListManager scriptListManager = (ScriptListManager) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptListManager), session);
-            foreach (ScriptListNode n in scriptListManager.ScriptLists)
+            foreach (ScriptListNode listNode in scriptListManager.ScriptLists)
             {
-                ht = n.list.GetElements();
-                BuildListItems(n.listName, ht, session);
+                elements = listNode.list.GetElements();
+                BuildListItems(listNode.listName, elements, session);
             }
         }
 
         private void SetGroupEnabledStatus(string session)
         {
             GroupManager groupManager = (GroupManager) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(GroupManager), session);
-            TreeNode sessionNode = tv.Nodes[FindItemInNodeCollection(tv.Nodes, session)];
+            TreeNode sessionNode = treeView.Nodes[FindItemInNodeCollection(treeView.Nodes, session)];
 
             foreach (TreeNode child in new IterIsolate(sessionNode.Nodes))
             {
@@ -170,21 +170,21 @@ namespace ScriptEngine
                 // groups are shown struck out.
                 if (child.Text != "(ungrouped)" && child.Text != "(filters)")
                     if (groupManager.IsGroupEnabled(child.Text))
-                        child.NodeFont = tv.Font;
+                        child.NodeFont = treeView.Font;
                     else if (child.NodeFont == null || !child.NodeFont.Strikeout)
-                        child.NodeFont = new Font(tv.Font, tv.Font.Style | FontStyle.Strikeout);
+                        child.NodeFont = new Font(treeView.Font, treeView.Font.Style | FontStyle.Strikeout);
             }
         }
 
-        private void AddFilterEntries(Filter filtType, Hashtable ht, string session)
+        private void AddFilterEntries(Filter filterType, Hashtable filters, string session)
         {
-            TreeNode sessionNode = tv.Nodes[FindItemInNodeCollection(tv.Nodes, session)];
+            TreeNode sessionNode = treeView.Nodes[FindItemInNodeCollection(treeView.Nodes, session)];
             TreeNode child = sessionNode.Nodes[FindItemInNodeCollection(sessionNode.Nodes, "(filters)")];
-            int typeIndex = FindItemInNodeCollection(child.Nodes, filtType.TypeName());
+            int typeIndex = FindItemInNodeCollection(child.Nodes, filterType.TypeName());
 
             // An empty filter table removes the whole filter type node rather than leaving an
             // empty branch.
-            if (ht.Count == 0)
+            if (filters.Count == 0)
             {
                 if (typeIndex >= 0) child.Nodes.RemoveAt(typeIndex);
             }
@@ -194,26 +194,26 @@ namespace ScriptEngine
                 {
                     // The type node's title is set to the type name so it can be found again by
                     // label below.
-                    filtType.title = filtType.TypeName();
-                    child.Nodes.Add(new FilterNode(filtType));
-                    typeIndex = FindItemInNodeCollection(child.Nodes, filtType.TypeName());
+                    filterType.title = filterType.TypeName();
+                    child.Nodes.Add(new FilterNode(filterType));
+                    typeIndex = FindItemInNodeCollection(child.Nodes, filterType.TypeName());
                 }
 
                 child = child.Nodes[typeIndex];
 
                 // Filters no longer in the table are pruned first; IterIsolate allows removal
                 // during the loop.
-                foreach (TreeNode tn in new IterIsolate(child.Nodes))
-                    if (ht[tn.Text]==null)
+                foreach (TreeNode node in new IterIsolate(child.Nodes))
+                    if (filters[node.Text]==null)
                         // filter has been removed
-                        child.Nodes.Remove(tn);
+                        child.Nodes.Remove(node);
 
-                foreach (DictionaryEntry de in ht)
+                foreach (DictionaryEntry entry in filters)
                 {
                     // Only missing keys get new nodes, so existing filter nodes keep their
                     // expansion and selection.
-                    if (FindItemInNodeCollection(child.Nodes, (string)de.Key)<0)
-                        child.Nodes.Add(new FilterNode(filtType.Clone((string) de.Key, (string) de.Value)));
+                    if (FindItemInNodeCollection(child.Nodes, (string)entry.Key)<0)
+                        child.Nodes.Add(new FilterNode(filterType.Clone((string) entry.Key, (string) entry.Value)));
                 }
             }
         }
@@ -227,7 +227,7 @@ namespace ScriptEngine
             groupIndex = new Hashtable();
             groupManager.RefreshGroupList();
 
-            int sessionIndex = FindItemInNodeCollection(tv.Nodes, session);
+            int sessionIndex = FindItemInNodeCollection(treeView.Nodes, session);
             TreeNode sessionNode;
 
             // A session seen for the first time gets its node and a ListChanged subscription; this
@@ -238,18 +238,18 @@ namespace ScriptEngine
                 interpreter.ListChanged += new Interpreter.ListChangedEventHandler(interpreter_ListChanged);
 
                 sessionNode = new TreeNode(session);
-                tv.Nodes.Add(sessionNode);
+                treeView.Nodes.Add(sessionNode);
             }
             else
-                sessionNode = tv.Nodes[sessionIndex];
+                sessionNode = treeView.Nodes[sessionIndex];
 
             // Groups that no longer exist are removed, but the two pseudo groups are always kept.
-            foreach (TreeNode tn in new IterIsolate(sessionNode.Nodes)) 
-                if (!groupManager.Contains(tn.Text) && tn.Text!="(ungrouped)" && tn.Text!="(filters)")
-                    sessionNode.Nodes.RemoveAt(tn.Index);
-            foreach (string s in groupManager.GroupList)
-                if (FindItemInNodeCollection(sessionNode.Nodes, s) < 0)
-                    sessionNode.Nodes.Add(s);
+            foreach (TreeNode node in new IterIsolate(sessionNode.Nodes)) 
+                if (!groupManager.Contains(node.Text) && node.Text!="(ungrouped)" && node.Text!="(filters)")
+                    sessionNode.Nodes.RemoveAt(node.Index);
+            foreach (string group in groupManager.GroupList)
+                if (FindItemInNodeCollection(sessionNode.Nodes, group) < 0)
+                    sessionNode.Nodes.Add(group);
             if (FindItemInNodeCollection(sessionNode.Nodes, "(ungrouped)") < 0)
                 sessionNode.Nodes.Add("(ungrouped)");
 
@@ -257,8 +257,8 @@ namespace ScriptEngine
             // it for every item's group.
             groupIndex.Clear();
             
-            foreach (TreeNode tn in new IterIsolate(sessionNode.Nodes)) 
-                groupIndex.Add(tn.Text, tn.Index);
+            foreach (TreeNode node in new IterIsolate(sessionNode.Nodes)) 
+                groupIndex.Add(node.Text, node.Index);
             // Lists are built before the "(filters)" node is ensured; BuildListItems still skips
             // it, as its children match no list name.
             BuildLists(session);
@@ -273,7 +273,7 @@ namespace ScriptEngine
             AddFilterEntries(new FilterPopup(""), viewManager.GetFilterPopups(), session);
             AddFilterEntries(new FilterWin(""), viewManager.GetFilterWindows(), session);
 
-            tv.Refresh();
+            treeView.Refresh();
         }
 
         public void StartScriptExplorer()
@@ -284,9 +284,9 @@ namespace ScriptEngine
             // deletes a visible one.
             if (!viewManager.PadExists("Script Explorer"))
             {
-                viewManager.NewPad(tv, "Script Explorer");
-                tv.BackColor = Color.Black;
-                tv.ForeColor = Color.White;
+                viewManager.NewPad(treeView, "Script Explorer");
+                treeView.BackColor = Color.Black;
+                treeView.ForeColor = Color.White;
             }
             else if (!viewManager.PadVisible("Script Explorer"))
                 viewManager.BringPadToFront("Script Explorer");
@@ -294,14 +294,14 @@ namespace ScriptEngine
                 viewManager.DeletePad("Script Explorer");
         }
 
-        private void tv_VisibleChanged(object sender, EventArgs e)
+        private void treeView_VisibleChanged(object sender, EventArgs e)
         {
             ICSharpCode.Core.Services.PropertyService propertyService = 
                 (ICSharpCode.Core.Services.PropertyService) GetSessionService(typeof(ICSharpCode.Core.Services.PropertyService));
 
             // The visibility is saved so OptionalDisplayWindow can reopen the pad on the next
             // start.
-            bool hide = tv==null || !tv.Visible;
+            bool hide = treeView==null || !treeView.Visible;
             propertyService.SetProperty("VisualScripts.DisplayWindow", !hide);
         }
 
@@ -318,12 +318,12 @@ namespace ScriptEngine
             {
                 // remove session nodes pertaining to removed interpreters
 
-                foreach (TreeNode child in new IterIsolate(tv.Nodes))
+                foreach (TreeNode child in new IterIsolate(treeView.Nodes))
                 {
                     Interpreter interpreter = (Interpreter) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(Interpreter), child.Text);
 
                     if (interpreter == null)
-                        tv.Nodes.RemoveAt(child.Index);
+                        treeView.Nodes.RemoveAt(child.Index);
                 }
             }
             listChanged = true;
@@ -340,12 +340,12 @@ namespace ScriptEngine
                 // The flag is cleared before the rebuild, so a change raised during the rebuild
                 // itself brings another rebuild on the next tick.
                 listChanged = false;
-                foreach (string s in ICSharpCode.Core.Services.ServiceManager.Services.GetSessions())
-                    RebuildTreeView(s);
+                foreach (string session in ICSharpCode.Core.Services.ServiceManager.Services.GetSessions())
+                    RebuildTreeView(session);
             }
         }
 
-        void tv_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
+        void treeView_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
             // Only group nodes (direct children of a session) can be renamed, and never the two
             // pseudo groups.
@@ -359,7 +359,7 @@ namespace ScriptEngine
                 keyboardHook.SetOverride(true);
         }
 
-        void tv_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+        void treeView_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
             string session = e.Node.Parent.Text;
 
@@ -401,144 +401,144 @@ namespace ScriptEngine
             }
         }
 
-        private string GetGroupName(TreeNode tp)
+        private string GetGroupName(TreeNode node)
         {
             // Climbs to the node just below the session, which is the group; the pseudo groups map
             // to the empty group name.
-            while (tp.Parent.Parent != null)
-                tp = tp.Parent;
-            if (tp.Text == "(ungrouped)" || tp.Text == "(filters)")
+            while (node.Parent.Parent != null)
+                node = node.Parent;
+            if (node.Text == "(ungrouped)" || node.Text == "(filters)")
                 return "";
-            return tp.Text;
+            return node.Text;
         }
 
-        void tv_MouseMove(object sender, MouseEventArgs e)
+        void treeView_MouseMove(object sender, MouseEventArgs e)
         {
             mouseX = e.X;
             mouseY = e.Y;
-            TreeNode tp = tv.GetNodeAt(e.X, e.Y);
+            TreeNode node = treeView.GetNodeAt(e.X, e.Y);
             toolTip.Active = true;
 
             if (dragDrop)
             {
-                if (tp == null)
-                    tv.Cursor = Cursors.No;
+                if (node == null)
+                    treeView.Cursor = Cursors.No;
                 else
-                    tv.Cursor = Cursors.UpArrow;
+                    treeView.Cursor = Cursors.UpArrow;
 
-                if (tp != null)
+                if (node != null)
                 {
                     // While dragging, the pointer in the lower half scrolls down one node and in
                     // the upper half scrolls up one node, so long trees can be reached.
-                    int distFromBottom = tv.Height - e.Y;
-                    if (distFromBottom < tv.Height / 2
+                    int distFromBottom = treeView.Height - e.Y;
+                    if (distFromBottom < treeView.Height / 2
                         && distFromBottom > 0)
                     {
-                        if (tp.NextVisibleNode != null) tp.NextVisibleNode.EnsureVisible();
+                        if (node.NextVisibleNode != null) node.NextVisibleNode.EnsureVisible();
                     }
-                    else if (distFromBottom > tv.Height / 2
-                        && distFromBottom < tv.Height)
-                        if (tp.PrevVisibleNode != null) tp.PrevVisibleNode.EnsureVisible();
+                    else if (distFromBottom > treeView.Height / 2
+                        && distFromBottom < treeView.Height)
+                        if (node.PrevVisibleNode != null) node.PrevVisibleNode.EnsureVisible();
                 }
            }
 
             // Tooltips show only for leaf items (depth four and deeper); sessions, groups and list
             // nodes get none.
-            if (tp == null || tp.Parent == null || (tp.Parent.Parent == null) || tp.Parent.Parent.Parent == null)
+            if (node == null || node.Parent == null || (node.Parent.Parent == null) || node.Parent.Parent.Parent == null)
                 toolTip.Active = false;
-            else if (tp is ScriptNode)
+            else if (node is ScriptNode)
             {
                 toolTip.Active = true;
-                toolTip.SetToolTip(this.tv, ((ScriptNode) tp).item.Payload);
+                toolTip.SetToolTip(this.treeView, ((ScriptNode) node).item.Payload);
             }
-            else if (tp is FilterNode)
+            else if (node is FilterNode)
             {
                 toolTip.Active = true;
-                toolTip.SetToolTip(this.tv, ((FilterNode) tp).filter.GetFilter());
+                toolTip.SetToolTip(this.treeView, ((FilterNode) node).filter.GetFilter());
             }
         }
 
-        void tv_DoubleClick(object sender, EventArgs e)
+        void treeView_DoubleClick(object sender, EventArgs e)
         {
             dragDrop = false;
 
             // DoubleClick has no coordinates, so the last position stored by MouseMove is used.
-            TreeNode tp = tv.GetNodeAt(mouseX, mouseY);
-            if (tp== null || tp.Parent == null || (tp.Parent.Parent == null))
+            TreeNode node = treeView.GetNodeAt(mouseX, mouseY);
+            if (node== null || node.Parent == null || (node.Parent.Parent == null))
                 return;
 
             KeyboardHook keyboardHook = (KeyboardHook) GetSessionService(typeof(KeyboardHook));
             keyboardHook.SetOverride(true);
 
-            string session = FindSession(tp);
+            string session = FindSession(node);
             Interpreter interpreter = (Interpreter) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(Interpreter), session);
 
-            if (tp is ScriptNode)
+            if (node is ScriptNode)
             {
-                AbstractScriptItem item = ((ScriptNode) tp).item;
+                AbstractScriptItem item = ((ScriptNode) node).item;
 
                 item.Parent.PropertyDialog(item);
                 RebuildTreeView(session);
             }
-            else if (tp is FilterNode)
+            else if (node is FilterNode)
             {
-                FilterProperties fprop = new FilterProperties(((FilterNode) tp).filter);
-                if (fprop.ShowDialog() == DialogResult.OK)
+                FilterProperties properties = new FilterProperties(((FilterNode) node).filter);
+                if (properties.ShowDialog() == DialogResult.OK)
                     interpreter.OnListChanged();
             }
 
             keyboardHook.SetOverride(false);
         }
 
-        void tv_MouseDown(object sender, MouseEventArgs e)
+        void treeView_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
-                tv_RightMouseDown(sender, e);
+                treeView_RightMouseDown(sender, e);
             else if (e.Button == System.Windows.Forms.MouseButtons.Left)
-                tv_LeftMouseDown(sender, e);
+                treeView_LeftMouseDown(sender, e);
         }
 
-        void tv_MouseUp(object sender, MouseEventArgs e)
+        void treeView_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
-                tv_LeftMouseUp(sender, e);
+                treeView_LeftMouseUp(sender, e);
         }
 
-        void tv_LeftMouseDown(object sender, MouseEventArgs e)
+        void treeView_LeftMouseDown(object sender, MouseEventArgs e)
         {
-            TreeNode tp = tv.GetNodeAt(e.X,e.Y);
+            TreeNode node = treeView.GetNodeAt(e.X,e.Y);
             // A drag starts only on a ScriptNode at item depth; the source session is remembered
             // to decide on drop whether to move or copy.
-            if (tp != null && (tp.Parent != null) && (tp.Parent.Parent != null) 
-                && (tp.Parent.Parent.Parent != null) && (tp is ScriptNode))
+            if (node != null && (node.Parent != null) && (node.Parent.Parent != null) 
+                && (node.Parent.Parent.Parent != null) && (node is ScriptNode))
             {
                 dragDrop = true;
-                dragNode = tp;
-                TreeNode sessionNode = tp;
+                dragNode = node;
+                TreeNode sessionNode = node;
                 
                 while (sessionNode.Parent != null)
                     sessionNode = sessionNode.Parent;
                 dragSession = sessionNode.Text;
-                tv.Cursor = Cursors.Arrow;
+                treeView.Cursor = Cursors.Arrow;
             }
             else
                 dragDrop = false;
         }
 
-        void tv_LeftMouseUp(object sender, MouseEventArgs e)
+        void treeView_LeftMouseUp(object sender, MouseEventArgs e)
         {
             if (dragDrop)
             {
                 dragDrop = false;
-                tv.Cursor = Cursors.Default;
+                treeView.Cursor = Cursors.Default;
 
                 AbstractScriptItem item = ((ScriptNode) dragNode).item;
 
-                TreeNode tp = tv.GetNodeAt(e.X,e.Y);
-                if (tp == null)
+                TreeNode node = treeView.GetNodeAt(e.X,e.Y);
+                if (node == null)
                     return;
 
-                TreeNode parentNode = tp;
+                TreeNode parentNode = node;
                 while (parentNode.Parent != null)
                     parentNode = parentNode.Parent;
 
@@ -546,14 +546,14 @@ namespace ScriptEngine
 
                 // Determine Drop Group and Session
 
-                if (tp is ScriptNode)
-                    dropGroup = GetGroupName(tp);
-                else if (tp.Parent == null)
+                if (node is ScriptNode)
+                    dropGroup = GetGroupName(node);
+                else if (node.Parent == null)
                     return;
-                else if (tp.Parent.Parent == null)
-                    dropGroup = tp.Text;
-                else if (tp.Parent.Parent.Parent == null)
-                        dropGroup = tp.Parent.Text;
+                else if (node.Parent.Parent == null)
+                    dropGroup = node.Text;
+                else if (node.Parent.Parent.Parent == null)
+                        dropGroup = node.Parent.Text;
                 else
                     return;
 
@@ -586,25 +586,25 @@ namespace ScriptEngine
                         dropGroup
                     );
                 }
-                RebuildTreeView(FindSession(tp));
+                RebuildTreeView(FindSession(node));
             }
         }
 
-        void tv_RightMouseDown(object sender, MouseEventArgs e)
+        void treeView_RightMouseDown(object sender, MouseEventArgs e)
         {
-            TreeNode tp = tv.GetNodeAt(e.X,e.Y);
+            TreeNode node = treeView.GetNodeAt(e.X,e.Y);
             toolTip.Active = true;
-            if (tp == null || (tp.Parent == null))
+            if (node == null || (node.Parent == null))
                 return;
 
-            string session = FindSession(tp);
+            string session = FindSession(node);
             Interpreter interpreter = (Interpreter) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(Interpreter), session);
             ScriptListManager scriptListManager = (ScriptListManager) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(ScriptListManager), session);
             GroupManager groupManager = (GroupManager) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(GroupManager), session);
 
             KeyboardHook keyboardHook = (KeyboardHook) GetSessionService(typeof(KeyboardHook));
             keyboardHook.SetOverride(true);
-            Control c = sender as Control;
+            Control control = sender as Control;
 
             PopupMenu popup = new PopupMenu();
             MenuCommand menuNew = new MenuCommand("New...");
@@ -619,101 +619,101 @@ namespace ScriptEngine
             MenuCommand menuSaveGroup = new MenuCommand("Save Group");
             MenuCommand menuDeleteGroup = new MenuCommand("Delete Group");
             
-            foreach (ScriptListNode n in scriptListManager.ScriptLists)
-                menuNewItem.MenuCommands.Add(new MenuCommand(n.listName));
+            foreach (ScriptListNode listNode in scriptListManager.ScriptLists)
+                menuNewItem.MenuCommands.Add(new MenuCommand(listNode.listName));
             
-            if (tp.Parent.Parent == null)
+            if (node.Parent.Parent == null)
             {
                 // Real groups get the full menu, "(ungrouped)" only item and group creation, and
                 // "(filters)" no menu at all.
-                if (tp.Text != "(ungrouped)" && tp.Text != "(filters)")
+                if (node.Text != "(ungrouped)" && node.Text != "(filters)")
                     popup.MenuCommands.AddRange(new MenuCommand[] {menuNewItem,menuNewGroup,
                         menuShowNotes,menuEditNotes,menuEnableGroup,menuDisableGroup,menuSaveGroup,menuDeleteGroup});
-                else if (tp.Text == "(ungrouped)")
+                else if (node.Text == "(ungrouped)")
                     popup.MenuCommands.AddRange(new MenuCommand[] {menuNewItem,menuNewGroup});
             }
-            else if (tp.Parent.Parent.Parent == null)
+            else if (node.Parent.Parent.Parent == null)
                 popup.MenuCommands.AddRange(new MenuCommand[]{menuNew}); // Filters
             else
                 popup.MenuCommands.AddRange(new MenuCommand[] {menuProp,menuDelete});
 
-            MenuCommand item = popup.TrackPopup(c.PointToScreen(new Point(e.X, e.Y)));
+            MenuCommand item = popup.TrackPopup(control.PointToScreen(new Point(e.X, e.Y)));
 
             if (item != null)
                 if (item == menuNew) 
-                    if (tp is FilterNode)
+                    if (node is FilterNode)
                     {
-                        Filter filt = ((FilterNode) tp).filter.Clone("", "");
-                        FilterProperties fprop = new FilterProperties(filt);
+                        Filter filter = ((FilterNode) node).filter.Clone("", "");
+                        FilterProperties properties = new FilterProperties(filter);
 
-                        if (fprop.ShowDialog() == DialogResult.OK)
+                        if (properties.ShowDialog() == DialogResult.OK)
                         {
-                            filt.AddFilter(fprop.titletext, fprop.filtertext, session);
+                            filter.AddFilter(properties.titletext, properties.filtertext, session);
                             interpreter.OnListChanged();
                         }
 
                     }
                     else
                     {
-                        IScriptList scriptList = scriptListManager.ListFromName(tp.Text);
-                        scriptList.AddNewWithDefaults(GetGroupName(tp));
+                        IScriptList scriptList = scriptListManager.ListFromName(node.Text);
+                        scriptList.AddNewWithDefaults(GetGroupName(node));
                     }
                 else if (item == menuProp)
                 {
-                    if (tp is ScriptNode)
+                    if (node is ScriptNode)
                     {
-                        AbstractScriptItem litem = ((ScriptNode) tp).item;
+                        AbstractScriptItem scriptItem = ((ScriptNode) node).item;
 
-                        litem.Parent.PropertyDialog(litem);
+                        scriptItem.Parent.PropertyDialog(scriptItem);
                         RebuildTreeView(session);
                     }
-                    else if (tp is FilterNode)
+                    else if (node is FilterNode)
                     {
-                        FilterProperties fprop = new FilterProperties(((FilterNode) tp).filter);
-                        if (fprop.ShowDialog() == DialogResult.OK)
+                        FilterProperties properties = new FilterProperties(((FilterNode) node).filter);
+                        if (properties.ShowDialog() == DialogResult.OK)
                             interpreter.OnListChanged();
                     }
                 }
                 else if (item == menuDelete)
                 {
-                    if (tp is ScriptNode)
-                        ((ScriptNode) tp).item.Parent.UnaddCommand("{" + ((ScriptNode) tp).item.Trigger + "}", "");
-                    else if (tp is FilterNode)
-                        ((FilterNode) tp).filter.DeleteFilter(tp.Text);
+                    if (node is ScriptNode)
+                        ((ScriptNode) node).item.Parent.UnaddCommand("{" + ((ScriptNode) node).item.Trigger + "}", "");
+                    else if (node is FilterNode)
+                        ((FilterNode) node).filter.DeleteFilter(node.Text);
                 }
                 else if (menuNewItem.MenuCommands.Contains(item))
                 {
                     IScriptList scriptList = scriptListManager.ListFromName(item.Text);
-                    scriptList.AddNewWithDefaults(GetGroupName(tp));
+                    scriptList.AddNewWithDefaults(GetGroupName(node));
                 }
                 else if (item == menuShowNotes)
                 {
                     IViewManager viewManager = (IViewManager) GetSessionService(typeof(IViewManager));
-                    viewManager.ShowScriptHelp(tp.Text, false);
+                    viewManager.ShowScriptHelp(node.Text, false);
                 }
                 else if (item == menuEditNotes)
                 {
                     IViewManager viewManager = (IViewManager) GetSessionService(typeof(IViewManager));
-                    viewManager.ShowScriptHelp(tp.Text, true);
+                    viewManager.ShowScriptHelp(node.Text, true);
                 }
                 else if (item == menuEnableGroup)
-                    groupManager.EnableGroup(tp.Text, true);
+                    groupManager.EnableGroup(node.Text, true);
                 else if (item == menuDisableGroup)
-                    groupManager.EnableGroup(tp.Text, false);
+                    groupManager.EnableGroup(node.Text, false);
                 else if (item == menuNewGroup)
                 {
                     groupManager.RegisterEmptyGroup(NewGroupName(groupManager));
                     listChanged = true;
                 }
                 else if (item == menuSaveGroup)
-                    SaveGroup(tp.Text, session);
+                    SaveGroup(node.Text, session);
                 else if (item == menuDeleteGroup)
-                    if(MessageBox.Show("Delete group '" + tp.Text + "' ?", "Confirm Delete", MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.OK) 
+                    if(MessageBox.Show("Delete group '" + node.Text + "' ?", "Confirm Delete", MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.OK) 
                     {
-                        groupManager.DeleteGroup(tp.Text, "");
+                        groupManager.DeleteGroup(node.Text, "");
                         // The node is removed at once for feedback, and the timer rebuild then
                         // syncs the tree with the group manager.
-                        tv.Nodes.Remove(tp);
+                        treeView.Nodes.Remove(node);
                         listChanged = true;
                     }
             // Every path ends here, so the override set for the menu is always cleared, whether or
@@ -721,9 +721,9 @@ namespace ScriptEngine
             keyboardHook.SetOverride(false);
         }
 
-        private string FindSession(TreeNode tn)
+        private string FindSession(TreeNode node)
         {
-            TreeNode session = tn;
+            TreeNode session = node;
             while (session.Parent != null)
                 session = session.Parent;
             return session.Text;
@@ -751,7 +751,7 @@ namespace ScriptEngine
                 }
         }
 
-        void tv_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        void treeView_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             OnKeyPress(e);
             // Keys are forwarded to KeyPress subscribers and marked handled, so the tree view's

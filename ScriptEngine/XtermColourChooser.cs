@@ -19,8 +19,8 @@ namespace ScriptEngine
 		long[] colourMap;
 		private System.Windows.Forms.RadioButton rbBack;
 		private System.Windows.Forms.RadioButton rbFore;
-		public int fCol;
-		public int bCol;
+		public int foreground;
+		public int background;
 		private System.Drawing.Rectangle[] zones;
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace ScriptEngine
 
 		/// <summary>
 		/// foreground and background are initial palette indexes (0-255); the chosen ones are read
-		/// back from fCol and bCol after the dialog closes.
+		/// back from foreground and background after the dialog closes.
 		/// </summary>
 		public XtermColourChooser(int foreground, int background)
 		{
@@ -40,8 +40,8 @@ namespace ScriptEngine
 			// The palette is read once here and is not refreshed while the dialog is open.
 			colourMap = workbench.MasterPuttyControl.GetColourMap();
 
-			this.fCol = foreground;
-			this.bCol = background;
+			this.foreground = foreground;
+			this.background = background;
 			// Foreground is the default target of clicks.
 			this.rbFore.Checked = true;
 		}
@@ -207,18 +207,18 @@ namespace ScriptEngine
 			// Sample box sits to the right of the grey row, filled with the background colour and
 			// lettered in the foreground colour.
 			System.Drawing.Rectangle sampleBox = new Rectangle(corner.X+100, corner.Y, 100, 2*squareSize);
-			// fCol and bCol index colourMap directly, so they must lie in 0-255.
-			colour = (int)colourMap[bCol];
+			// foreground and background index colourMap directly, so they must lie in 0-255.
+			colour = (int)colourMap[background];
 			brush.Color = Color.FromArgb(colour & 0xff, (colour>>8) & 0xff, (colour>>16) & 0xff);
 
 			g.FillRectangle(brush, sampleBox);
 
 			System.Drawing.Font font = new Font("Arial", 16);
-			System.Drawing.StringFormat sf = new StringFormat();
-			colour = (int)colourMap[fCol];
+			System.Drawing.StringFormat format = new StringFormat();
+			colour = (int)colourMap[foreground];
 			brush.Color = Color.FromArgb(colour & 0xff, (colour>>8) & 0xff, (colour>>16) & 0xff);
-			g.DrawString("Sample", font, brush, sampleBox, sf);
-			sf.Dispose();
+			g.DrawString("Sample", font, brush, sampleBox, format);
+			format.Dispose();
 			font.Dispose();
 			brush.Dispose();
 		}
@@ -231,9 +231,9 @@ namespace ScriptEngine
 				if(zones[i].Contains(e.X, e.Y))
 				{
 					if(rbFore.Checked)
-						this.fCol = i;
+						this.foreground = i;
 					else
-						this.bCol = i;
+						this.background = i;
 					break;
 				}
 			this.Invalidate();

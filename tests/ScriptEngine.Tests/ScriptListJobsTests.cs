@@ -118,7 +118,7 @@ public class ScriptListJobsTests
                 program.WorkBench.BeginInvoke((Action)(() =>
                 {
                     var chooser = Application.OpenForms.OfType<XtermColourChooser>().Single();
-                    chooser.fCol = 196;
+                    chooser.foreground = 196;
                     chooser.DialogResult = DialogResult.OK;
                 }));
                 program.Find<Button>(dialog, b => b.Text == "Xterm colours...").PerformClick();
@@ -353,7 +353,7 @@ public class ScriptListJobsTests
     {
         program.Type("#alias {ex15} {look} {G|explore15}");
         var visual = (VisualScripts)ServiceManager.Services.GetService(typeof(VisualScripts));
-        var tv = (TreeView)typeof(VisualScripts).GetField("tv", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(visual);
+        var tv = (TreeView)typeof(VisualScripts).GetField("treeView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(visual);
         // The pad as a saved layout opens it; the same call closes it again.
         bool shown = program.Run(() =>
         {
