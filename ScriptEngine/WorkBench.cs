@@ -161,7 +161,7 @@ namespace ScriptEngine
 			}
 		#endregion
 
-		public virtual void InitializeService(ServiceType st, string session)
+		public virtual void InitializeService(ServiceType serviceType, string session)
 			{
 			this.OnInitialize(EventArgs.Empty);
 			}
@@ -177,10 +177,10 @@ namespace ScriptEngine
 		/// </summary>
 		private IService GetSessionService(Type type)
 			{
-			IService s = ServiceManager.Services.GetService(type);
-			if(s == null) s = ServiceManager.Services.GetService(type, CurrentInstance());
-			if(s == null) System.Diagnostics.Debug.WriteLine("Workbench GetSessionService returning null");
-			return s;
+			IService service = ServiceManager.Services.GetService(type);
+			if(service == null) service = ServiceManager.Services.GetService(type, CurrentInstance());
+			if(service == null) System.Diagnostics.Debug.WriteLine("Workbench GetSessionService returning null");
+			return service;
 			}
 
 		#region Fishbowl
@@ -276,11 +276,11 @@ namespace ScriptEngine
 			tpHelp = FindHelpTab();
 			if(tpHelp == null)
 				{
-				System.Windows.Forms.RichTextBox tb = new Notepad();
-				SetupHelpBox(tb, editable);
+				System.Windows.Forms.RichTextBox textBox = new Notepad();
+				SetupHelpBox(textBox, editable);
 				tpHelp = new TabPage(
 						"Group Help",
-						tb,
+						textBox,
 						3
 						);
 				TabGroupLeaf leaf = tabbedGroups.RootSequence[0] as TabGroupLeaf;
@@ -733,12 +733,12 @@ namespace ScriptEngine
 			}
 			}
 
-		private void SetupHelpBox(System.Windows.Forms.RichTextBox tb, bool editing)
+		private void SetupHelpBox(System.Windows.Forms.RichTextBox textBox, bool editing)
 			{
-			tb.ReadOnly = !editing;
-			tb.BackColor = System.Drawing.Color.Black;
-			tb.ForeColor = System.Drawing.Color.White;
-			tb.ScrollBars = RichTextBoxScrollBars.Both;
+			textBox.ReadOnly = !editing;
+			textBox.BackColor = System.Drawing.Color.Black;
+			textBox.ForeColor = System.Drawing.Color.White;
+			textBox.ScrollBars = RichTextBoxScrollBars.Both;
 			}
 
 		protected override void Dispose(bool disposing)
@@ -1174,11 +1174,11 @@ namespace ScriptEngine
 		/// </summary>
 		private void SaveHelpPage(TabPage tpHelp)
 			{
-			System.Windows.Forms.RichTextBox tb = (System.Windows.Forms.RichTextBox)tpHelp.Control;
-			if(tb.ReadOnly == false && tb.Modified)
+			System.Windows.Forms.RichTextBox textBox = (System.Windows.Forms.RichTextBox)tpHelp.Control;
+			if(textBox.ReadOnly == false && textBox.Modified)
 				{
 				GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
-				groupManager.SetGroupComments((string)tpHelp.Tag, tb.Text);
+				groupManager.SetGroupComments((string)tpHelp.Tag, textBox.Text);
 				}
 			}
 
@@ -1460,8 +1460,8 @@ namespace ScriptEngine
 			if(pc.filter == null)
 				pc.OutString(text.EncodedText);
 			else
-				foreach(string f in pc.filter)
-					if(text.Match(f))
+				foreach(string pattern in pc.filter)
+					if(text.Match(pattern))
 						{
 						pc.OutString(text.EncodedText);
 						break;
@@ -1921,9 +1921,9 @@ namespace ScriptEngine
 			{
 			if(tabbedGroups.ActiveLeaf != null)
 				{
-				TabControl tc = (TabControl)tabbedGroups.ActiveLeaf.GroupControl;
-				if(tc != null)
-					tabControl_PageGotFocus(tc, null);
+				TabControl groupControl = (TabControl)tabbedGroups.ActiveLeaf.GroupControl;
+				if(groupControl != null)
+					tabControl_PageGotFocus(groupControl, null);
 				}
 			}
 
@@ -1948,13 +1948,13 @@ namespace ScriptEngine
 
 		public void AddWindowFilter(string title, string filterstring, string session)
 			{
-			TabPage tp;
-			if((tp = GetPageFromTitle(title)) == null)
-				tp = this.NewPage(title, session, false);
+			TabPage page;
+			if((page = GetPageFromTitle(title)) == null)
+				page = this.NewPage(title, session, false);
 
-			if(tp.Control is ManagedPuttyPanel)
+			if(page.Control is ManagedPuttyPanel)
 				{
-				ManagedPuttyControl pc = ((ManagedPuttyPanel)tp.Control).pc;
+				ManagedPuttyControl pc = ((ManagedPuttyPanel)page.Control).pc;
 				// The same filter rules apply to tab windows. An empty string clears the filter.
 				if(filterstring != "")
 					pc.filter = filterstring.Split('|');
@@ -1968,14 +1968,14 @@ namespace ScriptEngine
 		public void AddHtmlWindow(string title, string url)
 			{
 			if(url == "") url = "about:blank";
-			TabPage tp;
-			if((tp = GetPageFromTitle(title)) == null)
-				tp = this.NewHtmlPage(title);
+			TabPage page;
+			if((page = GetPageFromTitle(title)) == null)
+				page = this.NewHtmlPage(title);
 
-			if(tp.Control is ManagedBrowser)
+			if(page.Control is ManagedBrowser)
 				{
-				((ManagedBrowser)tp.Control).Url = url;
-				((ManagedBrowser)tp.Control).Session = currentSession;
+				((ManagedBrowser)page.Control).Url = url;
+				((ManagedBrowser)page.Control).Session = currentSession;
 				}
 			}
 		public void AddHtmlPopup(string title, string url)
@@ -2031,10 +2031,10 @@ namespace ScriptEngine
 			}
 		public void ClearWindow(string title)
 			{
-			TabPage tp = GetPageFromTitle(title);
-			if(tp != null)
-				if(tp.Control is IManagedControl) 
-					((IManagedControl)tp.Control).Clear();
+			TabPage page = GetPageFromTitle(title);
+			if(page != null)
+				if(page.Control is IManagedControl) 
+					((IManagedControl)page.Control).Clear();
 
 			Content content = FindPadPanel(title);
 			if(content != null)
@@ -2047,9 +2047,9 @@ namespace ScriptEngine
 		/// </summary>
 		public void SendToWindow(string title, string text)
 			{
-			TabPage tp = GetPageFromTitle(title);
-			if(tp != null)
-				((IManagedControl)tp.Control).SetText(text);
+			TabPage page = GetPageFromTitle(title);
+			if(page != null)
+				((IManagedControl)page.Control).SetText(text);
 
 			Content content = FindPadPanel(title);
 			if(content != null)
@@ -2059,10 +2059,10 @@ namespace ScriptEngine
 
 		private void BrowseToWindow(string title, string url)
 			{
-			TabPage tp = GetPageFromTitle(title);
-			if(tp != null)
-				if(tp.Control is ManagedBrowser)
-					((ManagedBrowser)tp.Control).Url = url;
+			TabPage page = GetPageFromTitle(title);
+			if(page != null)
+				if(page.Control is ManagedBrowser)
+					((ManagedBrowser)page.Control).Url = url;
 
 			Content content = FindPadPanel(title);
 			if(content != null)
@@ -2162,19 +2162,19 @@ namespace ScriptEngine
 		private void FindCommand(string args, bool all)
 			{
 			int i = 1;
-			string s;
+			string screenLine;
 			ManagedPuttyPanel panel = FindMainPanel(CurrentInstance());
 			string found = "";
 			args = args.Trim();
 
-			while((found == "" || all) && ((s = panel.pc.GetScreenLine(i++)) != null))
-				if(s.IndexOf(args) >= 0)
-					found = s + "\r\n" + found;
+			while((found == "" || all) && ((screenLine = panel.pc.GetScreenLine(i++)) != null))
+				if(screenLine.IndexOf(args) >= 0)
+					found = screenLine + "\r\n" + found;
 
 			i = -1;
-			while((found == "" || all) && ((s = panel.pc.GetScrollbackLine(i--)) != null))
-				if(s.IndexOf(args) >= 0)
-					found = s + "\r\n" + found;
+			while((found == "" || all) && ((screenLine = panel.pc.GetScrollbackLine(i--)) != null))
+				if(screenLine.IndexOf(args) >= 0)
+					found = screenLine + "\r\n" + found;
 
 			if(found != "") commandInterpreter.Display(found);
 			}
@@ -2302,13 +2302,13 @@ namespace ScriptEngine
 					// If a panel's session has no VarList, the remaining panels are skipped for
 					// this tick.
 					if(varList == null) return;
-					VarItem v = (VarItem)varList.Search(displayPanel[i].varName);
-					if(v != null)
+					VarItem variable = (VarItem)varList.Search(displayPanel[i].varName);
+					if(variable != null)
 						{
-						if(displayPanel[i].varValue != v.Payload)
+						if(displayPanel[i].varValue != variable.Payload)
 							{
-							displayPanel[i].panel.Text = v.Payload;
-							displayPanel[i].varValue = v.Payload;
+							displayPanel[i].panel.Text = variable.Payload;
+							displayPanel[i].varValue = variable.Payload;
 							}
 						}
 					else 
