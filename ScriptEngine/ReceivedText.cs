@@ -118,28 +118,28 @@ namespace ScriptEngine
 
 		// MxpText handling
 
-		public void OnReceivedText(object sender, string s)
+		public void OnReceivedText(object sender, string text)
 		{
 			// detect pre mxp state
-			OnPreMXPText(s);
+			OnPreMXPText(text);
 
 			// turn MXP on/off based on setting & new line tag
 			if (interpreter.enableMXP)
 			{
 				if (!mxpEnabled)
-					mxpEnabled = mxpLineTag.IsMatch(s);
+					mxpEnabled = mxpLineTag.IsMatch(text);
 			}
 			else
 				mxpEnabled = false;
 
 			// handle passthru text
 			if (!mxpEnabled)
-				HandleReceivedText(s);
+				HandleReceivedText(text);
 
 			// handle text with mxp preprocessing
 			else
 			{
-				mxp.processText(s);
+				mxp.processText(text);
 
 				while (mxp.hasResults())
 				{
@@ -730,19 +730,19 @@ namespace ScriptEngine
 			}
 		}
 
-		private void RaiseReceivedLineEvent(string s, bool terminated)
+		private void RaiseReceivedLineEvent(string line, bool terminated)
 		{
 			// a terminated line ends at its '\r\n', which is not part of the line
 			if (terminated)
-				s = s.TrimEnd('\r');
+				line = line.TrimEnd('\r');
 
 			// decorate urls with codes to give colouring and mouse actions
-			DecorateUrls(ref s);
+			DecorateUrls(ref line);
 
 			// raise event for received line
 			if (ReceivedLine != null)
 			{
-				ReceivedTextEventArgs args = new ReceivedTextEventArgs(s, terminated);
+				ReceivedTextEventArgs args = new ReceivedTextEventArgs(line, terminated);
 				ReceivedLine(this, args);
 			}
 		}
@@ -871,12 +871,12 @@ namespace ScriptEngine
 		public event PreMXPTextEventHandler PreMXPText;
 
 		// Delegate for the event handler
-		public delegate void PreMXPTextEventHandler(object sender, string s);
+		public delegate void PreMXPTextEventHandler(object sender, string text);
 
-		protected virtual void OnPreMXPText(string s)
+		protected virtual void OnPreMXPText(string text)
 		{
 			if (PreMXPText != null)
-				PreMXPText (this, s);
+				PreMXPText (this, text);
 		}
 
 		// Handle commands from within application
