@@ -85,7 +85,7 @@ namespace ScriptEngine
         {
             string name = interpreter.GetArgInBraces(ref args, false);
             string action = interpreter.GetVArgInBraces(ref args, true);
-            string s;
+            string option;
             string group = null;
             string trigger = null;
 
@@ -99,20 +99,20 @@ namespace ScriptEngine
                 // each time it is read.
                 action = PrepareActionAlias(action, null);
 
-                while ((s = interpreter.GetArgInBraces(ref args, false)) != "")
+                while ((option = interpreter.GetArgInBraces(ref args, false)) != "")
                 {
                     // Options take the form "G|group" or "T|trigger"; any other option stops the
                     // command before anything is stored.
-                    if (s.Length > 2 && s[1] == '|')
+                    if (option.Length > 2 && option[1] == '|')
                     {
-                        if (s[0] == 'G')
-                            group = s.Substring(2);
-                        else if (s[0] == 'T')
-                            trigger = s.Substring(2);
+                        if (option[0] == 'G')
+                            group = option.Substring(2);
+                        else if (option[0] == 'T')
+                            trigger = option.Substring(2);
                     }
                     else
                     {
-                        interpreter.Display("Bad option: " + s + "\r\n");
+                        interpreter.Display("Bad option: " + option + "\r\n");
                         return;
                     }
                 }
@@ -170,7 +170,7 @@ namespace ScriptEngine
         /// <param name="group">The variable's group.  Can be null.</param>
         public void AddVariable(string arg, string value, string group, string trigger)
         {
-            string sub, name;
+            string index, name;
             ChainedList chain;
             VarItem variable;
             string oldvar = null;
@@ -183,7 +183,7 @@ namespace ScriptEngine
 
             // A popping spec such as "@x" is rejected because popping reads a variable and cannot
             // be assigned to.
-            if (!ParseVariableSpec(arg, out name, out sub, out popflag, out pos) || popflag)
+            if (!ParseVariableSpec(arg, out name, out index, out popflag, out pos) || popflag)
             {
                 interpreter.Display("#'" + arg + "' is not a valid variable name.\r\n");
                 return;
@@ -206,7 +206,7 @@ namespace ScriptEngine
             if (trigger != null)
                 variable.changeTrigger = trigger;
 
-            if (sub == null || sub == "")
+            if (index == null || index == "")
             {
                 variable.Payload = value;
                 interpreter.OptionalDisplay("#Ok. {" + name + "} now equals {" + value + "}.\r\n");
@@ -216,9 +216,9 @@ namespace ScriptEngine
                 // Setting a key rebuilds the whole payload through ChainedList, so the stored text
                 // is the list's rendered form.
                 chain = new ChainedList(variable.Payload);
-                chain.SetKeyVal(sub, value);
+                chain.SetKeyVal(index, value);
                 variable.Payload = chain.Render();
-                interpreter.OptionalDisplay("#Ok. {" + name + "[" + sub + "]} now equals {" + value + "}.\r\n");
+                interpreter.OptionalDisplay("#Ok. {" + name + "[" + index + "]} now equals {" + value + "}.\r\n");
             }
 
             // The change action runs after the payload is stored, so the action sees the new value
@@ -238,7 +238,7 @@ namespace ScriptEngine
             string listname = interpreter.GetArgInBraces(ref args, false);
             string option = interpreter.GetArgInBraces(ref args, true);
 
-            string s;
+            string variableName;
 
             // A comma marks a numeric range "start,end"; without one the argument must be "$name"
             // or "$@name".
@@ -257,13 +257,13 @@ namespace ScriptEngine
                 // "$@name" loops over the list and then empties it.
                 bool popflag = (listname[1] == '@');
 
-                s = listname.Substring(popflag ? 2 : 1);
+                variableName = listname.Substring(popflag ? 2 : 1);
 
-                VarItem listVar = (VarItem)Search(s);
+                VarItem listVar = (VarItem)Search(variableName);
 
                 if (listVar == null)
                 {
-                    interpreter.Display("#Nonexistent listname '" + s + "' in #loop\r\n");
+                    interpreter.Display("#Nonexistent listname '" + variableName + "' in #loop\r\n");
                     return;
                 }
 
