@@ -46,8 +46,8 @@ namespace ScriptEngine
 		private void Notepad_Enter(object sender, System.EventArgs e)
 		{
 			if(ReadOnly==false) {
-				KeyboardHook kbHook=(KeyboardHook)ServiceManager.Services.GetService(typeof(KeyboardHook));
-				kbHook.SetCapture(false);
+				KeyboardHook keyboardHook=(KeyboardHook)ServiceManager.Services.GetService(typeof(KeyboardHook));
+				keyboardHook.SetCapture(false);
 			}
 		
 		}
@@ -56,8 +56,8 @@ namespace ScriptEngine
 		{
 		
 			if(ReadOnly==false) {
-				KeyboardHook kbHook=(KeyboardHook)ServiceManager.Services.GetService(typeof(KeyboardHook));
-				kbHook.SetCapture(true);
+				KeyboardHook keyboardHook=(KeyboardHook)ServiceManager.Services.GetService(typeof(KeyboardHook));
+				keyboardHook.SetCapture(true);
 			}
 		}
 	}

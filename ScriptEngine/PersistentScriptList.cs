@@ -46,14 +46,14 @@ namespace ScriptEngine
 
 		public override bool PropertyDialog(AbstractScriptItem it)
 		{
-			PersistentScriptItem theItem=(PersistentScriptItem)it;
-			ExtendedScriptDialog form = new ExtendedScriptDialog(theItem);
+			PersistentScriptItem scriptItem=(PersistentScriptItem)it;
+			ExtendedScriptDialog form = new ExtendedScriptDialog(scriptItem);
 			if (form.ShowDialog()==DialogResult.OK)
 			{
 				RebuildGroups();
 				interpreter.OnListChanged();
 				// Re-applying after an edit restarts the script with the changed code.
-				theItem.Apply();
+				scriptItem.Apply();
 				return true;
 			}
 			else

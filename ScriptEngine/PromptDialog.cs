@@ -22,7 +22,7 @@ namespace ScriptEngine
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public PromptDialog(string oldvalue, string prompt, char passwordchar)
+		public PromptDialog(string oldValue, string prompt, char passwordChar)
 		{
 			//
 			// Required for Windows Form Designer support
@@ -31,10 +31,10 @@ namespace ScriptEngine
 			label.Text=prompt;
 			// A space means no masking, so a space itself can never be used as the password
 			// character.
-			if (passwordchar!=' ')
-				textBox.PasswordChar=passwordchar;
-			textBox.Text=oldvalue;
-			result=oldvalue;
+			if (passwordChar!=' ')
+				textBox.PasswordChar=passwordChar;
+			textBox.Text=oldValue;
+			result=oldValue;
 		}
 
 		/// <summary>

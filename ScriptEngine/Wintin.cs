@@ -91,16 +91,16 @@ namespace ScriptEngine
 
 		public void HookKeyboard()
 		{
-			// The keyboard hook is looked up without a session key, so overriding it affects the
+			// The keyboard keyboardHook is looked up without a session key, so overriding it affects the
 			// whole client, not just this session.
-			KeyboardHook hook = (KeyboardHook) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(KeyboardHook));
-			hook.SetOverride(true);
+			KeyboardHook keyboardHook = (KeyboardHook) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(KeyboardHook));
+			keyboardHook.SetOverride(true);
 		}
 
 		public void UnhookKeyboard()
 		{
-			KeyboardHook hook = (KeyboardHook) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(KeyboardHook));
-			hook.SetOverride(false);
+			KeyboardHook keyboardHook = (KeyboardHook) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(KeyboardHook));
+			keyboardHook.SetOverride(false);
 		}
 
 		public string GetVariable(string name)
