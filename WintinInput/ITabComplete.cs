@@ -1,7 +1,7 @@
 namespace TabCompleteNS
 {
 	/// <summary>
-	/// Completes a typed abbreviation; the script engine's Tabcomplete service implements it and
+	/// Completes a typed abbreviation; the script engine's TabComplete service implements it and
 	/// the input line calls it when Tab is pressed.
 	/// </summary>
 	public interface ITabComplete

@@ -172,7 +172,7 @@ public class ToolJobsTests
 	{
 		InputControl input = program.Run(() => program.Find<InputControl>(program.WorkBench, c => true));
 		Control textBox = program.Run(() => input.Controls[0]);
-		Tabcomplete tabs = (Tabcomplete)ServiceManager.Services.GetService(typeof(Tabcomplete));
+		TabComplete tabs = (TabComplete)ServiceManager.Services.GetService(typeof(TabComplete));
 		try
 		{
 			Assert.Equal(new[] { "#OK. {tjgoblin} added to tab completion list.\r\n" }, program.Type("#tabadd {tjgoblin}"));
@@ -194,7 +194,7 @@ public class ToolJobsTests
 			program.Run(() => tabs.UnloadService());
 			Assert.Contains("tjgoblin", File.ReadAllLines(file));
 			File.AppendAllText(file, "tjwizard\n");
-			var restarted = new Tabcomplete();
+			var restarted = new TabComplete();
 			program.Run(() => restarted.InitializeService(ServiceType.Global, ""));
 			Assert.Equal("tjwizard", restarted.Complete("tjwiz"));
 

@@ -7,21 +7,21 @@ using TabCompleteNS;
 
 namespace ScriptEngine
 {
-	public class Tabcomplete : AbstractService, ICommand, ITabComplete
+	public class TabComplete : AbstractService, ICommand, ITabComplete
 	{
 		ArrayList		tablist;
 		WorkBench		workbench;
 
-		public Tabcomplete()
+		public TabComplete()
 		{
-			Initialize += new EventHandler(Tabcomplete_Initialize);
-			Unload += new EventHandler(Tabcomplete_Unload);
+			Initialize += new EventHandler(TabComplete_Initialize);
+			Unload += new EventHandler(TabComplete_Unload);
 		}
 
 		// Reads the completion list of this service instance from tab.txt in the config
 		// folder.
 
-		void Tabcomplete_Initialize(object sender, EventArgs e)
+		void TabComplete_Initialize(object sender, EventArgs e)
 		{
 			PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
 			workbench = (WorkBench)GetSessionService(typeof(WorkBench));
@@ -42,7 +42,7 @@ namespace ScriptEngine
 			catch {}
 		}
 
-		void Tabcomplete_Unload(object sender, EventArgs e)
+		void TabComplete_Unload(object sender, EventArgs e)
 		{
 			// An empty list is written only over an existing file, so deleting every entry empties
 			// it and no empty file is made where there was none.
