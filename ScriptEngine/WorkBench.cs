@@ -270,66 +270,66 @@ namespace ScriptEngine
 		/// </summary>
 		public void ShowScriptHelp(string groupName, bool editable)
 			{
-			TabPage tpHelp = null;
+			TabPage helpPage = null;
 			GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
 
-			tpHelp = FindHelpTab();
-			if(tpHelp == null)
+			helpPage = FindHelpTab();
+			if(helpPage == null)
 				{
 				System.Windows.Forms.RichTextBox textBox = new Notepad();
 				SetupHelpBox(textBox, editable);
-				tpHelp = new TabPage(
+				helpPage = new TabPage(
 						"Group Help",
 						textBox,
 						3
 						);
 				TabGroupLeaf leaf = tabbedGroups.RootSequence[0] as TabGroupLeaf;
-				leaf.TabPages.Add(tpHelp);
+				leaf.TabPages.Add(helpPage);
 				}
 			else
 				{
-				SaveHelpPage(tpHelp);
-				((System.Windows.Forms.RichTextBox)tpHelp.Control).ReadOnly = !editable;
+				SaveHelpPage(helpPage);
+				((System.Windows.Forms.RichTextBox)helpPage.Control).ReadOnly = !editable;
 				}
 
-			ReadHelpText(groupName, tpHelp);
+			ReadHelpText(groupName, helpPage);
 			}
 
 		public void SaveHelpIfLoaded()
 			{
-			TabPage tpHelp = FindHelpTab();
-			if(tpHelp != null) SaveHelpPage(tpHelp);
+			TabPage helpPage = FindHelpTab();
+			if(helpPage != null) SaveHelpPage(helpPage);
 			}
 
 		private TabPage FindHelpTab()
 			{
-			TabPage tpHelp = null;
+			TabPage helpPage = null;
 			TabGroupLeaf leaf = tabbedGroups.RootSequence[0] as TabGroupLeaf;
 
 			foreach(TabPage page in leaf.TabPages)
 				{
 				if(page.Title == "Group Help")
 					{
-					tpHelp = page;
+					helpPage = page;
 					break;
 					}
 				}
-			return tpHelp;
+			return helpPage;
 			}
 
-		private void ReadHelpText(string groupName, TabPage tpHelp)
+		private void ReadHelpText(string groupName, TabPage helpPage)
 			{
 			GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
 
 			string helptext = groupManager.GetGroupComments(groupName);
 
-			if(tpHelp != null)
+			if(helpPage != null)
 				{
-				tpHelp.Control.Text = helptext;
-				tpHelp.Selected = true;
-				tpHelp.Tag = groupName;
-				((System.Windows.Forms.RichTextBox)tpHelp.Control).SelectionLength = 0;
-				((System.Windows.Forms.RichTextBox)tpHelp.Control).SelectionStart = 0;
+				helpPage.Control.Text = helptext;
+				helpPage.Selected = true;
+				helpPage.Tag = groupName;
+				((System.Windows.Forms.RichTextBox)helpPage.Control).SelectionLength = 0;
+				((System.Windows.Forms.RichTextBox)helpPage.Control).SelectionStart = 0;
 				}
 			}
 
@@ -429,8 +429,7 @@ namespace ScriptEngine
 
 		public void ShowContextMenu(System.Windows.Forms.ContextMenu menu)
 			{
-			Point pos;
-			pos = this.PointToClient(Cursor.Position);
+			Point pos = this.PointToClient(Cursor.Position);
 			menu.Show(this, pos);
 			}
 
@@ -1172,13 +1171,13 @@ namespace ScriptEngine
 		/// Comments are written back only when the box is editable and modified. Tag holds the
 		/// group name set by ReadHelpText.
 		/// </summary>
-		private void SaveHelpPage(TabPage tpHelp)
+		private void SaveHelpPage(TabPage helpPage)
 			{
-			System.Windows.Forms.RichTextBox textBox = (System.Windows.Forms.RichTextBox)tpHelp.Control;
+			System.Windows.Forms.RichTextBox textBox = (System.Windows.Forms.RichTextBox)helpPage.Control;
 			if(textBox.ReadOnly == false && textBox.Modified)
 				{
 				GroupManager groupManager = (GroupManager)GetSessionService(typeof(GroupManager));
-				groupManager.SetGroupComments((string)tpHelp.Tag, textBox.Text);
+				groupManager.SetGroupComments((string)helpPage.Tag, textBox.Text);
 				}
 			}
 
