@@ -852,10 +852,10 @@ namespace ScriptEngine
         /// <returns></returns>
         public string SubstituteVars(string str, Args args)
         {
-            // bcount tracks brace depth; at depth d a placeholder needs d+1 leading signs, so "%1"
+            // At brace depth d a placeholder needs d+1 leading signs, so "%1"
             // works at top level and "%%1" inside one pair of braces, and other counts are left
             // for a later pass.
-            int bcount = 0;
+            int braceDepth = 0;
             int i;
             int k;
             int pos = 0;
@@ -873,7 +873,7 @@ namespace ScriptEngine
                             chars[pos+i] == '%') i++;
                         if (pos + i < chars.Length)
                         {
-                            if (Char.IsDigit(chars[pos+i]) && i == bcount + 1)
+                            if (Char.IsDigit(chars[pos+i]) && i == braceDepth + 1)
                             {
                                 // Only one digit is read, so "%12" is %1 followed by "2"; Vars
                                 // must hold at least ten entries for digits up to 9.
@@ -881,7 +881,7 @@ namespace ScriptEngine
                                 result += (string)args.Vars[k];
                                 pos += i+1;
                             }
-                            else if (chars[pos+i] == 'r' && i == bcount + 1)
+                            else if (chars[pos+i] == 'r' && i == braceDepth + 1)
                             {
                                 // %r, with the same sign count, gives the text left after the
                                 // numbered arguments.
@@ -908,7 +908,7 @@ namespace ScriptEngine
                         i = 0;
                         while (pos+i < chars.Length && 
                             chars[pos+i] == '$') i++;
-                        if (pos + i < chars.Length && Char.IsDigit(chars[pos+i]) && i == bcount + 1)
+                        if (pos + i < chars.Length && Char.IsDigit(chars[pos+i]) && i == braceDepth + 1)
                         {
                             k = chars[pos+i]-48;
                             // substitute everything between semis
@@ -936,15 +936,15 @@ namespace ScriptEngine
 
                 if (chars[pos] == interpreter.openBrace)
                 {
-                    bcount++;
+                    braceDepth++;
                     result += chars[pos++];
                 }
                 else if (chars[pos] == interpreter.closeBrace)
                 {
-                    bcount--;
+                    braceDepth--;
                     result += chars[pos++];
                 }
-                else if (chars[pos] == interpreter.escapeChar && bcount == 0)
+                else if (chars[pos] == interpreter.escapeChar && braceDepth == 0)
                 {
                     // This loop tests for a literal backslash, not for interpreter.escapeChar, so
                     // the two only agree when the escape character is a backslash.
@@ -1038,7 +1038,7 @@ namespace ScriptEngine
         {
             // look for, but don't touch escaped $s ("\$")
             int pos = 0;
-            int bcount = 0;
+            int braceDepth = 0;
             VarItem variable;
 
             // This quick test returns the same string when no marker or brace is present.
@@ -1059,7 +1059,7 @@ namespace ScriptEngine
                         while (chars[pos+i] == '$' && chars.Length > pos+i+1) i++;
                         // As in SubstituteVars, the '$' count must be one more than the brace
                         // depth; "$$x" at top level is left for the inner level.
-                        if (i != bcount + 1 || chars.Length < pos+1)
+                        if (i != braceDepth + 1 || chars.Length < pos+1)
                         {
                             build.Append(chars[pos++]);
                             continue;
@@ -1068,18 +1068,18 @@ namespace ScriptEngine
                         pos += i;
 
                         bool popflag;
-                        string idxcontent;
+                        string index;
                         string name;
 
                         // pass everything else to the individual variables to model a stack-based language...
-                        if (ParseVariableSpec(new string(chars, pos, chars.Length - pos), out name, out idxcontent, out popflag, out stringlen))
+                        if (ParseVariableSpec(new string(chars, pos, chars.Length - pos), out name, out index, out popflag, out stringlen))
                         {
-                            if (idxcontent != null)
-                                idxcontent = SubstituteMyVars(idxcontent);
+                            if (index != null)
+                                index = SubstituteMyVars(index);
 
                             if ((variable = (VarItem)Search(name)) != null)
                             {
-                                if (idxcontent == null)
+                                if (index == null)
                                 {
                                     // "$@x" returns the last entry and removes it from the stored
                                     // list; an empty list gives nothing but is still written back.
@@ -1099,12 +1099,12 @@ namespace ScriptEngine
                                 else
                                 {
                                     ChainedList chain = new ChainedList(variable.Payload);
-                                    build.Append(chain.GetKeyVal(idxcontent));
+                                    build.Append(chain.GetKeyVal(index));
                                     // "$@x[key]" reads the value and then removes the key and its
                                     // value.
                                     if (popflag)
                                     {
-                                        int keypos = chain.FindKeyPos(idxcontent);
+                                        int keypos = chain.FindKeyPos(index);
                                         if (keypos >= 0)
                                         {
                                             chain.RemoveAt(keypos);
@@ -1133,17 +1133,17 @@ namespace ScriptEngine
                     
                 if (chars[pos] == interpreter.openBrace)
                 {
-                    bcount++;
+                    braceDepth++;
                     build.Append(chars[pos++]);
                 }
                 else if (chars[pos] == interpreter.closeBrace)
                 {
-                    bcount--;
+                    braceDepth--;
                     build.Append(chars[pos++]);
                 }
                 else if (chars.Length > pos+1 
                     && chars[pos] == interpreter.escapeChar && chars[pos+1] == '$' 
-                    && bcount == 0) //do not double-substitute escaped brackets
+                    && braceDepth == 0) //do not double-substitute escaped brackets
                 {
                     build.Append(chars [pos++]);
                 }
@@ -1223,12 +1223,11 @@ namespace ScriptEngine
         private bool MatchTrigger(string str, string trigger, out System.Collections.ArrayList vars)
         {
             vars = null;
-            int triggerPos;
 
             // the pos in the subject
             int pos = 0;
             // the pos in the trigger
-            triggerPos =0;
+            int triggerPos = 0;
             
             if (trigger.IndexOfAny(markerChars) < 0)
             {
