@@ -657,7 +657,7 @@ namespace ScriptEngine
 			KeyboardHook keyboardHook = (KeyboardHook)GetSessionService(
 				typeof(KeyboardHook)
 				);
-			keyboardHook.KeyPressed += new KeyboardHook.KeyPressedEventHandler(keyboardhook_KeyPressed);
+			keyboardHook.KeyPressed += new KeyboardHook.KeyPressedEventHandler(keyboardHook_KeyPressed);
 
 			Interpreter interpreter = (Interpreter)GetSessionService(
 						typeof(Interpreter)
@@ -693,7 +693,7 @@ namespace ScriptEngine
 			{
 			PropertyService propertyService = (PropertyService)GetSessionService(typeof(PropertyService));
 
-			// Do not use the ShowTabs proeprty, because what is physically
+			// Do not use the ShowTabs property, because what is physically
 			// displayed is also dependant on the 'AutoHide' property. If
 			// AutoHide is true then displaying the tabs would not be possible
 			if(this.tabbedGroups.DisplayTabMode == Crownwood.Magic.Controls.TabbedGroups.DisplayTabModes.ShowMouseOver)
@@ -1019,7 +1019,7 @@ namespace ScriptEngine
 			WorkBench_Resize( sender,  e);
 			}
 
-		private void keyboardhook_KeyPressed(object sender, KeyboardHook.KeyPressedEventArgs k)
+		private void keyboardHook_KeyPressed(object sender, KeyboardHook.KeyPressedEventArgs e)
 			{
 			// The UI thread blocks for 50 ms before focus is moved to the input line.
 			System.Threading.Thread.Sleep(50);
