@@ -41,7 +41,7 @@ namespace ScriptEngine
 		Mxp mxp;
 
 		// track colour state of just text from the mud (i.e. not client)
-		ColourState HandledTextColourState;
+		ColourState handledTextColourState;
 
 		// debug window
 		DebugWindow debugWindow;
@@ -71,7 +71,7 @@ namespace ScriptEngine
 			lineTimer = new System.Windows.Forms.Timer();
 			lineTimer.Tick += new System.EventHandler(LineTimer_Tick);
 			lineTimer.Interval = 100;			// (ms)
-			HandledTextColourState = new ColourState();
+			handledTextColourState = new ColourState();
 			flagText = "";
 			collectingFlag = false;
 			mxpEnabled = false;
@@ -349,7 +349,7 @@ namespace ScriptEngine
 						+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
 						+ url
 						+ "\x1B[94m"
-						+ HandledTextColourState.Codes();
+						+ handledTextColourState.Codes();
 
 				str = Substitute(posHttp, str, url, newUrl);
 				posHttp += newUrl.Length;
@@ -393,7 +393,7 @@ namespace ScriptEngine
 					+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
 					+ send.text
 					+ "\x1B[94m"
-					+ HandledTextColourState.Codes();
+					+ handledTextColourState.Codes();
 			}
 			else
 			{
@@ -407,7 +407,7 @@ namespace ScriptEngine
 					+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
 					+ send.text
 					+ "\x1B[94m"
-					+ HandledTextColourState.Codes();
+					+ handledTextColourState.Codes();
 			}
 
 			HandleReceivedText(str);
@@ -428,7 +428,7 @@ namespace ScriptEngine
 				+ highlights.ConvertHighlightCode(workbench.HotLinkStyle)
 				+ link.text
 				+ "\x1B[94m"
-				+ HandledTextColourState.Codes();
+				+ handledTextColourState.Codes();
 
 			HandleReceivedText(str);
 		}
@@ -537,8 +537,7 @@ namespace ScriptEngine
 
 				linkTarget = e.Text;
 
-				MenuItem menuItem;
-				menuItem = new MenuItem("Navigate to " + e.Text);
+				MenuItem menuItem = new MenuItem("Navigate to " + e.Text);
 				menuItem.Click += new System.EventHandler(linkMenuItem_Click);
 				menuItem.DefaultItem = true;
 				contextMenu.MenuItems.Add(menuItem);
@@ -679,7 +678,7 @@ namespace ScriptEngine
 			lock (this)
 			{
 				// keep track of state of raw (ANSI-annotated) text as received
-				HandledTextColourState.Track(buf);
+				handledTextColourState.Track(buf);
 
 				//process received text, separating out complete lines
 				bool endsWithNewline = (buf.Length>0 && buf[buf.Length-1]=='\n');
