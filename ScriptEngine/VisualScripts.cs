@@ -72,17 +72,17 @@ namespace ScriptEngine
                 StartScriptExplorer();
         }
 
-        private int FindItemInNodeCollection(TreeNodeCollection Nodes, string itemName)
+        private int FindItemInNodeCollection(TreeNodeCollection nodes, string itemName)
         {
-            foreach (TreeNode node in Nodes)
+            foreach (TreeNode node in nodes)
                 if (node.Text == itemName)
                     return node.Index;
             return -1;
         }
 
-        private int FindScriptItemInNodeCollection(TreeNodeCollection Nodes, AbstractScriptItem item)
+        private int FindScriptItemInNodeCollection(TreeNodeCollection nodes, AbstractScriptItem item)
         {
-            foreach (TreeNode node in Nodes)
+            foreach (TreeNode node in nodes)
                 if (node is ScriptNode && ((ScriptNode) node).item == item)
                     return node.Index;
             return -1;
