@@ -3,8 +3,8 @@ using System;
 namespace ChatServer
 {
     /// <summary>
-    /// Commands allocates this by its size and reaches it through pointers as two pointer-sized
-    /// fields, the vtable pointer and then the events slot, so the layout must keep exactly that size.
+    /// Commands allocates this by its size: two pointer-sized fields, the vtable pointer and then
+    /// the events slot, so the layout must keep exactly that size.
     /// </summary>
     public struct CChatNotify {
         // Reached through the notifier's address, not by name. The vtable pointer's slot keeps the

@@ -1,5 +1,4 @@
 using System;
-using ChatServer;
 
 public unsafe class ManagedWrapper
 {
@@ -27,6 +26,19 @@ public unsafe class ManagedWrapper
 	public static int mterminate()
 	{
 		// There is nothing to tear down, so unloading always reports success.
+		return 1;
+	}
+}
+
+/// <summary>
+/// The C runtime start-up that ManagedWrapper runs; this assembly has nothing to start, so it
+/// reports success. It stays apart from ChatServer.Module, whose extern declarations have no body
+/// and would stop that class from loading on a runtime that checks them.
+/// </summary>
+internal static class Module
+{
+	public static int __crt_dll_initialize()
+	{
 		return 1;
 	}
 }

@@ -35,15 +35,6 @@ namespace ChatServer
     internal unsafe partial class Module
     {
         #region other entrypoints
-        /// <summary>
-        /// The C runtime start-up that ManagedWrapper runs when the library is loaded; this
-        /// assembly has nothing to start, so it reports success.
-        /// </summary>
-        public static int __crt_dll_initialize()
-        {
-            return 1;
-        }
-
         public static unsafe int DllMain(HINSTANCE__* hModule, uint dwReason, void* lpvReserved)
         {
             Console.WriteLine("DllMain is called...");

@@ -1,8 +1,8 @@
 using System;
 using System.Text;
 
-// The Module members written in managed code: the C runtime start-up hooks, the line-ending
-// state of the raw-text callback, the raw-text callback itself, and StoreReadSettingS and
+// The Module members of the terminal glue: the C runtime start-up hooks, the line-ending state of
+// the raw-text callback, the raw-text callback itself, and StoreReadSettingS and
 // StoreEnumSettingsNext, which copy store strings into the terminal's buffers. None of them calls
 // the C runtime externs, which do not run under Mono.
 internal unsafe partial class Module
