@@ -80,7 +80,7 @@ namespace std
     internal struct string_map_pair_allocator { }
     internal struct string_map_node_allocator { }
     internal struct string_map_nodeptr_allocator { }
-    // The element manager's maps, at offsets 0, 12, 24 and 36, and the pairs their iterators give
+    // The element manager's maps (the name maps at offsets 0, 12 and 36), and the pairs their iterators give
     internal struct first_name_map { }
     internal struct first_name_tree
     {
