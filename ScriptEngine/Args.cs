@@ -5,19 +5,20 @@ namespace ScriptEngine
 	public class Args
 	{
         private ArrayList vars;
-        private string remainder;
+        private string remvars;
         public ArrayList Vars
         {
             get { return vars; }
             set { vars = value; }
         }
         /// <summary>
-        /// What %r gives: the rest of the line past the numbered arguments.
+        /// What %r gives: for an alias the rest of the line past the numbered arguments, for a
+        /// trigger the value of its highest-numbered match.
         /// </summary>
-        public string Remainder
+        public string Remvars
         {
-            get { return remainder; }
-            set { remainder = value; }
+            get { return remvars; }
+            set { remvars = value; }
         }
 
         public Args()
@@ -27,7 +28,7 @@ namespace ScriptEngine
             // growing the list.
             for (int i = 0; i < 10; i++)
                 vars.Add("");
-            remainder = "";
+            remvars = "";
         }
 
 	}

@@ -765,7 +765,7 @@ namespace ScriptEngine
 
         /// <summary>
         /// The first braced argument is the colour specification, the second the text that gets
-        /// highlighted; the Ok message shows this order.
+        /// highlighted; the Ok message shows them the other way round.
         /// </summary>
         void AddHighlight(string args)	// args we need to work it out from
         {

@@ -885,7 +885,7 @@ namespace ScriptEngine
                             {
                                 // %r, with the same sign count, gives the text left after the
                                 // numbered arguments.
-                                result += args.Remainder;
+                                result += args.Remvars;
                                 pos += i+1;
                             }
                             else
@@ -1204,17 +1204,17 @@ namespace ScriptEngine
             // The highest numbered placeholder in the trigger also becomes %r, since it captures
             // the rest of the line.
             if (maxvar >= 0)
-                args.Remainder = (string)args.Vars[maxvar];
+                args.Remvars = (string)args.Vars[maxvar];
             else 
                 {
-                args.Remainder = "";
+                args.Remvars = "";
                 // With no placeholders, %r is the text of the line past the trigger's length, less
                 // one for a leading '^'; trigger "^go" on "go north" gives " north".
                 pos = trigger.Length;
                 if (trigger[0] == '^')
                     pos--;
                 if (line.Length > pos)
-                    args.Remainder = line.Substring(pos);
+                    args.Remvars = line.Substring(pos);
                 }
 
             return true;
@@ -1376,7 +1376,7 @@ namespace ScriptEngine
             for (pos = 0; pos < 10; pos ++)
                 args.Vars.Add("");
 
-            args.Remainder = "";   // it's supposed to be ""
+            args.Remvars = "";   // it's supposed to be ""
 
             // now separate out all the words into their variables....
 
@@ -1419,7 +1419,7 @@ namespace ScriptEngine
                 pos++;
             }
             while (i < words.Length)
-                args.Remainder += (args.Remainder == "" ? "" : " ") + words[i++];
+                args.Remvars += (args.Remvars == "" ? "" : " ") + words[i++];
         }
 
         #region AbstractScriptList Overrides

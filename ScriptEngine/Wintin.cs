@@ -91,7 +91,7 @@ namespace ScriptEngine
 
 		public void HookKeyboard()
 		{
-			// The keyboard keyboardHook is looked up without a session key, so overriding it affects the
+			// The keyboard hook is looked up without a session key, so overriding it affects the
 			// whole client, not just this session.
 			KeyboardHook keyboardHook = (KeyboardHook) ICSharpCode.Core.Services.ServiceManager.Services.GetService(typeof(KeyboardHook));
 			keyboardHook.SetOverride(true);
